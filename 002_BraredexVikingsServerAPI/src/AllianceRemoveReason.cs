@@ -1,0 +1,13 @@
+namespace Braredex.Vikings.Server.API
+{
+	/// <summary>
+	/// The reason an alliance or a membership was removed.
+	/// </summary>
+	public enum AllianceRemoveReason
+	{
+		Undefined,
+		AdminDelete,
+		LeaderDeleteAlliance,
+		LeaderRemoveUser
+	}
+}

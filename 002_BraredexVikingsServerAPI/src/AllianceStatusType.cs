@@ -1,0 +1,13 @@
+namespace Braredex.Vikings.Server.API
+{
+	/// <summary>
+	/// The alliance membership policy. Undefined is 0.
+	/// </summary>
+	public enum AllianceStatusType
+	{
+		Undefined,
+		Opened,
+		Closed,
+		Private
+	}
+}

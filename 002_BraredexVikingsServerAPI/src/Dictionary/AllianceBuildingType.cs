@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    /// <summary>
+    /// Positional from Undefined at 0. Cannon, at 9, is last; append new buildings after it.
+    /// </summary>
+    public enum AllianceBuildingType: int
+    {
+        Undefined,
+        Center,
+        Store,
+        FoodConversion,
+        WoodConversion,
+        StoneConversion,
+        MetalConversion,
+        SilverConversion,
+        College,
+        Cannon
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    /// <summary>
+    /// Undefined at 0 separates an unset status from Building at 1 and Constructed at 2.
+    /// </summary>
+    public enum AllianceCityStatus: int
+    {
+        Undefined,
+        Building,
+        Constructed
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    /// <summary>
+    /// Undefined is 0, then wood at 1. This order differs from the food-first order used in the
+    /// research enums, so resource positions cannot be shared between them.
+    /// </summary>
+    public enum AllianceResourceType: int
+    {
+        Undefined,
+        WoodExt,
+        StoneExt,
+        MetalExt,
+        FoodExt,
+        SilverExt
+    }
+}

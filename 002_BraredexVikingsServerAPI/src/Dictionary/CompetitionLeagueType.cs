@@ -1,0 +1,14 @@
+namespace Braredex.Vikings.Server.API.Dictionary {
+	public enum CompetitionLeagueType {
+		Undefined = 0,
+		/// <summary>
+		/// League numbers 1 to 6; 0 means no league.
+		/// </summary>
+		League1 = 1,
+		League2 = 2,
+		League3 = 3,
+		League4 = 4,
+		League5 = 5,
+        League6 = 6
+	}
+}

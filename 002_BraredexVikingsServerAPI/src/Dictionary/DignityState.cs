@@ -1,0 +1,14 @@
+using System;
+
+namespace Braredex.Vikings.Server.API.Dictionary {
+    [Serializable]
+    public enum DignityState {
+        /// <summary>
+        /// NotApplicable is separate from NotFree, so a dignity can be neither free nor taken.
+        /// </summary>
+        Undefined = 0,
+        Free = 1,
+        NotFree = 2,
+        NotApplicable = 3
+    }
+}

@@ -1,0 +1,11 @@
+namespace Braredex.Vikings.Server.API.Dictionary {
+    public enum HelpType {
+        /// <summary>
+        /// The help kinds match the processes a clanmate can speed up.
+        /// </summary>
+        Undefined = 0,
+        Construct = 1,
+        Explore = 2,
+        LazaretRecover = 3
+    }
+}

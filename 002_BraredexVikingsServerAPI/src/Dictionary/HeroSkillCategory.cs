@@ -1,0 +1,11 @@
+namespace Braredex.Vikings.Server.API.Dictionary {
+    public enum HeroSkillCategory {
+        /// <summary>
+        /// There is no Undefined member here: Economy is 0, so an unset field reads as Economy.
+        /// </summary>
+        Economy = 0,
+        Boost = 1,
+        Military = 2,
+        Monstr = 3
+    }
+}

@@ -1,0 +1,16 @@
+namespace Braredex.Vikings.Server.API.Dictionary {
+    public enum PriceType {
+        /// <summary>
+        /// Price kinds mirror part of PresentType, but the numbers differ, so never cast between
+        /// the two.
+        /// </summary>
+        Undefined = 0,
+        Item = 1,
+        Money = 2,
+        Resource = 3,
+        Material = 4,
+        Jewelry = 5,
+        LoyaltyPoint = 6,
+        AllianceResource = 7
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+    [Serializable]
+    public enum UnitClass
+    {
+        /// <summary>
+        /// Attack and spy units are told apart by this code.
+        /// </summary>
+        Undefined = 0,
+        Attack = 1,
+        Spy = 2
+    }
+}

@@ -1,0 +1,6 @@
+using UI;
+
+public class CouncilListItemBlob : DynamicControl
+{
+    public CouncilListItemBlob() : base("BuildingsPanel/Council/CouncilListItemBlob") { }
+}

@@ -1,0 +1,6 @@
+using UI;
+
+public class CouncilLockedItemsHeader : DynamicControl
+{
+    public CouncilLockedItemsHeader() : base("BuildingsPanel/Council/CouncilLockedItemsHeader") { }
+}

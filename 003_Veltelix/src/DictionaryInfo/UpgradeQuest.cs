@@ -1,0 +1,15 @@
+namespace DictionaryInfo
+{
+	/// <summary>
+	/// Quest to upgrade a building type; the key here is lowercase "buildingType".
+	/// </summary>
+	public class UpgradeQuest : QuestBase
+	{
+		public UpgradeQuest(SimpleJson.JSONNode data) : base(data)
+		{
+			Building = (Braredex.Vikings.Server.API.Dictionary.BuildingType)data["buildingType"].AsInt;
+		}
+
+		public Braredex.Vikings.Server.API.Dictionary.BuildingType Building { get; private set; }
+	}
+}

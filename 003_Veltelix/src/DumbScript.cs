@@ -1,0 +1,10 @@
+using Assets.Scripts.Events;
+using Assets.Scripts.Utils;
+using EZData;
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no members or behaviour.
+/// </summary>
+public class DumbScript : MonoBehaviour
+{ }

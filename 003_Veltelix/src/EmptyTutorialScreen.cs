@@ -1,0 +1,16 @@
+using UnityEngine;
+using Core;
+
+/// <summary>
+/// An ITutorialScreen whose Show changes nothing on screen.
+/// </summary>
+public class EmptyTutorialScreen : ITutorialScreen
+{
+    public EmptyTutorialScreen()
+    {       
+    }
+
+    public void Show()
+    {       
+    }
+}

@@ -1,0 +1,6 @@
+using UI;
+
+public class NoActiveCounselorListControl : DynamicControl
+{
+    public NoActiveCounselorListControl() : base("BuildingsPanel/Council/NoActiveCounselorListControl") { }
+}

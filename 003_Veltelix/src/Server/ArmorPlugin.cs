@@ -1,0 +1,14 @@
+using Server;
+using Server.Components;
+using UpdateHandler = CoreBase.UpdateHandler;
+
+namespace Server
+{
+    public class ArmorPlugin
+    {
+        public ArmorPlugin(ServerController server)
+        {
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+using Server.Components;
+using Server.Data;
+using UnityEngine;
+
+namespace Server
+{
+	public class BlackMarketPlugin
+	{
+		public BlackMarketPlugin (ServerController server)
+		{
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace Server
+{
+    /// <summary>
+    /// Has no members beyond a constructor that ignores the server.
+    /// </summary>
+    public class TempleEventPlugin
+    {
+        #region Constructors
+        public TempleEventPlugin(ServerController server)
+        {
+        }
+        #endregion
+    }
+}

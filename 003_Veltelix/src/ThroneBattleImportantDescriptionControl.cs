@@ -1,0 +1,8 @@
+/// <summary>
+/// Static notice shown on the info tab only while the battle is open.
+/// </summary>
+public class ThroneBattleImportantDescriptionControl : DynamicControl {
+
+    public ThroneBattleImportantDescriptionControl() : base("Competitions/ThroneBattle/ThroneBattleImportantDescriptionControl") {
+    }
+}

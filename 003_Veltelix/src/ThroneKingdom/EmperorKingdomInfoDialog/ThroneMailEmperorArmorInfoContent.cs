@@ -1,0 +1,9 @@
+namespace ThroneKingdom.EmperorKingdomInfoDialog {
+	/// <summary>
+	/// Empty class with no members.
+	/// </summary>
+	internal class ThroneMailEmperorArmorInfoContent {
+		public ThroneMailEmperorArmorInfoContent() {
+		}
+	}
+}

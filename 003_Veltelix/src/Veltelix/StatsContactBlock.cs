@@ -1,0 +1,23 @@
+using Data;
+using Braredex.Vikings.Server.API.Dictionary;
+using WorldMapScripts;
+
+
+namespace Veltelix
+{
+    /// <summary>
+    /// Contact stats block created with 50 passed to the base, and the unblock close button kept
+    /// hidden.
+    /// </summary>
+    public class StatsContactBlock : global::StatsContactBlock
+    {
+        public StatsContactBlock() : base(50)
+        {
+        }
+
+        public override bool UnblockContactCloseButtonVisible
+        {
+            get { return false; }
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Builders;
+using Data;
+using ModalDialogs;
+using Braredex.Vikings.Server.API.Dictionary;
+using WorldMapData;
+
+
+namespace Veltelix
+{
+    /// <summary>
+    /// Uses the same percentage-based march capacity adjustment as the assault panel.
+    /// </summary>
+    public class WorldSendUnitsPanel : global::WorldSendUnitsPanel
+    {
+        public WorldSendUnitsPanel() : base()
+        { }
+
+        protected override void AdjustSelectedUnitsToMaxMarchCapacity(UnitId ignoreId)
+        {
+            AdjustSelectedUnitsToMaxMarchCapacityPerPercents(ignoreId);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Lorlania.Loggers;
+using Lorlania.Core;
+
+public class XBuildings_Store_Dialog
+{
+    //Language
+    public string WindowName { get { return (string)Language.listId["id872"]; } }
+    /// <summary>
+    /// This store text shares the lookup pattern, so a key absent from the table fails here when
+    /// read.
+    /// </summary>
+    public string RequirementNotComplete { get { return (string)Language.listId["id873"]; } }
+}
