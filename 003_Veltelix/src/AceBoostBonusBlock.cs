@@ -1,4 +1,3 @@
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.Dialog.Basement;
 using Braredex.Vikings.Server.API.Pantheon;
 using System;
 using UnityEngine;

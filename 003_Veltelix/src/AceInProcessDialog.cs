@@ -1,4 +1,3 @@
-using Fenderrio.UIToolkit;
 
 /// <summary>
 /// In-process dialog variant that shows AceInProcessDialogContent instead of the generic progress

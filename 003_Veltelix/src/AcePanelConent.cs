@@ -1,4 +1,3 @@
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.Aces;
 
 public class AcePanelConent : VerticalDynamicContent
 {

@@ -1,4 +1,3 @@
-using Thor.Gui.Extensions;
 
 public class AceUpgradeProgressItem : ProgressItem
 {

@@ -1,5 +1,4 @@
 using DictionaryInfo;
-using Braredex.Vikings.Server.API.SQL.Data;
 
 /// <summary>
 /// Comment dialog that adds the selected user to the blacklist instead of the contacts.

@@ -1,5 +1,4 @@
 using Data;
-using Thor.Gui.Extensions;
 
 public class AllianceCityBuildProgressItem : ProgressItem
 {

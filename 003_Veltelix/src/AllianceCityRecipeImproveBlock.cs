@@ -5,7 +5,6 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.SubModels;
 using UnityEngine;
 
 /// <summary>

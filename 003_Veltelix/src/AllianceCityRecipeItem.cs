@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.CraftItems;
 using DictionaryInfo;
 
 /// <summary>

@@ -4,7 +4,6 @@ using System.Linq;
 
 using UnityEngine;
 using Braredex.Vikings.Server.API;
-using EntityFactoryEnums;
 
 /// <summary>
 /// Search bar for clans: a name box plus language and open/closed filters. Filter choices are saved

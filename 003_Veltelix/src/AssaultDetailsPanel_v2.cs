@@ -4,7 +4,6 @@ using System.Linq;
 using EZData;
 using Core;
 using Data;
-using Document;
 using UnityEngine;
 using Game.UserAction;
 using Braredex.Vikings.Client;

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Rpc.Client;
 using EZData;
 using Braredex.Vikings.Server.API.Effects;
 using UnityEngine;

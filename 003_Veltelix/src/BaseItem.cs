@@ -6,8 +6,6 @@ using Data;
 using UnityEngine;
 using Core;
 using EZData;
-using Json;
-using Utils;
 using Debug = UnityEngine.Debug;
 
 using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;

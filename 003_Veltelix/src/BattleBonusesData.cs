@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Data.Const;
-using Data.Stuff;
 
 /// <summary>
 /// Battle bonuses parsed from a JSON array; a non-array node gives an empty list.

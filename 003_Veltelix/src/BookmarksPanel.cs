@@ -1,4 +1,3 @@
-using Common.Helpers.Constants;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NewTween;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Data;
-using Ngui.protocol;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Game.ChatNotifyProtocol.Notify;
 using UnityEngine;
 
 /// <summary>

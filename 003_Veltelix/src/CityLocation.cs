@@ -1,5 +1,4 @@
 using EZData;
-using I2.Loc;
 
 /// <summary>
 /// Вражеская/Союзный город

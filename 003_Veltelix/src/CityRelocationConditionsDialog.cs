@@ -1,4 +1,3 @@
-using Ngui.Tools;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Logic.DataHelpers;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

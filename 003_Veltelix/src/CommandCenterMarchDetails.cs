@@ -1,6 +1,5 @@
 using Core.Math2;
 using Data;
-using Library;
 using UnityEngine;
 
 /// <summary>

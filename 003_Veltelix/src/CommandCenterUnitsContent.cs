@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Braredex.Common.Dictionary;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Core.Scripts.Helpers.ReportBonuses;
-using Assets.Core.Scripts.UI.Buy;
-using Assets.Core.Scripts.UI.Map.Farm;
-using Assets.Core.Scripts.UI.Units.Recruitment.ArmyBase;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Ngui.Tools;
 using UnityEngine;
 
 /// <summary>

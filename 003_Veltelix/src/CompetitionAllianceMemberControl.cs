@@ -1,5 +1,4 @@
 using System;
-using RENVARELNetworkProtocol;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using EZData;
-using Braredex.Mobile.Language;
 using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Kingdom;
 using UnityEngine;

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Data;
-using Events;
-using NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Kingdom;

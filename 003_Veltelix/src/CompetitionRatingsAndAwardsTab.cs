@@ -1,7 +1,4 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Controls;
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Helpers;
-using RENVARELNetworkProtocol;
-using Braredex.Unity.FixedPointMath;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;

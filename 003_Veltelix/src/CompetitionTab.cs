@@ -1,12 +1,8 @@
-using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.BuildPanel.Controls.Buildings.Components;
 using System;
 using System.Collections.Generic;
 using Data;
-using ActionArgs;
-using Constants;
 using Braredex.Vikings.Server.API.Dictionary;
 using Game.DataHelpers;
-using Scripts.NGUIScripts.Dynamic.Panels.AdvisorPanel.ActionPages.CompetitionsPanel.Controls;
 
 public class CompetitionTab : DynamicControl
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Controls;
-using RENVARELNetworkProtocol;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Controls;
-using RENVARELNetworkProtocol;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

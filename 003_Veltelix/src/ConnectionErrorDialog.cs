@@ -1,7 +1,6 @@
 using System;
 using EZData;
 using UnityEngine;
-using Utils;
 
 /// <summary>
 /// Dialog that informs player about the lack of connection to servers/game data

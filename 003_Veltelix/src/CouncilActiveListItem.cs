@@ -1,6 +1,5 @@
 using EZData;
 using Braredex.Vikings.Server.API.Counselor;
-using UI;
 
 /// <summary>
 /// Card for the counselor currently active in the city, adding a quality ribbon and a marker for a

@@ -1,6 +1,5 @@
 using EZData;
 using Braredex.Vikings.Server.API.Counselor;
-using UI;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using UI;
 
 public class CouncilListItemBlob : DynamicControl
 {

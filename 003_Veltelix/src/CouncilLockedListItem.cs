@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API.Counselor;
-using UI;
 
 /// <summary>
 /// Card for a counselor not hired yet, with progress toward obtaining it through items.

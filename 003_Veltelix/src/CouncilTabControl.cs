@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DictionaryInfo;
-using UI;
 
 public class CouncilTabControl : TabControl
 {

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Server.API.Bonuses;
 using UnityEngine;
 using ValueInfo = Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics.ValueInfo;
 

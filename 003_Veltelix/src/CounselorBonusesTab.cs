@@ -1,4 +1,3 @@
-using Braredex.Vikings.Server.API.Bonuses;
 
 /// <summary>
 /// Bonuses tab of the counselor panel. It clears the "recently upgraded" mark once the player sees

@@ -1,7 +1,6 @@
 using DictionaryInfo;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Messages;
 
 /// <summary>
 /// Fragment bar used to obtain the advisor or raise its quality from collected fragments.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API.Bonuses;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API.Command;
 using UnityEngine;
 using Message = Braredex.Vikings.Server.API.Dictionary.Message;
 

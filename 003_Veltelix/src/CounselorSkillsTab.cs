@@ -1,7 +1,6 @@
 using DictionaryInfo;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
-using EZAlgorithm;
 
 /// <summary>
 /// Skill tree tab for one advisor. The tree is rebuilt in full whenever the advisor's data is fully

@@ -1,7 +1,4 @@
 using Data;
-using Loaders;
-using Thor.Gui.Extensions;
-using Thor.Utils;
 
 public class CraftProgressItem : ProgressItem
 {

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Server.API.UI.Action;
 using UnityEngine;
 
 /// <summary>

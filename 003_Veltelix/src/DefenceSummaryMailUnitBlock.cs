@@ -1,8 +1,6 @@
 using Data;
 using EZData;
 using UnityEngine;
-using Controls;
-using Controls.Buffs;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using MailPanel = MailPanelBase;

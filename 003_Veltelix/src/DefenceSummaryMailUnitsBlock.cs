@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Controls;
 using Data;
 using EZData;
 using UnityEngine;

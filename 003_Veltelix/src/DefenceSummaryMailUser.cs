@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Controls;
 using EZData;
 using Data;
 using Braredex.Vikings.Server.API;

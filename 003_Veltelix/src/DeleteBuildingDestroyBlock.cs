@@ -3,7 +3,6 @@ using DictionaryInfo;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using UI;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 
 /// <summary>
 /// A dialog over the shaded screen with every highlight turned off; the captions and continue

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 
 /// <summary>
 /// A dialog that spotlights a target widget instead of shading the whole screen.

@@ -1,5 +1,3 @@
-using Assets.Scripts.Events;
-using Assets.Scripts.Utils;
 using EZData;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Ceto.Common.Extentions;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;

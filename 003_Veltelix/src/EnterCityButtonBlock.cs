@@ -4,7 +4,6 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Vikings.Common;
 
 /// <summary>
 /// Button block for a location popup. It shows the enter-city button on the player's own location,

@@ -1,6 +1,4 @@
-using Common.DataProviders;
 using Data;
-using Braredex.Vikings.Server.API.Craft;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

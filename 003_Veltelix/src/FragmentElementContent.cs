@@ -1,4 +1,3 @@
-using Common.DataProviders;
 using Data;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Logic;
 using UnityEngine;
 
 public class FullScreenImagePanel : CaptionPanel

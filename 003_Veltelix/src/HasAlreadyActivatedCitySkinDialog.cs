@@ -1,6 +1,5 @@
 using System;
 using Data;
-using Ngui.Dynamic.CoreControls;
 
 /// <summary>
 /// Confirmation shown when a city skin is already active; "yesClicked" from the panel data runs if

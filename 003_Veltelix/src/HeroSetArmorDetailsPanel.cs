@@ -1,4 +1,3 @@
-using Braredex.Vikings.Server.API.Logic;
 
 public class HeroSetArmorDetailsPanel : CaptionPanel
 {

@@ -1,5 +1,4 @@
 using EZData;
-using Fenderrio.UIToolkit;
 
 /// <summary>
 /// Attention dialog shown while an action is in progress; subclasses swap the content via

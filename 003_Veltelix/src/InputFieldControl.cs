@@ -1,4 +1,3 @@
-using MapServer.Common.Structs;
 using UnityEngine;
 
 public class InputFieldControl : DynamicControl

@@ -1,4 +1,3 @@
-using Assets.Script.CommonComponents;
 using EZData;
 using UnityEngine;
 

@@ -1,9 +1,7 @@
 using System;
-using Assets.Script.CommonComponents;
 using Data;
 using DictionaryInfo;
 using EZData;
-using Braredex.Vikings.Game.Windows.WorldMap;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

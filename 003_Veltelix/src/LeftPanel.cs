@@ -6,7 +6,6 @@ using CoreBase.DataControllers.PerformAction;
 using UnityEngine;
 using Data;
 using DictionaryInfo;
-using Lib.Other;
 using System;
 using CoreBase.Local;
 using EZData;

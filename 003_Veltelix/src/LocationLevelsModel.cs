@@ -1,4 +1,3 @@
-using Logic;
 
 /// <summary>
 /// One selectable level range; LevelsGroup links back to the group so a picker can list its sibling

@@ -1,4 +1,3 @@
-using Logic;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 

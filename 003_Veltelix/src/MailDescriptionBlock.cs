@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Braredex.Vikings.Game.Windows.Report;
 using UnityEngine;
 using Braredex.Vikings.Server.API;
 using Dictionary = Braredex.Vikings.Server.API.Dictionary;

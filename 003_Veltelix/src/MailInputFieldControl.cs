@@ -1,4 +1,3 @@
-using MapServer.Common.Structs;
 
 public class MailInputFieldControl : InputFieldControl
 {

@@ -1,8 +1,5 @@
-using Veltelix.Attributes;
-using Braredex.Common.Data.Helper;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.SharedObject;
 using UnityEngine;
 
 /// <summary>

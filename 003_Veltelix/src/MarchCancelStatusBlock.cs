@@ -1,5 +1,3 @@
-using Veltelix.Attributes;
-using Veltelix.Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -1,7 +1,5 @@
 using Core.Resources;
-using Data.Enemy;
 using EZData;
-using Library;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

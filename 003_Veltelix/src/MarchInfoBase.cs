@@ -3,7 +3,6 @@ using EZData;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.FacetData;
 using UnityEngine;
 
 public abstract class MarchInfoBase : MarchControl

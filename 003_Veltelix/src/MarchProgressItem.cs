@@ -3,9 +3,7 @@ using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Server;
-using Loaders;
 using System;
-using Thor.Gui.Extensions;
 
 /// <summary>
 /// Timer comes from the march or its assault, chosen in UpdateData, so the base constructor gets

@@ -3,11 +3,9 @@ using System.Collections.Generic;
 using System.Reflection;
 using EZData;
 using Data;
-using NGUI;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Server;
-using Template;
 
 /// <summary>
 /// Dialog for players with no linked social-network account: name entry, ten stock avatars and a

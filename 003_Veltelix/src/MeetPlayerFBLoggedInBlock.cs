@@ -2,11 +2,9 @@ using System;
 using System.Reflection;
 using EZData;
 using Data;
-using NGUI;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Server;
-using Template;
 
 /// <summary>
 /// The same dialog for linked players. It adds the social-network name with a copy button, and

@@ -1,5 +1,3 @@
-using template;
-using Template;
 
 /// <summary>
 /// Wraps MeetPlayerFBLoggedInBlock in a shaded dialog: a caption, then the block between spacers of

@@ -1,7 +1,5 @@
 using CoreBase;
 using Data;
-using DialogTool;
-using NguiControls;
 using UnityEngine;
 using Helper = Helpers.Helper;
 

@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using DictionaryInfo;
 using Data;
-using DialogTool;
 using Helpers;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
-using NguiControls;
-using Assets.Scripts.Helper;
-using ColorHelper;
 using Language;
 
 /// <summary>

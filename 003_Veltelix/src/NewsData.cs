@@ -1,5 +1,4 @@
 using System;
-using LMetaAPI.Result;
 using SimpleJson;
 
 public class NewsData : Data.BaseData, IComparable

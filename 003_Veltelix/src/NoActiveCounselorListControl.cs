@@ -1,4 +1,3 @@
-using UI;
 
 public class NoActiveCounselorListControl : DynamicControl
 {

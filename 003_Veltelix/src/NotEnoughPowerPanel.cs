@@ -1,12 +1,9 @@
 using CoreBase;
-using DialogTool;
 using Language;
 
 using Data;
 using UnityEngine;
 
-using UISplitterNamespace;
-using NguiControls;
 using EZData;
 
 

@@ -1,5 +1,4 @@
 using Data;
-using DialogTool;
 using Language;
 using CoreBase;
 

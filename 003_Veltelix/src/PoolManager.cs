@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Braredex.Vikings.Server.API.Controllers;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Object = UnityEngine.Object;

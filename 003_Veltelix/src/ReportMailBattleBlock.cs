@@ -1,7 +1,6 @@
 using System;
 using Data;
 using EZData;
-using Extensions;
 using Braredex.Vikings.Server.API;
 
 /// <summary>

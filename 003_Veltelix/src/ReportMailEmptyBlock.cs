@@ -1,5 +1,4 @@
 using Data;
-using Extensions;
 
 public class ReportMailEmptyBlock : ReportMailBattlePartyBlock
 {

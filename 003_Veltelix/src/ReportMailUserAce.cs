@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.MailReport;
 using Braredex.Vikings.Server.API.Pantheon;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.MailReport;
 using UnityEngine;
 
 public class ReportMailUserBonusesBlock : ReportMailBattleBlock

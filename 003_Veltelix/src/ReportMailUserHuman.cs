@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API;
-using Braredex.Vikings.Server.API.MailReport;
 using UnityEngine;
 
 public class ReportMailUserHuman : ReportMailUserHero

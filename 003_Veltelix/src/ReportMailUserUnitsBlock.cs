@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.MailReport;
 using UnityEngine;
 
 public class ReportMailUserUnitsBlock : ReportMailUserBonusesBlock

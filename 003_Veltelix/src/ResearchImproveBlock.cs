@@ -6,7 +6,6 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using i2.Loc;
 using Braredex.Vikings.Server.API.Effects;
 
 /// <summary>

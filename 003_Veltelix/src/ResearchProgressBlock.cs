@@ -1,7 +1,6 @@
 using System;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using i2.Loc;
 
 /// <summary>
 /// Shows the running research's remaining time and offers cancel, speed-up, free completion and

@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API.Dictionary;
-using i2.Loc;
 
 /// <summary>
 /// Lists unmet requirements for the next level of a user or alliance research. It is shown exactly

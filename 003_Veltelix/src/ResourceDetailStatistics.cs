@@ -5,7 +5,6 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Assets.Core.Scripts.Helpers;
-using Assets.Core.Scripts.Tools;
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics;
 
 using Data = Assets.Core.Scripts.ClientDataStructs.Data;

@@ -1,5 +1,4 @@
 using EZData;
-using I2.Loc;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

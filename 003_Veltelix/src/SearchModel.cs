@@ -1,4 +1,3 @@
-using Logic;
 
 /// <summary>
 /// Base for filter options: Title is shown to the player, Id identifies the option.

@@ -5,7 +5,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Server;
 using DictionaryInfo;
-using Model.DynamicControls;
 
 /// <summary>
 /// Tutorial stage for quest 974: focuses the quest, opens the world map, shows the demo location,

@@ -1,7 +1,4 @@
 using Data;
-using Infrastructure;
-using Logic;
-using Braredex.Vikings.Server.API.Competitions;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,8 +1,5 @@
 using System;
 using System.Globalization;
-using Assets.Scripts.Models;
-using Assets.Scripts.Models.Battle.TroopsTransfer;
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.Base;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -1,4 +1,3 @@
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.Base;
 using Data;
 
 /// <summary>

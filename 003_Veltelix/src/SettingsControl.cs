@@ -1,5 +1,4 @@
 using EZData;
-using NGUI.Extension;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 

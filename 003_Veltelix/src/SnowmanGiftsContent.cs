@@ -1,4 +1,3 @@
-using CompressData.Serializable;
 using EZData;
 using UnityEngine;
 

@@ -1,13 +1,8 @@
 using UnityEngine;
 using Data;
 using System.Collections.Generic;
-using Device;
 using EZData;
-using Braredex.Common;
 using CoreBase;
-using CompressData;
-using CompressData.Serializable;
-using Device.Http;
 
 /// <summary>
 /// Header image for a mass chest opening, selected by the "itemId" entry in Data.

@@ -1,7 +1,5 @@
 using Data;
 using EZData;
-using NGUI.Extension;
-using Braredex.Common;
 using CoreBase;
 using System;
 using UnityEngine;

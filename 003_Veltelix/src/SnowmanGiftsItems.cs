@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Data;
 using System.Linq;
-using Braredex.Common;
 using UnityEngine;
 using EZData;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using DictionaryInfo;
-using Model.DynamicControls;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using Data;
 using EZData;
-using Braredex.Vikings.Server.API.Basic;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Logic;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
-using Assets.Scripts.NGUIScripts.Dynamic.Layout;
-using Assets.Scripts.NGUIScripts.Dynamic.Panels.HeroPanel.Armor;
 using UnityEngine;
 using DictionaryInfo;
 

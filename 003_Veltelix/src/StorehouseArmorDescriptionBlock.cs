@@ -1,9 +1,7 @@
 using Data;
-using Assets.Scripts.NGUIScripts.Dynamic.Panels.HeroPanel.Armor;
 using EZData;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
-using Assets.Scripts.NGUIScripts.Dynamic.Layout;
 using DictionaryInfo;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Assets.Scripts.NGUIScripts.Dynamic.Panels.HeroPanel.Armor;
 using Data;
 using DictionaryInfo;
 using EZData;

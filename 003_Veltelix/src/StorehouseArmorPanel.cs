@@ -1,7 +1,6 @@
 using Data;
 using EZData;
 using UnityEngine;
-using Assets.Scripts.NGUIScripts.Dynamic.Panels.HeroPanel.Armor;
 using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Data.EventObserver;
 using DictionaryInfo;

@@ -1,7 +1,5 @@
-using Assets.Core.Scripts.Controls;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Game;
 using UnityEngine;
 using EZData;
 

@@ -3,7 +3,6 @@ using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using System.Collections.Generic;
-using UI.Common;
 
 /// <summary>
 /// Lists the defenders of the world throne, newest data from the server, sorted by defender power,

@@ -1,7 +1,5 @@
-using Ceto.Common.Extentions;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
-using TMPro;
 
 /// <summary>
 /// A single armour bonus row. How its value is formatted depends on the character type.

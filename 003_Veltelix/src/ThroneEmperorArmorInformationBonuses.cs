@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Ceto.Common.Extentions;
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;

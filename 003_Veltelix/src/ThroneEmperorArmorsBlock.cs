@@ -1,7 +1,6 @@
 using Data;
 using EZData;
 using System.Collections.Generic;
-using UI.Common;
 using UnityEngine;
 
 /// <summary>

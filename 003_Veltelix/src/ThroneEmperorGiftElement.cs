@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using UI.Common;
 using UnityEngine;
 
 /// <summary>

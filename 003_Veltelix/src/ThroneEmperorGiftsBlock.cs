@@ -1,7 +1,6 @@
 using Data;
 using EZData;
 using System.Collections.Generic;
-using UI.Common;
 
 /// <summary>
 /// A scrolling list of gift rows; non-winners see a message first.

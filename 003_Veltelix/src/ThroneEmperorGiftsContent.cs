@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using UI.Common;
 
 /// <summary>
 /// Asks the server for the ruler's gift items and rebuilds the gifts block on each reply.

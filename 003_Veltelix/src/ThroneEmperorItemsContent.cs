@@ -3,7 +3,6 @@ using DictionaryInfo;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using Server;
-using Crafting;
 
 /// <summary>
 /// Вкладка с набором артефактов в окне правителя

@@ -5,7 +5,6 @@ using EZData;
 using Ngui.gui.TravelScreen;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Logic;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,4 @@
-using Constants;
 using Data;
-using Data.Constants;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

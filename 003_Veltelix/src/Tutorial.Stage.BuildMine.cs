@@ -2,7 +2,6 @@ using Core.Dictionary;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
-using Utils;
 
 /// <summary>
 /// Tutorial stage for quest 4: open the quest list, start the quest, pick an empty resource slot,

@@ -2,7 +2,6 @@ using Core.Dictionary;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
-using Utils;
 
 /// <summary>
 /// Tutorial stage for quest 3, the same chain as the metal stage but for a stone building.

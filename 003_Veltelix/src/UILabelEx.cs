@@ -1,6 +1,4 @@
 using UnityEngine;
-using AssetPipeline;
-using SateLite.TextMeshUtility;
 
 /// <summary>
 /// Per-symbol layout record; Character may differ from OriginalCharacter, and Position holds the

@@ -2,7 +2,6 @@ using Data;
 using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
-using DataRepositories.UnitInfo;
 
 public abstract class UpPanel : OutdoorMapControl
 {

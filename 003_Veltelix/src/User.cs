@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Game;
 using Braredex.Vikings.Server.API.Model;
 using BankViewMode = Braredex.Vikings.Server.API.Model.BankViewMode;
 

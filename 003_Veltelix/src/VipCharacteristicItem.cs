@@ -1,6 +1,5 @@
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.Client.Entity.Business.Boost;
 
 /// <summary>
 /// A single premium-bonus row: the label is looked up by boost type, and the value is shown either

@@ -1,4 +1,3 @@
-using Braredex.Metheor;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

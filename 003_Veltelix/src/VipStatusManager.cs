@@ -4,7 +4,6 @@ using Data;
 
 using Ngui.gui;
 
-using Braredex.Vikings.Server.API.Enums;
 
 public class VipStatusManager : BaseManager
 {

@@ -1,5 +1,4 @@
 using EZData;
-using Braredex.Vikings.Server.API.Commands.Server;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,16 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.Loader;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using Assets.Core.Scripts.Helpers.AllianceCity;
 using UnityEngine;
-using Assets.Scripts.Helpers;
-using Braredex.Vikings.Analytics;
-using Assets.Scripts.Helpers.Show;
-using Assets.Core.Scripts.Modules.MarchesHelpers;
-using Assets.Core.Scripts.Modules.UnitsSendHelpers;
 
 /// <summary>
 /// Button panel for another player's city, phantom city or resource site. The left, right and

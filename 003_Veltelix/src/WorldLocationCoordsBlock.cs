@@ -1,7 +1,5 @@
 using Data;
 using EZData;
-using Assets.Scripts.Loader;
-using Assets.Scripts.Helpers;
 
 /// <summary>
 /// Small block that shows the selected location's coordinates.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.March;
 using UnityEngine;
 
 /// <summary>

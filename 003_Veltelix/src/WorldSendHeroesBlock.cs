@@ -1,7 +1,6 @@
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.March;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Counselor;
-using Braredex.Vikings.Server.API.March;
 
 /// <summary>
 /// One selectable leader (hero or counselor) for an outgoing march. It takes name, level, quality

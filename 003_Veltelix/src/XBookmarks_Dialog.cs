@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lorlania.Loggers;
-using Lorlania.Core;
 
 /// <summary>
 /// Each property reads its text from Language.listId on every access, so a language reload shows up

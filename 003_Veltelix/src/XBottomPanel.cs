@@ -1,5 +1,3 @@
-using Lorlania.Loggers;
-using Lorlania.Core;
 
 /// <summary>
 /// These are the labels for the bottom navigation buttons. Every access is a fresh lookup with a

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lorlania.Loggers;
-using Lorlania.Core;
 
 public class XBuildings_Store_Dialog
 {

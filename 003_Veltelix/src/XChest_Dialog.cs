@@ -1,7 +1,4 @@
-using Lorlania.Core;
-using Lorlania.Loggers;
 using UnityEngine;
-using BraredexHelper.Common;
 
 /// <summary>
 /// The chest texts are resolved lazily. Win_Name and Congratulations come from unrelated key

@@ -1,4 +1,3 @@
-using Data.Const;
 
 namespace Data
 {

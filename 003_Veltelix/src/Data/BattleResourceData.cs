@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
-using Data.Const;
-using Data.Stuff;
 
 namespace Data
 {

@@ -1,4 +1,3 @@
-using Data.Stuff;
 using SimpleJson;
 
 namespace Data

@@ -1,4 +1,3 @@
-using Data.Const;
 using System.Collections.Generic;
 using Server;
 

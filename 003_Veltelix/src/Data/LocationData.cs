@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Data.Const;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;

@@ -1,4 +1,3 @@
-using Data.Const;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Data

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Data.Const;
-using Data.Stuff;
 using Server;
 
 namespace Data

@@ -1,4 +1,3 @@
-using Ceto.Common.Extentions;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

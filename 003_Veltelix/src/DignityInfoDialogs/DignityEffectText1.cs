@@ -1,4 +1,3 @@
-using Ceto.Common.Extentions;
 using EZData;
 using Braredex.Vikings.Server.API;
 

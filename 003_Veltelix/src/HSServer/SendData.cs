@@ -1,6 +1,5 @@
 namespace HSServer
 {
-    using CrossSocial.Shared.Common;
     using System;
 
     using DWORD = System.UInt32;

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Data.Aces;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 

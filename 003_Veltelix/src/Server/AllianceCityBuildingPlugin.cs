@@ -1,4 +1,3 @@
-using Braredex.Vikings.Data.AllianceCity.Buildings;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 

@@ -1,8 +1,4 @@
 using Facebook.Unity;
-using Logic.Classes;
-using CoreAnalytics;
-using Utils;
-using Artifacts;
 
 namespace Server
 {

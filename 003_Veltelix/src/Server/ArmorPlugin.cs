@@ -1,5 +1,4 @@
 using Server;
-using Server.Components;
 using UpdateHandler = CoreBase.UpdateHandler;
 
 namespace Server

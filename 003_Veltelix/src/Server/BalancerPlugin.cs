@@ -2,9 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using Braredex.Vikings.Server.API.Responses;
-using Server.Components;
-using Server.API;
 
 namespace Server
 {

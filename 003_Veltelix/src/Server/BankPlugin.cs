@@ -2,13 +2,10 @@
 
 using System;
 using System.Linq;
-using Common;
 using UnityEngine;
 using System.Security.Cryptography;
 using Server;
 using SimpleJson;
-using Braredex.Vikings.Server.API.Requests;
-using Server.Components;
 
 #endregion
 

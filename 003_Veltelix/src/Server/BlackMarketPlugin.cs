@@ -1,4 +1,3 @@
-using Server.Components;
 using Server.Data;
 using UnityEngine;
 

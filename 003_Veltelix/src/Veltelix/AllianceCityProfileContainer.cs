@@ -1,7 +1,6 @@
 using UnityEngine;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Response.MapObject;
 
 namespace Veltelix
 {

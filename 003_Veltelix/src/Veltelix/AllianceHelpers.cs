@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Braredex.Mobile.Data;
 using Data;
 using Language = Language_Ru;
 

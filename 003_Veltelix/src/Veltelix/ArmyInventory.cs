@@ -1,6 +1,4 @@
-using Assets.Scripts.Dynamic.Controls.Army;
 using Data;
-using Extensions;
 using UnityEngine;
 
 namespace Veltelix

@@ -1,4 +1,3 @@
-using Braredex.Mobile.Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;

@@ -1,7 +1,5 @@
-using DictionaryNS;
 using UnityEngine;
 using UnityEngine.Assertions;
-using UsersNamespace;
 using UserType = UsersNamespace.UserType;
 
 namespace Veltelix

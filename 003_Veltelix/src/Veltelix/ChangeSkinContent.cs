@@ -1,4 +1,3 @@
-using DictionaryNS;
 using UnityEngine;
 
 namespace Veltelix

@@ -1,13 +1,7 @@
 using Data;
 using Braredex.Vikings.Server.API;
-using Sentinel.Models;
 using UnityEngine;
 
-using Braredex.ExtendableEnum;
-using Protocol.Common;
-using Protocol.Responses;
-using Braredex.Vikings.Server.API.Protocol.Common;
-using Braredex.Vikings.Server.API.Protocol.Responses;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix

@@ -1,4 +1,3 @@
-using Braredex.Mobile.Language;
 using Braredex.Vikings.Server.API.Dictionary;
 using CompetitionsType = Braredex.Vikings.Server.API.Dictionary.CompetitionsType;
 

@@ -1,10 +1,6 @@
-using Builders;
 using Data;
-using DG.Tweening;
-using NGUIScripts.Dynamic.Panels.Kvk2019.Common.Scripts;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using WorldMapScripts.VillagesData;
 
 namespace Veltelix
 {

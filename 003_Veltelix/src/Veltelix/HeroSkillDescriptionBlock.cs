@@ -1,4 +1,3 @@
-using DictionaryNS;
 
 namespace Veltelix
 {

@@ -1,6 +1,5 @@
 using System;
 using DictionaryInfo;
-using DictionaryNS;
 using UnityEngine;
 
 namespace Veltelix

@@ -1,4 +1,3 @@
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.City.BuildingControl.Building;
 
 namespace Veltelix
 {

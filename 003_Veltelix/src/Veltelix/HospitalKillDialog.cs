@@ -1,4 +1,3 @@
-using Braredex.Mobile.Data;
 using UnityEngine;
 using System.Collections.Generic;
 

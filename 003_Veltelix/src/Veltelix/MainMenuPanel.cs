@@ -1,8 +1,6 @@
 using System;
 using DictionaryInfo;
-using Braredex.Vikings.Server.API.Controllers;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Notifications;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DictionaryInfo;
 using Veltelix;
-using Veltelix.Common.Scripts;
 using JetBrains.Annotations;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Data;
-using Veltelix.Common.Scripts;
 
 
 namespace Veltelix

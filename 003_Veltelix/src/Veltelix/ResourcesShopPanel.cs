@@ -1,8 +1,5 @@
 using Data;
-using Veltelix.Common.Scripts;
-using Braredex.Vikings.Server.API.Controllers;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Notifications;
 
 
 namespace Veltelix

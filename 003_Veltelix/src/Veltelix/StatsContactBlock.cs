@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using WorldMapScripts;
 
 
 namespace Veltelix

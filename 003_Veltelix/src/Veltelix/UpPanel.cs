@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using Data;
-using DG.Tweening;
 using Veltelix;
-using Braredex.Vikings.Server.API.Controllers;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Notifications;
 using UnityEngine;
 using CreatureTask = Braredex.Vikings.Server.API.Dictionary.CreatureTask;
 using Packet = WorldMapData.Packet;

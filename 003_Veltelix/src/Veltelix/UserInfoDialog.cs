@@ -1,6 +1,5 @@
 using UnityEngine;
 using Data;
-using Braredex.Vikings.Server.API.UserOjects;
 
 
 namespace Veltelix

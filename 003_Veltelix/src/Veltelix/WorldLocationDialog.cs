@@ -1,11 +1,7 @@
-using Braredex.Mobile.Data;
 using UnityEngine;
 using Data;
-using Braredex.Mobile.Requests;
 using Language = Language_Ru;
 using NGUIFontColor = Language_Ru.NGUIFontColor;
-using Braredex.Vikings.Server.API.WorldMap;
-using Braredex.Vikings.Server.API.UserOjects;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix

@@ -1,12 +1,7 @@
-using Builders;
 using Data;
 using Veltelix;
-using Veltelix.Common.Scripts;
-using Braredex.Vikings.Server.API.Controllers;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Notifications;
 using UnityEngine;
-using WorldMapData;
 
 
 namespace Veltelix

@@ -1,8 +1,5 @@
-using Builders;
 using Data;
-using ModalDialogs;
 using Braredex.Vikings.Server.API.Dictionary;
-using WorldMapData;
 
 
 namespace Veltelix

@@ -1,4 +1,3 @@
-using Veltelix.Common.Scripts;
 
 
 namespace Veltelix

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Assets.Core.Scripts.Helpers.EnumComparers;
 using Assets.Scripts.Data;
-using Assets.Scripts.Data.Dictionary;
-using Assets.Scripts.Data.ServerEvents;
 using JetBrains.Annotations;
 using Braredex.Vikings.Server.API.Dictionary;
 

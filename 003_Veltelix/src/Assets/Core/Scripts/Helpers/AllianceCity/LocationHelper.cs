@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Core.Scripts.Helpers.EnumComparers;
 using Assets.Scripts.Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;

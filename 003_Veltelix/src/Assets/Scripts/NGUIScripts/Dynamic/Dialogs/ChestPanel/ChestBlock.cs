@@ -1,5 +1,4 @@
 using Assets.Scripts.Data;
-using Assets.Scripts.Events;
 using EZData;
 using UnityEngine;
 

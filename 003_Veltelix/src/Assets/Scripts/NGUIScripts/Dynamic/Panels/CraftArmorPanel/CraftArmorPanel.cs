@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel.Blocks;
 using Data;
 
 namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel

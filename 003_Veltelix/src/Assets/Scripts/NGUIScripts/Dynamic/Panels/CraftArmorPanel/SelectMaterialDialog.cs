@@ -1,6 +1,5 @@
 namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 {
-	using Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel.Blocks;
 	using Data;
 	using EZData;
 	using System;

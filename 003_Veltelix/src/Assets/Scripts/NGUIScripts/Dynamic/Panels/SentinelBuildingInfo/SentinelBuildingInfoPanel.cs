@@ -1,10 +1,5 @@
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.Client.Entity.Business.Boost;
-using RCTowers;
-using Assets.Scripts.NGUIScripts.Utils;
-using Braredex.Vikings.Server.Client.Entity;
-using Braredex.Vikings.Server.Client.Entity.Skill;
 using UnityEngine;
 
 namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.SentinelBuildingInfo

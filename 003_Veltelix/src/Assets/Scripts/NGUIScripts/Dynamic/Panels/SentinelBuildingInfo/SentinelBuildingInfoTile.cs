@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.Client.Entity;
-using Braredex.Vikings.Server.Client.Entity.Unit;
 using UnityEngine;
 using EZData;
 

@@ -1,8 +1,4 @@
-using Assets.Scripts.NGUIScripts.Dynamic.Controls.Base;
 using Data;
-using DynamicPanelInfs;
-using GameHelpers;
-using ObjectsPlacer.View.Controls.Squares.Base;
 
 namespace Assets.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Sentinel.View
 {

@@ -1,4 +1,3 @@
-using Assets.Scripts.NGUIScripts.Data.MapObjects;
 using EZData;
 using UnityEngine;
 

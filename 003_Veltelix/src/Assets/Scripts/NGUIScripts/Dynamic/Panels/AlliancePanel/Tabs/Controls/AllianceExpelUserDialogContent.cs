@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Data;
 using EZData;
 using UnityEngine;
 
