@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-using SimpleJSON;
+using SimpleJson;
 
 /// <summary>
 /// Converts objects by reflection over public instance fields only, so properties and non-public
