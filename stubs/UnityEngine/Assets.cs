@@ -1,0 +1,88 @@
+// Stands in for the Unity engine: Resources, TextAsset, WWW and Caching. There are no prefabs, scenes or art
+// here: Resources.Load returns a blank placeholder of the asked type (a GameObject or component on a GameObject
+// that stays out of the scene until it is instantiated, an empty texture…). There is no network: WWW reads
+// file:// addresses and plain paths from disk (the query string is ignored) and reports an error for any
+// other address.
+using System;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
+		public static Object Load (string path) { return Load (path, typeof (Object)); }
+
+		public static Object Load (string path, Type systemTypeInstance)
+		{
+			var name = Path.GetFileName (path);
+			if (systemTypeInstance == typeof (Object) || systemTypeInstance == typeof (GameObject))
+				return new GameObject (name, true);
+			if (typeof (Component).IsAssignableFrom (systemTypeInstance))
+				return new GameObject (name, true).AddComponent (systemTypeInstance);
+			var asset = (Object)Activator.CreateInstance (systemTypeInstance, true);
+			asset.name = name;
+			return asset;
+		}
+
+		public static ResourceRequest LoadAsync<T> (string path) where T : Object { return new ResourceRequest { asset = Load<T> (path) }; }
+
+		// A folder of assets: none here.
+		public static Object[] LoadAll (string path, Type systemTypeInstance) { return (Object[])Array.CreateInstance (systemTypeInstance, 0); }
+
+		public static void UnloadAsset (Object assetToUnload) { }
+	}
+
+	public class ResourceRequest : AsyncOperation
+	{
+		public Object asset { get; internal set; }
+	}
+
+	public class TextAsset : Object
+	{
+		public TextAsset () : this (string.Empty) { }
+		public TextAsset (string text) { this.text = text; bytes = Encoding.UTF8.GetBytes (text); }
+
+		public string text { get; private set; }
+		public byte[] bytes { get; private set; }
+	}
+
+	public class WWW : CustomYieldInstruction, IDisposable
+	{
+		public WWW (string url)
+		{
+			this.url = url;
+			string path = url;
+			if (url.StartsWith ("file:", StringComparison.OrdinalIgnoreCase))
+				path = new Uri (url).LocalPath;
+			else if (url.Contains ("://")) {
+				error = "No network in the engine stand-in: " + url;
+				return;
+			}
+			int query = path.IndexOf ('?');
+			if (query >= 0)
+				path = path.Substring (0, query);
+			try {
+				bytes = File.ReadAllBytes (path);
+			} catch (Exception e) {
+				error = "Cannot read " + path + ": " + e.Message;
+			}
+		}
+
+		public string url { get; private set; }
+		public string error { get; private set; }
+		public byte[] bytes { get; private set; } = new byte[0];
+		public string text { get { return new UTF8Encoding (false).GetString (bytes).TrimStart ('\uFEFF'); } }
+		public bool isDone { get { return true; } }
+		public float progress { get { return 1f; } }
+		public override bool keepWaiting { get { return false; } }
+
+		public void Dispose () { }
+	}
+
+	public static class Caching
+	{
+		public static bool ClearCache () { return true; }
+	}
+}
