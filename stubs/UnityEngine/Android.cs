@@ -9,7 +9,22 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject (string className, params object[] args) { }
 
+		public void Call (string methodName, params object[] args) { }
+		public ReturnType Call<ReturnType> (string methodName, params object[] args) { return Blank<ReturnType> (); }
+		public void CallStatic (string methodName, params object[] args) { }
+		public ReturnType CallStatic<ReturnType> (string methodName, params object[] args) { return Blank<ReturnType> (); }
+		public FieldType GetStatic<FieldType> (string fieldName) { return Blank<FieldType> (); }
+
 		public void Dispose () { }
+
+		static T Blank<T> ()
+		{
+			if (typeof (T) == typeof (AndroidJavaClass))
+				return (T)(object)new AndroidJavaClass (string.Empty);
+			if (typeof (T) == typeof (AndroidJavaObject))
+				return (T)(object)new AndroidJavaObject (string.Empty);
+			return default (T);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

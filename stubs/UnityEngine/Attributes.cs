@@ -5,10 +5,8 @@ using System;
 
 namespace UnityEngine
 {
-	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
 
-	[AttributeUsage (AttributeTargets.Field | AttributeTargets.Property)]
 	public sealed class HideInInspector : Attribute { }
 
 	[AttributeUsage (AttributeTargets.Class)]

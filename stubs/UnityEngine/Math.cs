@@ -15,6 +15,7 @@ namespace UnityEngine
 
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
+		public static float Tan (float f) { return (float)Math.Tan (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Pow (float f, float p) { return (float)Math.Pow (f, p); }
@@ -104,6 +105,27 @@ namespace UnityEngine
 
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0f; }
+
+		public void Set (float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
+
+		public float this[int index] {
+			get {
+				switch (index) {
+				case 0: return x;
+				case 1: return y;
+				case 2: return z;
+				default: throw new IndexOutOfRangeException ("Invalid Vector3 index!");
+				}
+			}
+			set {
+				switch (index) {
+				case 0: x = value; break;
+				case 1: y = value; break;
+				case 2: z = value; break;
+				default: throw new IndexOutOfRangeException ("Invalid Vector3 index!");
+				}
+			}
+		}
 
 		public static Vector3 zero { get { return new Vector3 (0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3 (1f, 1f, 1f); } }
@@ -195,6 +217,23 @@ namespace UnityEngine
 		}
 
 		public static Quaternion Euler (Vector3 euler) { return Euler (euler.x, euler.y, euler.z); }
+
+		public static Quaternion FromToRotation (Vector3 fromDirection, Vector3 toDirection)
+		{
+			var from = fromDirection.normalized;
+			var to = toDirection.normalized;
+			float d = Vector3.Dot (from, to);
+			if (d < -0.999999f) {
+				var axis = Vector3.Cross (Vector3.right, from);
+				if (axis.sqrMagnitude < 1E-06f)
+					axis = Vector3.Cross (Vector3.up, from);
+				return AngleAxis (180f, axis);
+			}
+			var c = Vector3.Cross (from, to);
+			var q = new Quaternion (c.x, c.y, c.z, 1f + d);
+			float m = Mathf.Sqrt (q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			return new Quaternion (q.x / m, q.y / m, q.z / m, q.w / m);
+		}
 
 		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 
@@ -321,6 +360,8 @@ namespace UnityEngine
 		public static bool operator == (Color x, Color y) { return (x.r - y.r) * (x.r - y.r) + (x.g - y.g) * (x.g - y.g) + (x.b - y.b) * (x.b - y.b) + (x.a - y.a) * (x.a - y.a) < 9.99999944E-11f; }
 		public static bool operator != (Color x, Color y) { return !(x == y); }
 
+		public static implicit operator Vector4 (Color c) { return new Vector4 (c.r, c.g, c.b, c.a); }
+		public static implicit operator Color (Vector4 v) { return new Color (v.x, v.y, v.z, v.w); }
 		public static implicit operator Color (Color32 c) { return new Color (c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 
 		public bool Equals (Color o) { return r.Equals (o.r) && g.Equals (o.g) && b.Equals (o.b) && a.Equals (o.a); }
@@ -396,6 +437,12 @@ namespace UnityEngine
 	{
 		Vector3 m_Normal;
 		float m_Distance;
+
+		public Plane (Vector3 inNormal, float d)
+		{
+			m_Normal = inNormal.normalized;
+			m_Distance = d;
+		}
 
 		public Plane (Vector3 inNormal, Vector3 inPoint)
 		{

@@ -39,7 +39,7 @@ namespace UnityEngine
 		public Vector3 lossyScale { get { return m_Parent != null ? Vector3.Scale (m_Parent.lossyScale, m_LocalScale) : m_LocalScale; } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
+		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation (Vector3.up, value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Matrix4x4 localToWorldMatrix {
@@ -49,11 +49,23 @@ namespace UnityEngine
 			}
 		}
 
+		public Matrix4x4 worldToLocalMatrix {
+			get {
+				var s = m_LocalScale;
+				var local = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (s.x != 0f ? 1f / s.x : 0f, s.y != 0f ? 1f / s.y : 0f, s.z != 0f ? 1f / s.z : 0f))
+					* Matrix4x4.TRS (Vector3.zero, Quaternion.Inverse (m_LocalRotation), Vector3.one)
+					* Matrix4x4.TRS (-m_LocalPosition, Quaternion.identity, Vector3.one);
+				return m_Parent != null ? local * m_Parent.worldToLocalMatrix : local;
+			}
+		}
+
 		public Vector3 TransformPoint (Vector3 p)
 		{
 			var local = m_LocalPosition + m_LocalRotation * Vector3.Scale (m_LocalScale, p);
 			return m_Parent != null ? m_Parent.TransformPoint (local) : local;
 		}
+
+		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
 
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
