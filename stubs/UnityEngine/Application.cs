@@ -35,6 +35,9 @@ namespace UnityEngine
 		public static string version { get; set; } = "1.0";
 		public static int targetFrameRate { get; set; } = -1;
 
+		// The data files the host ships beside the program.
+		public static string streamingAssetsPath { get; set; } = Path.Combine (AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
+
 		public static string persistentDataPath {
 			get {
 				if (s_PersistentDataPath == null) {

@@ -32,6 +32,7 @@ namespace UnityEngine
 		public static Object[] LoadAll (string path, Type systemTypeInstance) { return (Object[])Array.CreateInstance (systemTypeInstance, 0); }
 
 		public static void UnloadAsset (Object assetToUnload) { }
+		public static AsyncOperation UnloadUnusedAssets () { return new AsyncOperation (); }
 	}
 
 	public class ResourceRequest : AsyncOperation
@@ -75,6 +76,16 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string text { get { return new UTF8Encoding (false).GetString (bytes).TrimStart ('\uFEFF'); } }
 		public bool isDone { get { return true; } }
+
+		// A blank texture of the image's size (read from a PNG header; 8x8 otherwise, as Unity's error texture).
+		public Texture2D texture {
+			get {
+				var b = bytes;
+				bool png = b.Length >= 24 && b[0] == 0x89 && b[1] == 'P' && b[2] == 'N' && b[3] == 'G';
+				return png ? new Texture2D (b[16] << 24 | b[17] << 16 | b[18] << 8 | b[19], b[20] << 24 | b[21] << 16 | b[22] << 8 | b[23]) { name = url }
+					: new Texture2D (8, 8) { name = url };
+			}
+		}
 		public float progress { get { return 1f; } }
 		public override bool keepWaiting { get { return false; } }
 

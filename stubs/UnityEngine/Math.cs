@@ -36,6 +36,7 @@ namespace UnityEngine
 		public static int Clamp (int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01 (float value) { return Clamp (value, 0f, 1f); }
 		public static float Lerp (float a, float b, float t) { return a + (b - a) * Clamp01 (t); }
+		public static float MoveTowards (float current, float target, float maxDelta) { return Abs (target - current) <= maxDelta ? target : current + Sign (target - current) * maxDelta; }
 
 		public static bool Approximately (float a, float b)
 		{
@@ -151,6 +152,13 @@ namespace UnityEngine
 		{
 			t = Mathf.Clamp01 (t);
 			return new Vector3 (a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+		}
+
+		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta)
+		{
+			var delta = target - current;
+			float d = delta.magnitude;
+			return d <= maxDistanceDelta || d == 0f ? target : current + delta / d * maxDistanceDelta;
 		}
 
 		public static Vector3 SmoothDamp (Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)

@@ -485,14 +485,15 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_Cache = new Dictionary<KeyValuePair<Type, string>, MethodInfo> ();
 
-		internal static MethodInfo Find (Type type, string name)
+		// maxParameters 0 for the engine's own messages, 1 for SendMessage and StartCoroutine by name.
+		internal static MethodInfo Find (Type type, string name, int maxParameters = 0)
 		{
-			var key = new KeyValuePair<Type, string> (type, name);
+			var key = new KeyValuePair<Type, string> (type, name + "/" + maxParameters);
 			MethodInfo m;
 			if (!s_Cache.TryGetValue (key, out m)) {
 				for (var t = type; t != null && m == null; t = t.BaseType)
 					m = t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-						.Where (x => x.Name == name && x.GetParameters ().Length <= 1 && !x.IsGenericMethodDefinition)
+						.Where (x => x.Name == name && x.GetParameters ().Length <= maxParameters && !x.IsGenericMethodDefinition)
 						.OrderBy (x => x.GetParameters ().Length).FirstOrDefault ();
 				s_Cache[key] = m;
 			}
@@ -504,14 +505,12 @@ namespace UnityEngine
 		internal static object Call (Component c, string name)
 		{
 			var m = Find (c.GetType (), name);
-			if (m == null)
-				return null;
-			return Invoke (c, m, m.GetParameters ().Length == 0 ? null : new object[] { null });
+			return m != null ? Invoke (c, m, null) : null;
 		}
 
 		internal static bool Send (Component c, string name, object value)
 		{
-			var m = Find (c.GetType (), name);
+			var m = Find (c.GetType (), name, 1);
 			if (m == null)
 				return false;
 			Invoke (c, m, m.GetParameters ().Length == 0 ? null : new[] { value });

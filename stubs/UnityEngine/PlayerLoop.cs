@@ -240,7 +240,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (string methodName, object value)
 		{
-			var m = Messages.Find (GetType (), methodName);
+			var m = Messages.Find (GetType (), methodName, 1);
 			if (m == null || !typeof (IEnumerator).IsAssignableFrom (m.ReturnType)) {
 				Debug.LogError (string.Format ("Coroutine '{0}' couldn't be started!", methodName));
 				return null;
