@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: Resources, TextAsset, WWW and Caching. There are no prefabs, scenes or art
 // here: Resources.Load returns a blank placeholder of the asked type (a GameObject or component on a GameObject
-// that stays out of the scene until it is instantiated, an empty texture…). There is no network: WWW reads
-// file:// addresses and plain paths from disk (the query string is ignored) and reports an error for any
-// other address.
+// that stays out of the scene until it is instantiated, an empty texture…), or null for an abstract type.
+// There is no network: WWW reads file:// addresses and plain paths from disk (the query string is ignored)
+// and reports an error for any other address.
 using System;
 using System.IO;
 using System.Text;
@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static Object Load (string path, Type systemTypeInstance)
 		{
 			var name = Path.GetFileName (path);
+			if (systemTypeInstance.IsAbstract)
+				return null;
 			if (systemTypeInstance == typeof (Object) || systemTypeInstance == typeof (GameObject))
 				return new GameObject (name, true);
 			if (typeof (Component).IsAssignableFrom (systemTypeInstance))
