@@ -90,6 +90,11 @@ namespace EZData
 			get { return _items.Count; }
 		}
 
+		public IList<T> Items
+		{
+			get { return _items.AsReadOnly(); }
+		}
+
 		public override Context GetBaseItem(int index)
 		{
 			return GetItem(index);

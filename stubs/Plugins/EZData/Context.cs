@@ -189,7 +189,7 @@ namespace EZData
 		}
 	}
 
-	public class VariableContext<T> : VariableContext where T : Context
+	public class VariableContext<T> : VariableContext where T : class
 	{
 		T _value;
 
@@ -214,7 +214,7 @@ namespace EZData
 
 		public override Context GetContext()
 		{
-			return _value;
+			return _value as Context;
 		}
 	}
 }

@@ -1,0 +1,345 @@
+// Stand-in for NGUI (the UI asset): buttons, sliders, progress bars, inputs and lists hold their state and
+// raise their event lists; nothing is drawn and no touch arrives but the ones the host sends.
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>A clickable object: OnClick runs the onClick list.</summary>
+public class UIButton : MonoBehaviour
+{
+	public static UIButton current;
+
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	bool _enabled = true;
+
+	public bool isEnabled
+	{
+		get { return _enabled && enabled; }
+		set { _enabled = value; }
+	}
+
+	protected virtual void OnClick()
+	{
+		if (!isEnabled)
+		{
+			return;
+		}
+		UIButton previous = current;
+		current = this;
+		EventDelegate.Execute(onClick);
+		current = previous;
+	}
+}
+
+/// <summary>A bar showing a value from 0 to 1; a change runs the onChange list.</summary>
+public class UIProgressBar : UIWidgetContainer
+{
+	public enum FillDirection
+	{
+		LeftToRight,
+		RightToLeft,
+		BottomToTop,
+		TopToBottom
+	}
+
+	public static UIProgressBar current;
+
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public int numberOfSteps;
+
+	[SerializeField]
+	protected float mValue = 1f;
+	[SerializeField]
+	protected FillDirection mFill = FillDirection.LeftToRight;
+
+	public FillDirection fillDirection
+	{
+		get { return mFill; }
+		set { mFill = value; }
+	}
+
+	public virtual float value
+	{
+		get
+		{
+			if (numberOfSteps > 1)
+			{
+				return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
+			}
+			return mValue;
+		}
+		set
+		{
+			float clamped = Mathf.Clamp01(value);
+			if (mValue == clamped)
+			{
+				return;
+			}
+			mValue = clamped;
+			if (current == null)
+			{
+				current = this;
+				EventDelegate.Execute(onChange);
+				current = null;
+			}
+		}
+	}
+
+	public float alpha
+	{
+		get
+		{
+			UIRect rect = GetComponent<UIRect>();
+			return rect != null ? rect.alpha : 1f;
+		}
+		set
+		{
+			UIRect rect = GetComponent<UIRect>();
+			if (rect != null)
+			{
+				rect.alpha = value;
+			}
+		}
+	}
+
+	protected void Start()
+	{
+		OnStart();
+	}
+
+	protected virtual void OnStart()
+	{
+	}
+
+	public virtual void ForceUpdate()
+	{
+	}
+}
+
+/// <summary>A progress bar the player can drag.</summary>
+public class UISlider : UIProgressBar
+{
+}
+
+/// <summary>Base of the NGUI controls that hold no widget themselves.</summary>
+public class UIWidgetContainer : MonoBehaviour
+{
+}
+
+/// <summary>NGUI's input field (renamed UIInputBase in this project): holds its text; the selected field is static.</summary>
+public class UIInputBase : MonoBehaviour
+{
+	public static UIInputBase current;
+	public static UIInputBase selection;
+
+	public UILabelBase label;
+	public int characterLimit;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+	[SerializeField]
+	protected string mValue = "";
+
+	public event System.EventHandler Changed;
+	public event System.EventHandler InputSelected;
+	public event System.EventHandler InputDeselected;
+
+	public virtual string value
+	{
+		get { return mValue; }
+		set
+		{
+			value = value ?? "";
+			if (characterLimit > 0 && value.Length > characterLimit)
+			{
+				value = value.Substring(0, characterLimit);
+			}
+			if (mValue == value)
+			{
+				return;
+			}
+			mValue = value;
+			if (label != null)
+			{
+				label.text = value;
+			}
+			UIInputBase previous = current;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = previous;
+			if (Changed != null)
+			{
+				Changed(this, System.EventArgs.Empty);
+			}
+		}
+	}
+
+	/// <summary>Adds the text at the caret (the end of the text here).</summary>
+	public void Insert(string text, bool selectInserted)
+	{
+		value = mValue + text;
+	}
+
+	/// <summary>Selects the field, as tapping it would (there is no on-screen keyboard).</summary>
+	public void ShowKeyboard()
+	{
+		isSelected = true;
+	}
+
+	public bool isSelected
+	{
+		get { return selection == this; }
+		set
+		{
+			if (value)
+			{
+				OnSelect(true);
+			}
+			else if (selection == this)
+			{
+				OnSelect(false);
+			}
+		}
+	}
+
+	public void Submit()
+	{
+		UIInputBase previous = current;
+		current = this;
+		EventDelegate.Execute(onSubmit);
+		current = previous;
+	}
+
+	protected virtual void OnSelect(bool isSelected)
+	{
+		if (isSelected)
+		{
+			OnSelectEvent();
+		}
+		else
+		{
+			OnDeselectEvent(false);
+		}
+	}
+
+	public void OnSelectEvent()
+	{
+		if (selection != null && selection != this)
+		{
+			selection.OnDeselectEvent(false);
+		}
+		selection = this;
+		if (InputSelected != null)
+		{
+			InputSelected(this, System.EventArgs.Empty);
+		}
+	}
+
+	public void OnDeselectEvent(bool submitted)
+	{
+		if (selection != this)
+		{
+			return;
+		}
+		selection = null;
+		if (InputDeselected != null)
+		{
+			InputDeselected(this, System.EventArgs.Empty);
+		}
+	}
+
+	protected virtual void OnDestroy()
+	{
+		if (selection == this)
+		{
+			selection = null;
+		}
+	}
+}
+
+/// <summary>A drop-down list: value is the chosen item; a change runs the onChange list.</summary>
+public class UIPopupList : UIWidgetContainer
+{
+	public static UIPopupList current;
+
+	public List<string> items = new List<string>();
+	public List<EventDelegate> onChange = new List<EventDelegate>();
+
+	[SerializeField]
+	string mSelectedItem;
+
+	public string value
+	{
+		get { return mSelectedItem; }
+		set
+		{
+			if (mSelectedItem == value)
+			{
+				return;
+			}
+			mSelectedItem = value;
+			UIPopupList previous = current;
+			current = this;
+			EventDelegate.Execute(onChange);
+			current = previous;
+		}
+	}
+
+	public void AddItem(string text)
+	{
+		items.Add(text);
+	}
+
+	public void Clear()
+	{
+		items.Clear();
+	}
+}
+
+/// <summary>Forwards the touch events of its object to a target object.</summary>
+public class UIForwardEvents : MonoBehaviour
+{
+	public GameObject target;
+	public bool onHover;
+	public bool onPress;
+	public bool onClick;
+	public bool onDoubleClick;
+	public bool onSelect;
+	public bool onDrag;
+	public bool onDrop;
+	public bool onSubmit;
+	public bool onScroll;
+
+	void OnClick()
+	{
+		if (onClick && target != null)
+		{
+			target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (onPress && target != null)
+		{
+			target.SendMessage("OnPress", isPressed, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
+
+/// <summary>Moves a target while its object is dragged.</summary>
+public class UIDragObject : MonoBehaviour
+{
+	public Transform target;
+}
+
+/// <summary>The shared tooltip: holds the text being shown (null when hidden).</summary>
+public class UITooltip : MonoBehaviour
+{
+	public static string text { get; private set; }
+
+	public static void ShowText(string tooltipText)
+	{
+		text = string.IsNullOrEmpty(tooltipText) ? null : tooltipText;
+	}
+}
