@@ -46,11 +46,42 @@ public class UIProgressBar : UIWidgetContainer
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	public int numberOfSteps;
+	public Transform thumb;
+	/// <summary>Added to the thumb's place.</summary>
+	public Vector3 thumbOffset;
+	/// <summary>Measures the bar by its own widget instead of the foreground or background.</summary>
+	public bool UseSelfBounds;
 
+	[SerializeField]
+	protected UIWidget mFG;
+	[SerializeField]
+	protected UIWidget mBG;
 	[SerializeField]
 	protected float mValue = 1f;
 	[SerializeField]
 	protected FillDirection mFill = FillDirection.LeftToRight;
+
+	public UIWidget foregroundWidget
+	{
+		get { return mFG; }
+		set { mFG = value; }
+	}
+
+	public UIWidget backgroundWidget
+	{
+		get { return mBG; }
+		set { mBG = value; }
+	}
+
+	protected bool isHorizontal
+	{
+		get { return mFill == FillDirection.LeftToRight || mFill == FillDirection.RightToLeft; }
+	}
+
+	protected bool isInverted
+	{
+		get { return mFill == FillDirection.RightToLeft || mFill == FillDirection.TopToBottom; }
+	}
 
 	public FillDirection fillDirection
 	{
@@ -76,6 +107,7 @@ public class UIProgressBar : UIWidgetContainer
 				return;
 			}
 			mValue = clamped;
+			ForceUpdate();
 			if (current == null)
 			{
 				current = this;
@@ -105,14 +137,36 @@ public class UIProgressBar : UIWidgetContainer
 	protected void Start()
 	{
 		OnStart();
+		ForceUpdate();
 	}
 
 	protected virtual void OnStart()
 	{
 	}
 
+	/// <summary>Shows the value on the foreground: a filled sprite's fill amount, else its drawn region.</summary>
 	public virtual void ForceUpdate()
 	{
+		if (mFG == null)
+		{
+			return;
+		}
+		float shown = value;
+		var sprite = mFG as UISprite;
+		if (sprite != null && sprite.type == UISprite.Type.Filled)
+		{
+			sprite.fillDirection = isHorizontal ? UISprite.FillDirection.Horizontal : UISprite.FillDirection.Vertical;
+			sprite.invert = isInverted;
+			sprite.fillAmount = shown;
+		}
+		else if (isHorizontal)
+		{
+			mFG.drawRegion = isInverted ? new Vector4(1f - shown, 0f, 1f, 1f) : new Vector4(0f, 0f, shown, 1f);
+		}
+		else
+		{
+			mFG.drawRegion = isInverted ? new Vector4(0f, 1f - shown, 1f, 1f) : new Vector4(0f, 0f, 1f, shown);
+		}
 	}
 }
 

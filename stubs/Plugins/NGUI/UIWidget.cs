@@ -52,12 +52,12 @@ public abstract class UIRect : MonoBehaviour
 	{
 		get
 		{
-			UIRect parent = parentRect;
-			return parent != null ? alpha * parent.finalAlpha : alpha;
+			UIRect p = parent;
+			return p != null ? alpha * p.finalAlpha : alpha;
 		}
 	}
 
-	public UIRect parentRect
+	public UIRect parent
 	{
 		get
 		{
@@ -265,6 +265,27 @@ public class UIWidget : UIRect
 	{
 		get { return Vector4.zero; }
 		set { }
+	}
+
+	/// <summary>The edges in the parent's space: the position moved by the pivot.</summary>
+	public float left
+	{
+		get { return transform.localPosition.x - pivotOffset.x * mWidth; }
+	}
+
+	public float right
+	{
+		get { return left + mWidth; }
+	}
+
+	public float bottom
+	{
+		get { return transform.localPosition.y - pivotOffset.y * mHeight; }
+	}
+
+	public float top
+	{
+		get { return bottom + mHeight; }
 	}
 
 	public Vector2 localSize
