@@ -67,26 +67,18 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; } = 1280;
-		public static int height { get; private set; } = 720;
+		public static int width { get { return 1280; } }
+		public static int height { get { return 720; } }
 		public static float dpi { get { return 96f; } }
 		public static int sleepTimeout { get; set; } = -2;
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-
-		public static void SetResolution (int width, int height, bool fullscreen)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -123,12 +115,11 @@ namespace UnityEngine
 
 		public static void SetInt (string key, int value) { s_Values[key] = value; }
 		public static void SetString (string key, string value) { s_Values[key] = value; }
-		public static bool HasKey (string key) { return s_Values.ContainsKey (key); }
 		public static void DeleteKey (string key) { s_Values.Remove (key); }
 		public static void Save () { }
 	}
 
-	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+	enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
 	public static class Debug
 	{

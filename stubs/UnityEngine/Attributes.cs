@@ -15,8 +15,7 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		public AddComponentMenu (string menuName) { componentMenu = menuName; }
-		public string componentMenu { get; private set; }
+		public AddComponentMenu (string menuName) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
@@ -42,22 +41,19 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class TooltipAttribute : Attribute
 	{
-		public readonly string tooltip;
-		public TooltipAttribute (string tooltip) { this.tooltip = tooltip; }
+		public TooltipAttribute (string tooltip) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute
 	{
-		public readonly string menuItem;
-		public ContextMenu (string itemName) { menuItem = itemName; }
+		public ContextMenu (string itemName) { }
 	}
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute
 	{
-		public readonly float min, max;
-		public RangeAttribute (float min, float max) { this.min = min; this.max = max; }
+		public RangeAttribute (float min, float max) { }
 	}
 }
 
@@ -66,7 +62,6 @@ namespace UnityEngine.Serialization
 	[AttributeUsage (AttributeTargets.Field, AllowMultiple = true)]
 	public class FormerlySerializedAsAttribute : Attribute
 	{
-		public FormerlySerializedAsAttribute (string oldName) { this.oldName = oldName; }
-		public string oldName { get; private set; }
+		public FormerlySerializedAsAttribute (string oldName) { }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public static readonly float Epsilon = float.Epsilon;
@@ -27,7 +26,6 @@ namespace UnityEngine
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
 		public static float Floor (float f) { return (float)Math.Floor (f); }
-		public static float Ceil (float f) { return (float)Math.Ceiling (f); }
 		public static float Round (float f) { return (float)Math.Round (f); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
 		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
@@ -343,11 +341,6 @@ namespace UnityEngine
 		public Vector3 MultiplyPoint3x4 (Vector3 p)
 		{
 			return new Vector3 (m00 * p.x + m01 * p.y + m02 * p.z + m03, m10 * p.x + m11 * p.y + m12 * p.z + m13, m20 * p.x + m21 * p.y + m22 * p.z + m23);
-		}
-
-		public Vector3 MultiplyVector (Vector3 v)
-		{
-			return new Vector3 (m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
 		}
 	}
 

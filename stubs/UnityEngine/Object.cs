@@ -12,8 +12,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int s_NextInstanceID;
@@ -25,10 +23,6 @@ namespace UnityEngine
 			get { var c = this as Component; return c != null && c.m_GameObject != null ? c.m_GameObject.name : m_Name; }
 			set { var c = this as Component; if (c != null && c.m_GameObject != null) c.m_GameObject.name = value; else m_Name = value; }
 		}
-
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID () { return m_InstanceID; }
 
 		public override string ToString () { return string.Format ("{0} ({1})", name, GetType ().FullName); }
 		public override bool Equals (object other) { return other is Object ? this == (Object)other : other == null && !this; }
@@ -103,9 +97,8 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
 		public static Object FindObjectOfType (Type type) { return FindObjectsOfType (type).FirstOrDefault (); }
-		public static T[] FindObjectsOfType<T> () where T : Object { return FindObjectsOfType (typeof (T)).Cast<T> ().ToArray (); }
 
-		public static Object[] FindObjectsOfType (Type type)
+		internal static Object[] FindObjectsOfType (Type type)
 		{
 			var found = new List<Object> ();
 			foreach (var go in GameObject.s_SceneObjects.ToArray ()) {

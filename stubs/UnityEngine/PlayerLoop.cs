@@ -1,7 +1,7 @@
 // Stands in for the Unity engine: MonoBehaviour, coroutines, Invoke, Time and the player loop.
 //
 // The host drives the engine: call UnityEngine.PlayerLoop.RunFrame () once per frame (or RunFrame (deltaTime) for
-// a fixed step). Each frame advances Time (time, deltaTime, unscaledTime, frameCount, realtimeSinceStartup), then
+// a fixed step). Each frame advances Time (time, deltaTime, unscaledDeltaTime, frameCount; realtimeSinceStartup is the clock), then
 // runs, for the behaviours that are enabled and active in the hierarchy, in the order they were created:
 //   Start (once, before the behaviour's first Update; a Start returning IEnumerator runs as a coroutine),
 //   Update, due Invoke/InvokeRepeating calls, coroutines waiting on null / WaitForSeconds / a nested coroutine /
@@ -27,7 +27,7 @@ namespace UnityEngine
 		static readonly Stopwatch s_Clock = Stopwatch.StartNew ();
 		static double s_LastFrameAt;
 
-		public static bool InFrame { get; private set; }
+		internal static bool InFrame { get; private set; }
 
 		internal static float RealTime { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 
@@ -205,11 +205,6 @@ namespace UnityEngine
 			s_Invokes.RemoveAll (i => i.owner == owner && (method == null || i.method == method));
 		}
 
-		internal static bool IsInvoking (MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Any (i => i.owner == owner && (method == null || i.method == method));
-		}
-
 		static void RunInvokes ()
 		{
 			foreach (var i in s_Invokes.Where (i => i.at <= Time.time).ToList ()) {
@@ -232,8 +227,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Started;
-
-		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return PlayerLoop.Start (this, routine, null); }
 		public Coroutine StartCoroutine (string methodName) { return StartCoroutine (methodName, null); }
@@ -258,10 +251,6 @@ namespace UnityEngine
 		public void InvokeRepeating (string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke (this, methodName, time, repeatRate); }
 		public void CancelInvoke () { PlayerLoop.CancelInvokes (this, null); }
 		public void CancelInvoke (string methodName) { PlayerLoop.CancelInvokes (this, methodName); }
-		public bool IsInvoking () { return PlayerLoop.IsInvoking (this, null); }
-		public bool IsInvoking (string methodName) { return PlayerLoop.IsInvoking (this, methodName); }
-
-		public static void print (object message) { Debug.Log (message); }
 	}
 
 	public class YieldInstruction
@@ -305,17 +294,15 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; } = true;
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public static class Time
 	{
-		static float s_Time, s_UnscaledTime, s_DeltaTime, s_UnscaledDeltaTime;
+		static float s_Time, s_DeltaTime, s_UnscaledDeltaTime;
 		static int s_FrameCount;
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
-		public static float unscaledTime { get { return s_UnscaledTime; } }
 		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float realtimeSinceStartup { get { return PlayerLoop.RealTime; } }
@@ -326,7 +313,6 @@ namespace UnityEngine
 		{
 			s_FrameCount++;
 			s_UnscaledDeltaTime = dt;
-			s_UnscaledTime += dt;
 			s_DeltaTime = dt * timeScale;
 			s_Time += s_DeltaTime;
 		}

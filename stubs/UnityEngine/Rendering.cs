@@ -31,11 +31,10 @@ namespace UnityEngine
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
 
 		public static Sprite Create (Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot * rect.width, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : string.Empty };
+			return new Sprite { texture = texture, rect = rect, pivot = pivot * rect.width, name = texture != null ? texture.name : string.Empty };
 		}
 	}
 

@@ -74,7 +74,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		static Vector3 DivideScale (Vector3 v, Vector3 s)
 		{
@@ -193,26 +192,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public void DetachChildren ()
-		{
-			foreach (var child in m_Children.ToArray ())
-				child.SetParent (null);
-		}
-
-		public int GetSiblingIndex () { return m_Parent != null ? m_Parent.m_Children.IndexOf (this) : 0; }
-
-		public void SetSiblingIndex (int index)
-		{
-			if (m_Parent == null)
-				return;
-			var list = m_Parent.m_Children;
-			list.Remove (this);
-			list.Insert (Mathf.Clamp (index, 0, list.Count), this);
-		}
-
-		public void SetAsFirstSibling () { SetSiblingIndex (0); }
-		public void SetAsLastSibling () { SetSiblingIndex (int.MaxValue); }
-
 		public IEnumerator GetEnumerator () { return m_Children.ToArray ().GetEnumerator (); }
 
 		// Puts another transform (a RectTransform) in this one's place on the same object and in the hierarchy.
@@ -235,10 +214,7 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public Vector2 anchoredPosition { get; set; }
 		public Vector2 sizeDelta { get; set; }
-		public Vector2 anchorMin { get; set; }
-		public Vector2 anchorMax { get; set; }
 		public Vector2 pivot { get; set; } = new Vector2 (0.5f, 0.5f);
 
 		public Rect rect { get { return new Rect (-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
