@@ -15,7 +15,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int s_NextInstanceID;
-		readonly int m_InstanceID = ++s_NextInstanceID;
+		int m_InstanceID = ++s_NextInstanceID;
 		string m_Name = string.Empty;
 		internal bool m_Destroyed;
 
@@ -27,6 +27,13 @@ namespace UnityEngine
 		public override string ToString () { return string.Format ("{0} ({1})", name, GetType ().FullName); }
 		public override bool Equals (object other) { return other is Object ? this == (Object)other : other == null && !this; }
 		public override int GetHashCode () { return m_InstanceID; }
+
+		internal Object CloneObject ()
+		{
+			var copy = (Object)MemberwiseClone ();
+			copy.m_InstanceID = ++s_NextInstanceID;
+			return copy;
+		}
 
 		static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.m_Destroyed; }
 
@@ -534,8 +541,8 @@ namespace UnityEngine
 			var comp = original as Component;
 			var go = original as GameObject ?? (comp != null ? comp.gameObject : null);
 			if (go == null) {
-				var copy = (Object)Activator.CreateInstance (original.GetType (), true);
-				CopyFields (original, copy, new Dictionary<Object, Object> ());
+				// An asset (material, texture…): a copy of all its state; a material gets its own properties.
+				var copy = original is Material ? new Material ((Material)original) : original.CloneObject ();
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}

@@ -78,6 +78,7 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			name = source.name;
+			m_RenderQueue = source.m_RenderQueue;
 			CopyPropertiesFromMaterial (source);
 		}
 
