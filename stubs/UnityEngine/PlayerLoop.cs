@@ -1,8 +1,8 @@
 // Stands in for the Unity engine: MonoBehaviour, coroutines, Invoke, Time and the player loop.
 //
 // The host drives the engine: call UnityEngine.PlayerLoop.RunFrame () once per frame (or RunFrame (deltaTime) for
-// a fixed step). Each frame advances Time (time, deltaTime, unscaledDeltaTime, frameCount; realtimeSinceStartup is the clock), then
-// runs, for the behaviours that are enabled and active in the hierarchy, in the order they were created:
+// a fixed step). Each frame advances Time (time, deltaTime, unscaledDeltaTime, frameCount; realtimeSinceStartup
+// is the wall clock), then runs, for the behaviours enabled and active in the hierarchy, in creation order:
 //   Start (once, before the behaviour's first Update; a Start returning IEnumerator runs as a coroutine),
 //   Update, due Invoke/InvokeRepeating calls, coroutines waiting on null / WaitForSeconds / a nested coroutine /
 //   a CustomYieldInstruction / an AsyncOperation, LateUpdate, coroutines waiting on WaitForEndOfFrame,
