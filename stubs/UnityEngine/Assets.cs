@@ -1,7 +1,7 @@
-// Stands in for the Unity engine: Resources, TextAsset, WWW and Caching. There are no prefabs, scenes or art
-// here: Resources.Load returns a blank placeholder of the asked type (a GameObject or component on a GameObject
-// that stays out of the scene until it is instantiated, an empty texture…), or null for an abstract type.
-// There is no network: WWW reads file:// addresses and plain paths from disk (the query string is ignored)
+// Stands in for the Unity engine: Resources, TextAsset, WWW, AssetBundle and Caching. There are no prefabs,
+// scenes or art here: Resources.Load returns a blank placeholder of the asked type (a GameObject or component on
+// a GameObject that stays out of the scene until it is instantiated, an empty texture…), or null for an abstract
+// type. There is no network: WWW reads file:// addresses and plain paths from disk (the query string is ignored)
 // and reports an error for any other address.
 using System;
 using System.IO;
@@ -92,6 +92,23 @@ namespace UnityEngine
 		public override bool keepWaiting { get { return false; } }
 
 		public void Dispose () { }
+	}
+
+	// A bundle file read from disk holds no loadable assets here (there is no asset format to read).
+	public class AssetBundle : Object
+	{
+		public Object mainAsset { get { return null; } }
+
+		public static AssetBundle LoadFromFile (string path) { return File.Exists (path) ? new AssetBundle { name = Path.GetFileName (path) } : null; }
+
+		public AssetBundleRequest LoadAllAssetsAsync (Type type) { return new AssetBundleRequest { allAssets = (Object[])Array.CreateInstance (type, 0) }; }
+
+		public void Unload (bool unloadAllLoadedObjects) { Destroy (this); }
+	}
+
+	public class AssetBundleRequest : AsyncOperation
+	{
+		public Object[] allAssets { get; internal set; }
 	}
 
 	public static class Caching
