@@ -1,0 +1,61 @@
+namespace Braredex.Vikings.Server.API.Dictionary
+{
+	/// <summary>
+	/// What an effect of the dictionary changes (read from "bonusType"). Values are positional, so add
+	/// new entries at the end.
+	/// </summary>
+	public enum EffectBonusType
+	{
+		Undefined = 0,
+		Offense,
+		Defense,
+		Health,
+		Offense_Reduce,
+		Defense_Reduce,
+		Health_Reduce,
+		Attack,
+		TroopOffense,
+		TroopDefense,
+		TroopHealth,
+		EnemyTroopOffense,
+		EnemyTroopDefense,
+		EnemyTroopHealth,
+		UnitAttack,
+		UnitDefence,
+		UnitHealth,
+		Production,
+		MiningAmount,
+		ResearchTime,
+		CostResearch,
+		BuildingTime,
+		BuildingSpeed,
+		BuildingCost,
+		SpeedTraining,
+		CostTraining,
+		CapacityTraining,
+		UnitsTrainingSpeedUp,
+		UnitTrainCountIncreaseps,
+		UnitTrainTimeLesserps,
+		NumberOfWarriors,
+		NumberOfWarriorsMarch,
+		MarchSpeed,
+		MarchCapacity,
+		HospitalCapacity,
+		InfirmaryCapacity,
+		TroopHealingSpeed,
+		CaravanDeliveryTimeReduction,
+		CaravansCapacityIncrease,
+		OpenSlots,
+		Mana,
+		ManaRecovery,
+		ManaReduction,
+		EnergyRestorationSpeedModifier,
+		CounselorSpellPowerBoost,
+		Experience,
+		HeroXpBonus,
+		AttackSeries,
+		HeroAttack,
+		HeroDefense,
+		PveDmgToMobModifier
+	}
+}
