@@ -8,6 +8,7 @@ using DictionaryInfo;
 using EZData;
 
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// One socket tile on an armour piece. It shows the stone, its class and whether the slot is

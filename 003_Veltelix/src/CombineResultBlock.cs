@@ -1,6 +1,7 @@
 using Data;
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class CombineResultBlock : DynamicControl
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Object = UnityEngine.Object;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class FragmentElementsBlock : DynamicControl
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Progress panel for one running gem combination: shows the result stone, its class, remaining

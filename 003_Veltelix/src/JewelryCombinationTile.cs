@@ -1,4 +1,5 @@
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// One slot in the combination grid; red tiles mark a slot the player cannot fill.

@@ -1,4 +1,5 @@
 using Data;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Tab content that routes combination events to the info block's states and reports the craft

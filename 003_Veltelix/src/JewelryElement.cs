@@ -1,4 +1,5 @@
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// A selectable tile for one stone of one class, with its owned count and name.

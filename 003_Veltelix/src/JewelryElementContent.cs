@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Lightweight placeholder in the grid that keeps a tile's data and creates the heavy
 /// JewelryElement only while visible.

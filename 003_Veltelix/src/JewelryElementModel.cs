@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Data for one grid entry: a stone, its class and the owned count.
 /// </summary>

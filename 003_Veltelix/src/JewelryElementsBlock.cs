@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Scrollable grid of all owned stones by class, or a warning when the player has none; it rebuilds

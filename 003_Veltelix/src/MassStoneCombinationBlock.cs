@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Data;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Bulk combine panel: every 4 stones of one class make 1 stone of the next class, paid for with

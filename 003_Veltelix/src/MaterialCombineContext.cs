@@ -1,6 +1,7 @@
 using EZData;
 using System.Collections.Generic;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 
 public class MaterialCombineContext : Context

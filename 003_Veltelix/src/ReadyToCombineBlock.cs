@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class ReadyToCombineBlock : DynamicControl
 {

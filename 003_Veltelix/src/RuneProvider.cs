@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Rune implementation of the stone provider: routes every call to the rune events, rune

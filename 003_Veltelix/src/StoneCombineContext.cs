@@ -2,6 +2,7 @@ using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Binding context for a single stone entry, which shows its icon, name, class colour and class

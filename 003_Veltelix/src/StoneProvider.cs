@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Поставщик данных о разных видах камней (видов камней)

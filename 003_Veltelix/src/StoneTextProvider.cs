@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Gem texts. There is no research requirement for gems, so NeedResearchForCombine returns an empty

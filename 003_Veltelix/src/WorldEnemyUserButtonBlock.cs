@@ -5,6 +5,7 @@ using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using Assets.Core.Scripts.Helpers.AllianceCity;
 using UnityEngine;
+using Braredex.Vikings.Server.API;
 
 /// <summary>
 /// Button panel for another player's city, phantom city or resource site. The left, right and

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using SimpleJson;
 using System;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Data
 {

@@ -1,6 +1,7 @@
 using Braredex.Vikings.Server.API;
 using SimpleJson;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Data
 {

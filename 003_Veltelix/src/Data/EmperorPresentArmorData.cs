@@ -1,5 +1,6 @@
 using SimpleJson;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Data {
     /// <summary>

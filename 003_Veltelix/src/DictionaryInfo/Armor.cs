@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
+using Braredex.Vikings.Server.API.Effects;
 
 namespace DictionaryInfo
 {

@@ -1,4 +1,5 @@
 using SimpleJson;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace DictionaryInfo
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using SimpleJson;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 
 namespace Server

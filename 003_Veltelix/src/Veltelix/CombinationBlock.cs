@@ -1,4 +1,5 @@
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix {
 public class CombinationBlock : global::CombinationBlock

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Data;
+using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 {

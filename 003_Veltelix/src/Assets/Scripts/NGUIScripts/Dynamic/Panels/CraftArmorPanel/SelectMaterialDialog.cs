@@ -5,6 +5,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 	using System;
 	using System.Collections.Generic;
 	using UnityEngine;
+	using Braredex.Vikings.Server.API.Dictionary;
 
 	/// <summary>
 	/// SelectMaterialDialog class.
