@@ -10,6 +10,24 @@ namespace Braredex.Vikings.Server.API
 		Rang4,
 		Rang3,
 		Rang2,
-		Rang1
+		Rang1,
+		// Names the client uses that the list lacked; added after the existing values.
+		Administrator,
+		Chief,
+		ChiefAlliance,
+		CombatCouncilMember,
+		ConfidentialCouncilMember,
+		Deputy,
+		DeputyLeader,
+		Founder,
+		FoundingPartner,
+		Member,
+		NewRecruit,
+		Officer,
+		Vice,
+		ViceChiefAlliance,
+		ViceLeader,
+		LEADER = Leader,
+		none = Undefined
 	}
 }

@@ -8,6 +8,10 @@ namespace Braredex.Vikings.Server.API
 		Undefined,
 		Opened,
 		Closed,
-		Private
+		Private,
+		// Names the client uses that the list lacked; added after the existing values.
+		ByInvitation,
+		FreeEntry,
+		Open
 	}
 }

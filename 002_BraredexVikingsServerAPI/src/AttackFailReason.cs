@@ -14,6 +14,10 @@ namespace Braredex.Vikings.Server.API
 		NonAgressionPactWonder,
 		NotInAlliance,
 		AttackOtherKingdomFail,
-		LocationExpired
+		LocationExpired,
+		// Names the client uses that the list lacked; added after the existing values.
+		AllianceRestrictionAttackDeclaredOnlyForAllianceMember,
+		FriendlyFireIsRestrictedCannotAttackFriends,
+		TargetIsOwnPlayersBuilding
 	}
 }

@@ -7,6 +7,14 @@ namespace Braredex.Vikings.Server.API
 	{
 		Undefined,
 		Won,
-		Lost
+		Lost,
+		// Names the client uses that the list lacked; added after the existing values.
+		Attacker,
+		AttackerWin,
+		Defeat,
+		Defense,
+		Success,
+		Victory,
+		Win
 	}
 }

@@ -9,6 +9,14 @@ namespace Braredex.Vikings.Server.API
 		Alliance,
 		Custom,
 		AllianceLeaders,
-		KingdomBattleChat
+		KingdomBattleChat,
+		// Names the client uses that the list lacked; added after the existing values.
+		Common = 6,
+		Competition = 7,
+		CompetitionAlliance = 8,
+		EnemyKingdom = 9,
+		ThroneBattle = 10,
+		ThroneBattleKingdom = 11,
+		ThroneBattleNotSubscribed = 12
 	}
 }

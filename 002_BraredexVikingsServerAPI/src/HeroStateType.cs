@@ -7,6 +7,10 @@ namespace Braredex.Vikings.Server.API
 	{
 		Undefined,
 		Free,
-		Attack
+		Attack,
+		// Names the client uses that the list lacked; added after the existing values.
+		Garrisoned,
+		Idle,
+		INTHEWAR
 	}
 }

@@ -8,6 +8,11 @@ namespace Braredex.Vikings.Server.API
 		Undefined,
 		Battle,
 		Private,
-		System
+		System,
+		// Names the client uses that the list lacked; added after the existing values.
+		LetterInbox,
+		LetterTrash,
+		Reports,
+		Null = Undefined
 	}
 }

@@ -12,6 +12,30 @@ namespace Braredex.Vikings.Server.API
 		BattleAttack,
 		BattleDefence,
 		CooperativeBattleAttack,
-		CooperativeBattleDefence
+		CooperativeBattleDefence,
+		// Names the client uses that the list lacked; added after the existing values.
+		ALLIANCE_CASTLE_BATTLE_FOR_CASTLE_MAIL,
+		AllianceAccepted,
+		AllianceApply,
+		AllianceAttackerWarResult,
+		AllianceAttackReceived,
+		AllianceAttackTaken,
+		AllianceBattleDraw,
+		AllianceBattleWin,
+		AllianceDefencerWarResult,
+		AllianceDefenceSummary,
+		AllianceDefenceWarResult,
+		AllianceFortressAttackReceived,
+		AllianceFortressAttackTaken,
+		AllianceHelpBattleLose,
+		AllianceHelpBattleWin,
+		AllianceInvintation,
+		AllianceInvite,
+		AlliancePowerSucceed,
+		AllianceRequest,
+		AllianceWarResult,
+		RequestToAlliance,
+		WAR_DEFEND_MAIL,
+		WAR_DESTROY_MAIL
 	}
 }

@@ -16,6 +16,16 @@ namespace Braredex.Vikings.Server.API.Dictionary
         MetalConversion,
         SilverConversion,
         College,
-        Cannon
+        Cannon,
+        // Names the client uses that the list lacked; added after the existing values.
+        AllianceCollege,
+        CityCouncil,
+        ClanStorage,
+        Embassy,
+        GeneralResourceSellBuilding,
+        Hall,
+        MarketPlace,
+        TribalTemple,
+        None = Undefined
     }
 }

@@ -9,6 +9,17 @@ namespace Braredex.Vikings.Server.API.Dictionary
     {
         Undefined,
         Building,
-        Constructed
+        Constructed,
+        // Names the client uses that the list lacked; added after the existing values.
+        Approved,
+        Blocked,
+        Construction,
+        Destroyed,
+        Enabled,
+        FullStrenth,
+        InConstruction,
+        NotBuild,
+        Valid,
+        Work
     }
 }

@@ -10,6 +10,12 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Undefined,
         Add,
         Update,
-        Delete
+        Delete,
+        // Names the client uses that the list lacked; added after the existing values.
+        Cancel,
+        Complete,
+        Reconstruct,
+        Start,
+        Upgrade
     }
 }

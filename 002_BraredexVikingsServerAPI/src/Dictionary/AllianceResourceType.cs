@@ -13,6 +13,17 @@ namespace Braredex.Vikings.Server.API.Dictionary
         StoneExt,
         MetalExt,
         FoodExt,
-        SilverExt
+        SilverExt,
+        // Names the client uses that the list lacked; added after the existing values.
+        AllianceGem,
+        Beer,
+        Food,
+        Grain,
+        Iron,
+        None,
+        Population,
+        Silver,
+        Stone,
+        Wood
     }
 }

@@ -9,6 +9,16 @@ namespace Braredex.Vikings.Server.API.Dictionary
     public enum ArmorCategory: int
     {
         Usual,
-        Monster
+        Monster,
+        // Names the client uses that the list lacked; added after the existing values.
+        CouncilorArmor,
+        CounselorArmor,
+        FromCraft,
+        InvadersLair,
+        Relic,
+        Shaman,
+        Special,
+        SpecialOpened,
+        Tournament
     }
 }

@@ -18,6 +18,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
         AllianceLeave,
         AssaultCancel,
         AssaultLost,
-        KingdomBattleFinished
+        KingdomBattleFinished,
+        // Names the client uses that the list lacked; added after the existing values.
+        FriendlyFireIsRestrictedCannotAssaultFriends,
+        TargetIsOwnPlayersBuilding,
+        UnexpectedCompetitionComplete
     }
 }

@@ -9,6 +9,13 @@ namespace Braredex.Vikings.Server.API.Dictionary
     {
         Undefined,
         Joining,
-        Attack
+        Attack,
+        // Names the client uses that the list lacked; added after the existing values.
+        Announced,
+        Closed,
+        Golden,
+        Over,
+        Running,
+        Started
     }
 }

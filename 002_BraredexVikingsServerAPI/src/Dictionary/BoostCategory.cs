@@ -12,6 +12,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Vip,
         Dignity,
         CitySkin,
-        AllianceCity
+        AllianceCity,
+        // Names the client uses that the list lacked; added after the existing values.
+        Item,
+        Skined,
+        Undiscovered
     }
 }

@@ -127,6 +127,38 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         [Description("максимальное число записей истории альянсового города")]
         AllianceCityHistoryMaxCount = 59,
         [Description("кол-во итемов для выстрела клан пушкой")]
-        CannonShotItemsQuantity = 60
+        CannonShotItemsQuantity = 60,
+        // Names the client uses that the list lacked; added after the existing values.
+        AllianceCapitalMapRadius = 61,
+        BATTLEGROUND_CASTLE_LEVEL = 62,
+        ClanCreationMinGold = 63,
+        COUNSELOR_SPELL_POWER_MAX = 64,
+        CounselorMarchSpeed = 65,
+        CounselorSpellPowerCapacity = 66,
+        ELDER_TELEPORT_COOLDOWN_DAYS = 67,
+        ELDER_TELEPORT_FOOD_RESOURCE_LIMIT = 68,
+        ELDER_TELEPORT_KINGDOM_CITY_LIMIT = 69,
+        ELDER_TELEPORT_METAL_RESOURCE_LIMIT = 70,
+        ELDER_TELEPORT_MIN_CASTLE_LVL = 71,
+        ELDER_TELEPORT_SILVER_RESOURCE_LIMIT = 72,
+        ELDER_TELEPORT_STONE_RESOURCE_LIMIT = 73,
+        ELDER_TELEPORT_WOOD_RESOURCE_LIMIT = 74,
+        FacebookConnectBonus = 75,
+        KingdomCompetitionLateAttackAllowLevel = 76,
+        MassiveBuyMaxPrice = 77,
+        MaxDefendersCountForPhantomAttack = 78,
+        MaximumDefensiveUnits = 79,
+        MaximumNumberofJarlsInKingdom = 80,
+        MaximumPriceUnitsExtensionSpeedupStampA = 81,
+        MaxKingdomBattleCityLevel = 82,
+        MaxMarches = 83,
+        MaxMarchesPerAssault = 84,
+        MaxPlacesPerKingdom = 85,
+        MaxSpellPower = 86,
+        MinCastleLevelTeleport = 87,
+        MinCityLevelForAttacksValue = 88,
+        ReinforceCapAtWonderKingdom = 89,
+        StrongholdMinLevelForTeleport = 90,
+        WonderMaxReinforcesCount = 91
     }
 }

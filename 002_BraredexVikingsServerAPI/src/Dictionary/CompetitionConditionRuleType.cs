@@ -7,6 +7,10 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         /// </summary>
         OwnKingdom = 1,
 		OtherKingdom = 2,
-		AnyKingdom = 3
+		AnyKingdom = 3,
+		// Names the client uses that the list lacked; added after the existing values.
+		Base = 4,
+		Extra = 5,
+		Main = 6
 	}
 }

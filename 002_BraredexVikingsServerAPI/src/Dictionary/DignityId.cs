@@ -23,6 +23,9 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Dignity13 = 13,
         Dignity14 = 14,
         Dignity15 = 15,
-        Dignity16 = 16
+        Dignity16 = 16,
+        // Names the client uses that the list lacked; added after the existing values.
+        NoDignity = 17,
+        None = Undefined
     }
 }

@@ -9,6 +9,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Undefined = 0,
         Free = 1,
         NotFree = 2,
-        NotApplicable = 3
+        NotApplicable = 3,
+        // Names the client uses that the list lacked; added after the existing values.
+        Issued = 4
     }
 }

@@ -6,6 +6,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Economy = 0,
         Boost = 1,
         Military = 2,
-        Monstr = 3
+        Monstr = 3,
+        // Names the client uses that the list lacked; added after the existing values.
+        MonstersSkill = 4
     }
 }

@@ -9,6 +9,15 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Undefined = 0,
         NotSell = 1,
         Shop = 2,
-        Alliance = 3
+        Alliance = 3,
+        // Names the client uses that the list lacked; added after the existing values.
+        Collected = 4,
+        Competitive = 5,
+        Deprecated = 6,
+        Favorite = 7,
+        NotAround = 8,
+        PerAccount = 9,
+        RegularOnly = 10,
+        Special = 11
     }
 }

@@ -9,5 +9,15 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         SpeedUp = 3,
         Battle = 4,
         Treasure = 5,
+        // Names the client uses that the list lacked; added after the existing values.
+        Boost = 6,
+        Boosters = 7,
+        BuilderBoost = 8,
+        Common = 9,
+        Laboratory = 10,
+        PaidItems = 11,
+        WorldMapActionItems = 12,
+        None = Undefined,
+        Unknown = Undefined
     }
 }

@@ -5,6 +5,25 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         /// </summary>
         Undefined = 0,
         Resources = 1,
-        Money = 2
+        Money = 2,
+        // Names the client uses that the list lacked; added after the existing values.
+        Buy = 3,
+        ByMoney = 4,
+        ByRes = 5,
+        Combine = 6,
+        Donate = 7,
+        Fragments = 8,
+        Free = 9,
+        ImproveFinish = 10,
+        Item = 11,
+        Real = 12,
+        Resource = 13,
+        SilverMoney = 14,
+        SmartTick = 15,
+        Special = 16,
+        Standard = 17,
+        Vip = 18,
+        Virtual = 19,
+        None = Undefined
     }
 }

@@ -11,6 +11,9 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Material = 4,
         Jewelry = 5,
         LoyaltyPoint = 6,
-        AllianceResource = 7
+        AllianceResource = 7,
+        // Names the client uses that the list lacked; added after the existing values.
+        Resources = 8,
+        UserItem = 9
     }
 }

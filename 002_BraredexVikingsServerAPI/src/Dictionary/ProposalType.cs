@@ -9,6 +9,11 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Package = 2,
         Special = 3,
         Trigger = 4,
-        EventOffer = 5
+        EventOffer = 5,
+        // Names the client uses that the list lacked; added after the existing values.
+        RegularOffer = 6,
+        StaticOffer = 7,
+        TimeLimitedOffer = 8,
+        TriggerOffer = 9
     }
 }

@@ -11,6 +11,9 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Forces = 2,
         Study = 3,
         Spy = 4,
-        Monstr = 5
+        Monstr = 5,
+        // Names the client uses that the list lacked; added after the existing values.
+        Combat = 6,
+        Race = 7
     }
 }

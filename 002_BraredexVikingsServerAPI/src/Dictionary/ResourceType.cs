@@ -12,6 +12,28 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Stone = 2,
         Metal = 3,
         Food = 4,
-        Silver = 5
+        Silver = 5,
+        // Names the client uses that the list lacked; added after the existing values.
+        Beer = 6,
+        Gold = 7,
+        Grain = 8,
+        Material = 9,
+        Money = 10,
+        Population = 11,
+        Rubies = 12,
+        Slive = 13,
+        Tax = 14,
+        Valor = 15,
+        FOOD = Food,
+        Iron = Metal,
+        Lumber = Wood,
+        METAL = Metal,
+        None = Undefined,
+        NotDefined = Undefined,
+        ResourceTypeNotDefined = Undefined,
+        SILVER = Silver,
+        STONE = Stone,
+        Unknown = Undefined,
+        WOOD = Wood
     }
 }

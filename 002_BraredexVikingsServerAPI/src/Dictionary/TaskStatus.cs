@@ -27,6 +27,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
 		/// <summary>
 		/// Closed.
 		/// </summary>
-		Closed = 4
+		Closed = 4,
+		// Names the client uses that the list lacked; added after the existing values.
+		Finished = 5
 	}
 }

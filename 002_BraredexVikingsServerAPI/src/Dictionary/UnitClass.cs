@@ -10,6 +10,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
         /// </summary>
         Undefined = 0,
         Attack = 1,
-        Spy = 2
+        Spy = 2,
+        // Names the client uses that the list lacked; added after the existing values.
+        Infantry = 3,
+        Military = 4,
+        Recon = 5
     }
 }

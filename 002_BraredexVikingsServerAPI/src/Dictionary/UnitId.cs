@@ -37,6 +37,18 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Assassin5,
         Catapult5,
         Spy5,
+        // Names the client uses that the list lacked; added after the existing values.
+        Paladin_1 = 31,
+        Spearman_1 = 32,
+        Archer_1 = Archer1,
+        Cavalry_1 = Cavalry1,
+        Default = Undefined,
+        Empty = Undefined,
+        Infantry_1 = Warrior1,
+        Invalid = Undefined,
+        None = Undefined,
+        Scout_1 = Spy1,
+        Unknown = Undefined
     }
 
     /// <summary>
@@ -50,6 +62,15 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Tier3,
         Tier4,
         Tier5,
+        // Names the client uses that the list lacked; added after the existing values.
+        Tier6 = 6,
+        Advanced = Tier2,
+        Basic = Tier1,
+        Champion = Tier4,
+        Elite = Tier3,
+        Legend = Tier5,
+        None = Undefined,
+        T6 = Tier6
     }
 
     public enum UnitType
@@ -61,6 +82,26 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Killer,
         Siege,
         Scout,
+        // Names the client uses that the list lacked; added after the existing values.
+        Paladin = 7,
+        Spearman = 8,
+        Transport = 9,
+        Archer = Range,
+        CavalryTroops = Cavalry,
+        Empty = Undefined,
+        Infantry = Melee,
+        Invalidated = Undefined,
+        KillerTroops = Killer,
+        Machine = Siege,
+        MeleeInfantry = Melee,
+        MeleeTroops = Melee,
+        None = Undefined,
+        RangedTroops = Range,
+        Ranger = Range,
+        ScoutTroops = Scout,
+        SiegeTroops = Siege,
+        Spy = Scout,
+        Spyware = Scout
     }
 
     public enum VipState
@@ -79,7 +120,25 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Free,
         Competition,
         NonAggression,
-        Captured
+        Captured,
+        // Names the client uses that the list lacked; added after the existing values.
+        AllianceWar = 5,
+        AllianceWarDeclared = 6,
+        Blocked = 7,
+        CapturedAfterCooldown = 8,
+        CapturedBeforeCooldown = 9,
+        CapturedByAlliance = 10,
+        Capturing = 11,
+        ExactlyDefended = 12,
+        Inactive = 13,
+        NotCaptured = 14,
+        Occupied = 15,
+        Protected = 16,
+        Seige = 17,
+        Siege = 18,
+        UnderConstruction = 19,
+        UnderProtection = 20,
+        Unlooted = 21
     }
 
 }
