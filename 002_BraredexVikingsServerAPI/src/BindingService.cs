@@ -8,6 +8,9 @@ namespace Braredex.Vikings.Server.API
 		Facebook = 1,
 		GameCenter,
 		GooglePlayGames,
-		BraredexPortal
+		BraredexPortal,
+		// Names the client uses that the list lacked; added after the existing values.
+		FacebookFriends = Facebook,
+		PlayGames = GooglePlayGames
 	}
 }
