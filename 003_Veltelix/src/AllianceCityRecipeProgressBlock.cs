@@ -82,7 +82,7 @@ public class AllianceCityRecipeProgressBlock : ProgressBlock
         CoreBase.Game.AllianceManager.AllianceChanged -= AllianceChangedHandler;
     }
 
-    private void AllianceChangedHandler(Braredex.Vikings.Server.API.UpdateTypes updateTypes)
+    private void AllianceChangedHandler(UpdateTypes updateTypes)
     {
         if (!IsCreated) return;
         UpdateCancelButton();

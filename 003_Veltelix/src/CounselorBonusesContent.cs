@@ -1,5 +1,4 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle;
-using Braredex.Vikings.Server.API.UpdateTypes;
 using Data = Braredex.Vikings.Server.API.Data;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Server.API.UpdateTypes;
 using Data = Braredex.Vikings.Server.API.Data;
 
 /// <summary>

@@ -39,11 +39,11 @@ public class CounselorManager : BaseManager
 	public event EmptyHandler CounselorsListChanged;
 
 	public event ParameterHandler<CounselorData> CounselorActivatedChanged;
-	public event Braredex.Alexander.Game.Parameter2Handler<UpdateTypes, CounselorData> CounselorChanged;
+	public event Parameter2Handler<UpdateTypes, CounselorData> CounselorChanged;
 	public event ParameterHandler<Braredex.Vikings.Server.API.Counselor.CounselorStateType> ActiveCounselorStateChanged;
 
-	public event Braredex.Alexander.Game.Parameter2Handler<CounselorData, int> CounselorLevelChanged;
-	public event Braredex.Alexander.Game.Parameter2Handler<CounselorData, Braredex.Vikings.Server.API.Counselor.CounselorQuality> CounselorQualityChanged;
+	public event Parameter2Handler<CounselorData, int> CounselorLevelChanged;
+	public event Parameter2Handler<CounselorData, Braredex.Vikings.Server.API.Counselor.CounselorQuality> CounselorQualityChanged;
 	public event ParameterHandler<CounselorData> CounselorXpChanged;
 	public event ParameterHandler<CounselorData> CounselorSpellPowerChanged;
 	public event ParameterHandler<CounselorData> CounselorArmorChanged;

@@ -1,5 +1,4 @@
 using Data;
-using Braredex.Alexander.Game;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using System;
@@ -30,10 +29,10 @@ public class CraftManager : BaseManager
 	#region Events
 	public event EmptyHandler MaterialChanged;
 	public event EmptyHandler JewelChanged;
-	public event Braredex.Alexander.Game.Parameter3Handler<StoneData, MaterialClassType, int> JewelAdded;
+	public event Parameter3Handler<StoneData, MaterialClassType, int> JewelAdded;
 	public event ParameterHandler<StoneData> JewelRemoved;
 	public event EmptyHandler RuneChanged;
-	public event Braredex.Alexander.Game.Parameter3Handler<StoneData, MaterialClassType, int> RuneAdded;
+	public event Parameter3Handler<StoneData, MaterialClassType, int> RuneAdded;
 	public event ParameterHandler<StoneData> RuneRemoved;
 	public event ParameterHandler<List<int>> RuneFragmentChanged;
 	public event UpdateHandler<string> CraftChanged;
@@ -205,7 +204,7 @@ public class CraftManager : BaseManager
 		StoneChangedHandler(type, data, User.Runes, RuneAdded, RuneRemoved, RuneChanged);
 	}
 
-	void StoneChangedHandler<T>(UpdateTypes type, StoneEventData<T> data, Dictionary<int, T> col, Braredex.Alexander.Game.Parameter3Handler<StoneData, MaterialClassType, int> added, ParameterHandler<StoneData> removed, EmptyHandler changed)
+	void StoneChangedHandler<T>(UpdateTypes type, StoneEventData<T> data, Dictionary<int, T> col, Parameter3Handler<StoneData, MaterialClassType, int> added, ParameterHandler<StoneData> removed, EmptyHandler changed)
 		where T : StoneData
 	{
         if (CoreBase.Game.IsFast)

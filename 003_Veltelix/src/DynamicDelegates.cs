@@ -1,4 +1,8 @@
 public delegate void EmptyHandler();
+public delegate void ParameterHandler<T>(T arg);
+public delegate void Parameter2Handler<T1, T2>(T1 arg1, T2 arg2);
+public delegate void Parameter3Handler<T1, T2, T3>(T1 arg1, T2 arg2, T3 arg3);
+public delegate void UpdateHandler<T>(UpdateTypes type, T data);
 
 /// <summary>
 /// Each flag holds one teleport condition on its own, so a screen can show every unmet condition

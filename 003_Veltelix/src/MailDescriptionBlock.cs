@@ -50,7 +50,7 @@ public class MailDescriptionBlock : DynamicControl
     /// Measured on each read because the label heights change with their text; messageHeight must
     /// be set before base.PreferableSize is computed.
     /// </summary>
-    public override Data.Point PreferableSize
+    public override Point PreferableSize
     {
 	    get
 	    {

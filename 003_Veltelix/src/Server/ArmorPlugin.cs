@@ -1,5 +1,4 @@
 using Server;
-using UpdateHandler = CoreBase.UpdateHandler;
 
 namespace Server
 {
