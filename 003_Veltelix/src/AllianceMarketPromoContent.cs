@@ -1,4 +1,3 @@
-using Ngui.gui;
 using UnityEngine;
 
 /// <summary>

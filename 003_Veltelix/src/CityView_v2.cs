@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using Data;
 using DictionaryInfo;
-using Helpers;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Cytadela.Common.Localization;
 using CoreBase;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -169,7 +168,7 @@ public class JewelElementClassBlock : DynamicControl
   protected override void CreateControls()
   {
     base.CreateControls();
-    InStockCount = Cytadela.Helper.FormatNumberWithSeparator(_count, ",", false);
+    InStockCount = Helper.FormatNumberWithSeparator(_count, ",", false);
     // The prefab is drawn at half scale here; a change of prefab size needs this factor changed
     // with it.
     Instance.transform.localScale = new Vector3(1 / 2f, 1 / 2f, 1f);

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Cytadela.Common.Localization;
-using Cytadela.Extensions;
 using CoreBase;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -287,7 +285,7 @@ public class JewelryStashContent : VerticalDynamicContent
     }
 
     // The rebuild runs one frame later under the key "resetStone".
-    Cytadela.Helper.Wait1Frame(delegate { ResetStone(); }, "resetStone");
+    Helper.Wait1Frame(delegate { ResetStone(); }, "resetStone");
   }
 
   protected virtual void ClickedHandler(Data.StoneData stoneData, MaterialClassType classType, int count)

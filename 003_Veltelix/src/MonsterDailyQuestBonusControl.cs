@@ -1,7 +1,6 @@
 using CoreBase;
 using Data;
 using UnityEngine;
-using Helper = Helpers.Helper;
 
 using EZData;
 
@@ -102,7 +101,7 @@ public class MonsterDailyQuestBonusControl : DynamicControl
         // The icon is optional. An empty IconUrl leaves ItemIcon unset and no request is made.
         if (_competitionData.IconUrl.Length > 0)
         {
-            Helpers.Helper.LoadWebTexture(_competitionData.IconUrl, ItemIconProperty, null, this, true);
+            Helper.LoadWebTexture(_competitionData.IconUrl, ItemIconProperty, null, this, true);
         }
     }
 

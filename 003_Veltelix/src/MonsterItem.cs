@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DictionaryInfo;
 using Data;
-using Helpers;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;

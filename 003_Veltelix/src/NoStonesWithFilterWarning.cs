@@ -1,4 +1,3 @@
-using Cytadela.Common.Localization;
 
 /// <summary>
 /// Shown when the player has stones but the rune filter matches none of them; it reuses the layout

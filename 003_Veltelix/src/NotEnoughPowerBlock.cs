@@ -3,7 +3,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
 using CoreBase;
-using Helpers;
 using Language;
 using EZData;
 using DictionaryInfo;

@@ -5,7 +5,6 @@ using Data;
 
 using DictionaryInfo;
 
-using Ngui.gui;
 
 using Braredex.Vikings.Server.API.Dictionary;
 

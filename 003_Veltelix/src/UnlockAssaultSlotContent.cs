@@ -1,5 +1,4 @@
 using EZData;
-using Ngui;
 using Braredex.Vikings.Client;
 using UnityEngine;
 

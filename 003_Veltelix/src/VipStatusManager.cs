@@ -2,7 +2,6 @@ using System.Collections;
 
 using Data;
 
-using Ngui.gui;
 
 
 public class VipStatusManager : BaseManager

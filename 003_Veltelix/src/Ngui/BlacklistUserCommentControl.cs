@@ -1,7 +1,5 @@
 using EZData;
 using Braredex.Vikings.Client;
-namespace Ngui
-{
     /// <summary>
     /// Edits the note attached to a blacklisted user or a contact, depending on the "type" panel
     /// data.
@@ -140,4 +138,3 @@ namespace Ngui
         }
     }
 
-}

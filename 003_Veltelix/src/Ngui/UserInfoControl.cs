@@ -4,8 +4,6 @@ using EZData;
 using Braredex.Vikings.Client;
 using UnityEngine;
 
-namespace Ngui
-{
 
     /// <summary>
     /// Info dialog for a player on the blacklist or contact list. The action button reads "Deblock"
@@ -250,4 +248,3 @@ namespace Ngui
    
 
 
-}

@@ -1,0 +1,582 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using System.Text.RegularExpressions;
+using Braredex.Vikings.Server.API.Dictionary;
+using Data;
+using UnityEngine;
+
+/// <summary>
+/// Shared helpers of the client: number, time and coordinate texts, delayed calls on the core
+/// object, texture loading, NGUI widget pivots and the nested dictionaries of LanguageHelper.
+/// </summary>
+public static class Helper
+{
+	static readonly Dictionary<object, IEnumerator> Waits = new Dictionary<object, IEnumerator>();
+	static readonly Dictionary<string, Texture2D> WebTextures = new Dictionary<string, Texture2D>();
+	static readonly Regex ChatPositionRegex = new Regex(@"\[mp=(-?\d+):(-?\d+):(-?\d+)\](.*?)\[/mp\]");
+	static readonly Regex MultipleSpacesRegex = new Regex(" {2,}");
+	static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+
+	#region Numbers
+
+	public static string FormatNumberWithSeparator(this long number, string separator = ",", bool percent = false)
+	{
+		string text = GroupDigits(Math.Abs(number).ToString(CultureInfo.InvariantCulture), separator);
+		return (number < 0 ? "-" : string.Empty) + text + (percent ? "%" : string.Empty);
+	}
+
+	/// <summary>
+	/// Up to two decimals are kept for a fractional number; with percent the text ends in "%".
+	/// </summary>
+	public static string FormatNumberWithSeparator(this double number, string separator = ",", bool percent = false)
+	{
+		double rounded = Math.Round(Math.Abs(number), 2);
+		double whole = Math.Floor(rounded);
+		string text = GroupDigits(whole.ToString("0", CultureInfo.InvariantCulture), separator);
+		string fraction = (rounded - whole).ToString("0.##", CultureInfo.InvariantCulture);
+		if (fraction.Length > 1)
+			text += fraction.Substring(1);
+		return (number < 0 && rounded > 0 ? "-" : string.Empty) + text + (percent ? "%" : string.Empty);
+	}
+
+	static string GroupDigits(string digits, string separator)
+	{
+		var builder = new StringBuilder();
+		for (int i = 0; i < digits.Length; i++)
+		{
+			if (i > 0 && (digits.Length - i) % 3 == 0)
+				builder.Append(separator);
+			builder.Append(digits[i]);
+		}
+		return builder.ToString();
+	}
+
+	public static string FormatAwardCountWithSeparator(double count)
+	{
+		return "x" + FormatNumberWithSeparator(count);
+	}
+
+	public static string FormatAwardValueWithSeparator(double value)
+	{
+		return "+" + FormatNumberWithSeparator(value);
+	}
+
+	public static string FormatPercent(string value)
+	{
+		return value + "%";
+	}
+
+	/// <summary>
+	/// A number below the threshold is written in full; from the threshold up it is shortened to
+	/// thousands (K), millions (M) or billions (B), with one decimal when withFraction is set.
+	/// For example 123456 gives "123K", or "123.4K" with the fraction.
+	/// </summary>
+	public static string ConvertIntNumberToString(long number, long threshold = 1000, bool withFraction = false)
+	{
+		long magnitude = Math.Abs(number);
+		if (magnitude < threshold || magnitude < 1000)
+			return number.ToString(CultureInfo.InvariantCulture);
+		string suffix = "K";
+		long unit = 1000;
+		if (magnitude >= 1000000000)
+		{
+			suffix = "B";
+			unit = 1000000000;
+		}
+		else if (magnitude >= 1000000)
+		{
+			suffix = "M";
+			unit = 1000000;
+		}
+		string text = (magnitude / unit).ToString(CultureInfo.InvariantCulture);
+		long tenth = magnitude % unit / (unit / 10);
+		if (withFraction && tenth > 0)
+			text += "." + tenth.ToString(CultureInfo.InvariantCulture);
+		return (number < 0 ? "-" : string.Empty) + text + suffix;
+	}
+
+	public static string ConvertDoubleNumberToString(double number, long threshold = 1000)
+	{
+		return ConvertIntNumberToString((long)Math.Floor(number), threshold);
+	}
+
+	public static string MD5(string text)
+	{
+		using (var md5 = System.Security.Cryptography.MD5.Create())
+		{
+			byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(text));
+			var builder = new StringBuilder(hash.Length * 2);
+			foreach (byte b in hash)
+				builder.Append(b.ToString("x2"));
+			return builder.ToString();
+		}
+	}
+
+	public static bool HasFlag<T>(T value, T flag) where T : struct, IConvertible
+	{
+		long bits = Convert.ToInt64(flag);
+		return (Convert.ToInt64(value) & bits) == bits;
+	}
+
+	public static int Clamp(int value, int min, int max)
+	{
+		return value < min ? min : value > max ? max : value;
+	}
+
+	public static float Clamp01(float value)
+	{
+		return value < 0f ? 0f : value > 1f ? 1f : value;
+	}
+
+	public static bool Approximately(double a, double b)
+	{
+		return Math.Abs(a - b) < Math.Max(1E-06 * Math.Max(Math.Abs(a), Math.Abs(b)), double.Epsilon * 8);
+	}
+
+	/// <summary>
+	/// Moves from toward to by at most speed units a second, and lands exactly on it.
+	/// </summary>
+	public static float Lerp(float from, float to, float speed)
+	{
+		return Mathf.MoveTowards(from, to, speed * Time.deltaTime);
+	}
+
+	public static Vector3 Lerp(Vector3 from, Vector3 to, float speed)
+	{
+		return Vector3.MoveTowards(from, to, speed * Time.deltaTime);
+	}
+
+	#endregion
+
+	#region Time
+
+	/// <summary>
+	/// Days, hours, minutes and seconds from the largest unit that is not zero down to seconds,
+	/// for example "1h 0m 5s".
+	/// </summary>
+	public static string SecondsToString(double seconds, string separator = " ")
+	{
+		return FormatTime(seconds, separator, false, false);
+	}
+
+	/// <summary>
+	/// Only the units that are not zero, for example "1h 5s".
+	/// </summary>
+	public static string SecondsToStringWithoutEmptyValues(double seconds, string separator = " ")
+	{
+		return FormatTime(seconds, separator, true, false);
+	}
+
+	/// <summary>
+	/// As SecondsToString, without zero minutes and seconds at the end, for example "2h".
+	/// </summary>
+	public static string SecondsToStringWithout0MinSec(double seconds, string separator = " ")
+	{
+		return FormatTime(seconds, separator, false, true);
+	}
+
+	static string FormatTime(double seconds, string separator, bool skipEmpty, bool skipTrailingEmpty)
+	{
+		long total = seconds > 0 ? (long)Math.Ceiling(seconds) : 0;
+		long[] values = { total / 86400, total % 86400 / 3600, total % 3600 / 60, total % 60 };
+		string[] units = { Language.Common.Timer_Day, Language.Common.Timer_Hour, Language.Common.Timer_Minute, Language.Common.Timer_Second };
+		int first = 0;
+		while (first < values.Length - 1 && values[first] == 0)
+			first++;
+		int last = values.Length - 1;
+		if (skipTrailingEmpty)
+		{
+			while (last > first && last >= 2 && values[last] == 0)
+				last--;
+		}
+		var parts = new List<string>();
+		for (int i = first; i <= last; i++)
+		{
+			if (skipEmpty && values[i] == 0 && i != first)
+				continue;
+			parts.Add(values[i].ToString(CultureInfo.InvariantCulture) + units[i]);
+		}
+		return string.Join(separator, parts.ToArray());
+	}
+
+	public static DateTime UnixTimeToLocal(double unixTime)
+	{
+		return UnixEpoch.AddSeconds(unixTime).ToLocalTime();
+	}
+
+	public static DateTime ConvertUnixTimeToLocalDateTime(double unixTime)
+	{
+		return UnixTimeToLocal(unixTime);
+	}
+
+	#endregion
+
+	#region Texts
+
+	public static string CoordToUIString(Point point, bool withKingdom = true)
+	{
+		if (point == null)
+			return string.Empty;
+		string coords = string.Format("X:{0} Y:{1}", point.X, point.Y);
+		return withKingdom ? string.Format("K:{0} {1}", point.Z, coords) : coords;
+	}
+
+	/// <summary>
+	/// Turns the position tags "[mp=X:Y:Z]caption[/mp]" of a chat text into underlined NGUI links
+	/// "[url=X:Y:Z]", which the message opens as that map position.
+	/// </summary>
+	public static string ParseChatPositions(string text)
+	{
+		if (string.IsNullOrEmpty(text))
+			return text;
+		return ChatPositionRegex.Replace(text, "[u][url=$1:$2:$3]$4[/url][/u]");
+	}
+
+	/// <summary>
+	/// A language text keeps its line breaks as the two characters "\n"; NGUI needs real ones.
+	/// </summary>
+	public static string LocalizedToNGUIString(string text)
+	{
+		return text == null ? string.Empty : text.Replace("\\n", "\n");
+	}
+
+	public static string stripMultipleSpaces(string text)
+	{
+		return MultipleSpacesRegex.Replace(text, " ");
+	}
+
+	public static string ColorToHex(Color color)
+	{
+		return string.Format("{0:X2}{1:X2}{2:X2}", (int)Mathf.Round(Mathf.Clamp01(color.r) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.g) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.b) * 255f));
+	}
+
+	public static string GetLocalizedProtectionType(int slotId)
+	{
+		return LanguageHelper.GetCategoryName((ProtectionType)slotId);
+	}
+
+	#endregion
+
+	#region Boosts
+
+	public static bool HasBoost(Dictionary<BoostType, LocationBoostData> boosts, BoostType type)
+	{
+		LocationBoostData boost;
+		return boosts != null && boosts.TryGetValue(type, out boost) && boost != null && boost.RemainingTime > 0;
+	}
+
+	/// <summary>
+	/// The city skin boosts are CitySkin itself and the CitySkin... codes 55 to 63 and 66 to 82.
+	/// </summary>
+	public static bool IsCitySkinBoost(BoostType type)
+	{
+		return type == BoostType.CitySkin
+			|| (type >= BoostType.CitySkinConstructSpeed && type <= BoostType.CitySkinProductionResources)
+			|| (type >= BoostType.CitySkinFoodProduction && type <= BoostType.CitySkinSpyHealth);
+	}
+
+	#endregion
+
+	#region Waits
+
+	/// <summary>
+	/// Calls action after the given seconds on the core object. A wait with a key can be stopped
+	/// with StopWait; a new wait under a key still pending replaces it, or with restart false is
+	/// dropped and the pending one kept.
+	/// </summary>
+	public static void Wait(float seconds, Action action, object key = null, bool restart = true)
+	{
+		StartWait(seconds, 0, action, key, restart);
+	}
+
+	public static void Wait1Frame(Action action, object key = null, bool restart = true)
+	{
+		StartWait(0f, 1, action, key, restart);
+	}
+
+	public static void WaitFrame(int frames, Action action)
+	{
+		StartWait(0f, frames, action, null, true);
+	}
+
+	public static void StopWait(object key)
+	{
+		IEnumerator routine;
+		if (key == null || !Waits.TryGetValue(key, out routine))
+			return;
+		Waits.Remove(key);
+		if (CoreBase.Instance != null)
+			CoreBase.Instance.StopCoroutine(routine);
+	}
+
+	static void StartWait(float seconds, int frames, Action action, object key, bool restart)
+	{
+		if (key != null && Waits.ContainsKey(key))
+		{
+			if (!restart)
+				return;
+			StopWait(key);
+		}
+		IEnumerator routine = WaitRoutine(seconds, frames, action, key);
+		if (key != null)
+			Waits[key] = routine;
+		CoreBase.Instance.StartCoroutine(routine);
+	}
+
+	static IEnumerator WaitRoutine(float seconds, int frames, Action action, object key)
+	{
+		if (seconds > 0f)
+			yield return new WaitForSeconds(seconds);
+		for (int i = 0; i < frames; i++)
+			yield return null;
+		if (key != null)
+			Waits.Remove(key);
+		if (action != null)
+			action();
+	}
+
+	/// <summary>
+	/// Waits until the keyboard has kept one height for ten frames, then scrolls the list so that
+	/// the target sits offset units above the keyboard.
+	/// </summary>
+	public static IEnumerator KeyboardShowCoroutine(Scroll scroll, Transform target, int offset = 0)
+	{
+		int keyboardHeight = 0;
+		int checks = 10;
+		while (checks > 0)
+		{
+			yield return null;
+			int height = KeyboardWrapper.Instance != null ? KeyboardWrapper.Instance.KeyboardHeight : 0;
+			if (height != keyboardHeight || height == 0)
+			{
+				keyboardHeight = height;
+				checks = 10;
+			}
+			else
+			{
+				checks--;
+			}
+		}
+		if (target == null)
+			yield break;
+		float scale = PanelManager.Instance.Scale;
+		float keyboardTop = (keyboardHeight - Screen.height / 2f) / scale + offset;
+		float targetY = PanelManager.Instance.PanelsRoot.InverseTransformPoint(target.position).y;
+		int difference = (int)(keyboardTop - targetY);
+		if (difference > 0)
+			scroll.ScrollToPosition(Mathf.Clamp(scroll.ScrollAbsolutePosition + difference, 0, scroll.MaxScrollAbsolutePosition));
+	}
+
+	#endregion
+
+	#region Textures
+
+	public static void LoadUserAvatar(IUser user, EZData.Property<Texture2D> property)
+	{
+		LoadUserAvatar(user != null ? user.Photo : null, property);
+	}
+
+	/// <summary>
+	/// An avatar is either a web address (a social network photo) or the resource path of one of
+	/// the game's pictures ("GUI/Avatars/avatar_N").
+	/// </summary>
+	public static void LoadUserAvatar(string avatar, EZData.Property<Texture2D> property)
+	{
+		if (string.IsNullOrEmpty(avatar))
+		{
+			property.SetValue(null);
+			return;
+		}
+		if (avatar.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || avatar.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			LoadWebTexture(avatar, property, null, null, true);
+		else
+			property.SetValue(Resources.Load<Texture2D>(avatar));
+	}
+
+	/// <summary>
+	/// Downloads the texture and puts it into property, then calls callback with it (null when the
+	/// download failed). Nothing is set once the owner control is gone. With cache the texture is
+	/// kept for the next request of the same address.
+	/// </summary>
+	public static void LoadWebTexture(string url, EZData.Property<Texture2D> property, Action<Texture2D> callback, DynamicControl owner, bool cache = false)
+	{
+		CoreBase.Instance.StartCoroutine(LoadWebTextureRoutine(url, property, callback, owner, cache));
+	}
+
+	static IEnumerator LoadWebTextureRoutine(string url, EZData.Property<Texture2D> property, Action<Texture2D> callback, DynamicControl owner, bool cache)
+	{
+		Texture2D texture;
+		if (!cache || !WebTextures.TryGetValue(url, out texture))
+		{
+			using (var www = new WWW(url))
+			{
+				yield return www;
+				texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
+			}
+			if (cache && texture != null)
+				WebTextures[url] = texture;
+		}
+		if (owner != null && !owner.IsCreated)
+			yield break;
+		if (property != null && texture != null)
+			property.SetValue(texture);
+		if (callback != null)
+			callback(texture);
+	}
+
+	#endregion
+
+	#region Widgets
+
+	public static void AttachToParent(Transform child, Transform parent)
+	{
+		child.parent = parent;
+		child.localPosition = Vector3.zero;
+		child.localRotation = Quaternion.identity;
+		child.localScale = Vector3.one;
+		if (parent != null)
+			child.gameObject.layer = parent.gameObject.layer;
+	}
+
+	/// <summary>
+	/// Screen pixels as units of the map camera.
+	/// </summary>
+	public static float ViewportToPixel(float pixels)
+	{
+		Camera camera = Camera.main;
+		if (camera == null || !camera.orthographic || Screen.height == 0)
+			return pixels;
+		return pixels * 2f * camera.orthographicSize / Screen.height;
+	}
+
+	public static bool IsLeftAnchor(UIWidget widget)
+	{
+		UIWidget.Pivot pivot = widget.pivot;
+		return pivot == UIWidget.Pivot.Left || pivot == UIWidget.Pivot.TopLeft || pivot == UIWidget.Pivot.BottomLeft;
+	}
+
+	public static bool IsRightAnchor(UIWidget widget)
+	{
+		UIWidget.Pivot pivot = widget.pivot;
+		return pivot == UIWidget.Pivot.Right || pivot == UIWidget.Pivot.TopRight || pivot == UIWidget.Pivot.BottomRight;
+	}
+
+	public static bool IsTopAnchor(UIWidget widget)
+	{
+		UIWidget.Pivot pivot = widget.pivot;
+		return pivot == UIWidget.Pivot.Top || pivot == UIWidget.Pivot.TopLeft || pivot == UIWidget.Pivot.TopRight;
+	}
+
+	public static bool IsBottomAnchor(UIWidget widget)
+	{
+		UIWidget.Pivot pivot = widget.pivot;
+		return pivot == UIWidget.Pivot.Bottom || pivot == UIWidget.Pivot.BottomLeft || pivot == UIWidget.Pivot.BottomRight;
+	}
+
+	/// <summary>
+	/// The local position of the widget's pivot for its top left corner at x, y (y up).
+	/// </summary>
+	public static Vector3 GetWidgetPosition(int x, int y, UIWidget widget)
+	{
+		float px = x;
+		float py = y;
+		if (IsRightAnchor(widget))
+			px += widget.width;
+		else if (!IsLeftAnchor(widget))
+			px += widget.width / 2f;
+		if (IsBottomAnchor(widget))
+			py -= widget.height;
+		else if (!IsTopAnchor(widget))
+			py -= widget.height / 2f;
+		return new Vector3(px, py, widget.transform.localPosition.z);
+	}
+
+	#endregion
+
+	#region Nested dictionaries
+
+	/// <summary>
+	/// The dictionary stored under key, made when missing.
+	/// </summary>
+	public static Dictionary<TNext, object> GetOrCreateDic<TKey, TNext>(Dictionary<TKey, object> dic, TKey key)
+	{
+		object value;
+		var next = dic.TryGetValue(key, out value) ? value as Dictionary<TNext, object> : null;
+		if (next == null)
+		{
+			next = new Dictionary<TNext, object>();
+			dic[key] = next;
+		}
+		return next;
+	}
+
+	public static bool TryGetDic<TKey, TNext>(Dictionary<TKey, object> dic, TKey key, out Dictionary<TNext, object> next)
+	{
+		object value;
+		next = dic != null && dic.TryGetValue(key, out value) ? value as Dictionary<TNext, object> : null;
+		return next != null;
+	}
+
+	/// <summary>
+	/// The level of dic for a whole set of keys (null is a set of its own); two sets with the same
+	/// keys in the same order share the level.
+	/// </summary>
+	public static Dictionary<TKey, object> GetOrCreateDic<TKey>(Dictionary<TKey, object> dic, TKey[] keys)
+	{
+		Dictionary<string, object> sets = KeySets(dic);
+		string name = KeySetName(keys);
+		object value;
+		var level = sets.TryGetValue(name, out value) ? (Dictionary<TKey, object>)value : null;
+		if (level == null)
+		{
+			level = new Dictionary<TKey, object>();
+			sets[name] = level;
+		}
+		return level;
+	}
+
+	/// <summary>
+	/// Finds the level of dic for the set of keys and gives the first value of type TResult in it,
+	/// which is what the writer stored there under its one fixed key.
+	/// </summary>
+	public static bool TryGetDic<TKey, TResult>(Dictionary<TKey, object> dic, TKey[] keys, out TResult result)
+	{
+		result = default(TResult);
+		Dictionary<string, object> sets;
+		object level;
+		if (dic == null || !KeySetLevels.TryGetValue(dic, out sets) || !sets.TryGetValue(KeySetName(keys), out level))
+			return false;
+		foreach (object value in ((IDictionary)level).Values)
+		{
+			if (value is TResult)
+			{
+				result = (TResult)value;
+				return true;
+			}
+		}
+		return false;
+	}
+
+	static readonly System.Runtime.CompilerServices.ConditionalWeakTable<object, Dictionary<string, object>> KeySetLevels =
+		new System.Runtime.CompilerServices.ConditionalWeakTable<object, Dictionary<string, object>>();
+
+	static Dictionary<string, object> KeySets(object dic)
+	{
+		return KeySetLevels.GetValue(dic, d => new Dictionary<string, object>());
+	}
+
+	static string KeySetName<TKey>(TKey[] keys)
+	{
+		if (keys == null)
+			return "null";
+		var builder = new StringBuilder("[");
+		foreach (TKey key in keys)
+			builder.Append(key).Append(',');
+		return builder.Append(']').ToString();
+	}
+
+	#endregion
+}
