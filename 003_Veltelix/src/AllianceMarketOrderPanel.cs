@@ -1,4 +1,4 @@
-using Language;
+using static Language;
 
 /// <summary>
 /// Modal wrapper for AllianceMarketOrderBlock. The "subtype" value from the panel data picks the

@@ -1,4 +1,4 @@
-using Language;
+using static Language;
 
 /// <summary>
 /// Store panel with a caption. The content is resolved through IoC.

@@ -1,4 +1,4 @@
-using Language;
+using static Language;
 
 /// <summary>
 /// Join-clan promo dialog. The null base argument is passed unchanged to CompactDialog.

@@ -1,4 +1,4 @@
-using Language;
+using static Language;
 
 /// <summary>
 /// Shows the user's point balance: valour when substate is 1, otherwise loyalty. It also has a link

@@ -1,4 +1,4 @@
-using Language;
+using static Language;
 
 /// <summary>
 /// Help text for the store (any substate other than 1) or for the catalogue (substate 1).

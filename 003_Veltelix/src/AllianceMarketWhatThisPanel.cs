@@ -1,4 +1,4 @@
-using Language;
+using static Language;
 
 /// <summary>
 /// Modal help dialog. The panel data must hold "substate", which is passed to the block.

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using EZData;
-using Language;
+using static Language;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 

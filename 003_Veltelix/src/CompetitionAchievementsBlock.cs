@@ -1,6 +1,5 @@
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using CompetitionsPanel;
 using System.Collections.Generic;
 using System.Linq;
 using EZData;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using EZData;
-using Language;
+using static Language;
 
 /// <summary>
 /// Warning label; with no text given, it says personal points cannot be earned during the event.

@@ -1,6 +1,5 @@
 using EZData;
-using Game;
-using Language;
+using static Language;
 using UnityEngine;
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Language;
+using static Language;
 using UnityEngine;
 
 

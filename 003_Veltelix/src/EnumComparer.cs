@@ -1,7 +1,6 @@
 using Assets.Core.Scripts.Helpers.AllianceCity;
 using Assets.Core.Scripts.Helpers.ReportBonuses;
 using Data;
-using DataHelper;
 using DetailStatistics;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API;

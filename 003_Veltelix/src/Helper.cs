@@ -157,7 +157,7 @@ public static class Helper
 	/// Days, hours, minutes and seconds from the largest unit that is not zero down to seconds,
 	/// for example "1h 0m 5s".
 	/// </summary>
-	public static string SecondsToString(double seconds, string separator = " ")
+	public static string SecondsToString(this double seconds, string separator = " ")
 	{
 		return FormatTime(seconds, separator, false, false);
 	}

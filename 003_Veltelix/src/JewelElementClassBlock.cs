@@ -1,4 +1,3 @@
-using CoreBase;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

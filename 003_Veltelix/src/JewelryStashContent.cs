@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using CoreBase;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

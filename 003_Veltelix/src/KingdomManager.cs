@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Core.Scripts.Helpers.AllianceCity;
 using Data;
-using Language;
+using static Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

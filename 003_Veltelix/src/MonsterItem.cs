@@ -5,7 +5,7 @@ using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
-using Language;
+using static Language;
 
 /// <summary>
 /// Tile for one reward in a monster fight. The look depends on PresentData.Type, which is read once

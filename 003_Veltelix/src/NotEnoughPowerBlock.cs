@@ -2,8 +2,7 @@ using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
-using CoreBase;
-using Language;
+using static Language;
 using EZData;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API;

@@ -1,5 +1,4 @@
-using CoreBase;
-using Language;
+using static Language;
 
 using Data;
 using UnityEngine;

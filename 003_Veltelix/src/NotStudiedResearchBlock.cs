@@ -4,8 +4,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
-using CoreBase;
-using Language;
+using static Language;
 using EZData;
 using DictionaryInfo;
 

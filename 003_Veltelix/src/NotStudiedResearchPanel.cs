@@ -1,6 +1,5 @@
 using Data;
-using Language;
-using CoreBase;
+using static Language;
 
 /// <summary>
 /// Same layout as NotEnoughPowerPanel but with NotStudiedResearchBlock. Subclasses can override

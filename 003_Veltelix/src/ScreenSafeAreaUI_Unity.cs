@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Data;
-using Language;
+using static Language;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Core.Dictionary;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 using Data;
-using Language;
+using static Language;
 
 public abstract class UserInfoDialog : CompactDialog
 {

@@ -1,6 +1,6 @@
 namespace Server
 {
-	using CoreBase;
+	using static CoreBase;
 	using Data.Social;
 	using System.Collections.Generic;
 	using Braredex.Vikings.Server.API;

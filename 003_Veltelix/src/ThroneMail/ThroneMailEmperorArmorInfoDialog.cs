@@ -1,5 +1,5 @@
 using EZData;
-using Language;
+using static Language;
 
 namespace ThroneMail
 {

@@ -1,6 +1,6 @@
 using Data;
 using EZData;
-using Language;
+using static Language;
 
 namespace ThroneMail
 {

@@ -1,5 +1,3 @@
-using Core;
-using Core.Game;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Core;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Assets.Scripts.Managers

@@ -4,7 +4,7 @@ using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Competiti
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab.Achievements;
 using Data;
 using EZData;
-using Language;
+using static Language;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 using Convert = System.Convert;
