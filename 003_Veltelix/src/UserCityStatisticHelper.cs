@@ -5,7 +5,6 @@ using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Stat
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.Effects;
-using DataHelper = Data.DataHelper;
 
 public class UserCityStatisticHelper : CityStatisticHelper
 {
