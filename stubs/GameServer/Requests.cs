@@ -1,0 +1,608 @@
+// Stands in for the game server: the requests whose screens wait for an event. Each event is built from the
+// request's own fields and the player's state, and what the request changes is kept for the run. Queues (unit
+// training, research, construction, demolition) run on timers that complete on their own. Purchases of the bank
+// (act.gpp, act.gpp2, act.azp, act.asp*, act.fpp …) are only acknowledged: no purchase is ever confirmed.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using System.Threading;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		private const int ErrorItemNotFound = 106;
+
+		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "qkk" };
+
+		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
+
+		/// <summary>A queue entry counting down: the key field names the entry, Prefix its events (utq.add …).</summary>
+		private sealed class QueueTimer
+		{
+			public string Prefix;
+			public string KeyField;
+			public int CityId;
+			public JsonObject Entry;
+			public long End;
+			public long Total;
+		}
+
+		private Dictionary<string, Action<Session, JsonObject>> CreateHandlers ()
+		{
+			return new Dictionary<string, Action<Session, JsonObject>> {
+				// User
+				["act.unm"] = ChangeName,
+				["act.uph"] = ChangeAvatar,
+				["act.frc"] = ChangeFraction,
+				["act.bvm"] = SetBankViewMode,
+				["act.ust"] = SaveSettings,
+				["act.tou"] = SetTermsOfUseVersion,
+				["act.urm"] = DeleteProfile,
+				["act.bka"] = AddBookmark,
+				["act.bku"] = UpdateBookmark,
+				["act.bkd"] = RemoveBookmark,
+				// Units
+				["act.uta"] = TrainUnits,
+				["act.utd"] = CancelQueue,
+				["act.uts"] = SpeedUpQueue,
+				["act.und"] = RemoveUnits,
+				["act.wla"] = (session, request) => MoveUnits (session, request, "units", "hidden"),
+				["act.wld"] = (session, request) => MoveUnits (session, request, "hidden", "units"),
+				// Research
+				["act.rsa"] = LearnResearch,
+				["act.rsu"] = LearnResearch,
+				["act.rss"] = SpeedUpQueue,
+				["act.rsc"] = CancelQueue,
+				["act.rsm"] = CompleteQueue,
+				// Buildings
+				["act.bda"] = Build,
+				["act.bdd"] = DeleteBuilding,
+				["act.bdu"] = SpeedUpQueue,
+				["act.dss"] = SpeedUpQueue,
+				["act.bdn"] = CompleteQueue,
+				// Items and hero
+				["act.itb"] = BuyItem,
+				["act.itu"] = UseItem,
+				["act.itbu"] = BuyAndUseItem,
+				["act.hrn"] = RenameHero
+			};
+		}
+
+		#region User
+
+		private void ChangeName (Session session, JsonObject request)
+		{
+			string name = Text (request["fn"]);
+			if (string.IsNullOrWhiteSpace (name)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			_state["user"]["fn"] = name;
+			session.Send (new JsonObject { ["e"] = "act.unm", ["fn"] = name });
+		}
+
+		private void ChangeAvatar (Session session, JsonObject request)
+		{
+			string photo = Text (request["ph"]);
+			_state["user"]["ph"] = photo;
+			session.Send (new JsonObject { ["e"] = "act.uph", ["uph"] = photo });
+		}
+
+		private void ChangeFraction (Session session, JsonObject request)
+		{
+			int old = Int (_state["user"]["fid"]);
+			int fraction = Int (request["fid"]);
+			_state["user"]["fid"] = fraction;
+			session.Send (new JsonObject { ["e"] = "frc.chg", ["oid"] = old, ["nid"] = fraction });
+			Ack (session, "act.frc");
+		}
+
+		private void SetBankViewMode (Session session, JsonObject request)
+		{
+			_state["bankViewMode"] = Int (request["vm"]);
+			session.Send (new JsonObject { ["e"] = "bnk.vmd", ["vm"] = Int (request["vm"]) });
+			Ack (session, "act.bvm");
+		}
+
+		private void SaveSettings (Session session, JsonObject request)
+		{
+			_state["settings"] = Text (request["us"]);
+			Ack (session, "act.ust");
+		}
+
+		private void SetTermsOfUseVersion (Session session, JsonObject request)
+		{
+			_state["termsOfUseVersion"] = Long (request["v"]);
+			Ack (session, "act.tou");
+		}
+
+		/// <summary>The profile goes back to the state file's; the client restarts on the ack and logs in anew.</summary>
+		private void DeleteProfile (Session session, JsonObject request)
+		{
+			_state = (JsonObject)_initial.DeepClone ();
+			_timers.Clear ();
+			_tokens.Clear ();
+			Ack (session, "act.urm");
+		}
+
+		private void AddBookmark (Session session, JsonObject request)
+		{
+			int kingdomId = Int (request["kid"]);
+			var bookmark = new JsonObject {
+				["bkk"] = int.Parse (NextKey ()),
+				["bt"] = Int (request["bt"]),
+				["n"] = Text (request["n"]),
+				["m"] = Text (request["m"]),
+				["kid"] = kingdomId,
+				["usr"] = new JsonObject { ["lcn"] = new JsonObject { ["lx"] = Int (request["x"]), ["ly"] = Int (request["y"]), ["kid"] = kingdomId } }
+			};
+			_state["bookmarks"].AsArray ().Add (bookmark);
+			session.Send (Event ("bkm.add", "bkm", bookmark));
+			Ack (session, "act.bka");
+		}
+
+		private void UpdateBookmark (Session session, JsonObject request)
+		{
+			JsonObject bookmark = Find (_state["bookmarks"].AsArray (), "bkk", request["bkk"]);
+			if (bookmark == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			bookmark["bt"] = Int (request["bt"]);
+			bookmark["m"] = Text (request["m"]);
+			session.Send (Event ("bkm.upd", "bkm", bookmark));
+			Ack (session, "act.bku");
+		}
+
+		private void RemoveBookmark (Session session, JsonObject request)
+		{
+			JsonObject bookmark = Find (_state["bookmarks"].AsArray (), "bkk", request["bkk"]);
+			if (bookmark == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			_state["bookmarks"].AsArray ().Remove (bookmark);
+			session.Send (Event ("bkm.del", "bkm", bookmark));
+			Ack (session, "act.bkd");
+		}
+
+		#endregion
+
+		#region Units
+
+		private void TrainUnits (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			long count = Long (request["c"]);
+			if (City (cityId) == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			if (count <= 0 || Int (request["uid"]) <= 0) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var entry = new JsonObject { ["uid"] = Int (request["uid"]), ["c"] = count };
+			StartTimer (session, "utq", "tkk", cityId, entry, Long (_state["durations"]["unit"]) * count);
+			Ack (session, "act.uta");
+		}
+
+		private void RemoveUnits (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			JsonObject unit = city == null ? null : Find (city["units"].AsArray (), "uid", request["uid"]);
+			long count = Long (request["c"]);
+			if (unit == null || count <= 0 || count > Long (unit["c"])) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			unit["c"] = Long (unit["c"]) - count;
+			session.Send (Event ("unt.upd", "unt", unit).With (cityId));
+			Ack (session, "act.und");
+		}
+
+		/// <summary>Hides units in the wall (units to hidden) or brings them back (hidden to units).</summary>
+		private void MoveUnits (Session session, JsonObject request, string from, string to)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			var moves = new List<(JsonNode Id, long Count)> ();
+			JsonNode units = request["unt"] is JsonValue text ? LenientJson.Parse (Text (text)) : request["unt"];
+			if (units is JsonArray array) {
+				foreach (JsonNode unit in array) {
+					moves.Add ((unit["uid"], Long (unit["c"])));
+				}
+			} else if (units is JsonObject map) {
+				foreach (KeyValuePair<string, JsonNode> pair in map) {
+					moves.Add ((JsonValue.Create (pair.Key), Long (pair.Value)));
+				}
+			}
+
+			foreach ((JsonNode id, long count) in moves) {
+				JsonObject source = Find (city[from].AsArray (), "uid", id);
+				if (source == null || count <= 0 || count > Long (source["c"])) {
+					Error (session, ErrorParameters);
+					return;
+				}
+			}
+
+			var changedFrom = new List<JsonNode> ();
+			var changedTo = new List<JsonNode> ();
+			foreach ((JsonNode id, long count) in moves) {
+				JsonObject source = Find (city[from].AsArray (), "uid", id);
+				source["c"] = Long (source["c"]) - count;
+				JsonObject target = Find (city[to].AsArray (), "uid", id);
+				if (target == null) {
+					target = new JsonObject { ["uid"] = Int (id), ["c"] = 0 };
+					city[to].AsArray ().Add (target);
+				}
+
+				target["c"] = Long (target["c"]) + count;
+				changedFrom.Add (source);
+				changedTo.Add (target);
+			}
+
+			JsonObject units1 = Event ("unt.upd", "unt", (from == "units" ? changedFrom : changedTo).ToArray ()).With (cityId);
+			JsonObject wall = Event ("wll.upd", "unt", (from == "units" ? changedTo : changedFrom).ToArray ()).With (cityId);
+			session.Send (units1);
+			session.Send (wall);
+			Ack (session, Text (request["e"]));
+		}
+
+		#endregion
+
+		#region Research and buildings
+
+		private void LearnResearch (Session session, JsonObject request)
+		{
+			int researchId = Int (request["rid"]);
+			if (researchId <= 0) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
+			int level = (research == null ? 0 : Int (research["l"])) + 1;
+			var entry = new JsonObject { ["rid"] = researchId, ["l"] = level };
+			StartTimer (session, "rsq", "ekk", 0, entry, Long (_state["durations"]["research"]) * level);
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Builds on an empty placement, or upgrades the building standing on it by one level.</summary>
+		private void Build (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			JsonObject building = Find (city["buildings"].AsArray (), "pid", request["pid"]);
+			int level = building == null ? Math.Max (1, Int (request["l"])) : Int (building["l"]) + 1;
+			var entry = new JsonObject {
+				["bid"] = building == null ? Int (request["bid"]) : Int (building["bid"]),
+				["bkk"] = building == null ? "b" + NextKey () : Text (building["bkk"]),
+				["l"] = level,
+				["pid"] = Int (request["pid"]),
+				["r"] = building == null ? 0 : Int (building["r"])
+			};
+			StartTimer (session, "blq", "ckk", cityId, entry, Long (_state["durations"]["building"]) * level);
+			Ack (session, Text (request["e"]));
+		}
+
+		private void DeleteBuilding (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			JsonObject building = city == null ? null : Find (city["buildings"].AsArray (), "bkk", request["bkk"]);
+			if (building == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var entry = (JsonObject)building.DeepClone ();
+			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
+			Ack (session, Text (request["e"]));
+		}
+
+		#endregion
+
+		#region Items and hero
+
+		private void BuyItem (Session session, JsonObject request)
+		{
+			int itemId = Int (request["iid"]);
+			long count = Math.Max (1, Long (request["c"]));
+			if (!Spend (session, itemId, count)) {
+				return;
+			}
+
+			JsonArray items = _state["items"].AsArray ();
+			JsonObject item = Find (items, "iid", request["iid"]);
+			string name = item == null ? "itm.add" : "itm.upd";
+			if (item == null) {
+				item = new JsonObject { ["iid"] = itemId, ["c"] = 0 };
+				items.Add (item);
+			}
+
+			item["c"] = Long (item["c"]) + count;
+			session.Send (Event (name, "itm", item));
+			Ack (session, "act.itb");
+		}
+
+		private void UseItem (Session session, JsonObject request)
+		{
+			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				Ack (session, "act.itu");
+			}
+		}
+
+		private void BuyAndUseItem (Session session, JsonObject request)
+		{
+			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				Ack (session, "act.itbu");
+			}
+		}
+
+		/// <summary>Pays the price of the items in gold; false (with the error sent) when it can't.</summary>
+		private bool Spend (Session session, int itemId, long count)
+		{
+			long price = Long (_state["prices"][itemId.ToString ()]);
+			if (price <= 0) {
+				Error (session, ErrorObtainNotFound);
+				return false;
+			}
+
+			long money = Long (_state["money"]);
+			if (money < price * count) {
+				Error (session, ErrorMoneyNotEnough);
+				return false;
+			}
+
+			_state["money"] = money - price * count;
+			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = money - price * count });
+			return true;
+		}
+
+		private bool TakeItems (Session session, int itemId, long count)
+		{
+			JsonArray items = _state["items"].AsArray ();
+			JsonObject item = Find (items, "iid", JsonValue.Create (itemId));
+			if (item == null || Long (item["c"]) < count) {
+				Error (session, ErrorItemNotEnough);
+				return false;
+			}
+
+			item["c"] = Long (item["c"]) - count;
+			if (Long (item["c"]) == 0) {
+				items.Remove (item);
+				session.Send (Event ("itm.del", "itm", item));
+			} else {
+				session.Send (Event ("itm.upd", "itm", item));
+			}
+
+			return true;
+		}
+
+		private void RenameHero (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			string name = Text (request["n"]);
+			if (city == null || string.IsNullOrWhiteSpace (name)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			city["hero"]["n"] = name;
+			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
+			Ack (session, "act.hrn");
+		}
+
+		#endregion
+
+		#region Queues
+
+		private void StartTimer (Session session, string prefix, string keyField, int cityId, JsonObject entry, long seconds)
+		{
+			entry[keyField] = prefix + NextKey ();
+			var timer = new QueueTimer {
+				Prefix = prefix, KeyField = keyField, CityId = cityId, Entry = entry, Total = seconds, End = Now + seconds
+			};
+			_timers.Add (timer);
+			session.Send (QueueEvent (timer, "add"));
+		}
+
+		private QueueTimer FindTimer (JsonObject request)
+		{
+			foreach (string field in QueueKeyFields) {
+				string key = Text (request[field]);
+				if (request[field] == null || key.Length == 0) {
+					continue;
+				}
+
+				foreach (QueueTimer timer in _timers) {
+					if (Text (timer.Entry[timer.KeyField]) == key) {
+						return timer;
+					}
+				}
+			}
+
+			return null;
+		}
+
+		/// <summary>The queue event: {e, cid, utq|rsq|blq|drq: [entry with t remaining and s total seconds]}.</summary>
+		private JsonObject QueueEvent (QueueTimer timer, string change)
+		{
+			var entry = (JsonObject)timer.Entry.DeepClone ();
+			entry["t"] = Math.Max (0, timer.End - Now);
+			entry["s"] = timer.Total;
+			var message = new JsonObject { ["e"] = timer.Prefix + "." + change };
+			if (timer.CityId != 0) {
+				message["cid"] = timer.CityId;
+			}
+
+			message[timer.Prefix] = new JsonArray (entry);
+			return message;
+		}
+
+		/// <summary>Gold finishes the timer; items take off their seconds each.</summary>
+		private void SpeedUpQueue (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			if (timer == null) {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			if (Bool (request["m"])) {
+				timer.End = Now;
+			} else {
+				int itemId = Int (request["iid"]);
+				long count = Math.Max (1, Long (request["c"]));
+				long seconds = Long (_state["speedups"][itemId.ToString ()]);
+				if (seconds <= 0) {
+					Error (session, ErrorItemNotFound);
+					return;
+				}
+
+				if (!TakeItems (session, itemId, count)) {
+					return;
+				}
+
+				timer.End -= seconds * count;
+			}
+
+			JsonObject reply = QueueEvent (timer, "upd");
+			reply["e"] = Text (request["e"]);
+			session.Send (reply);
+			if (timer.End <= Now) {
+				Complete (session, timer);
+			}
+		}
+
+		private void CancelQueue (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			if (timer == null) {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			_timers.Remove (timer);
+			session.Send (QueueEvent (timer, "del"));
+			Ack (session, Text (request["e"]));
+		}
+
+		private void CompleteQueue (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			if (timer == null) {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			Complete (session, timer);
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Ends a queue entry and applies it: units join the city, a research or building gains its level.</summary>
+		private void Complete (Session session, QueueTimer timer)
+		{
+			_timers.Remove (timer);
+			timer.End = Math.Min (timer.End, Now);
+			session.Send (QueueEvent (timer, "del"));
+
+			JsonObject city = City (timer.CityId);
+			JsonObject entry = timer.Entry;
+			switch (timer.Prefix) {
+			case "utq":
+				JsonObject unit = Entry (city["units"].AsArray (), "uid", entry, out _, "uid");
+				unit["c"] = Long (unit["c"]) + Long (entry["c"]);
+				session.Send (Event ("unt.upd", "unt", unit).With (timer.CityId));
+				break;
+			case "rsq":
+				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
+				research["l"] = Int (entry["l"]);
+				session.Send (Event (newResearch ? "rsc.add" : "rsc.upd", "rsc", research));
+				break;
+			case "blq":
+				JsonObject building = Entry (city["buildings"].AsArray (), "bkk", entry, out bool newBuilding, "bid", "bkk", "pid", "r");
+				building["l"] = Int (entry["l"]);
+				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
+				break;
+			case "drq":
+				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);
+				if (destroyed != null) {
+					city["buildings"].AsArray ().Remove (destroyed);
+					session.Send (Event ("bld.del", "bld", destroyed).With (timer.CityId));
+				}
+
+				break;
+			}
+		}
+
+		/// <summary>The list's entry matching the queue entry on the field, or a new one holding the given fields of it.</summary>
+		private static JsonObject Entry (JsonArray list, string field, JsonObject entry, out bool created, params string[] fields)
+		{
+			JsonObject target = Find (list, field, entry[field]);
+			created = target == null;
+			if (created) {
+				target = new JsonObject ();
+				foreach (string name in fields) {
+					target[name] = entry[name].DeepClone ();
+				}
+
+				list.Add (target);
+			}
+
+			return target;
+		}
+
+		/// <summary>Completes the queue entries whose time is up, on the game connection.</summary>
+		private void Tick ()
+		{
+			while (true) {
+				Thread.Sleep (1000);
+				lock (_gate) {
+					if (_gameSession == null || !_gameSession.Connected) {
+						continue;
+					}
+
+					foreach (QueueTimer timer in _timers.ToArray ()) {
+						if (timer.End <= Now) {
+							Complete (_gameSession, timer);
+						}
+					}
+				}
+			}
+		}
+
+		#endregion
+	}
+
+	internal static class MessageExtensions
+	{
+		/// <summary>Adds the city id to an event.</summary>
+		public static JsonObject With (this JsonObject message, int cityId)
+		{
+			message["cid"] = cityId;
+			return message;
+		}
+	}
+}
