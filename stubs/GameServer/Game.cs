@@ -23,6 +23,7 @@ namespace GameServer
 	{
 		// CommonError and UserError codes of the server API.
 		private const int ErrorToken = 3;
+		private const int ErrorUserNotFound = 101;
 		private const int ErrorParameters = 4;
 		private const int ErrorItemNotEnough = 107;
 		private const int ErrorCityNotFound = 121;
@@ -162,6 +163,11 @@ namespace GameServer
 					["e"] = "cty.upd", ["cid"] = cityId, ["n"] = city["n"].DeepClone (),
 					["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]), ["sid"] = Int (city["sid"])
 				});
+				foreach (JsonNode resource in city["resources"].AsArray ()) {
+					resource["v"] = ResourceValue (resource.AsObject ());
+					resource["at"] = Now;
+				}
+
 				session.Send (CityEvent ("rss.upd", cityId, "rss", city["resources"].AsArray ()));
 				session.Send (CityEvent ("bld.add", cityId, "bld", city["buildings"].AsArray ()));
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
@@ -170,8 +176,13 @@ namespace GameServer
 			}
 
 			foreach (QueueTimer timer in _timers) {
-				session.Send (QueueEvent (timer, "add"));
+				if (timer.Prefix != "tsc") {
+					session.Send (QueueEvent (timer, "add"));
+				}
 			}
+
+			SendTasks (session);
+			session.Send (new JsonObject { ["e"] = "blk.add", ["blk"] = _state["blacklist"].DeepClone () });
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}
@@ -227,6 +238,18 @@ namespace GameServer
 			}
 
 			return null;
+		}
+
+		/// <summary>A resource's value now: it grows by its gain per second since "at" up to its capacity.</summary>
+		private static double ResourceValue (JsonObject resource)
+		{
+			double value = Number (resource["v"]);
+			double capacity = Number (resource["c"]);
+			if (resource["at"] == null || value >= capacity) {
+				return value;
+			}
+
+			return Math.Min (capacity, value + Number (resource["g"]) * (Now - Long (resource["at"])));
 		}
 
 		private string NextKey ()

@@ -14,7 +14,7 @@ namespace GameServer
 	{
 		private const int ErrorItemNotFound = 106;
 
-		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "qkk" };
+		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "qkk", "tid" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
 
@@ -31,7 +31,7 @@ namespace GameServer
 
 		private Dictionary<string, Action<Session, JsonObject>> CreateHandlers ()
 		{
-			return new Dictionary<string, Action<Session, JsonObject>> {
+			var handlers = new Dictionary<string, Action<Session, JsonObject>> {
 				// User
 				["act.unm"] = ChangeName,
 				["act.uph"] = ChangeAvatar,
@@ -68,6 +68,8 @@ namespace GameServer
 				["act.itbu"] = BuyAndUseItem,
 				["act.hrn"] = RenameHero
 			};
+			AddWorldHandlers (handlers);
+			return handlers;
 		}
 
 		#region User
@@ -332,8 +334,14 @@ namespace GameServer
 				return;
 			}
 
+			GiveItems (session, itemId, count);
+			Ack (session, "act.itb");
+		}
+
+		private void GiveItems (Session session, int itemId, long count)
+		{
 			JsonArray items = _state["items"].AsArray ();
-			JsonObject item = Find (items, "iid", request["iid"]);
+			JsonObject item = Find (items, "iid", JsonValue.Create (itemId));
 			string name = item == null ? "itm.add" : "itm.upd";
 			if (item == null) {
 				item = new JsonObject { ["iid"] = itemId, ["c"] = 0 };
@@ -342,7 +350,6 @@ namespace GameServer
 
 			item["c"] = Long (item["c"]) + count;
 			session.Send (Event (name, "itm", item));
-			Ack (session, "act.itb");
 		}
 
 		private void UseItem (Session session, JsonObject request)
@@ -418,14 +425,17 @@ namespace GameServer
 
 		#region Queues
 
-		private void StartTimer (Session session, string prefix, string keyField, int cityId, JsonObject entry, long seconds)
+		private void StartTimer (Session session, string prefix, string keyField, int cityId, JsonObject entry, long seconds, string change = "add")
 		{
-			entry[keyField] = prefix + NextKey ();
+			if (entry[keyField] == null) {
+				entry[keyField] = prefix + NextKey ();
+			}
+
 			var timer = new QueueTimer {
 				Prefix = prefix, KeyField = keyField, CityId = cityId, Entry = entry, Total = seconds, End = Now + seconds
 			};
 			_timers.Add (timer);
-			session.Send (QueueEvent (timer, "add"));
+			session.Send (QueueEvent (timer, change));
 		}
 
 		private QueueTimer FindTimer (JsonObject request)
@@ -526,6 +536,12 @@ namespace GameServer
 		{
 			_timers.Remove (timer);
 			timer.End = Math.Min (timer.End, Now);
+			if (timer.Prefix == "tsc") {
+				timer.Entry["sid"] = TaskCompleted;
+				session.Send (QueueEvent (timer, "upd"));
+				return;
+			}
+
 			session.Send (QueueEvent (timer, "del"));
 
 			JsonObject city = City (timer.CityId);
