@@ -67,7 +67,8 @@ namespace GameServer
 					return;
 				}
 
-				if (session.UserId == 0) {
+				// Before usr.atn only the balancer's own requests (abc.*) and the ping are answered.
+				if (session.UserId == 0 && !command.StartsWith ("abc.") && command != "usr.png") {
 					Error (session, ErrorToken);
 					return;
 				}
@@ -143,6 +144,7 @@ namespace GameServer
 			Ack (session, "usr.atn");
 
 			session.Send (new JsonObject { ["e"] = "srv.tim", ["t"] = Now, ["st"] = Long (_state["seasonStart"]) });
+			session.Send (new JsonObject { ["e"] = "usr.sid", ["sid"] = Guid.NewGuid ().ToString ("N") });
 			session.Send (new JsonObject { ["e"] = "usr.prf", ["usr"] = _state["user"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "usr.rnd", ["r"] = Long (_state["registered"]) });
 			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = Long (_state["money"]) });
@@ -172,6 +174,7 @@ namespace GameServer
 				session.Send (CityEvent ("bld.add", cityId, "bld", city["buildings"].AsArray ()));
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
 				session.Send (CityEvent ("wll.upd", cityId, "unt", city["hidden"].AsArray ()));
+				session.Send (CityEvent ("lzr.add", cityId, "unt", city["wounded"].AsArray ()));
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 			}
 

@@ -14,7 +14,7 @@ namespace GameServer
 	{
 		private const int ErrorItemNotFound = 106;
 
-		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "qkk", "tid" };
+		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
 
@@ -50,6 +50,11 @@ namespace GameServer
 				["act.und"] = RemoveUnits,
 				["act.wla"] = (session, request) => MoveUnits (session, request, "units", "hidden"),
 				["act.wld"] = (session, request) => MoveUnits (session, request, "hidden", "units"),
+				// Hospital
+				["act.lzr"] = RecoverUnits,
+				["act.lzd"] = KillWounded,
+				["act.lzs"] = SpeedUpQueue,
+				["act.lzn"] = CancelQueue,
 				// Research
 				["act.rsa"] = LearnResearch,
 				["act.rsu"] = LearnResearch,
@@ -222,47 +227,105 @@ namespace GameServer
 				return;
 			}
 
-			var moves = new List<(JsonNode Id, long Count)> ();
-			JsonNode units = request["unt"] is JsonValue text ? LenientJson.Parse (Text (text)) : request["unt"];
+			List<(JsonNode Id, long Count)> moves = UnitList (request["unt"]);
+			if (!Enough (city[from].AsArray (), moves)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			JsonNode[] taken = Move (city[from].AsArray (), moves, -1);
+			JsonNode[] given = Move (city[to].AsArray (), moves, 1);
+			session.Send (Event ("unt.upd", "unt", from == "units" ? taken : given).With (cityId));
+			session.Send (Event ("wll.upd", "unt", from == "units" ? given : taken).With (cityId));
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Reads the units of a request: [{uid, c}], {uid: c}, or either written as a JSON string.</summary>
+		private static List<(JsonNode Id, long Count)> UnitList (JsonNode units)
+		{
+			var result = new List<(JsonNode Id, long Count)> ();
+			if (units is JsonValue text) {
+				units = LenientJson.Parse (Text (text));
+			}
+
 			if (units is JsonArray array) {
 				foreach (JsonNode unit in array) {
-					moves.Add ((unit["uid"], Long (unit["c"])));
+					result.Add ((unit["uid"], Long (unit["c"])));
 				}
 			} else if (units is JsonObject map) {
 				foreach (KeyValuePair<string, JsonNode> pair in map) {
-					moves.Add ((JsonValue.Create (pair.Key), Long (pair.Value)));
+					result.Add ((JsonValue.Create (pair.Key), Long (pair.Value)));
 				}
 			}
 
-			foreach ((JsonNode id, long count) in moves) {
-				JsonObject source = Find (city[from].AsArray (), "uid", id);
-				if (source == null || count <= 0 || count > Long (source["c"])) {
-					Error (session, ErrorParameters);
-					return;
+			return result;
+		}
+
+		private static bool Enough (JsonArray list, List<(JsonNode Id, long Count)> units)
+		{
+			foreach ((JsonNode id, long count) in units) {
+				JsonObject unit = Find (list, "uid", id);
+				if (unit == null || count <= 0 || count > Long (unit["c"])) {
+					return false;
 				}
 			}
 
-			var changedFrom = new List<JsonNode> ();
-			var changedTo = new List<JsonNode> ();
-			foreach ((JsonNode id, long count) in moves) {
-				JsonObject source = Find (city[from].AsArray (), "uid", id);
-				source["c"] = Long (source["c"]) - count;
-				JsonObject target = Find (city[to].AsArray (), "uid", id);
-				if (target == null) {
-					target = new JsonObject { ["uid"] = Int (id), ["c"] = 0 };
-					city[to].AsArray ().Add (target);
+			return units.Count > 0;
+		}
+
+		/// <summary>Adds (sign 1) or takes (sign -1) the units to or from the list; returns the changed entries.</summary>
+		private static JsonNode[] Move (JsonArray list, List<(JsonNode Id, long Count)> units, int sign)
+		{
+			var changed = new List<JsonNode> ();
+			foreach ((JsonNode id, long count) in units) {
+				JsonObject unit = Find (list, "uid", id);
+				if (unit == null) {
+					unit = new JsonObject { ["uid"] = Int (id), ["c"] = 0 };
+					list.Add (unit);
 				}
 
-				target["c"] = Long (target["c"]) + count;
-				changedFrom.Add (source);
-				changedTo.Add (target);
+				unit["c"] = Long (unit["c"]) + sign * count;
+				changed.Add (unit);
 			}
 
-			JsonObject units1 = Event ("unt.upd", "unt", (from == "units" ? changedFrom : changedTo).ToArray ()).With (cityId);
-			JsonObject wall = Event ("wll.upd", "unt", (from == "units" ? changedTo : changedFrom).ToArray ()).With (cityId);
-			session.Send (units1);
-			session.Send (wall);
-			Ack (session, Text (request["e"]));
+			return changed.ToArray ();
+		}
+
+		/// <summary>Wounded units go into the recovery queue (lrr) and join the city's units when it ends.</summary>
+		private void RecoverUnits (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			List<(JsonNode Id, long Count)> units = UnitList (request["unt"]);
+			if (city == null || !Enough (city["wounded"].AsArray (), units)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var queued = new JsonArray ();
+			long total = 0;
+			foreach ((JsonNode id, long count) in units) {
+				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
+				total += count;
+			}
+
+			session.Send (Event ("lzr.upd", "unt", Move (city["wounded"].AsArray (), units, -1)).With (cityId));
+			StartTimer (session, "lrr", "lkk", cityId, new JsonObject { ["unt"] = queued }, Long (_state["durations"]["recovery"]) * total);
+			Ack (session, "act.lzr");
+		}
+
+		private void KillWounded (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			var units = new List<(JsonNode Id, long Count)> { (request["uid"], Long (request["cnt"])) };
+			if (city == null || !Enough (city["wounded"].AsArray (), units)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			session.Send (Event ("lzr.upd", "unt", Move (city["wounded"].AsArray (), units, -1)).With (cityId));
+			Ack (session, "act.lzd");
 		}
 
 		#endregion
@@ -516,6 +579,11 @@ namespace GameServer
 
 			_timers.Remove (timer);
 			session.Send (QueueEvent (timer, "del"));
+			if (timer.Prefix == "lrr") {
+				List<(JsonNode Id, long Count)> units = UnitList (timer.Entry["unt"]);
+				session.Send (Event ("lzr.upd", "unt", Move (City (timer.CityId)["wounded"].AsArray (), units, 1)).With (timer.CityId));
+			}
+
 			Ack (session, Text (request["e"]));
 		}
 
@@ -551,6 +619,10 @@ namespace GameServer
 				JsonObject unit = Entry (city["units"].AsArray (), "uid", entry, out _, "uid");
 				unit["c"] = Long (unit["c"]) + Long (entry["c"]);
 				session.Send (Event ("unt.upd", "unt", unit).With (timer.CityId));
+				break;
+			case "lrr":
+				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
+				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
 				break;
 			case "rsq":
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
