@@ -1,5 +1,9 @@
 // Stands in for the game server: the balancer (abc.cue, scl.atn), the game login (usr.atn with the initial state
 // events and gam.stt), the ack of every other request, and the player's state that requests change for the run.
+// The first commit names no action of the city and building plugins; this stand-in uses: cty.upd {cid, n, x, y, kid,
+// sid} (name, position, skin), rss.upd {cid, rss} (resources), bld.add/upd/del {cid, bld} (buildings), blq.add/upd/del
+// {cid, blq} (construction queue), drq.add/upd/del {cid, drq} (demolition queue); requests act.bda {cid, bid, pid, l,
+// oid} (build or upgrade), act.bdd {cid, bkk} (demolish), act.bdu / act.dss (speed up, by queue key), act.bdn (complete).
 using System;
 using System.Collections.Generic;
 using System.IO;

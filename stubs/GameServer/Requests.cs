@@ -316,6 +316,12 @@ namespace GameServer
 
 		private void KillWounded (Session session, JsonObject request)
 		{
+			// The resurrection screen sends act.lzd too, with no count: its units are not the hospital's.
+			if (request["cnt"] == null) {
+				Ack (session, "act.lzd");
+				return;
+			}
+
 			int cityId = Int (request["cid"]);
 			JsonObject city = City (cityId);
 			var units = new List<(JsonNode Id, long Count)> { (request["uid"], Long (request["cnt"])) };
