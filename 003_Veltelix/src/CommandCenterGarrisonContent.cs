@@ -6,6 +6,7 @@ using MarchDirection = Braredex.Vikings.Server.API.MarchDirection;
 using MarchType = Braredex.Vikings.Server.API.MarchType;
 using Rectangle = UnityEngine.Rect;
 using Vector2 = UnityEngine.Vector2;
+using Data;
 
 /// <summary>
 /// Tab content for the current city's garrisons. It lists own marches that pass

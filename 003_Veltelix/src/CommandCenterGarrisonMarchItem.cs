@@ -4,6 +4,7 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Color = UnityEngine.Color;
 using Math = System.Math;
+using Data;
 
 /// <summary>
 /// Row for one own garrison march. The progress bar shows gathering progress, and the shield bar

@@ -3,6 +3,7 @@ using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Texture2D = UnityEngine.Texture2D;
+using Data;
 
 /// <summary>
 /// Row for a reinforcement sent to another player's location. It keeps its own count current and

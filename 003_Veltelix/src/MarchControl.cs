@@ -1,6 +1,7 @@
 using Braredex.Vikings.Server.API;
 using System;
 using System.Collections.Generic;
+using Data;
 
 /// <summary>
 /// Base for controls that follow march events. With a march set, it forwards only events for that

@@ -4,6 +4,7 @@ using UnityEngine;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 /// <summary>
 /// Lists the surviving defender troops in rows of at most _lineCount cells, padding the last row

@@ -1,4 +1,5 @@
 using Braredex.Vikings.Client.Data;
+using Data;
 
 /// <summary>
 /// Data for the hero of the city currently selected, read fresh on every access so it follows city

@@ -1,5 +1,6 @@
 using Braredex.Vikings.Client.Data;
 using System.Collections.Generic;
+using Data;
 
 /// <summary>
 /// Same hero as the user provider, but skill levels are taken from one saved skill set.

@@ -6,6 +6,7 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Server.Data;
+using Data;
 
 namespace Server
 {

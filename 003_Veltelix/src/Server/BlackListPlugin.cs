@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Server.Data;
 using UnityEngine;
+using Data;
 
 namespace Server
 {

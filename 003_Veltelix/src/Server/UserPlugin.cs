@@ -1,6 +1,7 @@
 using Server.Data;
 using Braredex.Vikings.Server.API.Model;
 using HSServer;
+using Data;
 
 namespace Server
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Scripts.Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 namespace Assets.Core.Scripts.Helpers.AllianceCity
 {
