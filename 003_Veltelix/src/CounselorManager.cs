@@ -287,7 +287,7 @@ public class CounselorManager : BaseManager
 
 	public void UpdateCouncilPinn()
 	{
-		List<BuildingData> buldings = DataHelper.GetBuildingsByType<BuildingData>(Braredex.Vikings.Server.API.Dictionary.BuildingType.Council, 0);
+		List<BuildingData> buldings = DataHelper.GetBuildingsByType<BuildingData>(DictionaryInfo.BuildingType.Council, 0);
 		if (buldings == null || buldings.Count < 1)
 			return;
 
@@ -487,7 +487,7 @@ public class CounselorManager : BaseManager
 		{
 			// Only changes that include a council building trigger a reload of the counselors
 			// list.
-			if (buildingData.Building.Type != Braredex.Vikings.Server.API.Dictionary.BuildingType.Council)
+			if (buildingData.Building.Type != DictionaryInfo.BuildingType.Council)
                 continue;
 			isCouncil = true;
 			break;

@@ -4,7 +4,6 @@ using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Object = UnityEngine.Object;
-using DictionaryInfo = Data.DictionaryInfo;
 using ItemType = Braredex.Vikings.Server.API.Dictionary.ItemType;
 using ObtainType = Braredex.Vikings.Server.API.Dictionary.ObtainType;
 using ResearchType = Braredex.Vikings.Server.API.Dictionary.ResearchType;

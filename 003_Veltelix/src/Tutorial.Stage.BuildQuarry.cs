@@ -118,7 +118,7 @@ public class BuildQuarryTutorialStage : TutorialStage
         // screen still up.
         if (_data != null)
         {
-            CoreBase.Server.Building.Build(_data.CityId, _data.Get<Core.Dictionary.DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, ObtainType.Resources);
+            CoreBase.Server.Building.Build(_data.CityId, _data.Get<DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, ObtainType.Resources);
             TutorialManager.Instance.BuildQueueChanged += ShowProgressBlock;
         }
     }

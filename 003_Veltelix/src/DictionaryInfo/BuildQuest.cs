@@ -8,11 +8,11 @@ namespace DictionaryInfo
 		public BuildQuest(SimpleJson.JSONNode data) : base(data)
 		{
 			// This key starts with a capital B, unlike "buildingType" in UpgradeQuest.
-			Building = (Braredex.Vikings.Server.API.Dictionary.BuildingType)data["BuildingType"].AsInt;
+			Building = (BuildingType)data["BuildingType"].AsInt;
 			BuildingId = data["buildingId"].AsInt;
 		}
 
-		public Braredex.Vikings.Server.API.Dictionary.BuildingType Building { get; private set; }
+		public BuildingType Building { get; private set; }
 
 		public int BuildingId { get; private set; }
 	}

@@ -7,9 +7,9 @@ namespace DictionaryInfo
 	{
 		public UpgradeQuest(SimpleJson.JSONNode data) : base(data)
 		{
-			Building = (Braredex.Vikings.Server.API.Dictionary.BuildingType)data["buildingType"].AsInt;
+			Building = (BuildingType)data["buildingType"].AsInt;
 		}
 
-		public Braredex.Vikings.Server.API.Dictionary.BuildingType Building { get; private set; }
+		public BuildingType Building { get; private set; }
 	}
 }

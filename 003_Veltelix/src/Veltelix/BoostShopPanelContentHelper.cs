@@ -17,7 +17,7 @@ namespace Veltelix
 			layout.AddChild(new VBorderSpacingControl(11));
         }
 
-        public BuyableItem CreateBuyableItem(Braredex.Vikings.Server.API.Dictionary.DictionaryInfo.Item itemData)
+        public BuyableItem CreateBuyableItem(DictionaryInfo.Item itemData)
         {
             // Items flagged as bank-only get a separate item type.
             if (itemData.IsUseOnlyBank)

@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class AceData : BaseData
+{
+	public AceData(JSONNode data) : base(data) { }
+}

@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class CitySkin : BaseData
+{
+	public CitySkin(JSONNode data) : base(data) { }
+}

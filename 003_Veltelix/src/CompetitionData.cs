@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class CompetitionData : BaseData
+{
+	public CompetitionData(JSONNode data) : base(data) { }
+}

@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class CompetitionOtherAlliancesPair : BaseData
+{
+	public CompetitionOtherAlliancesPair(JSONNode data) : base(data) { }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The kind of a counselor skill ("skillsType").
+/// </summary>
+public enum CounselorSkillType
+{
+}

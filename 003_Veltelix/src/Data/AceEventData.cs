@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AceEventData : BaseData
+	{
+		public AceEventData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceCityBuildingData : BaseData
+	{
+		public AllianceCityBuildingData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceCityData : BaseData
+	{
+		public AllianceCityData(JSONNode data) : base(data) { }
+	}
+}

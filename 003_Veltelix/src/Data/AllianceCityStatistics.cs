@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceCityStatistics : BaseData
+	{
+		public AllianceCityStatistics(JSONNode data) : base(data) { }
+	}
+}

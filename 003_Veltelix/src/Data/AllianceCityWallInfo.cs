@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceCityWallInfo : BaseData
+	{
+		public AllianceCityWallInfo(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceCityWallLocationsData : BaseData
+	{
+		public AllianceCityWallLocationsData(JSONNode data) : base(data) { }
+	}
+}

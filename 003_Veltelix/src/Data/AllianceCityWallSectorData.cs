@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceCityWallSectorData : BaseData
+	{
+		public AllianceCityWallSectorData(JSONNode data) : base(data) { }
+	}
+}

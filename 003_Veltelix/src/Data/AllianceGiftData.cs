@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceGiftData : BaseData
+	{
+		public AllianceGiftData(JSONNode data) : base(data) { }
+	}
+}

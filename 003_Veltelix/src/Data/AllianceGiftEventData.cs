@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceGiftEventData : BaseData
+	{
+		public AllianceGiftEventData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceHelpPointsData : BaseData
+	{
+		public AllianceHelpPointsData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceHelpRequestData : BaseData
+	{
+		public AllianceHelpRequestData(JSONNode data) : base(data) { }
+	}
+}

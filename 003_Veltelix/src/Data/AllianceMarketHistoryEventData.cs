@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceMarketHistoryEventData : BaseData
+	{
+		public AllianceMarketHistoryEventData(JSONNode data) : base(data) { }
+	}
+}

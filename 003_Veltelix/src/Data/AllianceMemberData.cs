@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceMemberData : BaseData
+	{
+		public AllianceMemberData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceMemberEventData : BaseData
+	{
+		public AllianceMemberEventData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceRequestData : BaseData
+	{
+		public AllianceRequestData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceRequestEventData : BaseData
+	{
+		public AllianceRequestEventData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceRuleData : BaseData
+	{
+		public AllianceRuleData(JSONNode data) : base(data) { }
+	}
+}

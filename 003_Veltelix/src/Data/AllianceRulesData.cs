@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceRulesData : BaseData
+	{
+		public AllianceRulesData(JSONNode data) : base(data) { }
+	}
+}

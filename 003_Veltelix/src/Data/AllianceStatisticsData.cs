@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceStatisticsData : BaseData
+	{
+		public AllianceStatisticsData(JSONNode data) : base(data) { }
+	}
+}

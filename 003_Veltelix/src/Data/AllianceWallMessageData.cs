@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AllianceWallMessageData : BaseData
+	{
+		public AllianceWallMessageData(JSONNode data) : base(data) { }
+	}
+}

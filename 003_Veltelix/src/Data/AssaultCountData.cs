@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class AssaultCountData : BaseData
+	{
+		public AssaultCountData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class CompetitionEventData : BaseData
+	{
+		public CompetitionEventData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class CompetitionKingdomsStagePointsData : BaseData
+	{
+		public CompetitionKingdomsStagePointsData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class CompetitionMemberData : BaseData
+	{
+		public CompetitionMemberData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class CompetitionMonsterData : BaseData
+	{
+		public CompetitionMonsterData(JSONNode data) : base(data) { }
+	}
+}

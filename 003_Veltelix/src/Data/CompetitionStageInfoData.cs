@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class CompetitionStageInfoData : BaseData
+	{
+		public CompetitionStageInfoData(JSONNode data) : base(data) { }
+	}
+}

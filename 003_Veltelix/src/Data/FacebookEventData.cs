@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class FacebookEventData : BaseData
+	{
+		public FacebookEventData(JSONNode data) : base(data) { }
+	}
+}

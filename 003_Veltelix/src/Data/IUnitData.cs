@@ -1,0 +1,6 @@
+namespace Data
+{
+	public interface IUnitData
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class LeaderStatisticsData : BaseData
+	{
+		public LeaderStatisticsData(JSONNode data) : base(data) { }
+	}
+}

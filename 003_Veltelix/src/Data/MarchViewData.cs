@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class MarchViewData : BaseData
+	{
+		public MarchViewData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class ResourceHistoryData : BaseData
+	{
+		public ResourceHistoryData(JSONNode data) : base(data) { }
+	}
+}

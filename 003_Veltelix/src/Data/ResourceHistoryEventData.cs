@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class ResourceHistoryEventData : BaseData
+	{
+		public ResourceHistoryEventData(JSONNode data) : base(data) { }
+	}
+}

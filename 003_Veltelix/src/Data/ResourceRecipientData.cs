@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class ResourceRecipientData : BaseData
+	{
+		public ResourceRecipientData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,9 @@
+using SimpleJson;
+
+namespace Data
+{
+	public class RulePointData : BaseData
+	{
+		public RulePointData(JSONNode data) : base(data) { }
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Where a dignity comes from.
+/// </summary>
+public enum DignitySourceType
+{
+	EmperorKingdom = 0,
+}

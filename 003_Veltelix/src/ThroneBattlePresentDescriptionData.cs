@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class ThroneBattlePresentDescriptionData : BaseData
+{
+	public ThroneBattlePresentDescriptionData(JSONNode data) : base(data) { }
+}

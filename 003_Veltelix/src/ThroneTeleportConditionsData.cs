@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class ThroneTeleportConditionsData : BaseData
+{
+	public ThroneTeleportConditionsData(JSONNode data) : base(data) { }
+}

@@ -1,0 +1,7 @@
+using SimpleJson;
+using Data;
+
+public class UserCompetitionMemberData : BaseData
+{
+	public UserCompetitionMemberData(JSONNode data) : base(data) { }
+}
