@@ -1,9 +1,16 @@
+using System;
 using SimpleJson;
 
 namespace Data
 {
-	public class AllianceHelpPointsData : BaseData
+	/// <summary>
+	/// The help points the player has earned in his alliance ("p"), with the countdown to their
+	/// reset.
+	/// </summary>
+	public class AllianceHelpPointsData : TimerData
 	{
-		public AllianceHelpPointsData(JSONNode data) : base(data) { }
+		public AllianceHelpPointsData(JSONNode data, DateTime receiveTime) : base(data, receiveTime) { }
+
+		public int Points { get { return GetCachedInt("p"); } }
 	}
 }

@@ -1,9 +1,24 @@
-using SimpleJson;
+using System.Collections.Generic;
 
 namespace Data
 {
-	public class AllianceMarketHistoryEventData : BaseData
+	/// <summary>
+	/// Entries of the alliance market history ("hst").
+	/// </summary>
+	public class AllianceMarketHistoryEventData
 	{
-		public AllianceMarketHistoryEventData(JSONNode data) : base(data) { }
+		public readonly List<ResourceHistoryData> List = new List<ResourceHistoryData>();
+
+		public AllianceMarketHistoryEventData(Server.SocketEventData data)
+		{
+			var array = data.GetArray("hst");
+			if (array == null) {
+				return;
+			}
+
+			foreach (var node in array) {
+				List.Add(new ResourceHistoryData(node));
+			}
+		}
 	}
 }

@@ -1,9 +1,24 @@
-using SimpleJson;
+using System.Collections.Generic;
 
 namespace Data
 {
-	public class AllianceRequestEventData : BaseData
+	/// <summary>
+	/// The requests of an alliance event ("rqs"); a missing array leaves the list empty.
+	/// </summary>
+	public class AllianceRequestEventData
 	{
-		public AllianceRequestEventData(JSONNode data) : base(data) { }
+		public readonly List<AllianceRequestData> List = new List<AllianceRequestData>();
+
+		public AllianceRequestEventData(Server.SocketEventData data)
+		{
+			var array = data.GetArray("rqs");
+			if (array == null) {
+				return;
+			}
+
+			foreach (var node in array) {
+				List.Add(new AllianceRequestData(node));
+			}
+		}
 	}
 }

@@ -1,6 +1,10 @@
 namespace Data
 {
+	/// <summary>
+	/// A server countdown (TimerData, SimpleTimerData).
+	/// </summary>
 	public interface ITimerData
 	{
+		double RemainingTime { get; }
 	}
 }

@@ -1,9 +1,15 @@
-using SimpleJson;
-
 namespace Data
 {
-	public class ResourceRecipientData : BaseData
+	/// <summary>
+	/// The player resources are sent to, taken from an alliance member.
+	/// </summary>
+	public class ResourceRecipientData
 	{
-		public ResourceRecipientData(JSONNode data) : base(data) { }
+		public ResourceRecipientData(AllianceMemberData member)
+		{
+			User = member.User;
+		}
+
+		public UserData User { get; private set; }
 	}
 }
