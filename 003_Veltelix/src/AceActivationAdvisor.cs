@@ -20,7 +20,7 @@ public class AceActivationAdvisor : Advisor
 
 	private bool IsActivationQuestClosed()
 	{
-		return Core.Game.User.Quests.GetQuestStatus(991) != QuestStatus.Active;
+		return CoreBase.Game.User.Quests.GetQuestStatus(991) != QuestStatus.Active;
 	}
 
 	/// <summary>
@@ -33,7 +33,7 @@ public class AceActivationAdvisor : Advisor
 		{
 			return;
 		}
-		Core.Server.Quest.ClientClose(991);
+		CoreBase.Server.Quest.ClientClose(991);
 	}
 
 	public override void Start()
@@ -42,7 +42,7 @@ public class AceActivationAdvisor : Advisor
 		IsStarted = true;
 		_waitAcePanelClosedToStartPantheonTutorial = false;
 		ViewChanged += ViewChangedHandler;
-		Game.GameStopped += GameStoppedHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 		Ngui.gui.NewHeroLevel.VisibleChanged += NewHeroLevelVisibleChangedHandler;
 
 		BuildingData pantheonData = DataHelper.GetBuildingByType(BuildingType.Pantheon, User.CurrentCityId);
@@ -97,13 +97,13 @@ public class AceActivationAdvisor : Advisor
 	public override void Stop()
 	{
 		base.Stop();
-		Game.GameStopped -= GameStoppedHandler;
+		CoreBase.Game.GameStopped -= GameStoppedHandler;
 		ViewChanged -= ViewChangedHandler;
 		PanelOpened -= AceInfoPanelOpened;
 		PanelOpened -= PantheonBuildingPanelOpenedHandler;
 		PanelOpened -= OtherPanelOpenedHandler;
-		Core.Game.AcesManager.Changed -= AceImprovedHandler;
-		Core.Game.AcesManager.Changed -= AceActivatedHandler;
+		CoreBase.Game.AcesManager.Changed -= AceImprovedHandler;
+		CoreBase.Game.AcesManager.Changed -= AceActivatedHandler;
 		if(_tabControl != null) _tabControl.Changed -= AcesListTabOpenedHandler;
 		Ngui.gui.NewHeroLevel.VisibleChanged -= NewHeroLevelVisibleChangedHandler;
 		_tabControl = null;
@@ -121,7 +121,7 @@ public class AceActivationAdvisor : Advisor
 	private void StartTutorial()
 	{
 		AceData aceData;
-		bool acePurchased = Core.Game.User.CurrentCity.Aces.TryGetValue(TUTORIAL_ACE_ID, out aceData) && aceData != null;
+		bool acePurchased = CoreBase.Game.User.CurrentCity.Aces.TryGetValue(TUTORIAL_ACE_ID, out aceData) && aceData != null;
 		// An owned ace that is inactive but still has time left counts as already used, so the
 		// quest closes without running the walkthrough.
 		if(acePurchased && !aceData.IsActive && aceData.RemainingTime > 0)
@@ -131,7 +131,7 @@ public class AceActivationAdvisor : Advisor
 			return;
 		}
 		Ace aceInfo;
-		if(!acePurchased && Core.Game.Dictionary.Aces.TryGetValue(TUTORIAL_ACE_ID, out aceInfo))
+		if(!acePurchased && CoreBase.Game.Dictionary.Aces.TryGetValue(TUTORIAL_ACE_ID, out aceInfo))
 		{
 			ItemPrice price = DataHelper.GetSpecialItemPrice(aceInfo);
 			// The tutorial ends and its quest closes when the ace cannot be bought at its price
@@ -310,7 +310,7 @@ public class AceActivationAdvisor : Advisor
 				return;
 			}
 
-			Core.Game.AcesManager.Changed += AceActivatedHandler;
+			CoreBase.Game.AcesManager.Changed += AceActivatedHandler;
 		}
 		else
 		{
@@ -349,7 +349,7 @@ public class AceActivationAdvisor : Advisor
 
 	private void StartAppropriateTutorialPhaseOnAcePanel()
 	{
-		bool hasAce = Core.Game.User.CurrentCity.Aces.ContainsKey(TUTORIAL_ACE_ID);
+		bool hasAce = CoreBase.Game.User.CurrentCity.Aces.ContainsKey(TUTORIAL_ACE_ID);
 		if(hasAce)
 		{
 			StartAceActivationPhase();
@@ -393,7 +393,7 @@ public class AceActivationAdvisor : Advisor
 		TutorialScreenManager.SpotRectBorderScreen.UpdatePosition(TutorialHelper.GetViewportPosFromWidget(improveButton));
 		TutorialScreenManager.SpotRectBorderScreen.UpdateTargetGameObject(improveButton.gameObject);
 		TutorialScreenManager.Show(TutorialScreenManager.SpotRectBorderScreen);
-		Core.Game.AcesManager.Changed += AceImprovedHandler;
+		CoreBase.Game.AcesManager.Changed += AceImprovedHandler;
 	}
 
 	/// <summary>
@@ -401,7 +401,7 @@ public class AceActivationAdvisor : Advisor
 	/// </summary>
 	private void AceImprovedHandler(UpdateTypes updateTypes, List<int> list)
 	{
-		Core.Game.AcesManager.Changed -= AceImprovedHandler;
+		CoreBase.Game.AcesManager.Changed -= AceImprovedHandler;
 		ShowAceImprovedDialog();
 	}
 
@@ -460,7 +460,7 @@ public class AceActivationAdvisor : Advisor
 		TutorialScreenManager.SpotRectBorderScreen.UpdatePosition(TutorialHelper.GetViewportPosFromWidget(activateButton));
 		TutorialScreenManager.SpotRectBorderScreen.UpdateTargetGameObject(activateButton.gameObject);
 		TutorialScreenManager.Show(TutorialScreenManager.SpotRectBorderScreen);
-		Core.Game.AcesManager.Changed += AceActivatedHandler;
+		CoreBase.Game.AcesManager.Changed += AceActivatedHandler;
 	}
 
 	/// <summary>
@@ -469,7 +469,7 @@ public class AceActivationAdvisor : Advisor
 	/// </summary>
 	private void AceActivatedHandler(UpdateTypes updateTypes, List<int> list)
 	{
-		Core.Game.AcesManager.Changed -= AceActivatedHandler;
+		CoreBase.Game.AcesManager.Changed -= AceActivatedHandler;
 		CloseActivationQuest();
 		ShowAceActivatedDialogPart1();
 	}

@@ -37,7 +37,7 @@ public class AllianceBattleHelper
 		get
 		{
 			// A user with no alliance, or alliance id 0, is never a side of the battle.
-			if (Core.Game.User.Alliance == null || Core.Game.User.Alliance.Id == 0)
+			if (CoreBase.Game.User.Alliance == null || CoreBase.Game.User.Alliance.Id == 0)
 			{
 				return null;
 			}
@@ -47,7 +47,7 @@ public class AllianceBattleHelper
 				return null;
 			}
 
-			var userAllianceId = Core.Game.User.Alliance.Id;
+			var userAllianceId = CoreBase.Game.User.Alliance.Id;
 			if (Competition.Alliance1 != null && Competition.Alliance1.Id == userAllianceId)
 			{
 				return Competition.Alliance1;
@@ -66,7 +66,7 @@ public class AllianceBattleHelper
 	{
 		get
 		{
-			if (Core.Game.User.Alliance == null || Core.Game.User.Alliance.Id == 0)
+			if (CoreBase.Game.User.Alliance == null || CoreBase.Game.User.Alliance.Id == 0)
 			{
 				return null;
 			}
@@ -76,7 +76,7 @@ public class AllianceBattleHelper
 				return null;
 			}
 
-			var userAllianceId = Core.Game.User.Alliance.Id;
+			var userAllianceId = CoreBase.Game.User.Alliance.Id;
 			// The first side whose id differs from the user's is taken, so if the user is in
 			// neither side this still returns Alliance1.
 			if (Competition.Alliance1 != null && Competition.Alliance1.Id != userAllianceId)
@@ -103,7 +103,7 @@ public class AllianceBattleHelper
 
 	public int EnemyKingdomId
 	{
-		get { return Core.Game.CompetitionsManager.GetEnemyKingdomId(Competition); }
+		get { return CoreBase.Game.CompetitionsManager.GetEnemyKingdomId(Competition); }
 	}
 
 	/// <summary>
@@ -113,14 +113,14 @@ public class AllianceBattleHelper
 	/// </summary>
 	public UserState GetUserState(Data.UserData otherUser)
 	{
-		if (otherUser.Id == Core.Game.User.Id)
+		if (otherUser.Id == CoreBase.Game.User.Id)
 		{
 			return UserState.Alliance;
 		}
 
 		if (otherUser.Alliance != null && otherUser.Alliance.Id != 0)
 		{
-			var alliance = Core.Game.User.Alliance;
+			var alliance = CoreBase.Game.User.Alliance;
 
 			if (alliance != null)
 			if (alliance.Id != 0 && otherUser.Alliance.Id == alliance.Id)
@@ -193,23 +193,23 @@ public class AllianceBattleHelper
 
 	private static void EnsureDataIsActual()
 	{
-		if (_lastDataStamp == Core.Game.CompetitionsManager.DataStamp)
+		if (_lastDataStamp == CoreBase.Game.CompetitionsManager.DataStamp)
 		{
 			return;
 		}
 
 		// The stamp is stored before refreshing because RefreshData calls GetCustom, which calls
 		// back here; with the new stamp already stored, that call returns at once.
-		_lastDataStamp = Core.Game.CompetitionsManager.DataStamp;
+		_lastDataStamp = CoreBase.Game.CompetitionsManager.DataStamp;
 
 		RefreshData();
 	}
 
 	private static void RefreshData()
 	{
-		if (Core.Game == null
-			|| Core.Game.User == null
-			|| Core.Game.User.Competitions.Count == 0)
+		if (CoreBase.Game == null
+			|| CoreBase.Game.User == null
+			|| CoreBase.Game.User.Competitions.Count == 0)
 		{
 			_cachedSuitableHelper = _emptyHelper;
 			return;
@@ -223,7 +223,7 @@ public class AllianceBattleHelper
 		CompetitionData otherCompetition = null;
 
 		// Сначала добовляем текущие конкурсы в кэш
-		foreach (var compKvp in Core.Game.User.Competitions)
+		foreach (var compKvp in CoreBase.Game.User.Competitions)
 		{
 			var competition = compKvp.Value;
 			if (!competition.IsAllianceBattle)

@@ -57,15 +57,15 @@ public class AmazonBilling : IBilling
 
   public void Init()
   {
-    Core.LogVerbose("amazon iap init");
-    Core.Server.Bank.PurchaseCompleted += BankOnPurchaseCompleted;
-    Core.Server.Bank.ProductList += BankOnProductList;
+    CoreBase.LogVerbose("amazon iap init");
+    CoreBase.Server.Bank.PurchaseCompleted += BankOnPurchaseCompleted;
+    CoreBase.Server.Bank.ProductList += BankOnProductList;
   }
 
   // Send request to process a user's transaction
   public void Buy(string item, int proposalId, string transactionId, string price, string currency) 
   {
-    Core.LogVerbose("amazon iap buy item:" + item + " proposal:" + proposalId);
+    CoreBase.LogVerbose("amazon iap buy item:" + item + " proposal:" + proposalId);
     // Throws KeyNotFoundException if the item was not in the last product list sent by the server.
     string sku = productsDictionary[item];
     // get Amazon's local price for product
@@ -75,14 +75,14 @@ public class AmazonBilling : IBilling
 
     // The transaction is stored before the Amazon call, so it survives a restart while the
     // purchase is open.
-    AddTransaction(sku, transactionId, Core.Game.SessionId, proposalId, localPrice);
+    AddTransaction(sku, transactionId, CoreBase.Game.SessionId, proposalId, localPrice);
     AmazonIapV2Impl.Instance.Purchase(new SkuInput() { Sku = sku });
     InAppBilling.instance.IsProcessing = true;
   }
 
   public void SubscribeEvents()
   {
-    Core.LogVerbose("AmazonBilling.SubscribeEvents");
+    CoreBase.LogVerbose("AmazonBilling.SubscribeEvents");
     AmazonIapV2Impl.Instance.AddGetProductDataResponseListener(OnGetProductDataResponse);
     AmazonIapV2Impl.Instance.AddGetPurchaseUpdatesResponseListener(OnGetPurchaseUpdatesResponse);
     AmazonIapV2Impl.Instance.AddPurchaseResponseListener(OnPurchaseResponse);
@@ -91,7 +91,7 @@ public class AmazonBilling : IBilling
 
   public void UnsubscribeEvents()
   {
-    Core.LogVerbose("AmazonBilling.UnsubscribeEvents");
+    CoreBase.LogVerbose("AmazonBilling.UnsubscribeEvents");
     AmazonIapV2Impl.Instance.RemoveGetProductDataResponseListener(OnGetProductDataResponse);
     AmazonIapV2Impl.Instance.RemoveGetPurchaseUpdatesResponseListener(OnGetPurchaseUpdatesResponse);
     AmazonIapV2Impl.Instance.RemovePurchaseResponseListener(OnPurchaseResponse);
@@ -100,14 +100,14 @@ public class AmazonBilling : IBilling
 
   public void TestBuy(int proposalId, string transactionId) 
   {
-    Core.LogVerbose("amazon iap test buy: proposal:" + proposalId);
-    Core.Server.Bank.TestPurchase(proposalId, transactionId);
+    CoreBase.LogVerbose("amazon iap test buy: proposal:" + proposalId);
+    CoreBase.Server.Bank.TestPurchase(proposalId, transactionId);
   }
 
   public void Dispose()
   {
-    Core.Server.Bank.PurchaseCompleted -= BankOnPurchaseCompleted;
-    Core.Server.Bank.ProductList -= BankOnProductList;
+    CoreBase.Server.Bank.PurchaseCompleted -= BankOnPurchaseCompleted;
+    CoreBase.Server.Bank.ProductList -= BankOnProductList;
   }
 
 #endregion
@@ -117,7 +117,7 @@ public class AmazonBilling : IBilling
   private void OnGetProductDataResponse
     (GetProductDataResponse response)
   {
-    Core.LogVerbose("amazon iap OnGetProductDataResponse:" + response.ToJson());
+    CoreBase.LogVerbose("amazon iap OnGetProductDataResponse:" + response.ToJson());
     // On failure the old price map is kept. It is cleared only when a successful response arrives.
     if (response.Status != STATUS_SUCCESSFUL)
     {
@@ -125,7 +125,7 @@ public class AmazonBilling : IBilling
     }
     productsLocalPricesDictionary.Clear();
     // sync our dictionary with Amazon's items catalog
-    foreach (Data.ProductData productData in Core.Game.User.BankProduct)
+    foreach (Data.ProductData productData in CoreBase.Game.User.BankProduct)
     {
       com.amazon.device.iap.cpt.ProductData result = null;
       // Products that Amazon does not return keep the price they already had.
@@ -148,7 +148,7 @@ public class AmazonBilling : IBilling
   private void OnGetPurchaseUpdatesResponse
     (GetPurchaseUpdatesResponse response)
   {
-    Core.LogVerbose("amazon iap OnGetPurchaseUpdatesResponse:" + response.ToJson());
+    CoreBase.LogVerbose("amazon iap OnGetPurchaseUpdatesResponse:" + response.ToJson());
     if (response.Status != STATUS_SUCCESSFUL)
     {
       return;
@@ -174,7 +174,7 @@ public class AmazonBilling : IBilling
         // this transaction.
         transaction.ReceiptId = purchaseItem.ReceiptId;
         SaveTransactions();
-        Core.Server.Bank.ConfirmPurchaseAmazon(purchaseItem.ReceiptId, 
+        CoreBase.Server.Bank.ConfirmPurchaseAmazon(purchaseItem.ReceiptId, 
           response.AmazonUserData.UserId, 
           transaction.TransactionId, 
           transaction.SessionId, 
@@ -186,7 +186,7 @@ public class AmazonBilling : IBilling
       else
       {
         // no transaction was found so purchase this item to our account
-        Core.Server.Bank.ConfirmPurchaseAmazon(purchaseItem.ReceiptId, 
+        CoreBase.Server.Bank.ConfirmPurchaseAmazon(purchaseItem.ReceiptId, 
           response.AmazonUserData.UserId, 
           string.Empty, 
           string.Empty, 
@@ -202,7 +202,7 @@ public class AmazonBilling : IBilling
   private void OnPurchaseResponse
     (PurchaseResponse response)
   {
-    Core.LogVerbose("amazon iap OnPurchaseResponse:" + response.ToJson());
+    CoreBase.LogVerbose("amazon iap OnPurchaseResponse:" + response.ToJson());
     // Cleared before any checks, so the UI is released even if the response is dropped below.
     InAppBilling.instance.IsProcessing = false;
     if (OnBuyResponse != null)
@@ -215,7 +215,7 @@ public class AmazonBilling : IBilling
     TransactionData transaction = GetLastTransaction();
     if (transaction == null)
     {
-      Core.LogWarning("AmazonBilling.OnPurchaseResponse: empty last transaction");
+      CoreBase.LogWarning("AmazonBilling.OnPurchaseResponse: empty last transaction");
       return;
     }
     // Transaction failed
@@ -223,7 +223,7 @@ public class AmazonBilling : IBilling
     {
       RemoveTransaction(transaction);
       // Close transaction on our server
-      Core.Server.Bank.TransactionResult(transaction.TransactionId, (response.Status == STATUS_FAILED)?3:5); 
+      CoreBase.Server.Bank.TransactionResult(transaction.TransactionId, (response.Status == STATUS_FAILED)?3:5); 
       return;
     }
     transaction.ReceiptId = response.PurchaseReceipt.ReceiptId;
@@ -232,7 +232,7 @@ public class AmazonBilling : IBilling
     // restart.
     SaveTransactions();
 
-    Core.Server.Bank.ConfirmPurchaseAmazon(transaction.ReceiptId, 
+    CoreBase.Server.Bank.ConfirmPurchaseAmazon(transaction.ReceiptId, 
       transaction.UserId, 
       transaction.TransactionId, 
       transaction.SessionId, 
@@ -244,7 +244,7 @@ public class AmazonBilling : IBilling
 
   private void OnGetUserDataResponse(GetUserDataResponse response)
   {
-    Core.LogVerbose("amazon iap OnGetUserDataResponse:" + response.ToJson());
+    CoreBase.LogVerbose("amazon iap OnGetUserDataResponse:" + response.ToJson());
 
     if (response.Status != STATUS_SUCCESSFUL)
     {
@@ -260,7 +260,7 @@ public class AmazonBilling : IBilling
   {
     // Runs every time the server sends a product list, and rebuilds the id-to-SKU map from
     // scratch.
-    Core.LogVerbose("amazon iap BankOnProductList: {0}", socketEventData.Products.Count);
+    CoreBase.LogVerbose("amazon iap BankOnProductList: {0}", socketEventData.Products.Count);
     // sync product keys and ids
     productsDictionary.Clear();
     int iCnt = socketEventData.Products.Count;
@@ -283,7 +283,7 @@ public class AmazonBilling : IBilling
   private void BankOnPurchaseCompleted
     (Server.SocketEventData socketEventData)
   {
-    Core.LogVerbose("amazon iap BankOnPurchaseCompleted");
+    CoreBase.LogVerbose("amazon iap BankOnPurchaseCompleted");
     var xData = socketEventData.GetArray("pmn");
     // Amazon is told the item was fulfilled even when no local transaction matches the receipt.
     foreach (SimpleJson.JSONNode jsonNode in xData)

@@ -2,15 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EZData;
-using Core;
 using Data;
 using UnityEngine;
-using Game.UserAction;
 using Braredex.Vikings.Client;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Core.Notification;
-using Game;
 
 internal class AssaultDetailsPanel_v2 : CaptionPanel
 {

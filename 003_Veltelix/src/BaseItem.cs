@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Data;
 using UnityEngine;
-using Core;
 using EZData;
 using Debug = UnityEngine.Debug;
 

@@ -111,11 +111,11 @@ public class BlacklisrUserCommentControl : DialogControl
       // updated.
       if (Data.Get<UserInfoDialogType>("type") == UserInfoDialogType.Blacklist)
       {
-        Core.Server.BlackList.UpdateBlackuser(_userId, CommentText);
+        CoreBase.Server.BlackList.UpdateBlackuser(_userId, CommentText);
       }
       else
       {
-        Core.Server.Contacts.UpdateContact(_userId, CommentText);
+        CoreBase.Server.Contacts.UpdateContact(_userId, CommentText);
       }
       // Closes only after the update request is sent.
       CancelClick();

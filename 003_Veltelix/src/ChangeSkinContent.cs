@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core.Localization;
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;

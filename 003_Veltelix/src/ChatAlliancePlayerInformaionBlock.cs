@@ -93,8 +93,8 @@ public class ChatAlliancePlayerInformaionBlock : DynamicControl
 
         // Handlers normally unsubscribe themselves once they fire; removing them here covers a
         // menu closed before either reply arrived.
-        Core.Server.Enemy.UserStatisticReceivedEvent -= InfoGetted;
-        Core.Server.Alliance.AllianceInfo -= AllianceInfoGetted;
+        CoreBase.Server.Enemy.UserStatisticReceivedEvent -= InfoGetted;
+        CoreBase.Server.Alliance.AllianceInfo -= AllianceInfoGetted;
     }
 
     protected override void CreateControls()
@@ -110,11 +110,11 @@ public class ChatAlliancePlayerInformaionBlock : DynamicControl
 
         // Both requests go out before the handlers subscribe, so a reply raised synchronously
         // inside a request call would be missed.
-        Core.Game.AllianceManager.GetAllianceInfo(Core.Game.User.Alliance.Id);
-        Core.Server.Enemy.RequestUserStatistic(_chatData.UserId);
+        CoreBase.Game.AllianceManager.GetAllianceInfo(CoreBase.Game.User.Alliance.Id);
+        CoreBase.Server.Enemy.RequestUserStatistic(_chatData.UserId);
 
-        Core.Server.Alliance.AllianceInfo += AllianceInfoGetted;
-        Core.Server.Enemy.UserStatisticReceivedEvent += InfoGetted;
+        CoreBase.Server.Alliance.AllianceInfo += AllianceInfoGetted;
+        CoreBase.Server.Enemy.UserStatisticReceivedEvent += InfoGetted;
     }
     /// <summary>
     /// Takes only the first statistic received and then detaches, so any later statistic event does
@@ -123,7 +123,7 @@ public class ChatAlliancePlayerInformaionBlock : DynamicControl
     private void InfoGetted(UserStatistic statistic)
     {
         _statistic = statistic;
-        Core.Server.Enemy.UserStatisticReceivedEvent -= InfoGetted;
+        CoreBase.Server.Enemy.UserStatisticReceivedEvent -= InfoGetted;
     }
     /// <summary>
     /// Same one-shot pattern for the alliance info; it is the only source for the resource-sending
@@ -132,7 +132,7 @@ public class ChatAlliancePlayerInformaionBlock : DynamicControl
     private void AllianceInfoGetted(AllianceData allianceData)
     {
         _allianceData = allianceData;
-        Core.Server.Alliance.AllianceInfo -= AllianceInfoGetted;
+        CoreBase.Server.Alliance.AllianceInfo -= AllianceInfoGetted;
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using Core.Math2;
 using Data;
 using UnityEngine;
 

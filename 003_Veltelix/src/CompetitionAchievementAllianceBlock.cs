@@ -58,7 +58,7 @@ public class CompetitionAchievementAllianceBlock: CompetitionAchievementsBlock
 
         // Reads the user's own copy of the competition by timer id; if it is missing, the texts
         // stay as they were.
-        CompetitionData data = Core.Game.User.Competitions[_competitionData.TimerId];
+        CompetitionData data = CoreBase.Game.User.Competitions[_competitionData.TimerId];
         if (data == null) return;
 
         Caption = Language.DailyCompetitions_Dialog.ClanAchievements;
@@ -67,7 +67,7 @@ public class CompetitionAchievementAllianceBlock: CompetitionAchievementsBlock
 
         // Details are offered only when the user is in a clan and the competition has started or
         // finished, so other statuses hide the button.
-        DetailsEnable = Core.Game.User.Alliance != null &&
+        DetailsEnable = CoreBase.Game.User.Alliance != null &&
             (data.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Started ||
              data.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Finished);
 

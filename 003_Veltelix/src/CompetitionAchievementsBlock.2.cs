@@ -204,11 +204,11 @@ public class CompetitionAchievementsBlock : DynamicControl
     /// </summary>
     public void DetailsButtonClick()
     {
-        if (_competitionData == null || Game.User.Alliance == null) return;
+        if (_competitionData == null || CoreBase.Game.User.Alliance == null) return;
 
         SoundManager.Instance.PlaySoundByName("click_base", false);
 
-        var competition = Game.User.Competitions[_competitionData.TimerId];
+        var competition = CoreBase.Game.User.Competitions[_competitionData.TimerId];
 
         if (competition == null) return;
         
@@ -238,9 +238,9 @@ public class CompetitionAchievementsBlock : DynamicControl
     {
         base.Clean();
         
-        Game.CompetitionsManager.UpdatePoints -= EventUpdatePointsHandler;
-        Game.CompetitionsManager.Opened -= EventOpenedHandler;
-        Game.CompetitionsManager.UpdateStatus -= EventUpdateStatusHandler;
+        CoreBase.Game.CompetitionsManager.UpdatePoints -= EventUpdatePointsHandler;
+        CoreBase.Game.CompetitionsManager.Opened -= EventOpenedHandler;
+        CoreBase.Game.CompetitionsManager.UpdateStatus -= EventUpdateStatusHandler;
         Server.Alliance.AllianceAdded -= AllianceAddedHandler;
         Server.Alliance.AllianceRemoved -= AllianceRemovedHandler;
     }
@@ -261,10 +261,10 @@ public class CompetitionAchievementsBlock : DynamicControl
         
         // Leaves the control empty and unsubscribed when there is no opened competition, or when
         // it is missing from the user's list.
-        _competitionData = Game.User.CompetitionOpened;
+        _competitionData = CoreBase.Game.User.CompetitionOpened;
         if (_competitionData == null) return;
 
-        var competition = Game.User.Competitions[_competitionData.TimerId];
+        var competition = CoreBase.Game.User.Competitions[_competitionData.TimerId];
         if (competition == null) return;
         // Shows the larger of clan and personal points, rounded to whole points.
         double points = _competitionData.Points > _competitionData.PersonalPoints ? _competitionData.Points : _competitionData.PersonalPoints;
@@ -286,9 +286,9 @@ public class CompetitionAchievementsBlock : DynamicControl
         }
         
         // These handlers stay subscribed until Clean runs.
-        Game.CompetitionsManager.UpdatePoints += EventUpdatePointsHandler;
-        Game.CompetitionsManager.Opened += EventOpenedHandler;
-        Game.CompetitionsManager.UpdateStatus += EventUpdateStatusHandler;
+        CoreBase.Game.CompetitionsManager.UpdatePoints += EventUpdatePointsHandler;
+        CoreBase.Game.CompetitionsManager.Opened += EventOpenedHandler;
+        CoreBase.Game.CompetitionsManager.UpdateStatus += EventUpdateStatusHandler;
     }
     
     protected virtual void InitSoloTexts()
@@ -311,10 +311,10 @@ public class CompetitionAchievementsBlock : DynamicControl
         // Details are available with a clan when the competition is kingdom or clan battle, or its
         // status is Started or Rewarding. For kingdom and battle types, membership is then also
         // required.
-        DetailsEnable = (Game.User.Alliance != null) && (data.IsKingdom || data.IsAllianceBattle || data.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Started || data.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Rewarding);
+        DetailsEnable = (CoreBase.Game.User.Alliance != null) && (data.IsKingdom || data.IsAllianceBattle || data.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Started || data.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Rewarding);
         if (data.IsKingdom && DetailsEnable)
         {
-            DetailsEnable = Game.CompetitionsManager.KingdomCompetitionIsMember(data);
+            DetailsEnable = CoreBase.Game.CompetitionsManager.KingdomCompetitionIsMember(data);
         }
         if (data.IsAllianceBattle && DetailsEnable)
         {
@@ -399,12 +399,12 @@ public class CompetitionAchievementsBlock : DynamicControl
     private void UpdateView()
     {
         if (_competitionData == null) return;
-        if (!Game.User.Competitions.ContainsKey(_competitionData.TimerId))
+        if (!CoreBase.Game.User.Competitions.ContainsKey(_competitionData.TimerId))
         {
             PanelManager.OpenEventsListPanel();
             return;
         }
-        var competition = Game.User.Competitions[_competitionData.TimerId];
+        var competition = CoreBase.Game.User.Competitions[_competitionData.TimerId];
         if (competition == null) return;
         LeagueText = Language.DailyCompetitions_Dialog.YourLeague+":";
         // LeagueType is used directly as an index into the league names.
@@ -418,17 +418,17 @@ public class CompetitionAchievementsBlock : DynamicControl
     private void UpdateAllianceView()
     {
         if (_competitionData == null) return;
-        if (!Game.User.Competitions.ContainsKey(_competitionData.TimerId))
+        if (!CoreBase.Game.User.Competitions.ContainsKey(_competitionData.TimerId))
         {
             PanelManager.OpenEventsListPanel();
             return;
         }
-        var competition = Game.User.Competitions[_competitionData.TimerId];
+        var competition = CoreBase.Game.User.Competitions[_competitionData.TimerId];
         if (competition == null) return;
-        DetailsEnable = (Game.User.Alliance != null) && (competition.IsKingdom || competition.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Started || competition.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Rewarding);
+        DetailsEnable = (CoreBase.Game.User.Alliance != null) && (competition.IsKingdom || competition.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Started || competition.CompetitionStatus == Braredex.Vikings.Server.API.Dictionary.CompetitionStatus.Rewarding);
         if (competition.IsKingdom && DetailsEnable)
         {
-            DetailsEnable = Game.CompetitionsManager.KingdomCompetitionIsMember(competition);
+            DetailsEnable = CoreBase.Game.CompetitionsManager.KingdomCompetitionIsMember(competition);
         }
     }
     
@@ -437,7 +437,7 @@ public class CompetitionAchievementsBlock : DynamicControl
     /// </summary>
     private void EventUpdatePointsHandler(CompetitionData competitionData)
     {
-        _competitionData = Game.User.CompetitionOpened;
+        _competitionData = CoreBase.Game.User.CompetitionOpened;
         if (_competitionData == null) return;
         double points = _competitionData.Points > _competitionData.PersonalPoints ? _competitionData.Points : _competitionData.PersonalPoints;
         UpdatePoints(Math.Round(points));
@@ -453,8 +453,8 @@ public class CompetitionAchievementsBlock : DynamicControl
     /// </summary>
     private void EventOpenedHandler(CompetitionData competitionData)
     {
-        Game.CompetitionsManager.Opened -= EventOpenedHandler;
-        _competitionData = Game.User.CompetitionOpened;
+        CoreBase.Game.CompetitionsManager.Opened -= EventOpenedHandler;
+        _competitionData = CoreBase.Game.User.CompetitionOpened;
         UpdateView();
     }
     

@@ -27,7 +27,7 @@ public class CompetitionLeagueInfoControl : DynamicControl
     public override void Clean()
     {
         base.Clean();
-        Core.Server.Competitions.EventRating -= EventRatingHandler;
+        CoreBase.Server.Competitions.EventRating -= EventRatingHandler;
     }
 
     protected override void CreateControls()
@@ -38,7 +38,7 @@ public class CompetitionLeagueInfoControl : DynamicControl
 
         // With no competition opened, the control stays empty and never subscribes to rating
         // events.
-        if (Core.Game.User.CompetitionOpened == null) return;
+        if (CoreBase.Game.User.CompetitionOpened == null) return;
         AddChild(new VBorderSpacingControl(16));
 
         var ctrlTitle = AddChild<CompetitionLeagueTitleControl>();
@@ -61,9 +61,9 @@ public class CompetitionLeagueInfoControl : DynamicControl
         Update();
         Parent.Update();
 
-        Core.Server.Competitions.EventRating += EventRatingHandler;
+        CoreBase.Server.Competitions.EventRating += EventRatingHandler;
         // Asks for entries starting at zero, at most the top count.
-        Core.Server.Competitions.GetRatingInfo(_timerId, _leagueType, 0, TOP_MEMBERS_COUNT, true);
+        CoreBase.Server.Competitions.GetRatingInfo(_timerId, _leagueType, 0, TOP_MEMBERS_COUNT, true);
     }
 
     private void AddSoloCompetitionMembers(bool top, CompetitionsType type)
@@ -100,7 +100,7 @@ public class CompetitionLeagueInfoControl : DynamicControl
     {
         // One-shot subscription; the full list needs no second request because it reuses this same
         // data.
-        Core.Server.Competitions.EventRating -= EventRatingHandler;
+        CoreBase.Server.Competitions.EventRating -= EventRatingHandler;
         _competitionData = competitionData;
 
         if (_loadMore != null)
@@ -126,7 +126,7 @@ public class CompetitionLeagueInfoControl : DynamicControl
 
     private void AddMembers(bool top)
     {
-        var data = Core.Game.User.Competitions[_competitionData.TimerId];
+        var data = CoreBase.Game.User.Competitions[_competitionData.TimerId];
         if (data == null) return;
 
         // Other competition types add no rows.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
-using Game.DataHelpers;
 
 public class CompetitionTab : DynamicControl
 {

@@ -36,29 +36,29 @@ public class CouncilContent : DynamicControl
         FillList();
 
         // Each subscription here has a matching unsubscribe in Clean; add or remove them in pairs.
-        Game.BuildingManager.QueueChanged += BuildingQueueChangedHandler;
-        Game.CounselorManager.CounselorChanged += CounselorChangedHandler;
-        Game.CounselorManager.CounselorsListChanged += CounselorsListChangedHandler;
-        Game.CounselorManager.CounselorQualityChanged += CounselorQualityChangedHandler;
-        Game.CounselorManager.CounselorActivatedChanged += CounselorActivatedChangedHandler;
-        Game.CounselorManager.CounselorsObtainInfoChanged += CounselorsObtainInfoChangedHandler;
+        CoreBase.Game.BuildingManager.QueueChanged += BuildingQueueChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorChanged += CounselorChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorsListChanged += CounselorsListChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorQualityChanged += CounselorQualityChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorActivatedChanged += CounselorActivatedChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorsObtainInfoChanged += CounselorsObtainInfoChangedHandler;
     }
 
     public override void Clean()
     {
         base.Clean();
 
-        Game.BuildingManager.QueueChanged -= BuildingQueueChangedHandler;
-        Game.CounselorManager.CounselorChanged -= CounselorChangedHandler;
-        Game.CounselorManager.CounselorsListChanged -= CounselorsListChangedHandler;
-        Game.CounselorManager.CounselorQualityChanged -= CounselorQualityChangedHandler;
-        Game.CounselorManager.CounselorActivatedChanged -= CounselorActivatedChangedHandler;
-        Game.CounselorManager.CounselorsObtainInfoChanged -= CounselorsObtainInfoChangedHandler;
+        CoreBase.Game.BuildingManager.QueueChanged -= BuildingQueueChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorChanged -= CounselorChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorsListChanged -= CounselorsListChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorQualityChanged -= CounselorQualityChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorActivatedChanged -= CounselorActivatedChangedHandler;
+        CoreBase.Game.CounselorManager.CounselorsObtainInfoChanged -= CounselorsObtainInfoChangedHandler;
     }
 
     protected virtual void FillList()
     {
-        var council = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Council, Game.User.CurrentCityId);
+        var council = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Council, CoreBase.Game.User.CurrentCityId);
 
         // With no council, or one still level 0 in the build queue, only the placeholder is shown
         // and the tab counter stays as it was.
@@ -72,9 +72,9 @@ public class CouncilContent : DynamicControl
             return;
         }
 
-        var allCounselors = Game.Dictionary.Counselors;
-        var collection = Game.User.CurrentCity.Counselors;
-        var activeCounselor = Game.User.CurrentCity.ActiveCounselor;
+        var allCounselors = CoreBase.Game.Dictionary.Counselors;
+        var collection = CoreBase.Game.User.CurrentCity.Counselors;
+        var activeCounselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
 
         var councils = new List<Data.CounselorData>(collection.Count);
 
@@ -121,8 +121,8 @@ public class CouncilContent : DynamicControl
             // ascending id; every id must exist in CounselorsObtainInfo or the lookup throws.
             toObtain.Sort((a, b) =>
             {
-                var canObtainA = Game.CounselorManager.CounselorsObtainInfo[a.Id].CanObtain;
-                var canObtainB = Game.CounselorManager.CounselorsObtainInfo[b.Id].CanObtain;
+                var canObtainA = CoreBase.Game.CounselorManager.CounselorsObtainInfo[a.Id].CanObtain;
+                var canObtainB = CoreBase.Game.CounselorManager.CounselorsObtainInfo[b.Id].CanObtain;
 
                 if (canObtainA == canObtainB)
                 {
@@ -174,7 +174,7 @@ public class CouncilContent : DynamicControl
     public void UpdateTabCounter()
     {
         var count = 0;
-        foreach (var kvp in Game.CounselorManager.CounselorsObtainInfo)
+        foreach (var kvp in CoreBase.Game.CounselorManager.CounselorsObtainInfo)
         {
             if (kvp.Value.CanObtain)
                 count++;
@@ -220,10 +220,10 @@ public class CouncilContent : DynamicControl
     /// </summary>
     void BuildingQueueChangedHandler(UpdateTypes type, int cityId, List<string> keys)
     {
-        if (Game.User.CurrentCity.Counselors.Count > 0)
+        if (CoreBase.Game.User.CurrentCity.Counselors.Count > 0)
             return;
 
-        var council = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Council, Game.User.CurrentCityId);
+        var council = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Council, CoreBase.Game.User.CurrentCityId);
 
         if (council == null)
             return;

@@ -12,7 +12,7 @@ public class CounselorHowToObtainContent : DynamicControl
 		: base(@"Counselor/CounselorHowToObtainContent")
 	{
 		// This looks up the counselor in the dictionary, which assumes the id exists there.
-		_counselor = Game.Dictionary.Counselors[counselorId];
+		_counselor = CoreBase.Game.Dictionary.Counselors[counselorId];
 	}
 
 	public void CloseClick()

@@ -94,7 +94,7 @@ public class CounselorHowToUpgradeContent : DynamicControl
 	{
 		_counselorData = counselorData;
 		// The counselor's dictionary entry is looked up from the data's Id.
-		_counselor = Game.Dictionary.Counselors[_counselorData.Id];
+		_counselor = CoreBase.Game.Dictionary.Counselors[_counselorData.Id];
 	}
 
 	public void CloseClick()
@@ -118,12 +118,12 @@ public class CounselorHowToUpgradeContent : DynamicControl
 	{
 		base.CreateControls();
 
-		var obtainInfo = Game.CounselorManager.CounselorsObtainInfo[_counselor.Id];
+		var obtainInfo = CoreBase.Game.CounselorManager.CounselorsObtainInfo[_counselor.Id];
 		// The price item is shown only when one is set. A zero or negative id leaves the item name
 		// and image unset.
 		if (obtainInfo.PriceItemId > 0)
 		{
-			var item = Game.Dictionary.Items[obtainInfo.PriceItemId];
+			var item = CoreBase.Game.Dictionary.Items[obtainInfo.PriceItemId];
 			ItemName = (string) Language.Items.Name[item.Id];
 			SetImage(ItemImageProperty, item.IconURL);
 		}

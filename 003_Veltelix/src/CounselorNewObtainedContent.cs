@@ -90,7 +90,7 @@ public class CounselorNewObtainedContent : DynamicControl
 	public CounselorNewObtainedContent(int counselorId)
 		: base(@"Counselor/CounselorNewObtainedContent")
 	{
-		_counselor = Game.Dictionary.Counselors[counselorId];
+		_counselor = CoreBase.Game.Dictionary.Counselors[counselorId];
 	}
 
 	/// <summary>

@@ -33,7 +33,7 @@ public class CounselorSkillsResetContent : HumanSkillsResetContent
 
 	protected override void SendResetSkillsServerCommand(bool byMoney)
 	{
-		CoreBase.Server.Counselor.ResetSkills(Game.User.CurrentCityId, _counselorData.Id, byMoney);
+		CoreBase.Server.Counselor.ResetSkills(CoreBase.Game.User.CurrentCityId, _counselorData.Id, byMoney);
 	}
 
 	protected override void CreateControls()

@@ -132,7 +132,7 @@ public class CounselorUpgradedContent : DynamicControl
 	public CounselorUpgradedContent(CounselorData counselorData) : base(@"Counselor/CounselorUpgradedContent")
 	{
 		_counselorData = counselorData;
-		_counselor = Game.Dictionary.Counselors[_counselorData.Id];
+		_counselor = CoreBase.Game.Dictionary.Counselors[_counselorData.Id];
 	}
 
 	public void OnCloseClick()

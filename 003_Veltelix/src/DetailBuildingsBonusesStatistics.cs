@@ -62,8 +62,8 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
   /// </summary>
   public override void Clean()
   {
-    Core.Game.BuildingManager.Changed -= BuildingChange;
-    Core.Game.ResearchManager.Changed -= ResearchChange;
+    CoreBase.Game.BuildingManager.Changed -= BuildingChange;
+    CoreBase.Game.ResearchManager.Changed -= ResearchChange;
     base.Clean();
   }
 
@@ -73,8 +73,8 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
     AddChild(_scroll);
     // Subscriptions are added here and removed in Clean, so each CreateControls call needs a
     // matching Clean to avoid duplicate handlers.
-    Core.Game.BuildingManager.Changed += BuildingChange;
-    Core.Game.ResearchManager.Changed += ResearchChange;
+    CoreBase.Game.BuildingManager.Changed += BuildingChange;
+    CoreBase.Game.ResearchManager.Changed += ResearchChange;
   }
 
   /// <summary>
@@ -127,7 +127,7 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
       foreach (var bonus in bonuses)
       {
         // The value is the total for the current city only.
-        float bonusValue = DataHelper.GetBuildingBonusSum(buildingType, bonus, Core.Game.User.CurrentCityId);
+        float bonusValue = DataHelper.GetBuildingBonusSum(buildingType, bonus, CoreBase.Game.User.CurrentCityId);
         if (_localizationByType.ContainsKey(bonus))
         {
           string caption = _localizationByType[bonus];

@@ -207,7 +207,7 @@ public class DetailWarStatistics : DynamicControl
     {
         // Removing the handler before base cleanup stops hero XP changes from refilling a scroll
         // that is being torn down.
-        Core.Game.HeroManager.HeroXpChanged -= HeroChangedHandler;
+        CoreBase.Game.HeroManager.HeroXpChanged -= HeroChangedHandler;
 
         base.Clean();
     }
@@ -221,7 +221,7 @@ public class DetailWarStatistics : DynamicControl
         _scroll = new Scroll();
         // This subscribes once per control build. The matching unsubscribe is in Clean, and the
         // two must stay paired so the handler does not keep firing on a removed control.
-        Core.Game.HeroManager.HeroXpChanged += HeroChangedHandler;
+        CoreBase.Game.HeroManager.HeroXpChanged += HeroChangedHandler;
         AddChild(_scroll);
     }
 
@@ -350,17 +350,17 @@ public class DetailWarStatistics : DynamicControl
     {
         _scroll.AddChild(CreateItem(0,
             Language.Stronghold_Statistics_AnyResourse_Screen.Level,
-            Helper.FormatNumberWithSeparator(Core.Game.User.CurrentCity.Hero.Level)));
+            Helper.FormatNumberWithSeparator(CoreBase.Game.User.CurrentCity.Hero.Level)));
         _scroll.AddChild(new VBorderSpacingControl(5));
         _scroll.AddChild(CreateItem(0,
             Language.Common.Experience,
-            Helper.FormatNumberWithSeparator(Core.Game.User.CurrentCity.Hero.Xp)));
+            Helper.FormatNumberWithSeparator(CoreBase.Game.User.CurrentCity.Hero.Xp)));
         _scroll.AddChild(new VBorderSpacingControl(5));
         foreach (var skill in _userStatistics.Hero.Skills)
         {
             DictionaryInfo.HeroSkill infoSkill;
             // If the skill is not found in the game dictionary, infoSkill keeps its default value.
-            Core.Game.Dictionary.HeroSkills.TryGetValue(skill.Key, out infoSkill);
+            CoreBase.Game.Dictionary.HeroSkills.TryGetValue(skill.Key, out infoSkill);
 
             _scroll.AddChild(CreateItem(0,
                 string.Format(Language.Stronghold_Statistics_Common_Screen.SkillN, Language.Hero_Skills.Name[skill.Key]),

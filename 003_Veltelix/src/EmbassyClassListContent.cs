@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Data;
-using Game;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>

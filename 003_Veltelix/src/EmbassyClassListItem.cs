@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using Game;
 using UnityEngine;
 
 /// <summary>

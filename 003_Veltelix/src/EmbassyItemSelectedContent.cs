@@ -55,7 +55,7 @@ public class EmbassyItemSelectedContent : DynamicControl
 		base.Clean();
 	}
 
-	void DefenceChangedHandler(Game.UpdateTypes type, int cityId, List<string> list)
+	void DefenceChangedHandler(UpdateTypes type, int cityId, List<string> list)
 	{
 		if(Data == null)
 		{
@@ -75,7 +75,7 @@ public class EmbassyItemSelectedContent : DynamicControl
 		}
 
 		// The panel closes when its march is removed for this city, whoever removed it.
-		if(type == Game.UpdateTypes.Remove)
+		if(type == UpdateTypes.Remove)
 		{
 			PanelManager.Back();
 		}

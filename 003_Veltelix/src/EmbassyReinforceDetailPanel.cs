@@ -38,7 +38,7 @@ public class EmbassyReinforceDetailPanel : CaptionPanel
 
             // On a wonder panel only the reinforcement's owner or an alliance leader gets the
             // send-back button; outside wonder panels it is always shown when the hero view is on.
-            if ((!Data.Get<bool>("isWonderPanel")) || (Data.Get<bool>("isWonderPanel") && (reinforce.User.Id == Game.User.Id || Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.LEADER)))
+            if ((!Data.Get<bool>("isWonderPanel")) || (Data.Get<bool>("isWonderPanel") && (reinforce.User.Id == CoreBase.Game.User.Id || CoreBase.Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.LEADER)))
             {
                 var backButton = AddSendBackButton(bg, armyBlock);
                 // The button only opens a confirmation; SendBack runs on Yes, and No just closes
@@ -51,7 +51,7 @@ public class EmbassyReinforceDetailPanel : CaptionPanel
 
         // Must be paired with the unsubscribe in Clean, or a closed panel keeps reacting to
         // reinforcement changes.
-        Game.MarchManager.ReinforceChanged += ReinforceChangedHandler;
+        CoreBase.Game.MarchManager.ReinforceChanged += ReinforceChangedHandler;
     }
 
     protected virtual void AddTopBorder(DynamicControl bg)
@@ -113,7 +113,7 @@ public class EmbassyReinforceDetailPanel : CaptionPanel
 
             // A leader removing someone else's defender uses the "other" call; removing one's own
             // uses the plain call, even for a leader.
-            if (reinforce.User.Id != Game.User.Id && Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.LEADER)
+            if (reinforce.User.Id != CoreBase.Game.User.Id && CoreBase.Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.LEADER)
             {
                 Server.Alliance.RemoveOtherWonderDefender(reinforce.ReinforceId, wonderPoint, locationType);
             }
@@ -138,7 +138,7 @@ public class EmbassyReinforceDetailPanel : CaptionPanel
     {
         base.Clean();
 
-        Game.MarchManager.ReinforceChanged -= ReinforceChangedHandler;
+        CoreBase.Game.MarchManager.ReinforceChanged -= ReinforceChangedHandler;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Core;
 
 /// <summary>
 /// An ITutorialScreen whose Show changes nothing on screen.

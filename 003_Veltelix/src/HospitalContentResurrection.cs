@@ -106,7 +106,7 @@ public abstract class HospitalContentResurrection: DynamicControl
         }
 
         _unitsSortingOrder = new List<DictionaryInfo.Unit>();
-        foreach(KeyValuePair<UnitId, DictionaryInfo.Unit> kvp in Game.Dictionary.Units)
+        foreach(KeyValuePair<UnitId, DictionaryInfo.Unit> kvp in CoreBase.Game.Dictionary.Units)
         {
             _unitsSortingOrder.Add(kvp.Value);
         }
@@ -117,9 +117,9 @@ public abstract class HospitalContentResurrection: DynamicControl
 
         DataChangedHandler();
 
-        Game.BuildingManager.Changed += BuildingUpdateHandler;
-        Game.UnitsManager.ResurrectionChanged += ResurrectionChangedHandler;
-        Game.UnitsManager.ResurrectionQueueChanged += ResurrectionQueueChangedHandler;
+        CoreBase.Game.BuildingManager.Changed += BuildingUpdateHandler;
+        CoreBase.Game.UnitsManager.ResurrectionChanged += ResurrectionChangedHandler;
+        CoreBase.Game.UnitsManager.ResurrectionQueueChanged += ResurrectionQueueChangedHandler;
     }
 
     public void UpdatePlusIcon()
@@ -129,7 +129,7 @@ public abstract class HospitalContentResurrection: DynamicControl
             return;
         }
 
-        TabButton.IsRedPlusIcon = Game.User.ResurrectionUnits != null && Game.User.ResurrectionUnits.Count > 0;
+        TabButton.IsRedPlusIcon = CoreBase.Game.User.ResurrectionUnits != null && CoreBase.Game.User.ResurrectionUnits.Count > 0;
     }
 
     /// <summary>
@@ -144,9 +144,9 @@ public abstract class HospitalContentResurrection: DynamicControl
             _hint.Clean();
         }
 
-        Game.BuildingManager.Changed -= BuildingUpdateHandler;
-        Game.UnitsManager.ResurrectionChanged -= ResurrectionChangedHandler;
-        Game.UnitsManager.ResurrectionQueueChanged -= ResurrectionQueueChangedHandler;
+        CoreBase.Game.BuildingManager.Changed -= BuildingUpdateHandler;
+        CoreBase.Game.UnitsManager.ResurrectionChanged -= ResurrectionChangedHandler;
+        CoreBase.Game.UnitsManager.ResurrectionQueueChanged -= ResurrectionQueueChangedHandler;
     }
     #endregion
 
@@ -188,7 +188,7 @@ public abstract class HospitalContentResurrection: DynamicControl
 
         UpdateScroll(isQueueListEmpty);
 
-        bool isResurrectionListEmpty = Game.User.ResurrectionUnits.Count == 0;
+        bool isResurrectionListEmpty = CoreBase.Game.User.ResurrectionUnits.Count == 0;
         UpdateHealBlock(isQueueListEmpty, isResurrectionListEmpty);
         UpdateProgressBlock(isQueueListEmpty, isResurrectionListEmpty);
 
@@ -216,9 +216,9 @@ public abstract class HospitalContentResurrection: DynamicControl
             Dictionary<UnitId, long> queueUnits = DataHelper.GetResurrectionQueueData(Data.CityId).Units;
             foreach (DictionaryInfo.Unit unit in _unitsSortingOrder)
             {
-                if (Game.User.ResurrectionUnits.ContainsKey(unit.Id))
+                if (CoreBase.Game.User.ResurrectionUnits.ContainsKey(unit.Id))
                 {
-                    CreateListItem(unit.Id, Game.User.ResurrectionUnits[unit.Id]);
+                    CreateListItem(unit.Id, CoreBase.Game.User.ResurrectionUnits[unit.Id]);
 
                     // While revival runs, each row's maximum is the dead count plus the count
                     // already queued. The slider is then set to the queued amount. A unit with 5
@@ -240,12 +240,12 @@ public abstract class HospitalContentResurrection: DynamicControl
         {
             foreach (DictionaryInfo.Unit unit in _unitsSortingOrder)
             {
-                if (!Game.User.ResurrectionUnits.ContainsKey(unit.Id))
+                if (!CoreBase.Game.User.ResurrectionUnits.ContainsKey(unit.Id))
                 {
                     continue;
                 }
 
-                CreateListItem(unit.Id, Game.User.ResurrectionUnits[unit.Id]);
+                CreateListItem(unit.Id, CoreBase.Game.User.ResurrectionUnits[unit.Id]);
             }
         }
 

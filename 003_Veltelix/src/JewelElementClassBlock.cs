@@ -1,5 +1,4 @@
 using Cytadela.Common.Localization;
-using CoreBase;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

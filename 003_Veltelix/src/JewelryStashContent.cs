@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Cytadela.Common.Localization;
 using Cytadela.Extensions;
-using CoreBase;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

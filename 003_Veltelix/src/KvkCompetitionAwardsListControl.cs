@@ -1,5 +1,4 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab.Achievements;
-using Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab;
 using EZData;
 using UnityEngine;
 

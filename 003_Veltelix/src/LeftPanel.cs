@@ -1,13 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using Bundles;
-using CoreBase;
-using CoreBase.DataControllers.PerformAction;
 using UnityEngine;
 using Data;
 using DictionaryInfo;
 using System;
-using CoreBase.Local;
 using EZData;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -381,15 +378,15 @@ public class LeftPanel : Context
 	public void OpenKingdomsBattle()
 	{
 		// Without an active kingdom competition, the tap does nothing.
-		if (!Game.CompetitionsManager.KingdomCompetitionIsActive())
+		if (!CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive())
 			return;
 
-		PanelManager.OpenEventInfoPanel(Game.CompetitionsManager.ActiveKingdomBattleCompetitionId);
+		PanelManager.OpenEventInfoPanel(CoreBase.Game.CompetitionsManager.ActiveKingdomBattleCompetitionId);
 	}
 
 	public void OpenThroneBattle()
 	{
-		CompetitionData competition = Game.CompetitionsManager.ActiveThroneCompetition;
+		CompetitionData competition = CoreBase.Game.CompetitionsManager.ActiveThroneCompetition;
 
 		// A null throne competition means none is active, so nothing opens.
 		if (competition != null)
@@ -407,10 +404,10 @@ public class LeftPanel : Context
 	{
 		// No quest popup is raised when Game.IsFast is set, when there is no user, when all quests
 		// are done, or when the castle level has turned popups off.
-		if (Game.IsFast)
+		if (CoreBase.Game.IsFast)
 			return;
 
-		if (Game.User == null)
+		if (CoreBase.Game.User == null)
 			return;
 
 		if (this.IsAllQuestsFinished || !this.ShowQuestsPopup)
@@ -426,7 +423,7 @@ public class LeftPanel : Context
 
 	protected void InvokeKingdomsBattlePopup()
 	{
-		if (Game.User == null)
+		if (CoreBase.Game.User == null)
 			return;
 
 		EventHandler handler = KingdomsBattlePopuped;
@@ -446,18 +443,18 @@ public class LeftPanel : Context
 		this.UpdateAllianceBattleButton();
 		this.UpdateThroneBattleButton();
 
-		Game.VipStatusManager.Changed += this.VipChangedHandler;
-		Game.UserManager.UserChanged += this.UserManagerOnUserChanged;
-		Game.QuestManager.Changed += this.QuestManagerOnChanged;
-		Game.TaskManager.Changed += this.TaskManagerOnChangedHandler;
-		Game.TaskManager.Refresh += this.TaskManagerRefreshHandler;
-		Game.CompetitionsManager.Changed += this.CompetitionChangedHandler;
+		CoreBase.Game.VipStatusManager.Changed += this.VipChangedHandler;
+		CoreBase.Game.UserManager.UserChanged += this.UserManagerOnUserChanged;
+		CoreBase.Game.QuestManager.Changed += this.QuestManagerOnChanged;
+		CoreBase.Game.TaskManager.Changed += this.TaskManagerOnChangedHandler;
+		CoreBase.Game.TaskManager.Refresh += this.TaskManagerRefreshHandler;
+		CoreBase.Game.CompetitionsManager.Changed += this.CompetitionChangedHandler;
 		ViewSwitcher.Instance.Changed += this.ViewSwitcherOnChanged;
 		PanelManager.Instance.PanelClosed += this.OnPanelClosed;
 		CityView_v2.Instance.CityLoaded += this.CityLoadedHandler;
-		Game.CompetitionsManager.Added += this.CompetitionEventsAddedHandler;
-		Game.CompetitionsManager.Deleted += this.CompetitionEventsDeletedHandler;
-		Game.BuildingManager.Changed += this.BuildingsChangedHandler;
+		CoreBase.Game.CompetitionsManager.Added += this.CompetitionEventsAddedHandler;
+		CoreBase.Game.CompetitionsManager.Deleted += this.CompetitionEventsDeletedHandler;
+		CoreBase.Game.BuildingManager.Changed += this.BuildingsChangedHandler;
 		// The loop runs on PanelManager's MonoBehaviour, so it lives only as long as that object
 		// keeps running coroutines.
 		PanelManager.Instance.StartCoroutine(this.UpdateCoroutine());
@@ -469,7 +466,7 @@ public class LeftPanel : Context
 		// Popups stay allowed only below castle level 16. Level 15 allows them and level 16 stops
 		// them. This reads Game.User.CurrentCity directly, so a user with a current city must
 		// exist whenever buildings change.
-		this.ShowQuestsPopup = Game.User.CurrentCity.Castle.Level < 16;
+		this.ShowQuestsPopup = CoreBase.Game.User.CurrentCity.Castle.Level < 16;
 	}
 	
 
@@ -486,13 +483,13 @@ public class LeftPanel : Context
 	
 	private void UpdateCompetitionData()
 	{
-		if (Game.User == null)
+		if (CoreBase.Game.User == null)
 			return;
 
 		// Only GoldenBox competitions with status Started are counted. With no user, ItemCount
 		// keeps its last value.
 		int count = 0;
-		foreach (KeyValuePair<int, CompetitionData> item in Game.User.Competitions)
+		foreach (KeyValuePair<int, CompetitionData> item in CoreBase.Game.User.Competitions)
 		{
 			if (item.Value.CompetitionsType == CompetitionsType.GoldenBox && item.Value.CompetitionStatus == CompetitionStatus.Started)
 				count++;
@@ -506,7 +503,7 @@ public class LeftPanel : Context
 		this.UpdateQuestIcon();
 		// The handler removes itself, so it refreshes the quest icon only on the first user change
 		// after Init.
-		Game.UserManager.UserChanged -= this.UserManagerOnUserChanged;
+		CoreBase.Game.UserManager.UserChanged -= this.UserManagerOnUserChanged;
 	}
 
 	private void CityLoadedHandler()
@@ -571,7 +568,7 @@ public class LeftPanel : Context
 	private void UpdateQuestIcon()
 	{
 		
-		CurrentQuests quests = Game.User.Quests;
+		CurrentQuests quests = CoreBase.Game.User.Quests;
 
 		// With no recommended quest, the icon is cleared and CurrentQuestName keeps its last text.
 		this.IsAllQuestsFinished = quests.Recommended == null;
@@ -679,15 +676,15 @@ public class LeftPanel : Context
 
 	private void UpdateData()
 	{
-		this.TasksRefreshTime = Game.TaskManager.Time.SecondsToString(" ");
+		this.TasksRefreshTime = CoreBase.Game.TaskManager.Time.SecondsToString(" ");
 
 		this.UpdateCompetition();
 
 		// Activity is checked first because ActiveKingdomBattleCompetition is read as non-null
 		// here.
-		if (Game.User != null && Game.CompetitionsManager.KingdomCompetitionIsActive())
+		if (CoreBase.Game.User != null && CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive())
 		{
-			CompetitionData competition = Game.CompetitionsManager.ActiveKingdomBattleCompetition;
+			CompetitionData competition = CoreBase.Game.CompetitionsManager.ActiveKingdomBattleCompetition;
 			// Only these two types change the label. Any other type keeps the previous label text.
 			if (competition.CompetitionsType == CompetitionsType.KingdomsBattle)
 				this.KingdomsBattleLabel = Language.KingdomsWar.KingdomsBattle_Plashka;
@@ -696,12 +693,12 @@ public class LeftPanel : Context
 			this.KingdomsBattleFinishTime = competition.RemainingTime.SecondsToString(" ");
 		}
 
-		if (Game.User != null && AllianceBattleHelper.GetSuitable().IsActive())
+		if (CoreBase.Game.User != null && AllianceBattleHelper.GetSuitable().IsActive())
 		{
 			this.AllianceBattleFinishTime = AllianceBattleHelper.GetSuitable().Competition.RemainingTime.SecondsToString(" ");
 		}
 
-		CompetitionData throneCompetition = Game.CompetitionsManager.ActiveThroneCompetition;
+		CompetitionData throneCompetition = CoreBase.Game.CompetitionsManager.ActiveThroneCompetition;
 		if (throneCompetition != null)
 		{
 			this.ThroneBattleFinishTime = throneCompetition.RemainingTime.SecondsToString(" ");
@@ -735,7 +732,7 @@ public class LeftPanel : Context
 	{
 		// The button is enabled only while a kingdom competition is active and the view is World
 		// or Kingdoms.
-		this.KingdomsBattleEnable = Game.CompetitionsManager.KingdomCompetitionIsActive() && (ViewSwitcher.Instance.CurrentViewType == GUILocationType.World || ViewSwitcher.Instance.CurrentViewType == GUILocationType.Kingdoms);
+		this.KingdomsBattleEnable = CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive() && (ViewSwitcher.Instance.CurrentViewType == GUILocationType.World || ViewSwitcher.Instance.CurrentViewType == GUILocationType.Kingdoms);
 
 		if (showPopup)
 		{
@@ -758,7 +755,7 @@ public class LeftPanel : Context
 
 	protected void InvokeAllianceBattlePopup()
 	{
-		if (Game.User == null)
+		if (CoreBase.Game.User == null)
 			return;
 
 		EventHandler handler = AllianceBattlePopuped;
@@ -777,7 +774,7 @@ public class LeftPanel : Context
 
 	private void UpdateThroneBattleButton(bool showPopup = true)
 	{
-		CompetitionData competition = Game.CompetitionsManager.ActiveThroneCompetition;
+		CompetitionData competition = CoreBase.Game.CompetitionsManager.ActiveThroneCompetition;
 
 		// Throne battles are shown only in World view, not in Kingdoms.
 		this.ThroneBattleEnabled = competition != null && ViewSwitcher.Instance.CurrentViewType == GUILocationType.World;
@@ -788,7 +785,7 @@ public class LeftPanel : Context
 
 	protected void InvokeThroneBattlePopup()
 	{
-		if (Game.User == null)
+		if (CoreBase.Game.User == null)
 			return;
 
 		EventHandler handler = ThroneBattlePopuped;

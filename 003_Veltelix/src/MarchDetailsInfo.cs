@@ -1,4 +1,3 @@
-using Core.Resources;
 using EZData;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using CoreBase;
 using Data;
 using UnityEngine;
 using Helper = Helpers.Helper;

@@ -2,7 +2,6 @@ using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
-using CoreBase;
 using Helpers;
 using Language;
 using EZData;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
-using CoreBase;
 using Helpers;
 using Language;
 using EZData;

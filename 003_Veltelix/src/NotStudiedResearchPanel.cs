@@ -1,6 +1,5 @@
 using Data;
 using Language;
-using CoreBase;
 
 /// <summary>
 /// Same layout as NotEnoughPowerPanel but with NotStudiedResearchBlock. Subclasses can override

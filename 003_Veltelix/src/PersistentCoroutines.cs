@@ -1,15 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds no behavior; both callbacks are empty.
+/// Carries coroutines that must keep running whatever panel or view is open; it sits on the
+/// CoreBase object, which is never destroyed.
 /// </summary>
-public class PersistentCoroutines : MonoBehaviour {
-
-    void Start () {
-        
-    }
-    
-    void Update () {
-        
-    }
+public class PersistentCoroutines : MonoBehaviour
+{
 }

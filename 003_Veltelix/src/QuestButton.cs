@@ -1,5 +1,4 @@
 using EZData;
-using Core;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
@@ -148,10 +147,10 @@ public class QuestButton : DynamicControl
     void UpdateData()
     {
         // With no user yet, the previous display is kept.
-        if (Game.User == null)
+        if (CoreBase.Game.User == null)
             return;
 
-        if (Game.User.Boosts.Count == 0)
+        if (CoreBase.Game.User.Boosts.Count == 0)
         {
             DisplayActiveBoost = false;
             DisplayDefaultIcon = true;
@@ -160,7 +159,7 @@ public class QuestButton : DynamicControl
 
         // Ordered by ascending remaining time, so the first boost kept below is the soonest to
         // end.
-        var orderedBoosts = from item in Game.User.Boosts.Values orderby item.RemainingTime select item;
+        var orderedBoosts = from item in CoreBase.Game.User.Boosts.Values orderby item.RemainingTime select item;
         Data.BoostData latestBoostData = null;
         foreach(var boost in orderedBoosts)
         {
@@ -181,16 +180,16 @@ public class QuestButton : DynamicControl
             return;
         }
 
-        if (Game.Dictionary == null)
+        if (CoreBase.Game.Dictionary == null)
         {
             return;
         }
 
-        if(!Game.Dictionary.BoostTypes.ContainsKey(latestBoostData.Id))
+        if(!CoreBase.Game.Dictionary.BoostTypes.ContainsKey(latestBoostData.Id))
         {
             return;
         }
-        string newIconPath = Game.Dictionary.BoostTypes[latestBoostData.Id].IconPath;
+        string newIconPath = CoreBase.Game.Dictionary.BoostTypes[latestBoostData.Id].IconPath;
         // The texture is reloaded only when the icon path changes, not on every tick.
         if (newIconPath != _currentIconPath)
         {

@@ -9,7 +9,7 @@ public class QuestDescriptionBlock : DescriptionBlock {
     protected override void QuestUpdated() {
         base.QuestUpdated();
         // An unknown quest key returns here, leaving the image, lock state and texts unchanged.
-        if (!Core.Game.Dictionary.Quests.TryGetValue(Data.QuestKey, out _quest)) return;
+        if (!CoreBase.Game.Dictionary.Quests.TryGetValue(Data.QuestKey, out _quest)) return;
         if (_quest.Type == QuestType.Train) {
             IsUnit = true;
             IsBuilding = false;

@@ -1,5 +1,4 @@
 using Data;
-using Game;
 using UnityEngine;
 
 public class ReportMailBattlePartyBlock : ReportMailBattleBlock

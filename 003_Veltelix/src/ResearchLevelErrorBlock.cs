@@ -56,6 +56,6 @@ public class ResearchLevelErrorBlock : DynamicControl
 	/// </summary>
 	public void OpenResearchClick()
 	{
-		PanelManager.OpenResearches(Game.User.CurrentCityId, _provider.ResearchTypeByClassType(_type));
+		PanelManager.OpenResearches(CoreBase.Game.User.CurrentCityId, _provider.ResearchTypeByClassType(_type));
 	}
 }

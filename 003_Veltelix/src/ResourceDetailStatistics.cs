@@ -8,7 +8,6 @@ using Assets.Core.Scripts.Helpers;
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics;
 
 using Data = Assets.Core.Scripts.ClientDataStructs.Data;
-using Game = CoreBase.Game;
 
 public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper>
 {
@@ -49,14 +48,14 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
     protected virtual void CreateCommonResouresGroup(UserCityStatisticHelper helper)
     {
         ValueInfo valueInfo = ValueInfo.SimplePositive;
-        int gainHour = Game.User.CurrentCity.Resources[this.ResourceType].GainHour;
+        int gainHour = CoreBase.Game.User.CurrentCity.Resources[this.ResourceType].GainHour;
 
         this.CreateResourceHead(Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourStatistics, gainHour, valueInfo);
         var group = this.CreateResourceGroup();
 
         if (this.ResourceType == ResourceType.Food)
         {
-            int unitsGainHour = Game.User.CurrentCity.Resources[this.ResourceType].UnitsGainHour;
+            int unitsGainHour = CoreBase.Game.User.CurrentCity.Resources[this.ResourceType].UnitsGainHour;
             // The food line shows the gross output: the army's hourly upkeep is added back to the
             // net hourly gain. Example: a net gain of 400 and army upkeep of -150 gives 400 + 150
             // = 550.
@@ -71,7 +70,7 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
 
         // The stock may be fractional, so it is floored and the display never rounds up to an
         // amount not yet held.
-        helper.CreateValue(group, Language.Stronghold_Statistics_AnyResourse_Screen.InStock, System.Math.Floor(Game.User.CurrentCity.Resources[this.ResourceType].Value), valueInfo);
+        helper.CreateValue(group, Language.Stronghold_Statistics_AnyResourse_Screen.InStock, System.Math.Floor(CoreBase.Game.User.CurrentCity.Resources[this.ResourceType].Value), valueInfo);
 
         // This reads the storage building's capacity for this resource. It is kept apart from the
         // production-building capacity group below.
@@ -99,7 +98,7 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
 
         // The base capacity is the client setting plus the capacity bonus of the resource's
         // production building, before any research.
-        double baseValue = Game.Dictionary.ClientSettings.GetResourceBaseCapacity(ResourceType) + DataHelper.GetBuildingBonusType(this.Data.CityId, GetBuildingTypeResources(ResourceType), GetBuildingBonusTypeCapacity(ResourceType));
+        double baseValue = CoreBase.Game.Dictionary.ClientSettings.GetResourceBaseCapacity(ResourceType) + DataHelper.GetBuildingBonusType(this.Data.CityId, GetBuildingTypeResources(ResourceType), GetBuildingBonusTypeCapacity(ResourceType));
         helper.CreateValue(group, Language.Stronghold_Statistics_Power_Screen.Buildings, baseValue, valueInfo);
 
         // Each research adds its percentage to the running value. The total only scales the header
@@ -229,7 +228,7 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
 
         helper.CreateHead2(group, Language.Stronghold_Statistics_AnyResourse_Screen.Building, Language.Stronghold_Statistics_AnyResourse_Screen.Production, Language.Stronghold_Statistics_AnyResourse_Screen.Level);
 
-        foreach (var city in Game.User.CurrentCity.Buildings)
+        foreach (var city in CoreBase.Game.User.CurrentCity.Buildings)
         {
             DictionaryInfo.Building building = city.Value.Building;
             // The dictionary holds every building in the city; only buildings of this resource's
@@ -401,12 +400,12 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
     {
         DetailTownStatisticsGroup group = this.CreateGroup();
         ValueInfo valueInfo = ValueInfo.SimplePositive;
-        helper.CreateHead(group, Language.Stronghold_Statistics_AnyResourse_Screen.FoodConsumption, -Game.User.CurrentCity.Resources[this.ResourceType].UnitsGainHour, valueInfo);
+        helper.CreateHead(group, Language.Stronghold_Statistics_AnyResourse_Screen.FoodConsumption, -CoreBase.Game.User.CurrentCity.Resources[this.ResourceType].UnitsGainHour, valueInfo);
         helper.CreateHead2(group, Language.Stronghold_Statistics_AnyResourse_Screen.TypeOfWarriors, Language.Stronghold_Statistics_AnyResourse_Screen.Consumption, Language.Stronghold_Statistics_AnyResourse_Screen.Number);
 
-        foreach (var unit in Game.Dictionary.Units)
+        foreach (var unit in CoreBase.Game.Dictionary.Units)
         {
-            long count = DataHelper.GetAllUnitsCount(unit.Value.Id, Game.User.CurrentCityId);
+            long count = DataHelper.GetAllUnitsCount(unit.Value.Id, CoreBase.Game.User.CurrentCityId);
             // Unit types the city has none of are skipped, so the group counter only counts rows
             // that were really shown.
             if (count == 0)
@@ -436,7 +435,7 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
                 {
                     new System.Action(() =>
                     {
-                        Data.BuildingData Barracks = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, Game.User.CurrentCityId);
+                        Data.BuildingData Barracks = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, CoreBase.Game.User.CurrentCityId);
                         // The city may have no barracks, and then the link does nothing.
                         if (Barracks != null)
                             PanelManager.OpenBuildingPanel(Barracks);

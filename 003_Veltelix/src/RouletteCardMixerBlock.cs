@@ -153,9 +153,9 @@ public class RouletteCardMixerBlock : DynamicControl {
         _awardCard = card;
         State = MixerState.LookAward;
 
-        var data = Core.Game.User.Roulette;
+        var data = CoreBase.Game.User.Roulette;
         // A missing set or an empty award list falls back to showing the raw set and award ids.
-        var set = Core.Game.Dictionary.RouletteSets.ContainsKey(data.SetId) ? Core.Game.Dictionary.RouletteSets[data.SetId] : null;
+        var set = CoreBase.Game.Dictionary.RouletteSets.ContainsKey(data.SetId) ? CoreBase.Game.Dictionary.RouletteSets[data.SetId] : null;
         var award = set != null ? set.Awards[data.AwardId] : null;
         var award0 = award != null && award.List.Count > 0 ? award.List[0] : null;
         if (award0 != null) _awardCard.Text = string.Format("award {0}: {1}", award0.Type, award0.Value);

@@ -153,7 +153,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 			return;
 		}
 
-		Core.Server.User.UseRoulette();
+		CoreBase.Server.User.UseRoulette();
 		MixState = Roulette.MixStates.Closing;
 		ToggleCards(false);
 		Helper.Wait(1.1f, PileInHandler);
@@ -265,8 +265,8 @@ public class RouletteCardMixerBlock3D : DynamicControl
 	    SelectCardText = Language.Roulette_Dialog.SelectAnyCardAndFindOut;
 	    HeaderText = Language.Roulette_Dialog.TryYourLuckClickUseSpendingOneBoneThenChooseAnyOfChipsToFindOutWhatGiftGodsPrepared;
 
-		Core.Game.UserManager.RouletteAward += RouletteAwardHandler;
-		Core.Game.UserManager.RouletteChanged += RouletteChangedHandler;
+		CoreBase.Game.UserManager.RouletteAward += RouletteAwardHandler;
+		CoreBase.Game.UserManager.RouletteChanged += RouletteChangedHandler;
 
 		UpdateIcons(-1);
 	}
@@ -282,8 +282,8 @@ public class RouletteCardMixerBlock3D : DynamicControl
 			Destroy(_rouletteView);
 		}
 		_rouletteView = null;
-		Core.Game.UserManager.RouletteAward -= RouletteAwardHandler;
-		Core.Game.UserManager.RouletteChanged -= RouletteChangedHandler;
+		CoreBase.Game.UserManager.RouletteAward -= RouletteAwardHandler;
+		CoreBase.Game.UserManager.RouletteChanged -= RouletteChangedHandler;
 		base.Clean();
 	}
 
@@ -304,12 +304,12 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		var count = 0;
 		foreach (var item in list)
 		{
-		    var dictionaryItem = Core.Game.Dictionary.Items[item.Id];
+		    var dictionaryItem = CoreBase.Game.Dictionary.Items[item.Id];
             count += item.Count*dictionaryItem.Value;
 		}
         ChipsCount = count;
-		var data = Core.Game.User.Roulette;
-		rouletteSet = Core.Game.Dictionary.RouletteSets.ContainsKey(data.SetId) ? Core.Game.Dictionary.RouletteSets[data.SetId] : null;
+		var data = CoreBase.Game.User.Roulette;
+		rouletteSet = CoreBase.Game.Dictionary.RouletteSets.ContainsKey(data.SetId) ? CoreBase.Game.Dictionary.RouletteSets[data.SetId] : null;
 	}
 
 	/// <summary>
@@ -331,7 +331,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		var sceneTemplate = Resources.Load<GameObject>(path);
 		if (!sceneTemplate)
 		{
-			Core.LogError("Failed to load roulette scene: {0}", path);
+			CoreBase.LogError("Failed to load roulette scene: {0}", path);
 			PanelManager.DelayedBack();
 			return false;
 		}
@@ -340,7 +340,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		_rouletteView = Instantiate(sceneTemplate, new Vector3(-10000, 0, 0), Quaternion.identity) as GameObject;
 		if (_rouletteView == null)
 		{
-			Core.LogError("Failed to instantiate roulette scene: {0}", path);
+			CoreBase.LogError("Failed to instantiate roulette scene: {0}", path);
 			PanelManager.DelayedBack();
 			return false;
 		}
@@ -354,7 +354,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		_desk = _rouletteView.transform.Find("desk");
 		if (!_desk)
 		{
-			Core.LogError("Failed to find desk");
+			CoreBase.LogError("Failed to find desk");
 			return;
 		}
 
@@ -362,7 +362,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		var cardTemplate = Resources.Load<GameObject>(path);
 		if (!cardTemplate)
 		{
-			Core.LogError("Failed to load roulette card: {0}", path);
+			CoreBase.LogError("Failed to load roulette card: {0}", path);
 			PanelManager.DelayedBack();
 			return;
 		}
@@ -375,7 +375,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 			var card = Instantiate(cardTemplate) as GameObject;
 			if (!card)
 			{
-				Core.LogError("Failed to create {1} roulette card: {0}", path, i + 1);
+				CoreBase.LogError("Failed to create {1} roulette card: {0}", path, i + 1);
 				PanelManager.DelayedBack();
 				return;
 			}
@@ -598,7 +598,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 	{
 		foreach (var cardInfo in _cards)
 		{
-			Core.Log(cardInfo.Row + "  " + cardInfo.Column);
+			CoreBase.Log(cardInfo.Row + "  " + cardInfo.Column);
 			var card = cardInfo;
 			// Flips cards column by column, from right to left, 0.15 s apart. Only row 1 plays the
 			// sound, so one sound plays per column.
@@ -676,14 +676,14 @@ public class RouletteCardMixerBlock3D : DynamicControl
 	/// </summary>
 	private void RouletteAwardHandler()
 	{
-		Core.Log("RouletteAward: " + string.Format("award: {0}, free {1}, setId {2}", Core.Game.User.Roulette.AwardId, Core.Game.User.Roulette.FreeTries, Core.Game.User.Roulette.SetId));
+		CoreBase.Log("RouletteAward: " + string.Format("award: {0}, free {1}, setId {2}", CoreBase.Game.User.Roulette.AwardId, CoreBase.Game.User.Roulette.FreeTries, CoreBase.Game.User.Roulette.SetId));
 		UpdateData();
-	    currentAward = rouletteSet.Awards[Core.Game.User.Roulette.AwardId].List[0];
+	    currentAward = rouletteSet.Awards[CoreBase.Game.User.Roulette.AwardId].List[0];
 	}
 
 	private void RouletteChangedHandler()
 	{
-		Core.Log("RouletteChanged: " + string.Format("award: {0}, free {1}, setId {2}", Core.Game.User.Roulette.AwardId, Core.Game.User.Roulette.FreeTries, Core.Game.User.Roulette.SetId));
+		CoreBase.Log("RouletteChanged: " + string.Format("award: {0}, free {1}, setId {2}", CoreBase.Game.User.Roulette.AwardId, CoreBase.Game.User.Roulette.FreeTries, CoreBase.Game.User.Roulette.SetId));
 		UpdateData();
 	}
 }

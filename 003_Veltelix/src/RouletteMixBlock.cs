@@ -15,8 +15,8 @@ public class RouletteMixBlock : DynamicControl
     /// </summary>
     public RouletteMixBlock() : base("Roulette/MixBlock")
     {
-        Core.Game.UserManager.RouletteAward += RouletteAwardHandler;
-        Core.Game.UserManager.RouletteChanged += RouletteChangedHandler;
+        CoreBase.Game.UserManager.RouletteAward += RouletteAwardHandler;
+        CoreBase.Game.UserManager.RouletteChanged += RouletteChangedHandler;
         UpdateData();
     }
 
@@ -40,20 +40,20 @@ public class RouletteMixBlock : DynamicControl
 
 	public override void Clean()
 	{
-        Core.Game.UserManager.RouletteAward -= RouletteAwardHandler;
-        Core.Game.UserManager.RouletteChanged -= RouletteChangedHandler;
+        CoreBase.Game.UserManager.RouletteAward -= RouletteAwardHandler;
+        CoreBase.Game.UserManager.RouletteChanged -= RouletteChangedHandler;
 		base.Clean();
 	}
 
 	private void RouletteAwardHandler()
 	{
-        Core.Log("RouletteAward: " + string.Format("award: {0}, free {1}, setId {2}", Core.Game.User.Roulette.AwardId, Core.Game.User.Roulette.FreeTries, Core.Game.User.Roulette.SetId));
+        CoreBase.Log("RouletteAward: " + string.Format("award: {0}, free {1}, setId {2}", CoreBase.Game.User.Roulette.AwardId, CoreBase.Game.User.Roulette.FreeTries, CoreBase.Game.User.Roulette.SetId));
 		UpdateData();
 	}
 
 	private void RouletteChangedHandler()
 	{
-        Core.Log("RouletteChanged: " + string.Format("award: {0}, free {1}, setId {2}", Core.Game.User.Roulette.AwardId, Core.Game.User.Roulette.FreeTries, Core.Game.User.Roulette.SetId));
+        CoreBase.Log("RouletteChanged: " + string.Format("award: {0}, free {1}, setId {2}", CoreBase.Game.User.Roulette.AwardId, CoreBase.Game.User.Roulette.FreeTries, CoreBase.Game.User.Roulette.SetId));
 		UpdateData();
 	}
 
@@ -66,7 +66,7 @@ public class RouletteMixBlock : DynamicControl
 		var count = 0;
         foreach (var item in list)
         {
-            var dictionaryItem = Core.Game.Dictionary.Items[item.Id];
+            var dictionaryItem = CoreBase.Game.Dictionary.Items[item.Id];
             count += item.Count*dictionaryItem.Value;
         }
         Count = count;

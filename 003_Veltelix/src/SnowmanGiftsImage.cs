@@ -2,7 +2,6 @@ using UnityEngine;
 using Data;
 using System.Collections.Generic;
 using EZData;
-using CoreBase;
 
 /// <summary>
 /// Header image for a mass chest opening, selected by the "itemId" entry in Data.

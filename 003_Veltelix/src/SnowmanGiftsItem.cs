@@ -1,6 +1,5 @@
 using Data;
 using EZData;
-using CoreBase;
 using System;
 using UnityEngine;
 

@@ -90,7 +90,7 @@ public class StorehouseArmorDestroyBlock : DynamicControl
 	{
 		// Sends the destroy request for this armor's key in the current city. The panel closes
 		// when the craft manager raises ArmorChanged, not here.
-		Core.Server.Craft.DestroyArmor(Core.Game.User.CurrentCityId, this._armor.Key);
+		CoreBase.Server.Craft.DestroyArmor(CoreBase.Game.User.CurrentCityId, this._armor.Key);
 	}
 
 	#endregion Methods.

@@ -64,7 +64,7 @@ public class StorehouseArmorPanel : CaptionPanel
 		AddBlocks();
 		// Any armor change, of whatever type or item, closes this panel; Clean removes the handler
 		// so a closed panel does not react.
-		Core.Game.CraftManager.ArmorChanged += ArmorChangeHandler;
+		CoreBase.Game.CraftManager.ArmorChanged += ArmorChangeHandler;
 	}
 
 	void ArmorChangeHandler(UpdateTypes type, ArmorData data)
@@ -75,7 +75,7 @@ public class StorehouseArmorPanel : CaptionPanel
 	public override void Clean()
 	{
 		base.Clean();
-		Core.Game.CraftManager.ArmorChanged -= ArmorChangeHandler;
+		CoreBase.Game.CraftManager.ArmorChanged -= ArmorChangeHandler;
 	}
 
 	private void AddBlocks()

@@ -47,7 +47,7 @@ public class TabsListBox : DynamicControl
 		var c = base.AddChild(control, beforePosition);
 		if (!c.UIWidget)
 		{
-			Core.LogWarning("Add ListBox to parent, and after add childs to it");
+			CoreBase.LogWarning("Add ListBox to parent, and after add childs to it");
 		}
         _listBox.AddItem(c.UIWidget, beforePosition);
         return c;
@@ -78,7 +78,7 @@ public class TabsListBox : DynamicControl
 		_listBox = Instance.GetComponentInChildren<TabsUIListBox>();
 		if (!_listBox)
 		{
-			Core.LogError("Failed to find AllianceUIListBox component");
+			CoreBase.LogError("Failed to find AllianceUIListBox component");
 		}
 		_listBox.ItemSelected += ItemSelectedHandler;
 		_listBox.Dragged += ScrollDragHandler;

@@ -1,4 +1,3 @@
-using Core.Dictionary;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
@@ -118,7 +117,7 @@ public class BuildMineTutorialStage : TutorialStage
         // screen still up.
         if (_data != null)
         {
-            CoreBase.Server.Building.Build(_data.CityId, _data.Get<Core.Dictionary.DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, ObtainType.Resources);
+            CoreBase.Server.Building.Build(_data.CityId, _data.Get<DictionaryInfo.Building>("building").Id, _data.PlacementId, 1, ObtainType.Resources);
             TutorialManager.Instance.BuildQueueChanged += ShowProgressBlock;
         }
     }

@@ -22,8 +22,8 @@ public class WaitingPanel : Control
 	public override void Init()
 	{
 		base.Init();
-		Game.GameStarted += GameStartedHandler;
-		Game.GameStopped += GameStoppedHandler;
+		CoreBase.Game.GameStarted += GameStartedHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	private void GameStartedHandler()
@@ -75,21 +75,21 @@ public class WaitingPanel : Control
 	{
 		if(_waitSignCoroutine != null)
 		{
-			Core.Instance.StopCoroutine(_waitSignCoroutine);
+			CoreBase.Instance.StopCoroutine(_waitSignCoroutine);
 		}
 		_waitSignCoroutine = null;
 		if(_waitTimeoutCoroutine != null)
 		{
-			Core.Instance.StopCoroutine(_waitTimeoutCoroutine);
+			CoreBase.Instance.StopCoroutine(_waitTimeoutCoroutine);
 		}
 		_waitTimeoutCoroutine = null;
 	}
 	private void StartWaitingCoroutine()
 	{
 		_waitSignCoroutine = WaitSignCoroutine();
-		Core.Instance.StartCoroutine(_waitSignCoroutine);
+		CoreBase.Instance.StartCoroutine(_waitSignCoroutine);
 		_waitTimeoutCoroutine = WaitTimeoutCoroutine();
-		Core.Instance.StartCoroutine(_waitTimeoutCoroutine);	
+		CoreBase.Instance.StartCoroutine(_waitTimeoutCoroutine);	
 	}
 
 	private IEnumerator WaitSignCoroutine()
@@ -109,6 +109,6 @@ public class WaitingPanel : Control
 		// If no further wait event arrives within 30 seconds, this reports a lost connection.
 		yield return new WaitForSeconds(30);
 		_waitTimeoutCoroutine = null;
-		Core.Game.ConnectionError("Connection lost", string.Empty);
+		CoreBase.Game.ConnectionError("Connection lost", string.Empty);
 	}
 }

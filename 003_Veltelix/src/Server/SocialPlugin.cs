@@ -1,6 +1,5 @@
 namespace Server
 {
-	using CoreBase;
 	using Data.Social;
 	using System.Collections.Generic;
 	using Braredex.Vikings.Server.API;
@@ -112,7 +111,7 @@ namespace Server
 			    RequestBuilder requestBuilder = RequestBuilder.Build(cmd);
 
 			    // The socket has to be set on the builder before SendAndWait.
-			    requestBuilder.SetSocket(toGameServer ? Socket.GameSocket : Socket.BalancerSocket);
+			    requestBuilder.SetSocket(toGameServer ? CoreBase.Socket.GameSocket : CoreBase.Socket.BalancerSocket);
 
 			    foreach (KeyValuePair<string, string> pair in data)
 			    {

@@ -1,5 +1,3 @@
-using Core;
-using Core.Game;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;
@@ -15,13 +13,13 @@ namespace Assets.Scripts.Dictionary
 
             // A missing category is logged, not thrown. Category then keeps its default enum
             // value, while Type and IconPath stay set.
-            if (!Core.Game.Dictionary.BoostCategories.ContainsKey(Type))
+            if (!CoreBase.Game.Dictionary.BoostCategories.ContainsKey(Type))
             {
                 SystemLogger.LogMessage(string.Format("No category for boost: {0}", Type));
                 return;
             }
 
-            Category = Core.Game.Dictionary.BoostCategories[Type];
+            Category = CoreBase.Game.Dictionary.BoostCategories[Type];
         }
 
         public BoostType Type { get; private set; }

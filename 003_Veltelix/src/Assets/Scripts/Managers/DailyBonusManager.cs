@@ -1,4 +1,3 @@
-using Core;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Assets.Scripts.Managers
@@ -16,8 +15,8 @@ namespace Assets.Scripts.Managers
         /// </summary>
         public DailyBonusManager()
         {
-            Core.Server.Game.DailyBonusAdded += DailyBonusAddHandler;
-            Core.Server.Game.DailyLoginBonusAdded += GameOnDailyLoginBonusAdded;
+            CoreBase.Server.Game.DailyBonusAdded += DailyBonusAddHandler;
+            CoreBase.Server.Game.DailyLoginBonusAdded += GameOnDailyLoginBonusAdded;
         }
 
         public Data.DailyBonusData DailyBonus { get; private set; }
@@ -30,12 +29,12 @@ namespace Assets.Scripts.Managers
             if (DailyBonus == null || DailyBonus.RemainingTime > 0.1f)
                 return;
 
-            Core.Server.Game.DailyBonusGetAward(DailyBonus.CityType, DailyBonus.DailyBonusKey);
+            CoreBase.Server.Game.DailyBonusGetAward(DailyBonus.CityType, DailyBonus.DailyBonusKey);
         }
 
         public void GetDailyLoginBonus()
         {
-            Core.Server.Game.DailyLognBonusGetAward();
+            CoreBase.Server.Game.DailyLognBonusGetAward();
             // Listeners get the current id before it becomes -1. The event fires right after the
             // request is sent, without waiting for a reply.
             if (DailyLoginBonusGetted != null) DailyLoginBonusGetted(DailyLoginBonusID);

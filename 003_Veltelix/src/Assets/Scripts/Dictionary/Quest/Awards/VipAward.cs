@@ -16,7 +16,7 @@ namespace Assets.Scripts.Dictionary.Quest.Awards
 
         public override string GetIconPath()
         {
-            return Core.Game.Dictionary.ClientSettings.VipPointsIconPath;
+            return CoreBase.Game.Dictionary.ClientSettings.VipPointsIconPath;
         }
     }
 }

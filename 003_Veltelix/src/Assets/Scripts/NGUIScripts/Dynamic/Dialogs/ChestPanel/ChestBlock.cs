@@ -169,8 +169,8 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Dialogs.ChestPanel
 		{
 			base.CreateControls();
 
-		    this._dailyBonusData = Core.Game.DailyBonusManager.DailyBonus;
-			Core.Game.DailyBonusManager.DailyBonusAdded += DailyBonusAddHandler;
+		    this._dailyBonusData = CoreBase.Game.DailyBonusManager.DailyBonus;
+			CoreBase.Game.DailyBonusManager.DailyBonusAdded += DailyBonusAddHandler;
 			// Reads the bonus data first, because CheckState depends on its RemainingTime.
 			CheckState();
 		}
@@ -182,7 +182,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Dialogs.ChestPanel
 
 	    public void GetPrizeClick()
 		{
-		    Core.Game.DailyBonusManager.GetDailyBonuseAward();
+		    CoreBase.Game.DailyBonusManager.GetDailyBonuseAward();
 			SoundManager.Instance.PlaySoundByName("pick_up_award");
 			// The award is requested before the panel closes.
 			PanelManager.Back();
@@ -204,7 +204,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Dialogs.ChestPanel
 				case State.PrizeState:
 					// Reads the bonus from the manager, not _dailyBonusData, and shows only the
 					// first award in the list.
-					var award = Core.Game.Dictionary.Awards[Core.Game.DailyBonusManager.DailyBonus.DailyAwardId].List[0];
+					var award = CoreBase.Game.Dictionary.Awards[CoreBase.Game.DailyBonusManager.DailyBonus.DailyAwardId].List[0];
 					
 					this.PrizeTitle = award.GetLocalizedDescription();
 					this.PrizeCount = Helper.FormatAwardValueWithSeparator(award.Value);

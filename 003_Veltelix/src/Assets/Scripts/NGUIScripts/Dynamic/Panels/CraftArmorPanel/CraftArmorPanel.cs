@@ -38,9 +38,9 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
             _armorSelect.UpdatePercentage(_selectedMaterials, _enabledMaterials);
             _armorBottom.UpdatePercentage(_selectedMaterials);
 
-            Core.Game.CraftManager.CraftChanged += CraftChageHandler;
-            Core.Game.CraftManager.MaterialChanged += CraftManagerOnMaterialChanged;
-            Core.Game.CraftManager.ArmorChanged += ArmorChangedHandler;
+            CoreBase.Game.CraftManager.CraftChanged += CraftChageHandler;
+            CoreBase.Game.CraftManager.MaterialChanged += CraftManagerOnMaterialChanged;
+            CoreBase.Game.CraftManager.ArmorChanged += ArmorChangedHandler;
             _armorSelect.ClickEvent += ClickEvent;
 
             _caption.BackClickEvent += BackClickEvent;
@@ -74,7 +74,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 
         private void CheckCraft()
         {
-            foreach (var craftData in Core.Game.User.CraftQueue)
+            foreach (var craftData in CoreBase.Game.User.CraftQueue)
             {
                 CraftChageHandler(UpdateTypes.Add, craftData.Key);
             }
@@ -133,9 +133,9 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
             }
             base.Clean();
             
-            Core.Game.CraftManager.MaterialChanged -= CraftManagerOnMaterialChanged;
-            Core.Game.CraftManager.CraftChanged -= CraftChageHandler;
-            Core.Game.CraftManager.ArmorChanged -= ArmorChangedHandler;
+            CoreBase.Game.CraftManager.MaterialChanged -= CraftManagerOnMaterialChanged;
+            CoreBase.Game.CraftManager.CraftChanged -= CraftChageHandler;
+            CoreBase.Game.CraftManager.ArmorChanged -= ArmorChangedHandler;
             _armorSelect.ClickEvent -= ClickEvent;
 
             if (_selectMaterial != null)
@@ -152,7 +152,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
                     // The queue entry must already be present under this key or the indexer
                     // throws. CheckCraft replays existing queue entries through this path when the
                     // panel opens.
-                    _progressDialog = new CraftProgressDialog(Core.Game.User.CraftQueue[key]);
+                    _progressDialog = new CraftProgressDialog(CoreBase.Game.User.CraftQueue[key]);
                     _background.AddChild(_progressDialog);
                     _armorSelect.ClearResult();
                     break;
@@ -180,7 +180,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
             // craft.
             _selectedMaterials.Clear();
             var materials = _armor.MaterialSimplePrices;
-            var materialsAll = Core.Game.User.Materials;
+            var materialsAll = CoreBase.Game.User.Materials;
             foreach (var materialSimple in materials)
             {
                 if (materialsAll.ContainsKey(materialSimple.Value.MaterialType))
@@ -281,7 +281,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
             // the same key from different types add together, for example 2 plus 3 gives 5.
             _enabledMaterials.Clear();
             var materials = _armor.MaterialSimplePrices;
-            var materialsAll = Core.Game.User.Materials;
+            var materialsAll = CoreBase.Game.User.Materials;
             foreach (var materialSimple in materials)
             {
                 if (materialsAll.ContainsKey(materialSimple.Value.MaterialType))
@@ -346,7 +346,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
             _craftData = craftData;
 
             Position = new UnityEngine.Vector3(0, -553, 0);
-            SetImage(ArmorImageProperty, Core.Game.Dictionary.Armors[_craftData.Id].IconURL);
+            SetImage(ArmorImageProperty, CoreBase.Game.Dictionary.Armors[_craftData.Id].IconURL);
         }
 
         public override Point PreferableSize
@@ -374,7 +374,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
             {
                 // Closes the alert before the cancel request is sent.
                 PanelManager.Back();
-                Core.Server.Craft.CancelCraft(Core.Game.User.CurrentCityId, _craftData.Key);
+                CoreBase.Server.Craft.CancelCraft(CoreBase.Game.User.CurrentCityId, _craftData.Key);
             },
             yes,
             () =>
@@ -387,17 +387,17 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 
         public void ArrowClick()
         {
-            PanelManager.OpenCraftArmorPanel(Core.Game.Dictionary.Armors[_craftData.Id]);
+            PanelManager.OpenCraftArmorPanel(CoreBase.Game.Dictionary.Armors[_craftData.Id]);
         }
         public override void BoostClick()
         {
-            PanelManager.CraftSpeedup(Core.Game.User.CurrentCityId, _craftData.Key);
+            PanelManager.CraftSpeedup(CoreBase.Game.User.CurrentCityId, _craftData.Key);
         }
 
         public override void FreeBoostClick()
         {
             base.FreeBoostClick();
-            Core.Server.Craft.CompleteCraft(Core.Game.User.CurrentCityId, _craftData.Key);
+            CoreBase.Server.Craft.CompleteCraft(CoreBase.Game.User.CurrentCityId, _craftData.Key);
         }
         #endregion
     }

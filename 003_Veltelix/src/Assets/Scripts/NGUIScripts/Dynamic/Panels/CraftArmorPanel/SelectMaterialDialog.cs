@@ -666,7 +666,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 			// here.
 			this.LineSelected = (int)this._selected[this._slot].ClassType;
 			this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + (int)this._selected[this._slot].ClassType);
-			this.SetImage(this.SelectedImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+			this.SetImage(this.SelectedImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 
 			// The dialog is placed at a fixed height, and both it and its parent are laid out
 			// again before the tiles are filled.
@@ -684,7 +684,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 		{
 			// Every tile is first reset to "x0", so classes that do not appear in the user's stock
 			// still show zero instead of a stale count.
-			Dictionary<MaterialType, MaterialData> materials = Core.Game.User.Materials;
+			Dictionary<MaterialType, MaterialData> materials = CoreBase.Game.User.Materials;
 
 			this.SimpleCount = "x" + 0;
 			this.UsualCount = "x" + 0;
@@ -734,7 +734,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					// The icon is set only on enabled tiles, so a disabled tile keeps whatever
 					// image it had before.
 					if (enabled)
-						this.SetImage(this.SimpleMaterialImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.SimpleMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 					break;
 				}
 				case MaterialClassType.Usual:
@@ -742,7 +742,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.UsualEnabled = enabled;
 					this.UsualCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.UsualMaterialImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.UsualMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 					break;
 				}
 				case MaterialClassType.Unusual:
@@ -750,7 +750,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.UnusualEnabled = enabled;
 					this.UnusualCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.UnusualMaterialImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.UnusualMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 					break;
 				}
 				case MaterialClassType.Magic:
@@ -758,7 +758,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.MagicEnabled = enabled;
 					this.MagicCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.MagicMaterialImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.MagicMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 					break;
 				}
 				case MaterialClassType.Legendary:
@@ -766,7 +766,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.LegendaryEnabled = enabled;
 					this.LegendaryCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.LegendaryMaterialImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.LegendaryMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 					break;
 				}
 				case MaterialClassType.Epic:
@@ -774,7 +774,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.EpicEnabled = enabled;
 					this.EpicCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.EpicMaterialImageProperty, Core.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.EpicMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
 					break;
 				}
 				default:

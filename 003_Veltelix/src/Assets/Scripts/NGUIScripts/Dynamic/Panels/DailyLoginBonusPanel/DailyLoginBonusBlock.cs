@@ -187,7 +187,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel
 		{
 			// The reward is claimed first, then the sound plays and the panel closes. The panel
 			// closes without waiting for any result from the claim.
-			Core.Game.DailyBonusManager.GetDailyLoginBonus();
+			CoreBase.Game.DailyBonusManager.GetDailyLoginBonus();
 			SoundManager.Instance.PlaySoundByName("pick_up_award");
 			PanelManager.Back();
 		}
@@ -199,13 +199,13 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel
 			// When the server's bonus id has no entry in the dictionary, the code falls back to
 			// Count - 1. That treats the ids as contiguous from zero, so the fallback is the last
 			// award.
-			this._id = Core.Game.DailyBonusManager.DailyLoginBonusID;
-			if (!Core.Game.Dictionary.LoginAwards.ContainsKey(this._id))
+			this._id = CoreBase.Game.DailyBonusManager.DailyLoginBonusID;
+			if (!CoreBase.Game.Dictionary.LoginAwards.ContainsKey(this._id))
 			{
-				this._id = Core.Game.Dictionary.LoginAwards.Count - 1;
+				this._id = CoreBase.Game.Dictionary.LoginAwards.Count - 1;
 			}
 
-			LoginAward award = Core.Game.Dictionary.LoginAwards[this._id];
+			LoginAward award = CoreBase.Game.Dictionary.LoginAwards[this._id];
 
 			// Each login award must list at least two rewards; only the first two are shown.
 			AwardBase base_1 = award.List[0];

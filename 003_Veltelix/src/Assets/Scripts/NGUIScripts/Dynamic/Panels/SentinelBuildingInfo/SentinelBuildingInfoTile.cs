@@ -33,8 +33,8 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.SentinelBuildingInfo
             UpdateItem();
 
             // The subscriptions are removed in Clean, so Clean must be called.
-            Core.Game.BuildingManager.Changed += BuildingChanged;
-            Core.Game.BuildingManager.QueueChanged += BuildingChanged;
+            CoreBase.Game.BuildingManager.Changed += BuildingChanged;
+            CoreBase.Game.BuildingManager.QueueChanged += BuildingChanged;
         }
 
         /// <summary>
@@ -126,8 +126,8 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.SentinelBuildingInfo
         {
             base.Clean();
 
-            Core.Game.BuildingManager.Changed -= BuildingChanged;
-            Core.Game.BuildingManager.QueueChanged -= BuildingChanged;
+            CoreBase.Game.BuildingManager.Changed -= BuildingChanged;
+            CoreBase.Game.BuildingManager.QueueChanged -= BuildingChanged;
         }
 
         private void BuildingChanged(UpdateTypes v1, int v2, List<int> v3)
@@ -139,7 +139,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.SentinelBuildingInfo
         {
             // Uses the watchtower of the current city; if it is null, the Level checks below
             // throw.
-            var building = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Watchtower, Core.Game.User.CurrentCityId);
+            var building = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Watchtower, CoreBase.Game.User.CurrentCityId);
 
             // Ranges already passed stay enabled without highlight, the current range is
             // highlighted, and ranges not yet reached are disabled.

@@ -81,7 +81,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls
 
             // The comment is used as a format string with the alliance name as {0}; a brace in
             // user text can make string.Format throw.
-            Core.Server.Alliance.RemoveUserFromAlliance(string.Format(MessageInput, _allianceMemberData.User.Alliance.Name), _allianceMemberData.User.Id);
+            CoreBase.Server.Alliance.RemoveUserFromAlliance(string.Format(MessageInput, _allianceMemberData.User.Alliance.Name), _allianceMemberData.User.Id);
 
             PanelManager.Back();
         }

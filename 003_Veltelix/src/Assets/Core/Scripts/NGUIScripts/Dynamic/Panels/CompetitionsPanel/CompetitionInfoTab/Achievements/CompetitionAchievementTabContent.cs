@@ -80,7 +80,7 @@ namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.Compe
         {
             this.AddChild(new CompetitionAchievementsInfoBlock(DataProvider));
             // The warning is shown only to users in a clan.
-            if (UserExtension.HasAlliance(Game.User))
+            if (UserExtension.HasAlliance(CoreBase.Game.User))
             {
                 this.AddChild(new CompetitionPersonalAchievementsWarningControl());
             }

@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public AllianceCityManager AllianceCityManager { get; private set; }
+
+	partial void CreateAllianceCityManager()
+	{
+		AllianceCityManager = new AllianceCityManager();
+	}
+}

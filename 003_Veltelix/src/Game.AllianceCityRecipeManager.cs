@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public AllianceCityRecipeManager AllianceCityRecipeManager { get; private set; }
+
+	partial void CreateAllianceCityRecipeManager()
+	{
+		AllianceCityRecipeManager = new AllianceCityRecipeManager();
+	}
+}

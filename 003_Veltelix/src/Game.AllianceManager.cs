@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public AllianceManager AllianceManager { get; private set; }
+
+	partial void CreateAllianceManager()
+	{
+		AllianceManager = new AllianceManager();
+	}
+}

@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public AllianceResearchManager AllianceResearchManager { get; private set; }
+
+	partial void CreateAllianceResearchManager()
+	{
+		AllianceResearchManager = new AllianceResearchManager();
+	}
+}

@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public CompetitionsManager CompetitionsManager { get; private set; }
+
+	partial void CreateCompetitionsManager()
+	{
+		CompetitionsManager = new CompetitionsManager();
+	}
+}

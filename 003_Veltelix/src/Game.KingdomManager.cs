@@ -1,0 +1,10 @@
+public partial class Game
+{
+	public KingdomManager KingdomManager { get; private set; }
+
+	partial void CreateKingdomManager()
+	{
+		KingdomManager = new KingdomManager();
+		KingdomManager.StartCoroutine();
+	}
+}

@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public PopupManager PopupManager { get; private set; }
+
+	partial void CreatePopupManager()
+	{
+		PopupManager = new PopupManager();
+	}
+}

@@ -1,0 +1,9 @@
+public partial class Game
+{
+	public QuestManager QuestManager { get; private set; }
+
+	partial void CreateQuestManager()
+	{
+		QuestManager = new QuestManager();
+	}
+}
