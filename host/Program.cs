@@ -1,0 +1,273 @@
+// The start: plays Unity's part for the client. It builds what the game scene would hold (the objects carrying
+// CoreBase, PanelManager, Parameters and the other scene components), runs the engine stand-in's player loop at
+// 30 frames a second, and stands in for the screen and touch with lines typed on stdin:
+//   show              the open panels (PanelManager's stack, then the visible Ui controls) and their bound values
+//   tap PATH          invoke the command bound at PATH on the top panel, as a button binding would
+//   set PATH VALUE    set the property bound at PATH on the top panel, as an input field binding would
+//   wait N            let N frames run before the next line
+// The top panel is the last one PanelManager opened, or else the last visible control of the Ui.
+// The host ends when stdin ends (after the lines read so far) or when the application quits.
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using EZData;
+using UnityEngine;
+
+namespace Host
+{
+	public static class Program
+	{
+		private const float FrameTime = 1f / 30f;
+
+		// The scene: object name, its tag, and the components on it, created in this order. Components the
+		// client build does not hold yet are reported and left out.
+		private static readonly string[][] Scene =
+		{
+			new[] { "PanelsRoot", "PanelsRoot" },
+			new[] { "Parameters", null, "Parameters" },
+			new[] { "PanelManager", null, "PanelManager" },
+			new[] { "FirstGameWidget", null, "FirstGameWidget" },
+			new[] { "NativeExtension", null, "NativeExtension" },
+			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
+			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
+			new[] { "CoreBase", null, "CoreBase" }
+		};
+
+		private static Assembly _client;
+		private static bool _quit;
+
+		public static int Main(string[] args)
+		{
+			_client = Assembly.Load("Client");
+			Application.quitting += () => _quit = true;
+			PlayerLoop.RunInitializeOnLoadMethods(_client);
+			BuildScene();
+
+			var lines = new BlockingCollection<string>();
+			new Thread(() =>
+			{
+				string line;
+				while ((line = Console.In.ReadLine()) != null)
+				{
+					lines.Add(line);
+				}
+				lines.CompleteAdding();
+			}) { IsBackground = true }.Start();
+
+			int waitFrames = 0;
+			while (!_quit)
+			{
+				DateTime frameStart = DateTime.UtcNow;
+				PlayerLoop.RunFrame(FrameTime);
+
+				if (waitFrames > 0)
+				{
+					waitFrames--;
+				}
+				else
+				{
+					string line;
+					while (waitFrames == 0 && lines.TryTake(out line))
+					{
+						waitFrames = Run(line.Trim());
+					}
+					if (waitFrames == 0 && lines.IsCompleted)
+					{
+						break;
+					}
+				}
+
+				TimeSpan rest = TimeSpan.FromSeconds(FrameTime) - (DateTime.UtcNow - frameStart);
+				if (rest > TimeSpan.Zero)
+				{
+					Thread.Sleep(rest);
+				}
+			}
+			return 0;
+		}
+
+		private static void BuildScene()
+		{
+			foreach (string[] entry in Scene)
+			{
+				var gameObject = new GameObject(entry[0]);
+				if (entry[1] != null)
+				{
+					gameObject.tag = entry[1];
+				}
+				foreach (string name in entry.Skip(2))
+				{
+					Type type = _client.GetType(name);
+					if (type == null)
+					{
+						Console.WriteLine("host: no component {0} in the client build", name);
+						continue;
+					}
+					gameObject.AddComponent(type);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Runs one typed line; returns the frames to wait before the next one.
+		/// </summary>
+		private static int Run(string line)
+		{
+			if (line.Length == 0 || line.StartsWith("#", StringComparison.Ordinal))
+			{
+				return 0;
+			}
+
+			string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			try
+			{
+				switch (words[0])
+				{
+					case "show":
+						Show();
+						return 0;
+					case "tap":
+						Tap(words[1]);
+						return 0;
+					case "set":
+						Set(words[1], words.Length > 2 ? words[2] : string.Empty);
+						return 0;
+					case "wait":
+						return Math.Max(0, int.Parse(words[1], CultureInfo.InvariantCulture));
+				}
+				Console.WriteLine("host: unknown command '{0}' (show, tap PATH, set PATH VALUE, wait N)", words[0]);
+			}
+			catch (Exception exception)
+			{
+				Console.WriteLine("host: {0}: {1}", line, (exception.InnerException ?? exception).Message);
+			}
+			return 0;
+		}
+
+		private static void Show()
+		{
+			List<Context> panels = OpenPanels();
+			Console.WriteLine("panels: {0}", panels.Count);
+			foreach (Context panel in panels)
+			{
+				Console.WriteLine("panel {0}", panel.GetType().Name);
+				foreach (KeyValuePair<string, Property> property in panel.GetProperties())
+				{
+					Console.WriteLine("  {0} = {1}", property.Key, Describe(property.Value.GetOjectValue()));
+				}
+			}
+		}
+
+		private static void Tap(string path)
+		{
+			Delegate command = TopPanel().Resolve(path) as Delegate;
+			if (command == null)
+			{
+				throw new ArgumentException("no command at " + path);
+			}
+			command.DynamicInvoke();
+			Console.WriteLine("tapped {0}", path);
+		}
+
+		private static void Set(string path, string value)
+		{
+			Property property = TopPanel().Resolve(path) as Property;
+			if (property == null)
+			{
+				throw new ArgumentException("no property at " + path);
+			}
+			Type type = property.ValueType;
+			object converted = type.IsEnum ? Enum.Parse(type, value, true)
+				: type == typeof(string) ? value
+				: Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			property.SetObjectValue(converted);
+			Console.WriteLine("set {0} = {1}", path, Describe(property.GetOjectValue()));
+		}
+
+		private static Context TopPanel()
+		{
+			Context top = OpenPanels().LastOrDefault();
+			if (top == null)
+			{
+				throw new InvalidOperationException("no open panel");
+			}
+			return top;
+		}
+
+		/// <summary>
+		/// The visible controls of the Ui (the load screen, the first game panel, the HUD…) and above them the
+		/// panels PanelManager has opened, bottom first.
+		/// </summary>
+		private static List<Context> OpenPanels()
+		{
+			var result = new List<Context>();
+			object ui = StaticValue("Ngui", "gui");
+			var controls = ui == null ? null : ui.GetType().GetField("ControlList").GetValue(ui) as IEnumerable;
+			if (controls != null)
+			{
+				foreach (object control in controls)
+				{
+					PropertyInfo visible = control.GetType().GetProperty("Visible");
+					if (visible != null && (bool)visible.GetValue(control))
+					{
+						result.Add((Context)control);
+					}
+				}
+			}
+
+			object panelManager = StaticValue("PanelManager", "Instance");
+			if (panelManager != null)
+			{
+				Type type = panelManager.GetType();
+				int count = (int)type.GetMethod("GetPanelsCount").Invoke(panelManager, null);
+				for (int i = 0; i < count; i++)
+				{
+					var panel = type.GetMethod("GetPanel", new[] { typeof(int) }).Invoke(panelManager, new object[] { i }) as Context;
+					if (panel != null)
+					{
+						result.Add(panel);
+					}
+				}
+			}
+			return result;
+		}
+
+		private static object StaticValue(string typeName, string member)
+		{
+			Type type = _client.GetType(typeName);
+			if (type == null)
+			{
+				return null;
+			}
+			PropertyInfo property = type.GetProperty(member, BindingFlags.Public | BindingFlags.Static);
+			if (property != null)
+			{
+				return property.GetValue(null);
+			}
+			FieldInfo field = type.GetField(member, BindingFlags.Public | BindingFlags.Static);
+			return field == null ? null : field.GetValue(null);
+		}
+
+		private static string Describe(object value)
+		{
+			if (value == null)
+			{
+				return "null";
+			}
+			if (value is string)
+			{
+				return "\"" + value + "\"";
+			}
+			if (value is IFormattable)
+			{
+				return ((IFormattable)value).ToString(null, CultureInfo.InvariantCulture);
+			}
+			return value is Context ? value.GetType().Name : value.ToString();
+		}
+	}
+}
