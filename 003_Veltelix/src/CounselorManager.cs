@@ -39,11 +39,11 @@ public class CounselorManager : BaseManager
 	public event EmptyHandler CounselorsListChanged;
 
 	public event ParameterHandler<CounselorData> CounselorActivatedChanged;
-	public event Braredex.Alexander.Game.Parameter2Handler<UpdateTypes, CounselorData> CounselorChanged;
+	public event Parameter2Handler<UpdateTypes, CounselorData> CounselorChanged;
 	public event ParameterHandler<Braredex.Vikings.Server.API.Counselor.CounselorStateType> ActiveCounselorStateChanged;
 
-	public event Braredex.Alexander.Game.Parameter2Handler<CounselorData, int> CounselorLevelChanged;
-	public event Braredex.Alexander.Game.Parameter2Handler<CounselorData, Braredex.Vikings.Server.API.Counselor.CounselorQuality> CounselorQualityChanged;
+	public event Parameter2Handler<CounselorData, int> CounselorLevelChanged;
+	public event Parameter2Handler<CounselorData, Braredex.Vikings.Server.API.Counselor.CounselorQuality> CounselorQualityChanged;
 	public event ParameterHandler<CounselorData> CounselorXpChanged;
 	public event ParameterHandler<CounselorData> CounselorSpellPowerChanged;
 	public event ParameterHandler<CounselorData> CounselorArmorChanged;
@@ -287,7 +287,7 @@ public class CounselorManager : BaseManager
 
 	public void UpdateCouncilPinn()
 	{
-		List<BuildingData> buldings = DataHelper.GetBuildingsByType<BuildingData>(Braredex.Vikings.Server.API.Dictionary.BuildingType.Council, 0);
+		List<BuildingData> buldings = DataHelper.GetBuildingsByType<BuildingData>(DictionaryInfo.BuildingType.Council, 0);
 		if (buldings == null || buldings.Count < 1)
 			return;
 
@@ -487,7 +487,7 @@ public class CounselorManager : BaseManager
 		{
 			// Only changes that include a council building trigger a reload of the counselors
 			// list.
-			if (buildingData.Building.Type != Braredex.Vikings.Server.API.Dictionary.BuildingType.Council)
+			if (buildingData.Building.Type != DictionaryInfo.BuildingType.Council)
                 continue;
 			isCouncil = true;
 			break;

@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using DictionaryInfo;
 using Data;
-using Helpers;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using UnityEngine;
-using Language;
+using static Language;
 
 /// <summary>
 /// Tile for one reward in a monster fight. The look depends on PresentData.Type, which is read once
