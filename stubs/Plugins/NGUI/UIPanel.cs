@@ -88,6 +88,11 @@ public class UIPanel : UIRect
 	/// <summary>Draws over other panels regardless of clip depth (kept, nothing is drawn).</summary>
 	public bool skipClipDepth;
 
+	public Matrix4x4 worldToLocal
+	{
+		get { return transform.worldToLocalMatrix; }
+	}
+
 	/// <summary>The clip width, or the screen's without clipping.</summary>
 	public float width
 	{

@@ -112,6 +112,7 @@ public class UILabelBase : UIWidget
 	string mText = "";
 
 	public Effect effectStyle = Effect.None;
+	public FontStyle fontStyle = FontStyle.Normal;
 	public int fontSize = 16;
 	public int spacingY;
 	/// <summary>0 means no limit.</summary>
