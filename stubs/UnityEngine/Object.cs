@@ -187,9 +187,10 @@ namespace UnityEngine
 		internal void Activate ()
 		{
 			foreach (var c in m_Components.ToArray ()) {
-				if (c.m_Destroyed || !activeInHierarchy)
+				if (!activeInHierarchy)
 					return;
-				c.Wake ();
+				if (!c.m_Destroyed)
+					c.Wake ();
 			}
 			foreach (var child in transform.m_Children.ToArray ())
 				if (child.m_GameObject.m_ActiveSelf && activeInHierarchy)
