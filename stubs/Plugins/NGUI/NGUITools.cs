@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 /// <summary>A growable array whose buffer and size are visible.</summary>
@@ -10,12 +9,6 @@ public class BetterList<T> : IEnumerable<T>
 {
 	public T[] buffer = new T[0];
 	public int size;
-
-	public T this[int index]
-	{
-		get { return buffer[index]; }
-		set { buffer[index] = value; }
-	}
 
 	public void Add(T item)
 	{
@@ -39,13 +32,6 @@ public class BetterList<T> : IEnumerable<T>
 		size = 0;
 	}
 
-	public T[] ToArray()
-	{
-		var result = new T[size];
-		Array.Copy(buffer, result, size);
-		return result;
-	}
-
 	public IEnumerator<T> GetEnumerator()
 	{
 		for (int i = 0; i < size; i++)
@@ -60,50 +46,19 @@ public class BetterList<T> : IEnumerable<T>
 	}
 }
 
-/// <summary>A callback held in an NGUI event list (button clicks, tween ends, value changes).</summary>
+/// <summary>A callback held in an NGUI event list (tween ends, value changes).</summary>
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	Callback _callback;
-	public bool oneShot;
-
-	public EventDelegate()
-	{
-	}
+	readonly Callback _callback;
 
 	public EventDelegate(Callback call)
 	{
 		_callback = call;
 	}
 
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		Set(target, methodName);
-	}
-
-	public bool isValid
-	{
-		get { return _callback != null; }
-	}
-
-	public void Set(MonoBehaviour target, string methodName)
-	{
-		MethodInfo method = target == null ? null : target.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-		_callback = method == null ? null : (Callback)Delegate.CreateDelegate(typeof(Callback), target, method);
-	}
-
-	public bool Execute()
-	{
-		if (_callback == null)
-		{
-			return false;
-		}
-		_callback();
-		return true;
-	}
-
-	/// <summary>Runs every delegate of the list; one-shot ones are removed after they ran.</summary>
+	/// <summary>Runs every delegate of the list (a copy, so a callback may change the list).</summary>
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null)
@@ -112,86 +67,33 @@ public class EventDelegate
 		}
 		foreach (EventDelegate item in list.ToArray())
 		{
-			if (item == null)
+			if (item != null && item._callback != null)
 			{
-				continue;
-			}
-			item.Execute();
-			if (item.oneShot)
-			{
-				list.Remove(item);
+				item._callback();
 			}
 		}
 	}
 
 	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
 	{
-		return Add(list, callback, false);
-	}
-
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
-	{
-		var item = new EventDelegate(callback) { oneShot = oneShot };
-		Add(list, item, oneShot);
+		var item = new EventDelegate(callback);
+		Add(list, item);
 		return item;
 	}
 
+	/// <summary>Adds the delegate unless one calling the same method on the same target is there.</summary>
 	public static void Add(List<EventDelegate> list, EventDelegate item)
 	{
-		Add(list, item, item.oneShot);
-	}
-
-	public static void Add(List<EventDelegate> list, EventDelegate item, bool oneShot)
-	{
-		if (list == null)
+		if (list != null && !list.Contains(item))
 		{
-			return;
+			list.Add(item);
 		}
-		foreach (EventDelegate existing in list)
-		{
-			if (existing.Equals(item))
-			{
-				return;
-			}
-		}
-		item.oneShot = oneShot;
-		list.Add(item);
 	}
 
-	public static void Set(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null)
-		{
-			return;
-		}
-		list.Clear();
-		list.Add(new EventDelegate(callback));
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null)
-		{
-			return false;
-		}
-		return list.RemoveAll(item => item != null && item._callback == callback) > 0;
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate item)
-	{
-		return list != null && list.Remove(item);
-	}
-
-	/// <summary>Two delegates are equal when they call the same method on the same target.</summary>
 	public override bool Equals(object obj)
 	{
 		var other = obj as EventDelegate;
-		if (other == null)
-		{
-			var callback = obj as Callback;
-			return callback != null && callback == _callback;
-		}
-		return ReferenceEquals(this, other) || (_callback != null && _callback == other._callback);
+		return other != null && (ReferenceEquals(this, other) || (_callback != null && _callback == other._callback));
 	}
 
 	public override int GetHashCode()
@@ -206,11 +108,6 @@ public class UIGeometry
 	public BetterList<Vector3> verts = new BetterList<Vector3>();
 	public BetterList<Vector2> uvs = new BetterList<Vector2>();
 	public BetterList<Color32> cols = new BetterList<Color32>();
-
-	public bool hasVertices
-	{
-		get { return verts.size > 0; }
-	}
 
 	public void Clear()
 	{
@@ -367,46 +264,8 @@ public static class NGUITools
 		return child;
 	}
 
-	public static T AddChild<T>(GameObject parent) where T : Component
-	{
-		GameObject child = AddChild(parent);
-		child.name = typeof(T).Name;
-		return child.AddComponent<T>();
-	}
-
-	public static void SetActive(GameObject go, bool state)
-	{
-		if (go != null)
-		{
-			go.SetActive(state);
-		}
-	}
-
-	public static bool GetActive(GameObject go)
-	{
-		return go != null && go.activeInHierarchy;
-	}
-
-	public static bool GetActive(Behaviour behaviour)
-	{
-		return behaviour != null && behaviour.enabled && behaviour.gameObject.activeInHierarchy;
-	}
-
-	public static T FindInParents<T>(GameObject go) where T : Component
-	{
-		return go == null ? null : go.GetComponentInParent<T>();
-	}
-
 	public static T FindInParents<T>(Transform t) where T : Component
 	{
 		return t == null ? null : t.GetComponentInParent<T>();
-	}
-
-	public static void Destroy(UnityEngine.Object obj)
-	{
-		if (obj != null)
-		{
-			UnityEngine.Object.Destroy(obj);
-		}
 	}
 }

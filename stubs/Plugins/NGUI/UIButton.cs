@@ -45,8 +45,6 @@ public class UIProgressBar : UIWidgetContainer
 	public static UIProgressBar current;
 
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public int numberOfSteps;
-	public Transform thumb;
 	/// <summary>Added to the thumb's place.</summary>
 	public Vector3 thumbOffset;
 	/// <summary>Measures the bar by its own widget instead of the foreground or background.</summary>
@@ -60,18 +58,6 @@ public class UIProgressBar : UIWidgetContainer
 	protected float mValue = 1f;
 	[SerializeField]
 	protected FillDirection mFill = FillDirection.LeftToRight;
-
-	public UIWidget foregroundWidget
-	{
-		get { return mFG; }
-		set { mFG = value; }
-	}
-
-	public UIWidget backgroundWidget
-	{
-		get { return mBG; }
-		set { mBG = value; }
-	}
 
 	protected bool isHorizontal
 	{
@@ -93,10 +79,6 @@ public class UIProgressBar : UIWidgetContainer
 	{
 		get
 		{
-			if (numberOfSteps > 1)
-			{
-				return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
-			}
 			return mValue;
 		}
 		set
@@ -113,23 +95,6 @@ public class UIProgressBar : UIWidgetContainer
 				current = this;
 				EventDelegate.Execute(onChange);
 				current = null;
-			}
-		}
-	}
-
-	public float alpha
-	{
-		get
-		{
-			UIRect rect = GetComponent<UIRect>();
-			return rect != null ? rect.alpha : 1f;
-		}
-		set
-		{
-			UIRect rect = GetComponent<UIRect>();
-			if (rect != null)
-			{
-				rect.alpha = value;
 			}
 		}
 	}
@@ -189,7 +154,6 @@ public class UIInputBase : MonoBehaviour
 	public UILabelBase label;
 	public int characterLimit;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
 	[SerializeField]
 	protected string mValue = "";
@@ -254,14 +218,6 @@ public class UIInputBase : MonoBehaviour
 				OnSelect(false);
 			}
 		}
-	}
-
-	public void Submit()
-	{
-		UIInputBase previous = current;
-		current = this;
-		EventDelegate.Execute(onSubmit);
-		current = previous;
 	}
 
 	protected virtual void OnSelect(bool isSelected)
@@ -339,44 +295,19 @@ public class UIPopupList : UIWidgetContainer
 		}
 	}
 
-	public void AddItem(string text)
-	{
-		items.Add(text);
-	}
-
-	public void Clear()
-	{
-		items.Clear();
-	}
 }
 
-/// <summary>Forwards the touch events of its object to a target object.</summary>
+/// <summary>Forwards the touch events of its object to a target object (drags, when onDrag is set).</summary>
 public class UIForwardEvents : MonoBehaviour
 {
 	public GameObject target;
-	public bool onHover;
-	public bool onPress;
-	public bool onClick;
-	public bool onDoubleClick;
-	public bool onSelect;
 	public bool onDrag;
-	public bool onDrop;
-	public bool onSubmit;
-	public bool onScroll;
 
-	void OnClick()
+	void OnDrag(Vector2 delta)
 	{
-		if (onClick && target != null)
+		if (onDrag && target != null)
 		{
-			target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		}
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (onPress && target != null)
-		{
-			target.SendMessage("OnPress", isPressed, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -48,8 +48,6 @@ public class UIPanel : UIRect
 	UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
 	[SerializeField]
 	Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
-	[SerializeField]
-	Vector2 mClipSoftness = new Vector2(4f, 4f);
 
 	public override float alpha
 	{
@@ -76,12 +74,6 @@ public class UIPanel : UIRect
 		set { mClipRange = value; }
 	}
 
-	public Vector2 clipSoftness
-	{
-		get { return mClipSoftness; }
-		set { mClipSoftness = value; }
-	}
-
 	/// <summary>How far the content has scrolled inside the clip region.</summary>
 	public Vector2 clipOffset = Vector2.zero;
 
@@ -91,6 +83,25 @@ public class UIPanel : UIRect
 	public Matrix4x4 worldToLocal
 	{
 		get { return transform.worldToLocalMatrix; }
+	}
+
+	/// <summary>Corners of the clip region (the screen without clipping) in world space.</summary>
+	public Vector3[] worldCorners
+	{
+		get
+		{
+			float cx = mClipping != UIDrawCall.Clipping.None ? mClipRange.x + clipOffset.x : 0f;
+			float cy = mClipping != UIDrawCall.Clipping.None ? mClipRange.y + clipOffset.y : 0f;
+			float hw = width * 0.5f;
+			float hh = height * 0.5f;
+			return new[]
+			{
+				transform.TransformPoint(new Vector3(cx - hw, cy - hh)),
+				transform.TransformPoint(new Vector3(cx - hw, cy + hh)),
+				transform.TransformPoint(new Vector3(cx + hw, cy + hh)),
+				transform.TransformPoint(new Vector3(cx + hw, cy - hh))
+			};
+		}
 	}
 
 	/// <summary>The clip width, or the screen's without clipping.</summary>
@@ -129,19 +140,6 @@ public class UIPanel : UIRect
 /// <summary>The top of the UI hierarchy.</summary>
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling
-	{
-		Flexible,
-		Constrained,
-		ConstrainedOnMobiles
-	}
-
-	public Scaling scalingStyle = Scaling.Flexible;
-	public int manualWidth = 1280;
-	public int manualHeight = 720;
-	public int minimumHeight = 320;
-	public int maximumHeight = 1536;
-
 	public static List<UIRoot> list = new List<UIRoot>();
 
 	public static UIRoot first
@@ -166,11 +164,6 @@ public class UIRoot : MonoBehaviour
 	{
 	}
 
-	public int activeHeight
-	{
-		get { return manualHeight; }
-	}
-
 	protected virtual void OnEnable()
 	{
 		list.Add(this);
@@ -185,24 +178,9 @@ public class UIRoot : MonoBehaviour
 /// <summary>A panel's scrolling content; holds its scroll position in the panel's clip offset.</summary>
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement
-	{
-		Horizontal,
-		Vertical,
-		Unrestricted,
-		Custom
-	}
-
-	public Movement movement = Movement.Horizontal;
-
 	public UIPanel panel
 	{
 		get { return GetComponent<UIPanel>(); }
-	}
-
-	public void ResetPosition()
-	{
-		transform.localPosition = Vector3.zero;
 	}
 
 	/// <summary>Whether a height in the content (the panel's local y) lies inside the panel's clip window.</summary>
@@ -252,8 +230,6 @@ public class SpringPanel : MonoBehaviour
 public class UITable : UIWidgetContainer
 {
 	public int columns;
-	public Vector2 padding = Vector2.zero;
-	public bool hideInactive = true;
 	public bool repositionNow;
 
 	public delegate void OnReposition();

@@ -90,7 +90,8 @@ public class UI2DSprite : UIWidget
 	[SerializeField]
 	Sprite mSprite;
 
-	public Sprite sprite2D
+	/// <summary>The sprite shown from the next frame on.</summary>
+	public Sprite nextSprite
 	{
 		get { return mSprite; }
 		set { mSprite = value; }

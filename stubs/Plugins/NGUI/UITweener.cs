@@ -26,7 +26,6 @@ public abstract class UITweener : MonoBehaviour
 	public Style style = Style.Once;
 	public float delay;
 	public float duration = 1f;
-	public int tweenGroup;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public AnimationCurve animationCurve;
 
@@ -130,11 +129,6 @@ public abstract class UITweener : MonoBehaviour
 		onFinished.Remove(item);
 	}
 
-	public void SetOnFinished(EventDelegate.Callback callback)
-	{
-		EventDelegate.Set(onFinished, callback);
-	}
-
 	public void PlayForward()
 	{
 		Play(true);
@@ -159,13 +153,6 @@ public abstract class UITweener : MonoBehaviour
 		_factor = Mathf.Clamp01(factor);
 		_direction = 1f;
 		_delayLeft = delay;
-	}
-
-	public void ResetToBeginning()
-	{
-		_factor = _direction < 0f ? 1f : 0f;
-		_delayLeft = delay;
-		Sample(_factor, false);
 	}
 
 	/// <summary>The tween of type T on go (added if missing), restarted from its current state.</summary>
@@ -272,18 +259,5 @@ public class TweenAlpha : UITweener
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
 		value = Mathf.Lerp(from, to, factor);
-	}
-
-	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
-	{
-		TweenAlpha tween = Begin<TweenAlpha>(go, duration);
-		tween.from = tween.value;
-		tween.to = alpha;
-		if (duration <= 0f)
-		{
-			tween.Sample(1f, true);
-			tween.enabled = false;
-		}
-		return tween;
 	}
 }

@@ -13,25 +13,16 @@ public abstract class UIRect : MonoBehaviour
 		public float relative;
 		public int absolute;
 
-		public AnchorPoint()
-		{
-		}
-
 		public AnchorPoint(float relative)
 		{
 			this.relative = relative;
 		}
 
-		public void Set(float relative, float absolute)
-		{
-			this.relative = relative;
-			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-		}
-
-		public void Set(Transform target, float relative, float absolute)
+		public void Set(Transform target, float relative, int absolute)
 		{
 			this.target = target;
-			Set(relative, absolute);
+			this.relative = relative;
+			this.absolute = absolute;
 		}
 	}
 
@@ -71,33 +62,15 @@ public abstract class UIRect : MonoBehaviour
 		get { return transform; }
 	}
 
-	public GameObject cachedGameObject
+	/// <summary>Anchors every side to the target's matching side, moved by the given pixels.</summary>
+	public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
 	{
-		get { return gameObject; }
-	}
-
-	public bool isAnchored
-	{
-		get { return leftAnchor.target || rightAnchor.target || topAnchor.target || bottomAnchor.target; }
-	}
-
-	public virtual bool canBeAnchored
-	{
-		get { return true; }
-	}
-
-	public void SetAnchor(Transform target)
-	{
-		leftAnchor.target = target;
-		rightAnchor.target = target;
-		topAnchor.target = target;
-		bottomAnchor.target = target;
+		Transform target = go != null ? go.transform : null;
+		leftAnchor.Set(target, 0f, left);
+		bottomAnchor.Set(target, 0f, bottom);
+		rightAnchor.Set(target, 1f, right);
+		topAnchor.Set(target, 1f, top);
 		ResetAnchors();
-	}
-
-	public void SetAnchor(GameObject target)
-	{
-		SetAnchor(target != null ? target.transform : null);
 	}
 
 	public void ResetAnchors()
@@ -171,13 +144,6 @@ public class UIWidget : UIRect
 		BottomRight
 	}
 
-	public enum AspectRatioSource
-	{
-		Free,
-		BasedOnWidth,
-		BasedOnHeight
-	}
-
 	[SerializeField]
 	protected Color mColor = Color.white;
 	[SerializeField]
@@ -192,9 +158,6 @@ public class UIWidget : UIRect
 	/// <summary>Leaves the widget out of the bounds NGUIMath computes.</summary>
 	public bool mIgnoreRect;
 
-	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;
-	public bool autoResizeBoxCollider;
 
 	public virtual Color color
 	{
@@ -343,26 +306,13 @@ public class UIWidget : UIRect
 		get { return GetComponentInParent<UIPanel>(); }
 	}
 
-	public bool isVisible
-	{
-		get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; }
-	}
-
 	public void SetDimensions(int w, int h)
 	{
 		width = w;
 		height = h;
 	}
 
-	public virtual void MakePixelPerfect()
-	{
-	}
-
 	public virtual void MarkAsChanged()
-	{
-	}
-
-	public void ResizeCollider()
 	{
 	}
 
