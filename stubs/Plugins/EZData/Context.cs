@@ -73,6 +73,20 @@ namespace EZData
 			return context.ResolveName(names[names.Length - 1]);
 		}
 
+		/// <summary>The swappable slot (VariableContext) behind the last name of the path, if it is one.</summary>
+		internal VariableContext FindVariable(string path)
+		{
+			int dot = path.LastIndexOf('.');
+			Context context = dot < 0 ? this : AsContext(Resolve(path.Substring(0, dot)));
+			if (context == null)
+			{
+				return null;
+			}
+			string name = path.Substring(dot + 1);
+			Type type = context.GetType();
+			return (context.GetMemberValue(type, name) as VariableContext) ?? (context.GetMemberValue(type, name + "EzVariableContext") as VariableContext);
+		}
+
 		/// <summary>The context's own properties by binding name (the member name without "Property").</summary>
 		public IDictionary<string, Property> GetProperties()
 		{

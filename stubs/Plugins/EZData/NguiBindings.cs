@@ -124,14 +124,46 @@ public class NguiBaseBinding : MonoBehaviour, IBindingPathTarget
 	}
 }
 
-/// <summary>A binding to one path.</summary>
+/// <summary>A binding to one path; binds again when a swappable context on the path changes.</summary>
 public class NguiBinding : NguiBaseBinding
 {
 	public string Path;
 
+	readonly List<VariableContext> _variables = new List<VariableContext>();
+
 	public override IList<string> ReferencedPaths
 	{
 		get { return new[] { Path }; }
+	}
+
+	protected override void Bind()
+	{
+		base.Bind();
+		var context = GetContext(Path) as Context;
+		if (context == null || string.IsNullOrEmpty(Path))
+		{
+			return;
+		}
+		string[] names = Path.Split('.');
+		for (int i = 1; i < names.Length; i++)
+		{
+			VariableContext variable = context.FindVariable(string.Join(".", names, 0, i));
+			if (variable != null)
+			{
+				variable.OnChange += Rebind;
+				_variables.Add(variable);
+			}
+		}
+	}
+
+	protected override void Unbind()
+	{
+		base.Unbind();
+		foreach (VariableContext variable in _variables)
+		{
+			variable.OnChange -= Rebind;
+		}
+		_variables.Clear();
 	}
 
 	protected Property FillTextProperty(string path)
