@@ -259,11 +259,17 @@ namespace SimpleJson
 			return node == null ? null : node.Value;
 		}
 
-		/// <summary>A missing-key placeholder equals null; other nodes compare by reference.</summary>
+		static bool IsNull(object node)
+		{
+			var data = node as JSONData;
+			return ReferenceEquals(node, null) || node is JSONLazyCreator || (!ReferenceEquals(data, null) && data.IsNullLiteral);
+		}
+
+		/// <summary>A missing-key placeholder and a JSON null equal null; other nodes compare by reference.</summary>
 		public static bool operator ==(JSONNode a, object b)
 		{
-			bool aNull = ReferenceEquals(a, null) || a is JSONLazyCreator;
-			bool bNull = ReferenceEquals(b, null) || b is JSONLazyCreator;
+			bool aNull = IsNull(a);
+			bool bNull = IsNull(b);
 			if (aNull || bNull)
 			{
 				return aNull && bNull;
@@ -538,7 +544,7 @@ namespace SimpleJson
 		}
 	}
 
-	/// <summary>A scalar: a string, a number, true, false or null, kept as text.</summary>
+	/// <summary>A scalar: a string, a number, true or false kept as text, or a JSON null (which equals null).</summary>
 	public class JSONData : JSONNode
 	{
 		string _value;
@@ -582,10 +588,15 @@ namespace SimpleJson
 			return data;
 		}
 
+		internal bool IsNullLiteral
+		{
+			get { return !_quoted && _value == "null"; }
+		}
+
 		/// <summary>Setting the text directly makes it a string; the typed setters write a bare literal.</summary>
 		public override string Value
 		{
-			get { return _value; }
+			get { return IsNullLiteral ? "" : _value; }
 			set
 			{
 				_value = value;
@@ -630,10 +641,10 @@ namespace SimpleJson
 
 		T Set<T>(T node) where T : JSONNode
 		{
-			if (_created == null)
+			if (ReferenceEquals(_created, null))
 			{
 				_created = node;
-				if (_parent != null)
+				if (!ReferenceEquals(_parent, null))
 				{
 					_parent.Add(_key, node);
 					_parent = null;
@@ -644,7 +655,7 @@ namespace SimpleJson
 
 		public override string Value
 		{
-			get { return _created == null ? "" : _created.Value; }
+			get { return ReferenceEquals(_created, null) ? "" : _created.Value; }
 			set { Set(new JSONData("")).Value = value; }
 		}
 
@@ -655,13 +666,13 @@ namespace SimpleJson
 
 		public override JSONNode this[string key]
 		{
-			get { return _created == null ? new JSONLazyCreator(this, key) : _created[key]; }
+			get { return ReferenceEquals(_created, null) ? new JSONLazyCreator(this, key) : _created[key]; }
 			set { Set(new JSONClass())[key] = value; }
 		}
 
 		public override JSONNode this[int index]
 		{
-			get { return _created == null ? new JSONLazyCreator(this) : _created[index]; }
+			get { return ReferenceEquals(_created, null) ? new JSONLazyCreator(this) : _created[index]; }
 			set { Set(new JSONArray())[index] = value; }
 		}
 
@@ -679,7 +690,7 @@ namespace SimpleJson
 
 		internal override void Write(StringBuilder builder, bool sorted)
 		{
-			if (_created == null)
+			if (ReferenceEquals(_created, null))
 			{
 				builder.Append("null");
 			}
