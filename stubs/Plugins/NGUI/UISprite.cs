@@ -58,10 +58,6 @@ public class UITexture : UIWidget
 {
 	[SerializeField]
 	Texture mTexture;
-	[SerializeField]
-	Material mMaterial;
-	[SerializeField]
-	Shader mShader;
 
 	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 
@@ -69,18 +65,6 @@ public class UITexture : UIWidget
 	{
 		get { return mTexture; }
 		set { mTexture = value; }
-	}
-
-	public override Material material
-	{
-		get { return mMaterial; }
-		set { mMaterial = value; }
-	}
-
-	public override Shader shader
-	{
-		get { return mShader; }
-		set { mShader = value; }
 	}
 }
 

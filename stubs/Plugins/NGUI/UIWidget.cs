@@ -95,15 +95,7 @@ public abstract class UIRect : MonoBehaviour
 	{
 	}
 
-	protected virtual void OnEnable()
-	{
-	}
-
 	protected virtual void OnDisable()
-	{
-	}
-
-	protected virtual void Awake()
 	{
 	}
 
@@ -121,10 +113,6 @@ public abstract class UIRect : MonoBehaviour
 			return;
 		}
 		OnUpdate();
-	}
-
-	protected virtual void OnDestroy()
-	{
 	}
 }
 
@@ -158,7 +146,6 @@ public class UIWidget : UIRect
 	/// <summary>Leaves the widget out of the bounds NGUIMath computes.</summary>
 	public bool mIgnoreRect;
 
-
 	public virtual Color color
 	{
 		get { return mColor; }
@@ -185,23 +172,13 @@ public class UIWidget : UIRect
 	public virtual int width
 	{
 		get { return mWidth; }
-		set { mWidth = Mathf.Max(value, minWidth); }
+		set { mWidth = Mathf.Max(value, 2); }
 	}
 
 	public virtual int height
 	{
 		get { return mHeight; }
-		set { mHeight = Mathf.Max(value, minHeight); }
-	}
-
-	public virtual int minWidth
-	{
-		get { return 2; }
-	}
-
-	public virtual int minHeight
-	{
-		get { return 2; }
+		set { mHeight = Mathf.Max(value, 2); }
 	}
 
 	public int depth
@@ -234,11 +211,6 @@ public class UIWidget : UIRect
 	public float left
 	{
 		get { return transform.localPosition.x - pivotOffset.x * mWidth; }
-	}
-
-	public float right
-	{
-		get { return left + mWidth; }
 	}
 
 	public float bottom
@@ -283,10 +255,15 @@ public class UIWidget : UIRect
 		}
 	}
 
+	[SerializeField]
+	Material mMaterial;
+	[SerializeField]
+	Shader mShader;
+
 	public virtual Material material
 	{
-		get { return null; }
-		set { }
+		get { return mMaterial; }
+		set { mMaterial = value; }
 	}
 
 	public virtual Texture mainTexture
@@ -297,8 +274,8 @@ public class UIWidget : UIRect
 
 	public virtual Shader shader
 	{
-		get { return null; }
-		set { }
+		get { return mShader; }
+		set { mShader = value; }
 	}
 
 	public UIPanel panel
