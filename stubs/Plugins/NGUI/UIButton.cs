@@ -3,11 +3,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A clickable object: OnClick runs the onClick list.</summary>
+/// <summary>A clickable object: OnClick runs the onClick list while the button is enabled.</summary>
 public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
-
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	bool _enabled = true;
@@ -24,14 +22,11 @@ public class UIButton : MonoBehaviour
 		{
 			return;
 		}
-		UIButton previous = current;
-		current = this;
 		EventDelegate.Execute(onClick);
-		current = previous;
 	}
 }
 
-/// <summary>A bar showing a value from 0 to 1; a change runs the onChange list.</summary>
+/// <summary>A bar showing a value from 0 to 1 on its foreground widget.</summary>
 public class UIProgressBar : UIWidgetContainer
 {
 	public enum FillDirection
@@ -41,10 +36,6 @@ public class UIProgressBar : UIWidgetContainer
 		BottomToTop,
 		TopToBottom
 	}
-
-	public static UIProgressBar current;
-
-	public List<EventDelegate> onChange = new List<EventDelegate>();
 	/// <summary>Added to the thumb's place.</summary>
 	public Vector3 thumbOffset;
 	/// <summary>Measures the bar by its own widget instead of the foreground or background.</summary>
@@ -77,10 +68,7 @@ public class UIProgressBar : UIWidgetContainer
 
 	public virtual float value
 	{
-		get
-		{
-			return mValue;
-		}
+		get { return mValue; }
 		set
 		{
 			float clamped = Mathf.Clamp01(value);
@@ -90,12 +78,6 @@ public class UIProgressBar : UIWidgetContainer
 			}
 			mValue = clamped;
 			ForceUpdate();
-			if (current == null)
-			{
-				current = this;
-				EventDelegate.Execute(onChange);
-				current = null;
-			}
 		}
 	}
 
@@ -148,12 +130,10 @@ public class UIWidgetContainer : MonoBehaviour
 /// <summary>NGUI's input field (renamed UIInputBase in this project): holds its text; the selected field is static.</summary>
 public class UIInputBase : MonoBehaviour
 {
-	public static UIInputBase current;
 	public static UIInputBase selection;
 
 	public UILabelBase label;
 	public int characterLimit;
-	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField]
 	protected string mValue = "";
@@ -181,10 +161,6 @@ public class UIInputBase : MonoBehaviour
 			{
 				label.text = value;
 			}
-			UIInputBase previous = current;
-			current = this;
-			EventDelegate.Execute(onChange);
-			current = previous;
 			if (Changed != null)
 			{
 				Changed(this, System.EventArgs.Empty);
@@ -201,23 +177,7 @@ public class UIInputBase : MonoBehaviour
 	/// <summary>Selects the field, as tapping it would (there is no on-screen keyboard).</summary>
 	public void ShowKeyboard()
 	{
-		isSelected = true;
-	}
-
-	public bool isSelected
-	{
-		get { return selection == this; }
-		set
-		{
-			if (value)
-			{
-				OnSelect(true);
-			}
-			else if (selection == this)
-			{
-				OnSelect(false);
-			}
-		}
+		OnSelect(true);
 	}
 
 	protected virtual void OnSelect(bool isSelected)
@@ -294,7 +254,6 @@ public class UIPopupList : UIWidgetContainer
 			current = previous;
 		}
 	}
-
 }
 
 /// <summary>Forwards the touch events of its object to a target object (drags, when onDrag is set).</summary>

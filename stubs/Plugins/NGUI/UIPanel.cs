@@ -2,7 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>The draw-call batcher; only its clipping modes are used.</summary>
+/// <summary>The draw-call batcher: its clipping modes and the material fields the client reads.</summary>
 public class UIDrawCall : MonoBehaviour
 {
 	public enum Clipping
@@ -37,9 +37,6 @@ public class UIPanel : UIRect
 {
 	/// <summary>Lets the client switch panel lookups to cached ones while it builds many controls.</summary>
 	public static bool CacheFind;
-
-	public OnClippingMoved onClipMove;
-	public delegate void OnClippingMoved(UIPanel panel);
 
 	float mAlpha = 1f;
 	[SerializeField]

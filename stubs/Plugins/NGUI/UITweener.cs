@@ -20,8 +20,6 @@ public abstract class UITweener : MonoBehaviour
 		PingPong
 	}
 
-	public static UITweener current;
-
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	public float delay;
@@ -83,10 +81,7 @@ public abstract class UITweener : MonoBehaviour
 		if (finished)
 		{
 			enabled = false;
-			UITweener previous = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = previous;
 		}
 	}
 
