@@ -190,11 +190,6 @@ namespace EZData
 			}
 		}
 
-		public int IndexOf(T item)
-		{
-			return _items.IndexOf(item);
-		}
-
 		/// <summary>Sorts the items in place and raises OnItemsReorder; the selected item stays selected.</summary>
 		public void Sort(Comparison<T> comparison)
 		{

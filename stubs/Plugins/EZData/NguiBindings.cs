@@ -176,8 +176,6 @@ public class NguiBinding : NguiBaseBinding
 /// <summary>Shows the bound value as text on the label or input field of this object.</summary>
 public class NguiTextBinding : NguiBinding
 {
-	public string Format = "{0}";
-
 	Property _property;
 
 	protected override void Bind()
@@ -205,7 +203,8 @@ public class NguiTextBinding : NguiBinding
 		base.OnChange();
 		if (_property != null)
 		{
-			ApplyNewValue(string.Format(Format, _property.GetOjectValue()));
+			object value = _property.GetOjectValue();
+			ApplyNewValue(value == null ? "" : value.ToString());
 		}
 	}
 
