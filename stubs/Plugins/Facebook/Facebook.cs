@@ -14,3 +14,11 @@ namespace Facebook.Unity
 		}
 	}
 }
+
+namespace Facebook.MiniJSON
+{
+	/// <summary>The SDK's JSON helper the client imports; the client calls none of it (it uses SimpleJson).</summary>
+	public static class Json
+	{
+	}
+}

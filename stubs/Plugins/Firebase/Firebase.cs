@@ -1,4 +1,4 @@
-// Stand-in for the Firebase SDK (app and messaging): the dependency check answers available, no token or
+// Stand-in for the Firebase SDK (app, messaging, analytics): the dependency check answers available, no token or
 // message ever arrives.
 using System;
 using System.Threading.Tasks;
@@ -55,5 +55,13 @@ namespace Firebase.Messaging
 	{
 		public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
 		public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
+	}
+}
+
+namespace Firebase.Analytics
+{
+	/// <summary>The analytics module the client imports; the client calls none of it and nothing is sent.</summary>
+	public static class FirebaseAnalytics
+	{
 	}
 }
