@@ -145,7 +145,10 @@ namespace EZData
 			{
 				return value;
 			}
-			MethodInfo method = type.GetMethods(Members).FirstOrDefault(m => m.Name == name && !m.IsSpecialName && !m.ContainsGenericParameters);
+			MethodInfo method = type.GetMethods(Members)
+				.Where(m => m.Name == name && !m.IsSpecialName && !m.ContainsGenericParameters)
+				.OrderBy(m => m.GetParameters().Length)
+				.FirstOrDefault();
 			return method == null ? null : CreateCommand(method);
 		}
 
