@@ -28,7 +28,8 @@ namespace EZData
 	/// </summary>
 	public class Context : IContext
 	{
-		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy;
+		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public;
+		const BindingFlags Declared = Members | BindingFlags.DeclaredOnly;
 
 		public Property FindProperty(string path, IBindingPathTarget target)
 		{
@@ -91,17 +92,26 @@ namespace EZData
 		public IDictionary<string, Property> GetProperties()
 		{
 			var result = new SortedDictionary<string, Property>(StringComparer.Ordinal);
-			foreach (MemberInfo member in GetType().GetMembers(Members))
+			var types = new Stack<Type>();
+			for (Type t = GetType(); t != null; t = t.BaseType)
 			{
-				var property = GetMemberValue(member) as Property;
-				if (property == null)
+				types.Push(t);
+			}
+			// From the base class down, so a member a subclass hides gives way to the subclass's.
+			foreach (Type t in types)
+			{
+				foreach (MemberInfo member in t.GetMembers(Declared))
 				{
-					continue;
+					var property = GetMemberValue(member) as Property;
+					if (property == null)
+					{
+						continue;
+					}
+					string name = member.Name.EndsWith("Property", StringComparison.Ordinal) && member.Name != "Property"
+						? member.Name.Substring(0, member.Name.Length - "Property".Length)
+						: member.Name;
+					result[name] = property;
 				}
-				string name = member.Name.EndsWith("Property", StringComparison.Ordinal) && member.Name != "Property"
-					? member.Name.Substring(0, member.Name.Length - "Property".Length)
-					: member.Name;
-				result[name] = property;
 			}
 			return result;
 		}
@@ -152,15 +162,23 @@ namespace EZData
 			return method == null ? null : CreateCommand(method);
 		}
 
+		/// <summary>The value of the public property or field of that name, the most derived one first.</summary>
 		object GetMemberValue(Type type, string name)
 		{
-			PropertyInfo property = type.GetProperty(name, Members);
-			if (property != null && property.GetIndexParameters().Length == 0)
+			for (Type t = type; t != null; t = t.BaseType)
 			{
-				return property.GetValue(this, null);
+				PropertyInfo property = t.GetProperty(name, Declared);
+				if (property != null && property.GetIndexParameters().Length == 0)
+				{
+					return property.GetValue(this, null);
+				}
+				FieldInfo field = t.GetField(name, Declared);
+				if (field != null)
+				{
+					return field.GetValue(this);
+				}
 			}
-			FieldInfo field = type.GetField(name, Members);
-			return field == null ? null : field.GetValue(this);
+			return null;
 		}
 
 		object GetMemberValue(MemberInfo member)
