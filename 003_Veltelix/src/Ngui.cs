@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The NGUI root of the scene: its camera, the object that runs UI coroutines, and gui, the root
-/// Ui context with every panel. gui stays null until Start has built it, then Start runs the
-/// panels' staged Init.
+/// Ui context with every panel. gui is built when the root wakes; the start runs its staged Init
+/// once the language is loaded.
 /// </summary>
 public class Ngui : MonoBehaviour
 {
@@ -19,11 +19,6 @@ public class Ngui : MonoBehaviour
 		Camera = GetComponentInChildren<Camera>();
 		if (Camera == null)
 			Camera = Camera.main;
-	}
-
-	void Start()
-	{
 		gui = new Ui();
-		StartCoroutine(gui.Init());
 	}
 }
