@@ -5,17 +5,15 @@ using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using Braredex.Vikings.Server.API.Dictionary;
-using Data;
 using UnityEngine;
 
 /// <summary>
-/// Shared helpers of the client: number, time and coordinate texts, delayed calls on the core
-/// object, texture loading, NGUI widget pivots and the nested dictionaries of LanguageHelper.
+/// Shared helpers of the client: number, time and coordinate texts, NGUI widget pivots and the
+/// nested dictionaries of LanguageHelper. The helpers that need the language, the running game or
+/// the screens are in Helper.Language.cs, Helper.Game.cs and Helper.Ui.cs.
 /// </summary>
-public static class Helper
+public static partial class Helper
 {
-	static readonly Dictionary<object, IEnumerator> Waits = new Dictionary<object, IEnumerator>();
-	static readonly Dictionary<string, Texture2D> WebTextures = new Dictionary<string, Texture2D>();
 	static readonly Regex ChatPositionRegex = new Regex(@"\[mp=(-?\d+):(-?\d+):(-?\d+)\](.*?)\[/mp\]");
 	static readonly Regex MultipleSpacesRegex = new Regex(" {2,}");
 	static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
@@ -153,55 +151,6 @@ public static class Helper
 
 	#region Time
 
-	/// <summary>
-	/// Days, hours, minutes and seconds from the largest unit that is not zero down to seconds,
-	/// for example "1h 0m 5s".
-	/// </summary>
-	public static string SecondsToString(this double seconds, string separator = " ")
-	{
-		return FormatTime(seconds, separator, false, false);
-	}
-
-	/// <summary>
-	/// Only the units that are not zero, for example "1h 5s".
-	/// </summary>
-	public static string SecondsToStringWithoutEmptyValues(double seconds, string separator = " ")
-	{
-		return FormatTime(seconds, separator, true, false);
-	}
-
-	/// <summary>
-	/// As SecondsToString, without zero minutes and seconds at the end, for example "2h".
-	/// </summary>
-	public static string SecondsToStringWithout0MinSec(double seconds, string separator = " ")
-	{
-		return FormatTime(seconds, separator, false, true);
-	}
-
-	static string FormatTime(double seconds, string separator, bool skipEmpty, bool skipTrailingEmpty)
-	{
-		long total = seconds > 0 ? (long)Math.Ceiling(seconds) : 0;
-		long[] values = { total / 86400, total % 86400 / 3600, total % 3600 / 60, total % 60 };
-		string[] units = { Language.Common.Timer_Day, Language.Common.Timer_Hour, Language.Common.Timer_Minute, Language.Common.Timer_Second };
-		int first = 0;
-		while (first < values.Length - 1 && values[first] == 0)
-			first++;
-		int last = values.Length - 1;
-		if (skipTrailingEmpty)
-		{
-			while (last > first && last >= 2 && values[last] == 0)
-				last--;
-		}
-		var parts = new List<string>();
-		for (int i = first; i <= last; i++)
-		{
-			if (skipEmpty && values[i] == 0 && i != first)
-				continue;
-			parts.Add(values[i].ToString(CultureInfo.InvariantCulture) + units[i]);
-		}
-		return string.Join(separator, parts.ToArray());
-	}
-
 	public static DateTime UnixTimeToLocal(double unixTime)
 	{
 		return UnixEpoch.AddSeconds(unixTime).ToLocalTime();
@@ -253,20 +202,9 @@ public static class Helper
 		return string.Format("{0:X2}{1:X2}{2:X2}", (int)Mathf.Round(Mathf.Clamp01(color.r) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.g) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.b) * 255f));
 	}
 
-	public static string GetLocalizedProtectionType(int slotId)
-	{
-		return LanguageHelper.GetCategoryName((ProtectionType)slotId);
-	}
-
 	#endregion
 
 	#region Boosts
-
-	public static bool HasBoost(Dictionary<BoostType, LocationBoostData> boosts, BoostType type)
-	{
-		LocationBoostData boost;
-		return boosts != null && boosts.TryGetValue(type, out boost) && boost != null && boost.RemainingTime > 0;
-	}
 
 	/// <summary>
 	/// The city skin boosts are CitySkin itself and the CitySkin... codes 55 to 63 and 66 to 82.
@@ -276,155 +214,6 @@ public static class Helper
 		return type == BoostType.CitySkin
 			|| (type >= BoostType.CitySkinConstructSpeed && type <= BoostType.CitySkinProductionResources)
 			|| (type >= BoostType.CitySkinFoodProduction && type <= BoostType.CitySkinSpyHealth);
-	}
-
-	#endregion
-
-	#region Waits
-
-	/// <summary>
-	/// Calls action after the given seconds on the core object. A wait with a key can be stopped
-	/// with StopWait; a new wait under a key still pending replaces it, or with restart false is
-	/// dropped and the pending one kept.
-	/// </summary>
-	public static void Wait(float seconds, Action action, object key = null, bool restart = true)
-	{
-		StartWait(seconds, 0, action, key, restart);
-	}
-
-	public static void Wait1Frame(Action action, object key = null, bool restart = true)
-	{
-		StartWait(0f, 1, action, key, restart);
-	}
-
-	public static void WaitFrame(int frames, Action action)
-	{
-		StartWait(0f, frames, action, null, true);
-	}
-
-	public static void StopWait(object key)
-	{
-		IEnumerator routine;
-		if (key == null || !Waits.TryGetValue(key, out routine))
-			return;
-		Waits.Remove(key);
-		if (CoreBase.Instance != null)
-			CoreBase.Instance.StopCoroutine(routine);
-	}
-
-	static void StartWait(float seconds, int frames, Action action, object key, bool restart)
-	{
-		if (key != null && Waits.ContainsKey(key))
-		{
-			if (!restart)
-				return;
-			StopWait(key);
-		}
-		IEnumerator routine = WaitRoutine(seconds, frames, action, key);
-		if (key != null)
-			Waits[key] = routine;
-		CoreBase.Instance.StartCoroutine(routine);
-	}
-
-	static IEnumerator WaitRoutine(float seconds, int frames, Action action, object key)
-	{
-		if (seconds > 0f)
-			yield return new WaitForSeconds(seconds);
-		for (int i = 0; i < frames; i++)
-			yield return null;
-		if (key != null)
-			Waits.Remove(key);
-		if (action != null)
-			action();
-	}
-
-	/// <summary>
-	/// Waits until the keyboard has kept one height for ten frames, then scrolls the list so that
-	/// the target sits offset units above the keyboard.
-	/// </summary>
-	public static IEnumerator KeyboardShowCoroutine(Scroll scroll, Transform target, int offset = 0)
-	{
-		int keyboardHeight = 0;
-		int checks = 10;
-		while (checks > 0)
-		{
-			yield return null;
-			int height = KeyboardWrapper.Instance != null ? KeyboardWrapper.Instance.KeyboardHeight : 0;
-			if (height != keyboardHeight || height == 0)
-			{
-				keyboardHeight = height;
-				checks = 10;
-			}
-			else
-			{
-				checks--;
-			}
-		}
-		if (target == null)
-			yield break;
-		float scale = PanelManager.Instance.Scale;
-		float keyboardTop = (keyboardHeight - Screen.height / 2f) / scale + offset;
-		float targetY = PanelManager.Instance.PanelsRoot.InverseTransformPoint(target.position).y;
-		int difference = (int)(keyboardTop - targetY);
-		if (difference > 0)
-			scroll.ScrollToPosition(Mathf.Clamp(scroll.ScrollAbsolutePosition + difference, 0, scroll.MaxScrollAbsolutePosition));
-	}
-
-	#endregion
-
-	#region Textures
-
-	public static void LoadUserAvatar(IUser user, EZData.Property<Texture2D> property)
-	{
-		LoadUserAvatar(user != null ? user.Photo : null, property);
-	}
-
-	/// <summary>
-	/// An avatar is either a web address (a social network photo) or the resource path of one of
-	/// the game's pictures ("GUI/Avatars/avatar_N").
-	/// </summary>
-	public static void LoadUserAvatar(string avatar, EZData.Property<Texture2D> property)
-	{
-		if (string.IsNullOrEmpty(avatar))
-		{
-			property.SetValue(null);
-			return;
-		}
-		if (avatar.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || avatar.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
-			LoadWebTexture(avatar, property, null, null, true);
-		else
-			property.SetValue(Resources.Load<Texture2D>(avatar));
-	}
-
-	/// <summary>
-	/// Downloads the texture and puts it into property, then calls callback with it (null when the
-	/// download failed). Nothing is set once the owner control is gone. With cache the texture is
-	/// kept for the next request of the same address.
-	/// </summary>
-	public static void LoadWebTexture(string url, EZData.Property<Texture2D> property, Action<Texture2D> callback, DynamicControl owner, bool cache = false)
-	{
-		CoreBase.Instance.StartCoroutine(LoadWebTextureRoutine(url, property, callback, owner, cache));
-	}
-
-	static IEnumerator LoadWebTextureRoutine(string url, EZData.Property<Texture2D> property, Action<Texture2D> callback, DynamicControl owner, bool cache)
-	{
-		Texture2D texture;
-		if (!cache || !WebTextures.TryGetValue(url, out texture))
-		{
-			using (var www = new WWW(url))
-			{
-				yield return www;
-				texture = string.IsNullOrEmpty(www.error) ? www.texture : null;
-			}
-			if (cache && texture != null)
-				WebTextures[url] = texture;
-		}
-		if (owner != null && !owner.IsCreated)
-			yield break;
-		if (property != null && texture != null)
-			property.SetValue(texture);
-		if (callback != null)
-			callback(texture);
 	}
 
 	#endregion
