@@ -15,7 +15,7 @@ public static partial class Helper
 	/// Waits until the keyboard has kept one height for ten frames, then scrolls the list so that
 	/// the target sits offset units above the keyboard.
 	/// </summary>
-	public static IEnumerator KeyboardShowCoroutine(Scroll scroll, Transform target, int offset = 0)
+	public static IEnumerator KeyboardShowCoroutine(ListBox list, Transform target, int offset = 0)
 	{
 		int keyboardHeight = 0;
 		int checks = 10;
@@ -40,7 +40,7 @@ public static partial class Helper
 		float targetY = PanelManager.Instance.PanelsRoot.InverseTransformPoint(target.position).y;
 		int difference = (int)(keyboardTop - targetY);
 		if (difference > 0)
-			scroll.ScrollToPosition(Mathf.Clamp(scroll.ScrollAbsolutePosition + difference, 0, scroll.MaxScrollAbsolutePosition));
+			list.ScrollToPosition(Mathf.Clamp(list.ScrollAbsolutePosition + difference, 0, list.MaxScrollAbsolutePosition));
 	}
 
 	#region Textures
