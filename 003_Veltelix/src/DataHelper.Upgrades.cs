@@ -264,7 +264,7 @@ public static partial class DataHelper
 			case PriceType.Resource:
 				var resourcePrice = (ResourcePrice)price;
 				return isAllianceCity
-					? GetAllianceCityResourceCountInDouble(resourcePrice.ResourceType)
+					? GetAllianceCityStoreCount(resourcePrice.ResourceType)
 					: GetResourceCountInDouble(resourcePrice.ResourceType, cityId);
 			case PriceType.AllianceResource:
 				return GetAllianceCityResourceCountInDouble(((ResourcePrice)price).AllianceResourceType);
