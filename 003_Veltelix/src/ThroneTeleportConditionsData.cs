@@ -1,7 +1,11 @@
-using SimpleJson;
-using Data;
-
-public class ThroneTeleportConditionsData : BaseData
+/// <summary>
+/// Which of the conditions for moving the city to the throne kingdom the player meets; the
+/// conditions dialog shows each one.
+/// </summary>
+public class ThroneTeleportConditionsData
 {
-	public ThroneTeleportConditionsData(JSONNode data) : base(data) { }
+	public bool IsOldAccount;
+	public bool HasMinCastleLevel;
+	public bool WithAlly;
+	public bool CanMoveCity;
 }

@@ -18,6 +18,10 @@ namespace Data
 		/// The crest, as DataHelper.InitAllianceCrest reads it.
 		/// </summary>
 		public string Gerb { get { return GetCachedString("g"); } }
+		/// <summary>
+		/// The alliance's language code.
+		/// </summary>
+		public string Language { get { return GetCachedString("l"); } }
 		public AllianceStatusType AllianceStatus { get { return (AllianceStatusType)GetCachedInt("s"); } }
 		public UserData Leader { get { return GetCached<UserData>("ldr"); } }
 		public AllianceMemberEventData Members { get { return GetCached<AllianceMemberEventData>("mmb"); } }
