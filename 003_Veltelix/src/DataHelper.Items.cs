@@ -284,11 +284,11 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The boost type an item activates.
+	/// The boost type an item activates; None for an item that starts no boost.
 	/// </summary>
 	public static BoostType ItemTypeToBoostType(Item item)
 	{
-		return item == null ? BoostType.None : item.BoostType;
+		return item == null || item.BoostType == BoostType.Undefined ? BoostType.None : item.BoostType;
 	}
 
 	/// <summary>
