@@ -703,13 +703,11 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// True when a boost of the dignity is negative (the dignity punishes its holder).
+	/// True for a dignity boost that lowers something of its holder (its name says Decrease).
 	/// </summary>
-	public static bool IsDignityNegative(DignityId dignityId)
+	public static bool IsDignityNegative(BoostType type)
 	{
-		Dignity dignity;
-		return Dictionary.Dignities.TryGetValue(dignityId, out dignity) && dignity.Boosts != null
-			&& dignity.Boosts.Values.Any(boost => boost.BoostValue < 0);
+		return type.ToString().IndexOf("Decrease", StringComparison.Ordinal) >= 0;
 	}
 
 	private static float GetDignityUnitBonus(EffectBonusType type, Unit unit)

@@ -57,7 +57,7 @@ public static partial class DataHelper
 	/// <summary>
 	/// The building of the type in the alliance city, or null.
 	/// </summary>
-	public static BuildingData GetBuildingByType(AllianceBuildingType type)
+	public static AllianceCityBuildingData GetBuildingByType(AllianceBuildingType type)
 	{
 		foreach (var building in User.AllianceCity.Buildings.Values)
 		{
@@ -74,14 +74,23 @@ public static partial class DataHelper
 	/// </summary>
 	public static List<BuildingData> GetBuildingsByType(BuildingType type, int cityId = 0)
 	{
-		var result = new List<BuildingData>();
+		return GetBuildingsByType<BuildingData>(type, cityId);
+	}
+
+	/// <summary>
+	/// The buildings of the type that are of the data class T.
+	/// </summary>
+	public static List<T> GetBuildingsByType<T>(BuildingType type, int cityId = 0) where T : BuildingData
+	{
+		var result = new List<T>();
 		foreach (var city in GetCities(cityId))
 		{
 			foreach (var building in city.Buildings.Values)
 			{
-				if (building.Building != null && building.Building.Type == type)
+				var typed = building as T;
+				if (typed != null && building.Building != null && building.Building.Type == type)
 				{
-					result.Add(building);
+					result.Add(typed);
 				}
 			}
 		}
@@ -140,11 +149,12 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// True when the player has a building with the dictionary id in any city.
+	/// True when the current city has the building with the dictionary id, standing or being built.
 	/// </summary>
 	public static bool IsBuildingIdExists(int buildingId)
 	{
-		return GetBuildingById(buildingId, -1) != null;
+		return GetBuildingById(buildingId) != null
+			|| GetCity(0).BuildingsQueue.Values.Any(building => building.Id == buildingId);
 	}
 
 	/// <summary>
@@ -337,7 +347,7 @@ public static partial class DataHelper
 
 	public static string GetBuildingName(int buildingId)
 	{
-		return Language.Buildings.Name[buildingId].Value;
+		return GetLanguageArrayItem(Language.Buildings.Name, buildingId);
 	}
 
 	/// <summary>
@@ -348,9 +358,29 @@ public static partial class DataHelper
 		return GetBuildingName(buildingId);
 	}
 
-	public static string GetBuildingName(Building building)
+	/// <summary>
+	/// The dictionary entry of the alliance city building type.
+	/// </summary>
+	public static Building GetBuildingInfo(AllianceBuildingType type)
+	{
+		foreach (var building in Dictionary.AllianceCityBuildings.Values)
+		{
+			if (building.AllianceBuildingType == type)
+			{
+				return building;
+			}
+		}
+		return null;
+	}
+
+	public static string GetBuildingName(Building building, int fraction = 0)
 	{
 		return building == null ? string.Empty : GetBuildingName(building.Id);
+	}
+
+	public static string GetBuildingName(BuildingData building)
+	{
+		return building == null ? string.Empty : GetBuildingName(building.Building);
 	}
 
 	public static string GetAllianceBuildingName(int buildingId)
@@ -360,7 +390,7 @@ public static partial class DataHelper
 
 	public static string GetBuildingDescription(Building building)
 	{
-		return building == null ? string.Empty : Language.Buildings.Description[building.Id].Value;
+		return building == null ? string.Empty : GetLanguageArrayItem(Language.Buildings.Description_full, building.Id);
 	}
 
 	public static string GetBuildingDescription(BuildingType type)
@@ -510,16 +540,7 @@ public static partial class DataHelper
 
 	public static List<BuildingBonusType> GetBuildingBonuses(AllianceBuildingType type, int level = -1, bool withNextLevel = false)
 	{
-		Building info = null;
-		foreach (var building in Dictionary.AllianceCityBuildings.Values)
-		{
-			if (building.AllianceBuildingType == type)
-			{
-				info = building;
-				break;
-			}
-		}
-		return GetBuildingBonuses(info, level, withNextLevel);
+		return GetBuildingBonuses(GetBuildingInfo(type), level, withNextLevel);
 	}
 
 	private static List<BuildingBonusType> GetBuildingBonuses(Building building, int level, bool withNextLevel)

@@ -351,7 +351,7 @@ public static partial class DataHelper
 	/// The value the alliance city's level gives for the boost type. With onlyWhenBuilt the alliance
 	/// city must stand (not be under construction).
 	/// </summary>
-	public static float GetAllianceCityBoostValue(BoostType type, bool onlyWhenBuilt)
+	public static float GetAllianceCityBoostValue(BoostType type, bool onlyWhenBuilt = false)
 	{
 		float result = 0;
 		GetAllianceCityBoostValues(onlyWhenBuilt, (boostType, value) =>
@@ -394,7 +394,7 @@ public static partial class DataHelper
 	/// constant (the client's default until the dictionary has it) plus the VIP free-complete
 	/// boost. Every kind of process has the same limit.
 	/// </summary>
-	public static double GetFreeSpeedupSeconds(FreeSpeedupProcessType processType)
+	public static double GetFreeSpeedupSeconds(FreeSpeedupProcessType processType = FreeSpeedupProcessType.Undefined)
 	{
 		double seconds = Dictionary.Commons.ContainsKey(CommonConstants.FreeSpeedupSeconds)
 			? Dictionary.GetConstant(CommonConstants.FreeSpeedupSeconds)

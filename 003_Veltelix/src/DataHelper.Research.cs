@@ -122,11 +122,11 @@ public static partial class DataHelper
 	/// <summary>
 	/// The value the alliance city's level of the research gives; 0 when not studied.
 	/// </summary>
-	public static double GetAllianceCityResearchValue(AllianceResearchType type)
+	public static float GetAllianceCityResearchValue(AllianceResearchType type)
 	{
 		Research research;
 		Dictionary.AllianceResearches.TryGetValue(type, out research);
-		return GetResearchLevelValue(research, GetAllianceCityResearchLevel(type));
+		return (float)GetResearchLevelValue(research, GetAllianceCityResearchLevel(type));
 	}
 
 	public static double GetAllianceCityResearchValuesSum(params AllianceResearchType[] types)
@@ -137,6 +137,16 @@ public static partial class DataHelper
 			sum += GetAllianceCityResearchValue(type);
 		}
 		return sum;
+	}
+
+	/// <summary>
+	/// The factor on the player's research prices: 1 less the percents of the hero's research cost
+	/// skill and of research cost effects.
+	/// </summary>
+	public static double GetResearchCostBonus()
+	{
+		double percent = GetHeroBonusValue(HeroSkillsType.ResearchCost) + GetAllEffectsBonusValue(EffectBonusType.CostResearch);
+		return System.Math.Max(0, 1 - percent * 0.01);
 	}
 
 	/// <summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Effects;
 using Data;
 using DictionaryInfo;
 using SimpleJson;
@@ -207,6 +208,12 @@ public static partial class DataHelper
 			return null;
 		}
 		return string.IsNullOrEmpty(info.LargeIcon) ? info.Icon : info.LargeIcon;
+	}
+
+	public static string GetUnitIcon(IUnitData unitData, int fraction = 0)
+	{
+		Unit unit;
+		return unitData != null && Dictionary.Units.TryGetValue(unitData.Id, out unit) ? GetUnitIcon(unit, fraction) : null;
 	}
 
 	/// <summary>

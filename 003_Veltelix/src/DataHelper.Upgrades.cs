@@ -545,7 +545,14 @@ public static partial class DataHelper
 		{
 			return null;
 		}
-		return skillLevel.Obtains;
+		// Hero and counselor skill levels both carry obtains; the interface does not.
+		var humanLevel = skillLevel as Level;
+		if (humanLevel != null)
+		{
+			return humanLevel.Obtains;
+		}
+		var counselorLevel = skillLevel as CounselorSkillLevel;
+		return counselorLevel == null ? null : counselorLevel.Obtains;
 	}
 
 	/// <summary>

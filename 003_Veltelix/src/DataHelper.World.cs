@@ -379,18 +379,11 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The icon of a location of the type and level; a city skin gives its own icon.
+	/// The icon of a location of the type and level for the player's fraction. City skins have no
+	/// icons of their own in the dictionary, so a skinned city shows its level's icon.
 	/// </summary>
 	public static string GetLocationIconPath(LocationType type, int level, int citySkinId = 0)
 	{
-		if (citySkinId != 0)
-		{
-			CityBoostSkin skin;
-			if (Dictionary.CitySkins.TryGetValue(citySkinId, out skin) && !string.IsNullOrEmpty(skin.Icon))
-			{
-				return skin.Icon;
-			}
-		}
 		Location location;
 		if (!Dictionary.Location.TryGetValue(type, out location))
 		{
@@ -418,12 +411,12 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The city model of a city skin.
+	/// The world map model of a city with the skin, from the bundle beside the other location
+	/// models (the dictionary's city skins name no model).
 	/// </summary>
 	public static string GetCityModelBySkinId(int skinId)
 	{
-		CityBoostSkin skin;
-		return Dictionary.CitySkins.TryGetValue(skinId, out skin) ? skin.Model : null;
+		return "resources/world/locations/city_skin_" + skinId + ".unity3d";
 	}
 
 	/// <summary>
