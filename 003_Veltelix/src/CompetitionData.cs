@@ -216,7 +216,8 @@ public class CompetitionData : TimerData
 
 	/// <summary>
 	/// The throne battle part of a competition: where the members of the player's alliance stand,
-	/// at the throne ("mat") or at home ("mah"), and the presents the battle gives ("pds").
+	/// at the throne ("mat") or at home ("mah"), the presents the battle gives ("pds"), and its
+	/// capture points.
 	/// </summary>
 	public class ThroneBattleData : BaseData
 	{
@@ -225,5 +226,32 @@ public class CompetitionData : TimerData
 		public ArrayData<UserData> MembersAtThrone { get { return GetCached<ArrayData<UserData>>("mat"); } }
 		public ArrayData<UserData> MembersAtHome { get { return GetCached<ArrayData<UserData>>("mah"); } }
 		public List<ThroneBattlePresentDescriptionData> PresentDesriptions { get { return GetCached<ArrayData<ThroneBattlePresentDescriptionData>>("pds").List; } }
+
+		/// <summary>
+		/// The point at x, y as it stands now ("cpt"); null when it is not listed.
+		/// </summary>
+		public ThroneBattleCapturePoint GetCapturePoint(int x, int y)
+		{
+			return Find("cpt", x, y);
+		}
+
+		/// <summary>
+		/// The point at x, y as the finished battle left it ("wnr"), with its winner; null when it
+		/// is not listed.
+		/// </summary>
+		public ThroneBattleCapturePoint GetWinner(int x, int y)
+		{
+			return Find("wnr", x, y);
+		}
+
+		private ThroneBattleCapturePoint Find(string name, int x, int y)
+		{
+			foreach (var point in GetCached<ArrayData<ThroneBattleCapturePoint>>(name).List) {
+				if (point.X == x && point.Y == y) {
+					return point;
+				}
+			}
+			return null;
+		}
 	}
 }

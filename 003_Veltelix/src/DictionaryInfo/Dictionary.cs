@@ -77,6 +77,7 @@ namespace DictionaryInfo {
 		public readonly Dictionary<int, EffectDignity> EffectDignities = new Dictionary<int, EffectDignity>();
 		public readonly Dictionary<int, Ace> Aces = new Dictionary<int, Ace>();
 		public readonly Dictionary<PantheonType, Pantheon> Pantheons = new Dictionary<PantheonType, Pantheon>(EnumComparer.PantheonType);
+		public readonly Dictionary<int, RouletteSet> RouletteSets = new Dictionary<int, RouletteSet>();
 
 		public int Version { get; private set; }
 		public AllianceCity AllianceCity { get; private set; }
@@ -178,6 +179,7 @@ namespace DictionaryInfo {
 				{
 					ParseAces(json);
 					ParsePantheons(json);
+					ParseRouletteSets(json);
 				}),
 			};
 
@@ -1047,6 +1049,18 @@ namespace DictionaryInfo {
 				var item = root[i];
 				var pantheon = new Pantheon(item);
 				Pantheons[pantheon.Type] = pantheon;
+			}
+		}
+
+		private void ParseRouletteSets(JSONNode json) {
+			var root = json["rouletteSets"].AsArray;
+			if (root == null) {
+				return;
+			}
+
+			for (int i = 0, count = root.Count; i < count; ++i) {
+				var set = new RouletteSet(root[i]);
+				RouletteSets[set.Id] = set;
 			}
 		}
 
