@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 /// <summary>
 /// Details window for the march stored under the Data key "march". It hides the details background

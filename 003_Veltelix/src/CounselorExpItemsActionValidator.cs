@@ -27,7 +27,7 @@ public class CounselorExpItemsActionValidator : IItemActionValidator
 
 		if (_humanProvider.IsMaxLevel)
 		{
-			PanelManager.OpenCounselorMaxLevelReachedDialog(_humanProvider.HumanData as Counselor.Data.CounselorData);
+			PanelManager.OpenCounselorMaxLevelReachedDialog(_humanProvider.HumanData as Data.CounselorData);
 			// The buy is refused after the max-level dialog opens, so callers never proceed to
 			// payment.
 			resultHandler(false);

@@ -1,5 +1,6 @@
 using EZData;
 using UnityEngine;
+using Data;
 
 // ReSharper disable once CheckNamespace
 public class KingdomCompetitionStatisticsList : DynamicControl

@@ -1,6 +1,7 @@
 using System;
 using Gui.Data;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 public enum SendItemType
 {

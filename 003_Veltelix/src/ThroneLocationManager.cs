@@ -1,3 +1,5 @@
+using Data;
+
 /// <summary>
 /// Opens the dialog that fits a tapped world location.
 /// </summary>

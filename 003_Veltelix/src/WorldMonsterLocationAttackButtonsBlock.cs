@@ -2,6 +2,7 @@ using System;
 using EZData;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
+using Data;
 
 /// <summary>
 /// Attack buttons for a world monster: one hit, or a series of hits using the available energy,

@@ -2,6 +2,7 @@ using Server.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;
+using Data;
 
 namespace Server
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Server.Data;
 using UnityEngine;
+using Data;
 
 namespace Server
 {

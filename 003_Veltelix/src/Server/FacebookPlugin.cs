@@ -1,4 +1,5 @@
 using Server.Data;
+using Data;
 namespace Server
 {
  /// <summary>

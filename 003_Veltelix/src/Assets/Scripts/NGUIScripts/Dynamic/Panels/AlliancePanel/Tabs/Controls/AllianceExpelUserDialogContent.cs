@@ -1,6 +1,7 @@
 using System;
 using EZData;
 using UnityEngine;
+using Data;
 
 namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls
 {
