@@ -8,7 +8,7 @@ public abstract class CounselorBonusesGroup : DynamicControl
 {
   public abstract bool IsHasBonuses { get; }
 
-  public CounselorBonusesGroup(DictionaryInfo.Counselor counselor, Braredex.Vikings.Server.API.Data.CounselorData counselorData, string prefabName = null) 
+  public CounselorBonusesGroup(DictionaryInfo.Counselor counselor, Data.CounselorData counselorData, string prefabName = null) 
     : base(prefabName)
 	{
 	  // Height is summed from visible children in UpdateControls. Width stays at its default.
@@ -52,6 +52,6 @@ public abstract class CounselorBonusesGroup : DynamicControl
 
   protected Point _size;
   protected DictionaryInfo.Counselor _counselor;
-  protected Braredex.Vikings.Server.API.Data.CounselorData _counselorData;
+  protected Data.CounselorData _counselorData;
   protected CounselorBonusesStatisticsHelper _helper;
 }

@@ -13,7 +13,7 @@ public class CounselorOtherBonusesGroup : CounselorBonusesGroup
   protected readonly Dictionary<DataHelper.BonusGroup, SortedDictionary<int, DataHelper.BonusInfo>> _groupsOfBonuses =
     new Dictionary<DataHelper.BonusGroup, SortedDictionary<int, DataHelper.BonusInfo>>(EnumComparer.DataHelper_BonusGroup);
 
-	public CounselorOtherBonusesGroup(DictionaryInfo.Counselor counselor, Braredex.Vikings.Server.API.Data.CounselorData counselorData, string prefabName = null)
+	public CounselorOtherBonusesGroup(DictionaryInfo.Counselor counselor, Data.CounselorData counselorData, string prefabName = null)
     : base(counselor, counselorData, prefabName)
 	{
     DictionaryInfo.CounselorSkillTree skillTree = null;
@@ -40,7 +40,7 @@ public class CounselorOtherBonusesGroup : CounselorBonusesGroup
         }
 
         // Бонусы от артфактов на экипировке
-        foreach (Braredex.Vikings.Server.API.Data.ArmorData armorData in _counselorData.Armors.List)
+        foreach (Data.ArmorData armorData in _counselorData.Armors.List)
         {
             // Empty armor slots are null entries in the list.
             if (armorData == null) continue;

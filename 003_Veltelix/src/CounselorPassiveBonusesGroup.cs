@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CounselorPassiveBonusesGroup : CounselorBonusesGroup
 {
-  public CounselorPassiveBonusesGroup(DictionaryInfo.Counselor counselor, Braredex.Vikings.Server.API.Data.CounselorData counselorData, string prefabName = null)
+  public CounselorPassiveBonusesGroup(DictionaryInfo.Counselor counselor, Data.CounselorData counselorData, string prefabName = null)
       : base(counselor, counselorData, prefabName)
   {
     // The passive skill set of the start quality defines which rows exist. Every other quality

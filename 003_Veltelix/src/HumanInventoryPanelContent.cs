@@ -52,7 +52,7 @@ public abstract class HumanInventoryPanelContent : BackgroundControl
 		CreateItems();
 	}
 
-	private void CraftManagerOnArmorChanged(UpdateTypes type, Braredex.Vikings.Client.Data.ArmorData data)
+	private void CraftManagerOnArmorChanged(UpdateTypes type, Data.ArmorData data)
 	{
 		RemoveItems();
 		CreateItems();
@@ -88,12 +88,12 @@ public abstract class HumanInventoryPanelContent : BackgroundControl
 		AddTopControl();
 		AddHumanArmors();
 		// Groups owned armor by rarity so it can be listed from rarest to most common.
-		var map = new Dictionary<MaterialClassType, List<Braredex.Vikings.Client.Data.ArmorData>>(EnumComparer.MaterialClassType);
+		var map = new Dictionary<MaterialClassType, List<Data.ArmorData>>(EnumComparer.MaterialClassType);
 		foreach(var pair in CoreBase.Game.User.Armor)
 		{
 			if(!map.ContainsKey(pair.Value.ClassType))
 			{
-				map.Add(pair.Value.ClassType, new List<Braredex.Vikings.Client.Data.ArmorData>());
+				map.Add(pair.Value.ClassType, new List<Data.ArmorData>());
 			}
 			map[pair.Value.ClassType].Add(pair.Value);
 		}
@@ -155,9 +155,9 @@ public abstract class HumanInventoryPanelContent : BackgroundControl
 		_scroll.AddChild(new VBorderSpacingControl(7));
 	}
 
-	private void AddArmors(IEnumerable<Braredex.Vikings.Client.Data.ArmorData> list)
+	private void AddArmors(IEnumerable<Data.ArmorData> list)
 	{
-		foreach(Braredex.Vikings.Client.Data.ArmorData value in list)
+		foreach(Data.ArmorData value in list)
 		{
 			TryToCreateItem(value);
 		}
@@ -166,7 +166,7 @@ public abstract class HumanInventoryPanelContent : BackgroundControl
 	/// <summary>
 	/// The scroll is created on the first suitable item only, so an empty list has no scroll.
 	/// </summary>
-	protected void TryToCreateItem(Braredex.Vikings.Client.Data.ArmorData data)
+	protected void TryToCreateItem(Data.ArmorData data)
 	{
 		Armor armor = CoreBase.Game.Dictionary.Armors[data.Id];
 		if(IsSuitable(armor))
@@ -180,7 +180,7 @@ public abstract class HumanInventoryPanelContent : BackgroundControl
 		}
 	}
 
-	private void CreateItem(Braredex.Vikings.Client.Data.ArmorData value, Armor armor)
+	private void CreateItem(Data.ArmorData value, Armor armor)
 	{
 		var item = IoCSetup.Resolve<JewelryArmorItem>(value, armor);
 		item.HumanProvider = HumanProvider;
