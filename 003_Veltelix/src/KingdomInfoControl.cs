@@ -321,7 +321,7 @@ public class KingdomInfoControl : DialogControl
 		}
 
 		// A kingdom is full once LocationsCount reaches the MaxPlacesPerKingdom constant.
-		if (_data.LocationsCount >= CoreBase.Game.Dictionary.GetConstant(Dictionary.CommonConstants.MaxPlacesPerKingdom))
+		if (_data.LocationsCount >= CoreBase.Game.Dictionary.GetConstant(Braredex.Vikings.Server.API.Dictionary.CommonConstants.MaxPlacesPerKingdom))
 		{
 			ElderTeleportState = KingdomElderTeleportState.Full;
 			return;

@@ -1,3 +1,5 @@
+using Data;
+
 /// <summary>
 /// Info tab for the throne battle. It rebuilds its scroll content whenever presents, status or
 /// throne winners change.

@@ -15,6 +15,7 @@ namespace DictionaryInfo
 			PlacementType = (PlacementType)data["placementType"].AsInt;
 			// A plot without the key is enabled.
 			Enabled = !data.ContainsKey("enabled") || data["enabled"].AsBool;
+			PlacementTypeString = PlacementType.ToString();
 		}
 
 		public int Id { get; private set; }
@@ -24,6 +25,11 @@ namespace DictionaryInfo
 		public PlacementType PlacementType { get; private set; }
 
 		public bool Enabled { get; private set; }
+
+		/// <summary>
+		/// The placement type's name, made once for naming the plot views.
+		/// </summary>
+		public string PlacementTypeString { get; private set; }
 
 		/// <summary>
 		/// True when the plot is enabled, is not tied to another building, and the building takes

@@ -13,6 +13,7 @@ namespace DictionaryInfo
 		public CityBoostSkin(JSONNode data)
 		{
 			Id = data["id"].AsInt;
+			CategoryIcon = data["categoryIcon"].Value;
 
 			var boosts = data["boosts"].AsArray;
 			if (boosts != null) {
@@ -23,5 +24,10 @@ namespace DictionaryInfo
 		}
 
 		public int Id { get; private set; }
+
+		/// <summary>
+		/// The icon skinned boosts show while this skin is on.
+		/// </summary>
+		public string CategoryIcon { get; private set; }
 	}
 }

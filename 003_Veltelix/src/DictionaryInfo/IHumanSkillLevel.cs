@@ -1,10 +1,12 @@
 namespace DictionaryInfo
 {
 	/// <summary>
-	/// One level of a hero or counselor skill.
+	/// One level of a hero or counselor skill: its value and what the level costs.
 	/// </summary>
 	public interface IHumanSkillLevel
 	{
 		float Value { get; }
+
+		Obtains Obtains { get; }
 	}
 }
