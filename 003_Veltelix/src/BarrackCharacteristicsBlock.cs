@@ -5,7 +5,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using Braredex.Vikings.Server.API.Effects;
 using UnityEngine;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary.Dictionary;
 
 /// <summary>
 /// Shows a unit's attack, defence, health, food upkeep, speed and carrying capacity, each with the

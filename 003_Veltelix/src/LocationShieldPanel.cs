@@ -3,7 +3,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary.Info;
 
 public class LocationShieldPanel : CaptionPanel
 {
