@@ -56,10 +56,12 @@ namespace DictionaryInfo
 		{
 			switch ((PriceType)data["type"].AsInt) {
 				case PriceType.Item:
+				case PriceType.UserItem:
 					return new ItemPrice(data);
 				case PriceType.Money:
 					return new MoneyPrice(data);
 				case PriceType.Resource:
+				case PriceType.Resources:
 				case PriceType.AllianceResource:
 					return new ResourcePrice(data);
 				case PriceType.Material:
