@@ -20,7 +20,7 @@ public class CompetitionData : TimerData
 
 	public CompetitionData(JSONNode data, DateTime receiveTime) : base(data, receiveTime) { }
 
-	public int TimerId { get { return GetCachedInt("id"); } }
+	public int TimerId { get { return GetCachedInt("tid"); } }
 	public override string TimerKey { get { return TimerId.ToString(); } }
 	public CompetitionsType CompetitionsType { get { return (CompetitionsType)GetCachedInt("ctp"); } }
 	public CompetitionStatus CompetitionStatus { get { return (CompetitionStatus)GetCachedInt("st"); } }
