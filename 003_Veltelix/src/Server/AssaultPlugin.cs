@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Server.Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 namespace Server
 {
