@@ -405,6 +405,14 @@ public static partial class DataHelper
 
 	private static Condition CreateProblems(Condition condition, int cityId, double count, double costBonus, bool isAllianceCity, HumanDataProvider human)
 	{
+		return CreateProblems(condition, cityId, count, price => costBonus, isAllianceCity, human);
+	}
+
+	/// <summary>
+	/// The cost bonus may differ by price (alliance city prices are lowered per resource).
+	/// </summary>
+	private static Condition CreateProblems(Condition condition, int cityId, double count, Func<PriceBase, double> costBonusOf, bool isAllianceCity, HumanDataProvider human)
+	{
 		var problems = new Condition();
 		if (condition == null)
 		{
@@ -414,7 +422,7 @@ public static partial class DataHelper
 		{
 			foreach (var price in condition.Prices)
 			{
-				if (IsProblem(price, cityId, count, costBonus, isAllianceCity))
+				if (IsProblem(price, cityId, count, costBonusOf(price), isAllianceCity))
 				{
 					problems.Prices.Add(price);
 				}
@@ -456,29 +464,52 @@ public static partial class DataHelper
 		return problems;
 	}
 
+	/// <summary>
+	/// Unit improvement prices are raised by the unit type's cost ratio.
+	/// </summary>
 	public static Condition GetUpgradeProblems(int unitImproveId, int level)
 	{
-		return GetUpgradeProblems(0, GetUpgradeObtains(unitImproveId, level));
-	}
-
-	public static Condition GetUpgradeProblems(ResearchType type, int level)
-	{
-		return GetUpgradeProblems(0, GetUpgradeObtains(type, level));
+		return GetUpgradeProblems(0, GetUpgradeObtains(unitImproveId, level), 1, GetUnitImproveRatio(unitImproveId));
 	}
 
 	/// <summary>
-	/// Alliance research is paid from the alliance city.
+	/// Research prices are lowered by the player's research cost bonus.
+	/// </summary>
+	public static Condition GetUpgradeProblems(ResearchType type, int level)
+	{
+		return GetUpgradeProblems(0, GetUpgradeObtains(type, level), 1, GetResearchCostBonus());
+	}
+
+	/// <summary>
+	/// Alliance research is paid from the alliance city, each resource lowered by its research cost
+	/// bonus.
 	/// </summary>
 	public static Condition GetUpgradeProblems(AllianceResearchType type, int level)
 	{
 		var obtains = GetUpgradeObtains(type, level);
-		return obtains == null ? null : CreateProblems(obtains.Virtual, 0, 1, 1, true, null);
+		return obtains == null ? null : CreateProblems(obtains.Virtual, 0, 1, price => GetAllianceCostBonus(price, GetResearchCostBonus), true, null);
 	}
 
+	/// <summary>
+	/// An alliance city building is paid from the alliance city, each resource lowered by its
+	/// construction cost bonus.
+	/// </summary>
 	public static Condition GetUpgradeProblems(int cityId, int level, Building building)
 	{
 		var obtains = GetUpgradeObtains(building, level);
-		return obtains == null ? null : CreateProblems(obtains.Virtual, cityId, 1, 1, building.IsAllianceBuilding, null);
+		if (obtains == null)
+		{
+			return null;
+		}
+		return building.IsAllianceBuilding
+			? CreateProblems(obtains.Virtual, cityId, 1, price => GetAllianceCostBonus(price, GetBuildingCostBonus), true, null)
+			: CreateProblems(obtains.Virtual, cityId, 1, 1, false, null);
+	}
+
+	private static double GetAllianceCostBonus(PriceBase price, Func<AllianceResourceType, double> bonusOf)
+	{
+		var resourcePrice = price as ResourcePrice;
+		return resourcePrice != null && price.Type == PriceType.AllianceResource ? bonusOf(resourcePrice.AllianceResourceType) : 1;
 	}
 
 	public static Condition GetUpgradeProblems(int cityId, int level, BuildingType type)
