@@ -262,7 +262,7 @@ public static partial class DataHelper
 	/// </summary>
 	public static string GetMaterialBackgroundPath(MaterialClassType classType)
 	{
-		return "GUI/Textures/MaterialClass/material_class_" + (int)classType;
+		return "materialClassBackground/material_background" + (int)classType;
 	}
 
 	/// <summary>
