@@ -67,7 +67,7 @@ public static partial class DataHelper
 		foreach (var price in obtains.Virtual.Prices)
 		{
 			var resourcePrice = price as ResourcePrice;
-			if (resourcePrice != null && price.Type == PriceType.Resource && resourcePrice.ResourceType == resourceType)
+			if (resourcePrice != null && price.Type != PriceType.AllianceResource && resourcePrice.ResourceType == resourceType)
 			{
 				sum += price.Value;
 			}
@@ -259,40 +259,42 @@ public static partial class DataHelper
 	/// </summary>
 	private static double GetOwnedForPrice(PriceBase price, int cityId, bool isAllianceCity)
 	{
-		switch (price.Type)
+		var resourcePrice = price as ResourcePrice;
+		if (resourcePrice != null)
 		{
-			case PriceType.Resource:
-				var resourcePrice = (ResourcePrice)price;
-				return isAllianceCity
-					? GetAllianceCityStoreCount(resourcePrice.ResourceType)
-					: GetResourceCountInDouble(resourcePrice.ResourceType, cityId);
-			case PriceType.AllianceResource:
-				return GetAllianceCityResourceCountInDouble(((ResourcePrice)price).AllianceResourceType);
-			case PriceType.Money:
-				return User.Money;
-			case PriceType.LoyaltyPoint:
-				return User.LoyaltyPoints;
-			case PriceType.Item:
-				var itemPrice = price as ItemPrice;
-				if (itemPrice == null)
-				{
-					return 0;
-				}
-				var item = isAllianceCity ? GetAllianceCityItem(itemPrice.ItemId) : GetUserItem(itemPrice.ItemId);
-				return item == null ? 0 : item.Count;
-			case PriceType.Material:
-				var materialPrice = price as MaterialPrice;
-				MaterialData material;
-				int count;
-				if (materialPrice != null && User.Materials.TryGetValue(materialPrice.MaterialId, out material)
-					&& material.Classes.TryGetValue(materialPrice.Class, out count))
-				{
-					return count;
-				}
-				return 0;
-			default:
-				return double.MaxValue;
+			if (price.Type == PriceType.AllianceResource)
+			{
+				return GetAllianceCityResourceCountInDouble(resourcePrice.AllianceResourceType);
+			}
+			return isAllianceCity
+				? GetAllianceCityStoreCount(resourcePrice.ResourceType)
+				: GetResourceCountInDouble(resourcePrice.ResourceType, cityId);
 		}
+		var itemPrice = price as ItemPrice;
+		if (itemPrice != null)
+		{
+			var item = isAllianceCity ? GetAllianceCityItem(itemPrice.ItemId) : GetUserItem(itemPrice.ItemId);
+			return item == null ? 0 : item.Count;
+		}
+		var materialPrice = price as MaterialPrice;
+		if (materialPrice != null)
+		{
+			MaterialData material;
+			int count;
+			return User.Materials.TryGetValue(materialPrice.MaterialId, out material) && material.Classes.TryGetValue(materialPrice.Class, out count)
+				? count
+				: 0;
+		}
+		if (price is MoneyPrice)
+		{
+			return User.Money;
+		}
+		if (price.Type == PriceType.LoyaltyPoint)
+		{
+			return User.LoyaltyPoints;
+		}
+		// Other prices (jewelry) are not counted by the client.
+		return double.MaxValue;
 	}
 
 	/// <summary>
@@ -306,7 +308,7 @@ public static partial class DataHelper
 			return false;
 		}
 		double needed;
-		if (price.Type == PriceType.Item || price.Type == PriceType.Material)
+		if (price is ItemPrice || price is MaterialPrice)
 		{
 			needed = price.Value * count;
 		}
