@@ -780,7 +780,7 @@ public static partial class DataHelper
 	{
 		foreach (var ace in GetCity(cityId).Aces.Values)
 		{
-			if (ace.IsActive && ace.RemainingTime > 0)
+			if (ace.IsActive)
 			{
 				return ace;
 			}
