@@ -6,6 +6,7 @@ using System.Text;
 using Data;
 using DictionaryInfo;
 using UnityEngine;
+using Material = UnityEngine.Material;
 
 /// <summary>
 /// Контроллер для вью города

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using DictionaryInfo;
 using UnityEngine;
+using Material = UnityEngine.Material;
 
 /// <summary>
 /// One node of the hero skill tree. It shows or hides its block and arrows as the scroll view

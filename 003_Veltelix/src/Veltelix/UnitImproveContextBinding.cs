@@ -1,5 +1,6 @@
 using DictionaryInfo;
 using UnityEngine;
+using Material = UnityEngine.Material;
 
 namespace Veltelix
 {
