@@ -2,6 +2,8 @@ namespace DictionaryInfo
 {
 	/// <summary>
 	/// The kind of an effect in the dictionary ("type"); Effect.Create picks the effect class by it.
+	/// The screens name some kinds by what they affect: Default is None, ResourceProduction is
+	/// Resource, UnitsTraining is UnitParam and Spirit is Human, so the class they cast to matches.
 	/// </summary>
 	public enum EffectType
 	{
@@ -12,9 +14,9 @@ namespace DictionaryInfo
 		Human = 4,
 		UnitParam = 5,
 		March = 6,
-		Default = 7,
-		ResourceProduction = 8,
-		UnitsTraining = 9,
-		Spirit = 10,
+		Default = None,
+		ResourceProduction = Resource,
+		UnitsTraining = UnitParam,
+		Spirit = Human,
 	}
 }
