@@ -662,9 +662,9 @@ public static partial class DataHelper
 	/// The effect summed over every source: hero skin, hero and counselor armor, counselor skills
 	/// and passive skills, unit improvements, aces and dignities.
 	/// </summary>
-	public static double GetAllEffectsBonusValue<T>(EffectBonusType type, EffectRole role = EffectRole.Any, HumanSetup? setup = null, Predicate<T> filter = null) where T : Effect
+	public static float GetAllEffectsBonusValue<T>(EffectBonusType type, EffectRole role = EffectRole.Any, HumanSetup? setup = null, Predicate<T> filter = null) where T : Effect
 	{
-		double sum = GetHeroSkinBonusValue(type, role, setup, filter);
+		float sum = GetHeroSkinBonusValue(type, role, setup, filter);
 		var hero = GetSetupHero(setup);
 		if (hero != null)
 		{
@@ -677,7 +677,7 @@ public static partial class DataHelper
 		return sum;
 	}
 
-	public static double GetAllEffectsBonusValue(EffectBonusType type, EffectRole role = EffectRole.Any, HumanSetup? setup = null, Predicate<Effect> filter = null)
+	public static float GetAllEffectsBonusValue(EffectBonusType type, EffectRole role = EffectRole.Any, HumanSetup? setup = null, Predicate<Effect> filter = null)
 	{
 		return GetAllEffectsBonusValue<Effect>(type, role, setup, filter);
 	}

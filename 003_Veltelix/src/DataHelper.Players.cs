@@ -124,7 +124,7 @@ public static partial class DataHelper
 			return false;
 		}
 		var problems = GetRequirementProblems(0, allianceCity.Obtains);
-		return problems == null || problems.Requirements.Count == 0;
+		return problems == null || problems.Count == 0;
 	}
 
 	/// <summary>

@@ -453,17 +453,12 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The requirements alone (prices left out).
+	/// The requirements of the obtains' Virtual condition that the player does not meet (prices
+	/// left out); null without obtains.
 	/// </summary>
-	public static Condition GetRequirementProblems(int cityId, Obtains obtains)
+	public static List<RequirementBase> GetRequirementProblems(int cityId, Obtains obtains)
 	{
-		if (obtains == null)
-		{
-			return null;
-		}
-		var problems = CreateProblems(obtains.Virtual, cityId, 1, 1, false, null);
-		problems.Prices.Clear();
-		return problems;
+		return obtains == null ? null : CreateProblems(obtains.Virtual, cityId, 1, 1, false, null).Requirements;
 	}
 
 	/// <summary>
