@@ -613,7 +613,7 @@ public static partial class DataHelper
 	/// <summary>
 	/// The counselor's skills, passive skills and armor.
 	/// </summary>
-	public static float GetCounselorBonusValue<T>(EffectBonusType type, EffectRole role = EffectRole.Any, HumanSetup? setup = null, Predicate<T> filter = null) where T : Effect
+	private static float GetCounselorBonusValue<T>(EffectBonusType type, EffectRole role, HumanSetup? setup, Predicate<T> filter) where T : Effect
 	{
 		float sum = 0;
 		GetCounselorSkills(type, role, setup, filter, (skill, value) => sum += value);
