@@ -67,7 +67,7 @@ public static partial class DataHelper
 		foreach (var price in obtains.Virtual.Prices)
 		{
 			var resourcePrice = price as ResourcePrice;
-			if (resourcePrice != null && price.Type == PriceType.Resource && resourcePrice.ResourceType == resourceType)
+			if (resourcePrice != null && price.Type != PriceType.AllianceResource && resourcePrice.ResourceType == resourceType)
 			{
 				sum += price.Value;
 			}
@@ -259,40 +259,42 @@ public static partial class DataHelper
 	/// </summary>
 	private static double GetOwnedForPrice(PriceBase price, int cityId, bool isAllianceCity)
 	{
-		switch (price.Type)
+		var resourcePrice = price as ResourcePrice;
+		if (resourcePrice != null)
 		{
-			case PriceType.Resource:
-				var resourcePrice = (ResourcePrice)price;
-				return isAllianceCity
-					? GetAllianceCityResourceCountInDouble(resourcePrice.ResourceType)
-					: GetResourceCountInDouble(resourcePrice.ResourceType, cityId);
-			case PriceType.AllianceResource:
-				return GetAllianceCityResourceCountInDouble(((ResourcePrice)price).AllianceResourceType);
-			case PriceType.Money:
-				return User.Money;
-			case PriceType.LoyaltyPoint:
-				return User.LoyaltyPoints;
-			case PriceType.Item:
-				var itemPrice = price as ItemPrice;
-				if (itemPrice == null)
-				{
-					return 0;
-				}
-				var item = isAllianceCity ? GetAllianceCityItem(itemPrice.ItemId) : GetUserItem(itemPrice.ItemId);
-				return item == null ? 0 : item.Count;
-			case PriceType.Material:
-				var materialPrice = price as MaterialPrice;
-				MaterialData material;
-				int count;
-				if (materialPrice != null && User.Materials.TryGetValue(materialPrice.MaterialId, out material)
-					&& material.Classes.TryGetValue(materialPrice.Class, out count))
-				{
-					return count;
-				}
-				return 0;
-			default:
-				return double.MaxValue;
+			if (price.Type == PriceType.AllianceResource)
+			{
+				return GetAllianceCityResourceCountInDouble(resourcePrice.AllianceResourceType);
+			}
+			return isAllianceCity
+				? GetAllianceCityStoreCount(resourcePrice.ResourceType)
+				: GetResourceCountInDouble(resourcePrice.ResourceType, cityId);
 		}
+		var itemPrice = price as ItemPrice;
+		if (itemPrice != null)
+		{
+			var item = isAllianceCity ? GetAllianceCityItem(itemPrice.ItemId) : GetUserItem(itemPrice.ItemId);
+			return item == null ? 0 : item.Count;
+		}
+		var materialPrice = price as MaterialPrice;
+		if (materialPrice != null)
+		{
+			MaterialData material;
+			int count;
+			return User.Materials.TryGetValue(materialPrice.MaterialId, out material) && material.Classes.TryGetValue(materialPrice.Class, out count)
+				? count
+				: 0;
+		}
+		if (price is MoneyPrice)
+		{
+			return User.Money;
+		}
+		if (price.Type == PriceType.LoyaltyPoint)
+		{
+			return User.LoyaltyPoints;
+		}
+		// Other prices (jewelry) are not counted by the client.
+		return double.MaxValue;
 	}
 
 	/// <summary>
@@ -306,7 +308,7 @@ public static partial class DataHelper
 			return false;
 		}
 		double needed;
-		if (price.Type == PriceType.Item || price.Type == PriceType.Material)
+		if (price is ItemPrice || price is MaterialPrice)
 		{
 			needed = price.Value * count;
 		}
@@ -405,6 +407,14 @@ public static partial class DataHelper
 
 	private static Condition CreateProblems(Condition condition, int cityId, double count, double costBonus, bool isAllianceCity, HumanDataProvider human)
 	{
+		return CreateProblems(condition, cityId, count, price => costBonus, isAllianceCity, human);
+	}
+
+	/// <summary>
+	/// The cost bonus may differ by price (alliance city prices are lowered per resource).
+	/// </summary>
+	private static Condition CreateProblems(Condition condition, int cityId, double count, Func<PriceBase, double> costBonusOf, bool isAllianceCity, HumanDataProvider human)
+	{
 		var problems = new Condition();
 		if (condition == null)
 		{
@@ -414,7 +424,7 @@ public static partial class DataHelper
 		{
 			foreach (var price in condition.Prices)
 			{
-				if (IsProblem(price, cityId, count, costBonus, isAllianceCity))
+				if (IsProblem(price, cityId, count, costBonusOf(price), isAllianceCity))
 				{
 					problems.Prices.Add(price);
 				}
@@ -443,42 +453,60 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The requirements alone (prices left out).
+	/// The requirements of the obtains' Virtual condition that the player does not meet (prices
+	/// left out); null without obtains.
 	/// </summary>
-	public static Condition GetRequirementProblems(int cityId, Obtains obtains)
+	public static List<RequirementBase> GetRequirementProblems(int cityId, Obtains obtains)
 	{
-		if (obtains == null)
-		{
-			return null;
-		}
-		var problems = CreateProblems(obtains.Virtual, cityId, 1, 1, false, null);
-		problems.Prices.Clear();
-		return problems;
-	}
-
-	public static Condition GetUpgradeProblems(int unitImproveId, int level)
-	{
-		return GetUpgradeProblems(0, GetUpgradeObtains(unitImproveId, level));
-	}
-
-	public static Condition GetUpgradeProblems(ResearchType type, int level)
-	{
-		return GetUpgradeProblems(0, GetUpgradeObtains(type, level));
+		return obtains == null ? null : CreateProblems(obtains.Virtual, cityId, 1, 1, false, null).Requirements;
 	}
 
 	/// <summary>
-	/// Alliance research is paid from the alliance city.
+	/// Unit improvement prices are raised by the unit type's cost ratio.
+	/// </summary>
+	public static Condition GetUpgradeProblems(int unitImproveId, int level)
+	{
+		return GetUpgradeProblems(0, GetUpgradeObtains(unitImproveId, level), 1, GetUnitImproveRatio(unitImproveId));
+	}
+
+	/// <summary>
+	/// Research prices are lowered by the player's research cost bonus.
+	/// </summary>
+	public static Condition GetUpgradeProblems(ResearchType type, int level)
+	{
+		return GetUpgradeProblems(0, GetUpgradeObtains(type, level), 1, GetResearchCostBonus());
+	}
+
+	/// <summary>
+	/// Alliance research is paid from the alliance city, each resource lowered by its research cost
+	/// bonus.
 	/// </summary>
 	public static Condition GetUpgradeProblems(AllianceResearchType type, int level)
 	{
 		var obtains = GetUpgradeObtains(type, level);
-		return obtains == null ? null : CreateProblems(obtains.Virtual, 0, 1, 1, true, null);
+		return obtains == null ? null : CreateProblems(obtains.Virtual, 0, 1, price => GetAllianceCostBonus(price, GetResearchCostBonus), true, null);
 	}
 
+	/// <summary>
+	/// An alliance city building is paid from the alliance city, each resource lowered by its
+	/// construction cost bonus.
+	/// </summary>
 	public static Condition GetUpgradeProblems(int cityId, int level, Building building)
 	{
 		var obtains = GetUpgradeObtains(building, level);
-		return obtains == null ? null : CreateProblems(obtains.Virtual, cityId, 1, 1, building.IsAllianceBuilding, null);
+		if (obtains == null)
+		{
+			return null;
+		}
+		return building.IsAllianceBuilding
+			? CreateProblems(obtains.Virtual, cityId, 1, price => GetAllianceCostBonus(price, GetBuildingCostBonus), true, null)
+			: CreateProblems(obtains.Virtual, cityId, 1, 1, false, null);
+	}
+
+	private static double GetAllianceCostBonus(PriceBase price, Func<AllianceResourceType, double> bonusOf)
+	{
+		var resourcePrice = price as ResourcePrice;
+		return resourcePrice != null && price.Type == PriceType.AllianceResource ? bonusOf(resourcePrice.AllianceResourceType) : 1;
 	}
 
 	public static Condition GetUpgradeProblems(int cityId, int level, BuildingType type)
@@ -545,7 +573,14 @@ public static partial class DataHelper
 		{
 			return null;
 		}
-		return skillLevel.Obtains;
+		// Hero and counselor skill levels both carry obtains; the interface does not.
+		var humanLevel = skillLevel as Level;
+		if (humanLevel != null)
+		{
+			return humanLevel.Obtains;
+		}
+		var counselorLevel = skillLevel as CounselorSkillLevel;
+		return counselorLevel == null ? null : counselorLevel.Obtains;
 	}
 
 	/// <summary>
