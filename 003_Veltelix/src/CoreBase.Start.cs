@@ -45,10 +45,11 @@ public partial class CoreBase
 	{
 		if (!_isUiReady)
 		{
-			// The panels read their texts and subscribe to the game while they initialise, so
-			// this runs once, before anything is loaded.
-			LanguageInitializer.Init();
-			yield return StartCoroutine(Ngui.gui.Init());
+			// Ngui builds the Ui in its Start; PanelManager follows the Ui's load screen.
+			while (Ngui.gui == null)
+			{
+				yield return null;
+			}
 			PanelManager.Instance.Init();
 			_isUiReady = true;
 		}

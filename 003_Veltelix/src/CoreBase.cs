@@ -34,6 +34,7 @@ public partial class CoreBase : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 
 		Params = FindObjectOfType<Parameters>();
+		InitLanguage();
 		Socket = gameObject.AddComponent<SocketManager>();
 		PersistentCoroutines = gameObject.AddComponent<PersistentCoroutines>();
 
@@ -42,6 +43,8 @@ public partial class CoreBase : MonoBehaviour
 		CreateGame();
 		CreateGuiManager();
 	}
+
+	partial void InitLanguage();
 
 	partial void CreateServer();
 
