@@ -12,6 +12,9 @@ public partial class Game : MonoBehaviour
 	public const string FacebookTokenKey = "FacebookToken";
 	private const string LastUserIdKey = "LastUserId";
 
+	/// <summary>
+	/// PlayerPrefs keys kept for one user only.
+	/// </summary>
 	private static readonly List<string> _prefsKeysToReset = new List<string>();
 
 	private double _serverTime;
@@ -21,13 +24,6 @@ public partial class Game : MonoBehaviour
 	/// Set while the application quits, so nothing starts new animations on objects going away.
 	/// </summary>
 	public static bool ClosingGame { get; private set; }
-
-	/// <summary>
-	/// The game dictionary; the login is refused while it is null.
-	/// </summary>
-	public DictionaryInfo.Dictionary Dictionary { get; set; }
-
-	public User User { get; private set; }
 
 	/// <summary>
 	/// Set once the settings, the dictionary and the managers are in place, before the login.
@@ -165,22 +161,6 @@ public partial class Game : MonoBehaviour
 	{
 		_serverTime = time;
 		_serverTimeReceivedAt = Time.realtimeSinceStartup;
-	}
-
-	/// <summary>
-	/// A new user for a new login; the keys registered for the previous user go.
-	/// </summary>
-	private void SetUser(User user)
-	{
-		User = user;
-		if (PlayerPrefs.GetInt(LastUserIdKey, user.Id) != user.Id)
-		{
-			foreach (string key in _prefsKeysToReset)
-			{
-				PlayerPrefs.DeleteKey(key);
-			}
-		}
-		PlayerPrefs.SetInt(LastUserIdKey, user.Id);
 	}
 
 	private void FireGameStarted()
