@@ -31,8 +31,9 @@ namespace Host
 			new[] { "PanelsRoot", "PanelsRoot" },
 			new[] { "Parameters", null, "Parameters" },
 			new[] { "PanelManager", null, "PanelManager" },
+			new[] { "UI Root", null, "UnityEngine.Camera", "Ngui" },
 			new[] { "FirstGameWidget", null, "FirstGameWidget" },
-			new[] { "NativeExtension", null, "NativeExtension" },
+			new[] { "NativeExtension", null, "NativeExtension", "BackofficeTracker" },
 			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
 			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
 			new[] { "CoreBase", null, "CoreBase" }
@@ -102,7 +103,7 @@ namespace Host
 				}
 				foreach (string name in entry.Skip(2))
 				{
-					Type type = _client.GetType(name);
+					Type type = _client.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
 					if (type == null)
 					{
 						Console.WriteLine("host: no component {0} in the client build", name);
