@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Bundles;
+using static Bundles;
 using UnityEngine;
 using Data;
 using DictionaryInfo;

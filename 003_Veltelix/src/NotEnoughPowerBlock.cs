@@ -2,7 +2,7 @@ using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
-using Language;
+using static Language;
 using EZData;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 
 using Data;
-using Language;
+using static Language;
 using EZData;
 using DictionaryInfo;
 

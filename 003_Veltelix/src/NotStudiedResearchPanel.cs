@@ -1,5 +1,5 @@
 using Data;
-using Language;
+using static Language;
 
 /// <summary>
 /// Same layout as NotEnoughPowerPanel but with NotStudiedResearchBlock. Subclasses can override

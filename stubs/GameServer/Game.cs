@@ -1,5 +1,9 @@
 // Stands in for the game server: the balancer (abc.cue, scl.atn), the game login (usr.atn with the initial state
 // events and gam.stt), the ack of every other request, and the player's state that requests change for the run.
+// The first commit names no action of the city and building plugins; this stand-in uses: cty.upd {cid, n, x, y, kid,
+// sid} (name, position, skin), rss.upd {cid, rss} (resources), bld.add/upd/del {cid, bld} (buildings), blq.add/upd/del
+// {cid, blq} (construction queue), drq.add/upd/del {cid, drq} (demolition queue); requests act.bda {cid, bid, pid, l,
+// oid} (build or upgrade), act.bdd {cid, bkk} (demolish), act.bdu / act.dss (speed up, by queue key), act.bdn (complete).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,7 +71,8 @@ namespace GameServer
 					return;
 				}
 
-				if (session.UserId == 0) {
+				// Before usr.atn only the balancer's own requests (abc.*) and the ping are answered.
+				if (session.UserId == 0 && !command.StartsWith ("abc.") && command != "usr.png") {
 					Error (session, ErrorToken);
 					return;
 				}
@@ -143,6 +148,7 @@ namespace GameServer
 			Ack (session, "usr.atn");
 
 			session.Send (new JsonObject { ["e"] = "srv.tim", ["t"] = Now, ["st"] = Long (_state["seasonStart"]) });
+			session.Send (new JsonObject { ["e"] = "usr.sid", ["sid"] = Guid.NewGuid ().ToString ("N") });
 			session.Send (new JsonObject { ["e"] = "usr.prf", ["usr"] = _state["user"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "usr.rnd", ["r"] = Long (_state["registered"]) });
 			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = Long (_state["money"]) });
@@ -172,6 +178,7 @@ namespace GameServer
 				session.Send (CityEvent ("bld.add", cityId, "bld", city["buildings"].AsArray ()));
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
 				session.Send (CityEvent ("wll.upd", cityId, "unt", city["hidden"].AsArray ()));
+				session.Send (CityEvent ("lzr.add", cityId, "unt", city["wounded"].AsArray ()));
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 			}
 

@@ -1,5 +1,6 @@
 namespace Server
 {
+	using static CoreBase;
 	using Data.Social;
 	using System.Collections.Generic;
 	using Braredex.Vikings.Server.API;
@@ -111,7 +112,7 @@ namespace Server
 			    RequestBuilder requestBuilder = RequestBuilder.Build(cmd);
 
 			    // The socket has to be set on the builder before SendAndWait.
-			    requestBuilder.SetSocket(toGameServer ? CoreBase.Socket.GameSocket : CoreBase.Socket.BalancerSocket);
+			    requestBuilder.SetSocket(toGameServer ? Socket.GameSocket : Socket.BalancerSocket);
 
 			    foreach (KeyValuePair<string, string> pair in data)
 			    {
