@@ -12,12 +12,10 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public class Object
 	{
 		static int s_NextInstanceID;
-		readonly int m_InstanceID = ++s_NextInstanceID;
+		int m_InstanceID = ++s_NextInstanceID;
 		string m_Name = string.Empty;
 		internal bool m_Destroyed;
 
@@ -26,13 +24,16 @@ namespace UnityEngine
 			set { var c = this as Component; if (c != null && c.m_GameObject != null) c.m_GameObject.name = value; else m_Name = value; }
 		}
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID () { return m_InstanceID; }
-
 		public override string ToString () { return string.Format ("{0} ({1})", name, GetType ().FullName); }
 		public override bool Equals (object other) { return other is Object ? this == (Object)other : other == null && !this; }
 		public override int GetHashCode () { return m_InstanceID; }
+
+		internal Object CloneObject ()
+		{
+			var copy = (Object)MemberwiseClone ();
+			copy.m_InstanceID = ++s_NextInstanceID;
+			return copy;
+		}
 
 		static bool IsNull (Object o) { return ReferenceEquals (o, null) || o.m_Destroyed; }
 
@@ -103,9 +104,8 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T> () where T : Object { return (T)FindObjectOfType (typeof (T)); }
 		public static Object FindObjectOfType (Type type) { return FindObjectsOfType (type).FirstOrDefault (); }
-		public static T[] FindObjectsOfType<T> () where T : Object { return FindObjectsOfType (typeof (T)).Cast<T> ().ToArray (); }
 
-		public static Object[] FindObjectsOfType (Type type)
+		internal static Object[] FindObjectsOfType (Type type)
 		{
 			var found = new List<Object> ();
 			foreach (var go in GameObject.s_SceneObjects.ToArray ()) {
@@ -187,9 +187,10 @@ namespace UnityEngine
 		internal void Activate ()
 		{
 			foreach (var c in m_Components.ToArray ()) {
-				if (c.m_Destroyed || !activeInHierarchy)
+				if (!activeInHierarchy)
 					return;
-				c.Wake ();
+				if (!c.m_Destroyed)
+					c.Wake ();
 			}
 			foreach (var child in transform.m_Children.ToArray ())
 				if (child.m_GameObject.m_ActiveSelf && activeInHierarchy)
@@ -541,8 +542,8 @@ namespace UnityEngine
 			var comp = original as Component;
 			var go = original as GameObject ?? (comp != null ? comp.gameObject : null);
 			if (go == null) {
-				var copy = (Object)Activator.CreateInstance (original.GetType (), true);
-				CopyFields (original, copy, new Dictionary<Object, Object> ());
+				// An asset (material, texture…): a copy of all its state; a material gets its own properties.
+				var copy = original is Material ? new Material ((Material)original) : original.CloneObject ();
 				copy.name = original.name + "(Clone)";
 				return copy;
 			}
