@@ -92,7 +92,10 @@ public enum CommandWaitingType {
 	/// </summary>
 	Start = 0,
 	End = 1,
-	Error = 2
+	Error = 2,
+	// BasePlugin ends a wait with Stop on its reply and with Exception on act.err.
+	Stop = 3,
+	Exception = 4
 }
 
 public enum FreeSpeedupProcessType {

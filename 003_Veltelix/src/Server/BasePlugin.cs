@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Firebase.Analytics;
 using Firebase.Messaging;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
