@@ -24,8 +24,8 @@ namespace Host
 	{
 		private const float FrameTime = 1f / 30f;
 
-		// The scene: object name, its tag, and the components on it, created in this order. Components the
-		// client build does not hold yet are reported and left out.
+		// The scene: object path (parent/child), its tag, and the components on it, created in this order.
+		// Components the client build does not hold yet are reported and left out.
 		private static readonly string[][] Scene =
 		{
 			new[] { "PanelsRoot", "PanelsRoot" },
@@ -33,13 +33,31 @@ namespace Host
 			new[] { "PanelManager", null, "PanelManager" },
 			new[] { "UI Root", null, "UnityEngine.Camera", "Ngui" },
 			new[] { "FirstGameWidget", null, "FirstGameWidget" },
+			new[] { "FirstGameWidget/Content", null },
+			new[] { "FirstGameWidget/Content/TotalUsers", null, "UILabel" },
 			new[] { "NativeExtension", null, "NativeExtension", "BackofficeTracker" },
 			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
 			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
 			new[] { "CoreBase", null, "CoreBase" }
 		};
 
+		// What the scene's inspector links: object, component, field, and the object (and component) it holds.
+		private static readonly string[][] Links =
+		{
+			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
+			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" }
+		};
+
+		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
+		// component bound there.
+		private static readonly string[][] Bindings =
+		{
+			new[] { "FirstGamePanel.Widget", "FirstGameWidget", "FirstGameWidget" }
+		};
+
+		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
 		private static Assembly _client;
+		private static bool _isBound;
 		private static bool _quit;
 
 		public static int Main(string[] args)
@@ -65,6 +83,7 @@ namespace Host
 			{
 				DateTime frameStart = DateTime.UtcNow;
 				PlayerLoop.RunFrame(FrameTime);
+				Bind();
 
 				if (waitFrames > 0)
 				{
@@ -96,14 +115,20 @@ namespace Host
 		{
 			foreach (string[] entry in Scene)
 			{
-				var gameObject = new GameObject(entry[0]);
+				int slash = entry[0].LastIndexOf('/');
+				var gameObject = new GameObject(entry[0].Substring(slash + 1));
+				if (slash > 0)
+				{
+					gameObject.transform.SetParent(_objects[entry[0].Substring(0, slash)].transform, false);
+				}
+				_objects[entry[0]] = gameObject;
 				if (entry[1] != null)
 				{
 					gameObject.tag = entry[1];
 				}
 				foreach (string name in entry.Skip(2))
 				{
-					Type type = _client.GetType(name) ?? typeof(GameObject).Assembly.GetType(name);
+					Type type = FindType(name);
 					if (type == null)
 					{
 						Console.WriteLine("host: no component {0} in the client build", name);
@@ -112,6 +137,46 @@ namespace Host
 					gameObject.AddComponent(type);
 				}
 			}
+
+			foreach (string[] link in Links)
+			{
+				Component owner = Find(link[0], link[1]);
+				object value = link[4] == null ? (object)_objects[link[3]] : Find(link[3], link[4]);
+				if (owner != null && value != null)
+				{
+					owner.GetType().GetField(link[2]).SetValue(owner, value);
+				}
+			}
+		}
+
+		private static void Bind()
+		{
+			var ui = _isBound ? null : StaticValue("Ngui", "gui") as Context;
+			if (ui == null)
+			{
+				return;
+			}
+			foreach (string[] binding in Bindings)
+			{
+				Property property = ui.Resolve(binding[0]) as Property;
+				Component value = Find(binding[1], binding[2]);
+				if (property != null && value != null)
+				{
+					property.SetObjectValue(value);
+				}
+			}
+			_isBound = true;
+		}
+
+		private static Component Find(string path, string component)
+		{
+			Type type = FindType(component);
+			return type == null ? null : _objects[path].GetComponent(type);
+		}
+
+		private static Type FindType(string name)
+		{
+			return _client.GetType(name) ?? typeof(GameObject).Assembly.GetType(name) ?? typeof(Context).Assembly.GetType(name);
 		}
 
 		/// <summary>
