@@ -127,8 +127,9 @@ namespace HSServer
 			}
 
 			_stream = client.GetStream();
-			IsConnecting = false;
+			// Connected before no longer connecting, so a reader never sees neither.
 			IsConnected = true;
+			IsConnecting = false;
 			ReadLoop(client, _stream);
 		}
 
