@@ -1,4 +1,3 @@
-using Server.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using SimpleJson;
 using UnityEngine;

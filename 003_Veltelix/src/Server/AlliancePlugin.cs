@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 
-using Server.Data;
 using Data;
 
 namespace Server

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Server.Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;

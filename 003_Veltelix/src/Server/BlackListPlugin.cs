@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Server.Data;
 using UnityEngine;
 using Data;
 

@@ -1,4 +1,4 @@
-using Server.Data;
+using Data;
 using UnityEngine;
 
 namespace Server

@@ -1,5 +1,4 @@
 using Braredex.Vikings.Server.API.Dictionary;
-using Server.Data;
 using Data;
 namespace Server
 {

@@ -1,5 +1,5 @@
 using Braredex.Vikings.Server.API.User;
-using Server.Data;
+using Data;
 namespace Server
 {
  /// <summary>

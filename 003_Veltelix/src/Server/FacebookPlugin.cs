@@ -1,4 +1,3 @@
-using Server.Data;
 using Data;
 namespace Server
 {

@@ -1,4 +1,3 @@
-using Server.Data;
 using Braredex.Vikings.Server.API.Model;
 using HSServer;
 using Data;
