@@ -284,11 +284,11 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The boost type an item activates.
+	/// The boost type an item activates; None for an item that starts no boost.
 	/// </summary>
 	public static BoostType ItemTypeToBoostType(Item item)
 	{
-		return item == null ? BoostType.None : item.BoostType;
+		return item == null || item.BoostType == BoostType.Undefined ? BoostType.None : item.BoostType;
 	}
 
 	/// <summary>
@@ -351,7 +351,7 @@ public static partial class DataHelper
 	/// The value the alliance city's level gives for the boost type. With onlyWhenBuilt the alliance
 	/// city must stand (not be under construction).
 	/// </summary>
-	public static float GetAllianceCityBoostValue(BoostType type, bool onlyWhenBuilt)
+	public static float GetAllianceCityBoostValue(BoostType type, bool onlyWhenBuilt = false)
 	{
 		float result = 0;
 		GetAllianceCityBoostValues(onlyWhenBuilt, (boostType, value) =>
@@ -394,7 +394,7 @@ public static partial class DataHelper
 	/// constant (the client's default until the dictionary has it) plus the VIP free-complete
 	/// boost. Every kind of process has the same limit.
 	/// </summary>
-	public static double GetFreeSpeedupSeconds(FreeSpeedupProcessType processType)
+	public static double GetFreeSpeedupSeconds(FreeSpeedupProcessType processType = FreeSpeedupProcessType.Undefined)
 	{
 		double seconds = Dictionary.Commons.ContainsKey(CommonConstants.FreeSpeedupSeconds)
 			? Dictionary.GetConstant(CommonConstants.FreeSpeedupSeconds)
