@@ -115,8 +115,8 @@ public partial class CoreBase
 	}
 
 	/// <summary>
-	/// Takes the server address from main.json, as the preloader does; without it no connection
-	/// is made.
+	/// Takes the server address and the terms of use from main.json, as the preloader does;
+	/// without the server no connection is made.
 	/// </summary>
 	private static bool LoadSettings()
 	{
@@ -130,6 +130,20 @@ public partial class CoreBase
 
 		Params.Ip = mainJson["server"]["ip"].Value;
 		Params.Port = mainJson["server"]["port"].AsInt;
+
+		// The terms of use the login reports ("tou") or shows after the start.
+		if (mainJson.ContainsKey("termsOfUseVersion"))
+		{
+			Params.TermsOfUseVersion = mainJson["termsOfUseVersion"].AsInt;
+		}
+		if (mainJson.ContainsKey("termsOfUseUrl"))
+		{
+			Params.TermsOfUseUrl = mainJson["termsOfUseUrl"];
+		}
+		if (mainJson.ContainsKey("touShowingType"))
+		{
+			Params.TermsOfUseShowingType = (TermsOfUseShowingType)mainJson["touShowingType"].AsInt;
+		}
 		Log("Server: {0}:{1}", Params.Ip, Params.Port);
 		return true;
 	}
