@@ -78,6 +78,10 @@ public partial class CoreBase
 		Ngui.gui.LoadScreenPanel.IncrementStep(0.3f);
 		yield return null;
 
+		if (Params.IsDebug)
+		{
+			Ngui.gui.LoadScreenPanel.DebugText = "3. Game ready";
+		}
 		Game.IsReady = true;
 
 		if (Params.IsDebug)
