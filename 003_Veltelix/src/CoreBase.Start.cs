@@ -80,12 +80,6 @@ public partial class CoreBase
 
 		if (Params.IsDebug)
 		{
-			Ngui.gui.LoadScreenPanel.DebugText = "3. Game ready";
-		}
-		Game.IsReady = true;
-
-		if (Params.IsDebug)
-		{
 			Ngui.gui.LoadScreenPanel.DebugText = "4. Connecting to login server";
 		}
 		yield return StartCoroutine(Game.ConnectCoroutine(Socket.BalancerSocket, Params.Ip, Params.Port));

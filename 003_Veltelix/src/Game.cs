@@ -26,9 +26,9 @@ public partial class Game : MonoBehaviour
 	public static bool ClosingGame { get; private set; }
 
 	/// <summary>
-	/// Set once the settings, the dictionary and the managers are in place, before the login.
+	/// Set once the managers are in place, well before the login.
 	/// </summary>
-	public bool IsReady { get; set; }
+	public bool IsReady { get; private set; }
 
 	/// <summary>
 	/// Set from gam.stt until the game stops.
@@ -108,6 +108,8 @@ public partial class Game : MonoBehaviour
 		CreateSocialManager();
 		CreateBlacklistManager();
 		CreateFacebookManager();
+
+		IsReady = true;
 	}
 
 	partial void SubscribeServer();
