@@ -45,10 +45,11 @@ public partial class CoreBase
 	{
 		if (!_isUiReady)
 		{
-			// The panels read their texts and subscribe to the game while they initialise, so
-			// this runs once, before anything is loaded.
-			LanguageInitializer.Init();
-			yield return StartCoroutine(Ngui.gui.Init());
+			// Ngui builds the Ui in its Start; PanelManager follows the Ui's load screen.
+			while (Ngui.gui == null)
+			{
+				yield return null;
+			}
 			PanelManager.Instance.Init();
 			_isUiReady = true;
 		}
@@ -76,8 +77,6 @@ public partial class CoreBase
 		}
 		Ngui.gui.LoadScreenPanel.IncrementStep(0.3f);
 		yield return null;
-
-		Game.IsReady = true;
 
 		if (Params.IsDebug)
 		{
@@ -114,8 +113,8 @@ public partial class CoreBase
 	}
 
 	/// <summary>
-	/// Takes the server address from main.json, as the preloader does; without it no connection
-	/// is made.
+	/// Takes the server address and the terms of use from main.json, as the preloader does;
+	/// without the server no connection is made.
 	/// </summary>
 	private static bool LoadSettings()
 	{
@@ -129,6 +128,20 @@ public partial class CoreBase
 
 		Params.Ip = mainJson["server"]["ip"].Value;
 		Params.Port = mainJson["server"]["port"].AsInt;
+
+		// The terms of use the login reports ("tou") or shows after the start.
+		if (mainJson.ContainsKey("termsOfUseVersion"))
+		{
+			Params.TermsOfUseVersion = mainJson["termsOfUseVersion"].AsInt;
+		}
+		if (mainJson.ContainsKey("termsOfUseUrl"))
+		{
+			Params.TermsOfUseUrl = mainJson["termsOfUseUrl"];
+		}
+		if (mainJson.ContainsKey("touShowingType"))
+		{
+			Params.TermsOfUseShowingType = (TermsOfUseShowingType)mainJson["touShowingType"].AsInt;
+		}
 		Log("Server: {0}:{1}", Params.Ip, Params.Port);
 		return true;
 	}
