@@ -861,6 +861,10 @@ public class DynamicControl : Context
             return;
 
         Instance.name = GetType().ToString();
+        // A placeholder resource (there are no prefabs in this build) gets the root widget that
+        // every control prefab has, so that layout can size and place it.
+        if (!Instance.GetComponent<UIRect>())
+            Instance.AddComponent<UIWidget>();
         _preferableSizeController = Instance.GetComponent<PreferableSizeController>();
         FindPanelsAndWidgets();
         if (!RequireContextBinding)
