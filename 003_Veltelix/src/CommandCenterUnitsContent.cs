@@ -4,7 +4,6 @@ using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Data = Braredex.Vikings.Server.API.Data;
 
 /// <summary>
 /// Shows two lists in one scroll: the player's own units and received defending units. Subclasses

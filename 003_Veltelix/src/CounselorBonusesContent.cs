@@ -1,5 +1,4 @@
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle;
-using Data = Braredex.Vikings.Server.API.Data;
 
 /// <summary>
 /// Scrollable content for a counselor's bonuses: a passive (ability) group, then all other bonuses,

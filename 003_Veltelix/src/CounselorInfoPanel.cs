@@ -1,4 +1,3 @@
-using Data = Braredex.Vikings.Server.API.Data;
 
 /// <summary>
 /// Counselor panel with info, skills and bonuses tabs. It keeps the skill-point counter and the

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Message = Braredex.Vikings.Server.API.Dictionary.Message;
 
 public class CounselorSkillsResetContent : HumanSkillsResetContent
 {

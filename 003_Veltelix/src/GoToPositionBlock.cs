@@ -1,7 +1,6 @@
 using System;
 using EZData;
 using UnityEngine;
-using Key = EZData.Key;
 
 /// <summary>
 /// Dialog where the player types X/Y map coordinates and jumps there.

@@ -110,7 +110,7 @@ public class MonsterItem : DynamicControl
 
                 // The class background is only set for a real class. With None, MaterialClass
                 // stays null.
-                if (PresentData.MaterialClassType != MaterialClassType.None)
+                if (PresentData.MaterialClassType != MaterialClassType.Undefined)
                 {
                     // The resource name is built from the enum's integer value, so a class with
                     // value 3 loads "material_background3". Renumbering MaterialClassType breaks

@@ -2,6 +2,7 @@ using EZData;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Shows the active non-experience boost that ends soonest, with its countdown, refreshed once a
@@ -165,7 +166,7 @@ public class QuestButton : DynamicControl
         {
             // Relies on every experience boost id lying between Experience1 and Experience18 in
             // the enum.
-            if(boost.Id >= Data.BoostType.Experience1 && boost.Id <= Data.BoostType.Experience18)
+            if(boost.Id >= BoostType.Experience1 && boost.Id <= BoostType.Experience18)
             {
                 continue;
             }

@@ -252,7 +252,7 @@ public class SentinelSearchFilterBlock : DynamicControl
     {
         // Reads the first watchtower found in the current city, index 0.
         Data.BuildingData watchTower = DataHelper.GetBuildingByType(
-            Braredex.Vikings.Server.API.Dictionary.DictionaryInfo.BuildingType.Watchtower, 0);
+            DictionaryInfo.BuildingType.Watchtower, 0);
         int buildingLevel = watchTower.Level;
 
         // Level 0 means the tower is not built, so the radius shows as 0 and the Levels lookup is

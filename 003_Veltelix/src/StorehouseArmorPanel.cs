@@ -2,7 +2,6 @@ using Data;
 using EZData;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
-using Braredex.Vikings.Server.API.Data.EventObserver;
 using DictionaryInfo;
 
 public class StorehouseArmorPanel : CaptionPanel

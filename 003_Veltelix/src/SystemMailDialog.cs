@@ -444,7 +444,7 @@ public class SystemMailDialog : MailDialog
 				// was.
 				if (Mail.MessageUser != null && Mail.Message != null)
 				{
-					com.adjust.sdk.JSONNode jsonMessage = com.adjust.sdk.JSON.Parse(Mail.Message);
+					SimpleJson.JSONNode jsonMessage = SimpleJson.JSON.Parse(Mail.Message);
 					this.Data.Set("alliance_id", (int)jsonMessage["aid"].AsInt);
 				}
 				this.Container.AddChild<InfoViewSystemMailControl>(IoCSetup.Resolve<InfoViewSystemMailControl>());
