@@ -192,6 +192,15 @@ namespace UnityEngine
 			return false;
 		}
 
+		public void SetSiblingIndex (int index)
+		{
+			if (m_Parent == null)
+				return;
+			var list = m_Parent.m_Children;
+			list.Remove (this);
+			list.Insert (Mathf.Clamp (index, 0, list.Count), this);
+		}
+
 		public IEnumerator GetEnumerator () { return m_Children.ToArray ().GetEnumerator (); }
 
 		// Puts another transform (a RectTransform) in this one's place on the same object and in the hierarchy.
