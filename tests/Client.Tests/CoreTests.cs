@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using Xunit;
+
+public class CoreTests
+{
+	[Fact]
+	public void EveryCitySkinVariantCountsAsCitySkin ()
+	{
+		Assert.True (Helper.IsCitySkinBoost (BoostType.CitySkin));
+		Assert.True (Helper.IsCitySkinBoost (BoostType.CitySkinConstructSpeed));
+		Assert.True (Helper.IsCitySkinBoost (BoostType.CitySkinSpyHealth));
+		// 64 sits between the two runs of skin codes and 83 follows them.
+		Assert.False (Helper.IsCitySkinBoost (BoostType.AttackIncreaseMonster));
+		Assert.False (Helper.IsCitySkinBoost (BoostType.Counterespionage));
+	}
+
+	[Fact]
+	public void NumbersAreShortenedFromTheThresholdOn ()
+	{
+		Assert.Equal ("9999", Helper.ConvertIntNumberToString (9999, 10000));
+		Assert.Equal ("12K", Helper.ConvertIntNumberToString (12345, 10000));
+		Assert.Equal ("12.3K", Helper.ConvertIntNumberToString (12345, 10000, true));
+		Assert.Equal ("1.5M", Helper.ConvertIntNumberToString (1500000, 1000000, true));
+		Assert.Equal ("999999", Helper.ConvertIntNumberToString (999999, 1000000, true));
+		Assert.Equal ("-1,234,567", Helper.FormatNumberWithSeparator (-1234567L));
+		Assert.Equal ("1 234.5", Helper.FormatNumberWithSeparator (1234.5, " "));
+		Assert.Equal ("12.25%", Helper.FormatNumberWithSeparator (12.25, ",", true));
+	}
+
+	[Fact]
+	public void ChatPositionBecomesALinkToTheMapPoint ()
+	{
+		var point = new Point (12, 34, 5);
+		string tag = string.Format ("[mp={0}:{1}:{2}]{3}[/mp]", point.X, point.Y, point.Z, Helper.CoordToUIString (point, true));
+		Assert.Equal ("see [u][url=12:34:5]K:5 X:12 Y:34[/url][/u]!", Helper.ParseChatPositions ("see " + tag + "!"));
+	}
+
+	[Fact]
+	public void NestedNamesAreFoundUnderTheSameKeySets ()
+	{
+		// The shape LanguageHelper writes battle effect names in: a level per key set, below it
+		// a fixed key, and the text under a fixed key of the last set.
+		var root = new Dictionary<LocationType, object> ();
+		var wonder = new[] { LocationType.Wonder, LocationType.City };
+		Write (root, null, "any place");
+		Write (root, wonder, "wonder");
+
+		Dictionary<MarchType, object> marches;
+		string text;
+		Assert.True (Helper.TryGetDic<LocationType, Dictionary<MarchType, object>> (root, new[] { LocationType.Wonder, LocationType.City }, out marches));
+		Assert.True (Helper.TryGetDic<MarchType, string> (marches, null, out text));
+		Assert.Equal ("wonder", text);
+		Assert.True (Helper.TryGetDic<LocationType, Dictionary<MarchType, object>> (root, null, out marches));
+		Assert.True (Helper.TryGetDic<MarchType, string> (marches, null, out text));
+		Assert.Equal ("any place", text);
+		Assert.False (Helper.TryGetDic<LocationType, Dictionary<MarchType, object>> (root, new[] { LocationType.Wonder }, out marches));
+	}
+
+	static void Write (Dictionary<LocationType, object> root, LocationType[] locationTypes, string text)
+	{
+		Dictionary<LocationType, object> level = Helper.GetOrCreateDic<LocationType> (root, locationTypes);
+		Dictionary<MarchType, object> marches = Helper.GetOrCreateDic<LocationType, MarchType> (level, LocationType.City);
+		marches = Helper.GetOrCreateDic<MarchType> (marches, null);
+		marches[MarchType.Attack] = text;
+	}
+}
