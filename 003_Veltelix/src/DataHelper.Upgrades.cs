@@ -298,8 +298,9 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// True when the player cannot pay the price count times, the price being multiplied by the
-	/// cost bonus first. Items and materials are counted whole and take no cost bonus.
+	/// True when the player holds less than the price count times over. The cost bonus scales the
+	/// total and the fraction is dropped, as the price is shown (999 at 0.5 is 499); items and
+	/// materials are counted whole and take no cost bonus.
 	/// </summary>
 	public static bool IsProblem(PriceBase price, int cityId, double count = 1, double costBonus = 1, bool isAllianceCity = false)
 	{
@@ -314,7 +315,7 @@ public static partial class DataHelper
 		}
 		else
 		{
-			needed = Math.Ceiling(price.Value * costBonus) * count;
+			needed = Math.Floor(price.Value * count * costBonus);
 		}
 		return GetOwnedForPrice(price, cityId, isAllianceCity) < needed;
 	}
@@ -335,9 +336,13 @@ public static partial class DataHelper
 			case RequirementType.Building:
 			{
 				var buildingRequirement = (BuildingRequirement)requirement;
+				// The requirement names the building by id, or by type when it gives no id.
 				foreach (var building in city.Buildings.Values)
 				{
-					if (building.Id == buildingRequirement.BuildingId && building.Level >= buildingRequirement.Level)
+					bool isNamed = buildingRequirement.BuildingId != 0
+						? building.Id == buildingRequirement.BuildingId
+						: building.Building != null && (int)building.Building.Type == (int)buildingRequirement.BuildingType;
+					if (isNamed && building.Level >= buildingRequirement.Level)
 					{
 						return true;
 					}
