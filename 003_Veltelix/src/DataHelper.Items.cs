@@ -21,26 +21,17 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The dictionary item of the type with the lowest sort id; with onlyShop, among the items sold
-	/// in the shop first.
+	/// The dictionary item of the type with the lowest sort id; with onlyShop, the shop's item of
+	/// the type when the shop sells one.
 	/// </summary>
 	public static Item GetItemInfo(ItemType type, bool onlyShop = false)
 	{
-		Item found = null;
-		foreach (var item in Dictionary.Items.Values)
+		var items = Dictionary.Items.Values.Where(item => item.Type == type).ToList();
+		if (onlyShop && items.Any(item => item.IsUseShop))
 		{
-			if (item.Type != type)
-			{
-				continue;
-			}
-			if (found == null
-				|| (onlyShop && item.IsUseShop && !found.IsUseShop)
-				|| ((!onlyShop || item.IsUseShop == found.IsUseShop) && item.SortId < found.SortId))
-			{
-				found = item;
-			}
+			items = items.Where(item => item.IsUseShop).ToList();
 		}
-		return found;
+		return items.OrderBy(item => item.SortId).FirstOrDefault();
 	}
 
 	/// <summary>
