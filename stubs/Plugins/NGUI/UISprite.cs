@@ -58,10 +58,6 @@ public class UITexture : UIWidget
 {
 	[SerializeField]
 	Texture mTexture;
-	[SerializeField]
-	Material mMaterial;
-	[SerializeField]
-	Shader mShader;
 
 	public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 
@@ -69,18 +65,6 @@ public class UITexture : UIWidget
 	{
 		get { return mTexture; }
 		set { mTexture = value; }
-	}
-
-	public override Material material
-	{
-		get { return mMaterial; }
-		set { mMaterial = value; }
-	}
-
-	public override Shader shader
-	{
-		get { return mShader; }
-		set { mShader = value; }
 	}
 }
 
@@ -90,7 +74,8 @@ public class UI2DSprite : UIWidget
 	[SerializeField]
 	Sprite mSprite;
 
-	public Sprite sprite2D
+	/// <summary>The sprite shown from the next frame on.</summary>
+	public Sprite nextSprite
 	{
 		get { return mSprite; }
 		set { mSprite = value; }
@@ -112,6 +97,7 @@ public class UILabelBase : UIWidget
 	string mText = "";
 
 	public Effect effectStyle = Effect.None;
+	public FontStyle fontStyle = FontStyle.Normal;
 	public int fontSize = 16;
 	public int spacingY;
 	/// <summary>0 means no limit.</summary>
