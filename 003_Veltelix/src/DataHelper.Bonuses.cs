@@ -288,7 +288,7 @@ public static partial class DataHelper
 		float value = armor.GetBoostsValue(armorData.ClassType, type);
 		foreach (var stoneData in armorData.GetStones())
 		{
-			var stone = stoneData.Stone;
+			var stone = stoneData == null ? null : stoneData.Stone;
 			List<StoneBoost> boosts;
 			if (stone == null || !stone.Boosts.TryGetValue(stoneData.ClassType, out boosts))
 			{
@@ -357,7 +357,7 @@ public static partial class DataHelper
 		}
 		foreach (var stoneData in armorData.GetStones())
 		{
-			var stone = stoneData.Stone;
+			var stone = stoneData == null ? null : stoneData.Stone;
 			if (stone != null && stone.Effects.TryGetValue(stoneData.ClassType, out effects))
 			{
 				foreach (var pair in effects)
