@@ -38,6 +38,7 @@ namespace Host
 			new[] { "NativeExtension", null, "NativeExtension", "BackofficeTracker" },
 			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
 			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
+			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "CoreBase", null, "CoreBase" }
 		};
 
