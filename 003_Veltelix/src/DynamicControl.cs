@@ -861,10 +861,8 @@ public class DynamicControl : Context
             return;
 
         Instance.name = GetType().ToString();
-        // A placeholder resource (there are no prefabs in this build) gets the root widget that
-        // every control prefab has, so that layout can size and place it.
-        if (!Instance.GetComponent<UIRect>())
-            Instance.AddComponent<UIWidget>();
+        // A blank resource (there are no prefabs in this build) is given the prefab's plainest form.
+        PrefabPlaceholder.Complete(Instance, PrefabName);
         _preferableSizeController = Instance.GetComponent<PreferableSizeController>();
         FindPanelsAndWidgets();
         if (!RequireContextBinding)

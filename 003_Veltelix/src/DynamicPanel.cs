@@ -131,7 +131,7 @@ public class DynamicPanel : DynamicControl
         {
             return;
         }
-        // The panel prefab's root is a UIPanel; a placeholder resource gets one here.
+        // A panel prefab's root is a UIPanel.
         if (!UIPanel)
         {
             Instance.AddComponent<UIPanel>();
@@ -157,13 +157,16 @@ public class DynamicPanel : DynamicControl
         SetPositionAndRect((int)rect.x, (int)rect.y, (int)rect.width, (int)rect.height);
     }
 
+    /// <summary>
+    /// x is the middle and y the top of the rect, in the panels root (0 at the screen top). A side
+    /// of PreferableSize that is set replaces the given one.
+    /// </summary>
     public override void SetPositionAndRect(int x, int y, int w, int h, bool update = true)
     {
         if (!Instance)
         {
             return;
         }
-        UIPanel panel = UIPanel;
         Point size = PreferableSize;
         if (size.X > 0)
         {
@@ -173,12 +176,26 @@ public class DynamicPanel : DynamicControl
         {
             h = size.Y;
         }
+        if (UIWidget)
+        {
+            // The root widget's top left corner goes to the rect's.
+            base.SetPositionAndRect(x - w / 2, y, w, h, false);
+        }
+        else
+        {
+            Instance.transform.localPosition = new Vector3(x, y, 0);
+        }
+        UIPanel panel = UIPanel;
         if (panel)
         {
-            // The clip region is centred on the panel: x = 0 is the middle of the 768-wide root.
-            panel.baseClipRegion = new Vector4(0, y - h / 2f, w, h);
+            Vector3 local = Instance.transform.localPosition;
+            panel.clipping = UIDrawCall.Clipping.ConstrainButDontClip;
+            panel.baseClipRegion = new Vector4(x - local.x, y - h / 2f - local.y, w, h);
         }
-        base.SetPositionAndRect(-w / 2, y, w, h, update);
+        if (update && IsCreated)
+        {
+            Update();
+        }
     }
 
     public override Point PreferableSize

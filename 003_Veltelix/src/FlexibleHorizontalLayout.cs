@@ -1,0 +1,16 @@
+/// <summary>
+/// A row that fills its parent in both directions; its children take its full height unless they
+/// ask for less.
+/// </summary>
+public class FlexibleHorizontalLayout : HorizontalLayout
+{
+    public FlexibleHorizontalLayout(HorizontalAnchor anchor = HorizontalAnchor.Center, string path = "LayoutControl") : base(anchor, path)
+    {
+        IsFlexibleHeight = true;
+    }
+
+    public override Point PreferableSize
+    {
+        get { return new Point(); }
+    }
+}

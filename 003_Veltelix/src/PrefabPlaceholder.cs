@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The plainest working form of the framework's prefabs, for a build that has none (the engine
+/// hands out a blank object for every resource): a control's root widget, and the nodes that the
+/// framework's own controls put their children in.
+/// </summary>
+public static class PrefabPlaceholder
+{
+    private static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
+    {
+        { "EmptyPanel", go => go.AddComponent<UIPanel>() },
+        { "EmptyDialog", AddDialogNodes },
+        { "EmptyDialogWithShading", AddDialogNodes },
+        { "BackgroundControl", go => AddNode(go, "content", false) },
+        { "AlertBackground", go => AddNode(go, "content", false) },
+    };
+
+    /// <summary>
+    /// Completes a blank instance of the named prefab (one without any widget or panel).
+    /// </summary>
+    public static void Complete(GameObject instance, string prefabName)
+    {
+        if (instance.GetComponent<UIRect>())
+        {
+            return;
+        }
+        Action<GameObject> build;
+        if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))
+        {
+            build(instance);
+        }
+        if (!instance.GetComponent<UIRect>())
+        {
+            instance.AddComponent<UIWidget>();
+        }
+    }
+
+    private static void AddDialogNodes(GameObject go)
+    {
+        go.AddComponent<UIPanel>();
+        AddNode(go, "background", true);
+    }
+
+    private static void AddNode(GameObject go, string name, bool fillPanel)
+    {
+        var node = NGUITools.AddChild<PlaceholderNode>(go);
+        node.name = name;
+        node.FillPanel = fillPanel;
+    }
+
+    /// <summary>
+    /// A node anchored to its parent the way the prefab's would be: a dialog's background fills
+    /// the panel's clip region, a content node takes its parent widget's height (the width is set
+    /// by its control).
+    /// </summary>
+    public class PlaceholderNode : UIWidget
+    {
+        public bool FillPanel;
+
+        protected override void OnAnchor()
+        {
+            base.OnAnchor();
+            Transform parentTransform = transform.parent;
+            if (!parentTransform)
+            {
+                return;
+            }
+            if (FillPanel)
+            {
+                UIPanel panel = parentTransform.GetComponent<UIPanel>();
+                if (!panel)
+                {
+                    return;
+                }
+                Vector4 clip = panel.baseClipRegion;
+                width = Mathf.RoundToInt(clip.z);
+                height = Mathf.RoundToInt(clip.w);
+                transform.localPosition = new Vector3(clip.x, clip.y, transform.localPosition.z);
+                return;
+            }
+            UIWidget parentWidget = parentTransform.GetComponent<UIWidget>();
+            if (parentWidget)
+            {
+                height = parentWidget.height;
+            }
+        }
+    }
+}
