@@ -1,4 +1,3 @@
-using ProgressBlock = Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.ProgressBlock;
 
 /// <summary>
 /// Shows the running upgrade of the panel's ace and is visible only while an upgrade queue entry

@@ -33,21 +33,43 @@ public class CaptionPanel : DynamicPanel
         }
     }
 
-    public PanelCaptionControl CaptionControl { get; private set; }
+    protected PanelCaptionControl _caption;
+
+    public PanelCaptionControl CaptionControl
+    {
+        get { return _caption; }
+    }
+
+    /// <summary>
+    /// The close button goes back one panel instead of closing every panel.
+    /// </summary>
+    public bool BackOnClose
+    {
+        get { return Data != null && Data.Get<bool>("BackOnClose"); }
+        set { Data.Set("BackOnClose", value); }
+    }
+
+    /// <summary>
+    /// Called by the close button; true keeps the panel open (the panel handled the press itself).
+    /// </summary>
+    public virtual bool Close()
+    {
+        return false;
+    }
 
     protected override void CreateControls()
     {
         base.CreateControls();
         // The caption bar is pooled (PoolManager fills the pool with one at start).
-        CaptionControl = PoolManager.Instance.GetControl<PanelCaptionControl>() ?? new PanelCaptionControl();
-        CaptionControl.Text = Caption;
-        AddChild(CaptionControl);
+        _caption = PoolManager.Instance.GetControl<PanelCaptionControl>() ?? new PanelCaptionControl();
+        _caption.Text = Caption;
+        AddChild(_caption);
     }
 
     public override void Clean()
     {
-        PanelCaptionControl captionControl = CaptionControl;
-        CaptionControl = null;
+        PanelCaptionControl captionControl = _caption;
+        _caption = null;
         if (captionControl != null)
         {
             captionControl.ResetEvents();

@@ -1,8 +1,8 @@
 using EZData;
 
 /// <summary>
-/// Caption bar of a CaptionPanel: its text and the back and close buttons. Without a subscriber a
-/// button click goes back.
+/// Caption bar of a CaptionPanel: its text and the back and close buttons. Without a subscriber
+/// back goes back one panel and close closes them all (or goes back, with the panel's BackOnClose).
 /// </summary>
 public class PanelCaptionControl : DynamicControl
 {
@@ -62,8 +62,20 @@ public class PanelCaptionControl : DynamicControl
             CloseClickEvent();
             return;
         }
+        var panel = ParentPanel as CaptionPanel;
+        if (panel != null && panel.Close())
+        {
+            return;
+        }
         SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty);
-        PanelManager.CloseAll();
+        if (panel != null && panel.BackOnClose)
+        {
+            PanelManager.Back();
+        }
+        else
+        {
+            PanelManager.CloseAll();
+        }
     }
 
     /// <summary>

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Braredex.Vikings.Server.API.Dictionary;
+
+/// <summary>
+/// A block of a panel that follows the game state: a subclass that overrides one of the hooks
+/// (units, buildings, research, unit improvements, alliance city recipes, aces, hero) is told when that
+/// part of the state changes, from its creation until it is cleaned.
+/// </summary>
+public class BaseBlock : DynamicControl
+{
+    private const BindingFlags HookFlags = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    private bool _subscribed;
+
+    public BaseBlock(string prefabName = null) : base(prefabName)
+    {
+    }
+
+    protected override void CreateControls()
+    {
+        base.CreateControls();
+        Subscribe(true);
+    }
+
+    public override void Clean()
+    {
+        Subscribe(false);
+        base.Clean();
+    }
+
+    protected virtual void UnitsUpdated()
+    {
+    }
+
+    protected virtual void BuildingsUpdated()
+    {
+    }
+
+    protected virtual void ResearchUpdated()
+    {
+    }
+
+    protected virtual void UnitsImproveUpdate()
+    {
+    }
+
+    protected virtual void RecipeUpdated()
+    {
+    }
+
+    protected virtual void HeroSkillUpdated()
+    {
+    }
+
+    protected virtual void AcesUpdate()
+    {
+    }
+
+    /// <summary>
+    /// Only the hooks that the block overrides are listened to.
+    /// </summary>
+    private void Subscribe(bool subscribe)
+    {
+        if (_subscribed == subscribe)
+        {
+            return;
+        }
+        _subscribed = subscribe;
+        Game game = CoreBase.Game;
+        if (game == null)
+        {
+            return;
+        }
+        if (IsOverridden("UnitsUpdated"))
+        {
+            if (subscribe) game.UnitsManager.Changed += UnitsChangedHandler;
+            else game.UnitsManager.Changed -= UnitsChangedHandler;
+        }
+        if (IsOverridden("BuildingsUpdated"))
+        {
+            if (subscribe) game.BuildingManager.Changed += BuildingsChangedHandler;
+            else game.BuildingManager.Changed -= BuildingsChangedHandler;
+        }
+        if (IsOverridden("ResearchUpdated"))
+        {
+            if (subscribe) game.ResearchManager.Changed += ResearchChangedHandler;
+            else game.ResearchManager.Changed -= ResearchChangedHandler;
+        }
+        if (IsOverridden("UnitsImproveUpdate"))
+        {
+            if (subscribe) game.UnitsImproveManager.Changed += UnitsImproveChangedHandler;
+            else game.UnitsImproveManager.Changed -= UnitsImproveChangedHandler;
+        }
+        if (IsOverridden("RecipeUpdated"))
+        {
+            if (subscribe) game.AllianceCityRecipeManager.RecipeResearhChanged += RecipeChangedHandler;
+            else game.AllianceCityRecipeManager.RecipeResearhChanged -= RecipeChangedHandler;
+        }
+        if (IsOverridden("AcesUpdate"))
+        {
+            if (subscribe) game.AcesManager.Changed += AcesChangedHandler;
+            else game.AcesManager.Changed -= AcesChangedHandler;
+        }
+        if (IsOverridden("HeroSkillUpdated"))
+        {
+            if (subscribe) game.HeroManager.HeroChanged += HeroChangedHandler;
+            else game.HeroManager.HeroChanged -= HeroChangedHandler;
+        }
+    }
+
+    private bool IsOverridden(string hook)
+    {
+        MethodInfo method = GetType().GetMethod(hook, HookFlags, null, Type.EmptyTypes, null);
+        return method != null && method.DeclaringType != typeof(BaseBlock);
+    }
+
+    private void UnitsChangedHandler(UpdateTypes type, int cityId, List<UnitId> units)
+    {
+        UnitsUpdated();
+    }
+
+    private void BuildingsChangedHandler(UpdateTypes type, int cityId, List<string> keys)
+    {
+        BuildingsUpdated();
+    }
+
+    private void ResearchChangedHandler(UpdateTypes type, List<ResearchType> researches)
+    {
+        ResearchUpdated();
+    }
+
+    private void UnitsImproveChangedHandler(UpdateTypes type, List<UnitType> units)
+    {
+        UnitsImproveUpdate();
+    }
+
+    private void RecipeChangedHandler(Data.AllianceCityRecipeResearchData data, UpdateTypes type)
+    {
+        RecipeUpdated();
+    }
+
+    private void AcesChangedHandler(UpdateTypes type, List<int> aceIds)
+    {
+        AcesUpdate();
+    }
+
+    private void HeroChangedHandler(int heroId)
+    {
+        HeroSkillUpdated();
+    }
+}
