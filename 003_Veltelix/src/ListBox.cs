@@ -5,10 +5,13 @@ using UnityEngine;
 /// A scrolling list: its children are stacked from the top of the list, each at its preferable
 /// height (a flexible one takes the viewport height), at its preferable width or the list's, placed
 /// by Anchor. The UIListBox scrolls them; with DisableInvisibleItems the items outside the viewport
-/// are reported through ItemVisibleChanged.
+/// are reported through ItemVisibleChanged. The position can be saved in the panel's data under a
+/// key and restored after a rebuild.
 /// </summary>
 public class ListBox : DynamicControl
 {
+    private const string PositionKey = "scrollPosition";
+
     private UIListBox _listBox;
     private readonly Dictionary<DynamicControl, bool> _itemVisibility = new Dictionary<DynamicControl, bool>();
     private readonly List<int> _itemTops = new List<int>();
@@ -171,6 +174,33 @@ public class ListBox : DynamicControl
             return;
         }
         ScrollToPosition(_itemTops[index]);
+    }
+
+    public void SavePosition(string key = "")
+    {
+        if (Data != null)
+        {
+            Data.Set(PositionKey + key, ScrollAbsolutePosition);
+        }
+    }
+
+    /// <summary>
+    /// Scrolls to the saved position, if there is one.
+    /// </summary>
+    public void RestorePosition(string key = "")
+    {
+        if (Data != null && Data.Contain(PositionKey + key))
+        {
+            ScrollToPosition(Data.Get<int>(PositionKey + key));
+        }
+    }
+
+    public void ErasePosition(string key = "")
+    {
+        if (Data != null)
+        {
+            Data.Remove(PositionKey + key);
+        }
     }
 
     protected override void CreateControls()

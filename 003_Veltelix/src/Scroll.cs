@@ -1,11 +1,9 @@
 /// <summary>
 /// The vertical list of a panel's content. Sticked (the default) brings it back to the top on each
-/// layout; the position can be saved in the panel's data under a key and restored after a rebuild.
+/// layout.
 /// </summary>
 public class Scroll : ListBox
 {
-    private const string PositionKey = "scrollPosition";
-
     public Scroll() : base("Scroll")
     {
         Sticked = true;
@@ -44,32 +42,5 @@ public class Scroll : ListBox
     public void ScrollToItem(int index)
     {
         ShowItem(index);
-    }
-
-    public void SavePosition(string key = "")
-    {
-        if (Data != null)
-        {
-            Data.Set(PositionKey + key, ScrollAbsolutePosition);
-        }
-    }
-
-    /// <summary>
-    /// Scrolls to the saved position, if there is one.
-    /// </summary>
-    public void RestorePosition(string key = "")
-    {
-        if (Data != null && Data.Contain(PositionKey + key))
-        {
-            ScrollToPosition(Data.Get<int>(PositionKey + key));
-        }
-    }
-
-    public void ErasePosition(string key = "")
-    {
-        if (Data != null)
-        {
-            Data.Remove(PositionKey + key);
-        }
     }
 }

@@ -3,7 +3,10 @@
 /// </summary>
 public class SpacingControl : DynamicControl
 {
-    protected readonly Point _size;
+    /// <summary>
+    /// The size; may be changed (a pooled spacing is given the size of its new place).
+    /// </summary>
+    public Point Size;
 
     public SpacingControl(int width = 0, int height = 0) : this("EmptyControl", width, height)
     {
@@ -11,7 +14,7 @@ public class SpacingControl : DynamicControl
 
     protected SpacingControl(string prefabName, int width, int height) : base(prefabName)
     {
-        _size = new Point(width, height);
+        Size = new Point(width, height);
         IsFlexibleWidth = width == 0;
         IsFlexibleHeight = height == 0;
         RequireContextBinding = false;
@@ -19,6 +22,6 @@ public class SpacingControl : DynamicControl
 
     public override Point PreferableSize
     {
-        get { return new Point(_size); }
+        get { return new Point(Size); }
     }
 }

@@ -11,6 +11,7 @@ public class TabButton : DynamicControl
     private readonly Property<bool> _privateSelectedProperty = new Property<bool>();
     private readonly Property<string> _privateCounterTextProperty = new Property<string>();
     private readonly Property<bool> _privateCounterVisibleProperty = new Property<bool>();
+    private readonly Property<string> _privateCounterSpriteIconProperty = new Property<string>();
     private readonly Property<bool> _privateIsRedPlusIconProperty = new Property<bool>();
     private readonly Property<bool> _privateIsGreenPlusIconProperty = new Property<bool>();
     private readonly Property<bool> _privateIsExclamationIconProperty = new Property<bool>();
@@ -48,6 +49,21 @@ public class TabButton : DynamicControl
     /// </summary>
     public int Counter { get; set; }
 
+    /// <summary>
+    /// Added to Counter on the badge (points of another kind).
+    /// </summary>
+    public int AdditionalCounter { get; set; }
+
+    /// <summary>
+    /// The badge's sprite.
+    /// </summary>
+    public Property<string> CounterSpriteIconProperty { get { return _privateCounterSpriteIconProperty; } }
+    public string CounterSpriteIcon
+    {
+        get { return CounterSpriteIconProperty.GetValue(); }
+        set { CounterSpriteIconProperty.SetValue(value); }
+    }
+
     public Property<string> CounterTextProperty { get { return _privateCounterTextProperty; } }
     public Property<bool> CounterVisibleProperty { get { return _privateCounterVisibleProperty; } }
 
@@ -73,12 +89,13 @@ public class TabButton : DynamicControl
     }
 
     /// <summary>
-    /// Shows the counter on the badge; the badge is hidden at 0 or less.
+    /// Shows both counters together on the badge; the badge is hidden at 0 or less.
     /// </summary>
     public void UpdateCounter()
     {
-        CounterVisibleProperty.SetValue(Counter > 0);
-        CounterTextProperty.SetValue(Counter > 0 ? Counter.ToString() : string.Empty);
+        int count = Counter + AdditionalCounter;
+        CounterVisibleProperty.SetValue(count > 0);
+        CounterTextProperty.SetValue(count > 0 ? count.ToString() : string.Empty);
     }
 
     public void Click()

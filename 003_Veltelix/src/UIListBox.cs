@@ -106,6 +106,28 @@ public class UIListBox : UIWidget
         get { return !_pressed && _speed == 0f; }
     }
 
+    /// <summary>
+    /// Puts a control's object into the list at the position (at the end when below 0); the list's
+    /// layout places it.
+    /// </summary>
+    public void AddItem(DynamicControl child, int position)
+    {
+        if (!child.Instance)
+        {
+            child.InitializeResource();
+        }
+        if (!child.Instance)
+        {
+            return;
+        }
+        Helper.AttachToParent(child.Instance.transform, Content);
+        child.Instance.SetActive(true);
+        if (position >= 0)
+        {
+            child.Instance.transform.SetSiblingIndex(position);
+        }
+    }
+
     public void ScrollToPosition(int position)
     {
         _speed = 0f;

@@ -3,28 +3,40 @@ using EZData;
 using UnityEngine;
 
 /// <summary>
-/// A scene widget that slides in and out: showing moves its bound position to GetShowPosition,
-/// hiding to GetHidePosition, over TweenDuration seconds.
+/// A scene widget that slides in and out: showing moves its movable part (bound by the scene) to
+/// GetShowPosition, hiding to GetHidePosition, over TweenDuration seconds.
 /// </summary>
 public class WidgetControl : Control
 {
     public const float TweenDuration = 0.3f;
 
-    private readonly Property<Vector3> _privateWidgetPositionProperty = new Property<Vector3>();
+    private readonly Property<GameObject> _privatePanelMovableProperty = new Property<GameObject>();
     private IEnumerator _tween;
 
-    public Property<Vector3> WidgetPositionProperty
+    public Property<GameObject> PanelMovableProperty
     {
-        get { return _privateWidgetPositionProperty; }
+        get { return _privatePanelMovableProperty; }
     }
 
     /// <summary>
-    /// Local position of the widget root.
+    /// The part of the widget that slides.
     /// </summary>
-    public Vector3 WidgetPosition
+    public GameObject PanelMovable
     {
-        get { return WidgetPositionProperty.GetValue(); }
-        set { WidgetPositionProperty.SetValue(value); }
+        get { return PanelMovableProperty.GetValue(); }
+        set { PanelMovableProperty.SetValue(value); }
+    }
+
+    private Vector3 WidgetPosition
+    {
+        get { return PanelMovable ? PanelMovable.transform.localPosition : Vector3.zero; }
+        set
+        {
+            if (PanelMovable)
+            {
+                PanelMovable.transform.localPosition = value;
+            }
+        }
     }
 
     public override bool Visible
