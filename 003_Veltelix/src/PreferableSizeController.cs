@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Sits on a control prefab's root and tells the control's preferable size: each side is a
 /// constant, a widget's size, the bounds of the widgets under the root, or flexible (0). A side
-/// may name a parameter (set by the control) that switches it to its alternative size.
+/// may name a parameter set by the control: while it is on (not 0) the side takes its alternative
+/// size, or, without an alternative, the parameter's value is added to it.
 /// </summary>
 public class PreferableSizeController : MonoBehaviour
 {
@@ -23,9 +24,6 @@ public class PreferableSizeController : MonoBehaviour
         public SizeType Type = SizeType.Bounds;
         public int Const;
         public UIWidget Widget;
-        /// <summary>
-        /// While this parameter is true, Alternative is used instead.
-        /// </summary>
         public string Parameter;
         public Size Alternative;
     }
@@ -33,9 +31,14 @@ public class PreferableSizeController : MonoBehaviour
     public Size Width = new Size();
     public Size Height = new Size();
 
-    private readonly Dictionary<string, bool> _parameters = new Dictionary<string, bool>();
+    private readonly Dictionary<string, float> _parameters = new Dictionary<string, float>();
 
     public void SetParameter(string parameter, bool value)
+    {
+        _parameters[parameter] = value ? 1f : 0f;
+    }
+
+    public void SetParameter(string parameter, float value)
     {
         _parameters[parameter] = value;
     }
@@ -48,26 +51,33 @@ public class PreferableSizeController : MonoBehaviour
 
     private int GetSide(Size size, DynamicControl control, float boundsSize, bool width)
     {
-        bool parameter;
-        while (size.Alternative != null && !string.IsNullOrEmpty(size.Parameter) && _parameters.TryGetValue(size.Parameter, out parameter) && parameter)
+        float parameter = 0f;
+        while (size.Alternative != null && GetParameter(size, out parameter) && parameter != 0f)
         {
             size = size.Alternative;
         }
+        int added = size.Alternative == null && GetParameter(size, out parameter) ? Mathf.RoundToInt(parameter) : 0;
         switch (size.Type)
         {
             case SizeType.Const:
-                return size.Const;
+                return size.Const + added;
             case SizeType.Widget:
                 UIWidget widget = size.Widget ? size.Widget : control.UIWidget;
                 if (!widget)
                 {
-                    return 0;
+                    return added;
                 }
-                return width ? widget.width : widget.height;
+                return (width ? widget.width : widget.height) + added;
             case SizeType.Flexible:
                 return 0;
             default:
-                return Mathf.RoundToInt(boundsSize);
+                return Mathf.RoundToInt(boundsSize) + added;
         }
+    }
+
+    private bool GetParameter(Size size, out float value)
+    {
+        value = 0f;
+        return !string.IsNullOrEmpty(size.Parameter) && _parameters.TryGetValue(size.Parameter, out value);
     }
 }
