@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class BuildingPlugin : BasePlugin
+	{
+		#region Constructors
+		public BuildingPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

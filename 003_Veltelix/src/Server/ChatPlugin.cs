@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class ChatPlugin : BasePlugin
+	{
+		#region Constructors
+		public ChatPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

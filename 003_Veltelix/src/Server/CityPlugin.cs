@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class CityPlugin : BasePlugin
+	{
+		#region Constructors
+		public CityPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class MatPlugin : BasePlugin
+	{
+		#region Constructors
+		public MatPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

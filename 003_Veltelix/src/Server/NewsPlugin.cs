@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class NewsPlugin : BasePlugin
+	{
+		#region Constructors
+		public NewsPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

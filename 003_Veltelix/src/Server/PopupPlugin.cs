@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class PopupPlugin : BasePlugin
+	{
+		#region Constructors
+		public PopupPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class PushNotificationPlugin : BasePlugin
+	{
+		#region Constructors
+		public PushNotificationPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}

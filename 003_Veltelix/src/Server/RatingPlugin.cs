@@ -1,0 +1,11 @@
+namespace Server
+{
+	public class RatingPlugin : BasePlugin
+	{
+		#region Constructors
+		public RatingPlugin(ServerController server)
+		{
+		}
+		#endregion
+	}
+}
