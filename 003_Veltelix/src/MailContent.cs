@@ -232,7 +232,3 @@ public class MailContent : DynamicControl, IRequireBack
 	}
 }
 
-public interface IMailContentHelper
-{
-	void AddTopBorder(ControlAdapter parent);
-}
