@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Server.Data;
 using UnityEngine;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 
 namespace Server
 {

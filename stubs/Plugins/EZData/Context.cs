@@ -28,7 +28,8 @@ namespace EZData
 	/// </summary>
 	public class Context : IContext
 	{
-		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.FlattenHierarchy;
+		const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public;
+		const BindingFlags Declared = Members | BindingFlags.DeclaredOnly;
 
 		public Property FindProperty(string path, IBindingPathTarget target)
 		{
@@ -73,21 +74,44 @@ namespace EZData
 			return context.ResolveName(names[names.Length - 1]);
 		}
 
+		/// <summary>The swappable slot (VariableContext) behind the last name of the path, if it is one.</summary>
+		internal VariableContext FindVariable(string path)
+		{
+			int dot = path.LastIndexOf('.');
+			Context context = dot < 0 ? this : AsContext(Resolve(path.Substring(0, dot)));
+			if (context == null)
+			{
+				return null;
+			}
+			string name = path.Substring(dot + 1);
+			Type type = context.GetType();
+			return (context.GetMemberValue(type, name) as VariableContext) ?? (context.GetMemberValue(type, name + "EzVariableContext") as VariableContext);
+		}
+
 		/// <summary>The context's own properties by binding name (the member name without "Property").</summary>
 		public IDictionary<string, Property> GetProperties()
 		{
 			var result = new SortedDictionary<string, Property>(StringComparer.Ordinal);
-			foreach (MemberInfo member in GetType().GetMembers(Members))
+			var types = new Stack<Type>();
+			for (Type t = GetType(); t != null; t = t.BaseType)
 			{
-				var property = GetMemberValue(member) as Property;
-				if (property == null)
+				types.Push(t);
+			}
+			// From the base class down, so a member a subclass hides gives way to the subclass's.
+			foreach (Type t in types)
+			{
+				foreach (MemberInfo member in t.GetMembers(Declared))
 				{
-					continue;
+					var property = GetMemberValue(member) as Property;
+					if (property == null)
+					{
+						continue;
+					}
+					string name = member.Name.EndsWith("Property", StringComparison.Ordinal) && member.Name != "Property"
+						? member.Name.Substring(0, member.Name.Length - "Property".Length)
+						: member.Name;
+					result[name] = property;
 				}
-				string name = member.Name.EndsWith("Property", StringComparison.Ordinal) && member.Name != "Property"
-					? member.Name.Substring(0, member.Name.Length - "Property".Length)
-					: member.Name;
-				result[name] = property;
 			}
 			return result;
 		}
@@ -131,19 +155,30 @@ namespace EZData
 			{
 				return value;
 			}
-			MethodInfo method = type.GetMethods(Members).FirstOrDefault(m => m.Name == name && !m.IsSpecialName && !m.ContainsGenericParameters);
+			MethodInfo method = type.GetMethods(Members)
+				.Where(m => m.Name == name && !m.IsSpecialName && !m.ContainsGenericParameters)
+				.OrderBy(m => m.GetParameters().Length)
+				.FirstOrDefault();
 			return method == null ? null : CreateCommand(method);
 		}
 
+		/// <summary>The value of the public property or field of that name, the most derived one first.</summary>
 		object GetMemberValue(Type type, string name)
 		{
-			PropertyInfo property = type.GetProperty(name, Members);
-			if (property != null && property.GetIndexParameters().Length == 0)
+			for (Type t = type; t != null; t = t.BaseType)
 			{
-				return property.GetValue(this, null);
+				PropertyInfo property = t.GetProperty(name, Declared);
+				if (property != null && property.GetIndexParameters().Length == 0)
+				{
+					return property.GetValue(this, null);
+				}
+				FieldInfo field = t.GetField(name, Declared);
+				if (field != null)
+				{
+					return field.GetValue(this);
+				}
 			}
-			FieldInfo field = type.GetField(name, Members);
-			return field == null ? null : field.GetValue(this);
+			return null;
 		}
 
 		object GetMemberValue(MemberInfo member)

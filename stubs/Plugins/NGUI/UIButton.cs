@@ -3,11 +3,9 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>A clickable object: OnClick runs the onClick list.</summary>
+/// <summary>A clickable object: OnClick runs the onClick list while the button is enabled.</summary>
 public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
-
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 
 	bool _enabled = true;
@@ -24,14 +22,11 @@ public class UIButton : MonoBehaviour
 		{
 			return;
 		}
-		UIButton previous = current;
-		current = this;
 		EventDelegate.Execute(onClick);
-		current = previous;
 	}
 }
 
-/// <summary>A bar showing a value from 0 to 1; a change runs the onChange list.</summary>
+/// <summary>A bar showing a value from 0 to 1 on its foreground widget.</summary>
 public class UIProgressBar : UIWidgetContainer
 {
 	public enum FillDirection
@@ -41,12 +36,6 @@ public class UIProgressBar : UIWidgetContainer
 		BottomToTop,
 		TopToBottom
 	}
-
-	public static UIProgressBar current;
-
-	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public int numberOfSteps;
-	public Transform thumb;
 	/// <summary>Added to the thumb's place.</summary>
 	public Vector3 thumbOffset;
 	/// <summary>Measures the bar by its own widget instead of the foreground or background.</summary>
@@ -60,18 +49,6 @@ public class UIProgressBar : UIWidgetContainer
 	protected float mValue = 1f;
 	[SerializeField]
 	protected FillDirection mFill = FillDirection.LeftToRight;
-
-	public UIWidget foregroundWidget
-	{
-		get { return mFG; }
-		set { mFG = value; }
-	}
-
-	public UIWidget backgroundWidget
-	{
-		get { return mBG; }
-		set { mBG = value; }
-	}
 
 	protected bool isHorizontal
 	{
@@ -91,14 +68,7 @@ public class UIProgressBar : UIWidgetContainer
 
 	public virtual float value
 	{
-		get
-		{
-			if (numberOfSteps > 1)
-			{
-				return Mathf.Round(mValue * (numberOfSteps - 1)) / (numberOfSteps - 1);
-			}
-			return mValue;
-		}
+		get { return mValue; }
 		set
 		{
 			float clamped = Mathf.Clamp01(value);
@@ -108,29 +78,6 @@ public class UIProgressBar : UIWidgetContainer
 			}
 			mValue = clamped;
 			ForceUpdate();
-			if (current == null)
-			{
-				current = this;
-				EventDelegate.Execute(onChange);
-				current = null;
-			}
-		}
-	}
-
-	public float alpha
-	{
-		get
-		{
-			UIRect rect = GetComponent<UIRect>();
-			return rect != null ? rect.alpha : 1f;
-		}
-		set
-		{
-			UIRect rect = GetComponent<UIRect>();
-			if (rect != null)
-			{
-				rect.alpha = value;
-			}
 		}
 	}
 
@@ -183,13 +130,10 @@ public class UIWidgetContainer : MonoBehaviour
 /// <summary>NGUI's input field (renamed UIInputBase in this project): holds its text; the selected field is static.</summary>
 public class UIInputBase : MonoBehaviour
 {
-	public static UIInputBase current;
 	public static UIInputBase selection;
 
 	public UILabelBase label;
 	public int characterLimit;
-	public List<EventDelegate> onChange = new List<EventDelegate>();
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
 	[SerializeField]
 	protected string mValue = "";
@@ -217,10 +161,6 @@ public class UIInputBase : MonoBehaviour
 			{
 				label.text = value;
 			}
-			UIInputBase previous = current;
-			current = this;
-			EventDelegate.Execute(onChange);
-			current = previous;
 			if (Changed != null)
 			{
 				Changed(this, System.EventArgs.Empty);
@@ -237,31 +177,7 @@ public class UIInputBase : MonoBehaviour
 	/// <summary>Selects the field, as tapping it would (there is no on-screen keyboard).</summary>
 	public void ShowKeyboard()
 	{
-		isSelected = true;
-	}
-
-	public bool isSelected
-	{
-		get { return selection == this; }
-		set
-		{
-			if (value)
-			{
-				OnSelect(true);
-			}
-			else if (selection == this)
-			{
-				OnSelect(false);
-			}
-		}
-	}
-
-	public void Submit()
-	{
-		UIInputBase previous = current;
-		current = this;
-		EventDelegate.Execute(onSubmit);
-		current = previous;
+		OnSelect(true);
 	}
 
 	protected virtual void OnSelect(bool isSelected)
@@ -338,45 +254,19 @@ public class UIPopupList : UIWidgetContainer
 			current = previous;
 		}
 	}
-
-	public void AddItem(string text)
-	{
-		items.Add(text);
-	}
-
-	public void Clear()
-	{
-		items.Clear();
-	}
 }
 
-/// <summary>Forwards the touch events of its object to a target object.</summary>
+/// <summary>Forwards the touch events of its object to a target object (drags, when onDrag is set).</summary>
 public class UIForwardEvents : MonoBehaviour
 {
 	public GameObject target;
-	public bool onHover;
-	public bool onPress;
-	public bool onClick;
-	public bool onDoubleClick;
-	public bool onSelect;
 	public bool onDrag;
-	public bool onDrop;
-	public bool onSubmit;
-	public bool onScroll;
 
-	void OnClick()
+	void OnDrag(Vector2 delta)
 	{
-		if (onClick && target != null)
+		if (onDrag && target != null)
 		{
-			target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		}
-	}
-
-	void OnPress(bool isPressed)
-	{
-		if (onPress && target != null)
-		{
-			target.SendMessage("OnPress", isPressed, SendMessageOptions.DontRequireReceiver);
+			target.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

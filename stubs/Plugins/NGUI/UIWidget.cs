@@ -13,25 +13,16 @@ public abstract class UIRect : MonoBehaviour
 		public float relative;
 		public int absolute;
 
-		public AnchorPoint()
-		{
-		}
-
 		public AnchorPoint(float relative)
 		{
 			this.relative = relative;
 		}
 
-		public void Set(float relative, float absolute)
-		{
-			this.relative = relative;
-			this.absolute = Mathf.FloorToInt(absolute + 0.5f);
-		}
-
-		public void Set(Transform target, float relative, float absolute)
+		public void Set(Transform target, float relative, int absolute)
 		{
 			this.target = target;
-			Set(relative, absolute);
+			this.relative = relative;
+			this.absolute = absolute;
 		}
 	}
 
@@ -71,33 +62,15 @@ public abstract class UIRect : MonoBehaviour
 		get { return transform; }
 	}
 
-	public GameObject cachedGameObject
+	/// <summary>Anchors every side to the target's matching side, moved by the given pixels.</summary>
+	public void SetAnchor(GameObject go, int left, int bottom, int right, int top)
 	{
-		get { return gameObject; }
-	}
-
-	public bool isAnchored
-	{
-		get { return leftAnchor.target || rightAnchor.target || topAnchor.target || bottomAnchor.target; }
-	}
-
-	public virtual bool canBeAnchored
-	{
-		get { return true; }
-	}
-
-	public void SetAnchor(Transform target)
-	{
-		leftAnchor.target = target;
-		rightAnchor.target = target;
-		topAnchor.target = target;
-		bottomAnchor.target = target;
+		Transform target = go != null ? go.transform : null;
+		leftAnchor.Set(target, 0f, left);
+		bottomAnchor.Set(target, 0f, bottom);
+		rightAnchor.Set(target, 1f, right);
+		topAnchor.Set(target, 1f, top);
 		ResetAnchors();
-	}
-
-	public void SetAnchor(GameObject target)
-	{
-		SetAnchor(target != null ? target.transform : null);
 	}
 
 	public void ResetAnchors()
@@ -122,15 +95,7 @@ public abstract class UIRect : MonoBehaviour
 	{
 	}
 
-	protected virtual void OnEnable()
-	{
-	}
-
 	protected virtual void OnDisable()
-	{
-	}
-
-	protected virtual void Awake()
 	{
 	}
 
@@ -148,10 +113,6 @@ public abstract class UIRect : MonoBehaviour
 			return;
 		}
 		OnUpdate();
-	}
-
-	protected virtual void OnDestroy()
-	{
 	}
 }
 
@@ -171,13 +132,6 @@ public class UIWidget : UIRect
 		BottomRight
 	}
 
-	public enum AspectRatioSource
-	{
-		Free,
-		BasedOnWidth,
-		BasedOnHeight
-	}
-
 	[SerializeField]
 	protected Color mColor = Color.white;
 	[SerializeField]
@@ -191,10 +145,6 @@ public class UIWidget : UIRect
 
 	/// <summary>Leaves the widget out of the bounds NGUIMath computes.</summary>
 	public bool mIgnoreRect;
-
-	public AspectRatioSource keepAspectRatio = AspectRatioSource.Free;
-	public float aspectRatio = 1f;
-	public bool autoResizeBoxCollider;
 
 	public virtual Color color
 	{
@@ -222,23 +172,13 @@ public class UIWidget : UIRect
 	public virtual int width
 	{
 		get { return mWidth; }
-		set { mWidth = Mathf.Max(value, minWidth); }
+		set { mWidth = Mathf.Max(value, 2); }
 	}
 
 	public virtual int height
 	{
 		get { return mHeight; }
-		set { mHeight = Mathf.Max(value, minHeight); }
-	}
-
-	public virtual int minWidth
-	{
-		get { return 2; }
-	}
-
-	public virtual int minHeight
-	{
-		get { return 2; }
+		set { mHeight = Mathf.Max(value, 2); }
 	}
 
 	public int depth
@@ -271,11 +211,6 @@ public class UIWidget : UIRect
 	public float left
 	{
 		get { return transform.localPosition.x - pivotOffset.x * mWidth; }
-	}
-
-	public float right
-	{
-		get { return left + mWidth; }
 	}
 
 	public float bottom
@@ -320,10 +255,15 @@ public class UIWidget : UIRect
 		}
 	}
 
+	[SerializeField]
+	Material mMaterial;
+	[SerializeField]
+	Shader mShader;
+
 	public virtual Material material
 	{
-		get { return null; }
-		set { }
+		get { return mMaterial; }
+		set { mMaterial = value; }
 	}
 
 	public virtual Texture mainTexture
@@ -334,18 +274,13 @@ public class UIWidget : UIRect
 
 	public virtual Shader shader
 	{
-		get { return null; }
-		set { }
+		get { return mShader; }
+		set { mShader = value; }
 	}
 
 	public UIPanel panel
 	{
 		get { return GetComponentInParent<UIPanel>(); }
-	}
-
-	public bool isVisible
-	{
-		get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; }
 	}
 
 	public void SetDimensions(int w, int h)
@@ -354,15 +289,7 @@ public class UIWidget : UIRect
 		height = h;
 	}
 
-	public virtual void MakePixelPerfect()
-	{
-	}
-
 	public virtual void MarkAsChanged()
-	{
-	}
-
-	public void ResizeCollider()
 	{
 	}
 
