@@ -186,7 +186,7 @@ namespace Server
             this.SendAndWait(request);
         }
 
-        public void TestPurchase(int proposalId, string internalTransactionId, int timerId)
+        public void TestPurchase(int proposalId, string internalTransactionId, int timerId = 0)
         {
             CoreBase.Log("TestPurchase");
         }

@@ -23,6 +23,7 @@ namespace Server
         public const string ENGINEERING_WORKS_GIFT_ADDED = "ept.add";
         public const string ENGINEERING_WORKS_ALERT = "mnt.swu";
         public const string DAILY_LOGIN_BONUS_GET_AWARD = "act.dlo";
+        public const string DAILY_BONUS_GET_AWARD = "act.lca";
         public const string CHECK_MONEY = "act.pmn";
         public const string TUTORIAL_STEP = "tut.upd";
         public const string TUTORIAL_STEP_ACTION = "act.tut";
@@ -64,6 +65,7 @@ namespace Server
             server.AddServerEventListener(GAME_START, GameStartedHandler);
             server.AddServerEventListener(DAILY_BONUS_UPDATED, DailyBonusUpdatedHandler);
             server.AddServerEventListener(DAILY_BONUS_ADDED, DailyBonusBonusAddedHandler);
+            server.AddServerEventListener(DAILY_BONUS_GET_AWARD, DailyBonusGetAwardHandler);
             server.AddServerEventListener(USER_SESSION, UserSessionHandler);
             server.AddServerEventListener(STUDY_LOCATION_POINT, StudyLocationPointHandler);
             server.AddServerEventListener(DAILY_LOGIN_BONUS_ADD, DailyLoginBonusAddHandler);
@@ -255,6 +257,11 @@ namespace Server
         public void RequestDailyBonus(CityType type)
         {
             SendAndWait(RequestBuilder.Build(REQUEST_DAILY_BONUS).AddParam("cid", (int)type));
+        }
+
+        public void DailyBonusGetAward(CityType type, int key)
+        {
+            SendAndWait(RequestBuilder.Build(DAILY_BONUS_GET_AWARD).AddParam("cid", (int)type).AddParam("lti", key));
         }
 
         public void DailyLognBonusGetAward()

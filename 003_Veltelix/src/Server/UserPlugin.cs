@@ -86,6 +86,7 @@ namespace Server
         public const string FRACTION_CHANGED = "frc.chg";
         public const string BANKVIEWMODE_CHANGED = "bnk.vmd";
         public const string CHANGE_BANKVIEWMODE = "act.bvm";
+        public const string USE_ROULETTE = "act.rlt";
 
         public UserPlugin(ServerController server)
         {
@@ -402,6 +403,14 @@ namespace Server
         {
             // Stars go as "r" and the reason as "t", the same key the rate-us push carries.
             SendAndWait(RequestBuilder.Build(UserPlugin.RATE_US).AddParam("r", stars).AddParam("t",reason));
+        }
+
+        /// <summary>
+        /// Spends one roulette chip; the award comes back through the user's events.
+        /// </summary>
+        public void UseRoulette()
+        {
+            SendAndWait(RequestBuilder.Build(UserPlugin.USE_ROULETTE));
         }
 
         /// <summary>
