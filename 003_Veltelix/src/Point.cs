@@ -51,6 +51,30 @@ public class Point
 		return (float)Math.Sqrt(SqrDistanceTo(point));
 	}
 
+	/// <summary>
+	/// A kingdom is a staggered map of diamond cells (odd rows half a cell to the right). This
+	/// gives the cell on the square grid along the diamond's sides, where the neighbours of a cell
+	/// differ by one in X or Y; the kingdom Z stays.
+	/// </summary>
+	public Point FromMapCoordinate()
+	{
+		return new Point(X + FloorHalf(Y + 1), FloorHalf(Y) - X, Z);
+	}
+
+	/// <summary>
+	/// The map cell of a square-grid cell; the inverse of FromMapCoordinate.
+	/// </summary>
+	public Point ToMapCoordinate()
+	{
+		int y = X + Y;
+		return new Point(X - FloorHalf(y + 1), y, Z);
+	}
+
+	static int FloorHalf(int value)
+	{
+		return value >= 0 ? value / 2 : (value - 1) / 2;
+	}
+
 	public override bool Equals(object obj)
 	{
 		var point = obj as Point;
