@@ -1,9 +1,6 @@
 // Stands in for the game server: the balancer (abc.cue, scl.atn), the game login (usr.atn with the initial state
 // events and gam.stt), the ack of every other request, and the player's state that requests change for the run.
-// The first commit names no action of the city and building plugins; this stand-in uses: cty.upd {cid, n, x, y, kid,
-// sid} (name, position, skin), rss.upd {cid, rss} (resources), bld.add/upd/del {cid, bld} (buildings), blq.add/upd/del
-// {cid, blq} (construction queue), drq.add/upd/del {cid, drq} (demolition queue); requests act.bda {cid, bid, pid, l,
-// oid} (build or upgrade), act.bdd {cid, bkk} (demolish), act.bdu / act.dss (speed up, by queue key), act.bdn (complete).
+// The city, building and mail actions follow the client's CityPlugin, BuildingPlugin and MailPlugin.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -165,10 +162,9 @@ namespace GameServer
 
 			foreach (JsonNode city in _state["cities"].AsArray ()) {
 				int cityId = Int (city["cid"]);
-				session.Send (new JsonObject {
-					["e"] = "cty.upd", ["cid"] = cityId, ["n"] = city["n"].DeepClone (),
-					["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]), ["sid"] = Int (city["sid"])
-				});
+				session.Send (new JsonObject { ["e"] = "cty.nam", ["cid"] = cityId, ["n"] = Text (city["n"]) });
+				session.Send (new JsonObject { ["e"] = "cty.skn", ["cid"] = cityId, ["sid"] = Int (city["sid"]) });
+				session.Send (new JsonObject { ["e"] = "cty.pos", ["cid"] = cityId, ["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]) });
 				foreach (JsonNode resource in city["resources"].AsArray ()) {
 					resource["v"] = ResourceValue (resource.AsObject ());
 					resource["at"] = Now;
@@ -190,6 +186,10 @@ namespace GameServer
 
 			SendTasks (session);
 			session.Send (new JsonObject { ["e"] = "blk.add", ["blk"] = _state["blacklist"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "cnt.add", ["cnt"] = _state["contacts"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "qsc.add", ["qsc"] = _state["quests"]["completed"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "qsd.add", ["qsd"] = _state["quests"]["closed"].DeepClone () });
+			session.Send (MailCounters ());
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

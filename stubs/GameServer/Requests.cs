@@ -64,7 +64,7 @@ namespace GameServer
 				// Buildings
 				["act.bda"] = Build,
 				["act.bdd"] = DeleteBuilding,
-				["act.bdu"] = SpeedUpQueue,
+				["act.bds"] = SpeedUpQueue,
 				["act.dss"] = SpeedUpQueue,
 				["act.bdn"] = CompleteQueue,
 				// Items and hero
@@ -74,6 +74,7 @@ namespace GameServer
 				["act.hrn"] = RenameHero
 			};
 			AddWorldHandlers (handlers);
+			AddMailHandlers (handlers);
 			return handlers;
 		}
 
@@ -388,6 +389,10 @@ namespace GameServer
 
 			var entry = (JsonObject)building.DeepClone ();
 			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
+			if (Bool (request["m"])) {
+				Complete (session, _timers[_timers.Count - 1]);
+			}
+
 			Ack (session, Text (request["e"]));
 		}
 

@@ -1,0 +1,249 @@
+// Stands in for the game server: the mail box (lists, reading, removing, sending), contacts, quests closed by the
+// client and the city's moves on the map, answered from the state file and kept for the run.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		// MailGroup and MailType of the server API.
+		private const int MailPrivate = 2;
+
+		private void AddMailHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.mls"] = ListMails;
+			handlers["act.mlr"] = ReadMails;
+			handlers["act.mld"] = RemoveMails;
+			handlers["act.mlo"] = OpenMail;
+			handlers["act.msh"] = OpenMail;
+			handlers["act.mps"] = SendMail;
+			handlers["act.cnl"] = LoadContact;
+			handlers["act.cnr"] = UpdateContact;
+			handlers["act.qsc"] = CloseQuest;
+			handlers["act.ctr"] = MoveCity;
+			handlers["act.ctk"] = MoveCity;
+			handlers["act.ctb"] = MoveCity;
+			handlers["act.etu"] = MoveCity;
+		}
+
+		#region Mail
+
+		/// <summary>mlc.upd {mlc: [{gid, t: total, u: unread}]} for the groups given, or for every group holding mail.</summary>
+		private JsonObject MailCounters (params int[] groups)
+		{
+			var counters = new SortedDictionary<int, (int Total, int Unread)> ();
+			foreach (int group in groups) {
+				counters[group] = (0, 0);
+			}
+
+			foreach (JsonNode mail in _state["mails"].AsArray ()) {
+				int group = Int (mail["gid"]);
+				if (groups.Length > 0 && !counters.ContainsKey (group)) {
+					continue;
+				}
+
+				counters.TryGetValue (group, out (int Total, int Unread) counter);
+				counters[group] = (counter.Total + 1, counter.Unread + (Bool (mail["u"]) ? 1 : 0));
+			}
+
+			var list = new JsonArray ();
+			foreach (KeyValuePair<int, (int Total, int Unread)> pair in counters) {
+				list.Add (new JsonObject { ["gid"] = pair.Key, ["t"] = pair.Value.Total, ["u"] = pair.Value.Unread });
+			}
+
+			return new JsonObject { ["e"] = "mlc.upd", ["mlc"] = list };
+		}
+
+		private List<JsonObject> Mails (JsonObject request, string keyField)
+		{
+			var keys = new HashSet<string> ();
+			if (request[keyField] is JsonArray array) {
+				foreach (JsonNode key in array) {
+					keys.Add (Text (key));
+				}
+			} else if (request[keyField] != null) {
+				keys.Add (Text (request[keyField]));
+			}
+
+			var result = new List<JsonObject> ();
+			foreach (JsonNode mail in _state["mails"].AsArray ()) {
+				if (keys.Contains (Text (mail["mkk"]))) {
+					result.Add (mail.AsObject ());
+				}
+			}
+
+			return result;
+		}
+
+		/// <summary>A page of a group's mails, newest first: s is the first index, c the count.</summary>
+		private void ListMails (Session session, JsonObject request)
+		{
+			int group = Int (request["gid"]);
+			var mails = new List<JsonObject> ();
+			foreach (JsonNode mail in _state["mails"].AsArray ()) {
+				if (Int (mail["gid"]) == group) {
+					mails.Add (mail.AsObject ());
+				}
+			}
+
+			mails.Sort ((first, second) => Long (second["tm"]).CompareTo (Long (first["tm"])));
+			int start = Math.Max (0, Int (request["s"]));
+			int count = Math.Max (0, Math.Min (Int (request["c"]), mails.Count - start));
+			session.Send (Event ("mal.add", "mal", mails.GetRange (Math.Min (start, mails.Count), count).ToArray ()));
+			Ack (session, "act.mls");
+		}
+
+		private void ReadMails (Session session, JsonObject request)
+		{
+			foreach (JsonObject mail in Mails (request, "mkk")) {
+				mail["u"] = false;
+			}
+
+			session.Send (MailCounters (Int (request["gid"])));
+			Ack (session, "act.mlr");
+		}
+
+		private void RemoveMails (Session session, JsonObject request)
+		{
+			List<JsonObject> removed = Mails (request, "mkk");
+			foreach (JsonObject mail in removed) {
+				_state["mails"].AsArray ().Remove (mail);
+			}
+
+			session.Send (Event ("mal.del", "mal", removed.ToArray ()));
+			session.Send (MailCounters (Int (request["gid"])));
+			Ack (session, "act.mld");
+		}
+
+		private void OpenMail (Session session, JsonObject request)
+		{
+			List<JsonObject> mails = Mails (request, "mkk");
+			if (mails.Count == 0) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			mails[0]["u"] = false;
+			session.Send (Event ("mal.opn", "mal", mails[0]));
+			session.Send (MailCounters (Int (mails[0]["gid"])));
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>The sent letter joins the private mails, addressed to its recipient.</summary>
+		private void SendMail (Session session, JsonObject request)
+		{
+			JsonObject recipient = Profile (Int (request["uid"]));
+			if (recipient == null) {
+				Error (session, ErrorUserNotFound);
+				return;
+			}
+
+			var mail = new JsonObject {
+				["mkk"] = "m" + NextKey (), ["gid"] = MailPrivate, ["tid"] = MailPrivate, ["u"] = false, ["tm"] = Now,
+				["tl"] = Text (request["tl"]), ["m"] = Text (request["m"]), ["usr"] = recipient.DeepClone ()
+			};
+			_state["mails"].AsArray ().Add (mail);
+			session.Send (Event ("mal.add", "mal", mail));
+			session.Send (MailCounters (MailPrivate));
+			Ack (session, "act.mps");
+		}
+
+		#endregion
+
+		#region Contacts and quests
+
+		private void LoadContact (Session session, JsonObject request)
+		{
+			JsonObject profile = Profile (Int (request["uid"]));
+			if (profile == null) {
+				Error (session, ErrorUserNotFound);
+				return;
+			}
+
+			session.Send (new JsonObject { ["e"] = "cnt.nfo", ["usr"] = profile.DeepClone () });
+			Ack (session, "act.cnl");
+		}
+
+		/// <summary>Changes a contact's description; a player not yet among the contacts is added.</summary>
+		private void UpdateContact (Session session, JsonObject request)
+		{
+			JsonArray contacts = _state["contacts"].AsArray ();
+			JsonObject contact = Find (contacts, "uid", request["uid"]);
+			string name = "cnt.upd";
+			if (contact == null) {
+				JsonObject profile = Profile (Int (request["uid"]));
+				if (profile == null) {
+					Error (session, ErrorUserNotFound);
+					return;
+				}
+
+				contact = new JsonObject { ["uid"] = Int (profile["uid"]), ["n"] = Text (profile["fn"]), ["f"] = Int (profile["fid"]), ["ph"] = Text (profile["ph"]) };
+				contacts.Add (contact);
+				name = "cnt.add";
+			}
+
+			contact["d"] = Text (request["d"]);
+			session.Send (Event (name, "cnt", contact));
+			Ack (session, "act.cnr");
+		}
+
+		private void CloseQuest (Session session, JsonObject request)
+		{
+			var quest = new JsonObject { ["qid"] = Int (request["qid"]) };
+			JsonArray closed = _state["quests"]["closed"].AsArray ();
+			if (Find (closed, "qid", quest["qid"]) == null) {
+				closed.Add (quest);
+			}
+
+			JsonObject completed = Find (_state["quests"]["completed"].AsArray (), "qid", quest["qid"]);
+			if (completed != null) {
+				_state["quests"]["completed"].AsArray ().Remove (completed);
+			}
+
+			session.Send (Event ("qsd.add", "qsd", quest));
+			Ack (session, "act.qsc");
+		}
+
+		#endregion
+
+		#region City moves
+
+		/// <summary>Moves the city to x, y (and kid, when given) on the map: its position and the profile's location.</summary>
+		private void MoveCity (Session session, JsonObject request)
+		{
+			int cityId = request["cid"] == null ? Int (_state["user"]["lcn"]["cid"]) : Int (request["cid"]);
+			JsonObject city = City (cityId);
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			int kingdomId = request["kid"] == null ? Int (city["kid"]) : Int (request["kid"]);
+			int x = Int (request["x"]), y = Int (request["y"]);
+			foreach (JsonObject location in Locations (kingdomId)) {
+				if (Int (location["lx"]) == x && Int (location["ly"]) == y) {
+					Error (session, ErrorParameters);
+					return;
+				}
+			}
+
+			city["x"] = x;
+			city["y"] = y;
+			city["kid"] = kingdomId;
+			JsonNode own = _state["user"]["lcn"];
+			if (Int (own["cid"]) == cityId) {
+				own["lx"] = x;
+				own["ly"] = y;
+				own["kid"] = kingdomId;
+			}
+
+			session.Send (new JsonObject { ["e"] = "cty.pos", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
+			Ack (session, Text (request["e"]));
+		}
+
+		#endregion
+	}
+}
