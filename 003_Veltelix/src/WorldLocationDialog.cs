@@ -159,7 +159,7 @@ public class WorldLocationDialog : CompactDialog
 				}
 				else
 				{
-					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[] { Language.EmperorKingdom.YouCannotRelocateTownToJotunheim, WorldKingdomsBattleAllianceBlock.TeleportCategory.Throne })));
+					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[] { Language.EmperorKingdom.YouCannotRelocateTownToJotunheim, TeleportCategory.Throne })));
 				}
 			}
 			else
@@ -734,7 +734,7 @@ public class WorldLocationDialog : CompactDialog
 					}
 					else
 					{
-						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[] { Language.KingdomsWar.RelocateCannotWithHelpOfItemAvailableForClanMembers, WorldKingdomsBattleAllianceBlock.TeleportCategory.Default })));
+						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[] { Language.KingdomsWar.RelocateCannotWithHelpOfItemAvailableForClanMembers, TeleportCategory.Default })));
 					}
 					bool flag8 = currentCity.Castle.Level < 6;
 					if (flag8)
@@ -1421,7 +1421,7 @@ public class WorldLocationDialog : CompactDialog
 							AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[]
 							{
 								Language.KingdomsWar.RelocateCannotWithHelpOfItemAvailableForClanMembers,
-								WorldKingdomsBattleAllianceBlock.TeleportCategory.Default
+								TeleportCategory.Default
 							})));
 						}
 						bool flag9 = DataHelper.GetKingdomRemainingSecondsToElderTeleport(worldLocation.Point.Z) <= 0.0;
@@ -1447,7 +1447,7 @@ public class WorldLocationDialog : CompactDialog
 							AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[]
 							{
 								Language.KingdomsWar.RelocateCannotWithHelpOfItemAvailableForClanMembers,
-								WorldKingdomsBattleAllianceBlock.TeleportCategory.Default
+								TeleportCategory.Default
 							})));
 						}
 					}
