@@ -46,8 +46,9 @@ public static class PrefabPlaceholder
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
     {
-        var node = NGUITools.AddChild<PlaceholderNode>(go);
-        node.name = name;
+        GameObject child = NGUITools.AddChild(go);
+        child.name = name;
+        var node = child.AddComponent<PlaceholderNode>();
         node.FillPanel = fillPanel;
     }
 

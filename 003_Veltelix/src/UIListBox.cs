@@ -107,8 +107,8 @@ public class UIListBox : UIWidget
     }
 
     /// <summary>
-    /// Puts a control's object into the list at the position (at the end when below 0); the list's
-    /// layout places it.
+    /// Puts a control's object into the list; the list's layout places it (the position is the
+    /// ListBox's business, which keeps the order of its children).
     /// </summary>
     public void AddItem(DynamicControl child, int position)
     {
@@ -122,10 +122,6 @@ public class UIListBox : UIWidget
         }
         Helper.AttachToParent(child.Instance.transform, Content);
         child.Instance.SetActive(true);
-        if (position >= 0)
-        {
-            child.Instance.transform.SetSiblingIndex(position);
-        }
     }
 
     public void ScrollToPosition(int position)
