@@ -4,7 +4,7 @@
 /// </summary>
 public class FlexibleHorizontalLayout : HorizontalLayout
 {
-    public FlexibleHorizontalLayout(HorizontalAnchor anchor = HorizontalAnchor.Center, string path = "LayoutControl") : base(anchor, path)
+    public FlexibleHorizontalLayout() : base(HorizontalAnchor.Center, "LayoutControl")
     {
         IsFlexibleHeight = true;
     }
