@@ -14,7 +14,7 @@ internal class LanguageListContent : DynamicControl
 	{
 	}
 
-	protected override Transform ContentTransform
+	public override Transform ContentTransform
 	{
 		get { return base.Instance.transform.Find("Table"); }
 	}

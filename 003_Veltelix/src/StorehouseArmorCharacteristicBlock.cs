@@ -37,7 +37,7 @@ public class StorehouseArmorCharacteristicBlock : DynamicControl
 	/// <summary>
 	/// Children go under the prefab's "Table" child, and the layout size is measured from it.
 	/// </summary>
-	protected override Transform ContentTransform
+	public override Transform ContentTransform
 	{
 		get
 		{

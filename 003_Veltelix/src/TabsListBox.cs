@@ -37,7 +37,7 @@ public class TabsListBox : DynamicControl
     /// Children are refused until the list box exists. Each child's widget is also registered with
     /// the list box at the same position.
     /// </summary>
-    public override DynamicControl AddChild(DynamicControl control, int beforePosition = -1)
+    public override T AddChild<T>(T control, int beforePosition = -1)
 	{
         if (!_listBox)
 		{
