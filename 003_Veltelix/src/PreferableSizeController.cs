@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Sits on a control prefab's root and tells the control's preferable size: each side is a
-/// constant, a widget's size, the bounds of the widgets under the root, or flexible (0). A side
+/// constant, a widget's size, the bounds of the widgets under the root, a formula of the control's
+/// parameters, or flexible (0). A side
 /// may name a parameter set by the control: while it is on (not 0) the side takes its alternative
 /// size, or, without an alternative, the parameter's value is added to it.
 /// </summary>
@@ -15,7 +16,8 @@ public class PreferableSizeController : MonoBehaviour
         Bounds,
         Const,
         Widget,
-        Flexible
+        Flexible,
+        Formula
     }
 
     [Serializable]
@@ -24,6 +26,10 @@ public class PreferableSizeController : MonoBehaviour
         public SizeType Type = SizeType.Bounds;
         public int Const;
         public UIWidget Widget;
+        /// <summary>
+        /// The size formula of the Formula type (see PreferableSizeFunctions).
+        /// </summary>
+        public string Formula;
         public string Parameter;
         public Size Alternative;
     }
@@ -32,6 +38,23 @@ public class PreferableSizeController : MonoBehaviour
     public Size Height = new Size();
 
     private readonly Dictionary<string, float> _parameters = new Dictionary<string, float>();
+
+    private void Awake()
+    {
+        Register(Width);
+        Register(Height);
+    }
+
+    private static void Register(Size size)
+    {
+        for (; size != null; size = size.Alternative)
+        {
+            if (size.Type == SizeType.Formula)
+            {
+                PreferableSizeFunctions.Register(size.Formula);
+            }
+        }
+    }
 
     public void SetParameter(string parameter, bool value)
     {
@@ -70,6 +93,8 @@ public class PreferableSizeController : MonoBehaviour
                 return (width ? widget.width : widget.height) + added;
             case SizeType.Flexible:
                 return 0;
+            case SizeType.Formula:
+                return Mathf.RoundToInt(PreferableSizeFunctions.Evaluate(size.Formula, _parameters)) + added;
             default:
                 return Mathf.RoundToInt(boundsSize) + added;
         }
