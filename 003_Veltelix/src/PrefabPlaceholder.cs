@@ -16,6 +16,7 @@ public static class PrefabPlaceholder
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "AlertBackground", go => AddNode(go, "content", false) },
+        { "ModalBackground", go => AddNode(go, "content", false) },
     };
 
     /// <summary>
