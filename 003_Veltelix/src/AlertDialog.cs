@@ -18,6 +18,19 @@ public class AlertDialog : CompactDialog
 
     public AlertContentElements Content { get; private set; }
 
+    /// <summary>
+    /// The caption and the text, read where the dialog is read (the buttons are Content's).
+    /// </summary>
+    public EZData.Property<string> CaptionProperty
+    {
+        get { return CaptionControl != null ? CaptionControl.TextProperty : null; }
+    }
+
+    public EZData.Property<string> TextProperty
+    {
+        get { return Content != null ? Content.TextProperty : null; }
+    }
+
     protected override void CreateControls()
     {
         base.CreateControls();
