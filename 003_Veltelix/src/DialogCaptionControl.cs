@@ -47,7 +47,7 @@ public class DialogCaptionControl : DialogControl
     /// <summary>
     /// A null or empty prefab falls back to "DialogCaption2"; the default width is 570.
     /// </summary>
-    public DialogCaptionControl(string text = null, string prefab = null, int preferableWidth = 570)
+    public DialogCaptionControl(string text = null, string prefab = null, int width = 570)
         : base(!string.IsNullOrEmpty(prefab) ? prefab : "DialogCaption2")
     {
         if (_formatter == null)
@@ -55,7 +55,7 @@ public class DialogCaptionControl : DialogControl
             _formatter = IoCSetup.Resolve<DialogCaptionControlFormatter>();
         }
 
-        _preferableWidth = preferableWidth;
+        _preferableWidth = width;
 
         if (!string.IsNullOrEmpty(text))
         {

@@ -814,11 +814,11 @@ public class DynamicControl : Context
         return null;
     }
     #endregion
-    public virtual void LockUpdate(bool lockUpdate)
+    public virtual void LockUpdate(bool lockIt = true)
     {
         DynamicPanel parent = ParentPanel;
         if (parent != null)
-            parent.LockUpdate(lockUpdate);
+            parent.LockUpdate(lockIt);
     }
     /// <summary>
     /// Обработчик для пула.

@@ -85,9 +85,9 @@ public class DynamicPanel : DynamicControl
     /// <summary>
     /// Nested: each lock needs its unlock; the last unlock runs the update that was held back.
     /// </summary>
-    public override void LockUpdate(bool lockUpdate)
+    public override void LockUpdate(bool lockIt = true)
     {
-        if (lockUpdate)
+        if (lockIt)
         {
             _lockCount++;
             return;
