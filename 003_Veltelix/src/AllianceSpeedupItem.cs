@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Server;
 
 /// <summary>
 /// Clan store speedup bought with the player's loyalty points and limited by the clan stock.

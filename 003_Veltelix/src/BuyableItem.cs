@@ -1,3 +1,5 @@
+using Server;
+
 /// <summary>
 /// Shop entry bought with premium currency, singly or in bulk, with an optional buy-and-use path
 /// that waits for the server's reply.

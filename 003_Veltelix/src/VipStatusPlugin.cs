@@ -28,7 +28,7 @@ public class VipStatusPlugin : Server.BasePlugin
     public void ActivateVip(int id)
     {
         // Only the vip id is sent; the result arrives through the push handlers.
-        SendAndWait(Server.RequestBuilder.Build(VipStatusPlugin.ADD_VIP_STATUS).AddParam("id", id));
+        SendAndWait(global::Server.RequestBuilder.Build(VipStatusPlugin.ADD_VIP_STATUS).AddParam("id", id));
     }
 
     /// <summary>

@@ -17,6 +17,21 @@ namespace Server
 		private static readonly Queue<RequestBuilder> _queueCommandData = new Queue<RequestBuilder>();
 
 		public static DateTime LastMessageTime { get; private set; }
+
+		/// <summary>
+		/// The controller given to the plugin's constructor, for plugins that register through it
+		/// after construction.
+		/// </summary>
+		protected ServerController Server { get; private set; }
+
+		protected BasePlugin()
+		{
+		}
+
+		protected BasePlugin(ServerController server)
+		{
+			Server = server;
+		}
 		
 		protected void SendAndWait(RequestBuilder request)
 		{
