@@ -9,9 +9,7 @@ namespace Server
 	public class CityPlugin : BasePlugin
 	{
 		#region Commands
-		public const string CITY_NAME_CHANGED = "cty.nam";
-		public const string CITY_SKIN_CHANGED = "cty.skn";
-		public const string CITY_POSITION_CHANGED = "cty.pos";
+		public const string CITY_UPDATE = "cty.upd";
 		public const string CITY_RESOURCE_CHANGED = "rss.upd";
 		public const string CITY_RESOURCE_ANIMATED = "rss.anm";
 		public const string CITY_PHANTOM_UPDATE = "phn.upd";
@@ -29,9 +27,7 @@ namespace Server
 		#region Constructors
 		public CityPlugin(ServerController server)
 		{
-			server.AddServerEventListener(CITY_NAME_CHANGED, CityNameChangedHandler);
-			server.AddServerEventListener(CITY_SKIN_CHANGED, CitySkinChangedHandler);
-			server.AddServerEventListener(CITY_POSITION_CHANGED, CityPositionChangedHandler);
+			server.AddServerEventListener(CITY_UPDATE, CityUpdateHandler);
 			server.AddServerEventListener(CITY_RESOURCE_CHANGED, CityResourceChangedHandler);
 			server.AddServerEventListener(CITY_RESOURCE_ANIMATED, CityResourceAnimatedChangedHandler);
 			server.AddServerEventListener(CITY_PHANTOM_UPDATE, CityPhantomUpdateHandler);
@@ -124,22 +120,22 @@ namespace Server
 
 
 		#region Handlers
-		private void CityNameChangedHandler(SocketEventData data)
+		/// <summary>
+		/// One city event carries whichever of name ("n"), skin ("sid") and position ("x", "y",
+		/// "kid") changed; each present part raises its own event.
+		/// </summary>
+		private void CityUpdateHandler(SocketEventData data)
 		{
-			if (CityNameChanged != null)
-				CityNameChanged(data.GetInt("cid"), data.GetString("n"));
-		}
+			int cityId = data.GetInt("cid");
 
-		private void CitySkinChangedHandler(SocketEventData data)
-		{
-			if (CitySkinChanged != null)
-				CitySkinChanged(data.GetInt("cid"), data.GetInt("sid"));
-		}
+			if (data.Data.ContainsKey("n") && CityNameChanged != null)
+				CityNameChanged(cityId, data.GetString("n"));
 
-		private void CityPositionChangedHandler(SocketEventData data)
-		{
-			if (CityPositionChanged != null)
-				CityPositionChanged(data.GetInt("cid"), new Point(data.GetInt("x"), data.GetInt("y"), data.GetInt("kid")));
+			if (data.Data.ContainsKey("sid") && CitySkinChanged != null)
+				CitySkinChanged(cityId, data.GetInt("sid"));
+
+			if (data.Data.ContainsKey("x") && CityPositionChanged != null)
+				CityPositionChanged(cityId, new Point(data.GetInt("x"), data.GetInt("y"), data.GetInt("kid")));
 		}
 
 		private void CityResourceChangedHandler(SocketEventData data)
