@@ -30,6 +30,19 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void MapNeighboursAreOneStepApartOnTheSquareGrid ()
+	{
+		// On an odd row the cell below right is one column further; on an even row it is not.
+		Point odd = new Point (10, 3, 7).FromMapCoordinate ();
+		Point even = new Point (10, 4, 7).FromMapCoordinate ();
+		Assert.Equal (new Point (odd.X + 1, odd.Y, 7), new Point (11, 4, 7).FromMapCoordinate ());
+		Assert.Equal (new Point (even.X + 1, even.Y, 7), new Point (10, 5, 7).FromMapCoordinate ());
+		Assert.Equal (new Point (even.X, even.Y + 1, 7), new Point (9, 5, 7).FromMapCoordinate ());
+		Assert.Equal (new Point (10, 3, 7), odd.ToMapCoordinate ());
+		Assert.Equal (new Point (0, 0, 2), new Point (0, 0, 2).FromMapCoordinate ().ToMapCoordinate ());
+	}
+
+	[Fact]
 	public void ChatPositionBecomesALinkToTheMapPoint ()
 	{
 		var point = new Point (12, 34, 5);
