@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The plainest working form of the framework's prefabs, for a build that has none (the engine
-/// hands out a blank object for every resource): a control's root widget, and the nodes that the
-/// framework's own controls put their children in.
+/// hands out a blank object for every resource): a control's root widget (a list's is its list
+/// widget), and the nodes that the framework's own controls put their children in.
 /// </summary>
 public static class PrefabPlaceholder
 {
@@ -17,6 +17,8 @@ public static class PrefabPlaceholder
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
+        { "ListBox", go => go.AddComponent<UIListBox>() },
+        { "Scroll", go => go.AddComponent<UIListBox>() },
     };
 
     /// <summary>
