@@ -93,7 +93,10 @@ public class DescriptionBlock : BaseBlock
     protected override void CreateControls()
     {
         base.CreateControls();
-        CoreBase.Game.QuestManager.Changed += QuestChangedHandler;
+        if (CoreBase.Game != null)
+        {
+            CoreBase.Game.QuestManager.Changed += QuestChangedHandler;
+        }
         QuestUpdated();
         if (IsResearch)
         {
