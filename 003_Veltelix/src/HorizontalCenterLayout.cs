@@ -1,6 +1,6 @@
 /// <summary>
 /// A row as wide as its content (the sum of its children's widths), so the layout around it can
-/// centre it.
+/// centre it; with a flexible child the row takes the width it is given.
 /// </summary>
 public class HorizontalCenterLayout : HorizontalLayout
 {
@@ -22,7 +22,12 @@ public class HorizontalCenterLayout : HorizontalLayout
                 {
                     continue;
                 }
-                width += control.PreferableSize.X;
+                int childWidth = control.PreferableSize.X;
+                if (childWidth == 0)
+                {
+                    return new Point(0, size.Y);
+                }
+                width += childWidth;
             }
             return new Point(width, size.Y);
         }
