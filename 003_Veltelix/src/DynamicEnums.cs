@@ -93,9 +93,17 @@ public enum CommandWaitingType {
 	Start = 0,
 	End = 1,
 	Error = 2,
-	// BasePlugin ends a wait with Stop on its reply and with Exception on act.err.
-	Stop = 3,
-	Exception = 4
+	// BasePlugin ends a wait with Stop on its reply and with Exception on act.err: the End and
+	// Error that its listeners read.
+	Stop = End,
+	Exception = Error,
+	// The listeners' names for the notice that a wait has started, which they let pass.
+	None = Start,
+	Begin = Start,
+	Hide = Start,
+	Reject = Start,
+	InQueue = Start,
+	Sending = Start
 }
 
 public enum FreeSpeedupProcessType {

@@ -14,8 +14,10 @@ namespace Client.Tests
 {
 	/// <summary>
 	/// The server plugins: each incoming message kind a job rests on, fed through ServerController's
-	/// dispatch, becomes the data event its listeners read.
+	/// dispatch, becomes the data event its listeners read. The socket layer they share is an engine
+	/// object, so they run in the player loop's collection.
 	/// </summary>
+	[Collection("PlayerLoop")]
 	public class ServerPluginTests
 	{
 		/// <summary>A controller on a socket layer of its own, as CoreBase builds it.</summary>
