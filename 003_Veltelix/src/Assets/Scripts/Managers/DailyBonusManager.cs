@@ -15,7 +15,7 @@ namespace Assets.Scripts.Managers
         /// </summary>
         public DailyBonusManager()
         {
-            CoreBase.Server.Game.DailyBonusUpdated += DailyBonusAddHandler;
+            CoreBase.Server.Game.DailyBonusAdded += DailyBonusAddHandler;
             CoreBase.Server.Game.DailyLoginBonusAdded += GameOnDailyLoginBonusAdded;
         }
 
