@@ -1,5 +1,8 @@
 namespace Server
 {
+	/// <summary>
+	/// Created by ServerController; nothing in the client calls it yet, so it registers no listener.
+	/// </summary>
 	public class NewsPlugin : BasePlugin
 	{
 		#region Constructors
