@@ -16,6 +16,7 @@ public static class PrefabPlaceholder
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "AlertBackground", go => AddNode(go, "content", false) },
+        { "ModalBackground", go => AddNode(go, "content", false) },
     };
 
     /// <summary>
@@ -46,8 +47,9 @@ public static class PrefabPlaceholder
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
     {
-        var node = NGUITools.AddChild<PlaceholderNode>(go);
-        node.name = name;
+        GameObject child = NGUITools.AddChild(go);
+        child.name = name;
+        var node = child.AddComponent<PlaceholderNode>();
         node.FillPanel = fillPanel;
     }
 
