@@ -90,7 +90,7 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
   /// A building change clears the scroll and rebuilds it as building statistics, whichever view was
   /// shown before.
   /// </summary>
-  private void BuildingChange(UpdateTypes v1, int v2, List<int> v3)
+  private void BuildingChange(UpdateTypes v1, int v2, List<string> v3)
   {
     _scroll.CleanChilds();
     FillBuildingBonusesStatistics();

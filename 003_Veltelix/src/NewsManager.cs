@@ -1,0 +1,36 @@
+/// <summary>
+/// Keeps the count of read and unread news (Game.NewsStatusData) and tells when news come or are
+/// read. NewsPlugin raises no events yet; the handlers below take its news status, added news and
+/// read marks.
+/// </summary>
+public class NewsManager : BaseManager
+{
+	public event EmptyHandler NewsAdd;
+
+	public event EmptyHandler ReadedNewsUpdate;
+
+	public event EmptyHandler ReadAll;
+
+	void NewsStatusHandler(NewsStatusData data)
+	{
+		Game.NewsStatusData = data;
+		if (NewsAdd != null)
+			NewsAdd();
+	}
+
+	void NewsReadHandler(int newsId)
+	{
+		if (Game.NewsStatusData != null)
+			Game.NewsStatusData.ReadNew(newsId);
+		if (ReadedNewsUpdate != null)
+			ReadedNewsUpdate();
+	}
+
+	void NewsReadAllHandler()
+	{
+		if (Game.NewsStatusData != null)
+			Game.NewsStatusData.ReadAll();
+		if (ReadAll != null)
+			ReadAll();
+	}
+}
