@@ -4,6 +4,7 @@ using Data;
 using DictionaryInfo;
 using EZData;
 using Facebook.MiniJSON;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class AceActivationAdvisor : Advisor
 {
