@@ -1,9 +1,9 @@
 public partial class Game
 {
-	public Assets.Scripts.Managers.DailyBonusManager DailyBonusManager { get; private set; }
+	public DailyBonusManager DailyBonusManager { get; private set; }
 
 	partial void CreateDailyBonusManager()
 	{
-		DailyBonusManager = new Assets.Scripts.Managers.DailyBonusManager();
+		DailyBonusManager = new DailyBonusManager();
 	}
 }
