@@ -1,0 +1,14 @@
+/// <summary>
+/// The intro that opens the game hides the game's frame (the top and bottom panels);
+/// ShowGui brings it back, or hides it again.
+/// </summary>
+public static class IntroManager
+{
+	public static void ShowGui(bool show)
+	{
+		if (Ngui.gui == null)
+			return;
+		Ngui.gui.UpPanel.Visible = show;
+		Ngui.gui.BottomPanel.Visible = show;
+	}
+}
