@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Data;
-using Language = Language_Ru;
 
 namespace Veltelix
 {

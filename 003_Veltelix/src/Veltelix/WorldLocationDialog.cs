@@ -1,7 +1,5 @@
 using UnityEngine;
 using Data;
-using Language = Language_Ru;
-using NGUIFontColor = Language_Ru.NGUIFontColor;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix
