@@ -1,0 +1,18 @@
+namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics.Values
+{
+    /// <summary>
+    /// A source of rows in a statistics group: adds its rows through the helper and returns the
+    /// head value with its own share added (or taken away when Plus is false).
+    /// </summary>
+    public abstract class Value
+    {
+        protected readonly bool Plus;
+
+        protected Value(bool plus = true)
+        {
+            Plus = plus;
+        }
+
+        public abstract double AddValues(UserCityStatisticHelper helper, DetailTownStatisticsGroup group, ValueInfo valueInfo, double headValue);
+    }
+}
