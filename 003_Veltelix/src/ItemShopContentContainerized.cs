@@ -1,6 +1,7 @@
 using Braredex.Vikings.Server.API;
 using System;
 using System.Collections.Generic;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Lists shop or inventory items of one group. Each entry is a lightweight container sized from an
