@@ -7,7 +7,7 @@ using UnityEngine;
 using EZData;
 using Debug = UnityEngine.Debug;
 
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class BaseItem : DynamicControl
 {
@@ -180,7 +180,7 @@ public class BaseItem : DynamicControl
 		var result = true;
 		// Blocks a hero set item once set points reach RequeredPoints of the HeroSets entry looked
 		// up with HeroSets.Count.
-		if (Item.Type == DictionaryInfo.ItemType.HeroSet
+		if (Item.Type == ItemType.HeroSet
 			&& CoreBase.Game.User.CurrentCity.Hero.SetsPoints >= CoreBase.Game.Dictionary.HeroSets[CoreBase.Game.Dictionary.HeroSets.Count].RequeredPoints)
 		{
 			result = false;
@@ -192,7 +192,7 @@ public class BaseItem : DynamicControl
 
 	private bool UseReturnToKingdomItem()
 	{
-		if (Item.Type != DictionaryInfo.ItemType.ReturnToKingdom)
+		if (Item.Type != ItemType.ReturnToKingdom)
 			return false;
 		// A null CityPhantom means the city is in its home kingdom, so there is nothing to return
 		// from.
@@ -252,7 +252,7 @@ public class BaseItem : DynamicControl
 
 	private bool UseRefreshAllianceTasks()
 	{
-		var refreshTasksItem = DataHelper.GetItemInfo(DictionaryInfo.ItemType.AllianceTasksRefresh);
+		var refreshTasksItem = DataHelper.GetItemInfo(ItemType.AllianceTasksRefresh);
 		// Only steps in when the player has no alliance. On confirm the item is still used.
 		if (Item.Id != refreshTasksItem.Id || CoreBase.Game.User.Alliance != null)
 		{
@@ -276,7 +276,7 @@ public class BaseItem : DynamicControl
 
 	private bool UseCitySkin()
 	{
-		if (Item.Type != DictionaryInfo.ItemType.CitySkin || CoreBase.Game.User.CurrentCity.BoostSkin == null)
+		if (Item.Type != ItemType.CitySkin || CoreBase.Game.User.CurrentCity.BoostSkin == null)
 		{
 			return false;
 		}
@@ -730,7 +730,7 @@ public class BaseItem : DynamicControl
 			SoundManager.Instance.PlaySoundByName("click_base");
 			return false;
 		}
-		else if (Item.Type == DictionaryInfo.ItemType.CitySkin && CoreBase.Game.User.CurrentCity.BoostSkin != null)
+		else if (Item.Type == ItemType.CitySkin && CoreBase.Game.User.CurrentCity.BoostSkin != null)
 		{
 			if (CoreBase.Game.User.CurrentCity.BoostSkin.Skin.Id == item.Value)
 			{
@@ -758,7 +758,7 @@ public class BaseItem : DynamicControl
 
 		// Speed-up items inside a SpeedupPanel use its inline block instead of the dialog, and
 		// massiveAction is not passed on.
-		if ((Item.Type == DictionaryInfo.ItemType.SpeedUpInstructions || Item.Type == DictionaryInfo.ItemType.SpeedupHero) && ParentPanel is SpeedupPanel)
+		if ((Item.Type == ItemType.SpeedUpInstructions || Item.Type == ItemType.SpeedupHero) && ParentPanel is SpeedupPanel)
 		{
 			(ParentPanel as SpeedupPanel).ShowMassiveSpeedupBlock(target as GameObject, itemId, mode);
 			return;

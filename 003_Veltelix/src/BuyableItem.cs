@@ -1,3 +1,5 @@
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
 using Server;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using Assets.Core.Scripts.Helpers.AllianceCity;
 using Assets.Core.Scripts.Helpers.ReportBonuses;
 using Data;
-using DetailStatistics;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Counselor;
@@ -613,7 +612,7 @@ public static class EnumComparer
 	}
 
 	/// <summary>
-	/// The namespace DetailStatistics and the nested type StatisticGroupType are written out in
+	/// The class DetailStatistics and its nested type StatisticGroupType are written out in
 	/// full here, so it is clear which StatisticGroupType this comparer handles.
 	/// </summary>
 	public class DetailStatistics_StatisticGroupTypeComparer : IEqualityComparer<DetailStatistics.StatisticGroupType>

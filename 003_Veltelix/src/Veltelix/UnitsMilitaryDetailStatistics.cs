@@ -2,7 +2,7 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 
 namespace Veltelix {
-public class UnitsMilitaryDetailStatistics : global::UnitsMilitaryDetailStatistics
+public class UnitsMilitaryDetailStatistics : Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics.UnitsMilitaryDetailStatistics
 {
     /// <summary>
     /// Uses the Offense text as the attack column caption.
