@@ -10,7 +10,7 @@ public class SelectedItemsPanel : CaptionPanel
 	/// <summary>
 	/// Item shop content.
 	/// </summary>
-	private ItemShopContent _itemShopContent;
+	private ItemShopContentContainerized _itemShopContent;
 
 	#endregion Fields.
 
@@ -34,7 +34,7 @@ public class SelectedItemsPanel : CaptionPanel
 	{
 		base.CreateControls();
 		this.Caption = this.Data.Get<string>("captionName");
-		this._itemShopContent = new ItemShopContent();
+		this._itemShopContent = new ItemShopContentContainerized();
 		this.AddChild(this._itemShopContent);
 	}
 
