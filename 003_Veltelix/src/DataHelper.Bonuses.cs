@@ -144,15 +144,14 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// The value as the effect shows it; with colours, a value that is a gain for the player is
-	/// wrapped in the positive colour and one that is a loss in the negative colour.
+	/// The value as the effect shows it; with the sign, a bonus that lowers something shows as a
+	/// minus (5 off a research time reads "-5%"). With colours, a positive value (a gain for the
+	/// player) is wrapped in the positive colour and a negative one in the negative colour.
 	/// </summary>
 	public static string FormatEffectBonusValue(Effect effect, double value, bool withSign = false, string positiveColor = null, string negativeColor = null)
 	{
-		var valueInfo = GetValueInfoForEffectBonus(effect, withSign);
-		string text = valueInfo.ToString(value);
-		bool isGain = (value >= 0) == valueInfo.IsPositive;
-		string color = isGain ? positiveColor : negativeColor;
+		string text = GetValueInfoForEffectBonus(effect, withSign).ToString(value, withSign);
+		string color = value >= 0 ? positiveColor : negativeColor;
 		return string.IsNullOrEmpty(color) ? text : color + text + "[-]";
 	}
 
