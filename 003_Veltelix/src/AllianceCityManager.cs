@@ -35,7 +35,8 @@ public class AllianceCityManager : BaseManager
 	}
 
 	/// <summary>
-	/// An update for a city not known yet is taken as its arrival.
+	/// An update for a city not known yet is taken as its arrival; an update that changes the
+	/// city's status (its building done, its move begun) is reported as Set.
 	/// </summary>
 	void AllianceCityUpdateHandler(AllianceCityData data)
 	{
@@ -45,9 +46,10 @@ public class AllianceCityManager : BaseManager
 			AllianceCityAddHandler(data);
 			return;
 		}
+		var status = city.Status;
 		city.Data.Update(data);
 		city.Update(data);
-		FireChanged(UpdateTypes.Update);
+		FireChanged(city.Status != status ? UpdateTypes.Set : UpdateTypes.Update);
 	}
 
 	void AllianceCityDeleteHandler(bool destroyed)

@@ -84,7 +84,7 @@ public class AllianceManager : BaseManager
 	{
 		User.Alliance = data;
 		User.AllianceMembersCount = data.MembersCount;
-		FireAllianceChanged(UpdateTypes.Add);
+		FireAllianceChanged(UpdateTypes.Create);
 	}
 
 	void AllianceUpdateHandler(AllianceData data)
@@ -224,12 +224,10 @@ public class AllianceManager : BaseManager
 	void AllianceItemsHandler(ItemEventData data)
 	{
 		var list = new List<int>();
+		// A negative count is an item the shop never runs out of, so every item stays listed.
 		foreach (var item in data.List)
 		{
-			if (item.Count > 0)
-				User.AllianceMarketItems[item.Id] = item;
-			else
-				User.AllianceMarketItems.Remove(item.Id);
+			User.AllianceMarketItems[item.Id] = item;
 			list.Add(item.Id);
 		}
 		if (AllianceItemsChanged != null)

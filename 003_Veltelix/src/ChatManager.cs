@@ -80,7 +80,7 @@ public class ChatManager : BaseManager
 
 	void AllianceChangedHandler(UpdateTypes type)
 	{
-		if (type != UpdateTypes.Add && type != UpdateTypes.Remove)
+		if (type != UpdateTypes.Create && type != UpdateTypes.Remove)
 			return;
 		ClearRoom(ChatRoomType.Alliance);
 		if (UpdateAllianceMessages != null)
