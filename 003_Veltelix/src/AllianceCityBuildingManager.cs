@@ -14,6 +14,11 @@ public class AllianceCityBuildingManager : BaseManager
 	/// <summary>
 	/// Gets the buildings under construction after a change of that queue.
 	/// </summary>
+	public AllianceCityBuildingManager()
+	{
+		CoreBase.Game.GameStopped += StopBuildingMode;
+	}
+
 	public event ParameterHandler<List<AllianceCityBuildingData>> ConstructionsChanged;
 
 	public event Parameter2Handler<AllianceCityBuildingData, UpdateTypes> BuildingChanged;

@@ -20,6 +20,7 @@ public class BankManager : BaseManager
 		CoreBase.Server.Bank.Added += AddedHandler;
 		CoreBase.Server.Bank.Changed += ChangedHandler;
 		CoreBase.Server.Bank.ShowProposal += ShowProposalHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	public event EmptyHandler Changed;
@@ -42,6 +43,11 @@ public class BankManager : BaseManager
 	public void RefreshOffers()
 	{
 		CoreBase.Server.Bank.RefreshOffers();
+	}
+
+	void GameStoppedHandler()
+	{
+		_sortedProposals.Clear();
 	}
 
 	void AddedHandler(BankEventData data)

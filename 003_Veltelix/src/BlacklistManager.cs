@@ -15,6 +15,7 @@ public class BlacklistManager : BaseManager
 	{
 		CoreBase.Server.BlackList.BlacklistUpdateEvent += BlacklistUpdateHandler;
 		CoreBase.Server.BlackList.BlacklistInfoEvent += BlacklistInfoHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	/// <summary>
@@ -32,6 +33,15 @@ public class BlacklistManager : BaseManager
 
 		_callbacks[userId] = callback;
 		CoreBase.Server.BlackList.LoadBlackuser(userId);
+	}
+
+	/// <summary>
+	/// Another login asks afresh.
+	/// </summary>
+	void GameStoppedHandler()
+	{
+		_cachedUsers.Clear();
+		_callbacks.Clear();
 	}
 
 	void BlacklistInfoHandler(UserData data)

@@ -13,6 +13,7 @@ public class BuildingManager : BaseManager
 		CoreBase.Server.Building.Changed += ChangedHandler;
 		CoreBase.Server.Building.QueueChanged += QueueChangedHandler;
 		CoreBase.Server.Building.DestroyChanged += DestroyChangedHandler;
+		CoreBase.Game.GameStopped += StopBuildingMode;
 	}
 
 	public event Parameter3Handler<UpdateTypes, int, List<string>> Changed;

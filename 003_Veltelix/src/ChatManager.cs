@@ -19,6 +19,7 @@ public class ChatManager : BaseManager
 	public ChatManager()
 	{
 		CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	/// <summary>
@@ -76,6 +77,14 @@ public class ChatManager : BaseManager
 
 		if (list.Count > 0 && MessagesAdded != null)
 			MessagesAdded(list[list.Count - 1]);
+	}
+
+	/// <summary>
+	/// Another login starts with empty rooms.
+	/// </summary>
+	void GameStoppedHandler()
+	{
+		_rooms.Clear();
 	}
 
 	void AllianceChangedHandler(UpdateTypes type)

@@ -10,6 +10,7 @@ public class SocialManager : BaseManager
 	public SocialManager()
 	{
 		CoreBase.Server.Social.StateEvent += StateHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	public StateData State { get; private set; }
@@ -35,6 +36,11 @@ public class SocialManager : BaseManager
 			default:
 				return service.ToString();
 		}
+	}
+
+	void GameStoppedHandler()
+	{
+		State = null;
 	}
 
 	void StateHandler(StateData data)
