@@ -71,9 +71,12 @@ public class BuildingManager : BaseManager
 		OnBuildingModeChanged();
 	}
 
+	/// <summary>
+	/// Tells the player that the city has no free plot for the building.
+	/// </summary>
 	public void NoSlotsInCityForBuildingHandler(bool advisorMode)
 	{
-		PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.ToPerformThisActionYouHaveToConstructBuildingN,
+		PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Storage_Dialog.NotEnoughPlace,
 			PanelManager.Back, Language.Common.Close);
 	}
 
