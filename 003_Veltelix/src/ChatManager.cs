@@ -19,6 +19,7 @@ public class ChatManager : BaseManager
 	public ChatManager()
 	{
 		CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
+		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	/// <summary>
@@ -78,9 +79,17 @@ public class ChatManager : BaseManager
 			MessagesAdded(list[list.Count - 1]);
 	}
 
+	/// <summary>
+	/// Another login starts with empty rooms.
+	/// </summary>
+	void GameStoppedHandler()
+	{
+		_rooms.Clear();
+	}
+
 	void AllianceChangedHandler(UpdateTypes type)
 	{
-		if (type != UpdateTypes.Add && type != UpdateTypes.Remove)
+		if (type != UpdateTypes.Create && type != UpdateTypes.Remove)
 			return;
 		ClearRoom(ChatRoomType.Alliance);
 		if (UpdateAllianceMessages != null)
