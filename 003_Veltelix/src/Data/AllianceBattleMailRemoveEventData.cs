@@ -4,16 +4,14 @@ using System.Collections.Generic;
 namespace Data {
   #region AllianceBattleMailRemoveEventData
   public class AllianceBattleMailRemoveEventData {
-    public AllianceBattleMailRemoveEventData(Braredex.Type.MailsInfo data) {
-      List = new List<ReportMailData>(data.Mails.Count);
-      for (int i = 0; i < data.Mails.Count; i++) {
-        // Only alliance battle reports are kept. Any other type is logged and dropped, so List can
-        // be shorter than data.Mails.
-        if (data.Mails[i].Type == Braredex.Type.ReportType.AllianceBattle) {
-          List.Add(new ReportMailData(data.Mails[i]));
-        } else {
-          MyDebug.LogError("AllianceBattleMailAddEventData: попытка поместить не AllianceBattle письмо в AllianceBattleList: " + data.Mails[i].Type);
-        }
+    public AllianceBattleMailRemoveEventData(Server.SocketEventData data) {
+      List = new List<ReportMailData>();
+      var mails = data.GetArray("bat");
+      if (mails == null) {
+        return;
+      }
+      foreach (var node in mails) {
+        List.Add(new ReportMailData(node, true));
       }
     }
 

@@ -8,11 +8,15 @@ namespace Data {
   /// alliance here; the panel does that.
   /// </summary>
   public class AllianceWallMessageEventData {
-    public AllianceWallMessageEventData(Braredex.Type.WallMessageEventData data) {
-      List = new List<AllianceWallMessageData>(data.List.Count);
+    public AllianceWallMessageEventData(Server.SocketEventData data) {
+      List = new List<AllianceWallMessageData>();
+      var array = data.GetArray("wll");
+      if (array == null) {
+        return;
+      }
 
-      for (int i = 0; i < data.List.Count; i++) {
-        List.Add(new AllianceWallMessageData(data.List[i]));
+      foreach (var node in array) {
+        List.Add(new AllianceWallMessageData(node));
       }
     }
 

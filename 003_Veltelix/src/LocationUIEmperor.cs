@@ -1,0 +1,6 @@
+/// <summary>
+/// The crown over the emperor's city.
+/// </summary>
+public class LocationUIEmperor : LocationUIBase
+{
+}

@@ -1,0 +1,13 @@
+using Braredex.Vikings.Server.API;
+
+/// <summary>
+/// World-view button with the number of the current city's marches standing at a location
+/// (waiting or mining); opens the command center's marches tab.
+/// </summary>
+public class UserCampButton : UserMarchButton
+{
+	protected override bool IsCounted(MarchDirection direction)
+	{
+		return direction == MarchDirection.Waiting || direction == MarchDirection.Mining;
+	}
+}
