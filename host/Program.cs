@@ -39,6 +39,7 @@ namespace Host
 			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
 			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
 			new[] { "CityView", null, "CityViewImpl" },
+			new[] { "ViewSwitcher", null, "ViewSwitcher" },
 			new[] { "CoreBase", null, "CoreBase" }
 		};
 
