@@ -86,7 +86,7 @@ public class BuildingPanel : CaptionPanel
 				AddTab(IoCSetup.Resolve<HospitalContentResurrection>(), TabButtonIcons.Resurrection, null);
 				break;
 			case BuildingType.Academy:
-				AddTab(IoCSetup.Resolve<ResearchTreeContent>(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);
+				AddTab(IoCSetup.Resolve<ResearchContent>(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);
 				break;
 			case BuildingType.Embassy:
 				AddTab(IoCSetup.Resolve<EmbassyContent>(_tabControl, false, "EmptyControlWithBackground"), TabButtonIcons.Reinforcements, Language.Embassy_Dialog.Tab_Reinforcements);
