@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
@@ -16,10 +15,11 @@ public class ImproveBlockPriceHolder : HorizontalLayout
 	public bool ForAllianceCity { get; set; }
 
 	/// <summary>
-	/// The five resource prices, then the items, then the alliance city's own resources.
+	/// The five resource prices, then (in an alliance city, shown with the slot prefab
+	/// allianceSlotPrefab when given) the alliance's own five.
 	/// </summary>
-	public void SetPrices(long food, long wood, long metal, long stone, long silver, Dictionary<int, long> items = null,
-		long gems = 0, long allianceWood = 0, long allianceStone = 0, long allianceIron = 0, long alliancePopulation = 0)
+	public void SetPrices(long food, long wood, long metal, long stone, long silver, string allianceSlotPrefab = null,
+		long alliance1 = 0, long alliance2 = 0, long alliance3 = 0, long alliance4 = 0, long alliance5 = 0)
 	{
 		CleanChilds();
 		AddPrice(ResourceType.Food, food);
@@ -27,19 +27,12 @@ public class ImproveBlockPriceHolder : HorizontalLayout
 		AddPrice(ResourceType.Metal, metal);
 		AddPrice(ResourceType.Stone, stone);
 		AddPrice(ResourceType.Silver, silver);
-		if (items != null)
+		long[] alliance = { alliance1, alliance2, alliance3, alliance4, alliance5 };
+		for (int i = 0; i < alliance.Length; i++)
 		{
-			foreach (KeyValuePair<int, long> item in items)
-			{
-				var userItem = DataHelper.GetUserItem(item.Key);
-				AddChild(new PriceSlot("item_" + item.Key, item.Value, userItem != null && userItem.Count >= item.Value));
-			}
+			if (alliance[i] > 0)
+				AddChild(new PriceSlot("icon_alliance_resource_" + (i + 1), alliance[i], true, allianceSlotPrefab));
 		}
-		AddAlliancePrice("gems", gems);
-		AddAlliancePrice("wood", allianceWood);
-		AddAlliancePrice("stone", allianceStone);
-		AddAlliancePrice("iron", allianceIron);
-		AddAlliancePrice("population", alliancePopulation);
 		Update();
 	}
 
@@ -53,11 +46,5 @@ public class ImproveBlockPriceHolder : HorizontalLayout
 	{
 		if (value > 0)
 			AddChild(new PriceSlot(PriceSlot.IconOf(type), value, ForAllianceCity || PriceSlot.CityHas(type, value)));
-	}
-
-	private void AddAlliancePrice(string name, long value)
-	{
-		if (value > 0)
-			AddChild(new PriceSlot("icon_alliance_" + name, value, true));
 	}
 }

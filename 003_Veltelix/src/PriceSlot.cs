@@ -10,8 +10,8 @@ public class PriceSlot : DynamicControl
 	private readonly Property<string> _privateValueProperty = new Property<string>();
 	private readonly Property<bool> _privateIsEnoughProperty = new Property<bool>();
 
-	public PriceSlot(string iconName, long value, bool isEnough)
-		: base("Blocks/PriceSlot")
+	public PriceSlot(string iconName, long value, bool isEnough, string prefabName = null)
+		: base(prefabName ?? "Blocks/PriceSlot")
 	{
 		IconName = iconName;
 		Value = Helper.FormatNumberWithSeparator(value);

@@ -1,0 +1,61 @@
+using Data;
+
+/// <summary>
+/// The building's construction or upgrade in progress: time left, speed-up; hidden while the
+/// building is not queued. QueueData is the queue entry shown.
+/// </summary>
+public class BuildingProgressBlock : ProgressBlock
+{
+	public BuildingProgressBlock()
+		: base("Blocks/Progress")
+	{
+	}
+
+	public BuildingData QueueData { get; protected set; }
+
+	protected override void BuildingsUpdated()
+	{
+		base.BuildingsUpdated();
+		if (Data == null)
+			return;
+		BuildingData building = Data.Get<BuildingData>("buildingData");
+		QueueData = building != null ? DataHelper.GetQueueBuilding(building.Key, Data.CityId, building.IsAllianceBuilding) : null;
+		Visible = QueueData != null;
+		if (QueueData != null)
+			Title = DataHelper.GetBuildingName(QueueData);
+	}
+
+	protected override void UpdateProgressTime()
+	{
+		if (QueueData == null)
+			return;
+		TimeSeconds = QueueData.RemainingTime;
+		ScrollValue = QueueData.TotalTime > 0 ? 1 - QueueData.RemainingTime / QueueData.TotalTime : 1;
+	}
+
+	public override void BoostClick()
+	{
+		base.BoostClick();
+		if (QueueData != null)
+			ShowBuildingSpeedup();
+	}
+
+	public override void CancelClick()
+	{
+		base.CancelClick();
+		if (QueueData != null)
+			CancelQueue();
+	}
+
+	/// <summary>
+	/// A city building's construction is not cancelled; the alliance city's version is.
+	/// </summary>
+	protected virtual void CancelQueue()
+	{
+	}
+
+	protected virtual void ShowBuildingSpeedup()
+	{
+		PanelManager.ShowBuildingSpeedup(Data.CityId, QueueData.QueueKey);
+	}
+}
