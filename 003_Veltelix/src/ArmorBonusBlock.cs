@@ -6,7 +6,7 @@ using System.Collections.Generic;
 public class ArmorBonusBlock : BonusBlock
 {
 	public ArmorBonusBlock()
-		: base("Blocks/BonusBlock")
+		: base("Blocks/Bonus")
 	{
 	}
 

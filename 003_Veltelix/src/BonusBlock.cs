@@ -5,7 +5,7 @@ public class BonusBlock : BaseBlock
 {
 	private readonly EZData.Property<string> _privateCaptionProperty = new EZData.Property<string>();
 
-	public BonusBlock(string prefabName = "Blocks/BonusBlock")
+	public BonusBlock(string prefabName = "Blocks/Bonus")
 		: base(prefabName)
 	{
 	}

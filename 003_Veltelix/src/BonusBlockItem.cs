@@ -28,7 +28,7 @@ public class BonusBlockItem : DynamicControl
 	private readonly Property<float> _privateCurrentBonusScrollValueProperty = new Property<float>();
 	private readonly Property<float> _privateNextBonusScrollValueProperty = new Property<float>();
 
-	public BonusBlockItem(string prefabName = "Blocks/BonusBlockItem")
+	public BonusBlockItem(string prefabName = "Blocks/BonusItem")
 		: base(prefabName)
 	{
 		_helper = IoCSetup.Resolve<IBonusBlockItemHelper>();

@@ -8,7 +8,7 @@ public class BuildingRemoveBlock : BaseBlock
 	private readonly EZData.Property<string> _privateTextProperty = new EZData.Property<string>();
 
 	public BuildingRemoveBlock()
-		: base("Blocks/BuildingRemoveBlock")
+		: base("BuildingsPanel/RemoveBlock")
 	{
 	}
 

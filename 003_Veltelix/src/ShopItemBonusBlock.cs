@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class ShopItemBonusBlock : DynamicControl
 {
-	public ShopItemBonusBlock(string prefabName = "Items/ShopItemBonusBlock")
+	public ShopItemBonusBlock(string prefabName = "GameItemBonus")
 		: base(prefabName)
 	{
 	}
@@ -55,7 +55,7 @@ public class ShopItemBonusBlock : DynamicControl
 		private readonly Property<Texture2D> _privateIconProperty = new Property<Texture2D>();
 
 		public BonusRow(string name, string value, string iconUrl)
-			: base("Items/ShopItemBonusRow")
+			: base("GameItemBonusItem")
 		{
 			_iconUrl = iconUrl;
 			Name = name;
