@@ -1,0 +1,47 @@
+using Braredex.Vikings.Server.API.Dictionary;
+
+/// <summary>
+/// Raises the ace (Data "ace") to its next level for resources; hidden at the last level and while
+/// an upgrade runs.
+/// </summary>
+public class AceImproveBlock : ImproveBlock
+{
+	public AceImproveBlock(string prefab)
+		: base(prefab)
+	{
+	}
+
+	protected DictionaryInfo.Ace Ace { get { return Data.Get<DictionaryInfo.Ace>("ace"); } }
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+		ImproveButtonText = Language.PantheonAes.EnhanceBtn;
+		AcesUpdate();
+	}
+
+	protected override void AcesUpdate()
+	{
+		base.AcesUpdate();
+		if (Data == null)
+			return;
+		int level = DataHelper.GetAceLevel(Ace.Id, Data.CityId);
+		Visible = level < Ace.Levels.Count && DataHelper.GetAceUpgradeQueueData(Ace.Id, Data.CityId) == null;
+		ImproveText = string.Format(Language.PantheonAes.CostEnhanceToLevel, level + 1);
+	}
+
+	public override void ImproveClick()
+	{
+		base.ImproveClick();
+		if (Server.BasePlugin.IsWaitCommand || Data == null || ParentPanel == null || ParentPanel.IsCleaning)
+			return;
+		int level = DataHelper.GetAceLevel(Ace.Id, Data.CityId) + 1;
+		DictionaryInfo.Condition problems = DataHelper.GetUpgradeProblems(Data.CityId, level, Ace);
+		if (problems != null && problems.Prices.Count > 0)
+		{
+			PanelManager.OpenResourceBuyPanel(Data.CityId, Ace.Levels[level].Obtains);
+			return;
+		}
+		CoreBase.Server.Aces.Upgrade(Data.CityId, Ace.Id, ObtainType.Resources);
+	}
+}
