@@ -1,6 +1,8 @@
 using Data;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
+using Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel;
+using Assets.Scripts.NGUIScripts.Dynamic.Panels.MaterialInfoPanel;
 namespace BuildingsPanel
 {
   public class CraftSelectedArmor : ICraftSelected

@@ -22,7 +22,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 		/// <summary>
 		/// Selected materials.
 		/// </summary>
-		private readonly Dictionary<MaterialSlot, CraftSelectedMaterial> _selected;
+		private readonly Dictionary<MaterialSlot, ICraftSelected> _selected;
 
 		#endregion Fields.
 
@@ -502,7 +502,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 		/// <summary>
 		/// Initializes a new instance of the SelectMaterialDialog class.
 		/// </summary>
-		public SelectMaterialDialog(MaterialSlot slot, Dictionary<MaterialSlot, CraftSelectedMaterial> selected) : base("BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/CraftSelectMaterial")
+		public SelectMaterialDialog(MaterialSlot slot, Dictionary<MaterialSlot, ICraftSelected> selected) : base("BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/CraftSelectMaterial")
 		{
 			this._slot = slot;
 			this._selected = selected;
@@ -539,7 +539,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					
 				// Writes into the shared selection dictionary, so every other slot's dialog sees
 				// this choice the next time its tiles are counted.
-				this._selected[this._slot].ClassType = MaterialClassType.Simple;
+				((CraftSelectedMaterial)this._selected[this._slot]).ClassType = MaterialClassType.Simple;
 				// The event fires only after the class is stored, so a listener that closes the
 				// dialog already reads the new choice.
 				if (this.MaterialSelected != null)
@@ -573,7 +573,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 				this.LineSelected = 2;
 				this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + 2);
 
-				this._selected[this._slot].ClassType = MaterialClassType.Usual;
+				((CraftSelectedMaterial)this._selected[this._slot]).ClassType = MaterialClassType.Usual;
 				if (this.MaterialSelected != null)
 				{
 					this.MaterialSelected();
@@ -591,7 +591,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 				this.LineSelected = 3;
 				this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + 3);
 
-				this._selected[this._slot].ClassType = MaterialClassType.Unusual;
+				((CraftSelectedMaterial)this._selected[this._slot]).ClassType = MaterialClassType.Unusual;
 				if (this.MaterialSelected != null)
 				{
 					this.MaterialSelected();
@@ -609,7 +609,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 				this.LineSelected = 4;
 				this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + 4);
 
-				this._selected[this._slot].ClassType = MaterialClassType.Magic;
+				((CraftSelectedMaterial)this._selected[this._slot]).ClassType = MaterialClassType.Magic;
 				if (this.MaterialSelected != null)
 				{
 					this.MaterialSelected();
@@ -629,7 +629,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 				this.LineSelected = 5;
 				this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + 5);
 
-				this._selected[this._slot].ClassType = MaterialClassType.Epic;
+				((CraftSelectedMaterial)this._selected[this._slot]).ClassType = MaterialClassType.Epic;
 				if (this.MaterialSelected != null)
 				{
 					this.MaterialSelected();
@@ -647,7 +647,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 				this.LineSelected = 6;
 				this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + 6);
 
-				this._selected[this._slot].ClassType = MaterialClassType.Legendary;
+				((CraftSelectedMaterial)this._selected[this._slot]).ClassType = MaterialClassType.Legendary;
 				if (this.MaterialSelected != null)
 				{
 					this.MaterialSelected();
@@ -665,9 +665,9 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 
 			// The slot must already be a key in the selection dictionary; a missing key throws
 			// here.
-			this.LineSelected = (int)this._selected[this._slot].ClassType;
-			this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + (int)this._selected[this._slot].ClassType);
-			this.SetImage(this.SelectedImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+			this.LineSelected = (int)((CraftSelectedMaterial)this._selected[this._slot]).ClassType;
+			this.SetImageFromResource(this.SelectedMaterialClassProperty, "materialClassBackground/material_background" + (int)((CraftSelectedMaterial)this._selected[this._slot]).ClassType);
+			this.SetImage(this.SelectedImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 
 			// The dialog is placed at a fixed height, and both it and its parent are laid out
 			// again before the tiles are filled.
@@ -685,7 +685,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 		{
 			// Every tile is first reset to "x0", so classes that do not appear in the user's stock
 			// still show zero instead of a stale count.
-			Dictionary<MaterialType, MaterialData> materials = CoreBase.Game.User.Materials;
+			Dictionary<int, global::Data.MaterialData> materials = CoreBase.Game.User.Materials;
 
 			this.SimpleCount = "x" + 0;
 			this.UsualCount = "x" + 0;
@@ -696,7 +696,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 
 			// The user's stock must contain the selected material type; otherwise the lookup
 			// throws.
-			foreach(var _class in materials[this._selected[this._slot].Type].Classes)
+			foreach(var _class in materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Classes)
 			{
 				int _usedCount = 0;
 				foreach(var material in this._selected)
@@ -704,7 +704,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					// This counts the other slots that use the same type and class. The slot's own
 					// current class is left out, so its unit stays available to reselect. For
 					// example, with stock 3 and two other slots on that class, the tile shows x1.
-					if (material.Value.Type == this._selected[this._slot].Type && material.Value.ClassType == _class.Key && this._selected[this._slot].ClassType != _class.Key)
+					if (material.Value is CraftSelectedMaterial && ((CraftSelectedMaterial)material.Value).Type == ((CraftSelectedMaterial)this._selected[this._slot]).Type && material.Value.ClassType == _class.Key && ((CraftSelectedMaterial)this._selected[this._slot]).ClassType != _class.Key)
 						_usedCount++;
 				}
 
@@ -735,7 +735,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					// The icon is set only on enabled tiles, so a disabled tile keeps whatever
 					// image it had before.
 					if (enabled)
-						this.SetImage(this.SimpleMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.SimpleMaterialImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 					break;
 				}
 				case MaterialClassType.Usual:
@@ -743,7 +743,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.UsualEnabled = enabled;
 					this.UsualCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.UsualMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.UsualMaterialImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 					break;
 				}
 				case MaterialClassType.Unusual:
@@ -751,7 +751,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.UnusualEnabled = enabled;
 					this.UnusualCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.UnusualMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.UnusualMaterialImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 					break;
 				}
 				case MaterialClassType.Magic:
@@ -759,7 +759,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.MagicEnabled = enabled;
 					this.MagicCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.MagicMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.MagicMaterialImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 					break;
 				}
 				case MaterialClassType.Legendary:
@@ -767,7 +767,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.LegendaryEnabled = enabled;
 					this.LegendaryCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.LegendaryMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.LegendaryMaterialImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 					break;
 				}
 				case MaterialClassType.Epic:
@@ -775,7 +775,7 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.CraftArmorPanel
 					this.EpicEnabled = enabled;
 					this.EpicCount = "x" + count;
 					if (enabled)
-						this.SetImage(this.EpicMaterialImageProperty, CoreBase.Game.Dictionary.Materials[this._selected[this._slot].Type].Icon);
+						this.SetImage(this.EpicMaterialImageProperty, CoreBase.Game.Dictionary.Materials[((CraftSelectedMaterial)this._selected[this._slot]).Type].Icon);
 					break;
 				}
 				default:
