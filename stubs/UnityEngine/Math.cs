@@ -1,6 +1,7 @@
 // Stands in for the Unity engine: the math value types (vectors, quaternion, matrix, colours, rect,
 // bounds, plane, ray, Mathf). They compute for real.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -22,6 +23,7 @@ namespace UnityEngine
 		public static int Abs (int v) { return Math.Abs (v); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
+		public static float Min (params float[] values) { return values.Length == 0 ? 0f : values.Min (); }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Sign (float f) { return f >= 0f ? 1f : -1f; }
