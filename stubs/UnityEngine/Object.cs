@@ -62,6 +62,7 @@ namespace UnityEngine
 
 		public static void Destroy (Object obj) { Destroy (obj, 0f); }
 		public static void DestroyImmediate (Object obj) { if (!IsNull (obj)) DestroyNow (obj); }
+		public static void DestroyImmediate (Object obj, bool allowDestroyingAssets) { DestroyImmediate (obj); }
 		[Obsolete ("use Object.Destroy instead.")]
 		public static void DestroyObject (Object obj) { Destroy (obj, 0f); }
 
