@@ -1,6 +1,6 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
-using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// The helpers that write texts of the loaded language.
@@ -16,6 +16,11 @@ public static partial class Helper
 	public static string SecondsToString(this double seconds, string separator = " ")
 	{
 		return FormatTime(seconds, separator, false, false);
+	}
+
+	public static string SecondsToString(this int seconds, string separator = " ")
+	{
+		return SecondsToString((double)seconds, separator);
 	}
 
 	/// <summary>
@@ -56,11 +61,6 @@ public static partial class Helper
 			parts.Add(values[i].ToString(CultureInfo.InvariantCulture) + units[i]);
 		}
 		return string.Join(separator, parts.ToArray());
-	}
-
-	public static string GetLocalizedProtectionType(int slotId)
-	{
-		return LanguageHelper.GetCategoryName((ProtectionType)slotId);
 	}
 
 	#endregion

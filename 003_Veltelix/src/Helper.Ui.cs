@@ -1,11 +1,13 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using UnityEngine;
 
 /// <summary>
-/// The helpers for the screens: keeping an input above the keyboard and loading pictures.
+/// The helpers for the screens: keeping an input above the keyboard, loading pictures and the
+/// names of equipment slots.
 /// </summary>
 public static partial class Helper
 {
@@ -99,4 +101,9 @@ public static partial class Helper
 	}
 
 	#endregion
+
+	public static string GetLocalizedProtectionType(int slotId)
+	{
+		return LanguageHelper.GetCategoryName((ProtectionType)slotId);
+	}
 }

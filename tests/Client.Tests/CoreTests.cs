@@ -30,6 +30,18 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void TimesShowTheUnitsFromTheLargestOn ()
+	{
+		Language.initialize ("{\"id20151\": \"d\", \"id20152\": \"h\", \"id20153\": \"m\", \"id20154\": \"s\"}");
+		Assert.Equal ("1h 0m 5s", (3605.0).SecondsToString ());
+		Assert.Equal ("1h 5s", Helper.SecondsToStringWithoutEmptyValues (3605, " "));
+		Assert.Equal ("2d 3h", Helper.SecondsToStringWithout0MinSec (2 * 86400 + 3 * 3600, " "));
+		// A part of a second left still shows as one second, and nothing left as zero.
+		Assert.Equal ("1s", Helper.SecondsToString (0.2));
+		Assert.Equal ("0s", Helper.SecondsToString (-4));
+	}
+
+	[Fact]
 	public void MapNeighboursAreOneStepApartOnTheSquareGrid ()
 	{
 		// On an odd row the cell below right is one column further; on an even row it is not.
