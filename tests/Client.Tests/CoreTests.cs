@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -5,6 +6,18 @@ using Xunit;
 
 public class CoreTests
 {
+	[Fact]
+	public void ResolveBuildsWithTheGivenValuesAndTheDefaults ()
+	{
+		// A type without an override of the game stands for itself.
+		Assert.Equal (typeof (AssaultPartyReachedData), IoCSetup.ResolveType<AssaultPartyReachedData> ());
+		AssaultPartyReachedData data = IoCSetup.Resolve<AssaultPartyReachedData> ("a1", 5);
+		Assert.Equal (5, data.userId);
+		Assert.Null (data.partyMarchId);
+		Assert.Equal ("m2", IoCSetup.Resolve<AssaultPartyReachedData> ("a1", (short)5, "m2").partyMarchId);
+		Assert.Throws<MissingMethodException> (() => IoCSetup.Resolve<AssaultPartyReachedData> (5, "a1"));
+	}
+
 	[Fact]
 	public void EveryCitySkinVariantCountsAsCitySkin ()
 	{
