@@ -18,6 +18,7 @@ namespace Data
 		/// The crest, as DataHelper.InitAllianceCrest reads it.
 		/// </summary>
 		public string Gerb { get { return GetCachedString("g"); } }
+		public string Description { get { return GetCachedString("d"); } }
 		/// <summary>
 		/// The alliance's language code.
 		/// </summary>
