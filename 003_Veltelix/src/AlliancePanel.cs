@@ -1,0 +1,62 @@
+/// <summary>
+/// The clan screen. A clan member sees the clan's menu, the clan list and the requests; a player
+/// without a clan sees the clan list, founding a clan and the requests. Joining or leaving a clan
+/// builds the screen again.
+/// </summary>
+public class AlliancePanel : CaptionPanel
+{
+	private TabControl _tabs;
+
+	protected override void CreateControls()
+	{
+		DontCleanPanel = true;
+		base.CreateControls();
+		_tabs = new TabControl(null);
+		AddChild(_tabs);
+		TabButton button;
+		if (CoreBase.Game.User.HasAlliance())
+		{
+			var alliance = CoreBase.Game.User.Alliance;
+			Caption = string.Format("[{0}] {1}", alliance.Tag, alliance.Name);
+			button = _tabs.AddTab(IoCSetup.Resolve<MyAllianceTabControl>(), TabButtonIcons.MyAlliances);
+			button.Text = Language.Alliance_PlayerIn_Dialog.Tab_MyClan;
+			button = _tabs.AddTab(IoCSetup.Resolve<AlliancesListControl>(false), TabButtonIcons.ListAlliances);
+			button.Text = Language.Alliance_PlayerIn_Dialog.Tab_ListOfClans;
+			if (CoreBase.Game.User.IsAllianceLeaderOrRang4)
+			{
+				button = _tabs.AddTab(IoCSetup.Resolve<RequestsTabControl>(), TabButtonIcons.Request);
+				button.Text = Language.Alliance_PlayerIn_Dialog.ApplicationsForMembership;
+			}
+		}
+		else
+		{
+			Caption = Language.Common.Alliance;
+			button = _tabs.AddTab(IoCSetup.Resolve<AlliancesListControl>(true), TabButtonIcons.ListAlliances);
+			button.Text = Language.Alliance_PlayerNotIn_Dialog.Tab_SearchClans;
+			button = _tabs.AddTab(IoCSetup.Resolve<CreateAllianceTabControl>(), TabButtonIcons.Create);
+			button.Text = Language.Alliance_PlayerNotIn_Dialog.Tab_CreateClan;
+			button = _tabs.AddTab(IoCSetup.Resolve<RequestsTabControl>(), TabButtonIcons.Request);
+			button.Text = Language.Alliance_PlayerNotIn_Dialog.Tab_Requests;
+		}
+		_tabs.SetSelectedIndex(Data != null ? Data.Get<int>("tabIndex") : 0, false);
+		CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Game.AllianceManager.AllianceChanged -= AllianceChangedHandler;
+		base.Clean();
+	}
+
+	private void AllianceChangedHandler(UpdateTypes type)
+	{
+		if (type == UpdateTypes.Update)
+		{
+			return;
+		}
+		// Joining or leaving changes every tab.
+		Clean();
+		CreateControls();
+		Update();
+	}
+}
