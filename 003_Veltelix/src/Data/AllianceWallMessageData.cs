@@ -13,5 +13,7 @@ namespace Data
 		public int AllianceId { get { return GetCachedInt("aid"); } }
 		public string Key { get { return GetCachedString("mkk"); } }
 		public long Date { get { return GetCachedLong("dt"); } }
+		public string Message { get { return GetCachedString("m"); } }
+		public UserData User { get { return GetCached<UserData>("usr"); } }
 	}
 }
