@@ -7,7 +7,7 @@ public class AllianceCityPanel : CaptionPanel
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		Caption = CoreBase.Game.User.AllianceCity.Name;
+		Caption = CoreBase.Game.User.AllianceCity.CityNameOrDefault;
 		IsFlexibleWidth = IsFlexibleHeight = true;
 		BackgroundControl bg = AddChild(new BackgroundControl());
 		bg.AddChild(IoCSetup.Resolve<AllianceCityProfileContainer>());

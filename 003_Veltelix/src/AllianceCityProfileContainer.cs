@@ -12,7 +12,7 @@ public class AllianceCityProfileContainer : DynamicControl
 	{
 		base.CreateControls();
 		TopSpacing();
-		AddChild(new SimpleTextBlock(CoreBase.Game.User.AllianceCity.Name));
+		AddChild(new SimpleTextBlock(CoreBase.Game.User.AllianceCity.CityNameOrDefault));
 		AddChild(new SimpleTextBlock(Language.ClanCity.DescriptionClanCity, 5));
 		ProfileInfoBlockSpacing();
 		AddChild(IoCSetup.Resolve<MyAllianceInfoBlockControl>());
