@@ -124,12 +124,12 @@ public class AssaultDetailsListTopItem : AssaultListItem
 						switch (location.Type)
 						{
 								case Braredex.Vikings.Server.API.Dictionary.LocationType.WorldThrone:
-										PanelManager.ShowWorldThronePanel (ownerUser: null, isMovable: false);
+										PanelManager.ShowWorldThronePanel (null);
 
 										break;
 								case Braredex.Vikings.Server.API.Dictionary.LocationType.WorldWonder:
-										// Point.Z is passed as the wonder id.
-										PanelManager.ShowWorldWonderPanel (owner: null, wonderId: _assaultData.UserDestination.Location.Point.Z, isMovable: false);
+										// Point.Z is the kingdom of the wonder.
+										PanelManager.ShowWorldWonderPanel (null, _assaultData.UserDestination.Location.Point.Z);
 
 										break;
 						}

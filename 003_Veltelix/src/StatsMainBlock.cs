@@ -367,7 +367,7 @@ public class StatsMainBlock : DynamicControl
         {
             kingdomId = user.Location.Point.Z;
         }
-        PanelManager.ShowWorldWonderPanel(user: null, kingdomId: kingdomId);
+        PanelManager.ShowWorldWonderPanel(null, kingdomId);
     }
 
     public void CityClickHandler()

@@ -1,4 +1,6 @@
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
+using UnityEngine;
 
 /// <summary>
 /// The throne of the kingdom of kingdoms: its info, the clan's troops guarding it (for the
@@ -13,10 +15,20 @@ public class WorldThronePanel : CaptionPanel
 		base.CreateControls();
 		DontCleanPanel = true;
 		Caption = (string)Language.Locations.Name[(int)LocationType.Throne];
+		if (Data.WorldLocation == null)
+		{
+			// The throne stands in the middle of the kingdom of kingdoms.
+			var point = new Point(WorldWonderPanel.WonderCell.X, WorldWonderPanel.WonderCell.Y, DataHelper.ThroneKingdomId);
+			Data.WorldLocation = DataHelper.GetLocationData(point) ?? new WorldLocationData(point, null, Time.time);
+		}
 		_tabs = new TabControl(null);
 		AddChild(_tabs);
-		var button = _tabs.AddTab(IoCSetup.Resolve<ThroneInfoTabContent>(), TabButtonIcons.Info);
-		button.Text = Language.PlaceOfPower_Title_Dialog.Tab_Info;
+		TabButton button;
+		if (Data.WorldLocation.Data != null)
+		{
+			button = _tabs.AddTab(IoCSetup.Resolve<ThroneInfoTabContent>(), TabButtonIcons.Info);
+			button.Text = Language.PlaceOfPower_Title_Dialog.Tab_Info;
+		}
 		if (DataHelper.IsAllianceMember(Data.WorldLocation))
 		{
 			button = _tabs.AddTab(IoCSetup.Resolve<ThroneEmbassyContent>(), TabButtonIcons.Army);
