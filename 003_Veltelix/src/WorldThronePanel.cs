@@ -17,8 +17,7 @@ public class WorldThronePanel : CaptionPanel
 		Caption = (string)Language.Locations.Name[(int)LocationType.Throne];
 		if (Data.WorldLocation == null)
 		{
-			// The throne stands in the middle of the kingdom of kingdoms.
-			var point = new Point(WorldWonderPanel.WonderCell.X, WorldWonderPanel.WonderCell.Y, DataHelper.ThroneKingdomId);
+			var point = DataHelper.ThroneKingdomPoint;
 			Data.WorldLocation = DataHelper.GetLocationData(point) ?? new WorldLocationData(point, null, Time.time);
 		}
 		_tabs = new TabControl(null);

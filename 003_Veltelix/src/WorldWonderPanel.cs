@@ -9,11 +9,6 @@ using UnityEngine;
 /// </summary>
 public class WorldWonderPanel : CaptionPanel
 {
-	/// <summary>
-	/// The place of power stands in the middle of each kingdom.
-	/// </summary>
-	public static readonly Point WonderCell = new Point(256, 512);
-
 	private TabControl _tabs;
 
 	protected override void CreateControls()
@@ -28,7 +23,8 @@ public class WorldWonderPanel : CaptionPanel
 			{
 				kingdomId = CoreBase.Game.User.CurrentCity.KingdomId;
 			}
-			var point = new Point(WonderCell.X, WonderCell.Y, kingdomId);
+			// The place of power stands in the middle of each kingdom, where the throne stands in its own.
+			var point = new Point(DataHelper.ThroneKingdomPoint.X, DataHelper.ThroneKingdomPoint.Y, kingdomId);
 			Data.WorldLocation = DataHelper.GetLocationData(point) ?? new WorldLocationData(point, null, Time.time);
 		}
 		_tabs = new TabControl(null);
