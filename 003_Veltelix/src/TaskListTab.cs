@@ -60,7 +60,7 @@ public class TaskListTab : DynamicControl
 		{
 			return Language.Tasks_Dialog.ToPerformThisTaskYouNeedAllianceJoinOneOrCreate;
 		}
-		if (_taskClass == TaskClass.Vip && CoreBase.Game.User.VipStatus == null)
+		if (_taskClass == TaskClass.Vip && CoreBase.Game.User.VipStatus != VipStatusType.Active)
 		{
 			return Language.Tasks_Dialog.ToPerformThisTaskYouHaveToBuyVIP;
 		}
