@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Core.Scripts.Helpers.ReportBonuses;
+using ReportBonusItems = Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems;
 using Data;
 using Braredex.Vikings.Server.API.Dictionary;
 

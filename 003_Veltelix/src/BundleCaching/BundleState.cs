@@ -1,0 +1,11 @@
+namespace BundleCaching
+{
+	public enum BundleState
+	{
+		None,
+		Loading,
+		Loaded,
+		Created,
+		Error
+	}
+}

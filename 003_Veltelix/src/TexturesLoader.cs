@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class TexturesLoader : AssetsLoader<Texture2D>
+{
+}
