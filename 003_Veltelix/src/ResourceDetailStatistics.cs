@@ -7,7 +7,6 @@ using Braredex.Vikings.Server.API.Dictionary;
 using Assets.Core.Scripts.Helpers;
 using Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics;
 
-using Data = Assets.Core.Scripts.ClientDataStructs.Data;
 
 public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper>
 {
@@ -435,7 +434,7 @@ public class ResourceDetailStatistics : StatisticDetails<UserCityStatisticHelper
                 {
                     new System.Action(() =>
                     {
-                        Data.BuildingData Barracks = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, CoreBase.Game.User.CurrentCityId);
+                        global::Data.BuildingData Barracks = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, CoreBase.Game.User.CurrentCityId);
                         // The city may have no barracks, and then the link does nothing.
                         if (Barracks != null)
                             PanelManager.OpenBuildingPanel(Barracks);

@@ -46,7 +46,7 @@ public class UserCityStatisticHelper : CityStatisticHelper
     /// Unlike the other Add methods this one never skips a zero value, so a row is always created
     /// for the statistic.
     /// </summary>
-    public virtual double AddStatisticValue(StatisticType statisticType, DetailTownStatisticsGroup group, string caption, ValueInfo valueInfo, double headValue, bool plus = true)
+    public virtual double AddStatisticValue(StatisticType statisticType, DetailTownStatisticsGroup group, string caption, ValueInfo valueInfo, double headValue = 0, bool plus = true)
     {
         var value = GetStatisticValue(statisticType);
         return CreateValue(group, caption, value, valueInfo, headValue, plus);
@@ -242,7 +242,7 @@ public class UserCityStatisticHelper : CityStatisticHelper
             DataHelper.GetCounselorSkills(effectBonusType, EffectRole.Current, null, filter,
                 (skill, value) =>
                 {
-                    headValue = CreateValue(group, string.Format(Language.Advisor.AdvisorSkill, ActiveCounselorDataProvider.Instance.TextProvider.GetSkillName(skill.SkillId)), value, valueInfo, headValue, plus);
+                    headValue = CreateValue(group, string.Format(Language.Advisor.AdvisorSkill, ActiveCounselorDataProvider.Instance.TextProvider.GetSkillName(skill.SkillId, false)), value, valueInfo, headValue, plus);
                 });
         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Assertions;
-using UserType = UsersNamespace.UserType;
 
 namespace Veltelix
 {

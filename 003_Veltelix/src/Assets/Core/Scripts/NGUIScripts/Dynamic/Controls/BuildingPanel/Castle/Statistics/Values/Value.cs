@@ -14,5 +14,27 @@ namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.
         }
 
         public abstract double AddValues(UserCityStatisticHelper helper, DetailTownStatisticsGroup group, ValueInfo valueInfo, double headValue);
+
+        // A bare research, alliance research, hero skill or armor characteristic in a FillGroup
+        // list stands for its own row source.
+        public static implicit operator Value(Braredex.Vikings.Server.API.Dictionary.ResearchType researchType)
+        {
+            return new ResearchValue(researchType);
+        }
+
+        public static implicit operator Value(Braredex.Vikings.Server.API.Dictionary.AllianceResearchType researchType)
+        {
+            return new AllianceResearchValue(researchType);
+        }
+
+        public static implicit operator Value(Braredex.Vikings.Server.API.Dictionary.HeroSkillsType heroSkillType)
+        {
+            return new HeroSkillValue(heroSkillType);
+        }
+
+        public static implicit operator Value(Braredex.Vikings.Server.API.Dictionary.CharacterType characterType)
+        {
+            return new ArmorValues(characterType);
+        }
     }
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics.Values
+namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.Statistics
 {
     /// <summary>
     /// The sources of effect bonuses that a statistics row set reads; All takes every one.
