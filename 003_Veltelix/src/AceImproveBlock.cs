@@ -13,6 +13,11 @@ public class AceImproveBlock : ImproveBlock
 
 	protected DictionaryInfo.Ace Ace { get { return Data.Get<DictionaryInfo.Ace>("ace"); } }
 
+	/// <summary>
+	/// The upgrade button, which the pantheon tutorial points at.
+	/// </summary>
+	public UnityEngine.GameObject TutorialImproveButton { get { return ImproveButtonGameObject; } }
+
 	protected override void CreateControls()
 	{
 		base.CreateControls();
