@@ -9,7 +9,7 @@ public class MainMenuBlockItem : DynamicControl
 	{
 		this._id = id;
 		this.Label = text;
-		DynamicControl.SetImageFromResource(this.IconSourceProperty, "MainMenu/" + spriteName, true, false);
+		SetImageFromResource(this.IconSourceProperty, "MainMenu/" + spriteName, true, false);
 		this.ClickEffectEnable = false;
 		// Id 2 is the news entry; only it shows an unread counter.
 		if (id == 2)

@@ -36,7 +36,7 @@ public class MainMenuContent : DynamicControl
 		// Version is read once per build, so the label does not follow later changes to
 		// VersionValue.
 		Version = string.Format("version: {0}", CoreBase.Params.VersionValue);
-		this.AddChild(new MainMenuBlock());
+		this.AddChild(IoCSetup.Resolve<MainMenuBlock>());
 	}
 
 }
