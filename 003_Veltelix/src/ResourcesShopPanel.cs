@@ -64,7 +64,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
                     unitsData.Add(data.Key, data.Value.Count);
                 }
 
-                PanelManager.Instance.GetPanel<BuildingPanel>().Data.Set<Dictionary<UnitId, long>>("selectedUnits", unitsData);
+                PanelManager.Instance.GetPanel<BuildingPanel>().Data.Set("selectedUnits", unitsData);
             }
         }
 
@@ -84,7 +84,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
                 // The count is stored as a double, and this cast truncates it: 2.9 becomes 2.
                 long selectedCount = (long)Data.Get<double>("count");
 
-                PanelManager.Instance.PreviousData.Set<long>("selectedUnits", selectedCount);
+                PanelManager.Instance.PreviousData.Set("selectedUnits", selectedCount);
             }
         }
 
@@ -172,7 +172,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
                         unitsData.Add(data.Key, data.Value.Count);
                     }
 
-                    PanelManager.Instance.GetPanel<BuildingPanel>().Data.Set<Dictionary<UnitId, long>>("selectedUnits", unitsData);
+                    PanelManager.Instance.GetPanel<BuildingPanel>().Data.Set("selectedUnits", unitsData);
                 }
 
                 PanelManager.Back();
@@ -192,7 +192,7 @@ public abstract class ResourcesShopPanel : CaptionPanel
                 {
                     long selectedCount = (long)Data.Get<double>("count");
 
-                    PanelManager.Instance.PreviousData.Set<long>("selectedUnits", selectedCount);
+                    PanelManager.Instance.PreviousData.Set("selectedUnits", selectedCount);
                 }
 
                 // Close is used here, while the obtainsList branch uses Back.
