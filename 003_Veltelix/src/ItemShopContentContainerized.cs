@@ -449,7 +449,7 @@ public class ItemShopContentContainerized : VerticalDynamicContent
     private void UseItemHeroPointsClear()
     {
         PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.AreYouSureWantResetHeroSkills, 
-            () => { CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId); PanelManager.Back(); },
+            () => { CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId, false); PanelManager.Back(); },
             Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
     }
 
@@ -472,7 +472,7 @@ public class ItemShopContentContainerized : VerticalDynamicContent
             return;
         }
         PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.AreYouSureWantResetHeroSkills,
-            () => { CoreBase.Server.Counselor.ResetSkills(CoreBase.Game.User.CurrentCityId, counselor.Id); PanelManager.Back(); },
+            () => { CoreBase.Server.Counselor.ResetSkills(CoreBase.Game.User.CurrentCityId, counselor.Id, false); PanelManager.Back(); },
             Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
     }
 
