@@ -33,6 +33,11 @@ public class BaseManager
 		get { return Game != null ? Game.User : null; }
 	}
 
+	public static DictionaryInfo.Dictionary Dictionary
+	{
+		get { return Game != null ? Game.Dictionary : null; }
+	}
+
 	public static CityData GetCity(int cityId)
 	{
 		return User.GetCity(cityId);

@@ -3,6 +3,8 @@ using System.Linq;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Bindable view model for the boost button. Each property pairs a Property&lt;T&gt; with a plain

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Wraps the default validator and intercepts only counselor experience items, blocking them while
 /// the hero is at maximum level.

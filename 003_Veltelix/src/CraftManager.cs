@@ -3,7 +3,6 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using System;
 using System.Collections.Generic;
-using DictionaryInfo = Braredex.Vikings.Server.API.Dictionary;
 using JSONArray = SimpleJson.JSONArray;
 
 public class CraftManager : BaseManager

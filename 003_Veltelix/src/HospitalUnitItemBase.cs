@@ -11,6 +11,8 @@ public class HospitalUnitItemBase : DynamicControl
 	private readonly Property<string> _privateNameProperty = new Property<string>();
 	private readonly Property<string> _privateIconProperty = new Property<string>();
 	private readonly Property<string> _privateCountTextProperty = new Property<string>();
+	private readonly Property<bool> _privateIsLimitProperty = new Property<bool>();
+	private long _maxRecoverUnitsNumber;
 
 	public readonly VariableContext<SliderContext> SliderEzVariableContext = new VariableContext<SliderContext>(null);
 
@@ -18,7 +20,7 @@ public class HospitalUnitItemBase : DynamicControl
 		: base(prefabName)
 	{
 		UnitId = unitId;
-		MaxRecoverUnitsNumber = count;
+		_maxRecoverUnitsNumber = count;
 	}
 
 	public event Parameter2Handler<UnitId, long> UnitsValueChanged;
@@ -27,7 +29,27 @@ public class HospitalUnitItemBase : DynamicControl
 
 	public UnitId UnitId { get; private set; }
 
-	public long MaxRecoverUnitsNumber { get; private set; }
+	/// <summary>
+	/// How many of the unit lie in the hospital; the tab refreshes it when the count changes.
+	/// </summary>
+	public long MaxRecoverUnitsNumber
+	{
+		get { return _maxRecoverUnitsNumber; }
+		set
+		{
+			_maxRecoverUnitsNumber = value;
+			CountText = Helper.FormatNumberWithSeparator(value);
+			if (Slider != null)
+				Slider.SetMaxCount(value);
+		}
+	}
+
+	/// <summary>
+	/// Set while the row's choice was cut down to what the hospital allows.
+	/// </summary>
+	public bool IsLimit { get { return IsLimitProperty.GetValue(); } set { IsLimitProperty.SetValue(value); } }
+
+	public Property<bool> IsLimitProperty { get { return _privateIsLimitProperty; } }
 
 	public SliderContext Slider
 	{

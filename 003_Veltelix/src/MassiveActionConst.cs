@@ -17,5 +17,5 @@ public class MassiveActionConst
 	/// values.
 	/// </summary>
 	public enum PriceMode
-	{ Money, LoyaltyPoints }
+	{ Money, LoyaltyPoints, Gold = Money, Shilling }
 }
