@@ -277,8 +277,11 @@ namespace UnityEngine
 	{
 		public ParticleSystemSimulationSpace simulationSpace { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
+		public bool isPlaying { get; private set; } = true;
 
 		public void Clear () { }
+		public void Play () { isPlaying = true; }
+		public void Pause () { isPlaying = false; }
 	}
 
 	public sealed class AudioClip : Object
