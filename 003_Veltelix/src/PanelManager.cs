@@ -1621,7 +1621,7 @@ public class PanelManager : MonoBehaviour
         data.Set("showProgress", showProgress);
         data.Set("backOnFirstCraft", backOnFirstCraft);
         data.HumanProvider = HumanDataProvider.GetSuitableForArmor(armor, humanProvider);
-        Instance.OpenPanel(IoCSetup.ResolveType<CraftArmorPanel>(), data);
+        Instance.OpenPanel(IoCSetup.ResolveType<BuildingsPanel.CraftArmorPanel>(), data);
     }
 
     public static void OpenStorehouseArmorPanel(HumanDataProvider humanData, ArmorData armorData, DictionaryInfo.Armor armor, int slotId = 0, bool retunToHeroScreen = false)
