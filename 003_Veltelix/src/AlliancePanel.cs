@@ -1,3 +1,5 @@
+using Data;
+
 /// <summary>
 /// The clan screen. A clan member sees the clan's menu, the clan list and the requests; a player
 /// without a clan sees the clan list, founding a clan and the requests. Joining or leaving a clan
