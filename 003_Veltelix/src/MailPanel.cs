@@ -1,0 +1,11 @@
+/// <summary>
+/// The mail screen PanelManager.OpenMails opens, with the system mail tab.
+/// </summary>
+public class MailPanel : MailPanelBase
+{
+	protected override void AddTabs()
+	{
+		var tab = _tabs.AddTab(IoCSetup.Resolve<SystemMailContent>(_tabs), TabButtonIcons.Mail);
+		tab.Text = Language.Information_AboutOtherPlayers_Dialog.Tab_Mail;
+	}
+}
