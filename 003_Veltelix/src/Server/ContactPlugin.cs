@@ -38,6 +38,16 @@ namespace Server
 			SendAndWait(RequestBuilder.Build(CONTACT_LOAD).AddParam("uid", uid));
 		}
 
+		public void AddContact(int uid, string name, string description, string photo, int fraction = 0)
+		{
+			SendAndWait(RequestBuilder.Build(UserPlugin.CONTACT_SUCCESS_ADD).AddParam("uid", uid).AddParam("n", name).AddParam("d", description).AddParam("p", photo).AddParam("f", fraction));
+		}
+
+		public void RemoveContact(int uid)
+		{
+			SendAndWait(RequestBuilder.Build(UserPlugin.CONTACT_SUCCESS_REMOVE).AddParam("uid", uid));
+		}
+
 		public void UpdateContact(int uid, string description)
 		{
 			SendAndWait(RequestBuilder.Build(UserPlugin.CONTACT_SUCCESS_UPDATE).AddParam("uid", uid).AddParam("d", description));
