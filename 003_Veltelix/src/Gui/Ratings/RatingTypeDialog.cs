@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Braredex.Vikings.Server.API;
+
+namespace Gui.Ratings
+{
+	/// <summary>
+	/// Picks the category of the ratings.
+	/// </summary>
+	public class RatingTypeDialog : RatingSelectDialog<RatingType>
+	{
+		protected override string CaptionText
+		{
+			get { return Language.Ranking_Dialog.Connected_Win_Name_RankingCategory; }
+		}
+
+		protected override IEnumerable<RatingType> Choices
+		{
+			get { return new[] { RatingType.PowerUser, RatingType.PowerAlliance, RatingType.Attack, RatingType.Defence, RatingType.Grab }; }
+		}
+
+		protected override string GetName(RatingType value)
+		{
+			return LanguageHelper.GetRatingType(value);
+		}
+	}
+}
