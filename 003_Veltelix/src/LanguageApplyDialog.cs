@@ -1,0 +1,45 @@
+using EZData;
+
+/// <summary>
+/// Confirms the language picked in the list (PanelData "currentLanguage"): Apply switches the texts
+/// to it, Cancel keeps the current one.
+/// </summary>
+public class LanguageApplyDialog : CompactDialog
+{
+	private readonly Property<string> _privateTextProperty = new Property<string>();
+
+	public LanguageApplyDialog() : base("EmptyDialogWithShading")
+	{
+	}
+
+	public string SelectedLanguage { get; private set; }
+
+	public Property<string> TextProperty { get { return _privateTextProperty; } }
+
+	public string Text
+	{
+		get { return TextProperty.GetValue(); }
+		set { TextProperty.SetValue(value); }
+	}
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+		SelectedLanguage = Data.Get<string>("currentLanguage");
+		AddCompactControl(AddChild(new DialogCaptionControl(Language.Settings_Dialog.LanguageChange)));
+		var bg = AddChild(new ModalBackground());
+		Text = LanguageInitializer.getLanguageName(SelectedLanguage);
+		AddCompactControl(bg.AddChild(new MessageBlock(Text + "\n" + Language.Settings_Dialog.SettingsToTakeEffectRestartApplication)));
+	}
+
+	public void ApplyClick()
+	{
+		PanelManager.Back();
+		LanguageInitializer.ChangeLanguage(SelectedLanguage);
+	}
+
+	public void CancelClick()
+	{
+		PanelManager.Back();
+	}
+}
