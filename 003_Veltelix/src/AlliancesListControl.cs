@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Braredex.Vikings.Client.Localization;
-using Braredex.Vikings.Client.Localization.ServerLocal;
 using Braredex.Vikings.Server.API;
 using UnityEngine;
 

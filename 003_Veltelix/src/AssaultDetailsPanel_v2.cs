@@ -4,7 +4,6 @@ using System.Linq;
 using EZData;
 using Data;
 using UnityEngine;
-using Braredex.Vikings.Client;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Data;
 using Braredex.Vikings.Server.API;
-using Dictionary=Braredex.Common.Dictionary;
 
 public class CommandCenterReinforceDetailPanel : CaptionPanel
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Data;
 using EZData;
-using Braredex.Vikings.Client.Logic.Manager;
 
 /// <summary>
 /// Clan variant of the achievements block; adds a details button that opens the per-member

@@ -1,5 +1,4 @@
 using EZData;
-using Braredex.Vikings.Client.Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System;
-using Gui.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 

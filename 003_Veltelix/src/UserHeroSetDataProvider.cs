@@ -1,4 +1,3 @@
-using Braredex.Vikings.Client.Data;
 using System.Collections.Generic;
 using Data;
 

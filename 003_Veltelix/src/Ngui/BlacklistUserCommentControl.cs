@@ -1,5 +1,4 @@
 using EZData;
-using Braredex.Vikings.Client;
     /// <summary>
     /// Edits the note attached to a blacklisted user or a contact, depending on the "type" panel
     /// data.

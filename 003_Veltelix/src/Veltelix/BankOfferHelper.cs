@@ -1,5 +1,4 @@
 using Data;
-using Language = Braredex.Vikings.Client.Language;
 
 namespace Veltelix
 {
