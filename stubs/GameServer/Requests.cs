@@ -1,6 +1,7 @@
 // Stands in for the game server: the requests whose screens wait for an event. Each event is built from the
 // request's own fields and the player's state, and what the request changes is kept for the run. Queues (unit
-// training, research, construction, demolition) run on timers that complete on their own. Purchases of the bank
+// training, hospital recovery, research, construction, demolition, tasks) run on timers that complete on their own;
+// a speed-up uses items, from the inventory or bought with gold at the state file's prices. Purchases of the bank
 // (act.gpp, act.gpp2, act.azp, act.asp*, act.fpp …) are only acknowledged: no purchase is ever confirmed.
 using System;
 using System.Collections.Generic;
@@ -389,9 +390,6 @@ namespace GameServer
 
 			var entry = (JsonObject)building.DeepClone ();
 			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
-			if (Bool (request["m"])) {
-				Complete (session, _timers[_timers.Count - 1]);
-			}
 
 			Ack (session, Text (request["e"]));
 		}
@@ -545,7 +543,7 @@ namespace GameServer
 			return message;
 		}
 
-		/// <summary>Gold finishes the timer; items take off their seconds each.</summary>
+		/// <summary>Each item takes its seconds off the timer; with m the items are bought with gold, else taken from the inventory.</summary>
 		private void SpeedUpQueue (Session session, JsonObject request)
 		{
 			QueueTimer timer = FindTimer (request);
@@ -554,23 +552,19 @@ namespace GameServer
 				return;
 			}
 
-			if (Bool (request["m"])) {
-				timer.End = Now;
-			} else {
-				int itemId = Int (request["iid"]);
-				long count = Math.Max (1, Long (request["c"]));
-				long seconds = Long (_state["speedups"][itemId.ToString ()]);
-				if (seconds <= 0) {
-					Error (session, ErrorItemNotFound);
-					return;
-				}
-
-				if (!TakeItems (session, itemId, count)) {
-					return;
-				}
-
-				timer.End -= seconds * count;
+			int itemId = Int (request["iid"]);
+			long count = Math.Max (1, Long (request["c"]));
+			long seconds = Long (_state["speedups"][itemId.ToString ()]);
+			if (seconds <= 0) {
+				Error (session, ErrorItemNotFound);
+				return;
 			}
+
+			if (Bool (request["m"]) ? !Spend (session, itemId, count) : !TakeItems (session, itemId, count)) {
+				return;
+			}
+
+			timer.End -= seconds * count;
 
 			JsonObject reply = QueueEvent (timer, "upd");
 			reply["e"] = Text (request["e"]);
