@@ -72,6 +72,13 @@ public class BuildingContent : DynamicControl
 			case BuildingType.Jewelry:
 				AddTab(IoCSetup.Resolve<JewelryStashContent>(), TabButtonIcons.Storage, Language.Jewellery_Dialog.TabName_Cache);
 				break;
+			case BuildingType.UnitsImprover:
+				AddTab(IoCSetup.Resolve<GymContent>(), TabButtonIcons.Research, Language.ValkyriesCitadel_Dialog.Tab_ImprovedTroops);
+				break;
+			case BuildingType.Forge:
+				AddTab(IoCSetup.Resolve<StorehouseArmorsBlock>(UserHeroDataProvider.Instance.ArmorCategories), TabButtonIcons.Storage, Language.Forge_Dialog.Tab_Items);
+				AddTab(IoCSetup.Resolve<StorehouseMaterialsBlock>(), TabButtonIcons.Craft, Language.Forge_Dialog.Tab_Materials);
+				break;
 			case BuildingType.Pantheon:
 				AddTab(IoCSetup.Resolve<AcesListContent>(), TabButtonIcons.Hero, Language.PantheonAes.Aes_Tab);
 				break;
