@@ -79,6 +79,9 @@ public class BuildingContent : DynamicControl
 				AddTab(IoCSetup.Resolve<StorehouseArmorsBlock>(UserHeroDataProvider.Instance.ArmorCategories), TabButtonIcons.Storage, Language.Forge_Dialog.Tab_Items);
 				AddTab(IoCSetup.Resolve<StorehouseMaterialsBlock>(), TabButtonIcons.Craft, Language.Forge_Dialog.Tab_Materials);
 				break;
+			case BuildingType.PalaceWarrior:
+				AddTab(IoCSetup.Resolve<HeroContent>(), TabButtonIcons.Hero, Language.PalaceWarrior_Dialog.Tab_Hero);
+				break;
 			case BuildingType.Pantheon:
 				AddTab(IoCSetup.Resolve<AcesListContent>(), TabButtonIcons.Hero, Language.PantheonAes.Aes_Tab);
 				break;
