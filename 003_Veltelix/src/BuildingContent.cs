@@ -14,7 +14,17 @@ public class BuildingContent : DynamicControl
 		IsFlexibleWidth = IsFlexibleHeight = true;
 	}
 
+	private readonly System.Collections.Generic.List<DynamicControl> _tabs = new System.Collections.Generic.List<DynamicControl>();
+
 	public TabControl TabControl { get; private set; }
+
+	/// <summary>
+	/// The content of a tab, or null for an index out of range.
+	/// </summary>
+	public DynamicControl GetTab(int index)
+	{
+		return index >= 0 && index < _tabs.Count ? _tabs[index] : null;
+	}
 
 	protected override void CreateControls()
 	{
@@ -22,6 +32,7 @@ public class BuildingContent : DynamicControl
 		BuildingData buildingData = Data.Get<BuildingData>("buildingData");
 		Building building = buildingData != null ? buildingData.Building : Data.Get<Building>("building");
 
+		_tabs.Clear();
 		TabControl = new TabControl();
 		AddChild(TabControl);
 
@@ -70,7 +81,10 @@ public class BuildingContent : DynamicControl
 				AddTab(IoCSetup.Resolve<CouncilContent>(), TabButtonIcons.Player, Language.Advisor.Advisers_Tab);
 				break;
 			case BuildingType.Jewelry:
-				AddTab(IoCSetup.Resolve<JewelryStashContent>(), TabButtonIcons.Storage, Language.Jewellery_Dialog.TabName_Cache);
+				AddStoneTabs(new JewelProvider(), Language.Jewellery_Dialog.TabName_Cache, Language.Jewellery_Dialog.TabName_Combine);
+				break;
+			case BuildingType.RuneShop:
+				AddStoneTabs(new RuneProvider(), Language.Runes_Dialog.Collection_Tab, Language.Runes_Dialog.Fragments_Tab);
 				break;
 			case BuildingType.UnitsImprover:
 				AddTab(IoCSetup.Resolve<GymContent>(), TabButtonIcons.Research, Language.ValkyriesCitadel_Dialog.Tab_ImprovedTroops);
@@ -88,8 +102,23 @@ public class BuildingContent : DynamicControl
 		}
 	}
 
+	/// <summary>
+	/// The stash and combination tabs of the workshop (jewels) or the rune shop; the combination
+	/// tab takes the provider's CombineTabIndex place. Data "stoneProvider" is the provider.
+	/// </summary>
+	private void AddStoneTabs(StoneProvider provider, string stashText, string combineText)
+	{
+		Data.Set("stoneProvider", provider);
+		if (provider.CombineTabIndex == 1)
+			AddTab(IoCSetup.Resolve<JewelryCombintionContent>(provider, null), TabButtonIcons.Combine, combineText);
+		AddTab(IoCSetup.Resolve<JewelryStashContent>(), TabButtonIcons.Storage, stashText);
+		if (provider.CombineTabIndex != 1)
+			AddTab(IoCSetup.Resolve<JewelryCombintionContent>(provider, null), TabButtonIcons.Combine, combineText);
+	}
+
 	protected TabButton AddTab(DynamicControl content, string icon, string text)
 	{
+		_tabs.Add(content);
 		TabButton button = TabControl.AddTab(content, icon);
 		button.Text = text;
 		return button;

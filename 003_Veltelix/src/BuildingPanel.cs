@@ -30,6 +30,26 @@ public class BuildingPanel : CaptionPanel
 	}
 
 	/// <summary>
+	/// Selects a tab, then runs selected (the tab's content is built by then).
+	/// </summary>
+	public void SetTab(int index, System.Action selected)
+	{
+		SetTab(index);
+		if (selected != null)
+		{
+			selected();
+		}
+	}
+
+	/// <summary>
+	/// The content of a tab, or null.
+	/// </summary>
+	public DynamicControl GetTabByIndex(int index)
+	{
+		return _content != null ? _content.GetTab(index) : null;
+	}
+
+	/// <summary>
 	/// Puts the building's name back in the caption after an inner view changed it.
 	/// </summary>
 	public void SetToDefaultCaption()
