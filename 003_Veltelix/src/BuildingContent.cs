@@ -90,8 +90,9 @@ public class BuildingContent : DynamicControl
 				AddTab(IoCSetup.Resolve<GymContent>(), TabButtonIcons.Research, Language.ValkyriesCitadel_Dialog.Tab_ImprovedTroops);
 				break;
 			case BuildingType.Forge:
-				AddTab(IoCSetup.Resolve<StorehouseArmorsBlock>(UserHeroDataProvider.Instance.ArmorCategories), TabButtonIcons.Storage, Language.Forge_Dialog.Tab_Items);
-				AddTab(IoCSetup.Resolve<StorehouseMaterialsBlock>(), TabButtonIcons.Craft, Language.Forge_Dialog.Tab_Materials);
+				AddTab(IoCSetup.Resolve<StorehouseArmorsBlock>(UserHeroDataProvider.Instance.ArmorCategories), TabButtonIcons.Storage, Language.Forge_Dialog.Tab_Storage);
+				AddTab(IoCSetup.Resolve<CraftContent>(), TabButtonIcons.Craft, Language.Forge_Dialog.Tab_Items);
+				AddTab(IoCSetup.Resolve<StorehouseMaterialsBlock>(), TabButtonIcons.Combine, Language.Forge_Dialog.Tab_Materials);
 				break;
 			case BuildingType.PalaceWarrior:
 				AddTab(IoCSetup.Resolve<HeroContent>(), TabButtonIcons.Hero, Language.PalaceWarrior_Dialog.Tab_Hero);
