@@ -1,4 +1,3 @@
-using Braredex.Vikings.Client.Data;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Braredex.Vikings.Client.Data;
 
 /// <summary>
 /// Hero-specific texts for the shared human screens; every string is looked up in the localization

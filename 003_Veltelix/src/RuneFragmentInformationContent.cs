@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Stone info body; expects "stone" in the data and sizes itself from that stone's boost count.
 /// </summary>
