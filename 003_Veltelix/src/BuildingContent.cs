@@ -40,11 +40,15 @@ public class BuildingContent : DynamicControl
 		// A building still being placed has only its information tab.
 		if (buildingData != null && !Data.Get<bool>("isBuilding"))
 		{
-			AddBuildingTabs(building.Type);
+			var panel = ParentPanel as BuildingPanel;
+			if (panel != null)
+				panel.FillBuildingTabs(building.Type);
+			else
+				AddDefaultBuildingTabs(building.Type);
 		}
 	}
 
-	protected virtual void AddBuildingTabs(BuildingType type)
+	public virtual void AddDefaultBuildingTabs(BuildingType type)
 	{
 		switch (type)
 		{
@@ -117,7 +121,7 @@ public class BuildingContent : DynamicControl
 			AddTab(IoCSetup.Resolve<JewelryCombintionContent>(provider, null), TabButtonIcons.Combine, combineText);
 	}
 
-	protected TabButton AddTab(DynamicControl content, string icon, string text)
+	public TabButton AddTab(DynamicControl content, string icon, string text)
 	{
 		_tabs.Add(content);
 		TabButton button = TabControl.AddTab(content, icon);

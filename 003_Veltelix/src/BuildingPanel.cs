@@ -68,11 +68,31 @@ public class BuildingPanel : CaptionPanel
 		Building = BuildingData != null ? BuildingData.Building : Data.Get<Building>("building");
 		SetToDefaultCaption();
 
-		_content = AddChild(IoCSetup.Resolve<BuildingContent>());
+		// Set before it is added: the content asks this panel for its tabs while it is built.
+		_content = IoCSetup.Resolve<BuildingContent>();
+		AddChild(_content);
 		if (Data.Contain("tabIndex"))
 		{
 			SetTab(Data.Get<int>("tabIndex"));
 		}
+	}
+
+	/// <summary>
+	/// The tabs after the information tab; the alliance city's panel gives its own.
+	/// </summary>
+	protected virtual void AddBuildingTabs(BuildingType type)
+	{
+		_content.AddDefaultBuildingTabs(type);
+	}
+
+	internal void FillBuildingTabs(BuildingType type)
+	{
+		AddBuildingTabs(type);
+	}
+
+	protected TabButton AddTab(DynamicControl content, string icon, string text)
+	{
+		return _content.AddTab(content, icon, text);
 	}
 
 	/// <summary>
