@@ -280,7 +280,7 @@ public class DetailWarStatistics : DynamicControl
         {
             FillHeroBonusesStatistics();
         }
-        float value;
+        double value;
 
         foreach (var type in statisticTypes)
         {
@@ -297,12 +297,12 @@ public class DetailWarStatistics : DynamicControl
             // A Key of 0 means CheckForRatio found no entry for this statistic.
             if (ratio.Key != 0)
             {
-                float firstValue;
+                double firstValue;
 
                 // This is the dividend, taken from the inner key of the ratio entry. It reads 0 if
                 // absent, which turns the ratio into "-".
                 _userStatistics.Statistics.TryGetValue(ratio.Value.Key, out firstValue);
-                float secondValue;
+                double secondValue;
 
                 // This is the divisor, which is the statistic whose row was just added.
                 _userStatistics.Statistics.TryGetValue(ratio.Key, out secondValue);
