@@ -1,6 +1,7 @@
 using Braredex.Vikings.Server.API;
 using System;
 using System.Collections.Generic;
+using Dictionary = Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Lists shop or inventory items of one group. Each entry is a lightweight container sized from an
@@ -448,7 +449,7 @@ public class ItemShopContentContainerized : VerticalDynamicContent
     private void UseItemHeroPointsClear()
     {
         PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.AreYouSureWantResetHeroSkills, 
-            () => { CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId); PanelManager.Back(); },
+            () => { CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId, false); PanelManager.Back(); },
             Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
     }
 
@@ -471,7 +472,7 @@ public class ItemShopContentContainerized : VerticalDynamicContent
             return;
         }
         PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.AreYouSureWantResetHeroSkills,
-            () => { CoreBase.Server.Counselor.ResetSkills(CoreBase.Game.User.CurrentCityId, counselor.Id); PanelManager.Back(); },
+            () => { CoreBase.Server.Counselor.ResetSkills(CoreBase.Game.User.CurrentCityId, counselor.Id, false); PanelManager.Back(); },
             Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -5,6 +6,18 @@ using Xunit;
 
 public class CoreTests
 {
+	[Fact]
+	public void ResolveBuildsWithTheGivenValuesAndTheDefaults ()
+	{
+		// A type without an override of the game stands for itself.
+		Assert.Equal (typeof (AssaultPartyReachedData), IoCSetup.ResolveType<AssaultPartyReachedData> ());
+		AssaultPartyReachedData data = IoCSetup.Resolve<AssaultPartyReachedData> ("a1", 5);
+		Assert.Equal (5, data.userId);
+		Assert.Null (data.partyMarchId);
+		Assert.Equal ("m2", IoCSetup.Resolve<AssaultPartyReachedData> ("a1", (short)5, "m2").partyMarchId);
+		Assert.Throws<MissingMethodException> (() => IoCSetup.Resolve<AssaultPartyReachedData> (5, "a1"));
+	}
+
 	[Fact]
 	public void EveryCitySkinVariantCountsAsCitySkin ()
 	{
@@ -27,6 +40,18 @@ public class CoreTests
 		Assert.Equal ("-1,234,567", Helper.FormatNumberWithSeparator (-1234567L));
 		Assert.Equal ("1 234.5", Helper.FormatNumberWithSeparator (1234.5, " "));
 		Assert.Equal ("12.25%", Helper.FormatNumberWithSeparator (12.25, ",", true));
+	}
+
+	[Fact]
+	public void TimesShowTheUnitsFromTheLargestOn ()
+	{
+		Language.initialize ("{\"id20151\": \"d\", \"id20152\": \"h\", \"id20153\": \"m\", \"id20154\": \"s\"}");
+		Assert.Equal ("1h 0m 5s", (3605.0).SecondsToString ());
+		Assert.Equal ("1h 5s", Helper.SecondsToStringWithoutEmptyValues (3605, " "));
+		Assert.Equal ("2d 3h", Helper.SecondsToStringWithout0MinSec (2 * 86400 + 3 * 3600, " "));
+		// A part of a second left still shows as one second, and nothing left as zero.
+		Assert.Equal ("1s", Helper.SecondsToString (0.2));
+		Assert.Equal ("0s", Helper.SecondsToString (-4));
 	}
 
 	[Fact]

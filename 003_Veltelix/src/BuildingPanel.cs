@@ -1,0 +1,77 @@
+using Data;
+using DictionaryInfo;
+
+/// <summary>
+/// The building hub: the building's tabs (BuildingContent). PanelData carries "buildingData" (a
+/// built building) or "building" (one being placed), and "tabIndex" selects the opened tab.
+/// </summary>
+public class BuildingPanel : CaptionPanel
+{
+	protected BuildingContent _content;
+
+	public BuildingData BuildingData { get; private set; }
+
+	public Building Building { get; private set; }
+
+	public BuildingType GetBuildingType()
+	{
+		return Building != null ? Building.Type : BuildingType.None;
+	}
+
+	/// <summary>
+	/// Selects a tab; an index out of range is ignored.
+	/// </summary>
+	public void SetTab(int index)
+	{
+		if (_content != null)
+		{
+			_content.TabControl.SetSelectedIndex(index, false);
+		}
+	}
+
+	/// <summary>
+	/// Puts the building's name back in the caption after an inner view changed it.
+	/// </summary>
+	public void SetToDefaultCaption()
+	{
+		if (Building != null)
+		{
+			Caption = BuildingData != null ? DataHelper.GetBuildingName(BuildingData) : DataHelper.GetBuildingName(Building);
+		}
+	}
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+
+		BuildingData = Data.Get<BuildingData>("buildingData");
+		Building = BuildingData != null ? BuildingData.Building : Data.Get<Building>("building");
+		SetToDefaultCaption();
+
+		_content = AddChild(IoCSetup.Resolve<BuildingContent>());
+		if (Data.Contain("tabIndex"))
+		{
+			SetTab(Data.Get<int>("tabIndex"));
+		}
+	}
+
+	/// <summary>
+	/// The selected tab's content handles Back first (a detail view closes back to its list).
+	/// </summary>
+	public override bool Back()
+	{
+		if (_content != null && _content.Back())
+		{
+			return true;
+		}
+		return base.Back();
+	}
+
+	public override void Clean()
+	{
+		_content = null;
+		BuildingData = null;
+		Building = null;
+		base.Clean();
+	}
+}
