@@ -1,20 +1,7 @@
-using Braredex.Vikings.Server.API.Dictionary;
-using DictionaryInfo;
-
 /// <summary>
-/// A building of the alliance city: the building panel's information tab, then the tabs of what
-/// the alliance building does.
+/// A building of the alliance city: the building panel, opened with IsAllianceCityPanel set so
+/// the building's content and the top bar treat it as part of the alliance city.
 /// </summary>
 public class AllianceCityBuildingPanel : BuildingPanel
 {
-	protected override void AddBuildingTabs(BuildingType type)
-	{
-		switch (Building.AllianceBuildingType)
-		{
-			case AllianceBuildingType.Store:
-			case AllianceBuildingType.ClanStorage:
-				AddTab(IoCSetup.Resolve<AllianceCityStoreHistoryContent>(), TabButtonIcons.Storage, Language.ClanCity.PaidHistory);
-				break;
-		}
-	}
 }
