@@ -3,7 +3,6 @@ using Data;
 using Veltelix;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
-using Packet = WorldMapData.Packet;
 
 namespace Veltelix
 {
