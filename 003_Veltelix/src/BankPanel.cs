@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 
 /// <summary>

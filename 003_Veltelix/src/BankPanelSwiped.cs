@@ -1,10 +1,7 @@
+using Data;
 using EZData;
 
-/// <summary>
-/// The bank whose offers are leafed through one at a time; its detailed offer panel shows one
-/// offer with everything it holds.
-/// </summary>
-public class BankPanelSwiped : BankPanel
+namespace BankPanelSwiped
 {
 	/// <summary>
 	/// One offer (PanelData "proposal"): its gold, the presents it adds and the button that buys it.
@@ -44,12 +41,9 @@ public class BankPanelSwiped : BankPanel
 			{
 				scroll.AddChild(new BankAdditionalGoldBlock(Proposal.AdditionalMoney));
 			}
-			if (Proposal.Presents != null)
+			foreach (PresentData present in Proposal.Presents.List)
 			{
-				foreach (PresentData present in Proposal.Presents.List)
-				{
-					scroll.AddChild(new BankBonusItem(present, true));
-				}
+				scroll.AddChild(new BankBonusItem(present, true));
 			}
 		}
 

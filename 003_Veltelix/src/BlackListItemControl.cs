@@ -12,14 +12,12 @@ public class BlackListItemControl : DynamicControl
 	private readonly Property<Texture2D> _privatePhotoProperty = new Property<Texture2D>();
 	private readonly Property<bool> _privateCheckedProperty = new Property<bool>();
 
-	public Data.BlacklistUserData User { get; private set; }
+	/// <summary>
+	/// The blacklisted player the row shows; ContactsItem shows a contact instead.
+	/// </summary>
+	public Data.BlacklistUserData User { get; set; }
 
-	public BlackListItemControl(Data.BlacklistUserData user) : this((string)null)
-	{
-		User = user;
-	}
-
-	protected BlackListItemControl(string prefabName) : base(string.IsNullOrEmpty(prefabName) ? "BlackListPannel/BlackListItem" : prefabName)
+	public BlackListItemControl(string prefabName) : base(string.IsNullOrEmpty(prefabName) ? "BlackListPannel/BlackListItem" : prefabName)
 	{
 	}
 

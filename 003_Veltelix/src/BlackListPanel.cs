@@ -54,7 +54,7 @@ public class BlackListPanel : CaptionPanel
 		_blacklist.CleanChilds();
 		foreach (BlacklistUserData user in CoreBase.Game.User.BlacklistUsers.Values)
 		{
-			_blacklist.AddChild(new BlackListItemControl(user));
+			_blacklist.AddChild(new BlackListItemControl(null) { User = user });
 		}
 	}
 

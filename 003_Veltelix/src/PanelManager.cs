@@ -2368,7 +2368,7 @@ public class PanelManager : MonoBehaviour
     public static void OpenUserInfoDialog(ContactData user)
     {
         var data = new PanelData();
-        data.Set("type", UserInfoDialogType.Contact);
+        data.Set("type", UserInfoDialogType.Contacts);
         data.Set("user", user);
         Instance.OpenPanel(IoCSetup.ResolveType<UserInfoDialog>(), data);
     }

@@ -19,9 +19,15 @@ public class ReportArmyDetailsInformation : DynamicControl
 		get { return _march.HasHero && _march.Hero != null; }
 	}
 
+	/// <summary>
+	/// True while the details are open.
+	/// </summary>
+	public bool Forward { get; private set; }
+
 	public void Toggle()
 	{
-		Visible = !Visible;
+		Forward = !Forward;
+		Visible = Forward;
 	}
 
 	protected override void CreateControls()

@@ -1,3 +1,4 @@
+using System;
 using Data;
 using EZData;
 using Braredex.Vikings.Server.API;

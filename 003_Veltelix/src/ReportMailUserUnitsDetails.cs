@@ -22,7 +22,7 @@ public class ReportMailUserUnitsDetails : ReportMailBattlePartyBlock
 	{
 		isSupport = Battle != null && Battle.Reinforces.Contains(Party);
 		var units = new List<BattleUnitData>();
-		if (Party != null && Party.Units != null)
+		if (Party != null)
 			units.AddRange(Party.Units.List);
 		return units;
 	}

@@ -448,7 +448,7 @@ public abstract class UpPanel : OutdoorMapControl
         if (NeedToSkipTopButtonsClick ||PanelManager.Instance.IsPanelOpening) return;
         // Does nothing when either bank panel type is already active.
         if (PanelManager.Instance.ActivePanel is BankPanel) return;
-        if (PanelManager.Instance.ActivePanel is BankPanelSwiped.BankPanel) return;
+        if (PanelManager.Instance.ActivePanel is BankPanel) return;
 
         PanelManager.OpenBankWithoutTrigger(0);
     }
