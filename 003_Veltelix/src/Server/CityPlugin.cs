@@ -21,6 +21,7 @@ namespace Server
 		public const string CITY_RETURN_KINGDOM_BATTLE = "act.crb";
 		public const string ELDER_TELEPORT_USE = "act.etu";
 		public const string ELDER_TELEPORT_ITEMS_COUNT = "act.etc";
+		public const string CITY_RENAME = "act.ctn";
 		#endregion
 
 
@@ -73,6 +74,18 @@ namespace Server
 				.AddParam("y", y)
 				.AddParam("m", buy)
 				.AddParam("rs", removeShield));
+		}
+
+		/// <summary>
+		/// Renames the city with the rename item, or buys the item on the way (money); the new name
+		/// comes back in the city update.
+		/// </summary>
+		public void RenameCity(int cityId, string name, bool money)
+		{
+			SendAndWait(RequestBuilder.Build(CITY_RENAME)
+				.AddParam("cid", cityId)
+				.AddParam("n", name)
+				.AddParam("m", money));
 		}
 
 		public void ReplaceKingdomCity(int cityId, int x, int y, int kingdomId)
