@@ -8,6 +8,11 @@ public class RuneFragmentInformationContent : VerticalDynamicContent
 
     public RuneFragmentInformationContent() : base ("EmptyControlWithBackgroundAndBorder", 768) { }
 
+    // The size the content works out for itself in CreateControls.
+    protected readonly Point Size = new Point();
+
+    public override Point PreferableSize { get { return new Point(Size); } }
+
     protected override void CreateControls()
     {
         _stone = GetData<DictionaryInfo.Stone>("stone");
