@@ -63,7 +63,7 @@ public class EnemyPlayerMailControl : DynamicControl
 
 	private void AddMarkKlickedHandler()
 	{
-		PanelManager.OpenBookmarksPanel();
+		PanelManager.OpenBookmarksPanel(true);
 	}
 
 	/// <summary>

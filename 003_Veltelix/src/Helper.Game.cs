@@ -35,9 +35,9 @@ public static partial class Helper
 		StartWait(0f, 1, action, key, restart);
 	}
 
-	public static void WaitFrame(int frames, Action action)
+	public static void WaitFrame(int frames, Action action, object key = null)
 	{
-		StartWait(0f, frames, action, null, true);
+		StartWait(0f, frames, action, key, true);
 	}
 
 	public static void StopWait(object key)

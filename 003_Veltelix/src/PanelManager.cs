@@ -8,6 +8,7 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Braredex.Vikings.Server.API.User;
 using Data;
+using Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel;
 
 /// <summary>
 /// Runs in edit mode as well, so Awake, Update and LateUpdate also fire in the editor and the scale
@@ -3276,7 +3277,7 @@ public class PanelManager : MonoBehaviour
         Instance.OpenPanel(IoCSetup.ResolveType<LocationShieldPanel>(), data);
     }
 
-    public static void OpenAssaultDetailPanel(AssaultData assaultData)
+    public static void OpenAssaultDetailPanel(AssaultData assaultData = null)
     {
         PanelData data = new PanelData();
         data.Set("AssaultData", assaultData);
@@ -3655,7 +3656,7 @@ public class PanelManager : MonoBehaviour
         Instance.OpenPanel(IoCSetup.ResolveType<EnemyPlayerPanel>(), data);
     }
 
-    public static void OpenCounselorInfoPanel(int counselorId, CounselorData counselorData, int tabIndex = 0)
+    public static void OpenCounselorInfoPanel(int counselorId, CounselorData counselorData = null, int tabIndex = 0)
     {
         var data = new PanelData();
         data.Set("counselorId", counselorId);
@@ -4104,7 +4105,7 @@ public class PanelManager : MonoBehaviour
 
         var userUnits = scroll.AddChild(IoCSetup.Resolve<MailReportHorizontalLayout>());
         // The defenders' units are always fully shown; the attackers' only when the defence held.
-        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.Options
+        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.UnitsData
         {
             Title = Language.EmperorKingdom.Report_LossDefenders,
             Units = baseData.DefendersUnits,
@@ -4112,7 +4113,7 @@ public class PanelManager : MonoBehaviour
             IsMyUnit = true,
             AllVisible = true
         }, 3));
-        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.Options
+        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.UnitsData
         {
             Title = Language.EmperorKingdom.Report_LossAttackers,
             Units = baseData.AttackersUnits,

@@ -6,7 +6,7 @@ namespace Data {
     /// A map location together with the time of its last update.
     /// </summary>
     public class WorldLocationData {
-        public WorldLocationData(Point pt, LocationData data, float updateTime) {
+        public WorldLocationData(Point pt, LocationData data, float updateTime = 0f) {
             Point = pt;
             Data = data;
             UpdateTime = updateTime;

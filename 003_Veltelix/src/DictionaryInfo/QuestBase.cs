@@ -47,7 +47,7 @@ namespace DictionaryInfo
 
 					// Each XP present yields two entries, the hero XP award and a counselor XP
 					// award built from the same node, so Awards can be longer than presents.
-					if (award.Type == Braredex.Vikings.Server.API.Dictionary.AwardType.Xp)
+					if (award.Type == AwardType.Xp)
 					{
 						award = new CounselorXpAward(present);
 						Awards.Add(award);
