@@ -77,8 +77,8 @@ public static class TutorialHelper
     }
 
     /// <summary>
-    /// The quest is taken up by leaving its panel for the task, so the tap on the quest closes the
-    /// panel.
+    /// The quest is taken up by leaving the quest panels for the task, so the tap on the quest
+    /// closes them.
     /// </summary>
     public static void FocusOnStartQuestButton(DynamicControl panel)
     {
@@ -92,7 +92,7 @@ public static class TutorialHelper
         screen.UpdateFakeAction(() =>
         {
             screen.UpdateFakeAction(null);
-            PanelManager.Back();
+            PanelManager.CloseAll(true);
         });
         Focus(screen, questPanel.UIWidget, questPanel.Instance);
     }
