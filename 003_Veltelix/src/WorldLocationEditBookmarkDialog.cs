@@ -13,7 +13,7 @@ public class WorldLocationEditBookmarkDialog : CompactDialog
 
 		// The caption depends on whether this point already has a bookmark: edit if it does, add
 		// if it doesn't.
-		var bookmark = Data.WorldLocationPoint.GetBookmark();
+		var bookmark = DataHelper.GetBookmark(Data.WorldLocationPoint);
 
 		AddCompactControl(AddChild<DialogCaptionControl>(IoCSetup.Resolve<DialogCaptionControl>(bookmark != null
 			? Bookmarks_Dialog.EditBookmark

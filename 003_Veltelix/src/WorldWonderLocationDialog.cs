@@ -52,7 +52,7 @@ public class WorldWonderLocationDialog : CompactDialog
 		// Shows info for an inactive wonder, or for an alliance member when it is captured or
 		// protected; every other case shows the enemy action buttons.
 		if(data.Data.WonderState == Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Inactive ||
-			(Data.WorldLocation.IsAllianceMember() && (data.Data.WonderState == Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Captured ||
+			(DataHelper.IsAllianceMember(Data.WorldLocation) && (data.Data.WonderState == Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Captured ||
 				data.Data.WonderState == Braredex.Vikings.Server.API.Dictionary.WonderLocationState.Protected)))
 		{
 
