@@ -15,7 +15,7 @@ public class ReinforceArmyUnitsBlock : WorldLocationTextBlock
 		var text = new StringBuilder();
 		foreach (BattleUnitData unit in reinforce.Units)
 		{
-			text.Append(DataHelper.GetUnitName(unit.Id)).Append(' ').Append(Helper.FormatNumberWithSeparator(unit.Count)).Append('\n');
+			text.Append(DataHelper.GetUnitName(unit.Id)).Append(' ').Append(Helper.FormatNumberWithSeparator(unit.Total)).Append('\n');
 		}
 		return text.ToString().TrimEnd('\n');
 	}
