@@ -1,0 +1,72 @@
+using Braredex.Vikings.Server.API;
+using Data;
+
+/// <summary>
+/// The requests of one kind (to join the clan, or invitations): who sent them, and the buttons to
+/// accept or decline. Asks the server for the requests when shown.
+/// </summary>
+public class AllianceUserRequestsControl : DynamicControl
+{
+	private readonly MessageType _type;
+	private Scroll _scroll;
+
+	public AllianceUserRequestsControl(MessageType type) : base("EmptyControl")
+	{
+		_type = type;
+		IsFlexibleWidth = IsFlexibleHeight = true;
+	}
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+		_scroll = AddChild(new Scroll());
+		CoreBase.Server.Alliance.RequestsInfo += RequestsInfoHandler;
+		if (CoreBase.Game.User.HasAlliance())
+		{
+			CoreBase.Server.Alliance.GetAllianceRequests();
+		}
+		else
+		{
+			CoreBase.Server.Alliance.GetUserRequests();
+		}
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Server.Alliance.RequestsInfo -= RequestsInfoHandler;
+		base.Clean();
+	}
+
+	private void RequestsInfoHandler(AllianceRequestEventData requests)
+	{
+		_scroll.CleanChilds();
+		foreach (AllianceRequestData request in requests.List)
+		{
+			if (request.Type != _type)
+			{
+				continue;
+			}
+			string from = request.User != null ? DataHelper.GetUserName(request.User) : request.Alliance != null ? request.Alliance.Name : string.Empty;
+			var row = _scroll.AddChild(new WorldLocationTextBlock(from, "AlliancePanel/AllianceUserRequestItem"));
+			string key = request.Key;
+			row.Clicked += () => Accept(key);
+		}
+		Update();
+	}
+
+	/// <summary>
+	/// A request to the clan is accepted by its leaders; an invitation by the invited player.
+	/// </summary>
+	private void Accept(string key)
+	{
+		SoundManager.Instance.PlaySoundByName("click_base");
+		if (_type == MessageType.RequestToAlliance)
+		{
+			CoreBase.Server.Alliance.AcceptMemberRequest(key);
+		}
+		else
+		{
+			CoreBase.Server.Alliance.ConfirmRequestToUser(key);
+		}
+	}
+}
