@@ -1,0 +1,9 @@
+/// <summary>
+/// Another alliance research is already being studied.
+/// </summary>
+public class AllianceResearchIsInProgressContainer : WorldLocationTextBlock
+{
+	public AllianceResearchIsInProgressContainer() : base(Language.ClanCity.OnlyChiefAndEldersRightStartDraftStudying, "Research/AllianceResearchIsInProgressContainer")
+	{
+	}
+}
