@@ -3,7 +3,7 @@
 /// </summary>
 public class AllianceResearchIsInProgressContainer : WorldLocationTextBlock
 {
-	public AllianceResearchIsInProgressContainer() : base(Language.ClanCity.OnlyChiefAndEldersRightStartDraftStudying, "Research/AllianceResearchIsInProgressContainer")
+	public AllianceResearchIsInProgressContainer() : base(Language.Researches_Dialog.YouCantResearchNowAnotherOneIsInProgress, "Research/AllianceResearchIsInProgressContainer")
 	{
 	}
 }
