@@ -2,7 +2,8 @@ using EZData;
 
 /// <summary>
 /// Asks the player to rate the game (PanelData "reason", what the server asked it for): a star
-/// click marks one to five stars, Send reports them and closes the dialog.
+/// click marks one to five stars, Send reports them, closes the dialog and opens the page main.json
+/// gives for that many stars.
 /// </summary>
 public class RateUsDialog : CompactDialog
 {
@@ -49,6 +50,9 @@ public class RateUsDialog : CompactDialog
 			return;
 		CoreBase.Server.User.RateUs(Stars, Data.Get<int>("reason"));
 		PanelManager.Back();
+		string url = RateUsContent.GetUrl(Stars);
+		if (!string.IsNullOrEmpty(url))
+			UnityEngine.Application.OpenURL(url);
 	}
 
 	public void LaterClick()

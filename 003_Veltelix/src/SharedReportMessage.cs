@@ -19,7 +19,7 @@ public class SharedReportMessage : BaseMessage
 	{
 		// Setting a non-empty sprite here means the rank icon is always shown, even with no
 		// alliance rank.
-		RankSprite = ChatIconsHelper.SharedReportIcon;
+		RankSprite = Veltelix.ChatIconsHelper.SharedReportIcon;
 	}
 
 	public override void Clean()
