@@ -9,7 +9,7 @@ namespace Data
 	/// </summary>
 	public class AllianceShortRequestEventData
 	{
-		public readonly Dictionary<MessageType, AllianceShortRequests> Dictionary = new Dictionary<MessageType, AllianceShortRequests>();
+		public readonly Dictionary<MessageType, AllianceShortRequestData> Dictionary = new Dictionary<MessageType, AllianceShortRequestData>();
 
 		public AllianceShortRequestEventData(Server.SocketEventData data)
 		{
@@ -20,9 +20,9 @@ namespace Data
 
 			foreach (var node in array) {
 				var type = (MessageType)node["tid"].AsInt;
-				AllianceShortRequests requests;
+				AllianceShortRequestData requests;
 				if (!Dictionary.TryGetValue(type, out requests)) {
-					requests = new AllianceShortRequests();
+					requests = new AllianceShortRequestData();
 					Dictionary[type] = requests;
 				}
 
@@ -38,7 +38,7 @@ namespace Data
 		}
 	}
 
-	public class AllianceShortRequests
+	public class AllianceShortRequestData
 	{
 		public readonly List<int> Alliances = new List<int>();
 	}

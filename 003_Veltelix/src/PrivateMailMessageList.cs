@@ -1,0 +1,50 @@
+using Braredex.Vikings.Server.API;
+using Data;
+
+/// <summary>
+/// The letters from the player whose mail tab holds this list, as they come while it is shown.
+/// </summary>
+public class PrivateMailMessageList : DynamicControl
+{
+	private Scroll _scroll;
+
+	public PrivateMailMessageList() : base("EmptyControl")
+	{
+	}
+
+	private int OtherUserId
+	{
+		get
+		{
+			var owner = FindParent<EnemyPlayerMailControl>();
+			return owner != null && owner.UserStatistic != null ? owner.UserStatistic.User.Id : 0;
+		}
+	}
+
+	protected override void CreateControls()
+	{
+		base.CreateControls();
+		IsFlexibleWidth = IsFlexibleHeight = true;
+		_scroll = AddChild(new Scroll());
+		CoreBase.Server.Mail.MailAdd += MailAddHandler;
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Server.Mail.MailAdd -= MailAddHandler;
+		base.Clean();
+	}
+
+	private void MailAddHandler(MailReportEventData data)
+	{
+		int otherUserId = OtherUserId;
+		foreach (ReportMailData mail in data.List)
+		{
+			if (mail.User == null || mail.User.Id != otherUserId)
+				continue;
+			if (mail.Group != MailGroup.LetterInbox)
+				continue;
+			_scroll.AddChild(new MessageBlock(mail.Message));
+		}
+	}
+}
