@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Stone info body; expects "stone" in the data and sizes itself from that stone's boost count.
 /// </summary>
@@ -6,6 +7,11 @@ public class RuneFragmentInformationContent : VerticalDynamicContent
     protected DictionaryInfo.Stone _stone;
 
     public RuneFragmentInformationContent() : base ("EmptyControlWithBackgroundAndBorder", 768) { }
+
+    // The size the content works out for itself in CreateControls.
+    protected readonly Point Size = new Point();
+
+    public override Point PreferableSize { get { return new Point(Size); } }
 
     protected override void CreateControls()
     {
