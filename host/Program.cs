@@ -39,6 +39,7 @@ namespace Host
 			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
 			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
 			new[] { "CityView", null, "CityViewImpl" },
+			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
 			new[] { "CoreBase", null, "CoreBase" }
 		};
