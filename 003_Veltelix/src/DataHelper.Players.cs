@@ -17,7 +17,7 @@ public static partial class DataHelper
 	/// <summary>
 	/// The player's name; "#id" for a player without one.
 	/// </summary>
-	public static string GetUserName(IUser user)
+	public static string GetUserName(this IUser user)
 	{
 		if (user == null)
 		{

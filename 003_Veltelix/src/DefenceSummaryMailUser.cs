@@ -4,7 +4,6 @@ using EZData;
 using Data;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
-using Language = Language;
 
 /// <summary>
 /// One side's card in a battle report, for the attacker or the defender depending on the flag.

@@ -47,7 +47,7 @@ public static partial class Helper
 
 	#region Textures
 
-	public static void LoadUserAvatar(IUser user, EZData.Property<Texture2D> property)
+	public static void LoadUserAvatar(this IUser user, EZData.Property<Texture2D> property)
 	{
 		LoadUserAvatar(user != null ? user.Photo : null, property);
 	}

@@ -165,7 +165,7 @@ public static partial class Helper
 
 	#region Texts
 
-	public static string CoordToUIString(Point point, bool withKingdom = true)
+	public static string CoordToUIString(this Point point, bool withKingdom = true)
 	{
 		if (point == null)
 			return string.Empty;

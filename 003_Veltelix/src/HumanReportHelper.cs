@@ -1,5 +1,4 @@
 using EZData;
-using Language = Language;
 
 /**
  * Provides helpers for working with human data.

@@ -1,7 +1,6 @@
 using System;
 using Data;
 using EZData;
-using Language = Language;
 using MailPanel = MailPanelBase;
 
 /// <summary>
