@@ -234,7 +234,7 @@ public static partial class DataHelper
 	/// <summary>
 	/// Resource fields (and gold mines) that a march can mine.
 	/// </summary>
-	public static bool IsResourceLocation(LocationType type)
+	public static bool IsResourceLocation(this LocationType type)
 	{
 		switch (type)
 		{

@@ -72,7 +72,7 @@ public static partial class Helper
 	/// thousands (K), millions (M) or billions (B), with one decimal when withFraction is set.
 	/// For example 123456 gives "123K", or "123.4K" with the fraction.
 	/// </summary>
-	public static string ConvertIntNumberToString(long number, long threshold = 1000, bool withFraction = false)
+	public static string ConvertIntNumberToString(this long number, long threshold = 1000, bool withFraction = false)
 	{
 		long magnitude = Math.Abs(number);
 		if (magnitude < threshold || magnitude < 1000)
