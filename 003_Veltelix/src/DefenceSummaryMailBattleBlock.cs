@@ -132,7 +132,7 @@ public class DefenceSummaryMailBattleBlock : DefenceSummaryBlock
         AddCommonBlockSpacing();
 
         var unitsLostAndTotal = this.AddChild<MailReportHorizontalLayout>(IoCSetup.Resolve<MailReportHorizontalLayout>());
-        unitsLostAndTotal.AddChild<DefenceSummaryMailUnitsBlock>(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.Settings
+        unitsLostAndTotal.AddChild<DefenceSummaryMailUnitsBlock>(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.UnitsData
         {
             Title = Language.ReportsMoreDetailed_Dialogs.Losses,
             Units = Battle.Defender.Units.List.Where(u => u.IsSuitable(Battle.Type)),
@@ -140,7 +140,7 @@ public class DefenceSummaryMailBattleBlock : DefenceSummaryBlock
             IsMyUnit = true,
             Won = won,
         }, 3));
-        unitsLostAndTotal.AddChild<DefenceSummaryMailUnitsBlock>(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.Settings
+        unitsLostAndTotal.AddChild<DefenceSummaryMailUnitsBlock>(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.UnitsData
         {
             Title = Language.ReportsMoreDetailed_Dialogs.Losses,
             Units = Battle.Attacker.Units.List.Where(u => u.IsSuitable(Battle.Type)),

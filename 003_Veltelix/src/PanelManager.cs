@@ -4104,7 +4104,7 @@ public class PanelManager : MonoBehaviour
 
         var userUnits = scroll.AddChild(IoCSetup.Resolve<MailReportHorizontalLayout>());
         // The defenders' units are always fully shown; the attackers' only when the defence held.
-        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.Options
+        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.UnitsData
         {
             Title = Language.EmperorKingdom.Report_LossDefenders,
             Units = baseData.DefendersUnits,
@@ -4112,7 +4112,7 @@ public class PanelManager : MonoBehaviour
             IsMyUnit = true,
             AllVisible = true
         }, 3));
-        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.Options
+        userUnits.AddChild(new DefenceSummaryMailUnitsBlock(new DefenceSummaryMailUnitsBlock.UnitsData
         {
             Title = Language.EmperorKingdom.Report_LossAttackers,
             Units = baseData.AttackersUnits,
