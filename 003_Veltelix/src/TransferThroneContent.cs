@@ -32,7 +32,7 @@ public class TransferThroneContent : DynamicControl
 		Point point = Data.WorldLocationPoint;
 		PanelManager.OpenAlertDialog(Language.Message.Attention, Language.EmperorKingdom.TransferThroneJotunheim + " " + DataHelper.GetUserName(user) + "?", () =>
 		{
-			CoreBase.Server.Throne.TransferThrone(user.Id, point);
+			CoreBase.Server.ThronePlugin.TransferThrone(user.Id, point);
 			PanelManager.Back();
 			PanelManager.Back();
 		}, Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
