@@ -1,6 +1,6 @@
-// Stands in for the Unity engine: the attributes the scripts carry. They hold their arguments; the stand-in
-// reads SerializeField (Instantiate copies such fields), RequireComponent (AddComponent adds the required
-// component first) and RuntimeInitializeOnLoadMethod (PlayerLoop.RunInitializeOnLoadMethods).
+// Stands in for the Unity engine: the attributes the scripts carry. The stand-in reads SerializeField (Instantiate
+// copies such fields), RequireComponent (AddComponent adds the required component first) and
+// RuntimeInitializeOnLoadMethod (PlayerLoop.RunInitializeOnLoadMethods); the others only mark.
 using System;
 
 namespace UnityEngine
