@@ -186,7 +186,7 @@ public abstract class CommandCenterMarchDetails : MarchControl
 
 		// Removal of the march closes all panels.
 		if (type == UpdateTypes.Remove)
-			PanelManager.CloseAll(hideActions: true);
+			PanelManager.CloseAll(true);
 	}
 
 	/// <summary>
@@ -211,6 +211,6 @@ public abstract class CommandCenterMarchDetails : MarchControl
 	protected override void ForeignMarchChanged(UpdateTypes type, int cityId, string key)
 	{
 		if (type == UpdateTypes.Remove)
-			PanelManager.CloseAll(hideActions: true);
+			PanelManager.CloseAll(true);
 	}
 }

@@ -424,6 +424,6 @@ public class EmbassyClassListContent : DynamicControl
 		}
 
 		ReinforceEventData reinforce = Data.Get<ReinforceEventData>("reinforce");
-		PanelManager.OpenEmbassyReinforceDetails(reinforce, false, isWonderPanel: true, fixCaption: false);
+		PanelManager.OpenEmbassyReinforceDetails(reinforce, false, isWonderPanel: true, withTop: false);
 	}
 }

@@ -46,7 +46,7 @@ public class EmbassyContent : BuildingContentControl
 	public void SelectDefence(ReinforceData reinforce)
 	{
 		// Passes the world location so wonder details know which site the defender belongs to.
-		PanelManager.OpenEmbassyReinforceDetails(reinforce, fixCaption: true, isWonderPanel: _isWonderPanel, worldLocationData: Data.WorldLocation);
+		PanelManager.OpenEmbassyReinforceDetails(reinforce, withTop: true, isWonderPanel: _isWonderPanel, worldLocation: Data.WorldLocation);
 	}
 
 	public void UpdateCaption()
