@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Braredex.Vikings.Server.API.Dictionary;
 
 public class QuestDescriptionBlock : DescriptionBlock {
     private DictionaryInfo.QuestBase _quest;

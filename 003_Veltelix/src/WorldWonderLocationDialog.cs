@@ -1,4 +1,5 @@
 using Data;
+using Braredex.Vikings.Server.API.Dictionary;
 using static Language;
 
 public class WorldWonderLocationDialog : CompactDialog
