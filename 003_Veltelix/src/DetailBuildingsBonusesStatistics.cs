@@ -134,13 +134,27 @@ public partial class DetailBuildingsBonusesStatistics : DynamicControl
           string postfix = GetPercentString(buildingType, bonus);
           // The sum is formatted with no decimals and comma separators, then placed into the
           // postfix pattern, e.g. 1234.6 under "+{0}%" shows "+1,235%".
-          _scroll.AddChild(CreateItem(0, caption, string.Format(postfix,Helper.FormatNumberWithSeparator(bonusValue,0,",")), string.Empty));
+          _scroll.AddChild(CreateItem(0, caption, string.Format(postfix,Helper.FormatNumberWithSeparator((long)System.Math.Round(bonusValue), ",")), string.Empty));
           // A 5-unit spacer follows every row.
           _scroll.AddChild(new VBorderSpacingControl(5));
         }
       }
     }
     // One Update after all rows are added, rather than per row.
+    _scroll.Update();
+  }
+
+  private void FillResearchBonusesStatistics()
+  {
+    // One row for each research the player has studied, with its level and its current value.
+    foreach (var pair in CoreBase.Game.User.Research)
+    {
+      if (pair.Value <= 0)
+        continue;
+      _scroll.AddChild(CreateItem(0, Language.Researches.Name[(int)pair.Key].Value,
+        Helper.FormatNumberWithSeparator((double)DataHelper.GetUserResearchValue(pair.Key)), pair.Value.ToString(), pair.Key));
+      _scroll.AddChild(new VBorderSpacingControl(5));
+    }
     _scroll.Update();
   }
 

@@ -78,8 +78,8 @@ namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.
         protected virtual string BaseForamt(double value)
         {
             return Suffix == "%"
-                 ? Data.Helper.FormatNumberWithSeparator(ShowSign ? Math.Abs(value) : value, ",", true)
-                 : string.Format("{0}{1}", Data.Helper.FormatNumberWithSeparator(ShowSign ? Math.Abs(value) : value, ",", false), Suffix);
+                 ? Helper.FormatNumberWithSeparator(ShowSign ? Math.Abs(value) : value, ",", true)
+                 : string.Format("{0}{1}", Helper.FormatNumberWithSeparator(ShowSign ? Math.Abs(value) : value, ",", false), Suffix);
         }
 
         #endregion
@@ -97,7 +97,7 @@ namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.
             /// </summary>
             protected override string BaseForamt(double value)
             {
-                return Data.Helper.SecondsToString(Math.Abs(value), " ");
+                return Helper.SecondsToString(Math.Abs(value), " ");
             }
         }
     }
