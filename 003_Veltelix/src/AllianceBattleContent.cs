@@ -170,7 +170,7 @@ public class AllianceBattleContent : DynamicControl
 		{
 			// The list is capped at 100 rows whatever the server total. For example, 250 gives
 			// 100, and 37 gives 37.
-			return Mathf.Min(100, _competitionData.Total);
+			return Mathf.Min(100, (int) _competitionData.Total);
 		}
 	}
 
@@ -214,7 +214,7 @@ public class AllianceBattleContent : DynamicControl
 		{
 			// Members see points and statistics. Non-members see a not-participating notice if
 			// they have an alliance, or the alliance description if they have none.
-			if (AllianceBattleHelper.GetCustom(_competitionData).IsMember())
+			if (AllianceBattleHelper.GetCustom(_competitionData).IsAllianceBattleMember())
 			{
 				Scroll.AddChild(IoCSetup.Resolve<AllianceBattlePointsBlock>(false));
 				AddSmallScrollSpacing();

@@ -48,6 +48,8 @@ public class AssaultPartyData : TimerData
     public int CreateTimeUnx { get { return GetCachedInt("cts"); } }
     /// <summary> Количество секунд с момента совершения ускорения на данный тайминг событий </summary>
     public int SpeedupTimeUnx { get { return GetCachedInt("cus"); } }
+    /// <summary> время выхода марша: отряд выходит в момент создания, в юникс-секунды </summary>
+    public int MarchStartUnxTime { get { return CreateTimeUnx; } }
 
     /// <summary> ID видимости марша (попутный вектор или встречный вектор) </summary>
     public MarchDirection MarchDirection { get { return (MarchDirection)GetCachedInt("did"); } }

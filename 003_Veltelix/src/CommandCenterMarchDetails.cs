@@ -1,4 +1,5 @@
 using Data;
+using Navigation;
 using UnityEngine;
 
 /// <summary>
@@ -47,7 +48,7 @@ public abstract class CommandCenterMarchDetails : MarchControl
 
 	    // The march is looked up again by TimerKey in the matching own or foreign list.
 	    var marchData = IsMyMarch
-	        ? DataHelper.GetMarchData(Data.CityId, MarchBase.TimerKey)
+	        ? (MarchBaseData) DataHelper.GetMarchData(Data.CityId, MarchBase.TimerKey)
 	        : DataHelper.GetForeignMarchData(Data.CityId, MarchBase.TimerKey);
 
 

@@ -241,8 +241,8 @@ public class CompetitionAchievementsBlock : DynamicControl
         CoreBase.Game.CompetitionsManager.UpdatePoints -= EventUpdatePointsHandler;
         CoreBase.Game.CompetitionsManager.Opened -= EventOpenedHandler;
         CoreBase.Game.CompetitionsManager.UpdateStatus -= EventUpdateStatusHandler;
-        Server.Alliance.AllianceAdded -= AllianceAddedHandler;
-        Server.Alliance.AllianceRemoved -= AllianceRemovedHandler;
+        CoreBase.Server.Alliance.AllianceAdded -= AllianceAddedHandler;
+        CoreBase.Server.Alliance.AllianceRemoved -= AllianceRemovedHandler;
     }
 
     /// <summary>
@@ -318,7 +318,7 @@ public class CompetitionAchievementsBlock : DynamicControl
         }
         if (data.IsAllianceBattle && DetailsEnable)
         {
-            DetailsEnable = AllianceBattleHelper.GetCustom(_competitionData).IsMember();
+            DetailsEnable = AllianceBattleHelper.GetCustom(_competitionData).IsAllianceBattleMember();
         }
         if (data.IsAllianceBattle)
         {
@@ -326,8 +326,8 @@ public class CompetitionAchievementsBlock : DynamicControl
         }
         DetailsButtonText = Language.Common.Information;
 
-        Server.Alliance.AllianceAdded += AllianceAddedHandler;
-        Server.Alliance.AllianceRemoved += AllianceRemovedHandler;
+        CoreBase.Server.Alliance.AllianceAdded += AllianceAddedHandler;
+        CoreBase.Server.Alliance.AllianceRemoved += AllianceRemovedHandler;
     }
     
     /// <summary>

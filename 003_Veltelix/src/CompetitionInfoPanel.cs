@@ -220,7 +220,7 @@ public class CompetitionInfoPanel : CaptionPanel
             return;
 
         var isKingdomMember = _competitionData.IsKingdom && CoreBase.Game.CompetitionsManager.KingdomCompetitionIsMember(_competitionData);
-        var isAllianceBattleMember = _competitionData.IsAllianceBattle && AllianceBattleHelper.GetCustom(_competitionData).IsMember();
+        var isAllianceBattleMember = _competitionData.IsAllianceBattle && AllianceBattleHelper.GetCustom(_competitionData).IsAllianceBattleMember();
         // Despite its name, isActive counts Open, Announcement and Closed alliance competitions,
         // so any other status leaves it false.
         var isActive = _competitionData.CompetitionsType == CompetitionsType.Alliance

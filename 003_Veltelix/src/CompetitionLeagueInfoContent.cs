@@ -14,7 +14,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
   private CompetitionLoadMoreControl _loadMore;
 
   public CompetitionLeagueInfoContent(CompetitionLeagueType leagueType)
-    : base((DynamicControl) null)
+    : base((string) null)
   {
     this._leagueType = leagueType;
   }
@@ -137,7 +137,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
     // Moves the offset to the next page, e.g. offset 0 with 10 per page becomes 10.
     this._from += this._membersPerPage;
     if (this._from > this._competitionData.Total)
-      this._membersPerPage = this._from - this._competitionData.Total;
+      this._membersPerPage = this._from - (int) this._competitionData.Total;
     this.AddMembers();
     this._scroll.Update();
     // The button comes back only while fewer items are shown than the server total, e.g. 10 of 25.

@@ -115,16 +115,16 @@ public class EmbassyReinforceDetailPanel : CaptionPanel
             // uses the plain call, even for a leader.
             if (reinforce.User.Id != CoreBase.Game.User.Id && CoreBase.Game.User.AllianceRole == Braredex.Vikings.Server.API.AllianceMemberRoleType.LEADER)
             {
-                Server.Alliance.RemoveOtherWonderDefender(reinforce.ReinforceId, wonderPoint, locationType);
+                CoreBase.Server.Alliance.RemoveOtherWonderDefender(reinforce.ReinforceId, wonderPoint, locationType);
             }
             else
             {
-                Server.Alliance.RemoveWonderDefender(reinforce.ReinforceId, wonderPoint, locationType);
+                CoreBase.Server.Alliance.RemoveWonderDefender(reinforce.ReinforceId, wonderPoint, locationType);
             }
         }
         else
         {
-            Server.March.ReturnDefence(Data.CityId, reinforce.Key);
+            CoreBase.Server.March.ReturnDefence(Data.CityId, reinforce.Key);
         }
 
         // Two Back calls: the first closes the confirmation alert, the second this panel.

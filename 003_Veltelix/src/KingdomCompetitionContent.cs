@@ -158,7 +158,7 @@ public class KingdomCompetitionContent : DynamicControl
         _from += _membersPerPage;
         if (_from > _competitionData.Total)
         {
-            _membersPerPage = _from - _competitionData.Total;
+            _membersPerPage = _from - (int) _competitionData.Total;
         }
         
         UpdateZeroValueHint();

@@ -290,6 +290,20 @@ public partial class KingdomsView : MapView
         return CalculateKingdomPosition(back, offset);
     }
 
+    /// <summary>
+    /// Each map tile holds Rows by Columns kingdoms: back is the tile the kingdom lies on, offset its
+    /// place on that tile in texture pixels. For example, with 5 columns, X 7 is on tile 1, column 2.
+    /// </summary>
+    protected void CalculateKingdomPositionData(Point kingdomData, out Vector3 back, out Vector3 offset)
+    {
+        var columns = KingdomsViewData.Instance.Columns;
+        var rows = KingdomsViewData.Instance.Rows;
+        var tileX = Mathf.FloorToInt((float) kingdomData.X / columns);
+        var tileY = Mathf.FloorToInt((float) kingdomData.Y / rows);
+        back = new Vector3(tileX, tileY);
+        offset = KingdomsViewData.Instance.KingdomOffsets[kingdomData.Y - tileY * rows][kingdomData.X - tileX * columns];
+    }
+
     protected Vector3 CalculateKingdomPosition(Vector3 back, Vector3 offset)
     {
         var result = back;
@@ -551,7 +565,7 @@ public partial class KingdomsView : MapView
         }
         else if (AllianceBattleHelper.GetSuitable().IsActive()
             && AllianceBattleHelper.GetSuitable().EnemyKingdomId != 0
-            && AllianceBattleHelper.GetSuitable().IsMember())
+            && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember())
         {
             AddArrowEffect(AllianceBattleHelper.GetSuitable().EnemyKingdomId);
         }

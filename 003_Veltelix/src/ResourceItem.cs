@@ -7,6 +7,7 @@ public class ResourceItem : BuyableItem
 {
 	private readonly EZData.Property<bool> _privateUseButtonVisibleProperty = new EZData.Property<bool>();
 	private readonly EZData.Property<bool> _privateBuyAndUseButtonVisibleProperty = new EZData.Property<bool>();
+	private readonly EZData.Property<UnityEngine.GameObject> _privateUseButtonGameObjectProperty = new EZData.Property<UnityEngine.GameObject>();
 
 	public ResourceItem()
 		: this("GameItem")
@@ -25,6 +26,9 @@ public class ResourceItem : BuyableItem
 
 	public EZData.Property<bool> BuyAndUseButtonVisibleProperty { get { return _privateBuyAndUseButtonVisibleProperty; } }
 	public bool BuyAndUseButtonVisible { get { return BuyAndUseButtonVisibleProperty.GetValue(); } set { BuyAndUseButtonVisibleProperty.SetValue(value); } }
+
+	public EZData.Property<UnityEngine.GameObject> UseButtonGameObjectProperty { get { return _privateUseButtonGameObjectProperty; } }
+	public UnityEngine.GameObject UseButtonGameObject { get { return UseButtonGameObjectProperty.GetValue(); } set { UseButtonGameObjectProperty.SetValue(value); } }
 
 	protected override void CreateControls()
 	{

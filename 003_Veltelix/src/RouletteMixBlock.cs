@@ -67,7 +67,7 @@ public class RouletteMixBlock : DynamicControl
         foreach (var item in list)
         {
             var dictionaryItem = CoreBase.Game.Dictionary.Items[item.Id];
-            count += item.Count*dictionaryItem.Value;
+            count += (int) (item.Count*dictionaryItem.Value);
         }
         Count = count;
 	}

@@ -74,7 +74,7 @@ public class ThroneBattleRatingTab : DynamicControl {
             _loadMore.Clean();
             _loadMore = null;
         }
-        _total = competitionData.Total;
+        _total = (int) competitionData.Total;
         // _from moves forward by the number of rows actually received. For example, after 20 rows
         // the next request starts at 20.
         _from += competitionData.Members.Count;

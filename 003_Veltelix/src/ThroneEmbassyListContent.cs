@@ -80,12 +80,12 @@ public class ThroneEmbassyListContent : DynamicControl
 
   protected virtual void AddAfterScrollSpacing()
   {
-    this.AddChild<VBorderSpacingControl>((DynamicControl) new VBorderSpacingControl(11));
+    this.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(11));
   }
 
   protected virtual void AddSpacingBeforeCapacity()
   {
-    this.AddChild<SpacingControl>((DynamicControl) new SpacingControl(0, 15));
+    this.AddChild<SpacingControl>(new SpacingControl(0, 15));
   }
 
   private void ThroneUpdateHandler(WonderUpdateReason reason, LocationType locationType, Point point)
@@ -110,7 +110,7 @@ public class ThroneEmbassyListContent : DynamicControl
     // The reply can arrive after Clean, when Data is gone.
     if (this.Data == null)
       return;
-    this.Data.Set<ReinforceEventData>("reinforce", reinforce);
+    this.Data.Set("reinforce", reinforce);
     // UpdateData may drop or recreate _commonUnits, so the totals are filled in afterwards and the
     // null check follows.
     this.UpdateData();

@@ -1,4 +1,5 @@
 using EZData;
+using Braredex.Vikings.Server.API.Dictionary;
 using System.Collections.Generic;
 using UnityEngine;
 

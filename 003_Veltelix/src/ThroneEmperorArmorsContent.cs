@@ -47,6 +47,6 @@ public class ThroneEmperorArmorsContent : DynamicControl
 
   protected virtual void AddBeforeWarningSpacing()
   {
-    this.AddChild<VBorderSpacingControl>((DynamicControl) new VBorderSpacingControl(5));
+    this.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(5));
   }
 }

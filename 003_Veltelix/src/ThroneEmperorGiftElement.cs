@@ -122,8 +122,8 @@ public class ThroneEmperorGiftElement : DynamicControl
   public void SendClick()
   {
     PanelData data = new PanelData();
-    data.Set<EmperorPresentItemData>("item", this._item);
-    data.Set<EmptyHandler>("callback", new EmptyHandler(this.UseItemHandler));
+    data.Set("item", this._item);
+    data.Set("callback", new EmptyHandler(this.UseItemHandler));
     PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<ThroneEmperorSendGiftPanel>(), data);
   }
 
@@ -147,7 +147,7 @@ public class ThroneEmperorGiftElement : DynamicControl
 
   protected virtual void SetTopSize()
   {
-    this.AddChild<VBorderSpacingControl>((DynamicControl) new VBorderSpacingControl(220));
+    this.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(220));
   }
 
   protected void UpdateData()

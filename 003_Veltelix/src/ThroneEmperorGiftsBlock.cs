@@ -25,7 +25,7 @@ public class ThroneEmperorGiftsBlock : DynamicControl
     base.CreateControls();
     this._isWinner = this.Data.Get<bool>("isWinner");
     this.CreateGifts(this.GetEmperorGifts());
-    this.AddChild<VBorderSpacingControl>((DynamicControl) new VBorderSpacingControl(20));
+    this.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(20));
   }
 
   protected List<EmperorPresentItemData> GetEmperorGifts()
@@ -85,6 +85,6 @@ public class ThroneEmperorGiftsBlock : DynamicControl
 
   protected virtual void AddWarningSpacing()
   {
-    this._scroll.AddChild<VBorderSpacingControl>((DynamicControl) new VBorderSpacingControl(5));
+    this._scroll.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(5));
   }
 }

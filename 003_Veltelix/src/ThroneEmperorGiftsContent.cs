@@ -28,8 +28,8 @@ public class ThroneEmperorGiftsContent : VerticalDynamicContent
 
   private void EmperorPresentItemsHandler(EmperorPresentItemsData items)
   {
-    this.Data.Set<EmperorPresentItemsData>("items", items);
-    this.Data.Set<bool>("isWinner", this._isWinner);
+    this.Data.Set("items", items);
+    this.Data.Set("isWinner", this._isWinner);
     // A second reply replaces the block instead of adding another.
     if (this._content != null)
       this._content.Clean();

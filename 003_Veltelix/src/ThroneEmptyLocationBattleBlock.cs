@@ -417,7 +417,7 @@ public class ThroneEmptyLocationBattleBlock : WorldLocationDescriptionBlock, ITh
     {
         // When the animation is skipped, endCallback never runs, so no request is sent and
         // _fogIsShowing stays true.
-        if (_waitingForUse || Ngui.gui.Common.ChangeScreenState != ChangeScreenState.Closed)
+        if (_waitingForUse || Ngui.gui.Common.ChangeScreenState != 0)
             yield break;
 
         ViewSwitcher.Instance.StartShowChangeScreenAnimation();

@@ -219,7 +219,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 			PanelManager.ShowImposibleAction();
 			return;
 		}
-		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Assault, null, false);
+		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Assault);
 	}
 
 	private void ReinforceAction()
@@ -229,7 +229,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 			PanelManager.ShowImposibleAction();
 			return;
 		}
-		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Reinforcement, null, false);
+		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Reinforcement);
 	}
 
 	private void RightClickAction()
@@ -254,7 +254,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 
 	private void SpyAction(bool showNoPointDialog = false)
 	{
-		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Spy, null, false);
+		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Spy);
 	}
 
 	/// <summary>

@@ -117,7 +117,7 @@ public class ThroneLocationDialog : CompactDialog
                     AddCompactControl(_bg.AddChild(IoCSetup.Resolve<ThroneWinnerUserInfoBlock>(winner)));
                 }
                 AddButtons(
-                    new WorldCloseButtonBlock(true));
+                    new World.Buttons.WorldCloseButtonBlock(true));
                 break;
         }
 

@@ -21,6 +21,7 @@ public class User : IUser
     {
         CurrentCityId = 1;
         Fraction = 1;
+        Roulette = new RouletteData(new SimpleJson.JSONClass());
     }
 
     public int Id { get; set; }
@@ -43,6 +44,7 @@ public class User : IUser
     public string Name { get; set; }
     public int BookmarkQuantity { get; set; }
     public BankViewMode BankViewMode { get; set; }
+    public RouletteData Roulette { get; set; }
     public bool UseFbAvatar { get; set; }
     public string Avatar { get; set; }
     /// <summary>

@@ -30,6 +30,7 @@ public class UserManager : BaseManager
         CoreBase.Server.User.MaxArmorsGet += MaxArmorsGetHandler;
         CoreBase.Server.User.MaxArmorsUpdate += MaxArmorsUpdateHandler;
         CoreBase.Server.User.BankViewModeChanged += BankViewModeChangedHandler;
+        CoreBase.Server.User.RouletteChanged += RouletteChangedHandler;
     }
 
     public event EmptyHandler UserChanged;
@@ -45,6 +46,10 @@ public class UserManager : BaseManager
     public event UpdateHandler<List<int>> BookmarkChanged;
 
     public event ParameterHandler<BankViewMode> BankViewModeChanged;
+
+    public event EmptyHandler RouletteAward;
+
+    public event EmptyHandler RouletteChanged;
 
     private void UserProfileChangedHandler(UserData data)
     {
@@ -268,6 +273,25 @@ public class UserManager : BaseManager
         if (BankViewModeChanged != null)
         {
             BankViewModeChanged(User.BankViewMode);
+        }
+    }
+
+    /// <summary>
+    /// A reply carrying an award id raises RouletteAward; any other roulette update raises RouletteChanged.
+    /// </summary>
+    private void RouletteChangedHandler(RouletteData roulette)
+    {
+        User.Roulette = roulette;
+        if (roulette.AwardId != 0)
+        {
+            if (RouletteAward != null)
+            {
+                RouletteAward();
+            }
+        }
+        else if (RouletteChanged != null)
+        {
+            RouletteChanged();
         }
     }
 

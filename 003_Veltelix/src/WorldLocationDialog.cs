@@ -264,7 +264,7 @@ public class WorldLocationDialog : CompactDialog
 			{
 				return true;
 			}
-			bool flag4 = AllianceBattleHelper.GetSuitable().IsActive() && AllianceBattleHelper.GetSuitable().IsMember() && worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId;
+			bool flag4 = AllianceBattleHelper.GetSuitable().IsActive() && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember() && worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId;
 			if (flag4)
 			{
 				return true;
@@ -723,7 +723,7 @@ public class WorldLocationDialog : CompactDialog
 			bool flag5 = currentCity.KingdomId != location.Point.Z;
 			if (flag5)
 			{
-				bool flag6 = location.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId && AllianceBattleHelper.GetSuitable().IsMember();
+				bool flag6 = location.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember();
 				if (flag6)
 				{
 					bool flag7 = CoreBase.Game.User.Alliance != null;
@@ -1697,6 +1697,14 @@ public class WorldLocationDialog : CompactDialog
 			});
 		}
 		return result;
+	}
+
+	/// <summary>
+	/// True once the dialog is closing: its hide animation and cleanup run, so it is not rebuilt.
+	/// </summary>
+	private bool IsClearingAnimation
+	{
+		get { return IsCleaning; }
 	}
 
 	private bool IsWonderLocation(Point point)

@@ -116,6 +116,7 @@ namespace Server
             server.AddServerEventListener(REGISTER_TIME, RegisterTimeHandler);
             server.AddServerEventListener(FRACTION_CHANGED, FractionChangedHandler);
             server.AddServerEventListener(BANKVIEWMODE_CHANGED, BankViewModeChangedHandler);
+            server.AddServerEventListener(USE_ROULETTE, RouletteHandler);
         }
 
         /// <summary>
@@ -199,6 +200,11 @@ namespace Server
         public event Parameter2Handler<int, int> FractionChanged;
 
         public event ParameterHandler<BankViewMode> BankViewModeChanged;
+
+        /// <summary>
+        ///   Reply to UseRoulette: the award id and the roulette state
+        /// </summary>
+        public event ParameterHandler<RouletteData> RouletteChanged;
 
         #region Handlers
 
@@ -324,6 +330,11 @@ namespace Server
             // The integer is cast without a range check, so an unknown value becomes an undefined
             // BankViewMode.
             if (BankViewModeChanged != null) BankViewModeChanged((BankViewMode)data.GetInt("vm"));
+        }
+
+        private void RouletteHandler(SocketEventData data)
+        {
+            if (RouletteChanged != null) RouletteChanged(new RouletteData(data.Data));
         }
 
         #endregion

@@ -1,4 +1,5 @@
 using Data;
+using Navigation;
 
 namespace Veltelix
 {
