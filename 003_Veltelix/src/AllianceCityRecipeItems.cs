@@ -37,7 +37,7 @@ public class AllianceCityRecipeItems : BaseBlock
         ProtectionType = type;
     }
 
-    public override Point PreferableSize { get { return new Point(768f, 0); } }
+    public override Point PreferableSize { get { return new Point(768, 0); } }
 
     /// <summary>
     /// Очистка

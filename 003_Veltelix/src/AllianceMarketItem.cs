@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API;
 using System.Collections.Generic;
 
 /// <summary>

@@ -59,11 +59,11 @@ internal class BuyableBoostItem : ResourceItem
         {
             var boostType = DataHelper.ItemTypeToBoostType(Item);
             // A boost that must be re-activated gets a confirmation dialog and returns without
-            // calling base.Use; confirming fires the use click without reloading data.
+            // calling base.Use; confirming fires the use click (not paid with money).
             if (DataHelper.HasToReActiveBoost(Item))
 
             {
-                PanelManager.ShowActivateBoostDialog(Item, boostType, () => FireUseClick(reloadData: false));
+                PanelManager.ShowActivateBoostDialog(Item, boostType, () => FireUseClick(false));
                 SoundManager.Instance.PlaySoundByName("click_base");
                 return;
             }

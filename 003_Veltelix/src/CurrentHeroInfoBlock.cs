@@ -222,13 +222,13 @@ public class CurrentHeroInfoBlock : DynamicControl
 
 	public void ResetClick()
 	{
-		// With item key 4 present, a confirmation resets the skills directly with blitz off;
+		// With item key 4 present, a confirmation resets the skills directly, not for money;
 		// otherwise the separate reset dialog opens.
 		if (CoreBase.Game.User.Items.ContainsKey(4))
 		{
 			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.AreYouSureWantResetHeroSkills, delegate
 			{
-				CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId, blitz: false);
+				CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId, false);
 				PanelManager.Back();
 			}, Language.Common.Yes, PanelManager.Back, Language.Common.Noo, false);
 		}

@@ -273,7 +273,7 @@ public class FavoritesScroll : ContainerizedItemsScroll
 		{
 			state = aceData != null && aceData.IsActive
 				? AceFavoriteItem.AceFavoriteItemType.Active
-				: AceFavoriteItem.AceFavoriteItemType.Deactive;
+				: AceFavoriteItem.AceFavoriteItemType.Normal;
 		}
 		
 		var item = IoCSetup.Resolve<AceFavoriteItem>(aceId, state);

@@ -20,8 +20,10 @@ public static partial class Helper
 
 	#region Numbers
 
-	public static string FormatNumberWithSeparator(this long number, string separator = ",", bool percent = false)
+	public static string FormatNumberWithSeparator(this long number, string separator = ",", bool percent = false, bool isUseDot = false)
 	{
+		if (isUseDot)
+			separator = ".";
 		string text = GroupDigits(Math.Abs(number).ToString(CultureInfo.InvariantCulture), separator);
 		return (number < 0 ? "-" : string.Empty) + text + (percent ? "%" : string.Empty);
 	}
@@ -29,8 +31,10 @@ public static partial class Helper
 	/// <summary>
 	/// Up to two decimals are kept for a fractional number; with percent the text ends in "%".
 	/// </summary>
-	public static string FormatNumberWithSeparator(this double number, string separator = ",", bool percent = false)
+	public static string FormatNumberWithSeparator(this double number, string separator = ",", bool percent = false, bool isUseDot = false)
 	{
+		if (isUseDot)
+			separator = ".";
 		double rounded = Math.Round(Math.Abs(number), 2);
 		double whole = Math.Floor(rounded);
 		string text = GroupDigits(whole.ToString("0", CultureInfo.InvariantCulture), separator);
@@ -202,6 +206,16 @@ public static partial class Helper
 		return string.Format("{0:X2}{1:X2}{2:X2}", (int)Mathf.Round(Mathf.Clamp01(color.r) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.g) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.b) * 255f));
 	}
 
+	/// <summary>
+	/// A message may hold line breaks and tabs, but no other control characters and no surrogate halves
+	/// (emoji and other symbols outside the basic plane).
+	/// </summary>
+	public static bool IsAcceptableSymbolForText(this char c)
+	{
+		if (c == '\n' || c == '\r' || c == '\t')
+			return true;
+		return !char.IsControl(c) && !char.IsSurrogate(c);
+	}
 	#endregion
 
 	#region Boosts

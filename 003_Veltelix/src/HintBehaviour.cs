@@ -157,7 +157,7 @@ public class HintBehaviour : MonoBehaviour
             _selfPanel = gameObject.AddComponent<UIPanel>();
 
         _selfPanel.depth = Target.depth + 200;
-        _selfPanel.skipClipDepth = skipClipDepth;
+        _selfPanel.skipClipDepth = skipClipDepth != 0;
         _selfPanel.RebuildAllDrawCalls();
         _selfPanel.SetDirty();
         _selfPanel.Update();

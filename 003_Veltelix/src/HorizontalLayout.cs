@@ -3,7 +3,7 @@
 /// what is left), starting at the left edge, in the middle or at the right edge as the anchor says.
 /// Its width is flexible; its height is that of its tallest child.
 /// </summary>
-public class HorizontalLayout : DynamicControl
+public class HorizontalLayout : BaseLayout
 {
     protected readonly HorizontalAnchor _anchor;
 

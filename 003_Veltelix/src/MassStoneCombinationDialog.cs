@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 using Braredex.Vikings.Server.API;
 

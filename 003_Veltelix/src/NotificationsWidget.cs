@@ -78,7 +78,7 @@ public class NotificationsWidget : WidgetControl
         {
             Items.GetItem(0).Expired -= RemoveItem;
             RemoveItemFromQueue(Items.GetItem(0).Id);
-            Items.Remove(0);
+            Items.RemoveAt(0);
         }
         // Runs even when nothing was removed, so a call with an empty panel just tries to show the
         // next queued pop-up.

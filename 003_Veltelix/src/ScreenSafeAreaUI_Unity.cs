@@ -232,7 +232,7 @@ public class ScreenSafeAreaUI_Unity : ScreenSafeAreaUI {
 		// Without a clan a promo dialog opens instead of the store.
 		if (alliance == null || alliance.Id == 0) {
 			// User doesn't have an alliance
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceMarketPromoDialog>(), delay: -1f);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceMarketPromoDialog>(), openDelay: -1f);
 			SoundManager.Instance.PlaySoundByName("click_base", string.Empty);
 			return;
 		}
@@ -245,7 +245,7 @@ public class ScreenSafeAreaUI_Unity : ScreenSafeAreaUI {
 
 		var data = new PanelData();
 		data.Set("allianceId", alliance.Id);
-		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceMarketMainMenuPanel>(), data, delay: -1f);
+		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceMarketMainMenuPanel>(), data, openDelay: -1f);
 		SoundManager.Instance.PlaySoundByName("alliance", string.Empty);
 	}
 }

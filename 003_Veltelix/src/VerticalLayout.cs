@@ -3,7 +3,7 @@ using UnityEngine;
 /// Layout control that stacks children vertically; the anchor decides which edge the content pivots
 /// on.
 /// </summary>
-public class VerticalLayout : DynamicControl
+public class VerticalLayout : BaseLayout
 {
     private readonly VerticalAnchor _anchor;
 

@@ -153,6 +153,6 @@ public class VipAccountNewLevelContent : DynamicControl
   {
     SoundManager.Instance.PlaySoundByName("click_base", string.Empty);
     // The info panel type is resolved through IoC so a registered subclass can replace it.
-    PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<VipAccountInfoPanel>(), (object) null);
+    PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<VipAccountInfoPanel>(), (PanelData) null);
   }
 }

@@ -1,3 +1,4 @@
+using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// One bonus row: a localized description plus a value formatted by boost type, or an icon for some
 /// types.

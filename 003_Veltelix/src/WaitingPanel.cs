@@ -59,7 +59,7 @@ public class WaitingPanel : Control
 			return;
 		}
 		
-		CoreBase.LogVerbose2("WaitingPanel: type={0}, command={1}", type, command);
+		CoreBase.LogVerbose("WaitingPanel: type={0}, command={1}", type, command);
 		Visible = type == CommandWaitingType.Start;
 		SignVisible = false;
 		// Each event cancels the pending timers, so an end event for any command clears the

@@ -32,7 +32,7 @@ namespace ThroneMail
 		/// </summary>
 		private void HeroSkinIconLoadHandler(Property<UnityEngine.Texture2D> icon)
 		{
-			var heroSkin = Data.Get<int>("heroSkinId").GetHeroSkin();
+			var heroSkin = DataHelper.GetHeroSkin(Data.Get<int>("heroSkinId"));
 			if (heroSkin != null)
 			{
 				SetImage(icon, heroSkin.Icon);

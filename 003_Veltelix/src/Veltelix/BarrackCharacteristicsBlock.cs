@@ -116,7 +116,7 @@ public class BarrackCharacteristicsBlock : global::BarrackCharacteristicsBlock {
     UnitTypeTitle = Language.Units_Dialog.UnitType;
     // The unit type's integer value indexes the localized type name list, so that list must follow
     // the enum order.
-    UnitTypeText = Language.Units_Dialog.UnitTypes[(int) unit.Type] as string;
+    UnitTypeText = (string) Language.Units_Dialog.UnitTypes[(int) unit.Type];
     Strengths = Language.Units_Dialog.StrongAgainst + ":";
     Weaknesses = Language.Units_Dialog.WeekAgainst + ":";
     

@@ -171,6 +171,12 @@ public class NguiBinding : NguiBaseBinding
 		IContext context = GetContext(path);
 		return context == null ? null : context.FindProperty(path, this);
 	}
+
+	protected string GetTextValue(Property property)
+	{
+		object value = property == null ? null : property.GetOjectValue();
+		return value == null ? null : value.ToString();
+	}
 }
 
 /// <summary>Shows the bound value as text on the label or input field of this object.</summary>

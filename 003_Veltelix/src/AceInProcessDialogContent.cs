@@ -1,0 +1,6 @@
+/// <summary>
+/// Progress content of the aces' upgrade queue (Data "inProcess" holds an AceInProcessData).
+/// </summary>
+public class AceInProcessDialogContent : InProgressContent
+{
+}
