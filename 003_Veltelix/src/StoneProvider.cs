@@ -5,7 +5,7 @@ using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// Поставщик данных о разных видах камней (видов камней)
 /// </summary>
-public abstract class StoneProvider
+public abstract class StoneProvider : IStoneProvider
 {
     /// <summary>
     /// Ключ для обращения к провайдеру через IPropertyBag класса PanelData
