@@ -125,7 +125,7 @@ public class AllianceSpeedupItem : ResourceItem
 		// money check and boost dialogs are skipped.
 		if (CoreBase.Game.User.LoyaltyPoints < Item.LoyaltyPoints)
 		{
-			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.Warnings[(int)ClanWorldService.ServerError.LoyaltyPointValueIsToSmall], PanelManager.Back, Language.Common.Close);
+			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.Warnings[(int)Braredex.Vikings.Server.API.UserWarning.LoyaltyPointsNotEnough - 1000], PanelManager.Back, Language.Common.Close);
 			return;
 		}
 
@@ -146,7 +146,7 @@ public class AllianceSpeedupItem : ResourceItem
 			// Clears any long tap so a held button does not keep firing the bulk action behind the
 			// alert.
 			StartLongTapClearingCoroutine();
-			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.Warnings[(int)ClanWorldService.ServerError.LoyaltyPointValueIsToSmall], PanelManager.Back, Language.Common.Close);
+			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.Warnings[(int)Braredex.Vikings.Server.API.UserWarning.LoyaltyPointsNotEnough - 1000], PanelManager.Back, Language.Common.Close);
 			return false;
 		}
 

@@ -234,7 +234,7 @@ public class CurrentHeroInfoBlock : DynamicControl
 		}
 		else
 		{
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<HeroSetResetSkillsDialog>(), null, -1f);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<HeroSkillsResetDialog>(), null, -1f);
 		}
 	}
 

@@ -99,12 +99,12 @@ public class MonsterItem : DynamicControl
         switch (PresentData.Type)
         {
             case PresentType.Item:
-                ItemDictionaryInfo item = CoreBase.Game.Dictionary.Items[PresentData.ItemId];
+                DictionaryInfo.Item item = CoreBase.Game.Dictionary.Items[PresentData.ItemId];
                 SetImage(ItemImageProperty, item.IconURL);
                 break;
 
             case PresentType.Material:
-                MaterialDictionaryInfo material = CoreBase.Game.Dictionary.Materials[PresentData.MaterialId];
+                DictionaryInfo.Material material = CoreBase.Game.Dictionary.Materials[PresentData.MaterialId];
 
                 SetImage(ItemImageProperty, material.Icon);
 

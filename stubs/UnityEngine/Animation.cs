@@ -90,6 +90,14 @@ namespace UnityEngine
 		public bool IsName (string name) { return Animator.StringToHash (name) == shortNameHash; }
 	}
 
+	// A script on an animator state; the engine calls it as the state is entered and left.
+	public class StateMachineBehaviour : Object
+	{
+		public virtual void OnStateEnter (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+
+		public virtual void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+	}
+
 	public class Animator : Behaviour
 	{
 		int m_State;
