@@ -282,8 +282,9 @@ public class ResourcesPanel : Context
     /// </summary>
     private void GoldAnimationChanged(long value, bool isAdded)
     {
-        // No pop-up while the GUI is missing or the top panel is in compress state A.
-        if (Ngui.gui == null || Ngui.gui.UpPanel.State == GuiPanelUp.CompressState.A) return;
+        // No pop-up while the GUI is missing or the top panel shows the alliance city, where the
+        // alliance resources panel pops up instead.
+        if (Ngui.gui == null || Ngui.gui.UpPanel.State == global::UpPanel.ALLIANCE_CITY_STATE) return;
         string sign = isAdded ? "+" : "-";
         string color = isAdded ? "[00FF00]" : "[FF0000]";
         // Each change schedules its own show and hide, so a second change inside the display
@@ -301,7 +302,7 @@ public class ResourcesPanel : Context
     /// </summary>
     private void ResourcesAnimatedChangedHandler(CityResourceAnimatedEventData data)
     {
-        if (Ngui.gui == null || Ngui.gui.UpPanel.State == GuiPanelUp.CompressState.A) return;
+        if (Ngui.gui == null || Ngui.gui.UpPanel.State == global::UpPanel.ALLIANCE_CITY_STATE) return;
 
         foreach (KeyValuePair<ResourceType, CityResourceAnimatedData> res in data.Resources)
         {
