@@ -222,19 +222,19 @@ public class CurrentHeroInfoBlock : DynamicControl
 
 	public void ResetClick()
 	{
-		// With item key 4 present, a confirmation resets the skills directly with blitz off;
+		// With item key 4 present, a confirmation resets the skills directly, not for money;
 		// otherwise the separate reset dialog opens.
 		if (CoreBase.Game.User.Items.ContainsKey(4))
 		{
 			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.AreYouSureWantResetHeroSkills, delegate
 			{
-				CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId, blitz: false);
+				CoreBase.Server.Hero.ResetSkills(CoreBase.Game.User.CurrentCityId, false);
 				PanelManager.Back();
 			}, Language.Common.Yes, PanelManager.Back, Language.Common.Noo, false);
 		}
 		else
 		{
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<HeroSetResetSkillsDialog>(), null, -1f);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<HeroSkillsResetDialog>(), null, -1f);
 		}
 	}
 
