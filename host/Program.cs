@@ -47,6 +47,7 @@ namespace Host
 		// What the scene's inspector links: object, component, field, and the object (and component) it holds.
 		private static readonly string[][] Links =
 		{
+			new[] { "PanelManager", "PanelManager", "BaseNguiObject", "UI Root", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" }
 		};

@@ -73,6 +73,7 @@ public partial class Game : MonoBehaviour
 		SubscribeServer();
 
 		CreateUserManager();
+		CreateAllianceManager();
 		CreateCityManager();
 		CreateUnitsManager();
 		CreateUnitsImproveManager();
@@ -93,7 +94,6 @@ public partial class Game : MonoBehaviour
 		CreateMarchManager();
 		CreateEnemyManager();
 		CreateAssaultManager();
-		CreateAllianceManager();
 		CreateAllianceCityManager();
 		CreateAllianceCityBuildingManager();
 		CreateAllianceCityRecipeManager();

@@ -296,7 +296,7 @@ public class NotificationPanel : MonoBehaviour
                         {
                             itemsToShow[data.ItemId] = 0;
                         }
-                        itemsToShow[data.ItemId] += data.Value;
+                        itemsToShow[data.ItemId] += (int)data.Value;
                     break;
                 
                 case PresentType.Resource:

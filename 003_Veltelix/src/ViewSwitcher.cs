@@ -28,9 +28,21 @@ public class ViewSwitcher : MonoBehaviour
 
 	public bool IsSwitching { get; private set; }
 
+	/// <summary>
+	/// Starts the map views of the scene, so that they are there before the game's managers look
+	/// them up.
+	/// </summary>
 	private void Awake()
 	{
 		Instance = this;
+		foreach (GUILocationType viewType in new[] { GUILocationType.City, GUILocationType.World, GUILocationType.Kingdoms, GUILocationType.AllianceCity })
+		{
+			MapView view = FindView(viewType);
+			if (view != null)
+			{
+				view.Init();
+			}
+		}
 	}
 
 	public void SetCurrentView(GUILocationType viewType, bool animation, bool force)
