@@ -1,3 +1,4 @@
+// Stand-in for the GUI object renderer (a renderer): it only records which 3D object is shown over the GUI.
 /// <summary>
 /// The 3D objects that can be shown over the GUI (the alliance flag, plain or HD).
 /// </summary>

@@ -104,3 +104,12 @@ public class CoreTests
 		marches[MarchType.Attack] = text;
 	}
 }
+
+public class IoCSetupOverrideTests
+{
+	[Fact]
+	public void ResolvingASharedClassGivesTheGamesOverride ()
+	{
+		Assert.Equal (typeof (Veltelix.MainMenuPanel), IoCSetup.ResolveType<MainMenuPanel> ());
+	}
+}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Counselor;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using Xunit;
@@ -130,5 +131,102 @@ public class DataModelTests
 		Assert.Contains (new ResourceHistoryData (Json ("{'hkk': 'a', 'v': 2}")), shown);
 		Assert.DoesNotContain (new ResourceHistoryData (Json ("{'hkk': 'c'}")), shown);
 		Assert.Null (new ResourceHistoryCountEventData (Event ("{'c': 4}")).List);
+	}
+
+	static DictionaryInfo.Dictionary ParseDictionary (string json)
+	{
+		var bytes = System.Text.Encoding.UTF8.GetBytes (json.Replace ('\'', '"'));
+		var dictionary = new DictionaryInfo.Dictionary ();
+		dictionary.Parse (ref bytes);
+		return dictionary;
+	}
+
+	[Fact]
+	public void DictionaryParseFillsBuildingsPlotsAndCounselors ()
+	{
+		var dictionary = ParseDictionary ("{'version': 3," +
+			" 'buildings': [{'id': 1, 'name': 'Castle', 'placementType': 1, 'maxLevel': 2, 'singleton': true, 'fractionStoreIcons': [{'fractionId': 1, 'icon': 'castle'}], 'levels': [" +
+			"  {'id': 1, 'levelSkins': [], 'bonuses': [{'bonusType': 1, 'value': 10}]}," +
+			"  {'id': 2, 'levelSkins': [], 'bonuses': [{'bonusType': 1, 'value': 25}, {'bonusType': 2, 'value': 5}]," +
+			"   'obtainsContainer': {'obtains': [{'obtainType': 19, 'time': 60, 'prices': [{'type': 2, 'value': 100}, {'type': 6, 'value': 1}]," +
+			"    'requirements': [{'type': 1, 'buildingType': 2, 'level': 1}, {'type': 0}]}]}}]}]," +
+			" 'buildingPlacements': [{'id': 7, 'buildingId': 1, 'placementType': 1}, {'id': 8, 'placementType': 2, 'enabled': false}]," +
+			" 'citySkins': [{'id': 4, 'categoryIcon': 'skin', 'boosts': [{'boostType': 9, 'value': 1.5}]}]," +
+			" 'common': {'city': [{'id': 1}]}," +
+			" 'counselors': [{'_id': 5, 'startQuality': 1, 'maxSpellPower': 40, 'levels': [{'id': 1, 'xp': 0, 'levelSkins': []}], 'qualities': [" +
+			"  {'quality': 1, 'nextQuality': 2, 'maxLevel': 10, 'passiveSkills': [{'effectId': 30, 'value': 2}]}," +
+			"  {'quality': 2, 'maxLevel': 20, 'passiveSkills': [{'effectId': 30, 'value': 4}]}]}]," +
+			" 'commons': [], 'heroLevels': [], 'jewelryAmounts': [], 'boostCategories': [], 'boostTypes': [], 'vipStatuses': [], 'dignities': []}");
+
+		Assert.Equal (3, dictionary.Version);
+		var castle = dictionary.Buildings[1];
+		// a city building's id is its type
+		Assert.Equal (DictionaryInfo.BuildingType.Castle, castle.Type);
+		Assert.Equal ("castle", castle.StoreIcons[1]);
+		Assert.Equal (25, castle.Levels[2].Bonuses[(DictionaryInfo.BuildingBonusType) 1]);
+		Assert.False (castle.Levels[1].Bonuses.ContainsKey ((DictionaryInfo.BuildingBonusType) 2));
+		var upgrade = castle.Levels[2].Obtains.Virtual;
+		Assert.Equal (60, upgrade.Time);
+		// prices and requirements of a kind the client has no class for are left out
+		Assert.IsType<DictionaryInfo.MoneyPrice> (Assert.Single (upgrade.Prices));
+		Assert.IsType<DictionaryInfo.BuildingRequirement> (Assert.Single (upgrade.Requirements));
+
+		Assert.True (dictionary.BuildingsPlacement[7].CanBuild (castle));
+		Assert.False (dictionary.BuildingsPlacement[8].Enabled);
+		Assert.Equal (1.5, dictionary.CitySkins[4].Boosts[9]);
+		Assert.True (dictionary.City.ContainsKey (1));
+
+		var counselor = dictionary.Counselors[5];
+		Assert.Equal ((CounselorQuality) 2, counselor.MaxQuality);
+		Assert.Equal ((CounselorQuality) 2, counselor.QualityUpgrades[(CounselorQuality) 1].NextQuality);
+		// the last quality leads nowhere
+		Assert.Equal ((CounselorQuality) 2, counselor.QualityUpgrades[(CounselorQuality) 2].NextQuality);
+		Assert.Equal (4, counselor.QualityUpgrades[(CounselorQuality) 2].PassiveSkills[30].Value);
+	}
+
+	[Fact]
+	public void PlotTakesOnlyTheBuildingsItFits ()
+	{
+		var dictionary = ParseDictionary ("{'buildings': [" +
+			" {'id': 1, 'placementType': 1, 'levels': []}, {'id': 3, 'placementType': 2, 'levels': []}, {'id': 9, 'placementType': 0, 'levels': []}]," +
+			" 'buildingPlacements': [{'id': 1, 'buildingId': 1, 'placementType': 1}, {'id': 2, 'placementType': 2}, {'id': 3, 'placementType': 2, 'enabled': false}]}");
+		var fixedPlot = dictionary.BuildingsPlacement[1];
+		var resourcePlot = dictionary.BuildingsPlacement[2];
+
+		Assert.True (fixedPlot.CanBuild (dictionary.Buildings[1]));
+		// a plot tied to one building takes no other
+		Assert.False (fixedPlot.CanBuild (dictionary.Buildings[9]));
+		Assert.True (resourcePlot.CanBuild (dictionary.Buildings[3]));
+		Assert.False (resourcePlot.CanBuild (dictionary.Buildings[1]));
+		// a building without a placement type goes on any free plot
+		Assert.True (resourcePlot.CanBuild (dictionary.Buildings[9]));
+		Assert.False (dictionary.BuildingsPlacement[3].CanBuild (dictionary.Buildings[3]));
+	}
+
+	[Fact]
+	public void CompetitionReadsItsKindRulesAndStagePoints ()
+	{
+		var competition = new CompetitionData (Json ("{'tid': 12, 'ctp': 6, 'st': 3, 'csid': 2," +
+			" 'rls': [{'rid': 4, 'v': 10, 'crt': 1}], 'itms': [{'bt': 3, 'v': 15}]," +
+			" 'stg': [{'sid': 1, 't': 0}, {'sid': 2, 't': 600}]," +
+			" 'okp': [{'kid1': 1, 'kid2': 2, 'stg1': [{'sid': 1, 'p': 50, 'sts': [{'rid': 4, 'v': 30}]}], 'stg2': [{'sid': 1, 'p': 70}]}]}"));
+
+		Assert.Equal (12, competition.TimerId);
+		Assert.True (competition.IsKingdom);
+		Assert.False (competition.IsAllianceBattle);
+		Assert.True (competition.HasStages);
+		Assert.Equal (10, Assert.Single (competition.Rules).Value);
+		Assert.Equal (15, competition.ItemsList[(BonusType) 3]);
+
+		var pair = competition.OwnKingdomsPairProvider;
+		Assert.True (pair.IsFirstKingdom (1));
+		Assert.Equal (50, pair.Kingdom1StagePoints.GetPoints (1));
+		Assert.Equal (30, pair.Kingdom1StagePoints.GetRulePointValue (1, (CompetitionRuleType) 4));
+		// a stage not played yet has no points
+		Assert.Equal (0, pair.Kingdom2StagePoints.GetPoints (2));
+
+		// an update replaces the lists built from the old message
+		competition.Update (new CompetitionData (Json ("{'stg': []}")));
+		Assert.False (competition.HasStages);
 	}
 }
