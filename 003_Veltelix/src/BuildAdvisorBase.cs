@@ -15,9 +15,12 @@ public abstract class BuildAdvisorBase : Advisor
 
     protected abstract void StartHandler();
 
+    public bool IsStarted { get; private set; }
+
     public override void Start()
     {
         base.Start();
+        IsStarted = true;
         BackPressed += BackPressedHandler;
         StartHandler();
     }
@@ -25,6 +28,7 @@ public abstract class BuildAdvisorBase : Advisor
     public override void Stop()
     {
         base.Stop();
+        IsStarted = false;
         BackPressed -= BackPressedHandler;
         PanelOpened -= BuildingStoreOpenedHandler;
         PanelOpened -= BuildingPanelOpenedHandler;

@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class TutorialManager : MonoBehaviour
 {
-	public static readonly FixedBuildAdvisor FixedBuildAdvisor = new FixedBuildAdvisor();
+	public static readonly FixedPlacementBuildAdvisor FixedBuildAdvisor = new FixedPlacementBuildAdvisor();
 	public static readonly CounselorHireAdvisor CounselorHireAdvisor = new CounselorHireAdvisor();
 	public static readonly AceActivationAdvisor AceActivationAdvisor = new AceActivationAdvisor();
 
