@@ -1,6 +1,6 @@
 /// <summary>
-/// The vertical list of a panel's content. Sticked (the default) brings it back to the top on each
-/// layout.
+/// The vertical list of a panel's content. Sticked (the default) brings it back to the top when it is
+/// emptied (a rebuild); the layout keeps the position.
 /// </summary>
 public class Scroll : ListBox
 {
@@ -10,7 +10,7 @@ public class Scroll : ListBox
     }
 
     /// <summary>
-    /// True: each layout returns the list to its top. False: the list keeps its position.
+    /// True: emptying the list returns it to its top. False: the list keeps its position.
     /// </summary>
     public bool Sticked { get; set; }
 
@@ -22,10 +22,10 @@ public class Scroll : ListBox
         get { return ScrollAbsolutePosition; }
     }
 
-    protected override void UpdateVerticalLayout()
+    public override void RemoveChild(DynamicControl control)
     {
-        base.UpdateVerticalLayout();
-        if (Sticked)
+        base.RemoveChild(control);
+        if (Sticked && ChildCount == 0)
         {
             ScrollToPosition(0);
         }

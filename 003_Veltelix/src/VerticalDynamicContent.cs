@@ -1,7 +1,7 @@
 /// <summary>
 /// A column whose height follows its content: its children are stacked one under another and its
-/// preferable height is the sum of the heights of the visible ones (a flexible child counts 0). The
-/// width is fixed, or flexible when 0.
+/// preferable height is the sum of the heights of the visible ones; with a flexible child (a scroll)
+/// the column takes the height it is given. The width is fixed, or flexible when 0.
 /// </summary>
 public class VerticalDynamicContent : DynamicControl
 {
@@ -30,7 +30,12 @@ public class VerticalDynamicContent : DynamicControl
                 {
                     continue;
                 }
-                height += control.PreferableSize.Y;
+                int childHeight = control.PreferableSize.Y;
+                if (childHeight == 0)
+                {
+                    return new Point(_width, 0);
+                }
+                height += childHeight;
             }
             return new Point(_width, height);
         }
