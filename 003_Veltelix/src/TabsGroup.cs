@@ -61,9 +61,11 @@ public class TabsGroup : HorizontalLayout
         button.Clicked += ButtonClickedHandler;
         _buttons.Add(button);
         AddChild(button);
+        // The first tab is selected without a change: a panel restores its start tab afterwards.
         if (_selectedTab < 0)
         {
-            SelectedTab = 0;
+            _selectedTab = 0;
+            button.Selected = true;
         }
         return button;
     }

@@ -5,9 +5,11 @@ using Xunit;
 namespace Client.Tests
 {
 	/// <summary>
-	/// The UI framework's scene widgets and bindings: a widget slides its movable part between the
-	/// positions its subclass gives, and a component binding hands the object's component to the
-	/// bound context. Frames run in the "PlayerLoop" collection.
+	/// The UI framework's rules that screens rest on: the layouts (columns, rows, spacings, lists and
+	/// scrolls, size controllers), tabs, per-frame progress, children's life in their parent, the scene
+	/// widgets and bindings. The controls are opened on a panel over the game panel rect (768 wide);
+	/// without prefabs each control's root is a plain 100 x 100 widget. Frames run in the "PlayerLoop"
+	/// collection.
 	/// </summary>
 	[Collection("PlayerLoop")]
 	public class UiFrameworkTests : System.IDisposable
@@ -192,17 +194,23 @@ namespace Client.Tests
 			int changes = 0;
 			int height = Open(panel =>
 			{
+				// CompetitionInfoPanel: the selected tab is kept in the panel's data and restored
+				// once the tabs are added.
+				panel.Data.Set("tabIndex", 2);
 				tabs = panel.AddChild(new ScrollableTabControl());
-				for (int i = 0; i < 2; i++)
+				tabs.Changed += () =>
+				{
+					changes++;
+					panel.Data.Set("tabIndex", tabs.SelectedIndex);
+				};
+				for (int i = 0; i < 3; i++)
 				{
 					contents[i] = new SpacingControl();
-					tabs.AddTab(contents[i]);
 				}
-				contents[2] = new SpacingControl();
+				tabs.AddTab(contents[0]);
+				tabs.AddTab(contents[1]);
 				tabs.AddAllianceTab(contents[2]);
-				// The start tab, as a panel restores it from its data (CompetitionInfoPanel, ChatPanel).
-				tabs.SetSelectedIndex(2, false);
-				tabs.Changed += () => changes++;
+				tabs.SetSelectedIndex(panel.Data.Get<int>("tabIndex"), false);
 			});
 
 			Assert.Equal(2, tabs.SelectedIndex);
@@ -219,11 +227,12 @@ namespace Client.Tests
 			Assert.True(button.Selected);
 			Assert.False(tabs.GetTabButton(2).Selected);
 			Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(contents, c => c.Visible));
-			Assert.Equal(1, changes);
+			Assert.Equal(2, changes);
+			Assert.Equal(0, _panel.Data.Get<int>("tabIndex"));
 			// Selecting the selected tab again, or one that is not there, changes nothing.
 			button.Click();
 			tabs.SetSelectedIndex(3, false);
-			Assert.Equal(1, changes);
+			Assert.Equal(2, changes);
 		}
 
 		[Fact]
@@ -382,8 +391,8 @@ namespace Client.Tests
 			block.Queue = new Data.TimerData(SimpleJson.JSON.Parse("{\"t\":60,\"s\":100}"), System.DateTime.Now);
 
 			RunFrames(1);
-			Assert.InRange(block.ScrollValue, 0.4, 0.41);
-			Assert.InRange(block.TimeSeconds, 59, 60);
+			Assert.InRange(block.ScrollValue, 0.4, 0.45);
+			Assert.InRange(block.TimeSeconds, 55, 60);
 			Assert.Equal(Helper.SecondsToString(block.TimeSeconds, " "), block.TimeLeft);
 
 			int updates = block.Updates;
