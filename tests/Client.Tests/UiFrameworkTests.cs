@@ -306,18 +306,26 @@ namespace Client.Tests
 		public void ScrollShowsAnItemAndGetsASavedPositionBackAfterARebuild()
 		{
 			Scroll scroll = null;
+			var shown = new System.Collections.Generic.Dictionary<DynamicControl, bool>();
 			int height = Open(panel =>
 			{
-				scroll = panel.AddChild(new Scroll());
+				// ContainerizedItemsScroll builds its items as they come into view.
+				scroll = panel.AddChild(new Scroll { DisableInvisibleItems = true });
+				scroll.ItemVisibleChanged += (item, visible) => shown[item] = visible;
 				for (int i = 0; i < 10; i++)
 				{
 					scroll.AddChild(new SpacingControl(0, 100));
 				}
 			});
+			int inView = (height + 99) / 100;
 
 			Assert.Equal(1000 - height, scroll.MaxScrollAbsolutePosition);
+			Assert.True(shown[scroll.GetChild(inView - 1)]);
+			Assert.False(shown[scroll.GetChild(inView)]);
 			scroll.ShowItem(3);
 			Assert.Equal(300, scroll.AbsoluteYOffset);
+			Assert.False(shown[scroll.GetChild(2)]);
+			Assert.True(shown[scroll.GetChild(9)]);
 
 			// LocationShieldPanel's refresh: save, rebuild, restore, then the layout.
 			scroll.LockUpdate(true);
