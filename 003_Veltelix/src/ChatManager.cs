@@ -4,7 +4,6 @@ using Data;
 
 /// <summary>
 /// Keeps the messages of each chat room, oldest first, and the room the player looks at.
-/// ChatPlugin raises no events yet; MessagesAddedHandler takes the messages it brings.
 /// </summary>
 public class ChatManager : BaseManager
 {
@@ -18,6 +17,7 @@ public class ChatManager : BaseManager
 
 	public ChatManager()
 	{
+		CoreBase.Server.Chat.MessagesAdded += MessagesAddedHandler;
 		CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
 		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}

@@ -13,6 +13,8 @@ public class MarchManager : BaseManager
 	public MarchManager()
 	{
 		CoreBase.Server.March.QueueChanged += QueueChangedHandler;
+		CoreBase.Server.March.ReinforceChanged += ReinforceChangedHandler;
+		CoreBase.Server.March.ForeignMarchChanged += ForeignMarchChangedHandler;
 	}
 
 	public event Parameter3Handler<UpdateTypes, int, List<string>> QueueChanged;
@@ -127,8 +129,7 @@ public class MarchManager : BaseManager
 	}
 
 	/// <summary>
-	/// For the reinforcement events ("rnf": own troops elsewhere, "def": others' troops here);
-	/// MarchPlugin does not raise them yet.
+	/// The reinforcement events ("rnf": own troops elsewhere, "def": others' troops here).
 	/// </summary>
 	void ReinforceChangedHandler(UpdateTypes type, ReinforceEventData data)
 	{
@@ -152,8 +153,7 @@ public class MarchManager : BaseManager
 	}
 
 	/// <summary>
-	/// For the marches of others heading for the player's cities; MarchPlugin does not raise them
-	/// yet.
+	/// The marches of others heading for the player's cities.
 	/// </summary>
 	void ForeignMarchChangedHandler(UpdateTypes type, ForeignMarchEventData data)
 	{

@@ -1,10 +1,16 @@
 /// <summary>
 /// Keeps the count of read and unread news (Game.NewsStatusData) and tells when news come or are
-/// read. NewsPlugin raises no events yet; the handlers below take its news status, added news and
-/// read marks.
+/// read.
 /// </summary>
 public class NewsManager : BaseManager
 {
+	public NewsManager()
+	{
+		CoreBase.Server.News.NewsStatus += NewsStatusHandler;
+		CoreBase.Server.News.NewsRead += NewsReadHandler;
+		CoreBase.Server.News.NewsReadAll += NewsReadAllHandler;
+	}
+
 	public event EmptyHandler NewsAdd;
 
 	public event EmptyHandler ReadedNewsUpdate;

@@ -1,13 +1,46 @@
+using System.Collections.Generic;
+using Data;
+using SimpleJson;
+
 namespace Server
 {
 	/// <summary>
-	/// Created by ServerController; nothing in the client calls it yet, so it registers no listener.
+	/// Client connector for the chat rooms: the messages come as cht.add, a list of chat lines of
+	/// any room.
 	/// </summary>
 	public class ChatPlugin : BasePlugin
 	{
+		#region Commands
+		public const string CHAT_MESSAGES_ADD = "cht.add";
+		#endregion
+
+
 		#region Constructors
 		public ChatPlugin(ServerController server)
 		{
+			server.AddServerEventListener(CHAT_MESSAGES_ADD, MessagesAddHandler);
+		}
+		#endregion
+
+
+		#region Events
+		public event ParameterHandler<List<ChatData>> MessagesAdded;
+		#endregion
+
+
+		#region Handlers
+		private void MessagesAddHandler(SocketEventData data)
+		{
+			if (MessagesAdded == null)
+				return;
+			var list = new List<ChatData>();
+			JSONArray messages = data.GetArray("cht");
+			if (messages != null)
+			{
+				foreach (JSONNode node in messages)
+					list.Add(new ChatData(node));
+			}
+			MessagesAdded(list);
 		}
 		#endregion
 	}

@@ -7,7 +7,9 @@ namespace Server
 {
 	/// <summary>
 	/// Client connector for marches: sending, returning, cancelling and speeding them up. The march
-	/// queue arrives as mrq.* events, raised as Add, Update or Remove.
+	/// queue arrives as mrq.* events, the reinforcements as rnf.* (own troops elsewhere) and def.*
+	/// (others' troops here), the marches of others heading for the player as mnt.*; each is raised
+	/// as Add, Update or Remove.
 	/// </summary>
 	public class MarchPlugin : BasePlugin
 	{
@@ -16,6 +18,15 @@ namespace Server
 		public const string MARCH_UPDATE_QUEUE = "mrq.upd";
 		public const string MARCH_DELETE_QUEUE = "mrq.del";
 		public const string MARCH_RETURNED = "mrq.rtn";
+		public const string REINFORCE_ADD = "rnf.add";
+		public const string REINFORCE_UPDATE = "rnf.upd";
+		public const string REINFORCE_DELETE = "rnf.del";
+		public const string DEFENCE_ADD = "def.add";
+		public const string DEFENCE_UPDATE = "def.upd";
+		public const string DEFENCE_DELETE = "def.del";
+		public const string FOREIGN_MARCH_ADD = "mnt.add";
+		public const string FOREIGN_MARCH_UPDATE = "mnt.upd";
+		public const string FOREIGN_MARCH_DELETE = "mnt.del";
 		public const string MARCH_SUCCESS_ADD = "act.mra";
 		public const string MARCH_SUCCESS_ATTACK_MONSTER = "act.mrh";
 		public const string MARCH_SUCCESS_COUNSELOR_ATTACK_MONSTER = "act.msa";
@@ -34,6 +45,16 @@ namespace Server
 			server.AddServerEventListener(MARCH_DELETE_QUEUE, MarchDeleteQueueHandler);
 			server.AddServerEventListener(MARCH_RETURNED, MarchReturnedHandler);
 			server.AddServerEventListener(MARCH_SUCCESS_SPEED_UP, MarchSuccessSpeedUpHandler);
+			// ReinforceEventData reads "rnf" or "def", so both kinds share the handlers.
+			server.AddServerEventListener(REINFORCE_ADD, ReinforceAddHandler);
+			server.AddServerEventListener(REINFORCE_UPDATE, ReinforceUpdateHandler);
+			server.AddServerEventListener(REINFORCE_DELETE, ReinforceDeleteHandler);
+			server.AddServerEventListener(DEFENCE_ADD, ReinforceAddHandler);
+			server.AddServerEventListener(DEFENCE_UPDATE, ReinforceUpdateHandler);
+			server.AddServerEventListener(DEFENCE_DELETE, ReinforceDeleteHandler);
+			server.AddServerEventListener(FOREIGN_MARCH_ADD, ForeignMarchAddHandler);
+			server.AddServerEventListener(FOREIGN_MARCH_UPDATE, ForeignMarchUpdateHandler);
+			server.AddServerEventListener(FOREIGN_MARCH_DELETE, ForeignMarchDeleteHandler);
 		}
 		#endregion
 
@@ -42,6 +63,10 @@ namespace Server
 		public event UpdateHandler<MarchEventData> QueueChanged;
 
 		public event UpdateHandler<MarchEventData> SuccessSpeedUp;
+
+		public event UpdateHandler<ReinforceEventData> ReinforceChanged;
+
+		public event UpdateHandler<ForeignMarchEventData> ForeignMarchChanged;
 
 		/// <summary>
 		/// Raised when a march has come back to its city.
@@ -169,6 +194,42 @@ namespace Server
 		{
 			if (SuccessSpeedUp != null)
 				SuccessSpeedUp(UpdateTypes.Update, new MarchEventData(data));
+		}
+
+		private void ReinforceAddHandler(SocketEventData data)
+		{
+			if (ReinforceChanged != null)
+				ReinforceChanged(UpdateTypes.Add, new ReinforceEventData(data));
+		}
+
+		private void ReinforceUpdateHandler(SocketEventData data)
+		{
+			if (ReinforceChanged != null)
+				ReinforceChanged(UpdateTypes.Update, new ReinforceEventData(data));
+		}
+
+		private void ReinforceDeleteHandler(SocketEventData data)
+		{
+			if (ReinforceChanged != null)
+				ReinforceChanged(UpdateTypes.Remove, new ReinforceEventData(data));
+		}
+
+		private void ForeignMarchAddHandler(SocketEventData data)
+		{
+			if (ForeignMarchChanged != null)
+				ForeignMarchChanged(UpdateTypes.Add, new ForeignMarchEventData(data));
+		}
+
+		private void ForeignMarchUpdateHandler(SocketEventData data)
+		{
+			if (ForeignMarchChanged != null)
+				ForeignMarchChanged(UpdateTypes.Update, new ForeignMarchEventData(data));
+		}
+
+		private void ForeignMarchDeleteHandler(SocketEventData data)
+		{
+			if (ForeignMarchChanged != null)
+				ForeignMarchChanged(UpdateTypes.Remove, new ForeignMarchEventData(data));
 		}
 		#endregion
 	}

@@ -1,13 +1,48 @@
 namespace Server
 {
 	/// <summary>
-	/// Created by ServerController; nothing in the client calls it yet, so it registers no listener.
+	/// Client connector for the news. Its events keep the names declared in GamePlugin: usr.nws
+	/// brings the count of news and of unread ones, act.nws the id of a news read, usr.rns marks
+	/// the news before it read.
 	/// </summary>
 	public class NewsPlugin : BasePlugin
 	{
 		#region Constructors
 		public NewsPlugin(ServerController server)
 		{
+			server.AddServerEventListener(GamePlugin.SHOW_NEWS, NewsStatusHandler);
+			server.AddServerEventListener(GamePlugin.NEWS_READ, NewsReadHandler);
+			server.AddServerEventListener(GamePlugin.NEWS_READ_IDS_BEFORE, NewsReadAllHandler);
+		}
+		#endregion
+
+
+		#region Events
+		public event ParameterHandler<NewsStatusData> NewsStatus;
+
+		public event ParameterHandler<int> NewsRead;
+
+		public event EmptyHandler NewsReadAll;
+		#endregion
+
+
+		#region Handlers
+		private void NewsStatusHandler(SocketEventData data)
+		{
+			if (NewsStatus != null)
+				NewsStatus(new NewsStatusData(data.Data));
+		}
+
+		private void NewsReadHandler(SocketEventData data)
+		{
+			if (NewsRead != null)
+				NewsRead(data.GetInt("nid"));
+		}
+
+		private void NewsReadAllHandler(SocketEventData data)
+		{
+			if (NewsReadAll != null)
+				NewsReadAll();
 		}
 		#endregion
 	}
