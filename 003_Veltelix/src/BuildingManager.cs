@@ -169,7 +169,7 @@ public class BuildingManager : BaseManager
 	void QueueChangedHandler(UpdateTypes type, BuildingEventData data)
 	{
 		var city = GetCity(data.CityId);
-		var list = UpdateQueue(type, data, city.BuildingsQueue);
+		var list = UpdateQueue(type, data, city.BuildingsQueue, false);
 
 		// A building placed in building mode ends that mode.
 		if (type == UpdateTypes.Add && data.CityId == User.CurrentCityId)
@@ -182,18 +182,21 @@ public class BuildingManager : BaseManager
 	void DestroyChangedHandler(UpdateTypes type, BuildingEventData data)
 	{
 		var city = GetCity(data.CityId);
-		var list = UpdateQueue(type, data, city.DestroyQueue);
+		var list = UpdateQueue(type, data, city.DestroyQueue, true);
 
 		if (DestroyChanged != null)
 			DestroyChanged(type, city.Id, list);
 	}
 
-	List<string> UpdateQueue(UpdateTypes type, BuildingEventData data, Dictionary<string, BuildingData> queue)
+	/// <summary>
+	/// A demolition is known by its demolition key, as the progress list and the speed-up look it up.
+	/// </summary>
+	List<string> UpdateQueue(UpdateTypes type, BuildingEventData data, Dictionary<string, BuildingData> queue, bool destroy)
 	{
 		var list = new List<string>();
 		foreach (var item in data.List)
 		{
-			string key = item.TimerKey;
+			string key = destroy ? item.DestroyKey : item.TimerKey;
 			switch (type)
 			{
 				case UpdateTypes.Add:

@@ -69,16 +69,20 @@ public class HeroManager : BaseManager
 			HeroLevelChanged(hero.Level);
 	}
 
+	/// <summary>
+	/// The plugin raises it for her.lvl and for her.stt (a state update at the same level); only a
+	/// level that rose is a level-up.
+	/// </summary>
 	void HeroLevelChangedHandler(UpdateTypes type, HeroEventData data)
 	{
-		ApplyHero(data);
+		int oldLevel = ApplyHero(data);
 		var hero = GetCity(data.CityId).Hero;
 
 		if (HeroChanged != null)
 			HeroChanged(data.CityId);
 		if (HeroXpChanged != null)
 			HeroXpChanged();
-		if (hero != null && HeroLevelChanged != null)
+		if (hero != null && hero.Level > oldLevel && HeroLevelChanged != null)
 			HeroLevelChanged(hero.Level);
 	}
 
