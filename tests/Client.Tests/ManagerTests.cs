@@ -71,13 +71,16 @@ namespace Client.Tests
 
 			Receive("{'e':'mrq.add','cid':1,'mrq':[{'mkk':'m1','mid':1,'t':60,'s':60},{'mkk':'m2','mid':1,'t':60,'s':60}]}");
 			Receive("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'m1'}]}");
+			Assert.False(MarchManager.IsAssaultCreatorMarchExist(1));
+			Receive("{'e':'mrq.upd','cid':1,'mrq':[{'mkk':'m2','mid':" + (int)MarchType.AssaultCreator + "}]}");
+			Assert.True(MarchManager.IsAssaultCreatorMarchExist(1));
 			Receive("{'e':'rnf.add','cid':1,'rnf':[{'rkk':'r1'}]}");
 			Receive("{'e':'def.add','cid':1,'def':[{'dkk':'d1'},{'dkk':'d2'}]}");
 			Receive("{'e':'def.del','cid':1,'def':[{'dkk':'d1'}]}");
 			Receive("{'e':'mnt.add','mnt':[{'nkk':'f1','t':30,'s':60,'lcn':{'cid':1}}]}");
 
 			CityData city = _user.GetCity(1);
-			Assert.Equal(new[] { "march Add 1 m1,m2", "march Remove 1 m1", "reinforce Add 1 r1", "defence Add 1 d1,d2", "defence Remove 1 d1", "foreign Add f1" }, seen);
+			Assert.Equal(new[] { "march Add 1 m1,m2", "march Remove 1 m1", "march Update 1 m2", "reinforce Add 1 r1", "defence Add 1 d1,d2", "defence Remove 1 d1", "foreign Add f1" }, seen);
 			Assert.Equal(new[] { "m2" }, city.March.Keys);
 			Assert.Equal(new[] { "r1" }, city.ReinforceMarch.Keys);
 			Assert.Equal(new[] { "d2" }, city.DefenceMarch.Keys);
@@ -332,10 +335,15 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void BoostsAreAddedUpdatedAndRemoved()
+		public void PlayerMoneyLevelBoostsAndBookmarks()
 		{
 			var seen = new List<string>();
 			_game.UserManager.BoostChanged += (type, ids) => seen.Add(type + " " + string.Join(",", ids.Select(i => (int)i)));
+
+			Receive("{'e':'usr.mny','mny':250}");
+			Receive("{'e':'usr.lvl','lvl':6}");
+			Assert.Equal(250, _user.Money);
+			Assert.Equal(6, _user.Level);
 
 			Receive("{'e':'bst.add','bst':[{'bid':3,'v':10,'t':60,'s':60}]}");
 			BoostData boost = _user.Boosts[(BoostType)3];
@@ -343,9 +351,15 @@ namespace Client.Tests
 			Assert.Same(boost, _user.Boosts[(BoostType)3]);
 			Assert.Equal(20, boost.Value);
 			Receive("{'e':'bst.del','bst':[{'bid':3}]}");
-
 			Assert.Empty(_user.Boosts);
 			Assert.Equal(new[] { "Add 3", "Update 3", "Remove 3" }, seen);
+
+			// a bookmark is found by its key and by its place, and goes from both
+			Receive("{'e':'bkm.add','bkm':[{'bkk':4,'n':'camp','usr':{'uid':2,'lcn':{'x':5,'y':6,'kid':1}}}]}");
+			Assert.Equal("camp", _user.BookmarksByPoint[_user.Bookmarks[4].Point].Name);
+			Receive("{'e':'bkm.del','bkm':[{'bkk':4}]}");
+			Assert.Empty(_user.Bookmarks);
+			Assert.Empty(_user.BookmarksByPoint);
 		}
 
 		[Fact]
@@ -434,6 +448,57 @@ namespace Client.Tests
 			Assert.Equal(8, first.MaxUnits);
 			Assert.Equal(new[] { "x1" }, _user.CurrentCity.Assault.Keys);
 			Assert.Equal(new[] { "x2" }, deleted);
+		}
+			[Fact]
+		public void QuestsCompleteAndClose()
+		{
+			var seen = new List<QuestChangedType>();
+			_game.QuestManager.Changed += (data, type) => seen.Add(type);
+
+			Receive("{'e':'qsc.add','qsc':[{'qid':5},{'qid':6}]}");
+			Receive("{'e':'qsd.add','qsd':[{'qid':5}]}");
+
+			Assert.Equal(QuestStatus.Closed, _user.Quests.GetQuestStatus(5));
+			Assert.Equal(QuestStatus.Completed, _user.Quests.GetQuestStatus(6));
+			Assert.Equal(QuestStatus.Active, _user.Quests.GetQuestStatus(7));
+			Assert.Equal(new[] { QuestChangedType.Update, QuestChangedType.ClosedAdded }, seen);
+		}
+
+		[Fact]
+		public void MaterialsAddUpAndCraftingTakesFourOfTheClassBelow()
+		{
+			Receive("{'e':'mat.add','mat':[{'mid':2,'cls':[{'cid':1,'c':3}]}]}");
+			Assert.False(_game.CraftManager.CraftMaterial(2, (MaterialClassType)2, 1));
+
+			Receive("{'e':'mat.add','mat':[{'mid':2,'cls':[{'cid':1,'c':2},{'cid':2,'c':1}]}]}");
+			Assert.Equal(5, _user.Materials[2].Classes[(MaterialClassType)1]);
+			Assert.True(_game.CraftManager.CraftMaterial(2, (MaterialClassType)2, 1));
+			Assert.False(_game.CraftManager.CraftMaterial(2, (MaterialClassType)2, 2));
+			// the lowest class is found, not crafted
+			Assert.False(_game.CraftManager.CraftMaterial(2, (MaterialClassType)1, 1));
+
+			Receive("{'e':'mat.del','mat':[{'mid':2,'cls':[{'cid':1},{'cid':2}]}]}");
+			Assert.False(_user.Materials.ContainsKey(2));
+		}
+
+		[Fact]
+		public void AcesAndTheirUpgradeQueueBelongToTheirCity()
+		{
+			var queue = new List<string>();
+			_game.AcesManager.UpgradeQueueChanged += (type, key) => queue.Add(type + " " + key);
+
+			Receive("{'e':'ace.lst','aces':[{'aid':1,'l':1,'cid':2},{'aid':3,'l':1}]}");
+			Receive("{'e':'ace.upd','aid':1,'l':2,'cid':2}");
+			Receive("{'e':'ace.uqa','pid':'u1','aid':1,'cid':2,'t':60,'s':60}");
+
+			Assert.Equal(2, _user.GetCity(2).Aces[1].Level);
+			// an ace without a city is the current city's
+			Assert.Equal(new[] { 3 }, _user.CurrentCity.Aces.Keys);
+			Assert.Equal(new[] { "u1" }, _user.GetCity(2).AcesUpgradeQueue.Keys);
+
+			Receive("{'e':'ace.uqr','pid':'u1','aid':1,'cid':2}");
+			Assert.Empty(_user.GetCity(2).AcesUpgradeQueue);
+			Assert.Equal(new[] { "Add u1", "Remove u1" }, queue);
 		}
 	}
 }
