@@ -355,8 +355,8 @@ namespace Client.Tests
 			Assert.Equal(new[] { "Add 3", "Update 3", "Remove 3" }, seen);
 
 			// a bookmark is found by its key and by its place, and goes from both
-			Receive("{'e':'bkm.add','bkm':[{'bkk':4,'n':'camp','usr':{'uid':2,'lcn':{'x':5,'y':6,'kid':1}}}]}");
-			Assert.Equal("camp", _user.BookmarksByPoint[_user.Bookmarks[4].Point].Name);
+			Receive("{'e':'bkm.add','bkm':[{'bkk':4,'n':'camp','usr':{'uid':2,'lcn':{'lx':5,'ly':6,'kid':1}}}]}");
+			Assert.Equal("camp", _user.BookmarksByPoint[new Point(5, 6, 1)].Name);
 			Receive("{'e':'bkm.del','bkm':[{'bkk':4}]}");
 			Assert.Empty(_user.Bookmarks);
 			Assert.Empty(_user.BookmarksByPoint);
@@ -499,6 +499,26 @@ namespace Client.Tests
 			Receive("{'e':'ace.uqr','pid':'u1','aid':1,'cid':2}");
 			Assert.Empty(_user.GetCity(2).AcesUpgradeQueue);
 			Assert.Equal(new[] { "Add u1", "Remove u1" }, queue);
+		}
+			[Fact]
+		public void WorldSectorKeepsTheLocationsItListsAndDropsTheRest()
+		{
+			var emptied = new List<string>();
+			_game.KingdomManager.SectorReceived += (sector, empty) => emptied.AddRange(empty.Select(p => p.X + "," + p.Y));
+			int city = (int)LocationType.City;
+
+			Receive("{'e':'wld.upd','kid':1,'sx':0,'sy':0,'cs':[{'lx':1,'ly':2,'kid':1,'lid':" + city + "},{'lx':2,'ly':3,'kid':1,'lid':" + city + "}]}");
+			Receive("{'e':'lcn.upd','cs':[{'lx':3,'ly':4,'kid':1,'lid':" + city + "},{'lx':20,'ly':20,'kid':1,'lid':" + city + "}]}");
+			Assert.Equal(4, _user.WorldLocations.Count);
+
+			// the sector (x 0-3, y 0-7) now holds one location; a place outside it stays
+			Receive("{'e':'wld.upd','kid':1,'sx':0,'sy':0,'cs':[{'lx':1,'ly':2,'kid':1,'lid':" + city + "}]}");
+			Assert.Equal(new[] { "1,2", "20,20" }, _user.WorldLocations.Keys.Select(p => p.X + "," + p.Y).OrderBy(k => k));
+			Assert.Contains("2,3", emptied);
+			Assert.Contains("3,4", emptied);
+
+			Receive("{'e':'lcn.upd','cs':[{'lx':20,'ly':20,'kid':1,'lid':" + (int)LocationType.Empty + "}]}");
+			Assert.Equal(new[] { new Point(1, 2, 1) }, _user.WorldLocations.Keys);
 		}
 	}
 }
