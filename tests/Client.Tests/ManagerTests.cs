@@ -520,5 +520,24 @@ namespace Client.Tests
 			Receive("{'e':'lcn.upd','cs':[{'lx':20,'ly':20,'kid':1,'lid':" + (int)LocationType.Empty + "}]}");
 			Assert.Equal(new[] { new Point(1, 2, 1) }, _user.WorldLocations.Keys);
 		}
+			[Fact]
+		public void CounselorsByIdTheActiveOneAndLevelUps()
+		{
+			var levels = new List<string>();
+			_game.CounselorManager.CounselorLevelChanged += (counselor, oldLevel) => levels.Add(counselor.Id + " " + oldLevel + ">" + counselor.Level);
+
+			Receive("{'e':'csl.lst','cid':1,'csl':[{'id':5,'l':1},{'id':6,'l':2}]}");
+			Receive("{'e':'csl.acu','cid':1,'csl':{'id':5,'spm':10}}");
+			CityData city = _user.GetCity(1);
+			Assert.Same(city.Counselors[5], city.ActiveCounselor);
+
+			// an update without an id is the active counselor's
+			Receive("{'e':'csl.upd','cid':1,'csl':{'id':0,'l':4}}");
+			Assert.Equal(4, city.Counselors[5].Level);
+			Receive("{'e':'csl.lvl','cid':1,'csl':{'id':6,'l':2}}");
+			Receive("{'e':'csl.lvl','cid':1,'csl':{'id':6,'l':3}}");
+
+			Assert.Equal(new[] { "6 2>3" }, levels);
+		}
 	}
 }
