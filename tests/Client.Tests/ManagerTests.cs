@@ -539,5 +539,23 @@ namespace Client.Tests
 
 			Assert.Equal(new[] { "6 2>3" }, levels);
 		}
+			[Fact]
+		public void BankOffersAreSortedAndAChangeReplacesThemAll()
+		{
+			var shown = new List<int>();
+			_game.BankManager.ShowProposal += proposal => shown.Add(proposal.ProposalId);
+
+			Receive("{'e':'bnk.add','bnk':[{'ppi':1,'sr':3,'t':60,'s':60},{'ppi':2,'sr':1,'t':60,'s':60},{'ppi':3,'sr':3,'t':60,'s':60}]}");
+			Assert.Equal(new[] { 2, 1, 3 }, _game.BankManager.NewSortedProposals.Select(p => p.ProposalId));
+			// an offer sent again takes the place of the old one
+			Receive("{'e':'bnk.add','bnk':[{'ppi':1,'sr':0,'t':60,'s':60}]}");
+			Assert.Equal(new[] { 1, 2, 3 }, _game.BankManager.NewSortedProposals.Select(p => p.ProposalId));
+
+			Receive("{'e':'bnk.upd','bnk':[{'ppi':4,'sr':2,'t':60,'s':60}]}");
+			Assert.Equal(new[] { 4 }, _user.Proposals.Select(p => p.ProposalId));
+			Receive("{'e':'bnk.shw','ppi':4}");
+			Receive("{'e':'bnk.shw','ppi':1}");
+			Assert.Equal(new[] { 4 }, shown);
+		}
 	}
 }
