@@ -557,5 +557,16 @@ namespace Client.Tests
 			Receive("{'e':'bnk.shw','ppi':1}");
 			Assert.Equal(new[] { 4 }, shown);
 		}
+			[Fact]
+		public void UnitImprovementQueueIsFoundByImprovement()
+		{
+			Receive("{'e':'uiq.add','uiq':[{'ikk':'i1','iid':3,'t':60,'s':60}]}");
+			Receive("{'e':'uiq.upd','uiq':[{'ikk':'i2','iid':4,'t':60,'s':60}]}");
+			Assert.Equal("i1", UnitsImproveManager.FindImproveQueueById(3).QueueKey);
+			Assert.Equal("i2", UnitsImproveManager.FindImproveQueueById(4).QueueKey);
+
+			Receive("{'e':'uiq.del','uiq':[{'ikk':'i1'}]}");
+			Assert.Null(UnitsImproveManager.FindImproveQueueById(3));
+		}
 	}
 }
