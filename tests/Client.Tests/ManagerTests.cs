@@ -25,6 +25,7 @@ namespace Client.Tests
 		private readonly GameObject _gameObject = new GameObject("Game");
 		private readonly User _user = new User { Id = 7 };
 		private readonly CityView_v2 _previousCityView = CityView_v2.Instance;
+		private readonly PersistentCoroutines _previousCoroutines = CoreBase.PersistentCoroutines;
 		private readonly Game _game;
 
 		public ManagerTests()
@@ -33,8 +34,8 @@ namespace Client.Tests
 			_game.Dictionary = new DictionaryInfo.Dictionary();
 			SetStatic("Server", _server);
 			SetStatic("Game", _game);
-			if (CoreBase.PersistentCoroutines == null)
-				SetStatic("PersistentCoroutines", new GameObject("Coroutines").AddComponent<PersistentCoroutines>());
+			// The coroutines the managers start go with the game object.
+			SetStatic("PersistentCoroutines", _gameObject.AddComponent<PersistentCoroutines>());
 			// The units manager listens to the city view the scene holds.
 			typeof(CityView_v2).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { _gameObject.AddComponent<CityViewImpl>() });
 			typeof(Game).GetProperty("User").GetSetMethod(true).Invoke(_game, new object[] { _user });
@@ -45,6 +46,7 @@ namespace Client.Tests
 		{
 			SetStatic("Server", _previousServer);
 			SetStatic("Game", _previousGame);
+			SetStatic("PersistentCoroutines", _previousCoroutines);
 			typeof(CityView_v2).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { _previousCityView });
 			UnityEngine.Object.DestroyImmediate(_gameObject);
 		}
