@@ -38,6 +38,9 @@ namespace Host
 			new[] { "NativeExtension", null, "NativeExtension", "BackofficeTracker" },
 			new[] { "PushNotifications", null, "FirebasePushNotifications", "PushNotificationsHelper" },
 			new[] { "LogInPreloader", null, "LogInPreloaderHelper" },
+			new[] { "CityCamera", null, "CameraHelper" },
+			new[] { "CityCamera/Camera", "MainCamera", "UnityEngine.Camera" },
+			new[] { "InputController", null, "InputController_v2" },
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
@@ -48,6 +51,7 @@ namespace Host
 		private static readonly string[][] Links =
 		{
 			new[] { "PanelManager", "PanelManager", "BaseNguiObject", "UI Root", null },
+			new[] { "CityCamera", "CameraHelper", "TargetCamera", "CityCamera/Camera", "UnityEngine.Camera" },
 			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" }
 		};

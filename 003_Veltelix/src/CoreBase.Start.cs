@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using BundleCaching;
 using SimpleJson;
 using UnityEngine;
 
@@ -16,6 +18,12 @@ public partial class CoreBase
 	/// The game dictionary, parsed by DictionaryInfo.Dictionary.Parse.
 	/// </summary>
 	public const string DictionaryFile = "dictionary.json";
+
+	/// <summary>
+	/// The bundle list (files.json) the preloader would take from the CDN; its bundles are the files
+	/// under StreamingAssets, and a bundle it doesn't list gives no asset.
+	/// </summary>
+	public const string FilesFile = "files.json";
 
 	private bool _isUiReady;
 	private Coroutine _beginGameCoroutine;
@@ -61,7 +69,7 @@ public partial class CoreBase
 		{
 			Ngui.gui.LoadScreenPanel.DebugText = "1. Loading settings";
 		}
-		if (!LoadSettings())
+		if (!LoadSettings() || !OpenBundles())
 		{
 			yield break;
 		}
@@ -143,6 +151,31 @@ public partial class CoreBase
 			Params.TermsOfUseShowingType = (TermsOfUseShowingType)mainJson["touShowingType"].AsInt;
 		}
 		Log("Server: {0}:{1}", Params.Ip, Params.Port);
+		return true;
+	}
+
+	/// <summary>
+	/// Hands the asset loaders the bundle list, as the preloader's file list step does, and lets
+	/// them load.
+	/// </summary>
+	private static bool OpenBundles()
+	{
+		string text = ReadStreamingAsset(FilesFile);
+		JSONArray files = text == null ? null : JSON.Parse(text).AsArray;
+		if (files == null || !BundleCache.Create())
+		{
+			Game.ConnectionError("Failed to load resources", string.Format("Files JSON: '{0}'", FilesFile));
+			return false;
+		}
+
+		Bundles.RootPath = Application.streamingAssetsPath;
+		Bundles.Files = new Dictionary<string, FileDefinition>(files.Count);
+		foreach (JSONNode file in files)
+		{
+			var fileDefinition = new FileDefinition(file);
+			Bundles.Files[fileDefinition.Url] = fileDefinition;
+		}
+		Bundles.AllowLoad = true;
 		return true;
 	}
 

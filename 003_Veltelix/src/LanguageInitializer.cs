@@ -30,7 +30,7 @@ public static class LanguageInitializer
 	private static bool _isInitialized;
 
 	/// <summary>
-	/// Raised after another language has been loaded.
+	/// Raised after a language has been loaded, the first one included.
 	/// </summary>
 	public static event EmptyHandler LanguageChanged;
 
@@ -70,6 +70,10 @@ public static class LanguageInitializer
 		Language.initialize(File.ReadAllText(path));
 		currentLang = language;
 		_isInitialized = true;
+		if (LanguageChanged != null)
+		{
+			LanguageChanged();
+		}
 	}
 
 	/// <summary>
@@ -85,10 +89,6 @@ public static class LanguageInitializer
 		PlayerPrefs.SetString(LanguageKey, language);
 		PlayerPrefs.Save();
 		Init(language);
-		if (LanguageChanged != null)
-		{
-			LanguageChanged();
-		}
 	}
 
 	/// <summary>

@@ -94,14 +94,29 @@ namespace UnityEngine
 		public void Dispose () { }
 	}
 
-	// A bundle file read from disk holds no loadable assets here (there is no asset format to read).
+	// A bundle file read from disk holds one text asset, the file's text (configs are shipped as plain text files);
+	// there is no art format to read, so it holds no asset of any other type.
 	public class AssetBundle : Object
 	{
-		public Object mainAsset { get { return null; } }
+		TextAsset text;
 
-		public static AssetBundle LoadFromFile (string path) { return File.Exists (path) ? new AssetBundle { name = Path.GetFileName (path) } : null; }
+		public Object mainAsset { get { return text; } }
 
-		public AssetBundleRequest LoadAllAssetsAsync (Type type) { return new AssetBundleRequest { allAssets = (Object[])Array.CreateInstance (type, 0) }; }
+		public static AssetBundle LoadFromFile (string path)
+		{
+			if (!File.Exists (path))
+				return null;
+			var name = Path.GetFileName (path);
+			return new AssetBundle { name = name, text = new TextAsset (File.ReadAllText (path)) { name = name } };
+		}
+
+		public AssetBundleRequest LoadAllAssetsAsync (Type type)
+		{
+			var assets = (Object[])Array.CreateInstance (type, type.IsAssignableFrom (typeof (TextAsset)) ? 1 : 0);
+			if (assets.Length > 0)
+				assets[0] = text;
+			return new AssetBundleRequest { allAssets = assets };
+		}
 
 		public void Unload (bool unloadAllLoadedObjects) { Destroy (this); }
 	}
