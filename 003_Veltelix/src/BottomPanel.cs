@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The bar at the bottom of the city and map views. Its buttons' objects are bound from the scene,
-/// so the tutorial can point at the city/world switch.
+/// so the tutorial can point at the city/world switch; its menu button opens the main menu.
 /// </summary>
 public class BottomPanel : PanelControl
 {
@@ -33,5 +33,10 @@ public class BottomPanel : PanelControl
 	{
 		get { return UseWideSwitchIconProperty.GetValue(); }
 		set { UseWideSwitchIconProperty.SetValue(value); }
+	}
+
+	public void MenuClick()
+	{
+		PanelManager.ShowMainMenu();
 	}
 }

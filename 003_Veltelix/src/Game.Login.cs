@@ -139,6 +139,11 @@ public partial class Game
 			Ngui.gui.LoadScreenPanel.DebugText = "8. Game started";
 		}
 		FireGameStarted();
+		// The player starts in the city; a fast restart keeps the view that is shown.
+		if (ViewSwitcher.Instance.CurrentView == null)
+		{
+			ViewSwitcher.Instance.SetCurrentView(GUILocationType.City, false, false);
+		}
 		CoreBase.FireFirstLoadDone();
 		StartCoroutine(PingCoroutine());
 	}

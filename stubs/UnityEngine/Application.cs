@@ -1,5 +1,7 @@
 // Stands in for the Unity engine: Application, Screen, Input, PlayerPrefs, Debug, SystemInfo, Random.
-// The stand-in plays a desktop player: no touch, no device; PlayerPrefs live in memory for the run;
+// The stand-in plays the Android player the game is built for, with no touch and no device behind the Java
+// bridge stand-in (the soft keyboard, screen cutouts and the Google services check get blank answers and no Java
+// callback); PlayerPrefs live in memory for the run;
 // Debug writes to the console; persistentDataPath is a folder of this run under the temp directory.
 using System;
 using System.Collections.Generic;
@@ -19,15 +21,7 @@ namespace UnityEngine
 	{
 		static string s_PersistentDataPath;
 
-		public static RuntimePlatform platform {
-			get {
-				if (RuntimeInformation.IsOSPlatform (OSPlatform.Windows))
-					return RuntimePlatform.WindowsPlayer;
-				if (RuntimeInformation.IsOSPlatform (OSPlatform.OSX))
-					return RuntimePlatform.OSXPlayer;
-				return RuntimePlatform.LinuxPlayer;
-			}
-		}
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		public static bool isEditor { get { return false; } }
 		public static bool isMobilePlatform { get { return false; } }
