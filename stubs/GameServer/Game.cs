@@ -162,9 +162,7 @@ namespace GameServer
 
 			foreach (JsonNode city in _state["cities"].AsArray ()) {
 				int cityId = Int (city["cid"]);
-				session.Send (new JsonObject { ["e"] = "cty.nam", ["cid"] = cityId, ["n"] = Text (city["n"]) });
-				session.Send (new JsonObject { ["e"] = "cty.skn", ["cid"] = cityId, ["sid"] = Int (city["sid"]) });
-				session.Send (new JsonObject { ["e"] = "cty.pos", ["cid"] = cityId, ["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]) });
+				session.Send (new JsonObject { ["e"] = "cty.upd", ["cid"] = cityId, ["n"] = Text (city["n"]), ["sid"] = Int (city["sid"]), ["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]) });
 				foreach (JsonNode resource in city["resources"].AsArray ()) {
 					resource["v"] = ResourceValue (resource.AsObject ());
 					resource["at"] = Now;

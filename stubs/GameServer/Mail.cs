@@ -240,7 +240,7 @@ namespace GameServer
 				own["kid"] = kingdomId;
 			}
 
-			session.Send (new JsonObject { ["e"] = "cty.pos", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
+			session.Send (new JsonObject { ["e"] = "cty.upd", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
 			Ack (session, Text (request["e"]));
 		}
 
