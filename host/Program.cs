@@ -41,6 +41,8 @@ namespace Host
 			new[] { "CityCamera", null, "CameraHelper" },
 			new[] { "CityCamera/Camera", "MainCamera", "UnityEngine.Camera" },
 			new[] { "InputController", null, "InputController_v2" },
+			new[] { "ChangeScreen", "ChangeScreenContainer" },
+			new[] { "ChangeScreen/Clouds", null, "TweenChangeScreenAnimationBinding" },
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },

@@ -104,7 +104,7 @@ public class KingdomView_v2 : MapView
 	/// </summary>
 	public void ActualizeKingdomId(ref Point point)
 	{
-		if (point.Z > 0)
+		if (point.Z != 0)
 		{
 			return;
 		}
