@@ -2,9 +2,7 @@ public partial class CoreBase
 {
 	partial void InitLanguage()
 	{
-		// The panels read their texts as soon as they are built; the pool fills its controls once
-		// the texts are loaded.
-		PoolManager.Create();
+		// The panels read their texts as soon as they are built.
 		LanguageInitializer.Init();
 	}
 }

@@ -34,6 +34,8 @@ public partial class CoreBase : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 
 		Params = FindObjectOfType<Parameters>();
+		// The pool fills its controls once the texts are loaded.
+		PoolManager.Create();
 		InitLanguage();
 		Socket = gameObject.AddComponent<SocketManager>();
 		PersistentCoroutines = gameObject.AddComponent<PersistentCoroutines>();
