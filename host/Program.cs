@@ -72,9 +72,7 @@ namespace Host
 
 		public static int Main(string[] args)
 		{
-			_client = Assembly.Load("Client");
 			Application.quitting += () => _quit = true;
-			PlayerLoop.RunInitializeOnLoadMethods(_client);
 			BuildScene();
 
 			var lines = new BlockingCollection<string>();
@@ -121,8 +119,13 @@ namespace Host
 			return 0;
 		}
 
-		private static void BuildScene()
+		/// <summary>
+		/// Builds what the scene holds; the tests start the game on it too.
+		/// </summary>
+		public static void BuildScene()
 		{
+			_client = Assembly.Load("Client");
+			PlayerLoop.RunInitializeOnLoadMethods(_client);
 			foreach (string[] entry in Scene)
 			{
 				int slash = entry[0].LastIndexOf('/');
@@ -159,7 +162,7 @@ namespace Host
 			}
 		}
 
-		private static void Bind()
+		public static void Bind()
 		{
 			var ui = _isBound ? null : StaticValue("Ngui", "gui") as Context;
 			if (ui == null)

@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using HSServer;
+using SimpleJson;
+using UnityEngine;
+using Xunit;
+
+namespace Client.Tests
+{
+	/// <summary>
+	/// The game as the program starts it, shared by the tests of the "PlayerLoop" collection: the objects the scene
+	/// holds (as host/Program.cs builds them), the client's own start against the server stand-in run in this
+	/// process on a free port, and the first player's new game. Tests open screens through PanelManager and put
+	/// their data in as server messages.
+	/// </summary>
+	internal static class TestGame
+	{
+		private static string _streamingAssets;
+		private static int _serverPort;
+
+		/// <summary>Builds the scene and the server once, starts the game unless it runs, and closes what panels are open.</summary>
+		public static void Start()
+		{
+			if (_streamingAssets == null)
+			{
+				_serverPort = FreePort();
+				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString() })) { IsBackground = true }.Start();
+				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
+				string shipped = Application.streamingAssetsPath;
+				foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
+				{
+					string copy = Path.Combine(_streamingAssets, Path.GetRelativePath(shipped, file));
+					Directory.CreateDirectory(Path.GetDirectoryName(copy));
+					File.Copy(file, copy);
+				}
+				Application.streamingAssetsPath = _streamingAssets;
+				PointAt(_serverPort);
+				// CoreBase begins the game when the scene starts.
+				BuildScene();
+			}
+			else if (!CoreBase.Game.IsStarted)
+			{
+				CloseAll();
+				PointAt(_serverPort);
+				CoreBase.Instance.BeginGame();
+			}
+
+			if (!CoreBase.Game.IsStarted)
+			{
+				RunFramesUntil(() => CoreBase.Game.IsStarted || Ngui.gui.FirstGamePanel.Visible);
+				// A new login id is offered a new game, and the player takes it.
+				if (!CoreBase.Game.IsStarted)
+				{
+					Ngui.gui.FirstGamePanel.NewGameClick();
+					RunFramesUntil(() => CoreBase.Game.IsStarted);
+				}
+			}
+			// The city loads and the load screen closes before a screen can open.
+			RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Ngui.gui.LoadScreenPanel.Visible);
+			CloseAll();
+		}
+
+		/// <summary>Writes main.json so that the next BeginGame connects to the port on this machine.</summary>
+		public static void PointAt(int port)
+		{
+			File.WriteAllText(Path.Combine(_streamingAssets, CoreBase.MainJsonFile),
+				"{\"server\": {\"ip\": \"127.0.0.1\", \"port\": " + port + "}}");
+		}
+
+		/// <summary>Hands a server message to the game's controller as the socket layer does.</summary>
+		public static void Receive(string json)
+		{
+			ServerPluginTests.Receive(CoreBase.Server, json);
+		}
+
+		/// <summary>Runs frames until PanelManager's top panel is of the type, and returns it.</summary>
+		public static T Opened<T>() where T : DynamicPanel
+		{
+			RunFramesUntil(() => PanelManager.Instance.ActivePanel is T && !PanelManager.Instance.IsPanelOpening);
+			return (T)PanelManager.Instance.ActivePanel;
+		}
+
+		/// <summary>Closes every panel PanelManager holds.</summary>
+		public static void CloseAll()
+		{
+			while (PanelManager.Instance.GetPanelsCount() > 0)
+			{
+				PanelManager.Close(PanelManager.Instance.GetPanel(PanelManager.Instance.GetPanelsCount() - 1));
+				RunFrames(3);
+			}
+		}
+
+		public static int FreePort()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
+		}
+
+		public static void RunFrames(int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				PlayerLoop.RunFrame(0.05f);
+			}
+		}
+
+		public static void RunFramesUntil(Func<bool> done)
+		{
+			for (int frame = 0; frame < 400 && !done(); frame++)
+			{
+				PlayerLoop.RunFrame(0.05f);
+				Thread.Sleep(5);
+			}
+			Assert.True(done());
+		}
+
+		/// <summary>What the game scene holds, as the host builds it, and the Ui's bindings once Ngui has built it.</summary>
+		private static void BuildScene()
+		{
+			Host.Program.BuildScene();
+			RunFramesUntil(() => Ngui.gui != null);
+			Host.Program.Bind();
+		}
+	}
+}
