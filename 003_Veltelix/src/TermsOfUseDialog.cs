@@ -17,7 +17,8 @@ public class TermsOfUseDialog : TextButtonsDialog
 	public void AcceptClick()
 	{
 		EmptyHandler accepted = Data.Get<EmptyHandler>("accepted");
-		PanelManager.Back();
+		// Back leaves the terms open (PanelManager), so the accepted dialog closes itself.
+		PanelManager.Close(this);
 		if (accepted != null)
 			accepted();
 	}

@@ -12,6 +12,8 @@ namespace GameServer
 		// TaskStatus of the server API.
 		private const int TaskActive = 2;
 		private const int TaskCompleted = 3;
+		// StatisticType.CommulativePlayTimeInSecs of the server API.
+		private const int StatisticPlayTime = 220;
 
 		private void AddWorldHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -177,9 +179,15 @@ namespace GameServer
 			session.Send (new JsonObject {
 				["e"] = "usr.stt", ["uid"] = userId, ["usr"] = profile.DeepClone (), ["her"] = hero?.DeepClone (),
 				["vl"] = Int (profile["vl"]), ["lv"] = player == null ? Now : Long (player["lv"]),
-				["stt"] = (player?["stt"] ?? new JsonArray ()).DeepClone (), ["rtn"] = (player?["rtn"] ?? new JsonArray ()).DeepClone ()
+				["stt"] = player != null ? (player["stt"] ?? new JsonArray ()).DeepClone () : OwnStatistics (), ["rtn"] = (player?["rtn"] ?? new JsonArray ()).DeepClone ()
 			});
 			Ack (session, "act.stt");
+		}
+
+		/// <summary>The own player's counters: the time played since registration.</summary>
+		private JsonArray OwnStatistics ()
+		{
+			return new JsonArray { new JsonObject { ["sid"] = StatisticPlayTime, ["c"] = Now - Long (_state["registered"]) } };
 		}
 
 		private void AddBlacklistUser (Session session, JsonObject request)

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Client.Tests
@@ -9,6 +10,75 @@ namespace Client.Tests
 	[Collection("PlayerLoop")]
 	public class CityJobsTests
 	{
+		[Fact]
+		public void Job01TermsOfUseStayUntilAcceptedThenRunTheAcceptance()
+		{
+			TestGame.Start();
+			bool accepted = false;
+			PanelManager.OpenTermsOfUseDialog(() => accepted = true);
+
+			var terms = TestGame.Opened<TermsOfUseDialog>();
+			Assert.Equal(Language.Common.TermsOfUse, terms.CaptionText);
+			terms.CloseClick();
+			TestGame.RunFrames(3);
+			Assert.Same(terms, PanelManager.Instance.ActivePanel);
+			terms.AcceptClick();
+			TestGame.RunFrames(3);
+			Assert.True(accepted);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+		}
+
+		[Fact]
+		public void Job01RestoreOnStartOffersEveryServiceAndAnswersNoWhenClosed()
+		{
+			TestGame.Start();
+			bool? restored = null;
+			PanelManager.ShowRestoreOnStartDialog(answer => restored = answer);
+
+			var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
+			Assert.Equal(Social.SocialServices.All.Select(CoreBase.Game.SocialManager.GetSocialName),
+				restore.GetChilds<CommonButton>(true).Select(button => button.Text));
+			restore.CloseClick();
+			Assert.False(restored);
+		}
+
+		[Fact]
+		public void Job02SocialPanelShowsTheLinksTheServerReports()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"usr.bgu\",\"fb\":true,\"gp\":false,\"gc\":false}");
+			PanelManager.OpenSocialPanel();
+
+			var social = TestGame.Opened<Social.SocialPanel>();
+			Assert.Equal(Language.GameAccountConnection_Dialog.LinkUnlink_Captoin, social.CaptionText);
+			Assert.Contains("Facebook: " + Language.GameAccountConnection_Dialog.LinkUnlink_AccountLinked, social.Texts);
+			Assert.Contains("Google Play Games: " + Language.GameAccountConnection_Dialog.LinkUnlink_AccountUnlinked, social.Texts);
+		}
+
+		[Fact]
+		public void Job02LinkingWithoutASignInOpensTheErrorDialog()
+		{
+			TestGame.Start();
+			PanelManager.OpenSaveSocialPanel();
+
+			TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
+			TestGame.Opened<Social.ErrorDialog>();
+		}
+
+		[Fact]
+		public void Job03ProfileShowsThePlayerAndTheCity()
+		{
+			TestGame.Start();
+			PanelManager.OpenPlayerProfile();
+
+			var panel = TestGame.Opened<BuildingPanel>();
+			TestGame.RunFrames(10);
+			Assert.Equal(DictionaryInfo.BuildingType.Castle, panel.GetBuildingType());
+			var info = panel.GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
+			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
+			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
+		}
+
 		[Fact]
 		public void Job05MainMenuOpensOverTheCity()
 		{
