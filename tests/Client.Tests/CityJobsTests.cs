@@ -80,6 +80,20 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job04PowerStatisticsShowThePowerTheServerSent()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"pwr.upd\",\"v\":4321,\"qp\":0}");
+			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 3);
+
+			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
+			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
+			var power = statistics.GetChilds<PowerStatisticTab>(true).Single();
+			Assert.True(power.Visible);
+			Assert.Equal("4,321", power.GetChilds<DetailTownStatisticHead>(true).Single().Value);
+		}
+
+		[Fact]
 		public void Job05MainMenuOpensOverTheCity()
 		{
 			TestGame.Start();
@@ -88,6 +102,37 @@ namespace Client.Tests
 			MainMenuPanel menu = TestGame.Opened<MainMenuPanel>();
 			Assert.IsType<Veltelix.MainMenuPanel>(menu);
 			Assert.Equal(Language.BottomPanel.Menu, menu.Caption);
+		}
+
+		[Fact]
+		public void Job06PlotShopOffersWhatThePlotTakesAndTheCityLacks()
+		{
+			TestGame.Start();
+			PanelManager.OpenPlacementPanel(1, 3);
+
+			var shop = TestGame.Opened<BuildingsStorePanel>();
+			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);
+			// The castle and the wall stand already; the barracks, hospital and academy take fixed plots.
+			Assert.Equal(new[] { DictionaryInfo.BuildingType.Wood, DictionaryInfo.BuildingType.Food },
+				shop.GetChilds<BuildingsStoreItem>(true).Select(item => item.Building.Type).OrderBy(type => type));
+		}
+
+		[Fact]
+		public void Job06DestroyingAFieldAppliesATorchOnceThePlayerHasOne()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
+			PanelManager.OpenDeleteBuildingDialog(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Wood, 1));
+
+			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
+			Assert.False(destroy.IsTorches);
+			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":40,\"c\":1}]}");
+			Assert.True(destroy.IsTorches);
+		}
+
+		private static Data.BuildingData Castle()
+		{
+			return DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Castle, CoreBase.Game.User.CurrentCityId);
 		}
 	}
 }
