@@ -6,7 +6,7 @@ using Braredex.Vikings.Server.API.Dictionary;
 /// <summary>
 /// A block of a panel that follows the game state: a subclass that overrides one of the hooks
 /// (units, buildings, research, unit improvements, alliance city recipes, aces, hero) is told when that
-/// part of the state changes, from its creation until it is cleaned.
+/// part of the state or its queue changes, from its creation until it is cleaned.
 /// </summary>
 public class BaseBlock : DynamicControl
 {
@@ -18,10 +18,21 @@ public class BaseBlock : DynamicControl
     {
     }
 
+    /// <summary>
+    /// The block starts from the current state: each hook runs once as it is created (a subclass
+    /// whose controls are not built yet ignores these calls).
+    /// </summary>
     protected override void CreateControls()
     {
         base.CreateControls();
         Subscribe(true);
+        UnitsUpdated();
+        BuildingsUpdated();
+        ResearchUpdated();
+        UnitsImproveUpdate();
+        RecipeUpdated();
+        HeroSkillUpdated();
+        AcesUpdate();
     }
 
     public override void Clean()
@@ -75,23 +86,23 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("UnitsUpdated"))
         {
-            if (subscribe) game.UnitsManager.Changed += UnitsChangedHandler;
-            else game.UnitsManager.Changed -= UnitsChangedHandler;
+            if (subscribe) { game.UnitsManager.Changed += UnitsChangedHandler; game.UnitsManager.QueueChanged += UnitsQueueChangedHandler; }
+            else { game.UnitsManager.Changed -= UnitsChangedHandler; game.UnitsManager.QueueChanged -= UnitsQueueChangedHandler; }
         }
         if (IsOverridden("BuildingsUpdated"))
         {
-            if (subscribe) game.BuildingManager.Changed += BuildingsChangedHandler;
-            else game.BuildingManager.Changed -= BuildingsChangedHandler;
+            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; }
+            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; }
         }
         if (IsOverridden("ResearchUpdated"))
         {
-            if (subscribe) game.ResearchManager.Changed += ResearchChangedHandler;
-            else game.ResearchManager.Changed -= ResearchChangedHandler;
+            if (subscribe) { game.ResearchManager.Changed += ResearchChangedHandler; game.ResearchManager.QueueChanged += ResearchQueueChangedHandler; }
+            else { game.ResearchManager.Changed -= ResearchChangedHandler; game.ResearchManager.QueueChanged -= ResearchQueueChangedHandler; }
         }
         if (IsOverridden("UnitsImproveUpdate"))
         {
-            if (subscribe) game.UnitsImproveManager.Changed += UnitsImproveChangedHandler;
-            else game.UnitsImproveManager.Changed -= UnitsImproveChangedHandler;
+            if (subscribe) { game.UnitsImproveManager.Changed += UnitsImproveChangedHandler; game.UnitsImproveManager.QueueChanged += UnitsImproveQueueChangedHandler; }
+            else { game.UnitsImproveManager.Changed -= UnitsImproveChangedHandler; game.UnitsImproveManager.QueueChanged -= UnitsImproveQueueChangedHandler; }
         }
         if (IsOverridden("RecipeUpdated"))
         {
@@ -121,6 +132,11 @@ public class BaseBlock : DynamicControl
         UnitsUpdated();
     }
 
+    private void UnitsQueueChangedHandler(UpdateTypes type, int cityId, List<string> keys)
+    {
+        UnitsUpdated();
+    }
+
     private void BuildingsChangedHandler(UpdateTypes type, int cityId, List<string> keys)
     {
         BuildingsUpdated();
@@ -131,7 +147,17 @@ public class BaseBlock : DynamicControl
         ResearchUpdated();
     }
 
+    private void ResearchQueueChangedHandler(UpdateTypes type, List<string> keys)
+    {
+        ResearchUpdated();
+    }
+
     private void UnitsImproveChangedHandler(UpdateTypes type, List<UnitType> units)
+    {
+        UnitsImproveUpdate();
+    }
+
+    private void UnitsImproveQueueChangedHandler(UpdateTypes type, List<string> keys)
     {
         UnitsImproveUpdate();
     }

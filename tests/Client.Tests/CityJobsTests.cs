@@ -130,6 +130,25 @@ namespace Client.Tests
 			Assert.True(destroy.IsTorches);
 		}
 
+		[Fact]
+		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
+
+			var panel = TestGame.Opened<BuildingPanel>();
+			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
+			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
+			Assert.True(improve.Visible);
+			Assert.False(progress.Visible);
+			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), improve.ImproveText);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => progress.Visible);
+			Assert.False(improve.Visible);
+			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
+		}
+
 		private static Data.BuildingData Castle()
 		{
 			return DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Castle, CoreBase.Game.User.CurrentCityId);
