@@ -5,20 +5,20 @@ using DictionaryInfo;
 
 /// <summary>
 /// Keeps the buildings of the alliance city and the one under construction, and the building
-/// mode in which the alliance city shows the plots for one building. AllianceCityBuildingPlugin
-/// raises no events yet; BuildingsHandler takes the buildings it brings, each carrying what
-/// happened to it.
+/// mode in which the alliance city shows the plots for one building, as AllianceCityBuildingPlugin
+/// brings the buildings, each carrying what happened to it.
 /// </summary>
 public class AllianceCityBuildingManager : BaseManager
 {
-	/// <summary>
-	/// Gets the buildings under construction after a change of that queue.
-	/// </summary>
 	public AllianceCityBuildingManager()
 	{
+		CoreBase.Server.AllianceCityBuilding.BuildingsChanged += BuildingsHandler;
 		CoreBase.Game.GameStopped += StopBuildingMode;
 	}
 
+	/// <summary>
+	/// Gets the changed buildings when the construction queue changed.
+	/// </summary>
 	public event ParameterHandler<List<AllianceCityBuildingData>> ConstructionsChanged;
 
 	public event Parameter2Handler<AllianceCityBuildingData, UpdateTypes> BuildingChanged;
@@ -88,8 +88,8 @@ public class AllianceCityBuildingManager : BaseManager
 	}
 
 	/// <summary>
-	/// A construction that starts, changes or is cancelled stays in the queue until it
-	/// completes; a completed or changed building stands among the city's buildings.
+	/// A construction that starts (or is rebuilt) waits in the queue until it completes or is
+	/// cancelled; a completed or changed building stands among the city's buildings.
 	/// </summary>
 	void BuildingsHandler(List<AllianceCityBuildingData> list)
 	{
@@ -101,6 +101,8 @@ public class AllianceCityBuildingManager : BaseManager
 			switch (building.UpdateType)
 			{
 				case AllianceCityUpdateType.Add:
+				case AllianceCityUpdateType.Start:
+				case AllianceCityUpdateType.Reconstruct:
 					if (!string.IsNullOrEmpty(queueKey))
 					{
 						city.ConstructionsQueue[queueKey] = building;
@@ -140,7 +142,7 @@ public class AllianceCityBuildingManager : BaseManager
 		}
 
 		if (queueChanged && ConstructionsChanged != null)
-			ConstructionsChanged(new List<AllianceCityBuildingData>(city.ConstructionsQueue.Values));
+			ConstructionsChanged(list);
 	}
 
 	void SetBuilding(AllianceCityBuildingData building, UpdateTypes type)

@@ -3,11 +3,15 @@ using Data;
 
 /// <summary>
 /// Keeps the alliance city's resource conversions under way, one for each resulting resource.
-/// AllianceCityPlugin raises no conversion events yet; ConversionHandler takes the conversions it
-/// brings and what happened to each.
+/// AllianceCityPlugin brings the conversions and what happened to each.
 /// </summary>
 public class AllianceCityConversionManager : BaseManager
 {
+	public AllianceCityConversionManager()
+	{
+		CoreBase.Server.AllianceCity.ConversionChanged += ConversionHandler;
+	}
+
 	public event Parameter2Handler<AllianceCityConversionData, UpdateTypes> ConversionChanged;
 
 	void ConversionHandler(AllianceCityConversionData conversion, UpdateTypes type)

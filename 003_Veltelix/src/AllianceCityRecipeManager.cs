@@ -3,11 +3,15 @@ using Data;
 
 /// <summary>
 /// Keeps the alliance city's learned recipes and the recipe research under way.
-/// AllianceCityPlugin raises no recipe events yet; RecipeResearchHandler takes the researches it
-/// brings, each carrying what happened to it.
+/// AllianceCityPlugin brings the researches, each carrying what happened to it.
 /// </summary>
 public class AllianceCityRecipeManager : BaseManager
 {
+	public AllianceCityRecipeManager()
+	{
+		CoreBase.Server.AllianceCity.RecipeResearchChanged += RecipeResearchHandler;
+	}
+
 	public event Parameter2Handler<AllianceCityRecipeResearchData, UpdateTypes> RecipeResearhChanged;
 
 	/// <summary>
@@ -21,6 +25,8 @@ public class AllianceCityRecipeManager : BaseManager
 		switch (research.UpdateType)
 		{
 			case AllianceCityUpdateType.Add:
+			case AllianceCityUpdateType.Start:
+			case AllianceCityUpdateType.Upgrade:
 				city.RecipeResearches[research.RecipeId] = research;
 				AddTimer(research);
 				type = UpdateTypes.Add;

@@ -2,12 +2,16 @@ using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 
 /// <summary>
-/// Keeps the alliance city's research levels and the research under way. AllianceResearchPlugin
-/// raises no events yet; ExplorationHandler takes the researches it brings, each carrying what
-/// happened to it.
+/// Keeps the alliance city's research levels and the research under way, as AllianceResearchPlugin
+/// brings the researches and what happened to each.
 /// </summary>
 public class AllianceResearchManager : BaseManager
 {
+	public AllianceResearchManager()
+	{
+		CoreBase.Server.AllianceResearch.ExplorationChanged += ExplorationHandler;
+	}
+
 	public event Parameter2Handler<AllianceResearchData, UpdateTypes> ExplorationChanged;
 
 	public event Parameter2Handler<AllianceResearchType, UpdateTypes> ResearchChanged;

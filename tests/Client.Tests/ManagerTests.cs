@@ -570,5 +570,70 @@ namespace Client.Tests
 			Receive("{'e':'uiq.del','uiq':[{'ikk':'i1'}]}");
 			Assert.Null(UnitsImproveManager.FindImproveQueueById(3));
 		}
+
+		private static string Ut(AllianceCityUpdateType type)
+		{
+			return "'ut':" + (int)type;
+		}
+
+		[Fact]
+		public void AllianceCityConstructionQueuedThenCompletedStandsAmongTheBuildings()
+		{
+			var changed = new List<string>();
+			_game.AllianceCityBuildingManager.ConstructionsChanged += list => changed.Add(string.Join(",", list.Select(b => b.UpdateType)));
+			AllianceCity city = _user.AllianceCity;
+
+			Receive("{'e':'act.abb','acb':[{'bid':1,'bkk':'b1','ckk':'q1'," + Ut(AllianceCityUpdateType.Start) + ",'t':60,'s':60}]}");
+			Assert.Equal(new[] { "q1" }, city.ConstructionsQueue.Keys);
+			Assert.Empty(city.Buildings);
+			Receive("{'e':'acb.upd','acb':[{'bid':1,'bkk':'b1','ckk':'q1','l':1," + Ut(AllianceCityUpdateType.Complete) + "}]}");
+
+			Assert.Empty(city.ConstructionsQueue);
+			Assert.Equal(1, city.Buildings["b1"].Level);
+			Assert.Equal(new[] { "Start", "Complete" }, changed);
+		}
+
+		[Fact]
+		public void AllianceCityConversionIsReplacedAndRemovedByItsResource()
+		{
+			var conversions = _user.AllianceCity.Conversions;
+			Receive("{'e':'acc.add','rid':1,'ckk':'c1','t':60,'s':60}");
+			Receive("{'e':'acc.add','rid':2,'ckk':'c2','t':60,'s':60}");
+			Receive("{'e':'acc.upd','rid':1,'ckk':'c3','t':30,'s':60}");
+			Receive("{'e':'acc.del','rid':2,'ckk':'c2'}");
+
+			Assert.Equal(new[] { (AllianceResourceType)1 }, conversions.Keys);
+			Assert.Equal("c3", conversions[(AllianceResourceType)1].TimerKey);
+		}
+
+		[Fact]
+		public void AllianceCityRecipeIsLearnedWhenItsResearchCompletesNotWhenCancelled()
+		{
+			AllianceCity city = _user.AllianceCity;
+			Receive("{'e':'act.rrs','acr':[{'rid':3,'ckk':'r1'," + Ut(AllianceCityUpdateType.Start) + ",'t':60,'s':60},{'rid':4,'ckk':'r2'," + Ut(AllianceCityUpdateType.Start) + ",'t':60,'s':60}]}");
+			Assert.Equal(new[] { 3, 4 }, city.RecipeResearches.Keys);
+			Receive("{'e':'act.crr','acr':[{'rid':4,'ckk':'r2'," + Ut(AllianceCityUpdateType.Cancel) + "}]}");
+			Receive("{'e':'acr.upd','acr':[{'rid':3,'ckk':'r1'," + Ut(AllianceCityUpdateType.Complete) + "}]}");
+
+			Assert.Empty(city.RecipeResearches);
+			Assert.True(DataHelper.HasAllianceCityRecipe(3));
+			Assert.False(DataHelper.HasAllianceCityRecipe(4));
+		}
+
+		[Fact]
+		public void AllianceResearchCompletedSetsTheLevel()
+		{
+			var changed = new List<string>();
+			_game.AllianceResearchManager.ResearchChanged += (type, update) => changed.Add((int)type + " " + update);
+
+			Receive("{'e':'arq.upd','rid':2,'l':3,'ekk':'e1'," + Ut(AllianceCityUpdateType.Add) + ",'t':60,'s':60}");
+			Assert.Equal("e1", AllianceResearchManager.FindExplorationQueueByType((AllianceResearchType)2).QueueKey);
+			Assert.Empty(_user.AllianceCity.Researches);
+			Receive("{'e':'arq.upd','rid':2,'l':3,'ekk':'e1'," + Ut(AllianceCityUpdateType.Complete) + "}");
+
+			Assert.Null(AllianceResearchManager.FindExplorationQueueByType((AllianceResearchType)2));
+			Assert.Equal(3, _user.AllianceCity.Researches[(AllianceResearchType)2]);
+			Assert.Equal(new[] { "2 Update" }, changed);
+		}
 	}
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 using SimpleJson;
 
 namespace Server
@@ -13,12 +15,27 @@ namespace Server
 
 		public const string BUILDING_CANCEL = "act.cab";
 
+		public const string BUILDINGS_UPDATE = "acb.upd";
+
 		/// <summary>
-		/// No server events are subscribed; results of these requests have to arrive through other
-		/// listeners.
+		/// The replies to the requests and the server's acb.upd carry the changed buildings under
+		/// "acb", each with what happened to it.
 		/// </summary>
 		public AllianceCityBuildingPlugin(ServerController server)
 		{
+			server.AddServerEventListener(BUILDING_BUILD, BuildingsHandler);
+			server.AddServerEventListener(BUILDING_UPGRADE, BuildingsHandler);
+			server.AddServerEventListener(BUILDING_SPEEDUP, BuildingsHandler);
+			server.AddServerEventListener(BUILDING_CANCEL, BuildingsHandler);
+			server.AddServerEventListener(BUILDINGS_UPDATE, BuildingsHandler);
+		}
+
+		public event ParameterHandler<List<AllianceCityBuildingData>> BuildingsChanged;
+
+		private void BuildingsHandler(SocketEventData data)
+		{
+			if (BuildingsChanged != null)
+				BuildingsChanged(new ArrayData<AllianceCityBuildingData>(data.Data["acb"], data.ReceiveTime).List);
 		}
 
 		public void Build(int id, int placementId, ObtainType obtains)

@@ -59,12 +59,18 @@ namespace Server
 
         private const string ALLIANCE_CITY_STATISTICS_RECEIVED = "usr.stt";
 
+        private const string CONVERSION_ADD = "acc.add";
+
+        private const string CONVERSION_UPDATE = "acc.upd";
+
+        private const string CONVERSION_DELETE = "acc.del";
+
+        private const string RECIPE_RESEARCH_UPDATE = "acr.upd";
+
         #endregion
         
         public AllianceCityPlugin(ServerController server)
         {
-            // Every server event constant is registered, but none of the request codes are, so
-            // replies come only through these event codes.
             server.AddServerEventListener(ALLIANCE_CITY_ADD, AllianceCityAddHandler);
             server.AddServerEventListener(ALLIANCE_CITY_UPDATE, AllianceCityUpdateHandler);
             server.AddServerEventListener(LEADER_STATISTICS, LeaderStatisticsHandler);
@@ -72,6 +78,16 @@ namespace Server
             server.AddServerEventListener(RESOURCE_HISTORY, ResourceHistoryHandler);
             server.AddServerEventListener(RESOURCE_HISTORY_COUNT, ResourceHistoryCountHandler);
             server.AddServerEventListener(ALLIANCE_CITY_STATISTICS_RECEIVED, AllianceCityStatisticsReceivedHandler);
+            // The replies to act.acv and act.avs are only acknowledged; conversions come as acc.*.
+            server.AddServerEventListener(CONVERSION_ADD, ConversionAddHandler);
+            server.AddServerEventListener(CONVERSION_UPDATE, ConversionUpdateHandler);
+            server.AddServerEventListener(CONVERSION_DELETE, ConversionDeleteHandler);
+            // The replies to the recipe requests and acr.upd carry the changed researches under
+            // "acr", each with what happened to it.
+            server.AddServerEventListener(START_RESEARCH_RECIPE, RecipeResearchHandler);
+            server.AddServerEventListener(SPEEDUP_RECIPE_RESEARCH, RecipeResearchHandler);
+            server.AddServerEventListener(CANCEL_RESEARCH_RECIPE, RecipeResearchHandler);
+            server.AddServerEventListener(RECIPE_RESEARCH_UPDATE, RecipeResearchHandler);
         }
 
         public event ParameterHandler<AllianceCityData> AllianceCityAdd;
@@ -81,6 +97,8 @@ namespace Server
         public event ParameterHandler<ResourceHistoryCountEventData> ResourceHistoryCount;
         public event ParameterHandler<LeaderStatisticsData> LeaderStatistics;
         public event ParameterHandler<AllianceCityStatistics> AllianceCityStatisticsReceived;
+        public event Parameter2Handler<AllianceCityConversionData, UpdateTypes> ConversionChanged;
+        public event ParameterHandler<AllianceCityRecipeResearchData> RecipeResearchChanged;
 
         private void AllianceCityUpdateHandler(SocketEventData data)
         {
@@ -139,6 +157,39 @@ namespace Server
             if (AllianceCityStatisticsReceived != null)
             {
                 AllianceCityStatisticsReceived(new AllianceCityStatistics(data.Data));
+            }
+        }
+
+        private void ConversionAddHandler(SocketEventData data)
+        {
+            if (ConversionChanged != null)
+            {
+                ConversionChanged(new AllianceCityConversionData(data.Data, data.ReceiveTime), UpdateTypes.Add);
+            }
+        }
+
+        private void ConversionUpdateHandler(SocketEventData data)
+        {
+            if (ConversionChanged != null)
+            {
+                ConversionChanged(new AllianceCityConversionData(data.Data, data.ReceiveTime), UpdateTypes.Update);
+            }
+        }
+
+        private void ConversionDeleteHandler(SocketEventData data)
+        {
+            if (ConversionChanged != null)
+            {
+                ConversionChanged(new AllianceCityConversionData(data.Data, data.ReceiveTime), UpdateTypes.Remove);
+            }
+        }
+
+        private void RecipeResearchHandler(SocketEventData data)
+        {
+            if (RecipeResearchChanged != null)
+            {
+                foreach (var research in new ArrayData<AllianceCityRecipeResearchData>(data.Data["acr"], data.ReceiveTime).List)
+                    RecipeResearchChanged(research);
             }
         }
 

@@ -1,4 +1,5 @@
 using Braredex.Vikings.Server.API.Dictionary;
+using Data;
 namespace Server
 {
     public class AllianceResearchPlugin : BasePlugin
@@ -6,8 +7,22 @@ namespace Server
         public const string RESEARCH_LEARN = "act.ras";
         public const string RESEARCH_SPEEDUP = "act.sep";
         public const string RESEARCH_CANCEL = "act.eac";
+        public const string RESEARCH_QUEUE_UPDATE = "arq.upd";
+        public event Parameter2Handler<AllianceResearchData, AllianceCityUpdateType> ExplorationChanged;
+        /// <summary>
+        /// The replies to the requests are only acknowledged; arq.upd brings a research of the
+        /// queue and what happened to it ("ut").
+        /// </summary>
         public AllianceResearchPlugin(ServerController server)
         {
+            server.AddServerEventListener(RESEARCH_QUEUE_UPDATE, ExplorationHandler);
+            return;
+        }
+
+        private void ExplorationHandler(SocketEventData data)
+        {
+            if (this.ExplorationChanged != null)
+                this.ExplorationChanged(new AllianceResearchData(data.Data, data.ReceiveTime), (AllianceCityUpdateType)data.GetInt("ut"));
             return;
         }
 
