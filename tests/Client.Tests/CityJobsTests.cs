@@ -149,6 +149,31 @@ namespace Client.Tests
 			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
 		}
 
+		[Fact]
+		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
+
+			var items = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
+			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
+			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
+		}
+
+		[Fact]
+		public void Job09TrainingNoWarriorIsRefused()
+		{
+			TestGame.Start();
+			PanelManager.OpenUnitDetails(1, (Braredex.Vikings.Server.API.Dictionary.UnitId)1, true, false, false, true);
+
+			var train = TestGame.Opened<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
+			Assert.Equal(0L, train.Slider.SelectedCount);
+			train.ImproveClick();
+			Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, TestGame.Opened<AlertDialog>().TextProperty.GetValue());
+		}
+
 		private static Data.BuildingData Castle()
 		{
 			return DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Castle, CoreBase.Game.User.CurrentCityId);
