@@ -174,6 +174,24 @@ namespace Client.Tests
 			Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, TestGame.Opened<AlertDialog>().TextProperty.GetValue());
 		}
 
+		[Fact]
+		public void Job10HospitalHealsTheWoundedChosen()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":10,\"bkk\":\"h10\",\"l\":1,\"pid\":7,\"r\":0}]}");
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Hospital, 1), 1);
+
+			var hospital = (HospitalContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(1);
+			var wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
+			Assert.Equal(1, (int)wounded.UnitId);
+			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
+			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
+			Assert.Equal(20L, wounded.Slider.SelectedCount);
+			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
+			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
+			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);
+		}
+
 		private static Data.BuildingData Castle()
 		{
 			return DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Castle, CoreBase.Game.User.CurrentCityId);
