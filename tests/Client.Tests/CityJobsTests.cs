@@ -131,6 +131,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job07ResourceShopOffersTheFoodThatCoversTheShortfallAndClosesWhenNothingIsShort()
+		{
+			TestGame.Start();
+			DictionaryInfo.Obtains training = CoreBase.Game.Dictionary.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)1].Obtains;
+			var closed = new System.Collections.Generic.List<DynamicControl>();
+			PanelManager.Instance.PanelClosed += closed.Add;
+			PanelManager.OpenResourceBuyPanel(1, training, 1);
+			TestGame.RunFramesUntil(() => closed.Count > 0);
+			PanelManager.Instance.PanelClosed -= closed.Add;
+			Assert.IsAssignableFrom<ResourcesShopPanel>(closed.Single());
+
+			// Ten food a warrior: a thousand warriors cost more food than the city holds.
+			PanelManager.OpenResourceBuyPanel(1, training, 1000);
+			var items = TestGame.Opened<ResourcesShopPanel>().GetChilds<ResourceItem>(true);
+			Assert.Equal(new[] { 42, 41 }, items.Select(item => item.Item.Id));
+			Assert.True(items[0].SuitableMarkVisible && items[0].Selected);
+			Assert.False(items[1].SuitableMarkVisible || items[1].Selected);
+		}
+
+		[Fact]
 		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
 		{
 			TestGame.Start();
