@@ -184,10 +184,12 @@ namespace GameServer
 			Ack (session, "act.stt");
 		}
 
-		/// <summary>The own player's counters: the time played since registration.</summary>
+		/// <summary>The own player's counters: those of the state file and the time played since registration.</summary>
 		private JsonArray OwnStatistics ()
 		{
-			return new JsonArray { new JsonObject { ["sid"] = StatisticPlayTime, ["c"] = Now - Long (_state["registered"]) } };
+			var statistics = (JsonArray)(_state["statistics"] ?? new JsonArray ()).DeepClone ();
+			statistics.Add (new JsonObject { ["sid"] = StatisticPlayTime, ["c"] = Now - Long (_state["registered"]) });
+			return statistics;
 		}
 
 		private void AddBlacklistUser (Session session, JsonObject request)

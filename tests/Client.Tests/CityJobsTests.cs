@@ -94,6 +94,19 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job04ProductionHeadIsNeverBelowTheSumOfItsRows()
+		{
+			TestGame.Start();
+			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 0);
+
+			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
+			var economy = statistics.GetChilds<EconomyStatisticTab>(true).Single();
+			TestGame.RunFramesUntil(() => economy.GetChilds<DetailTownStatisticHead>(true).Count > 0);
+			// The server's total (900) is below what the city produced (1,000): the head shows the rows' sum.
+			Assert.Equal("1,000", economy.GetChilds<DetailTownStatisticHead>(true)[0].Value);
+		}
+
+		[Fact]
 		public void Job05MainMenuOpensOverTheCity()
 		{
 			TestGame.Start();
