@@ -176,6 +176,8 @@ namespace Client.Tests
 			Assert.True(improve.Visible);
 			Assert.False(progress.Visible);
 			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), improve.ImproveText);
+			// A click while an earlier request waits for its answer is ignored.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			improve.ImproveClick();
 			TestGame.RunFramesUntil(() => progress.Visible);
 			Assert.False(improve.Visible);
@@ -220,6 +222,7 @@ namespace Client.Tests
 			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
 			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
 			Assert.Equal(20L, wounded.Slider.SelectedCount);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
 			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
 			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);
