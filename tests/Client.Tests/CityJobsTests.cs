@@ -84,7 +84,7 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"pwr.upd\",\"v\":4321,\"qp\":0}");
-			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 3);
+			Ngui.gui.UpPanel.PowerClickHandler();
 
 			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
 			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
