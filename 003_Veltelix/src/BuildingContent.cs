@@ -82,7 +82,9 @@ public class BuildingContent : DynamicControl
 				AddTab(IoCSetup.Resolve<CommandCenterGarrisonContent>(), TabButtonIcons.Garrison, Language.CommandCenter_Dialog.Tab_Garrisons);
 				break;
 			case BuildingType.Council:
-				AddTab(IoCSetup.Resolve<CouncilContent>(), TabButtonIcons.Player, Language.Advisor.Advisers_Tab);
+				var council = IoCSetup.Resolve<CouncilContent>();
+				council.TabButton = AddTab(council, TabButtonIcons.Player, Language.Advisor.Advisers_Tab);
+				council.UpdateTabCounter();
 				break;
 			case BuildingType.Jewelry:
 				AddStoneTabs(new JewelProvider(), Language.Jewellery_Dialog.TabName_Cache, Language.Jewellery_Dialog.TabName_Combine);

@@ -180,7 +180,9 @@ public class CouncilContent : DynamicControl
                 count++;
         }
 
-        // TabButton must be set before FillList reaches here.
+        // The building panel hands the tab's button on once the tab is added, after the first fill.
+        if (TabButton == null)
+            return;
         TabButton.Counter = count;
         TabButton.UpdateCounter();
     }

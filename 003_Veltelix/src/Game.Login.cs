@@ -25,8 +25,11 @@ public partial class Game
 	/// </summary>
 	public Point StudyLocationPoint { get; private set; }
 
+	private Server.ServerController _server;
+
 	partial void SubscribeServer()
 	{
+		_server = CoreBase.Server;
 		CoreBase.Socket.Disconnected += SocketDisconnectedHandler;
 		CoreBase.Server.Balancer.LoginIdChecked += LoginIdCheckedHandler;
 		CoreBase.Server.Balancer.LoginSuccess += BalancerLoginSuccessHandler;
@@ -36,6 +39,24 @@ public partial class Game
 		CoreBase.Server.Game.StudyLocationPointRecieved += point => StudyLocationPoint = point;
 		CoreBase.Server.Error.Error += ServerErrorHandler;
 		CoreBase.Server.Error.Banned += BannedHandler;
+	}
+
+	/// <summary>
+	/// The socket and the server's controller outlive a game that goes, and stop reporting to it.
+	/// </summary>
+	private void OnDestroy()
+	{
+		CoreBase.Socket.Disconnected -= SocketDisconnectedHandler;
+		if (_server == null)
+		{
+			return;
+		}
+		_server.Balancer.LoginIdChecked -= LoginIdCheckedHandler;
+		_server.Balancer.LoginSuccess -= BalancerLoginSuccessHandler;
+		_server.Game.GameStarted -= GameStartedHandler;
+		_server.Game.ServerTimeRecieved -= SetServerTime;
+		_server.Error.Error -= ServerErrorHandler;
+		_server.Error.Banned -= BannedHandler;
 	}
 
 	/// <summary>

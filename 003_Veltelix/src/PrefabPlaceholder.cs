@@ -19,6 +19,16 @@ public static class PrefabPlaceholder
         { "ModalBackground", go => AddNode(go, "content", false) },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
+        { "Gym/UnitTypeListItem", go => go.AddComponent<PreferableSizeController>() },
+        { "BuildingsPanel/Jewelry/Combination/Combination", go =>
+            {
+                AddNodes(go, "Combine", typeof(UIButton));
+                AddNodes(go, "Donate", typeof(UIButton));
+                AddNodes(go, "Free", typeof(UIButton));
+                AddNodes(go, "ResultElement/MaterialClass", typeof(UISprite));
+                AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
+            }
+        },
     };
 
     /// <summary>
@@ -38,6 +48,28 @@ public static class PrefabPlaceholder
         if (!instance.GetComponent<UIRect>())
         {
             instance.AddComponent<UIWidget>();
+        }
+    }
+
+    /// <summary>
+    /// The node at the path (made with its parents where missing) with the components a control finds there.
+    /// </summary>
+    private static void AddNodes(GameObject go, string path, params Type[] components)
+    {
+        Transform node = go.transform;
+        foreach (string name in path.Split('/'))
+        {
+            Transform child = node.Find(name);
+            if (!child)
+            {
+                child = NGUITools.AddChild(node.gameObject).transform;
+                child.name = name;
+            }
+            node = child;
+        }
+        foreach (Type component in components)
+        {
+            node.gameObject.AddComponent(component);
         }
     }
 
