@@ -20,6 +20,8 @@ public static class PrefabPlaceholder
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
         { "Gym/UnitTypeListItem", go => go.AddComponent<PreferableSizeController>() },
+        { "GameItem", go => AddNodes(go, "Background", typeof(UIWidget)) },
+        { "BoostItem", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Jewelry/Combination/Combination", go =>
             {
                 AddNodes(go, "Combine", typeof(UIButton));

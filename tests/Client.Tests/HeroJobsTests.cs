@@ -47,6 +47,37 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job13ItemShopOpensOnTheInventoryOfTheItemsTheyOwn()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"itm.upd\",\"itm\":[{\"iid\":1,\"c\":7}]}");
+			PanelManager.OpenItemShop(ItemType.SpeedUp, 2);
+
+			ItemShopPanel panel = TestGame.Opened<ItemShopPanel>();
+			Assert.Equal(Language.Items_Store_Dialog.WindowName, panel.Caption);
+			Assert.True(panel.IsInventory);
+			Assert.Equal(ItemGroup.SpeedUp, panel.SelectedGroup);
+			// The list builds the rows it shows: the first is the five minutes.
+			InventoryItem first = panel.GetChilds<InventoryItem>(true)[0];
+			Assert.Equal(1, first.Item.Id);
+			Assert.Equal(7, first.Count);
+		}
+
+		[Fact]
+		public void Job14BoostPanelShowsTheActiveBoostAndHowMuchOfItHasRun()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bst.add\",\"bst\":[{\"bid\":" + (int)BoostType.AttackIncrease + ",\"v\":20,\"iid\":0,\"t\":600,\"s\":2400}]}");
+			PanelManager.OpenBoostPanel();
+
+			BoostPanel panel = TestGame.Opened<BoostPanel>();
+			BoostItem attack = panel.GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
+			Assert.True(attack.IsActive);
+			// 600 s left of 2400 s: three quarters have run.
+			Assert.Equal(0.75, attack.ActiveBoostProgress, 2);
+		}
+
+		[Fact]
 		public void Job15HeroPanel()
 		{
 			Build(BuildingType.PalaceWarrior);
