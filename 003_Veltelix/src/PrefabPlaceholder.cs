@@ -17,6 +17,10 @@ public static class PrefabPlaceholder
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
+        { "World/WorldBackground", go => AddNode(go, "content", false) },
+        { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },
+        { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },
+        { "BuildingsPanel/Embassy/EmbassyListItem", go => AddLabels(go, "Background/Building/TextContent/left/", "MigthText", "UnitText", "NameText") },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
     };
@@ -53,6 +57,33 @@ public static class PrefabPlaceholder
         child.name = name;
         var node = child.AddComponent<PlaceholderNode>();
         node.FillPanel = fillPanel;
+    }
+
+    /// <summary>
+    /// The nodes of a path under the instance (the prefab's image a control finds by path).
+    /// </summary>
+    private static GameObject AddPath(GameObject go, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform node = go.transform.Find(name);
+            if (node)
+            {
+                go = node.gameObject;
+                continue;
+            }
+            go = NGUITools.AddChild(go);
+            go.name = name;
+        }
+        return go;
+    }
+
+    private static void AddLabels(GameObject go, string path, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            AddPath(go, path + name).AddComponent<UILabel>();
+        }
     }
 
     /// <summary>
