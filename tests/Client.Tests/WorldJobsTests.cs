@@ -63,26 +63,31 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job25EmbassyListsTheReinforcementsInTheCity()
+		public void Job25EmbassyListsTheAlliesReinforcingTheCity()
 		{
 			TestGame.Start();
 			AddBuilding(BuildingType.Embassy);
-			Receive("{'e':'def.add','cid':1,'def':[{'dkk':'w25','rid':'w25','usr':{'uid':2,'fn':'Lagertha'},'unt':[{'uid':1,'c':30}]}]}");
+			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w25", "Lagertha", null) + "]}");
 			PanelManager.OpenEmbassyPanel();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsAssignableFrom<EmbassyContent>(panel.GetTabByIndex(1));
+			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Lagertha");
+			Assert.Equal("30", item.UnitsValue);
+			Assert.Equal("900", item.MightValue);
 		}
 
 		[Fact]
-		public void Job26AssaultTabOpensInTheMilitaryBlock()
+		public void Job26MilitaryBlockListsOnlyTheAssaultTeamsInTheCity()
 		{
 			TestGame.Start();
 			AddBuilding(BuildingType.MilitaryBlock);
+			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w26a", "Bjorn", "a26") + "," + Defence("w26b", "Floki", null) + "]}");
 			PanelManager.OpenAssaultInfo();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsAssignableFrom<EmbassyAssaultContent>(panel.GetTabByIndex(1));
+			var names = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Select(item => item.NameValue).ToList();
+			Assert.Contains("Bjorn", names);
+			Assert.DoesNotContain("Floki", names);
 		}
 
 		[Fact]
@@ -96,13 +101,20 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job28ScanShieldDialogOpensForAShieldedCity()
+		public void Job28ShieldScanAsksTheServerForTheCitysShield()
 		{
 			TestGame.Start();
 			PanelManager.OpenScanShieldDialog(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"));
 
-			ScanShieldDialog dialog = TestGame.Opened<ScanShieldDialog>();
-			Assert.Equal(Language.ScannerSchild.GuardPayoff_Caption, Find<DialogCaptionControl>(dialog).Text);
+			ScanShieldContent content = Find<ScanShieldContent>(TestGame.Opened<ScanShieldDialog>());
+			Assert.Equal(Language.ScannerSchild.YouCanFindOutWhenPeaceTreatyTownExpires, content.Text);
+			bool acknowledged = false;
+			ParameterHandler<Server.SocketEventData> ack = message => acknowledged |= message.ActionField == Server.KingdomPlugin.RQ_SCAN_SHIELD;
+			CoreBase.Server.Event += ack;
+			content.ScanClick();
+			TestGame.RunFramesUntil(() => acknowledged);
+			CoreBase.Server.Event -= ack;
+			Assert.False(PanelManager.Instance.ActivePanel is ScanShieldDialog);
 		}
 
 		[Fact]
@@ -113,8 +125,9 @@ namespace Client.Tests
 			PanelManager.OpenMoveCityWithAllianceDialog(() => moved = true);
 
 			MoveCityWithAllianceDialog dialog = TestGame.Opened<MoveCityWithAllianceDialog>();
-			Assert.Equal(Language.Message.Attention, dialog.Data.Get<string>("caption"));
-			dialog.Data.Get<System.Action>("yesAction")();
+			Assert.Equal(Language.Message.Attention, dialog.CaptionControl.Text);
+			Assert.False(moved);
+			dialog.Content.YesClick();
 			Assert.True(moved);
 		}
 
@@ -130,39 +143,58 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job31ThronePanelOpensOnItsTitlesTab()
+		public void Job31ThronePanelShowsWhoHoldsTheThrone()
 		{
 			TestGame.Start();
-			PanelManager.ShowWorldThronePanel(null, true);
+			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1}]}");
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.ThroneBuilding + ",'lx':256,'ly':512,'kid':-5,'sid':" + (int)WonderLocationState.CapturedByAlliance + ",'usr':{'uid':1,'fn':'Viking'}}]}");
+			PanelManager.ShowWorldThronePanel(null);
 
-			WorldThronePanel panel = TestGame.Opened<WorldThronePanel>();
-			Assert.Equal((string)Language.Locations.Name[(int)LocationType.Throne], panel.Caption);
+			ThroneInfoBlock info = Find<ThroneInfoBlock>(TestGame.Opened<WorldThronePanel>());
+			Assert.Equal(Language.EmperorKingdom.Status_CapturedByYou, info.Status);
+			Assert.Equal(Language.EmperorKingdom.YouCapturedThroneJotunheim, info.UserText);
 		}
 
 		[Fact]
-		public void Job32DignitySelectPanelOpensForThePlayerOnTheMap()
+		public void Job32DignitySelectListsTheTitlesTheKingCanStillGive()
 		{
 			TestGame.Start();
 			PanelManager.ShowDignitySelectPanel(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"));
 
 			DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
-			Assert.Equal("Lagertha", panel.Data.Get<UserData>("selectedUser").Name);
+			Receive("{'e':'dgu.add','dgn':[{'did':2}]}");
+			Assert.Equal(new[] { "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
+			Assert.Empty(panel.GetChilds<NoBlock>(true));
+
+			Receive("{'e':'dgu.add','dgn':[]}");
+			Assert.Empty(panel.GetChilds<DignityListItem>(true));
+			Assert.Single(panel.GetChilds<NoBlock>(true));
 		}
 
 		[Fact]
-		public void Job33WonderPanelShowsTheKingdomsPlaceOfPower()
+		public void Job33WonderPanelShowsTheClanHoldingThePlaceOfPower()
 		{
 			TestGame.Start();
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WonderMonument + ",'lx':256,'ly':512,'kid':1," +
+				"'usr':{'uid':2,'fn':'Lagertha','aln':{'aid':9,'n':'Shieldmaidens','t':'SHW'},'lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
 			PanelManager.ShowWorldWonderPanel(null);
 
-			WorldWonderPanel panel = TestGame.Opened<WorldWonderPanel>();
-			Assert.Equal((string)Language.Locations.Name[(int)LocationType.Wonder], panel.Caption);
+			WonderCaptureStatusControl status = Find<WonderCaptureStatusControl>(TestGame.Opened<WorldWonderPanel>());
+			Assert.False(status.InfoVisible);
+			Assert.Equal("[SHW] Shieldmaidens", status.Alliance);
+			Assert.Equal(126, status.PositionX);
 		}
 
 		private static WorldLocationData Location(string json)
 		{
 			var data = new LocationData(SimpleJson.JSON.Parse(json.Replace('\'', '"')));
 			return new WorldLocationData(data.Point, data);
+		}
+
+		private static string Defence(string key, string name, string assaultId)
+		{
+			string assault = assaultId == null ? "" : "'asid':'" + assaultId + "',";
+			return "{'dkk':'" + key + "'," + assault + "'usr':{'uid':2,'fn':'" + name + "','pwr':900},'unt':[{'uid':1,'t':30,'s':30}]}";
 		}
 
 		private static void AddBuilding(BuildingType type)
