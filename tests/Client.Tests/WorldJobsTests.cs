@@ -27,6 +27,18 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job21TapOffTheMapOrOnAMonsterOfNoEventOpensNothing()
+		{
+			TestGame.Start();
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.Monster + ",'lx':150,'ly':95,'kid':1,'ll':1,'mid':99}]}");
+			PanelManager.ShowWorldLocationDialog(null, new Point(512, 10, 1));
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(150, 95, 1));
+
+			TestGame.RunFrames(5);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+		}
+
+		[Fact]
 		public void Job22SendPanelListsTheCitysUnitsForAReinforcement()
 		{
 			TestGame.Start();
@@ -88,6 +100,23 @@ namespace Client.Tests
 			var names = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Select(item => item.NameValue).ToList();
 			Assert.Contains("Bjorn", names);
 			Assert.DoesNotContain("Floki", names);
+		}
+
+		[Fact]
+		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
+		{
+			TestGame.Start();
+			foreach (BuildingType type in new[] { BuildingType.CommandCenter, BuildingType.Watchtower, BuildingType.Embassy, BuildingType.MilitaryBlock })
+			{
+				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)type + "'}]}");
+			}
+			PanelManager.OpenMarchPanel();
+			PanelManager.OpenSentinelPanel(LocationType.Wood);
+			PanelManager.OpenEmbassyPanel();
+			PanelManager.OpenAssaultInfo();
+
+			TestGame.RunFrames(5);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 		}
 
 		[Fact]
