@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
@@ -103,6 +104,23 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job26AssaultDetailsListTheTeamsPartiesMineFirstThenNewest()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.MilitaryBlock);
+			var assault = new AssaultData(SimpleJson.JSON.Parse(("{'asid':'a26','rmc':[],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "," +
+				"'crt':{'uid':2,'fn':'Bjorn','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}},'dst':{'uid':5,'fn':'Ivar','lcn':{'lid':3,'lx':140,'ly':90,'kid':1}}}").Replace('\'', '"')), System.DateTime.Now);
+			PanelManager.OpenAssaultInfo(assault);
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is CaptionPanel panel && panel.GetType().Name == "AssaultDetailsPanel_v2");
+
+			Receive("{'e':'ass.pas','aid':'a26','pas':[" + Party("p1", 3, "Floki", 200) + "," + Party("p2", 1, "Viking", 100) + "," + Party("p3", 2, "Bjorn", 300) + "]}");
+			TestGame.RunFrames(3);
+			DynamicPanel details = PanelManager.Instance.ActivePanel;
+			Assert.Equal(3, details.GetChilds<AssaultPartyListItemContainer>(true).Count);
+			Assert.Equal(new[] { "Viking", "Bjorn", "Floki" }, details.Data.Get<List<AssaultPartyData>>("partyList").Select(party => party.User.Name));
+		}
+
+		[Fact]
 		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
 		{
 			TestGame.Start();
@@ -127,6 +145,21 @@ namespace Client.Tests
 
 			InfoMonsterDenPanel panel = TestGame.Opened<InfoMonsterDenPanel>();
 			Assert.Equal("Fafnir", Find<DialogCaptionControl>(panel).Text);
+		}
+
+		[Fact]
+		public void Job27TopLevelLairShowsThreeRewardsAndTheRestBehindMore()
+		{
+			TestGame.Start();
+			string reward = "{'pid':" + (int)PresentType.Resource + ",'rid':1,'v':100}";
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WoodLair + ",'lx':131,'ly':71,'kid':1,'ll':7,'prs':[" + string.Join(",", Enumerable.Repeat(reward, 5)) + "]}]}");
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(131, 71, 1));
+
+			WorldMonsterDenLocationMaterialsBlock rewards = Find<WorldMonsterDenLocationMaterialsBlock>(TestGame.Opened<WorldLocationDialog>());
+			Assert.Equal(3, rewards.GetChilds<MonsterItem>().Count);
+			Assert.Equal("+2", rewards.MoreCount);
+			rewards.MoreClick();
+			TestGame.Opened<BossLairInfoDialog>();
 		}
 
 		[Fact]
@@ -224,6 +257,11 @@ namespace Client.Tests
 		{
 			string assault = assaultId == null ? "" : "'asid':'" + assaultId + "',";
 			return "{'dkk':'" + key + "'," + assault + "'usr':{'uid':2,'fn':'" + name + "','pwr':900},'unt':[{'uid':1,'t':30,'s':30}]}";
+		}
+
+		private static string Party(string key, int userId, string name, int created)
+		{
+			return "{'mid':'" + key + "','cts':" + created + ",'usr':{'uid':" + userId + ",'fn':'" + name + "'},'unt':[{'uid':1,'t':10,'s':10}]}";
 		}
 
 		private static void AddBuilding(BuildingType type)
