@@ -51,6 +51,22 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job22ChooseAllSplitsTheMarchLimitEvenlyOverTheUnitTypes()
+		{
+			TestGame.Start();
+			// The command center's level lets 120 warriors march.
+			AddBuilding(BuildingType.CommandCenter);
+			Receive("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':100},{'uid':3,'c':50}]}");
+			PanelManager.ShowWorldSendUnitsPanel(Location("{'lid':3,'lx':141,'ly':91,'kid':1,'ll':2,'cid':8,'usr':{'uid':6,'fn':'Ubbe'}}"), MarchType.Reinforcement);
+
+			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
+			WorldSendBlock send = Find<WorldSendBlock>(panel);
+			send.ChooseAllClick();
+			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			Assert.Equal("120 / 120", send.Count);
+		}
+
+		[Fact]
 		public void Job23CommandCenterListsTheCitysMarches()
 		{
 			TestGame.Start();
