@@ -15,7 +15,7 @@ namespace GameServer
 	{
 		private const int ErrorItemNotFound = 106;
 
-		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid" };
+		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
 
@@ -76,6 +76,7 @@ namespace GameServer
 			};
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
+			AddMarchHandlers (handlers);
 			return handlers;
 		}
 
@@ -626,6 +627,7 @@ namespace GameServer
 				session.Send (Event ("unt.upd", "unt", unit).With (timer.CityId));
 				break;
 			case "lrr":
+			case "mrq":
 				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
 				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
 				break;

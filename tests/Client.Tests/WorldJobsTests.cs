@@ -40,14 +40,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job22SendPanelListsTheCitysUnitsForAReinforcement()
+		public void Job22SentReinforcementLeavesTheCityAsAMarchToItsTarget()
 		{
 			TestGame.Start();
-			PanelManager.ShowWorldSendUnitsPanel(Location("{'lid':3,'lx':141,'ly':91,'kid':1,'ll':2,'cid':8,'usr':{'uid':6,'fn':'Ubbe'}}"), MarchType.Reinforcement);
+			AddBuilding(BuildingType.CommandCenter);
+			PanelManager.ShowWorldSendUnitsPanel(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"), MarchType.Reinforcement);
 
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			Assert.Equal(Language.Common.Reinforcement, panel.Caption);
 			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			int before = marches.Count;
+			panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
+			Find<WorldSendBlock>(panel).SendClick();
+
+			TestGame.RunFramesUntil(() => marches.Count > before && PanelManager.Instance.GetPanelsCount() == 0);
+			MarchData march = marches.Values.Single(sent => sent.User.Name == "Lagertha" && sent.Direction == MarchDirection.Forward);
+			Assert.Equal(MarchType.Reinforcement, march.Type);
+			Assert.Equal(new Point(126, 84, 1), march.Location.Point);
+			Assert.True(march.HasHero);
+			Assert.Equal(20, march.UnitList.Single(unit => unit.Id == UnitId.Warrior1).Total);
 		}
 
 		[Fact]

@@ -1,0 +1,89 @@
+// Stands in for the game server: the player's marches. A sent march takes its units out of the city and runs on
+// the queue timers (mrq, keyed by mkk) for the state file's march duration; when it ends, or once it is turned
+// back, the troop is home again and its units rejoin the city. The target is the location the state holds at
+// the march's point, else an empty cell there.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		// MarchDirection of the server API.
+		private const int MarchForward = 1;
+		private const int MarchBackward = 4;
+		// LocationType of the server API.
+		private const int LocationEmpty = 1;
+
+		private void AddMarchHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.mra"] = SendMarch;
+			handlers["act.mrr"] = ReturnMarch;
+			handlers["act.mrs"] = SpeedUpQueue;
+		}
+
+		private void SendMarch (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			List<(JsonNode Id, long Count)> units = UnitList (request["unt"]);
+			if (!Enough (city["units"].AsArray (), units)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var troop = new JsonArray ();
+			foreach ((JsonNode id, long count) in units) {
+				troop.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count, ["t"] = count, ["s"] = count });
+			}
+
+			// The send is acknowledged first: the send screen closes on the answer, before the march shows.
+			Ack (session, "act.mra");
+			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), units, -1)).With (cityId));
+			var entry = new JsonObject {
+				["mid"] = Int (request["mid"]), ["did"] = MarchForward, ["h"] = Bool (request["h"]), ["unt"] = troop,
+				["usr"] = Target (Int (request["x"]), Int (request["y"]), Int (request["kid"]))
+			};
+			StartTimer (session, "mrq", "mkk", cityId, entry, Long (_state["durations"]["march"]));
+		}
+
+		/// <summary>The march turns back and takes as long to come home as it has been out.</summary>
+		private void ReturnMarch (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			if (timer == null || timer.Prefix != "mrq") {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			long elapsed = timer.Total - Math.Max (0, timer.End - Now);
+			timer.Entry["did"] = MarchBackward;
+			timer.Total = elapsed;
+			timer.End = Now + elapsed;
+			session.Send (QueueEvent (timer, "upd"));
+			Ack (session, "act.mrr");
+		}
+
+		/// <summary>The owner of the march's target, with the location under lcn, as the client reads a march's user.</summary>
+		private JsonObject Target (int x, int y, int kingdomId)
+		{
+			foreach (JsonObject location in Locations (kingdomId)) {
+				if (Int (location["lx"]) == x && Int (location["ly"]) == y) {
+					JsonObject owner = location["usr"] is JsonObject user ? (JsonObject)user.DeepClone () : new JsonObject ();
+					location.Remove ("usr");
+					owner["lcn"] = location;
+					return owner;
+				}
+			}
+
+			return new JsonObject { ["lcn"] = new JsonObject { ["lid"] = LocationEmpty, ["lx"] = x, ["ly"] = y, ["kid"] = kingdomId } };
+		}
+	}
+}
