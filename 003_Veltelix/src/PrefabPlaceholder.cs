@@ -19,6 +19,7 @@ public static class PrefabPlaceholder
         { "ModalBackground", go => AddNode(go, "content", false) },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
+        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
     };
 
     /// <summary>

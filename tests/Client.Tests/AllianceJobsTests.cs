@@ -1,0 +1,139 @@
+using System.Linq;
+using Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel;
+using Braredex.Vikings.Server.API.Dictionary;
+using Data;
+using Xunit;
+
+namespace Client.Tests
+{
+	/// <summary>
+	/// The alliance, market, competition, task, quest and bonus jobs (34-46 of shared/analysis/jobs.md): each
+	/// screen opened the way the program opens it in the started game, on data the test puts in as server messages.
+	/// </summary>
+	[Collection("PlayerLoop")]
+	public class AllianceJobsTests
+	{
+		[Fact]
+		public void Job34AlliancePanelShowsTheClanOrTheSearch()
+		{
+			TestGame.Start();
+			LeaveAlliance();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			Assert.Equal(Language.Common.Alliance, TestGame.Opened<AlliancePanel>().Caption);
+			TestGame.CloseAll();
+
+			JoinAlliance();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			AlliancePanel panel = TestGame.Opened<AlliancePanel>();
+			Assert.Equal("[VIK] Jomsvikings", panel.Caption);
+			Assert.NotEmpty(panel.GetChilds<MyAllianceTabControl>(true));
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job35WallListsTheClansMessages()
+		{
+			MyAllianceMenu(2);
+			AllianceWallPanel panel = TestGame.Opened<AllianceWallPanel>();
+			TestGame.Receive("{\"e\":\"wll.add\",\"wll\":[{\"aid\":7,\"mkk\":\"w1\",\"dt\":1767225600,\"m\":\"Skål\",\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}]}");
+			TestGame.RunFrames(2);
+			Assert.Equal("Skål", panel.GetChilds<AllianceWallMessageControl>(true).Single().TextProperty.GetValue());
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job36HelpPanelOpensFromTheClanMenu()
+		{
+			MyAllianceMenu(6);
+			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, TestGame.Opened<AllianceHelpPanel>().Caption);
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job37ClanStoreOpensFromTheClanMenu()
+		{
+			MyAllianceMenu(7);
+			Assert.Equal(Language.ClanStore_Dialog.ClanStore, TestGame.Opened<AllianceMarketMainMenuPanel>().Caption);
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job40SendResourcesNamesTheClansman()
+		{
+			TestGame.Start();
+			var member = new AllianceMemberData(SimpleJson.JSON.Parse("{\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}"));
+			PanelManager.OpenSendResourcePanel(member, 1);
+			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
+			Assert.Equal("Lagertha", panel.Caption);
+		}
+
+		[Fact]
+		public void Job41CompetitionsPanelOpens()
+		{
+			TestGame.Start();
+			PanelManager.OpenEventsListPanel();
+			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, TestGame.Opened<CompetitionsPanel>().PanelCaption);
+		}
+
+		[Fact]
+		public void Job43TasksPanelListsTheServersTasks()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"tcc.add\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\",\"cid\":1,\"tt\":1,\"sid\":1,\"tx\":3,\"d\":60,\"prs\":[]}]}");
+			PanelManager.OpenTasksPanel();
+			TasksPanel panel = TestGame.Opened<TasksPanel>();
+			Assert.Equal(Language.Tasks_Dialog.Win_Name, panel.Caption);
+			TaskListItem item = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "t43");
+			Assert.Equal((string)Language.Tasks.Title[3], item.Text);
+		}
+
+		[Fact]
+		public void Job44QuestListOpens()
+		{
+			TestGame.Start();
+			PanelManager.OpenQuestList();
+			Assert.IsType<Veltelix.QuestListPanel>(TestGame.Opened<QuestListPanel>());
+		}
+
+		[Fact]
+		public void Job45DailyChestWaitsForItsTimeAndLoginBonusShowsTheDaysAwards()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":3600}]}");
+			PanelManager.OpenDailyBonusPanel();
+			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
+			Assert.Equal(2, chest.PrizeState);
+			Assert.False(chest.PrizeEnabled);
+			TestGame.CloseAll();
+
+			TestGame.Receive("{\"e\":\"dlo.add\",\"bid\":1}");
+			PanelManager.OpenDailyLoginBonusPanel();
+			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
+			Assert.Equal("+1", block.FirstBonusCount);
+			Assert.Equal("+3", block.SecondBonusCount);
+		}
+
+		/// <summary>The player is in clan 7 "Jomsvikings" [VIK].</summary>
+		private static void JoinAlliance()
+		{
+			TestGame.Receive("{\"e\":\"aln.add\",\"aln\":{\"aid\":7,\"n\":\"Jomsvikings\",\"t\":\"VIK\",\"mc\":1,\"mm\":50}}");
+		}
+
+		private static void LeaveAlliance()
+		{
+			if (CoreBase.Game.User.Alliance != null)
+			{
+				TestGame.Receive("{\"e\":\"aln.rmv\"}");
+			}
+		}
+
+		/// <summary>Opens the clan screen as a member and picks the entry of that type in its menu.</summary>
+		private static void MyAllianceMenu(int type)
+		{
+			TestGame.Start();
+			JoinAlliance();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == type).Select();
+		}
+	}
+}
