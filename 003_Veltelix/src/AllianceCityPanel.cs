@@ -14,7 +14,7 @@ public class AllianceCityPanel : CaptionPanel
 	}
 
 	/// <summary>
-	/// Goes to the alliance city, or shows what founding one needs.
+	/// Goes to the alliance city, or shows what founding one near the player's city needs.
 	/// </summary>
 	public void GoToCityClick()
 	{
@@ -25,7 +25,8 @@ public class AllianceCityPanel : CaptionPanel
 		}
 		else
 		{
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityBuildConditionsDialog>());
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityBuildConditionsDialog>(),
+				new PanelData { WorldLocationPoint = CoreBase.Game.User.CurrentCity.Point });
 		}
 	}
 }

@@ -2,7 +2,8 @@ using Data;
 
 /// <summary>
 /// A competition's info tab: the player's progress on top, then the competition's description
-/// ("competitionData" of the panel data). Rebuilt when the competition's details arrive.
+/// ("competitionData" of the panel data), once the competition's details are in; the panel builds
+/// its tabs again when they arrive.
 /// </summary>
 public class CompetitionInfoTab : DynamicControl
 {
@@ -21,20 +22,14 @@ public class CompetitionInfoTab : DynamicControl
 		AddChild(new VBorderSpacingControl(10));
 		_scroll = AddChild<Scroll>();
 		AddChild(new VBorderSpacingControl(10));
-		CoreBase.Game.CompetitionsManager.Opened += CompetitionOpenedHandler;
 		UpdateView();
-	}
-
-	public override void Clean()
-	{
-		CoreBase.Game.CompetitionsManager.Opened -= CompetitionOpenedHandler;
-		base.Clean();
 	}
 
 	private void UpdateView()
 	{
 		var data = Data.Get<CompetitionData>("competitionData");
-		if (data == null)
+		var details = CoreBase.Game.User.CompetitionOpened;
+		if (data == null || details == null || details.TimerId != data.TimerId)
 		{
 			return;
 		}
@@ -50,12 +45,6 @@ public class CompetitionInfoTab : DynamicControl
 			CreateCompetitionDescription(data);
 		}
 		Update();
-	}
-
-	private void CompetitionOpenedHandler(CompetitionData details)
-	{
-		Data.Set("competitionDataDetails", details);
-		UpdateView();
 	}
 
 	protected virtual void AddScrollSpacing()

@@ -58,6 +58,23 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job38ClanCityPanelShowsTheCityOrWhatFoundingItNeeds()
+		{
+			MyAllianceMenu(1);
+			AllianceCityPanel panel = TestGame.Opened<AllianceCityPanel>();
+			Assert.Equal(AllianceCity.DefaultCityName, panel.Caption);
+			panel.GoToCityClick();
+			TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			TestGame.CloseAll();
+
+			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityPanel>());
+			Assert.Equal("Trelleborg", TestGame.Opened<AllianceCityPanel>().Caption);
+			TestGame.Receive("{\"e\":\"aci.del\"}");
+			LeaveAlliance();
+		}
+
+		[Fact]
 		public void Job40SendResourcesNamesTheClansman()
 		{
 			TestGame.Start();
@@ -68,11 +85,32 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job41CompetitionsPanelOpens()
+		public void Job41CompetitionsListTheActiveOnesAndLeaveOutTheClosed()
 		{
 			TestGame.Start();
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + Competition(4101, CompetitionsType.Raid, CompetitionStatus.Active, "Raid on Paris")
+				+ "," + Competition(4102, CompetitionsType.Raid, CompetitionStatus.Closed, "Raid on York") + "]}");
 			PanelManager.OpenEventsListPanel();
-			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, TestGame.Opened<CompetitionsPanel>().PanelCaption);
+			CompetitionsPanel panel = TestGame.Opened<CompetitionsPanel>();
+			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, panel.PanelCaption);
+			Assert.Equal(new[] { "Raid on Paris" }, panel.GetChilds<CompetitionListItem>(true).Select(i => i.Name));
+			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4101}");
+			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4102}");
+		}
+
+		[Fact]
+		public void Job42KingdomBattleInfoHasTheKingdomsTabs()
+		{
+			TestGame.Start();
+			string battle = Competition(4201, CompetitionsType.KingdomsBattle, CompetitionStatus.Started, "Kingdoms at war");
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + battle.Insert(1, "\"ip\":{\"kid1\":1,\"kid2\":2},") + "]}");
+			PanelManager.OpenEventInfoPanel(4201);
+			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.Receive("{\"e\":\"cmp.opn\"," + battle.Substring(1));
+			TabControl tabs = panel.GetChild<TabControl>();
+			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Kingdoms, Language.DailyCompetitions_Dialog.Tab_Clan },
+				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
+			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4201}");
 		}
 
 		[Fact]
@@ -111,6 +149,11 @@ namespace Client.Tests
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
+		}
+
+		private static string Competition(int timerId, CompetitionsType type, CompetitionStatus status, string caption)
+		{
+			return "{\"tid\":" + timerId + ",\"ctp\":" + (int)type + ",\"st\":" + (int)status + ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"" + caption + "\"}}";
 		}
 
 		/// <summary>The player is in clan 7 "Jomsvikings" [VIK].</summary>
