@@ -51,9 +51,11 @@ public class AllianceMarketContent : AllianceCatalogContent
 
 	private void AllianceItemsChangedHandler(List<int> ids)
 	{
-		// The list is built again from the store's items.
+		// The list is built again from the store's items, in the same place of its parent.
+		DynamicControl parent = Parent;
+		int index = IndexInParent;
 		Clean();
-		CreateControls();
-		Update();
+		parent.AddChild(this, index);
+		parent.Update();
 	}
 }

@@ -42,18 +42,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job36HelpPanelOpensFromTheClanMenu()
+		public void Job36HelpPanelListsTheClansmensRequests()
 		{
 			MyAllianceMenu(6);
-			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, TestGame.Opened<AllianceHelpPanel>().Caption);
+			AllianceHelpPanel panel = TestGame.Opened<AllianceHelpPanel>();
+			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, panel.Caption);
+			TestGame.Receive("{\"e\":\"hur.add\",\"hur\":[{\"htp\":" + (int)HelpType.Construct + ",\"pkk\":\"c36\",\"cid\":1,\"hc\":2}]}");
+			Assert.Equal(HelpType.Construct + " 2", panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single().GetChilds<SimpleTextBlock>(true).Single().Text);
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job37ClanStoreOpensFromTheClanMenu()
+		public void Job37ClanStoreListsTheItemsTheClanProcured()
 		{
 			MyAllianceMenu(7);
-			Assert.Equal(Language.ClanStore_Dialog.ClanStore, TestGame.Opened<AllianceMarketMainMenuPanel>().Caption);
+			AllianceMarketMainMenuPanel panel = TestGame.Opened<AllianceMarketMainMenuPanel>();
+			Assert.Equal(Language.ClanStore_Dialog.ClanStore, panel.Caption);
+			AllianceMarketContent store = panel.GetChilds<AllianceMarketContent>(true).Single();
+			Assert.True(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
+
+			TestGame.Receive("{\"e\":\"sit.upd\",\"itm\":[{\"iid\":1,\"c\":3}]}");
+			TestGame.RunFrames(3);
+			store = panel.GetChilds<AllianceMarketContent>(true).Single();
+			Assert.False(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
+			Assert.Equal(1, store.GetChilds<AllianceMarketItem>(true).Single().Item.Id);
 			LeaveAlliance();
 		}
 
@@ -126,11 +138,19 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job44QuestListOpens()
+		public void Job44QuestListRecommendsAnActiveQuestAndListsTheDoneOnesLast()
 		{
 			TestGame.Start();
 			PanelManager.OpenQuestList();
-			Assert.IsType<Veltelix.QuestListPanel>(TestGame.Opened<QuestListPanel>());
+			QuestListPanel panel = TestGame.Opened<QuestListPanel>();
+			Assert.IsType<Veltelix.QuestListPanel>(panel);
+			Assert.Equal(new[] { "Name your city", "Name your hero" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
+
+			// A done quest leaves the recommendation and goes under Done, after the active ones.
+			TestGame.Receive("{\"e\":\"qsc.add\",\"qsc\":[{\"qid\":4401}]}");
+			TestGame.RunFrames(3);
+			Assert.Equal(new[] { "Name your hero", "Name your city" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
+			Assert.True(panel.GetChilds<QuestListItem>(true)[1].IsCompleted);
 		}
 
 		[Fact]
