@@ -138,6 +138,24 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job43ClanTasksAskForAClanAndARunningTaskIsTimedWithASpeedup()
+		{
+			TestGame.Start();
+			LeaveAlliance();
+			string clan = "\"cid\":" + (int)TaskClass.Alliance;
+			TestGame.Receive("{\"e\":\"tcc.add\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\",\"tt\":1,\"sid\":" + (int)TaskStatus.Active + ",\"tx\":1,\"t\":600,\"s\":600}]}");
+			Assert.Equal("t43c", CoreBase.Game.TaskManager.activeTaskAlliance.Id);
+			PanelManager.OpenTasksPanel();
+			TabControl tabs = TestGame.Opened<TasksPanel>().GetChilds<TabControl>(true).Single();
+			var clanTab = (TaskListTab)tabs.GetChilds<TaskListTab>()[1];
+			Assert.Equal(Language.Tasks_Dialog.ToPerformThisTaskYouNeedAllianceJoinOneOrCreate, clanTab.GetChilds<TaskMessageBlock>(true).Single().Text);
+			TaskListItem running = clanTab.GetChilds<TaskListItem>(true).Single();
+			Assert.Equal(Language.Common.SpeedUp, running.ButtonText);
+			Assert.NotEmpty(running.Time);
+			TestGame.Receive("{\"e\":\"tsc.rmv\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\"}]}");
+		}
+
+		[Fact]
 		public void Job44QuestListRecommendsAnActiveQuestAndListsTheDoneOnesLast()
 		{
 			TestGame.Start();
@@ -154,7 +172,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job45DailyChestWaitsForItsTimeAndLoginBonusShowsTheDaysAwards()
+		public void Job45DailyChestWaitsOrAsksForItsPrizeAndLoginBonusShowsTheDaysAwards()
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":3600}]}");
@@ -162,6 +180,13 @@ namespace Client.Tests
 			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
 			Assert.Equal(2, chest.PrizeState);
 			Assert.False(chest.PrizeEnabled);
+			Assert.NotEmpty(chest.Time);
+			TestGame.CloseAll();
+
+			// A chest that is due asks the server for its prize at once.
+			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":0}]}");
+			PanelManager.OpenDailyBonusPanel();
+			Assert.Equal(1, TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single().PrizeState);
 			TestGame.CloseAll();
 
 			TestGame.Receive("{\"e\":\"dlo.add\",\"bid\":1}");
@@ -169,6 +194,22 @@ namespace Client.Tests
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
+		}
+
+		[Fact]
+		public void Job46RouletteCountsThePlayersChips()
+		{
+			TestGame.Start();
+			// Two packs of five bones.
+			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":3,\"c\":2}]}");
+			// Nothing in the program opens the roulette; it is opened as PanelManager opens any panel.
+			PanelManager.Instance.OpenPanel(typeof(RoulettePanel));
+			RoulettePanel panel = TestGame.Opened<RoulettePanel>();
+			Assert.Equal(Language.Roulette_Dialog.Win_Name, panel.Caption);
+			RouletteCardMixerBlock3D mixer = panel.GetChilds<RouletteCardMixerBlock3D>(true).Single();
+			Assert.Equal(Language.Common.Use, mixer.MixButton);
+			Assert.Equal(10, mixer.ChipsCount);
+			TestGame.Receive("{\"e\":\"itm.del\",\"itm\":[{\"iid\":3}]}");
 		}
 
 		private static string Competition(int timerId, CompetitionsType type, CompetitionStatus status, string caption)

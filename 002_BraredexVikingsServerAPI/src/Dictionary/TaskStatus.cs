@@ -28,7 +28,7 @@ namespace Braredex.Vikings.Server.API.Dictionary
 		/// Closed.
 		/// </summary>
 		Closed = 4,
-		// Names the client uses that the list lacked; added after the existing values.
-		Finished = 5
+		// The client's name of the running task (the server's Active).
+		Finished = Active
 	}
 }
