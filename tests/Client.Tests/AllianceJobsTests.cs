@@ -87,6 +87,18 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job39ClanResearchesNeedTheClanCollege()
+		{
+			TestGame.Start();
+			JoinAlliance();
+			// No college stands in the clan city, so nothing opens.
+			PanelManager.OpenResearches(AllianceResearchType.None);
+			TestGame.RunFrames(3);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			LeaveAlliance();
+		}
+
+		[Fact]
 		public void Job40SendResourcesNamesTheClansman()
 		{
 			TestGame.Start();
