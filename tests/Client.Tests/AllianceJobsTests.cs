@@ -147,6 +147,7 @@ namespace Client.Tests
 			Assert.Equal(Language.Tasks_Dialog.Win_Name, panel.Caption);
 			TaskListItem item = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "t43");
 			Assert.Equal((string)Language.Tasks.Title[3], item.Text);
+			TestGame.Receive("{\"e\":\"tsc.rmv\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\"}]}");
 		}
 
 		[Fact]
