@@ -16,13 +16,13 @@ public static class PrefabPlaceholder
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "World/WorldBackground", go => AddNode(go, "content", false) },
+        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
+        { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
+        { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
-        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
-        { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
-        { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
     };
 
     /// <summary>
