@@ -19,6 +19,9 @@ public static class PrefabPlaceholder
         { "ModalBackground", go => AddNode(go, "content", false) },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
+        { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
+        { "ChatPanel/InputChat", go => AddNode(AddNode(go, "Tiles"), "Background").AddComponent<UIWidget>() },
+        { "ChatPanel/ChatMessage", AddChatMessageNodes },
     };
 
     /// <summary>
@@ -45,6 +48,29 @@ public static class PrefabPlaceholder
     {
         go.AddComponent<UIPanel>();
         AddNode(go, "background", true);
+    }
+
+    /// <summary>
+    /// A chat row: its size follows the message label, and the row's helper holds its labels and sprites.
+    /// </summary>
+    private static void AddChatMessageNodes(GameObject go)
+    {
+        go.AddComponent<PreferableSizeController>();
+        var helper = go.AddComponent<BaseMessageHelper>();
+        helper.Content = AddNode(go, "Content");
+        helper.Time = AddNode(helper.Content, "Time").AddComponent<UILabel>();
+        helper.Name = AddNode(helper.Content, "Name").AddComponent<UILabel>();
+        helper.VipLevel = AddNode(helper.Content, "VipLevel").AddComponent<UILabel>();
+        helper.Message = AddNode(helper.Content, "Message").AddComponent<UILabelEx>();
+        helper.Vip = AddNode(helper.Content, "Vip").AddComponent<UISprite>();
+        helper.Rank = AddNode(helper.Content, "Rank").AddComponent<UISprite>();
+    }
+
+    private static GameObject AddNode(GameObject go, string name)
+    {
+        GameObject child = NGUITools.AddChild(go);
+        child.name = name;
+        return child;
     }
 
     private static void AddNode(GameObject go, string name, bool fillPanel)

@@ -28,6 +28,9 @@ public class SimpleIoC
 	public object CreateInstance(Type contract, params object[] args)
 	{
 		Type type = ResolveType(contract);
+		// An interface the game gives no class for resolves to nothing; its callers fall back on defaults.
+		if (type.IsInterface)
+			return null;
 		if (args == null)
 			args = new object[0];
 		ConstructorInfo[] constructors = type.GetConstructors();
