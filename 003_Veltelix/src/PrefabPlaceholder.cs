@@ -21,7 +21,6 @@ public static class PrefabPlaceholder
         { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
-        { "World/WorldBackground", go => AddNode(go, "content", false) },
         { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },
         { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },
         { "BuildingsPanel/Embassy/EmbassyListItem", go => AddLabels(go, "Background/Building/TextContent/left/", "MigthText", "UnitText", "NameText") },
@@ -39,6 +38,9 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
+        { "ChatPanel/InputChat", go => AddNode(AddNode(go, "Tiles"), "Background").AddComponent<UIWidget>() },
+        { "ChatPanel/ChatMessage", AddChatMessageNodes },
     };
 
     /// <summary>
@@ -66,20 +68,10 @@ public static class PrefabPlaceholder
     /// </summary>
     private static void AddNodes(GameObject go, string path, params Type[] components)
     {
-        Transform node = go.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (!child)
-            {
-                child = NGUITools.AddChild(node.gameObject).transform;
-                child.name = name;
-            }
-            node = child;
-        }
+        GameObject node = AddPath(go, path);
         foreach (Type component in components)
         {
-            node.gameObject.AddComponent(component);
+            node.AddComponent(component);
         }
     }
 
@@ -87,6 +79,29 @@ public static class PrefabPlaceholder
     {
         go.AddComponent<UIPanel>();
         AddNode(go, "background", true);
+    }
+
+    /// <summary>
+    /// A chat row: its size follows the message label, and the row's helper holds its labels and sprites.
+    /// </summary>
+    private static void AddChatMessageNodes(GameObject go)
+    {
+        go.AddComponent<PreferableSizeController>();
+        var helper = go.AddComponent<BaseMessageHelper>();
+        helper.Content = AddNode(go, "Content");
+        helper.Time = AddNode(helper.Content, "Time").AddComponent<UILabel>();
+        helper.Name = AddNode(helper.Content, "Name").AddComponent<UILabel>();
+        helper.VipLevel = AddNode(helper.Content, "VipLevel").AddComponent<UILabel>();
+        helper.Message = AddNode(helper.Content, "Message").AddComponent<UILabelEx>();
+        helper.Vip = AddNode(helper.Content, "Vip").AddComponent<UISprite>();
+        helper.Rank = AddNode(helper.Content, "Rank").AddComponent<UISprite>();
+    }
+
+    private static GameObject AddNode(GameObject go, string name)
+    {
+        GameObject child = NGUITools.AddChild(go);
+        child.name = name;
+        return child;
     }
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
