@@ -1,0 +1,256 @@
+using System.Linq;
+using Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel;
+using Braredex.Vikings.Server.API.Dictionary;
+using Data;
+using Xunit;
+
+namespace Client.Tests
+{
+	/// <summary>
+	/// The alliance, market, competition, task, quest and bonus jobs (34-46 of shared/analysis/jobs.md): each
+	/// screen opened the way the program opens it in the started game, on data the test puts in as server messages.
+	/// </summary>
+	[Collection("PlayerLoop")]
+	public class AllianceJobsTests
+	{
+		[Fact]
+		public void Job34AlliancePanelShowsTheClanOrTheSearch()
+		{
+			TestGame.Start();
+			LeaveAlliance();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			Assert.Equal(Language.Common.Alliance, TestGame.Opened<AlliancePanel>().Caption);
+			TestGame.CloseAll();
+
+			JoinAlliance();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			AlliancePanel panel = TestGame.Opened<AlliancePanel>();
+			Assert.Equal("[VIK] Jomsvikings", panel.Caption);
+			Assert.NotEmpty(panel.GetChilds<MyAllianceTabControl>(true));
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job35WallListsTheClansMessages()
+		{
+			MyAllianceMenu(2);
+			AllianceWallPanel panel = TestGame.Opened<AllianceWallPanel>();
+			TestGame.Receive("{\"e\":\"wll.add\",\"wll\":[{\"aid\":7,\"mkk\":\"w1\",\"dt\":1767225600,\"m\":\"Skål\",\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}]}");
+			TestGame.RunFrames(2);
+			Assert.Equal("Skål", panel.GetChilds<AllianceWallMessageControl>(true).Single().TextProperty.GetValue());
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job36HelpPanelListsTheClansmensRequests()
+		{
+			MyAllianceMenu(6);
+			AllianceHelpPanel panel = TestGame.Opened<AllianceHelpPanel>();
+			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, panel.Caption);
+			TestGame.Receive("{\"e\":\"hur.add\",\"hur\":[{\"htp\":" + (int)HelpType.Construct + ",\"pkk\":\"c36\",\"cid\":1,\"hc\":2}]}");
+			Assert.Equal(HelpType.Construct + " 2", panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single().GetChilds<SimpleTextBlock>(true).Single().Text);
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job37ClanStoreListsTheItemsTheClanProcured()
+		{
+			MyAllianceMenu(7);
+			AllianceMarketMainMenuPanel panel = TestGame.Opened<AllianceMarketMainMenuPanel>();
+			Assert.Equal(Language.ClanStore_Dialog.ClanStore, panel.Caption);
+			AllianceMarketContent store = panel.GetChilds<AllianceMarketContent>(true).Single();
+			Assert.True(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
+
+			TestGame.Receive("{\"e\":\"sit.upd\",\"itm\":[{\"iid\":1,\"c\":3}]}");
+			TestGame.RunFrames(3);
+			store = panel.GetChilds<AllianceMarketContent>(true).Single();
+			Assert.False(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
+			Assert.Equal(1, store.GetChilds<AllianceMarketItem>(true).Single().Item.Id);
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job38ClanCityPanelShowsTheCityOrWhatFoundingItNeeds()
+		{
+			MyAllianceMenu(1);
+			AllianceCityPanel panel = TestGame.Opened<AllianceCityPanel>();
+			Assert.Equal(AllianceCity.DefaultCityName, panel.Caption);
+			panel.GoToCityClick();
+			TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			TestGame.CloseAll();
+
+			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityPanel>());
+			Assert.Equal("Trelleborg", TestGame.Opened<AllianceCityPanel>().Caption);
+			TestGame.Receive("{\"e\":\"aci.del\"}");
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job39ClanResearchesNeedTheClanCollege()
+		{
+			TestGame.Start();
+			JoinAlliance();
+			// No college stands in the clan city, so nothing opens.
+			PanelManager.OpenResearches(AllianceResearchType.None);
+			TestGame.RunFrames(3);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job40SendResourcesNamesTheClansman()
+		{
+			TestGame.Start();
+			var member = new AllianceMemberData(SimpleJson.JSON.Parse("{\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}"));
+			PanelManager.OpenSendResourcePanel(member, 1);
+			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
+			Assert.Equal("Lagertha", panel.Caption);
+		}
+
+		[Fact]
+		public void Job41CompetitionsListTheActiveOnesAndLeaveOutTheClosed()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + Competition(4101, CompetitionsType.Raid, CompetitionStatus.Active, "Raid on Paris")
+				+ "," + Competition(4102, CompetitionsType.Raid, CompetitionStatus.Closed, "Raid on York") + "]}");
+			PanelManager.OpenEventsListPanel();
+			CompetitionsPanel panel = TestGame.Opened<CompetitionsPanel>();
+			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, panel.PanelCaption);
+			Assert.Equal(new[] { "Raid on Paris" }, panel.GetChilds<CompetitionListItem>(true).Select(i => i.Name));
+			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4101}");
+			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4102}");
+		}
+
+		[Fact]
+		public void Job42KingdomBattleInfoHasTheKingdomsTabs()
+		{
+			TestGame.Start();
+			string battle = Competition(4201, CompetitionsType.KingdomsBattle, CompetitionStatus.Started, "Kingdoms at war");
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + battle.Insert(1, "\"ip\":{\"kid1\":1,\"kid2\":2},") + "]}");
+			PanelManager.OpenEventInfoPanel(4201);
+			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.Receive("{\"e\":\"cmp.opn\"," + battle.Substring(1));
+			TabControl tabs = panel.GetChild<TabControl>();
+			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Kingdoms, Language.DailyCompetitions_Dialog.Tab_Clan },
+				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
+			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4201}");
+		}
+
+		[Fact]
+		public void Job43TasksPanelListsTheServersTasks()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"tcc.add\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\",\"cid\":1,\"tt\":1,\"sid\":1,\"tx\":3,\"d\":60,\"prs\":[]}]}");
+			PanelManager.OpenTasksPanel();
+			TasksPanel panel = TestGame.Opened<TasksPanel>();
+			Assert.Equal(Language.Tasks_Dialog.Win_Name, panel.Caption);
+			TaskListItem item = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "t43");
+			Assert.Equal((string)Language.Tasks.Title[3], item.Text);
+			TestGame.Receive("{\"e\":\"tsc.rmv\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\"}]}");
+		}
+
+		[Fact]
+		public void Job43ClanTasksAskForAClanAndARunningTaskIsTimedWithASpeedup()
+		{
+			TestGame.Start();
+			LeaveAlliance();
+			string clan = "\"cid\":" + (int)TaskClass.Alliance;
+			TestGame.Receive("{\"e\":\"tcc.add\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\",\"tt\":1,\"sid\":" + (int)TaskStatus.Active + ",\"tx\":1,\"t\":600,\"s\":600}]}");
+			Assert.Equal("t43c", CoreBase.Game.TaskManager.activeTaskAlliance.Id);
+			PanelManager.OpenTasksPanel();
+			TabControl tabs = TestGame.Opened<TasksPanel>().GetChilds<TabControl>(true).Single();
+			var clanTab = (TaskListTab)tabs.GetChilds<TaskListTab>()[1];
+			Assert.Equal(Language.Tasks_Dialog.ToPerformThisTaskYouNeedAllianceJoinOneOrCreate, clanTab.GetChilds<TaskMessageBlock>(true).Single().Text);
+			TaskListItem running = clanTab.GetChilds<TaskListItem>(true).Single();
+			Assert.Equal(Language.Common.SpeedUp, running.ButtonText);
+			Assert.NotEmpty(running.Time);
+			TestGame.Receive("{\"e\":\"tsc.rmv\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\"}]}");
+		}
+
+		[Fact]
+		public void Job44QuestListRecommendsAnActiveQuestAndListsTheDoneOnesLast()
+		{
+			TestGame.Start();
+			PanelManager.OpenQuestList();
+			QuestListPanel panel = TestGame.Opened<QuestListPanel>();
+			Assert.IsType<Veltelix.QuestListPanel>(panel);
+			Assert.Equal(new[] { "Name your city", "Name your hero" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
+
+			// A done quest leaves the recommendation and goes under Done, after the active ones.
+			TestGame.Receive("{\"e\":\"qsc.add\",\"qsc\":[{\"qid\":4401}]}");
+			TestGame.RunFrames(3);
+			Assert.Equal(new[] { "Name your hero", "Name your city" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
+			Assert.True(panel.GetChilds<QuestListItem>(true)[1].IsCompleted);
+		}
+
+		[Fact]
+		public void Job45DailyChestWaitsOrAsksForItsPrizeAndLoginBonusShowsTheDaysAwards()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":3600}]}");
+			PanelManager.OpenDailyBonusPanel();
+			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
+			Assert.Equal(2, chest.PrizeState);
+			Assert.False(chest.PrizeEnabled);
+			Assert.NotEmpty(chest.Time);
+			TestGame.CloseAll();
+
+			// A chest that is due asks the server for its prize at once.
+			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":0}]}");
+			PanelManager.OpenDailyBonusPanel();
+			Assert.Equal(1, TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single().PrizeState);
+			TestGame.CloseAll();
+
+			TestGame.Receive("{\"e\":\"dlo.add\",\"bid\":1}");
+			PanelManager.OpenDailyLoginBonusPanel();
+			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
+			Assert.Equal("+1", block.FirstBonusCount);
+			Assert.Equal("+3", block.SecondBonusCount);
+		}
+
+		[Fact]
+		public void Job46RouletteCountsThePlayersChips()
+		{
+			TestGame.Start();
+			// Two packs of five bones.
+			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":3,\"c\":2}]}");
+			// Nothing in the program opens the roulette; it is opened as PanelManager opens any panel.
+			PanelManager.Instance.OpenPanel(typeof(RoulettePanel));
+			RoulettePanel panel = TestGame.Opened<RoulettePanel>();
+			Assert.Equal(Language.Roulette_Dialog.Win_Name, panel.Caption);
+			RouletteCardMixerBlock3D mixer = panel.GetChilds<RouletteCardMixerBlock3D>(true).Single();
+			Assert.Equal(Language.Common.Use, mixer.MixButton);
+			Assert.Equal(10, mixer.ChipsCount);
+			TestGame.Receive("{\"e\":\"itm.del\",\"itm\":[{\"iid\":3}]}");
+		}
+
+		private static string Competition(int timerId, CompetitionsType type, CompetitionStatus status, string caption)
+		{
+			return "{\"tid\":" + timerId + ",\"ctp\":" + (int)type + ",\"st\":" + (int)status + ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"" + caption + "\"}}";
+		}
+
+		/// <summary>The player is in clan 7 "Jomsvikings" [VIK].</summary>
+		private static void JoinAlliance()
+		{
+			TestGame.Receive("{\"e\":\"aln.add\",\"aln\":{\"aid\":7,\"n\":\"Jomsvikings\",\"t\":\"VIK\",\"mc\":1,\"mm\":50}}");
+		}
+
+		private static void LeaveAlliance()
+		{
+			if (CoreBase.Game.User.Alliance != null)
+			{
+				TestGame.Receive("{\"e\":\"aln.rmv\"}");
+			}
+		}
+
+		/// <summary>Opens the clan screen as a member and picks the entry of that type in its menu.</summary>
+		private static void MyAllianceMenu(int type)
+		{
+			TestGame.Start();
+			JoinAlliance();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == type).Select();
+		}
+	}
+}

@@ -1,0 +1,310 @@
+using System.Collections.Generic;
+using System.Linq;
+using Braredex.Vikings.Server.API;
+using Braredex.Vikings.Server.API.Dictionary;
+using Data;
+using BuildingType = DictionaryInfo.BuildingType;
+using Xunit;
+
+namespace Client.Tests
+{
+	/// <summary>
+	/// The world, march and throne jobs (21-33 of shared/analysis/jobs.md): each screen opened the way the program
+	/// opens it in the started game, on data the test puts in as server messages.
+	/// </summary>
+	[Collection("PlayerLoop")]
+	public class WorldJobsTests
+	{
+		[Fact]
+		public void Job21TappedMapLocationOpensItsDialogNamedForItsOwner()
+		{
+			TestGame.Start();
+			Receive("{'e':'lcn.upd','cs':[{'lid':3,'lx':140,'ly':90,'kid':1,'ll':2,'cid':7,'usr':{'uid':5,'fn':'Ivar','ul':4}}]}");
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(140, 90, 1));
+
+			WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+			Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
+			Assert.Equal("Ivar", Find<LocationCaptionControl>(dialog).Text);
+		}
+
+		[Fact]
+		public void Job21TapOffTheMapOrOnAMonsterOfNoEventOpensNothing()
+		{
+			TestGame.Start();
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.Monster + ",'lx':150,'ly':95,'kid':1,'ll':1,'mid':99}]}");
+			PanelManager.ShowWorldLocationDialog(null, new Point(512, 10, 1));
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(150, 95, 1));
+
+			TestGame.RunFrames(5);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+		}
+
+		[Fact]
+		public void Job22SentReinforcementLeavesTheCityAsAMarchToItsTarget()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.CommandCenter);
+			PanelManager.ShowWorldSendUnitsPanel(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"), MarchType.Reinforcement);
+
+			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
+			Assert.Equal(Language.Common.Reinforcement, panel.Caption);
+			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			int before = marches.Count;
+			panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
+			Find<WorldSendBlock>(panel).SendClick();
+
+			TestGame.RunFramesUntil(() => marches.Count > before && PanelManager.Instance.GetPanelsCount() == 0);
+			MarchData march = marches.Values.Single(sent => sent.User.Name == "Lagertha" && sent.Direction == MarchDirection.Forward);
+			Assert.Equal(MarchType.Reinforcement, march.Type);
+			Assert.Equal(new Point(126, 84, 1), march.Location.Point);
+			Assert.True(march.HasHero);
+			Assert.Equal(20, march.UnitList.Single(unit => unit.Id == UnitId.Warrior1).Total);
+		}
+
+		[Fact]
+		public void Job22ChooseAllSplitsTheMarchLimitEvenlyOverTheUnitTypes()
+		{
+			TestGame.Start();
+			// The command center's level lets 120 warriors march.
+			AddBuilding(BuildingType.CommandCenter);
+			Receive("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':100},{'uid':3,'c':50}]}");
+			PanelManager.ShowWorldSendUnitsPanel(Location("{'lid':3,'lx':141,'ly':91,'kid':1,'ll':2,'cid':8,'usr':{'uid':6,'fn':'Ubbe'}}"), MarchType.Reinforcement);
+
+			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
+			WorldSendBlock send = Find<WorldSendBlock>(panel);
+			send.ChooseAllClick();
+			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			Assert.Equal("120 / 120", send.Count);
+		}
+
+		[Fact]
+		public void Job23CommandCenterListsTheCitysMarches()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.CommandCenter);
+			Receive("{'e':'mrq.add','cid':1,'mrq':[{'mkk':'w23','mid':" + (int)MarchType.Attack + ",'t':60,'s':60,'usr':{'uid':2,'fn':'Lagertha','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
+			PanelManager.OpenMarchPanel();
+
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			var marches = Assert.IsAssignableFrom<CommandCenterMarchesContent>(panel.GetTabByIndex(2));
+			Assert.Contains(marches.GetChilds<CommandCenterMarchItem>(true), item => item.March.Key == "w23");
+		}
+
+		[Fact]
+		public void Job24WatchtowerFindsTheKingdomsLocationsOfTheChosenType()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.Watchtower);
+			PanelManager.OpenSentinelPanel(LocationType.Wood);
+
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			TestGame.RunFramesUntil(() => panel.GetChilds<SentinelItemContent>(true).Count > 0);
+			Assert.Equal(new Point(118, 82, 1), panel.GetChilds<SentinelItemContent>(true)[0].LocationData.Point);
+		}
+
+		[Fact]
+		public void Job25EmbassyListsTheAlliesReinforcingTheCity()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.Embassy);
+			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w25", "Lagertha", null) + "]}");
+			PanelManager.OpenEmbassyPanel();
+
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Lagertha");
+			Assert.Equal("30", item.UnitsValue);
+			Assert.Equal("900", item.MightValue);
+		}
+
+		[Fact]
+		public void Job26MilitaryBlockListsOnlyTheAssaultTeamsInTheCity()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.MilitaryBlock);
+			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w26a", "Bjorn", "a26") + "," + Defence("w26b", "Floki", null) + "]}");
+			PanelManager.OpenAssaultInfo();
+
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			var names = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Select(item => item.NameValue).ToList();
+			Assert.Contains("Bjorn", names);
+			Assert.DoesNotContain("Floki", names);
+		}
+
+		[Fact]
+		public void Job26AssaultDetailsListTheTeamsPartiesMineFirstThenNewest()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.MilitaryBlock);
+			var assault = new AssaultData(SimpleJson.JSON.Parse(("{'asid':'a26','rmc':[],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "," +
+				"'crt':{'uid':2,'fn':'Bjorn','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}},'dst':{'uid':5,'fn':'Ivar','lcn':{'lid':3,'lx':140,'ly':90,'kid':1}}}").Replace('\'', '"')), System.DateTime.Now);
+			PanelManager.OpenAssaultInfo(assault);
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is CaptionPanel panel && panel.GetType().Name == "AssaultDetailsPanel_v2");
+
+			Receive("{'e':'ass.pas','aid':'a26','pas':[" + Party("p1", 3, "Floki", 200) + "," + Party("p2", 1, "Viking", 100) + "," + Party("p3", 2, "Bjorn", 300) + "]}");
+			TestGame.RunFrames(3);
+			DynamicPanel details = PanelManager.Instance.ActivePanel;
+			Assert.Equal(3, details.GetChilds<AssaultPartyListItemContainer>(true).Count);
+			Assert.Equal(new[] { "Viking", "Bjorn", "Floki" }, details.Data.Get<List<AssaultPartyData>>("partyList").Select(party => party.User.Name));
+		}
+
+		[Fact]
+		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
+		{
+			TestGame.Start();
+			foreach (BuildingType type in new[] { BuildingType.CommandCenter, BuildingType.Watchtower, BuildingType.Embassy, BuildingType.MilitaryBlock })
+			{
+				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)type + "'}]}");
+			}
+			PanelManager.OpenMarchPanel();
+			PanelManager.OpenSentinelPanel(LocationType.Wood);
+			PanelManager.OpenEmbassyPanel();
+			PanelManager.OpenAssaultInfo();
+
+			TestGame.RunFrames(5);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+		}
+
+		[Fact]
+		public void Job27MonsterDenInfoIsNamedForTheDen()
+		{
+			TestGame.Start();
+			PanelManager.OpenMonsterDenInfoDialog(Location("{'lid':" + (int)LocationType.WoodLair + ",'lx':130,'ly':70,'kid':1,'ll':3,'ln':'Fafnir'}").Data);
+
+			InfoMonsterDenPanel panel = TestGame.Opened<InfoMonsterDenPanel>();
+			Assert.Equal("Fafnir", Find<DialogCaptionControl>(panel).Text);
+		}
+
+		[Fact]
+		public void Job27TopLevelLairShowsThreeRewardsAndTheRestBehindMore()
+		{
+			TestGame.Start();
+			string reward = "{'pid':" + (int)PresentType.Resource + ",'rid':1,'v':100}";
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WoodLair + ",'lx':131,'ly':71,'kid':1,'ll':7,'prs':[" + string.Join(",", Enumerable.Repeat(reward, 5)) + "]}]}");
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(131, 71, 1));
+
+			WorldMonsterDenLocationMaterialsBlock rewards = Find<WorldMonsterDenLocationMaterialsBlock>(TestGame.Opened<WorldLocationDialog>());
+			Assert.Equal(3, rewards.GetChilds<MonsterItem>().Count);
+			Assert.Equal("+2", rewards.MoreCount);
+			rewards.MoreClick();
+			TestGame.Opened<BossLairInfoDialog>();
+		}
+
+		[Fact]
+		public void Job28ShieldScanAsksTheServerForTheCitysShield()
+		{
+			TestGame.Start();
+			PanelManager.OpenScanShieldDialog(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"));
+
+			ScanShieldContent content = Find<ScanShieldContent>(TestGame.Opened<ScanShieldDialog>());
+			Assert.Equal(Language.ScannerSchild.YouCanFindOutWhenPeaceTreatyTownExpires, content.Text);
+			bool acknowledged = false;
+			ParameterHandler<Server.SocketEventData> ack = message => acknowledged |= message.ActionField == Server.KingdomPlugin.RQ_SCAN_SHIELD;
+			CoreBase.Server.Event += ack;
+			content.ScanClick();
+			TestGame.RunFramesUntil(() => acknowledged);
+			CoreBase.Server.Event -= ack;
+			Assert.False(PanelManager.Instance.ActivePanel is ScanShieldDialog);
+		}
+
+		[Fact]
+		public void Job29MovingTheCityWithAClanAsksFirstAndYesMoves()
+		{
+			TestGame.Start();
+			bool moved = false;
+			PanelManager.OpenMoveCityWithAllianceDialog(() => moved = true);
+
+			MoveCityWithAllianceDialog dialog = TestGame.Opened<MoveCityWithAllianceDialog>();
+			Assert.Equal(Language.Message.Attention, dialog.CaptionControl.Text);
+			Assert.False(moved);
+			dialog.Content.YesClick();
+			Assert.True(moved);
+		}
+
+		[Fact]
+		public void Job30BookmarksPanelListsTheServersBookmarks()
+		{
+			TestGame.Start();
+			Receive("{'e':'bkm.add','bkm':[{'bkk':30,'n':'Ford','kid':1,'usr':{'uid':0,'lcn':{'lx':100,'ly':60,'kid':1}}}]}");
+			PanelManager.OpenBookmarksPanel(false);
+
+			BookmarksPanel panel = TestGame.Opened<BookmarksPanel>();
+			Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text.StartsWith("Ford"));
+		}
+
+		[Fact]
+		public void Job31ThronePanelShowsWhoHoldsTheThrone()
+		{
+			TestGame.Start();
+			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1}]}");
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.ThroneBuilding + ",'lx':256,'ly':512,'kid':-5,'sid':" + (int)WonderLocationState.CapturedByAlliance + ",'usr':{'uid':1,'fn':'Viking'}}]}");
+			PanelManager.ShowWorldThronePanel(null);
+
+			ThroneInfoBlock info = Find<ThroneInfoBlock>(TestGame.Opened<WorldThronePanel>());
+			Assert.Equal(Language.EmperorKingdom.Status_CapturedByYou, info.Status);
+			Assert.Equal(Language.EmperorKingdom.YouCapturedThroneJotunheim, info.UserText);
+		}
+
+		[Fact]
+		public void Job32DignitySelectListsTheTitlesTheKingCanStillGive()
+		{
+			TestGame.Start();
+			PanelManager.ShowDignitySelectPanel(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"));
+
+			DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
+			Receive("{'e':'dgu.add','dgn':[{'did':2}]}");
+			Assert.Equal(new[] { "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
+			Assert.Empty(panel.GetChilds<NoBlock>(true));
+
+			Receive("{'e':'dgu.add','dgn':[]}");
+			Assert.Empty(panel.GetChilds<DignityListItem>(true));
+			Assert.Single(panel.GetChilds<NoBlock>(true));
+		}
+
+		[Fact]
+		public void Job33WonderPanelShowsTheClanHoldingThePlaceOfPower()
+		{
+			TestGame.Start();
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WonderMonument + ",'lx':256,'ly':512,'kid':1," +
+				"'usr':{'uid':2,'fn':'Lagertha','aln':{'aid':9,'n':'Shieldmaidens','t':'SHW'},'lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
+			PanelManager.ShowWorldWonderPanel(null);
+
+			WonderCaptureStatusControl status = Find<WonderCaptureStatusControl>(TestGame.Opened<WorldWonderPanel>());
+			Assert.False(status.InfoVisible);
+			Assert.Equal("[SHW] Shieldmaidens", status.Alliance);
+			Assert.Equal(126, status.PositionX);
+		}
+
+		private static WorldLocationData Location(string json)
+		{
+			var data = new LocationData(SimpleJson.JSON.Parse(json.Replace('\'', '"')));
+			return new WorldLocationData(data.Point, data);
+		}
+
+		private static string Defence(string key, string name, string assaultId)
+		{
+			string assault = assaultId == null ? "" : "'asid':'" + assaultId + "',";
+			return "{'dkk':'" + key + "'," + assault + "'usr':{'uid':2,'fn':'" + name + "','pwr':900},'unt':[{'uid':1,'t':30,'s':30}]}";
+		}
+
+		private static string Party(string key, int userId, string name, int created)
+		{
+			return "{'mid':'" + key + "','cts':" + created + ",'usr':{'uid':" + userId + ",'fn':'" + name + "'},'unt':[{'uid':1,'t':10,'s':10}]}";
+		}
+
+		private static void AddBuilding(BuildingType type)
+		{
+			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':5}]}");
+		}
+
+		private static T Find<T>(DynamicControl control) where T : DynamicControl
+		{
+			return control.GetChilds<T>(true)[0];
+		}
+
+		private static void Receive(string json)
+		{
+			TestGame.Receive(json.Replace('\'', '"'));
+		}
+	}
+}
