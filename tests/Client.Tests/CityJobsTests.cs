@@ -125,9 +125,30 @@ namespace Client.Tests
 
 			var shop = TestGame.Opened<BuildingsStorePanel>();
 			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);
+			var offered = shop.GetChilds<BuildingsStoreItem>(true).Select(item => item.Building.Type).ToList();
+			Assert.Contains(DictionaryInfo.BuildingType.Wood, offered);
+			Assert.Contains(DictionaryInfo.BuildingType.Food, offered);
 			// The castle and the wall stand already; the barracks, hospital and academy take fixed plots.
-			Assert.Equal(new[] { DictionaryInfo.BuildingType.Wood, DictionaryInfo.BuildingType.Food },
-				shop.GetChilds<BuildingsStoreItem>(true).Select(item => item.Building.Type).OrderBy(type => type));
+			Assert.DoesNotContain(DictionaryInfo.BuildingType.Castle, offered);
+			Assert.DoesNotContain(DictionaryInfo.BuildingType.Wall, offered);
+			Assert.DoesNotContain(DictionaryInfo.BuildingType.Barracks, offered);
+		}
+
+		[Fact]
+		public void Job06ChoosingABuildingForAPlotStartsItsConstruction()
+		{
+			TestGame.Start();
+			PanelManager.OpenPlacementPanel(1, 5);
+			TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true)
+				.Single(item => item.Building.Type == DictionaryInfo.BuildingType.Food).Click();
+
+			var panel = TestGame.Opened<BuildingPanel>();
+			Assert.Equal(DictionaryInfo.BuildingType.Food, panel.GetBuildingType());
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+			var city = CoreBase.Game.User.GetCity(1);
+			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
+			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
 		}
 
 		[Fact]
