@@ -25,6 +25,7 @@ namespace Client.Tests
 		/// <summary>Builds the scene and the server once, starts the game unless it runs, and closes what panels are open.</summary>
 		public static void Start()
 		{
+			ReleaseOtherControllers();
 			if (_streamingAssets == null)
 			{
 				_serverPort = FreePort();
@@ -42,8 +43,9 @@ namespace Client.Tests
 				// CoreBase begins the game when the scene starts.
 				BuildScene();
 			}
-			else if (!CoreBase.Game.IsStarted)
+			else if (!CoreBase.Game.IsStarted || !CoreBase.Socket.IsGameConnected)
 			{
+				// A test that built a game of its own may have closed the shared connections.
 				CloseAll();
 				PointAt(_serverPort);
 				CoreBase.Instance.BeginGame();
@@ -62,6 +64,29 @@ namespace Client.Tests
 			// The city loads and the load screen closes before a screen can open.
 			RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Ngui.gui.LoadScreenPanel.Visible);
 			CloseAll();
+		}
+
+		/// <summary>
+		/// The controllers other tests made listen to the shared socket as well and hold ServerController.Instance;
+		/// only the game's own stays.
+		/// </summary>
+		private static void ReleaseOtherControllers()
+		{
+			if (CoreBase.Socket == null || CoreBase.Server == null)
+			{
+				return;
+			}
+			FieldInfo field = typeof(SocketManager).GetField("ProcessMessage", BindingFlags.NonPublic | BindingFlags.Instance);
+			var handlers = (Delegate)field.GetValue(CoreBase.Socket);
+			foreach (Delegate handler in handlers == null ? new Delegate[0] : handlers.GetInvocationList())
+			{
+				if (handler.Target is Server.ServerController && handler.Target != CoreBase.Server)
+				{
+					handlers = Delegate.Remove(handlers, handler);
+				}
+			}
+			field.SetValue(CoreBase.Socket, handlers);
+			typeof(Server.ServerController).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { CoreBase.Server });
 		}
 
 		/// <summary>Writes main.json so that the next BeginGame connects to the port on this machine.</summary>
