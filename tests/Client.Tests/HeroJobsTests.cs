@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 using DictionaryInfo;
+using UnityEngine;
 using Xunit;
 
 namespace Client.Tests
@@ -78,33 +79,56 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job15HeroPanel()
+		public void Job15HeroTabShowsTheHerosNameLevelAndExperience()
 		{
 			Build(BuildingType.PalaceWarrior);
+			TestGame.Receive("{\"e\":\"her.add\",\"cid\":1,\"her\":{\"n\":\"Sigurd\",\"hid\":1,\"sid\":1,\"l\":2,\"x\":15,\"p\":0,\"sp\":3,\"tid\":0,\"skl\":[]}}");
 			PanelManager.OpenHeroPanel();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<HeroContent>(panel.GetTabByIndex(1));
+			HeroContent hero = Assert.IsType<HeroContent>(panel.GetTabByIndex(1));
+			Assert.Equal("Sigurd", hero.Name);
+			Assert.Equal("2", hero.Level);
+			// The bar runs to the experience of the next level.
+			Assert.Equal("15/30", hero.Xp);
 		}
 
 		[Fact]
-		public void Job16Council()
+		public void Job16CouncilShowsTheActiveCounselorAboveTheOnesToObtain()
 		{
 			Build(BuildingType.Council);
+			TestGame.Receive("{\"e\":\"csl.lst\",\"cid\":1,\"csl\":[{\"id\":1,\"l\":2,\"q\":1}]}");
+			TestGame.Receive("{\"e\":\"csl.acu\",\"cid\":1,\"csl\":{\"id\":1,\"spm\":10}}");
 			PanelManager.OpenCounselorPlace();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<CouncilContent>(panel.GetTabByIndex(1));
+			CouncilContent council = Assert.IsType<CouncilContent>(panel.GetTabByIndex(1));
+			CouncilActiveListItem active = Assert.Single(council.GetChilds<CouncilActiveListItem>(true));
+			Assert.Equal(2, active.Level);
+			// The second counselor of the dictionary is still to obtain.
+			Assert.Single(council.GetChilds<CouncilLockedListItem>(true));
 		}
 
 		[Fact]
-		public void Job17Pantheon()
+		public void Job17PantheonListsOnlyTheAcesTheFilterKeeps()
 		{
 			Build(BuildingType.Pantheon);
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			TestGame.Receive("{\"e\":\"ace.lst\",\"aces\":[{\"aid\":1,\"l\":2,\"cid\":1}]}");
+			// The list keeps the filter chosen last: the aces the player has.
+			PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.Available);
+			try
+			{
+				PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
 
-			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<AcesListContent>(panel.GetTabByIndex(1));
+				BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+				List<AceListItemContainer> aces = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItemContainer>(true);
+				Assert.Equal(new[] { 1, 2 }, aces.ConvertAll(a => a.AceId));
+				Assert.Equal(new[] { true, false }, aces.ConvertAll(a => a.Visible));
+			}
+			finally
+			{
+				PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.All);
+			}
 		}
 
 		[Fact]
