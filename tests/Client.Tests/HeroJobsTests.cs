@@ -132,23 +132,52 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job18Forge()
+		public void Job18ForgeOffersTheArmorsOfTheSlotOrSaysThereAreNone()
 		{
 			Build(BuildingType.Forge);
 			PanelManager.OpenCraft();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
+			CraftContent craft = Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
+			Assert.Equal(Helper.GetLocalizedProtectionType((int)ProtectionType.Head), craft.SlotName);
+			Assert.Empty(craft.GetChilds<MessageBlock>(true));
+
+			// The dictionary has no boots.
+			craft.SelectTab(ProtectionType.Boots, ArmorCategory.Usual);
+			Assert.Single(craft.GetChilds<MessageBlock>(true));
 		}
 
 		[Fact]
-		public void Job20Jewelry()
+		public void Job19StorehouseArmorOpensItsDetails()
+		{
+			Build(BuildingType.Forge);
+			TestGame.Receive("{\"e\":\"arm.add\",\"arm\":[{\"akk\":7,\"aid\":1,\"uid\":\"a7\",\"qid\":1,\"jwr\":[],\"run\":[]}]}");
+			PanelManager.OpenCraft();
+
+			BuildingPanel forge = TestGame.Opened<BuildingPanel>();
+			JewelryArmorItem item = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 7);
+			Assert.Equal((string)Language.Armors.Armors_Name[1], item.Name);
+			item.Click();
+
+			ArmorDetailsPanel details = TestGame.Opened<ArmorDetailsPanel>();
+			Assert.Equal((string)Language.Armors.Armors_Name[1], details.Caption);
+		}
+
+		[Fact]
+		public void Job20WorkshopStashShowsTheJewelsOnceThePlayerHasSome()
 		{
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
-
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
+			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
+			panel.SetTab(2);
+			Assert.Empty(stash.GetChilds<JewelStashElement>(true));
+
+			TestGame.Receive("{\"e\":\"jwr.add\",\"jwr\":[{\"jid\":1,\"cls\":[{\"cid\":1,\"c\":3}]}]}");
+			// The stash rebuilds on the next frame.
+			TestGame.RunFrames(2);
+			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
+			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
 		/// <summary>Starts the game and has the server add a building of the type to city 1 (key "b" and the type).</summary>
