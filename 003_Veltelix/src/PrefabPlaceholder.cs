@@ -15,8 +15,15 @@ public static class PrefabPlaceholder
         { "EmptyDialog", AddDialogNodes },
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
+        { "World/WorldBackground", go => AddNode(go, "content", false) },
+        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
+        { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
+        { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
+        { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },
+        { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },
+        { "BuildingsPanel/Embassy/EmbassyListItem", go => AddLabels(go, "Background/Building/TextContent/left/", "MigthText", "UnitText", "NameText") },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
         { "Gym/UnitTypeListItem", go => go.AddComponent<PreferableSizeController>() },
@@ -31,6 +38,9 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
+        { "ChatPanel/InputChat", go => AddNode(AddNode(go, "Tiles"), "Background").AddComponent<UIWidget>() },
+        { "ChatPanel/ChatMessage", AddChatMessageNodes },
     };
 
     /// <summary>
@@ -58,20 +68,10 @@ public static class PrefabPlaceholder
     /// </summary>
     private static void AddNodes(GameObject go, string path, params Type[] components)
     {
-        Transform node = go.transform;
-        foreach (string name in path.Split('/'))
-        {
-            Transform child = node.Find(name);
-            if (!child)
-            {
-                child = NGUITools.AddChild(node.gameObject).transform;
-                child.name = name;
-            }
-            node = child;
-        }
+        GameObject node = AddPath(go, path);
         foreach (Type component in components)
         {
-            node.gameObject.AddComponent(component);
+            node.AddComponent(component);
         }
     }
 
@@ -81,12 +81,62 @@ public static class PrefabPlaceholder
         AddNode(go, "background", true);
     }
 
+    /// <summary>
+    /// A chat row: its size follows the message label, and the row's helper holds its labels and sprites.
+    /// </summary>
+    private static void AddChatMessageNodes(GameObject go)
+    {
+        go.AddComponent<PreferableSizeController>();
+        var helper = go.AddComponent<BaseMessageHelper>();
+        helper.Content = AddNode(go, "Content");
+        helper.Time = AddNode(helper.Content, "Time").AddComponent<UILabel>();
+        helper.Name = AddNode(helper.Content, "Name").AddComponent<UILabel>();
+        helper.VipLevel = AddNode(helper.Content, "VipLevel").AddComponent<UILabel>();
+        helper.Message = AddNode(helper.Content, "Message").AddComponent<UILabelEx>();
+        helper.Vip = AddNode(helper.Content, "Vip").AddComponent<UISprite>();
+        helper.Rank = AddNode(helper.Content, "Rank").AddComponent<UISprite>();
+    }
+
+    private static GameObject AddNode(GameObject go, string name)
+    {
+        GameObject child = NGUITools.AddChild(go);
+        child.name = name;
+        return child;
+    }
+
     private static void AddNode(GameObject go, string name, bool fillPanel)
     {
         GameObject child = NGUITools.AddChild(go);
         child.name = name;
         var node = child.AddComponent<PlaceholderNode>();
         node.FillPanel = fillPanel;
+    }
+
+    /// <summary>
+    /// The nodes of a path under the instance (the prefab's image a control finds by path).
+    /// </summary>
+    private static GameObject AddPath(GameObject go, string path)
+    {
+        foreach (string name in path.Split('/'))
+        {
+            Transform node = go.transform.Find(name);
+            if (node)
+            {
+                go = node.gameObject;
+                continue;
+            }
+            go = NGUITools.AddChild(go);
+            go.name = name;
+        }
+        return go;
+    }
+
+    private static void AddLabels(GameObject go, string path, params string[] names)
+    {
+        foreach (string name in names)
+        {
+            AddPath(go, path + name).AddComponent<UILabel>();
+        }
     }
 
     /// <summary>
