@@ -180,12 +180,14 @@ namespace Client.Tests
 			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
-		/// <summary>Starts the game and has the server add a building of the type to city 1 (key "b" and the type).</summary>
+		/// <summary>Starts the game and has the server add a building of the type to city 1 unless it stands there, on its plot (key "b" and the type).</summary>
 		private static void Build(BuildingType type)
 		{
 			TestGame.Start();
 			int id = (int)type;
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":" + id + ",\"bkk\":\"b" + id + "\",\"l\":1,\"pid\":" + (100 + id) + ",\"r\":0}]}");
+			if (DataHelper.GetBuildingByType(type, 1) != null)
+				return;
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":" + id + ",\"bkk\":\"b" + id + "\",\"l\":1,\"pid\":" + id + ",\"r\":0}]}");
 		}
 	}
 }
