@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API.Dictionary;
 using DictionaryInfo;
+using UnityEngine;
 using Xunit;
 
 namespace Client.Tests
@@ -78,61 +79,115 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job15HeroPanel()
+		public void Job15HeroTabShowsTheHerosNameLevelAndExperience()
 		{
 			Build(BuildingType.PalaceWarrior);
+			TestGame.Receive("{\"e\":\"her.add\",\"cid\":1,\"her\":{\"n\":\"Sigurd\",\"hid\":1,\"sid\":1,\"l\":2,\"x\":15,\"p\":0,\"sp\":3,\"tid\":0,\"skl\":[]}}");
 			PanelManager.OpenHeroPanel();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<HeroContent>(panel.GetTabByIndex(1));
+			HeroContent hero = Assert.IsType<HeroContent>(panel.GetTabByIndex(1));
+			Assert.Equal("Sigurd", hero.Name);
+			Assert.Equal("2", hero.Level);
+			// The bar runs to the experience of the next level.
+			Assert.Equal("15/30", hero.Xp);
 		}
 
 		[Fact]
-		public void Job16Council()
+		public void Job16CouncilShowsTheActiveCounselorAboveTheOnesToObtain()
 		{
 			Build(BuildingType.Council);
+			TestGame.Receive("{\"e\":\"csl.lst\",\"cid\":1,\"csl\":[{\"id\":1,\"l\":2,\"q\":1}]}");
+			TestGame.Receive("{\"e\":\"csl.acu\",\"cid\":1,\"csl\":{\"id\":1,\"spm\":10}}");
 			PanelManager.OpenCounselorPlace();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<CouncilContent>(panel.GetTabByIndex(1));
+			CouncilContent council = Assert.IsType<CouncilContent>(panel.GetTabByIndex(1));
+			CouncilActiveListItem active = Assert.Single(council.GetChilds<CouncilActiveListItem>(true));
+			Assert.Equal(2, active.Level);
+			// The second counselor of the dictionary is still to obtain.
+			Assert.Single(council.GetChilds<CouncilLockedListItem>(true));
 		}
 
 		[Fact]
-		public void Job17Pantheon()
+		public void Job17PantheonListsOnlyTheAcesTheFilterKeeps()
 		{
 			Build(BuildingType.Pantheon);
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			TestGame.Receive("{\"e\":\"ace.lst\",\"aces\":[{\"aid\":1,\"l\":2,\"cid\":1}]}");
+			// The list keeps the filter chosen last: the aces the player has.
+			PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.Available);
+			try
+			{
+				PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
 
-			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<AcesListContent>(panel.GetTabByIndex(1));
+				BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+				List<AceListItemContainer> aces = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItemContainer>(true);
+				Assert.Equal(new[] { 1, 2 }, aces.ConvertAll(a => a.AceId));
+				Assert.Equal(new[] { true, false }, aces.ConvertAll(a => a.Visible));
+			}
+			finally
+			{
+				PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.All);
+			}
 		}
 
 		[Fact]
-		public void Job18Forge()
+		public void Job18ForgeOffersTheArmorsOfTheSlotOrSaysThereAreNone()
 		{
 			Build(BuildingType.Forge);
 			PanelManager.OpenCraft();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
+			CraftContent craft = Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
+			Assert.Equal(Helper.GetLocalizedProtectionType((int)ProtectionType.Head), craft.SlotName);
+			Assert.Empty(craft.GetChilds<MessageBlock>(true));
+
+			// The dictionary has no boots.
+			craft.SelectTab(ProtectionType.Boots, ArmorCategory.Usual);
+			Assert.Single(craft.GetChilds<MessageBlock>(true));
 		}
 
 		[Fact]
-		public void Job20Jewelry()
+		public void Job19StorehouseArmorOpensItsDetails()
+		{
+			Build(BuildingType.Forge);
+			TestGame.Receive("{\"e\":\"arm.add\",\"arm\":[{\"akk\":7,\"aid\":1,\"uid\":\"a7\",\"qid\":1,\"jwr\":[],\"run\":[]}]}");
+			PanelManager.OpenCraft();
+
+			BuildingPanel forge = TestGame.Opened<BuildingPanel>();
+			JewelryArmorItem item = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 7);
+			Assert.Equal((string)Language.Armors.Armors_Name[1], item.Name);
+			item.Click();
+
+			ArmorDetailsPanel details = TestGame.Opened<ArmorDetailsPanel>();
+			Assert.Equal((string)Language.Armors.Armors_Name[1], details.Caption);
+		}
+
+		[Fact]
+		public void Job20WorkshopStashShowsTheJewelsOnceThePlayerHasSome()
 		{
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
-
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
+			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
+			panel.SetTab(2);
+			Assert.Empty(stash.GetChilds<JewelStashElement>(true));
+
+			TestGame.Receive("{\"e\":\"jwr.add\",\"jwr\":[{\"jid\":1,\"cls\":[{\"cid\":1,\"c\":3}]}]}");
+			// The stash rebuilds on the next frame.
+			TestGame.RunFrames(2);
+			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
+			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
-		/// <summary>Starts the game and has the server add a building of the type to city 1 (key "b" and the type).</summary>
+		/// <summary>Starts the game and has the server add a building of the type to city 1 unless it stands there, on its plot (key "b" and the type).</summary>
 		private static void Build(BuildingType type)
 		{
 			TestGame.Start();
 			int id = (int)type;
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":" + id + ",\"bkk\":\"b" + id + "\",\"l\":1,\"pid\":" + (100 + id) + ",\"r\":0}]}");
+			if (DataHelper.GetBuildingByType(type, 1) != null)
+				return;
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":" + id + ",\"bkk\":\"b" + id + "\",\"l\":1,\"pid\":" + id + ",\"r\":0}]}");
 		}
 	}
 }
