@@ -92,6 +92,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job23MarchTurnedBackFromItsCancelDialogHeadsHome()
+		{
+			TestGame.Start();
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(118, 82, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(118, 82, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(118, 82, 1))).Key;
+
+			PanelManager.OpenCancelMarchDialog(marches[key]);
+			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+		}
+
+		[Fact]
 		public void Job24WatchtowerFindsTheKingdomsLocationsOfTheChosenType()
 		{
 			TestGame.Start();
