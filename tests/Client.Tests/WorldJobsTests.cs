@@ -40,6 +40,19 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
+		{
+			TestGame.Start();
+			CoreBase.Server.Kingdom.RequestKingdoms();
+			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
+			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
+
+			KingdomInfoControl info = Find<KingdomInfoControl>(TestGame.Opened<KingdomInfoDialog>());
+			Assert.Equal("Midgard #1", info.KingdomName);
+			Assert.Equal(Language.Bookmarks_Dialog.ThereIsNot, info.King);
+		}
+
+		[Fact]
 		public void Job22SentReinforcementLeavesTheCityAsAMarchToItsTarget()
 		{
 			TestGame.Start();
@@ -237,14 +250,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job30BookmarksPanelListsTheServersBookmarks()
+		public void Job30BookmarkSavedOnTheMapIsListedInTheBookmarks()
 		{
 			TestGame.Start();
-			Receive("{'e':'bkm.add','bkm':[{'bkk':30,'n':'Ford','kid':1,'usr':{'uid':0,'lcn':{'lx':100,'ly':60,'kid':1}}}]}");
-			PanelManager.OpenBookmarksPanel(false);
+			PanelManager.ShowWorldLocationEditBookmarkDialog(Location("{'lid':4,'lx':100,'ly':60,'kid':1,'ll':1,'ln':'Ford'}"));
 
+			LocationEditBookmarkBlock edit = Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>());
+			Assert.False(edit.CanRemove);
+			edit.Comment = "crossing";
+			edit.SaveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetBookmark(new Point(100, 60, 1)) != null);
+			Assert.Equal("crossing", DataHelper.GetBookmark(new Point(100, 60, 1)).Description);
+
+			PanelManager.OpenBookmarksPanel(false);
 			BookmarksPanel panel = TestGame.Opened<BookmarksPanel>();
-			Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text.StartsWith("Ford"));
+			Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text == "Ford (1: 100, 60)");
 		}
 
 		[Fact]
