@@ -73,6 +73,10 @@ namespace Client.Tests
 			Assert.Equal(new Point(126, 84, 1), march.Location.Point);
 			Assert.True(march.HasHero);
 			Assert.Equal(20, march.UnitList.Single(unit => unit.Id == UnitId.Warrior1).Total);
+
+			// Turned back at once, the troop is home in a moment.
+			CoreBase.Server.March.Return(1, march.Key);
+			WaitUntilHome(march.Key);
 		}
 
 		[Fact]
@@ -117,6 +121,7 @@ namespace Client.Tests
 			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			WaitUntilHome(key);
 		}
 
 		[Fact]
@@ -330,6 +335,18 @@ namespace Client.Tests
 		private static void AddBuilding(BuildingType type)
 		{
 			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':5}]}");
+		}
+
+		/// <summary>Waits (the stand-in's timers tick each second) until the march is home and its units back in the city.</summary>
+		private static void WaitUntilHome(string marchKey)
+		{
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			for (int frame = 0; frame < 2000 && marches.ContainsKey(marchKey); frame++)
+			{
+				TestGame.RunFrames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.False(marches.ContainsKey(marchKey));
 		}
 
 		private static T Find<T>(DynamicControl control) where T : DynamicControl
