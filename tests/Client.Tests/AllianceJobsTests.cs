@@ -106,6 +106,7 @@ namespace Client.Tests
 			PanelManager.OpenSendResourcePanel(member, 1);
 			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
 			Assert.Equal("Lagertha", panel.Caption);
+			Assert.Equal(Language.Common.Max, panel.GetChilds<SendResourceBlock>(true).Single().MaximumTitle);
 		}
 
 		[Fact]
