@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Client.Tests
@@ -10,6 +11,102 @@ namespace Client.Tests
 	public class CityJobsTests
 	{
 		[Fact]
+		public void Job01TermsOfUseStayUntilAcceptedThenRunTheAcceptance()
+		{
+			TestGame.Start();
+			bool accepted = false;
+			PanelManager.OpenTermsOfUseDialog(() => accepted = true);
+
+			var terms = TestGame.Opened<TermsOfUseDialog>();
+			Assert.Equal(Language.Common.TermsOfUse, terms.CaptionText);
+			terms.CloseClick();
+			TestGame.RunFrames(3);
+			Assert.Same(terms, PanelManager.Instance.ActivePanel);
+			terms.AcceptClick();
+			TestGame.RunFrames(3);
+			Assert.True(accepted);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+		}
+
+		[Fact]
+		public void Job01RestoreOnStartOffersEveryServiceAndAnswersNoWhenClosed()
+		{
+			TestGame.Start();
+			bool? restored = null;
+			PanelManager.ShowRestoreOnStartDialog(answer => restored = answer);
+
+			var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
+			Assert.Equal(Social.SocialServices.All.Select(CoreBase.Game.SocialManager.GetSocialName),
+				restore.GetChilds<CommonButton>(true).Select(button => button.Text));
+			restore.CloseClick();
+			Assert.False(restored);
+		}
+
+		[Fact]
+		public void Job02SocialPanelShowsTheLinksTheServerReports()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"usr.bgu\",\"fb\":true,\"gp\":false,\"gc\":false}");
+			PanelManager.OpenSocialPanel();
+
+			var social = TestGame.Opened<Social.SocialPanel>();
+			Assert.Equal(Language.GameAccountConnection_Dialog.LinkUnlink_Captoin, social.CaptionText);
+			Assert.Contains("Facebook: " + Language.GameAccountConnection_Dialog.LinkUnlink_AccountLinked, social.Texts);
+			Assert.Contains("Google Play Games: " + Language.GameAccountConnection_Dialog.LinkUnlink_AccountUnlinked, social.Texts);
+		}
+
+		[Fact]
+		public void Job02LinkingWithoutASignInOpensTheErrorDialog()
+		{
+			TestGame.Start();
+			PanelManager.OpenSaveSocialPanel();
+
+			TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
+			TestGame.Opened<Social.ErrorDialog>();
+		}
+
+		[Fact]
+		public void Job03ProfileShowsThePlayerAndTheCity()
+		{
+			TestGame.Start();
+			PanelManager.OpenPlayerProfile();
+
+			var panel = TestGame.Opened<BuildingPanel>();
+			TestGame.RunFrames(10);
+			Assert.Equal(DictionaryInfo.BuildingType.Castle, panel.GetBuildingType());
+			var info = panel.GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
+			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
+			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
+		}
+
+		[Fact]
+		public void Job04PowerStatisticsShowThePowerTheServerSent()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"pwr.upd\",\"v\":4321,\"qp\":0}");
+			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 3);
+
+			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
+			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
+			var power = statistics.GetChilds<PowerStatisticTab>(true).Single();
+			Assert.True(power.Visible);
+			Assert.Equal("4,321", power.GetChilds<DetailTownStatisticHead>(true).Single().Value);
+		}
+
+		[Fact]
+		public void Job04ProductionHeadIsNeverBelowTheSumOfItsRows()
+		{
+			TestGame.Start();
+			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 0);
+
+			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
+			var economy = statistics.GetChilds<EconomyStatisticTab>(true).Single();
+			TestGame.RunFramesUntil(() => economy.GetChilds<DetailTownStatisticHead>(true).Count > 0);
+			// The server's total (900) is below what the city produced (1,000): the head shows the rows' sum.
+			Assert.Equal("1,000", economy.GetChilds<DetailTownStatisticHead>(true)[0].Value);
+		}
+
+		[Fact]
 		public void Job05MainMenuOpensOverTheCity()
 		{
 			TestGame.Start();
@@ -18,6 +115,119 @@ namespace Client.Tests
 			MainMenuPanel menu = TestGame.Opened<MainMenuPanel>();
 			Assert.IsType<Veltelix.MainMenuPanel>(menu);
 			Assert.Equal(Language.BottomPanel.Menu, menu.Caption);
+		}
+
+		[Fact]
+		public void Job06PlotShopOffersWhatThePlotTakesAndTheCityLacks()
+		{
+			TestGame.Start();
+			PanelManager.OpenPlacementPanel(1, 3);
+
+			var shop = TestGame.Opened<BuildingsStorePanel>();
+			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);
+			// The castle and the wall stand already; the barracks, hospital and academy take fixed plots.
+			Assert.Equal(new[] { DictionaryInfo.BuildingType.Wood, DictionaryInfo.BuildingType.Food },
+				shop.GetChilds<BuildingsStoreItem>(true).Select(item => item.Building.Type).OrderBy(type => type));
+		}
+
+		[Fact]
+		public void Job06DestroyingAFieldAppliesATorchOnceThePlayerHasOne()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
+			PanelManager.OpenDeleteBuildingDialog(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Wood, 1));
+
+			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
+			Assert.False(destroy.IsTorches);
+			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":40,\"c\":1}]}");
+			Assert.True(destroy.IsTorches);
+		}
+
+		[Fact]
+		public void Job07ResourceShopOffersTheFoodThatCoversTheShortfallAndClosesWhenNothingIsShort()
+		{
+			TestGame.Start();
+			DictionaryInfo.Obtains training = CoreBase.Game.Dictionary.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)1].Obtains;
+			var closed = new System.Collections.Generic.List<DynamicControl>();
+			PanelManager.Instance.PanelClosed += closed.Add;
+			PanelManager.OpenResourceBuyPanel(1, training, 1);
+			TestGame.RunFramesUntil(() => closed.Count > 0);
+			PanelManager.Instance.PanelClosed -= closed.Add;
+			Assert.IsAssignableFrom<ResourcesShopPanel>(closed.Single());
+
+			// Ten food a warrior: a thousand warriors cost more food than the city holds.
+			PanelManager.OpenResourceBuyPanel(1, training, 1000);
+			var items = TestGame.Opened<ResourcesShopPanel>().GetChilds<ResourceItem>(true);
+			Assert.Equal(new[] { 42, 41 }, items.Select(item => item.Item.Id));
+			Assert.True(items[0].SuitableMarkVisible && items[0].Selected);
+			Assert.False(items[1].SuitableMarkVisible || items[1].Selected);
+		}
+
+		[Fact]
+		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
+
+			var panel = TestGame.Opened<BuildingPanel>();
+			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
+			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
+			Assert.True(improve.Visible);
+			Assert.False(progress.Visible);
+			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), improve.ImproveText);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => progress.Visible);
+			Assert.False(improve.Visible);
+			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
+		}
+
+		[Fact]
+		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
+
+			var items = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
+			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
+			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
+		}
+
+		[Fact]
+		public void Job09TrainingNoWarriorIsRefused()
+		{
+			TestGame.Start();
+			PanelManager.OpenUnitDetails(1, (Braredex.Vikings.Server.API.Dictionary.UnitId)1, true, false, false, true);
+
+			var train = TestGame.Opened<UnitPanel>().GetChilds<BarrackTrainBlock>(true).Single();
+			Assert.Equal(0L, train.Slider.SelectedCount);
+			train.ImproveClick();
+			Assert.Equal(Language.Message.YouHaveToChooseAtLeast1Warrior, TestGame.Opened<AlertDialog>().TextProperty.GetValue());
+		}
+
+		[Fact]
+		public void Job10HospitalHealsTheWoundedChosen()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":10,\"bkk\":\"h10\",\"l\":1,\"pid\":7,\"r\":0}]}");
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Hospital, 1), 1);
+
+			var hospital = (HospitalContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(1);
+			var wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
+			Assert.Equal(1, (int)wounded.UnitId);
+			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
+			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
+			Assert.Equal(20L, wounded.Slider.SelectedCount);
+			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
+			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
+			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);
+		}
+
+		private static Data.BuildingData Castle()
+		{
+			return DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Castle, CoreBase.Game.User.CurrentCityId);
 		}
 	}
 }
