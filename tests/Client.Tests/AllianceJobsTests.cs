@@ -65,6 +65,10 @@ namespace Client.Tests
 			TestGame.RunFrames(3);
 			store = panel.GetChilds<AllianceMarketContent>(true).Single();
 			Assert.False(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
+			// The item's row is built once it is scrolled into view.
+			ListBox list = store.GetChild<ListBox>();
+			list.ShowItem(list.GetChildsCount<DynamicControl>() - 1);
+			TestGame.RunFrames(2);
 			Assert.Equal(1, store.GetChilds<AllianceMarketItem>(true).Single().Item.Id);
 			LeaveAlliance();
 		}
@@ -215,7 +219,7 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			// Two packs of five bones.
-			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":3,\"c\":2}]}");
+			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":46,\"c\":2}]}");
 			// Nothing in the program opens the roulette; it is opened as PanelManager opens any panel.
 			PanelManager.Instance.OpenPanel(typeof(RoulettePanel));
 			RoulettePanel panel = TestGame.Opened<RoulettePanel>();
@@ -223,7 +227,7 @@ namespace Client.Tests
 			RouletteCardMixerBlock3D mixer = panel.GetChilds<RouletteCardMixerBlock3D>(true).Single();
 			Assert.Equal(Language.Common.Use, mixer.MixButton);
 			Assert.Equal(10, mixer.ChipsCount);
-			TestGame.Receive("{\"e\":\"itm.del\",\"itm\":[{\"iid\":3}]}");
+			TestGame.Receive("{\"e\":\"itm.del\",\"itm\":[{\"iid\":46}]}");
 		}
 
 		private static string Competition(int timerId, CompetitionsType type, CompetitionStatus status, string caption)
