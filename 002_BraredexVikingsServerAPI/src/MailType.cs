@@ -28,11 +28,7 @@ namespace Braredex.Vikings.Server.API
 		AutoMonster,
 		AutoMonsterFail,
 		BATTLE_SHIELD_SUCCESS,
-		CantAssault,
-		CantAttack,
 		CantMonster,
-		CantReinforce,
-		CantSpy,
 		CityShield,
 		CityShieldScan,
 		CityShieldScanned,
@@ -76,6 +72,11 @@ namespace Braredex.Vikings.Server.API
 		ATTACK_FAIL = AttackFail,
 		REINFORCE_FAILED = ReinforceFail,
 		ASSAULT_FAIL = AssaultFail,
-		DEFENCE_SUMMARY_MESSAGE = DefenceSummary
+		DEFENCE_SUMMARY_MESSAGE = DefenceSummary,
+		// The report screen names the failed actions by what could not be done.
+		CantAttack = AttackFail,
+		CantSpy = SpyFail,
+		CantReinforce = ReinforceFail,
+		CantAssault = AssaultFail
 	}
 }

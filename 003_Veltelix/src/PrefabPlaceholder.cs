@@ -22,6 +22,7 @@ public static class PrefabPlaceholder
         { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
         { "ChatPanel/InputChat", go => AddNode(AddNode(go, "Tiles"), "Background").AddComponent<UIWidget>() },
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
+        { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
     };
 
     /// <summary>

@@ -34,6 +34,17 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job47BankWithoutRegularLeavesTheRegularOffersOut()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bnk.upd\",\"bnk\":[{\"ppi\":8,\"pid\":\"gold1\",\"tid\":1,\"m\":\"500\",\"p\":\"4.99\",\"sr\":2},{\"ppi\":9,\"pid\":\"gold2\",\"tid\":3,\"m\":\"900\",\"p\":\"9.99\",\"sr\":1}]}");
+			PanelManager.OpenBank(0, true);
+			Assert.Equal(new[] { 9 }, TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
+			PanelManager.OpenBank();
+			Assert.Equal(new[] { 9, 8 }, TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
+		}
+
+		[Fact]
 		public void Job48VipAccountShowsTheServersStatus()
 		{
 			TestGame.Start();
@@ -62,6 +73,27 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job49RateUsWaitsForItsSettingAndAStarAndTermsRunTheirAcceptance()
+		{
+			TestGame.Start();
+			CoreBase.Params.RateUsEnabled = false;
+			PanelManager.ShowRateUsDialog(1);
+			TestGame.RunFrames(3);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			CoreBase.Params.RateUsEnabled = true;
+			PanelManager.ShowRateUsDialog(1);
+			RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
+			Assert.False(rateUs.SendEnabled);
+			rateUs.Star4Click();
+			Assert.True(rateUs.SendEnabled);
+
+			int accepted = 0;
+			PanelManager.OpenTermsOfUseDialog(() => accepted++);
+			TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+			Assert.Equal(1, accepted);
+		}
+
+		[Fact]
 		public void Job50MailListsTheServersSystemMail()
 		{
 			TestGame.Start();
@@ -72,6 +104,18 @@ namespace Client.Tests
 			Assert.Equal((string)Language.Types_Of_System_Messages.Title[1], item.Nickname);
 			Assert.Equal("The ships are ready.", item.LastMessage);
 			Assert.True(item.Unread);
+		}
+
+		[Fact]
+		public void Job51SharedSpyFailReportGivesItsReason()
+		{
+			TestGame.Start();
+			var mail = new Data.ReportMailData(SimpleJson.JSON.Parse("{\"mkk\":\"r51\",\"gid\":1,\"tid\":6,\"fid\":2,\"tm\":1893456000,\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}")) { IsFull = true, IsShared = true };
+			var data = new PanelData();
+			data.Set("mail", mail);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<MailSharedPanel>(), data);
+			MailDescriptionBlock block = TestGame.Opened<MailSharedPanel>().GetChilds<MailDescriptionBlock>(true).Single();
+			Assert.Equal((string)Language.ReportsMoreDetailed_Dialogs.ActionNotCompleted_Espionage[2], block.Reason);
 		}
 
 		[Fact]
