@@ -107,6 +107,20 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job50RemovingAnOpenedMailShowsTheMailAboveIt()
+		{
+			TestGame.Start();
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"}]}");
+			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n1").Click();
+			ReportMailNavigationBlock navigation = panel.GetChilds<ReportMailNavigationBlock>(true).Single();
+			navigation.RemoveClick();
+			Assert.Equal("n2", panel.Data.Get<Data.MailData>("mail").Key);
+			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n1");
+		}
+
+		[Fact]
 		public void Job51SharedSpyFailReportGivesItsReason()
 		{
 			TestGame.Start();
@@ -254,6 +268,22 @@ namespace Client.Tests
 			content.RestartClick();
 			Assert.False(CoreBase.Game.IsStarted);
 			TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
+		}
+
+		[Fact]
+		public void Job61UpdateIsRequiredOrMayBePutOff()
+		{
+			TestGame.Start();
+			PanelManager.ShowUpdate("market://update", true);
+			Assert.True(TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single().IsRequired);
+			TestGame.CloseAll();
+			PanelManager.ShowUpdate("market://update", false);
+			UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
+			Assert.False(content.IsRequired);
+			content.NoClick();
+			Assert.True(UpdateDialog.IsNotUpdateClicked);
+			Assert.False(UpdateDialog.IsOpened);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 		}
 
 		[Fact]
