@@ -58,7 +58,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job49PromoCodeIsSentAndItsGiftsOpen()
+		public void Job49PromoCodeRewardListsItsGifts()
 		{
 			TestGame.Start();
 			PanelManager.OpenPromocodePanel();
@@ -162,8 +162,10 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			Data.UserStatistic statistic = null;
-			CoreBase.Game.EnemyManager.StatisticReceived += s => statistic = s;
+			ParameterHandler<Data.UserStatistic> received = s => statistic = s;
+			CoreBase.Game.EnemyManager.StatisticReceived += received;
 			TestGame.Receive("{\"e\":\"usr.stt\",\"uid\":5,\"usr\":{\"uid\":5,\"fid\":2,\"ul\":4,\"fn\":\"Ivar\",\"ph\":\"2\",\"aln\":{\"aid\":0},\"lcn\":{\"lid\":3,\"lx\":90,\"ly\":60,\"kid\":1,\"ll\":4}},\"her\":{\"n\":\"Ubbe\",\"hid\":1,\"sid\":1,\"l\":2,\"skl\":[]},\"vl\":0,\"lv\":1767225600,\"stt\":[],\"rtn\":[]}");
+			CoreBase.Game.EnemyManager.StatisticReceived -= received;
 			PanelManager.ShowEnemyPlayerPanel(statistic);
 			EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
 			Assert.Equal("Ivar", panel.Caption);
@@ -207,6 +209,7 @@ namespace Client.Tests
 			CoreBase.Game.PopupManager.Popup += popups.Add;
 			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[{\"pid\":3,\"iid\":2,\"v\":\"4\"}]}");
 			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[]}");
+			CoreBase.Game.PopupManager.Popup -= popups.Add;
 			Assert.Equal(2, popups.Count);
 			Assert.Equal(9, popups[0].NotificationTypeID);
 			Assert.Contains(Language.Message.Notifications[9].Value, popups[0].NotificationText);
