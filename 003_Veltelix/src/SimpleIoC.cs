@@ -5,7 +5,7 @@ using System.Runtime.ExceptionServices;
 
 /// <summary>
 /// Builds objects by type: a registered type is built as the type registered for it, any other
-/// as itself. The constructor is chosen by the values given; optional parameters left out take
+/// as itself, and an interface nothing is registered for as nothing (null). The constructor is chosen by the values given; optional parameters left out take
 /// their defaults.
 /// </summary>
 public class SimpleIoC
@@ -28,7 +28,6 @@ public class SimpleIoC
 	public object CreateInstance(Type contract, params object[] args)
 	{
 		Type type = ResolveType(contract);
-		// An interface the game gives no class for resolves to nothing; its callers fall back on defaults.
 		if (type.IsInterface)
 			return null;
 		if (args == null)
