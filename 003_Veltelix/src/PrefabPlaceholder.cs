@@ -39,7 +39,7 @@ public static class PrefabPlaceholder
             }
         },
         { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
-        { "ChatPanel/InputChat", go => AddNode(AddNode(go, "Tiles"), "Background").AddComponent<UIWidget>() },
+        { "ChatPanel/InputChat", go => AddNodes(go, "Tiles/Background", typeof(UIWidget)) },
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
     };
@@ -89,20 +89,13 @@ public static class PrefabPlaceholder
     {
         go.AddComponent<PreferableSizeController>();
         var helper = go.AddComponent<BaseMessageHelper>();
-        helper.Content = AddNode(go, "Content");
-        helper.Time = AddNode(helper.Content, "Time").AddComponent<UILabel>();
-        helper.Name = AddNode(helper.Content, "Name").AddComponent<UILabel>();
-        helper.VipLevel = AddNode(helper.Content, "VipLevel").AddComponent<UILabel>();
-        helper.Message = AddNode(helper.Content, "Message").AddComponent<UILabelEx>();
-        helper.Vip = AddNode(helper.Content, "Vip").AddComponent<UISprite>();
-        helper.Rank = AddNode(helper.Content, "Rank").AddComponent<UISprite>();
-    }
-
-    private static GameObject AddNode(GameObject go, string name)
-    {
-        GameObject child = NGUITools.AddChild(go);
-        child.name = name;
-        return child;
+        helper.Content = AddPath(go, "Content");
+        helper.Time = AddPath(go, "Content/Time").AddComponent<UILabel>();
+        helper.Name = AddPath(go, "Content/Name").AddComponent<UILabel>();
+        helper.VipLevel = AddPath(go, "Content/VipLevel").AddComponent<UILabel>();
+        helper.Message = AddPath(go, "Content/Message").AddComponent<UILabelEx>();
+        helper.Vip = AddPath(go, "Content/Vip").AddComponent<UISprite>();
+        helper.Rank = AddPath(go, "Content/Rank").AddComponent<UISprite>();
     }
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
