@@ -20,6 +20,7 @@ public class BankManager : BaseManager
 		CoreBase.Server.Bank.Added += AddedHandler;
 		CoreBase.Server.Bank.Changed += ChangedHandler;
 		CoreBase.Server.Bank.ShowProposal += ShowProposalHandler;
+		CoreBase.Server.Bank.ProductList += ProductListHandler;
 		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
@@ -70,6 +71,15 @@ public class BankManager : BaseManager
 			RemoveTimer(proposal);
 		User.Proposals.Clear();
 		AddedHandler(data);
+	}
+
+	/// <summary>
+	/// The store's products (User.BankProduct); each list replaces the last.
+	/// </summary>
+	void ProductListHandler(BankProductEventData data)
+	{
+		User.BankProduct.Clear();
+		User.BankProduct.AddRange(data.Products);
 	}
 
 	void ShowProposalHandler(int proposalId)

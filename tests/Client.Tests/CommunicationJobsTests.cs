@@ -25,6 +25,7 @@ namespace Client.Tests
 			BankPanel.OfferItem offer = TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Single();
 			Assert.Equal(7, offer.Proposal.ProposalId);
 			Assert.Equal("600", offer.Money);
+			Assert.Equal(4.99f, offer.Proposal.Proposal);
 
 			offer.BuyClick();
 			Assert.True(billing.IsProcessing);
