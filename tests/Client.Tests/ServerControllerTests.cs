@@ -82,6 +82,7 @@ namespace Client.Tests
 			var listener = new TcpListener(IPAddress.Loopback, 0);
 			listener.Start();
 			ServerController server = Controller();
+			ServerController previous = CoreBase.Server;
 			typeof(CoreBase).GetProperty("Server").GetSetMethod(true).Invoke(null, new object[] { server });
 			var waits = new List<(string, CommandWaitingType, int)>();
 			Parameter3Handler<string, CommandWaitingType, int> onWait = (command, type, error) => waits.Add((command, type, error));
@@ -113,6 +114,7 @@ namespace Client.Tests
 			{
 				BasePlugin.Waiting -= onWait;
 				CoreBase.Socket.Disconnect(CoreBase.Socket.GameSocket);
+				typeof(CoreBase).GetProperty("Server").GetSetMethod(true).Invoke(null, new object[] { previous });
 				listener.Stop();
 			}
 
