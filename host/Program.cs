@@ -2,7 +2,8 @@
 // CoreBase, PanelManager, Parameters and the other scene components), runs the engine stand-in's player loop at
 // 30 frames a second, and stands in for the screen and touch with lines typed on stdin:
 //   show              the open panels (PanelManager's stack, then the visible Ui controls) and their bound values
-//   tap PATH          invoke the command bound at PATH on the top panel, as a button binding would
+//   tap PATH          invoke the command bound at PATH on the top panel (or the first panel below it that has
+//                     one), as a button binding would
 //   set PATH VALUE    set the property bound at PATH on the top panel, as an input field binding would
 //   wait N            let N frames run before the next line
 // The top panel is the last one PanelManager opened, or else the last visible control of the Ui.
@@ -43,6 +44,22 @@ namespace Host
 			new[] { "InputController", null, "InputController_v2" },
 			new[] { "ChangeScreen", "ChangeScreenContainer" },
 			new[] { "ChangeScreen/Clouds", null, "TweenChangeScreenAnimationBinding" },
+			new[] { "FishkaScene", null },
+			new[] { "FishkaScene/Chest", null, "UnityEngine.Animator" },
+			new[] { "FishkaScene/OfferScene", null },
+			new[] { "FishkaScene/OfferScene/TriggerOffer", null },
+			new[] { "FishkaScene/OfferScene/SpecialOffer", null },
+			new[] { "FishkaScene/OfferScene/PackageOffer", null },
+			new[] { "EngineeringWorksButton", null },
+			new[] { "UpPanelMovable", null },
+			new[] { "BottomPanelMovable", null },
+			new[] { "ProgressWidgetMovable", null },
+			new[] { "ProgressWidgetMovable/MovablePanel", null, "ProgressPanel" },
+			new[] { "ProgressWidgetMovable/MovablePanel/Caption", null },
+			new[] { "ProgressWidgetMovable/MovablePanel/Items", null, "UIPanel", "UITable" },
+			new[] { "ProgressWidgetMovable/MovablePanel/AllianceItems", null, "UIPanel", "UITable" },
+			new[] { "ProgressWidgetMovable/MovablePanel/UpArrow", null },
+			new[] { "ProgressWidgetMovable/MovablePanel/DownArrow", null },
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
@@ -54,15 +71,24 @@ namespace Host
 		{
 			new[] { "PanelManager", "PanelManager", "BaseNguiObject", "UI Root", null },
 			new[] { "CityCamera", "CameraHelper", "TargetCamera", "CityCamera/Camera", "UnityEngine.Camera" },
+			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "Caption", "ProgressWidgetMovable/MovablePanel/Caption", null },
+			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "Items", "ProgressWidgetMovable/MovablePanel/Items", null },
+			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "AllianceItems", "ProgressWidgetMovable/MovablePanel/AllianceItems", null },
+			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "UpArrow", "ProgressWidgetMovable/MovablePanel/UpArrow", null },
+			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "DownArrow", "ProgressWidgetMovable/MovablePanel/DownArrow", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
-		// component bound there.
+		// component bound there (the object itself where no component is named).
 		private static readonly string[][] Bindings =
 		{
-			new[] { "FirstGamePanel.Widget", "FirstGameWidget", "FirstGameWidget" }
+			new[] { "FirstGamePanel.Widget", "FirstGameWidget", "FirstGameWidget" },
+			new[] { "Common.EngineeringWorksButtonGameObject", "EngineeringWorksButton", null },
+			new[] { "UpPanel.PanelMovable", "UpPanelMovable", null },
+			new[] { "BottomPanel.PanelMovable", "BottomPanelMovable", null },
+			new[] { "ProgressWidget.PanelMovable", "ProgressWidgetMovable", null }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
@@ -134,6 +160,11 @@ namespace Host
 				{
 					gameObject.transform.SetParent(_objects[entry[0].Substring(0, slash)].transform, false);
 				}
+				else
+				{
+					// As a scene loads, the inspector's links are set before the objects wake.
+					gameObject.SetActive(false);
+				}
 				_objects[entry[0]] = gameObject;
 				if (entry[1] != null)
 				{
@@ -160,6 +191,11 @@ namespace Host
 					owner.GetType().GetField(link[2]).SetValue(owner, value);
 				}
 			}
+
+			foreach (string[] entry in Scene.Where(entry => entry[0].IndexOf('/') < 0))
+			{
+				_objects[entry[0]].SetActive(true);
+			}
 		}
 
 		public static void Bind()
@@ -172,7 +208,7 @@ namespace Host
 			foreach (string[] binding in Bindings)
 			{
 				Property property = ui.Resolve(binding[0]) as Property;
-				Component value = Find(binding[1], binding[2]);
+				object value = binding[2] == null ? (object)_objects[binding[1]] : Find(binding[1], binding[2]);
 				if (property != null && value != null)
 				{
 					property.SetObjectValue(value);
@@ -244,7 +280,9 @@ namespace Host
 
 		private static void Tap(string path)
 		{
-			Delegate command = TopPanel().Resolve(path) as Delegate;
+			// The top panel first; a tap on what it doesn't hold reaches the visible panels below it, as on the screen.
+			Delegate command = OpenPanels().AsEnumerable().Reverse().Select(panel => panel.Resolve(path) as Delegate)
+				.FirstOrDefault(found => found != null);
 			if (command == null)
 			{
 				throw new ArgumentException("no command at " + path);

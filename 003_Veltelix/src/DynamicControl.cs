@@ -862,7 +862,7 @@ public class DynamicControl : Context
 
         Instance.name = GetType().ToString();
         // A blank resource (there are no prefabs in this build) is given the prefab's plainest form.
-        PrefabPlaceholder.Complete(Instance, PrefabName);
+        PrefabPlaceholder.Complete(Instance, PrefabName, this);
         _preferableSizeController = Instance.GetComponent<PreferableSizeController>();
         FindPanelsAndWidgets();
         if (!RequireContextBinding)

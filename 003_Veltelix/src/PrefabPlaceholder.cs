@@ -41,17 +41,24 @@ public static class PrefabPlaceholder
         { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
         { "ChatPanel/InputChat", go => AddNodes(go, "Tiles/Background", typeof(UIWidget)) },
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
+        { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
     };
 
     /// <summary>
-    /// Completes a blank instance of the named prefab (one without any widget or panel).
+    /// Completes a blank instance of the named prefab (one without any widget or panel) of the control.
     /// </summary>
-    public static void Complete(GameObject instance, string prefabName)
+    public static void Complete(GameObject instance, string prefabName, DynamicControl control)
     {
         if (instance.GetComponent<UIRect>())
         {
             return;
+        }
+        // The root the prefab binds as the control's content root is a node of its own.
+        var contentRoot = control.Resolve("ContentRoot") as EZData.Property<GameObject>;
+        if (contentRoot != null && contentRoot.GetValue() == null)
+        {
+            contentRoot.SetValue(AddPath(instance, "ContentRoot"));
         }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))
