@@ -180,6 +180,19 @@ namespace Client.Tests
 			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
+		[Fact]
+		public void Job20RuneShopNotBuiltAsksForTheBuildingInsteadOfOpening()
+		{
+			TestGame.Start();
+			Assert.Null(DataHelper.GetBuildingByType(BuildingType.RuneShop, 1));
+			PanelManager.OpenRuneShop();
+
+			AlertDialog alert = TestGame.Opened<AlertDialog>();
+			string name = DataHelper.GetBuildingName(DataHelper.GetBuildingInfo(BuildingType.RuneShop));
+			Assert.Equal(string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, name), alert.TextProperty.GetValue());
+			Assert.Equal(1, PanelManager.Instance.GetPanelsCount());
+		}
+
 		/// <summary>Starts the game and has the server add a building of the type to city 1 unless it stands there, on its plot (key "b" and the type).</summary>
 		private static void Build(BuildingType type)
 		{
