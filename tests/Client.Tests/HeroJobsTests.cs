@@ -51,17 +51,17 @@ namespace Client.Tests
 		public void Job13ItemShopOpensOnTheInventoryOfTheItemsTheyOwn()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"itm.upd\",\"itm\":[{\"iid\":1,\"c\":7}]}");
-			PanelManager.OpenItemShop(ItemType.SpeedUp, 2);
+			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":50,\"c\":7}]}");
+			PanelManager.OpenItemShop(ItemType.AttackIncrease, System.Array.IndexOf(ItemShopPanel.Groups, ItemGroup.Bonus));
 
 			ItemShopPanel panel = TestGame.Opened<ItemShopPanel>();
 			Assert.Equal(Language.Items_Store_Dialog.WindowName, panel.Caption);
+			// The player owns an item of the type, so the inventory opens.
 			Assert.True(panel.IsInventory);
-			Assert.Equal(ItemGroup.SpeedUp, panel.SelectedGroup);
-			// The list builds the rows it shows: the first is the five minutes.
-			InventoryItem first = panel.GetChilds<InventoryItem>(true)[0];
-			Assert.Equal(1, first.Item.Id);
-			Assert.Equal(7, first.Count);
+			Assert.Equal(ItemGroup.Bonus, panel.SelectedGroup);
+			InventoryItem attack = Assert.Single(panel.GetChilds<InventoryItem>(true));
+			Assert.Equal(50, attack.Item.Id);
+			Assert.Equal(7, attack.Count);
 		}
 
 		[Fact]
