@@ -25,12 +25,24 @@ namespace Client.Tests
 			BankPanel.OfferItem offer = TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Single();
 			Assert.Equal(7, offer.Proposal.ProposalId);
 			Assert.Equal("600", offer.Money);
+			Assert.Equal(4.99f, offer.Proposal.Proposal);
 
 			offer.BuyClick();
 			Assert.True(billing.IsProcessing);
 			TestGame.RunFramesUntil(() => !billing.IsProcessing);
 			TestGame.RunFrames(5);
 			Assert.Equal(money, CoreBase.Game.User.Money);
+		}
+
+		[Fact]
+		public void Job47BankWithoutRegularLeavesTheRegularOffersOut()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bnk.upd\",\"bnk\":[{\"ppi\":8,\"pid\":\"gold1\",\"tid\":1,\"m\":\"500\",\"p\":\"4.99\",\"sr\":2},{\"ppi\":9,\"pid\":\"gold2\",\"tid\":3,\"m\":\"900\",\"p\":\"9.99\",\"sr\":1}]}");
+			PanelManager.OpenBank(0, true);
+			Assert.Equal(new[] { 9 }, TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
+			PanelManager.OpenBank();
+			Assert.Equal(new[] { 9, 8 }, TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
 		}
 
 		[Fact]
@@ -47,7 +59,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job49PromoCodeIsSentAndItsGiftsOpen()
+		public void Job49PromoCodeRewardListsItsGifts()
 		{
 			TestGame.Start();
 			PanelManager.OpenPromocodePanel();
@@ -62,6 +74,27 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job49RateUsWaitsForItsSettingAndAStarAndTermsRunTheirAcceptance()
+		{
+			TestGame.Start();
+			CoreBase.Params.RateUsEnabled = false;
+			PanelManager.ShowRateUsDialog(1);
+			TestGame.RunFrames(3);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			CoreBase.Params.RateUsEnabled = true;
+			PanelManager.ShowRateUsDialog(1);
+			RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
+			Assert.False(rateUs.SendEnabled);
+			rateUs.Star4Click();
+			Assert.True(rateUs.SendEnabled);
+
+			int accepted = 0;
+			PanelManager.OpenTermsOfUseDialog(() => accepted++);
+			TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+			Assert.Equal(1, accepted);
+		}
+
+		[Fact]
 		public void Job50MailListsTheServersSystemMail()
 		{
 			TestGame.Start();
@@ -72,6 +105,32 @@ namespace Client.Tests
 			Assert.Equal((string)Language.Types_Of_System_Messages.Title[1], item.Nickname);
 			Assert.Equal("The ships are ready.", item.LastMessage);
 			Assert.True(item.Unread);
+		}
+
+		[Fact]
+		public void Job50RemovingAnOpenedMailShowsTheMailAboveIt()
+		{
+			TestGame.Start();
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"}]}");
+			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n1").Click();
+			ReportMailNavigationBlock navigation = panel.GetChilds<ReportMailNavigationBlock>(true).Single();
+			navigation.RemoveClick();
+			Assert.Equal("n2", panel.Data.Get<Data.MailData>("mail").Key);
+			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n1");
+		}
+
+		[Fact]
+		public void Job51SharedSpyFailReportGivesItsReason()
+		{
+			TestGame.Start();
+			var mail = new Data.ReportMailData(SimpleJson.JSON.Parse("{\"mkk\":\"r51\",\"gid\":1,\"tid\":6,\"fid\":2,\"tm\":1893456000,\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}")) { IsFull = true, IsShared = true };
+			var data = new PanelData();
+			data.Set("mail", mail);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<MailSharedPanel>(), data);
+			MailDescriptionBlock block = TestGame.Opened<MailSharedPanel>().GetChilds<MailDescriptionBlock>(true).Single();
+			Assert.Equal((string)Language.ReportsMoreDetailed_Dialogs.ActionNotCompleted_Espionage[2], block.Reason);
 		}
 
 		[Fact]
@@ -104,8 +163,10 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			Data.UserStatistic statistic = null;
-			CoreBase.Game.EnemyManager.StatisticReceived += s => statistic = s;
+			ParameterHandler<Data.UserStatistic> received = s => statistic = s;
+			CoreBase.Game.EnemyManager.StatisticReceived += received;
 			TestGame.Receive("{\"e\":\"usr.stt\",\"uid\":5,\"usr\":{\"uid\":5,\"fid\":2,\"ul\":4,\"fn\":\"Ivar\",\"ph\":\"2\",\"aln\":{\"aid\":0},\"lcn\":{\"lid\":3,\"lx\":90,\"ly\":60,\"kid\":1,\"ll\":4}},\"her\":{\"n\":\"Ubbe\",\"hid\":1,\"sid\":1,\"l\":2,\"skl\":[]},\"vl\":0,\"lv\":1767225600,\"stt\":[],\"rtn\":[]}");
+			CoreBase.Game.EnemyManager.StatisticReceived -= received;
 			PanelManager.ShowEnemyPlayerPanel(statistic);
 			EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
 			Assert.Equal("Ivar", panel.Caption);
@@ -149,6 +210,7 @@ namespace Client.Tests
 			CoreBase.Game.PopupManager.Popup += popups.Add;
 			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[{\"pid\":3,\"iid\":2,\"v\":\"4\"}]}");
 			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[]}");
+			CoreBase.Game.PopupManager.Popup -= popups.Add;
 			Assert.Equal(2, popups.Count);
 			Assert.Equal(9, popups[0].NotificationTypeID);
 			Assert.Contains(Language.Message.Notifications[9].Value, popups[0].NotificationText);
@@ -210,6 +272,22 @@ namespace Client.Tests
 			content.RestartClick();
 			Assert.False(CoreBase.Game.IsStarted);
 			TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
+		}
+
+		[Fact]
+		public void Job61UpdateIsRequiredOrMayBePutOff()
+		{
+			TestGame.Start();
+			PanelManager.ShowUpdate("market://update", true);
+			Assert.True(TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single().IsRequired);
+			TestGame.CloseAll();
+			PanelManager.ShowUpdate("market://update", false);
+			UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
+			Assert.False(content.IsRequired);
+			content.NoClick();
+			Assert.True(UpdateDialog.IsNotUpdateClicked);
+			Assert.False(UpdateDialog.IsOpened);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 		}
 
 		[Fact]

@@ -40,6 +40,19 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
+		{
+			TestGame.Start();
+			CoreBase.Server.Kingdom.RequestKingdoms();
+			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
+			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
+
+			KingdomInfoControl info = Find<KingdomInfoControl>(TestGame.Opened<KingdomInfoDialog>());
+			Assert.Equal("Midgard #1", info.KingdomName);
+			Assert.Equal(Language.Bookmarks_Dialog.ThereIsNot, info.King);
+		}
+
+		[Fact]
 		public void Job22SentReinforcementLeavesTheCityAsAMarchToItsTarget()
 		{
 			TestGame.Start();
@@ -60,6 +73,10 @@ namespace Client.Tests
 			Assert.Equal(new Point(126, 84, 1), march.Location.Point);
 			Assert.True(march.HasHero);
 			Assert.Equal(20, march.UnitList.Single(unit => unit.Id == UnitId.Warrior1).Total);
+
+			// Turned back at once, the troop is home in a moment.
+			CoreBase.Server.March.Return(1, march.Key);
+			WaitUntilHome(march.Key);
 		}
 
 		[Fact]
@@ -89,6 +106,22 @@ namespace Client.Tests
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			var marches = Assert.IsAssignableFrom<CommandCenterMarchesContent>(panel.GetTabByIndex(2));
 			Assert.Contains(marches.GetChilds<CommandCenterMarchItem>(true), item => item.March.Key == "w23");
+		}
+
+		[Fact]
+		public void Job23MarchTurnedBackFromItsCancelDialogHeadsHome()
+		{
+			TestGame.Start();
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(118, 82, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(118, 82, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(118, 82, 1))).Key;
+
+			PanelManager.OpenCancelMarchDialog(marches[key]);
+			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			WaitUntilHome(key);
 		}
 
 		[Fact]
@@ -222,14 +255,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job30BookmarksPanelListsTheServersBookmarks()
+		public void Job30BookmarkSavedOnTheMapIsListedInTheBookmarks()
 		{
 			TestGame.Start();
-			Receive("{'e':'bkm.add','bkm':[{'bkk':30,'n':'Ford','kid':1,'usr':{'uid':0,'lcn':{'lx':100,'ly':60,'kid':1}}}]}");
-			PanelManager.OpenBookmarksPanel(false);
+			PanelManager.ShowWorldLocationEditBookmarkDialog(Location("{'lid':4,'lx':100,'ly':60,'kid':1,'ll':1,'ln':'Ford'}"));
 
+			LocationEditBookmarkBlock edit = Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>());
+			Assert.False(edit.CanRemove);
+			edit.Comment = "crossing";
+			edit.SaveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetBookmark(new Point(100, 60, 1)) != null);
+			Assert.Equal("crossing", DataHelper.GetBookmark(new Point(100, 60, 1)).Description);
+
+			PanelManager.OpenBookmarksPanel(false);
 			BookmarksPanel panel = TestGame.Opened<BookmarksPanel>();
-			Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text.StartsWith("Ford"));
+			Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text == "Ford (1: 100, 60)");
 		}
 
 		[Fact]
@@ -295,6 +335,18 @@ namespace Client.Tests
 		private static void AddBuilding(BuildingType type)
 		{
 			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':5}]}");
+		}
+
+		/// <summary>Waits (the stand-in's timers tick each second) until the march is home and its units back in the city.</summary>
+		private static void WaitUntilHome(string marchKey)
+		{
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			for (int frame = 0; frame < 2000 && marches.ContainsKey(marchKey); frame++)
+			{
+				TestGame.RunFrames(1);
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.False(marches.ContainsKey(marchKey));
 		}
 
 		private static T Find<T>(DynamicControl control) where T : DynamicControl
