@@ -15,14 +15,32 @@ public static class PrefabPlaceholder
         { "EmptyDialog", AddDialogNodes },
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
+        { "World/WorldBackground", go => AddNode(go, "content", false) },
+        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
+        { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
+        { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
-        { "World/WorldBackground", go => AddNode(go, "content", false) },
         { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },
         { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },
         { "BuildingsPanel/Embassy/EmbassyListItem", go => AddLabels(go, "Background/Building/TextContent/left/", "MigthText", "UnitText", "NameText") },
         { "ListBox", go => go.AddComponent<UIListBox>() },
         { "Scroll", go => go.AddComponent<UIListBox>() },
+        { "Gym/UnitTypeListItem", go => go.AddComponent<PreferableSizeController>() },
+        { "GameItem", go => AddNodes(go, "Background", typeof(UIWidget)) },
+        { "BoostItem", go => go.AddComponent<PreferableSizeController>() },
+        { "BuildingsPanel/Jewelry/Combination/Combination", go =>
+            {
+                AddNodes(go, "Combine", typeof(UIButton));
+                AddNodes(go, "Donate", typeof(UIButton));
+                AddNodes(go, "Free", typeof(UIButton));
+                AddNodes(go, "ResultElement/MaterialClass", typeof(UISprite));
+                AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
+            }
+        },
+        { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
+        { "ChatPanel/InputChat", go => AddNode(AddNode(go, "Tiles"), "Background").AddComponent<UIWidget>() },
+        { "ChatPanel/ChatMessage", AddChatMessageNodes },
     };
 
     /// <summary>
@@ -45,10 +63,45 @@ public static class PrefabPlaceholder
         }
     }
 
+    /// <summary>
+    /// The node at the path (made with its parents where missing) with the components a control finds there.
+    /// </summary>
+    private static void AddNodes(GameObject go, string path, params Type[] components)
+    {
+        GameObject node = AddPath(go, path);
+        foreach (Type component in components)
+        {
+            node.AddComponent(component);
+        }
+    }
+
     private static void AddDialogNodes(GameObject go)
     {
         go.AddComponent<UIPanel>();
         AddNode(go, "background", true);
+    }
+
+    /// <summary>
+    /// A chat row: its size follows the message label, and the row's helper holds its labels and sprites.
+    /// </summary>
+    private static void AddChatMessageNodes(GameObject go)
+    {
+        go.AddComponent<PreferableSizeController>();
+        var helper = go.AddComponent<BaseMessageHelper>();
+        helper.Content = AddNode(go, "Content");
+        helper.Time = AddNode(helper.Content, "Time").AddComponent<UILabel>();
+        helper.Name = AddNode(helper.Content, "Name").AddComponent<UILabel>();
+        helper.VipLevel = AddNode(helper.Content, "VipLevel").AddComponent<UILabel>();
+        helper.Message = AddNode(helper.Content, "Message").AddComponent<UILabelEx>();
+        helper.Vip = AddNode(helper.Content, "Vip").AddComponent<UISprite>();
+        helper.Rank = AddNode(helper.Content, "Rank").AddComponent<UISprite>();
+    }
+
+    private static GameObject AddNode(GameObject go, string name)
+    {
+        GameObject child = NGUITools.AddChild(go);
+        child.name = name;
+        return child;
     }
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
