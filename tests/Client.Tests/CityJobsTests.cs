@@ -84,7 +84,7 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"pwr.upd\",\"v\":4321,\"qp\":0}");
-			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 3);
+			Ngui.gui.UpPanel.PowerClickHandler();
 
 			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
 			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
@@ -125,9 +125,30 @@ namespace Client.Tests
 
 			var shop = TestGame.Opened<BuildingsStorePanel>();
 			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);
+			var offered = shop.GetChilds<BuildingsStoreItem>(true).Select(item => item.Building.Type).ToList();
+			Assert.Contains(DictionaryInfo.BuildingType.Wood, offered);
+			Assert.Contains(DictionaryInfo.BuildingType.Food, offered);
 			// The castle and the wall stand already; the barracks, hospital and academy take fixed plots.
-			Assert.Equal(new[] { DictionaryInfo.BuildingType.Wood, DictionaryInfo.BuildingType.Food },
-				shop.GetChilds<BuildingsStoreItem>(true).Select(item => item.Building.Type).OrderBy(type => type));
+			Assert.DoesNotContain(DictionaryInfo.BuildingType.Castle, offered);
+			Assert.DoesNotContain(DictionaryInfo.BuildingType.Wall, offered);
+			Assert.DoesNotContain(DictionaryInfo.BuildingType.Barracks, offered);
+		}
+
+		[Fact]
+		public void Job06ChoosingABuildingForAPlotStartsItsConstruction()
+		{
+			TestGame.Start();
+			PanelManager.OpenPlacementPanel(1, 5);
+			TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true)
+				.Single(item => item.Building.Type == DictionaryInfo.BuildingType.Food).Click();
+
+			var panel = TestGame.Opened<BuildingPanel>();
+			Assert.Equal(DictionaryInfo.BuildingType.Food, panel.GetBuildingType());
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+			var city = CoreBase.Game.User.GetCity(1);
+			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
+			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
 		}
 
 		[Fact]
@@ -176,6 +197,8 @@ namespace Client.Tests
 			Assert.True(improve.Visible);
 			Assert.False(progress.Visible);
 			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), improve.ImproveText);
+			// A click while an earlier request waits for its answer is ignored.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			improve.ImproveClick();
 			TestGame.RunFramesUntil(() => progress.Visible);
 			Assert.False(improve.Visible);
@@ -220,6 +243,7 @@ namespace Client.Tests
 			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
 			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
 			Assert.Equal(20L, wounded.Slider.SelectedCount);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
 			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
 			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);

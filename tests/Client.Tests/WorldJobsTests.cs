@@ -334,7 +334,7 @@ namespace Client.Tests
 
 		private static void AddBuilding(BuildingType type)
 		{
-			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':5}]}");
+			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
 		}
 
 		/// <summary>Waits (the stand-in's timers tick each second) until the march is home and its units back in the city.</summary>
