@@ -217,6 +217,8 @@ namespace Client.Tests
 			Assert.True(popups[0].isPresentsInclude);
 			Assert.Equal(2, popups[0].NotificationPresents.Single().ItemId);
 			Assert.False(popups[1].isPresentsInclude);
+			// The HUD's notifications widget shows one of them at a time.
+			TestGame.RunFramesUntil(() => Ngui.gui.NotificationsWidget.Items.Count == 1);
 		}
 
 		[Fact]
