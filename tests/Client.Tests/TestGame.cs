@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using HSServer;
-using SimpleJson;
 using UnityEngine;
 using Xunit;
 
@@ -21,7 +20,6 @@ namespace Client.Tests
 	{
 		private static string _streamingAssets;
 		private static int _serverPort;
-		private static PanelManager _panelManager;
 
 		/// <summary>Builds the scene and the server once, starts the game unless it runs, and closes what panels are open.</summary>
 		public static void Start()
@@ -69,7 +67,7 @@ namespace Client.Tests
 
 		/// <summary>
 		/// The controllers other tests made listen to the shared socket as well and hold ServerController.Instance;
-		/// only the game's own stays, and PanelManager.Instance is the scene's again.
+		/// only the game's own stays.
 		/// </summary>
 		private static void ReleaseOtherControllers()
 		{
@@ -87,8 +85,6 @@ namespace Client.Tests
 				}
 			}
 			field.SetValue(CoreBase.Socket, handlers);
-			// Tests of the UI framework make panel managers of their own.
-			typeof(PanelManager).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { _panelManager });
 			typeof(Server.ServerController).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { CoreBase.Server });
 		}
 
@@ -153,7 +149,6 @@ namespace Client.Tests
 		private static void BuildScene()
 		{
 			Host.Program.BuildScene();
-			_panelManager = PanelManager.Instance;
 			RunFramesUntil(() => Ngui.gui != null);
 			Host.Program.Bind();
 		}

@@ -19,6 +19,7 @@ namespace Client.Tests
 		readonly GameObject _uiRoot;
 		readonly GameObject _scene;
 		readonly Parameters _previousParams = CoreBase.Params;
+		readonly PanelManager _previousPanelManager = PanelManager.Instance;
 		DynamicPanel _panel;
 
 		public UiFrameworkTests()
@@ -41,6 +42,7 @@ namespace Client.Tests
 				_panel.Clean();
 			}
 			SetParams(_previousParams);
+			typeof(PanelManager).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { _previousPanelManager });
 			Object.DestroyImmediate(_uiRoot);
 			Object.DestroyImmediate(_scene);
 		}
