@@ -1,7 +1,18 @@
+using Braredex.Vikings.Server.API.Dictionary;
+using DictionaryInfo;
+
 /// <summary>
 /// A building of the alliance city: the building panel, opened with IsAllianceCityPanel set so
 /// the building's content and the top bar treat it as part of the alliance city.
 /// </summary>
 public class AllianceCityBuildingPanel : BuildingPanel
 {
+	/// <summary>
+	/// The college gives its research tab; the other alliance buildings have only their information tab.
+	/// </summary>
+	protected override void AddBuildingTabs(BuildingType type)
+	{
+		if (Building.AllianceBuildingType == AllianceBuildingType.College)
+			AddTab(new AllianceResearchContent(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);
+	}
 }

@@ -91,14 +91,35 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job39ClanResearchesNeedTheClanCollege()
+		public void Job39ClanCollegeOpensTheClanResearchTrees()
 		{
 			TestGame.Start();
 			JoinAlliance();
-			// No college stands in the clan city, so nothing opens.
+			// No college stands in the clan city yet, so nothing opens.
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+
+			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
+			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":1,\"bkk\":\"college\",\"l\":1,\"pid\":1,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
+			PanelManager.OpenResearches(AllianceResearchType.None);
+			AllianceResearchContent content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
+			AllianceResearchTreeContent[] trees = content.GetChilds<AllianceResearchTreeContent>(true).ToArray();
+			Assert.Equal(new[] { ResearchClass.Economy, ResearchClass.Combat }, trees.Select(t => t.ResearchClass));
+			trees[1].GetChilds<ResearchTreeItem<AllianceResearchType>>(true).Single().Select(AllianceResearchType.DamageMelee);
+			ResearchItemContent page = content.GetChilds<ResearchItemContent>(true).Single();
+			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
+			Assert.Single(page.GetChilds<AllianceCityResearchImproveBlock>(true));
+			Assert.True(content.Back());
+			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
+
+			// A requirement's link opens the research itself.
+			TestGame.CloseAll();
+			PanelManager.OpenResearches(AllianceResearchType.FoodDecreaseCostResearch);
+			content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
+			Assert.Equal(AllianceResearchType.FoodDecreaseCostResearch, content.GetChilds<ResearchItemContent>(true).Single().AllianceResearchType);
+			TestGame.CloseAll();
+			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 

@@ -18,7 +18,6 @@ namespace Braredex.Vikings.Server.API.Dictionary
         College,
         Cannon,
         // Names the client uses that the list lacked; added after the existing values.
-        AllianceCollege,
         CityCouncil,
         ClanStorage,
         Embassy,
@@ -26,6 +25,7 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Hall,
         MarketPlace,
         TribalTemple,
-        None = Undefined
+        None = Undefined,
+        AllianceCollege = College
     }
 }

@@ -12,6 +12,11 @@ namespace Veltelix
 		{
 		}
 
+		public ResearchItemContent(AllianceResearchType researchType)
+			: base(researchType)
+		{
+		}
+
 		protected override void PreScrollBorder()
 		{
 			AddChild(new VBorderSpacingControl(11));
