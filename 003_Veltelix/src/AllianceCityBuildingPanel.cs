@@ -8,11 +8,19 @@ using DictionaryInfo;
 public class AllianceCityBuildingPanel : BuildingPanel
 {
 	/// <summary>
-	/// The college gives its research tab; the other alliance buildings have only their information tab.
+	/// The college gives its research tab and the storehouse the history of what was sent to it; the
+	/// other alliance buildings have only their information tab.
 	/// </summary>
 	protected override void AddBuildingTabs(BuildingType type)
 	{
-		if (Building.AllianceBuildingType == AllianceBuildingType.College)
-			AddTab(new AllianceResearchContent(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);
+		switch (Building.AllianceBuildingType)
+		{
+			case AllianceBuildingType.College:
+				AddTab(new AllianceResearchContent(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);
+				break;
+			case AllianceBuildingType.Store:
+				AddTab(IoCSetup.Resolve<AllianceCityStoreHistoryContent>(), TabButtonIcons.AllianceCityContribution, null);
+				break;
+		}
 	}
 }

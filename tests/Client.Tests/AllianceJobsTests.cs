@@ -74,6 +74,28 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job37ClanStorehouseListsWhatWasSentToIt()
+		{
+			TestGame.Start();
+			JoinAlliance();
+			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
+			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":2,\"bkk\":\"store\",\"l\":1,\"pid\":2,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
+			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":2}");
+			// As the research page's "not enough resources" answer opens it.
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.ClanStorage), 1);
+			var history = (AllianceCityStoreHistoryContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
+			Assert.Single(history.GetChilds<LoadMoreControl>(true));
+			TestGame.Receive("{\"e\":\"aln.ahl\",\"hst\":[{\"hkk\":\"h1\"},{\"hkk\":\"h2\"}]}");
+			Assert.Equal(new[] { "h1", "h2" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
+			// Every entry is shown, so the list asks for no more.
+			Assert.Empty(history.GetChilds<LoadMoreControl>(true));
+			TestGame.CloseAll();
+			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":0}");
+			TestGame.Receive("{\"e\":\"aci.del\"}");
+			LeaveAlliance();
+		}
+
+		[Fact]
 		public void Job38ClanCityPanelShowsTheCityOrWhatFoundingItNeeds()
 		{
 			MyAllianceMenu(1);

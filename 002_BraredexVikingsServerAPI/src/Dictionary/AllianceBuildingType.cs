@@ -19,13 +19,13 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Cannon,
         // Names the client uses that the list lacked; added after the existing values.
         CityCouncil,
-        ClanStorage,
         Embassy,
         GeneralResourceSellBuilding,
         Hall,
         MarketPlace,
         TribalTemple,
         None = Undefined,
-        AllianceCollege = College
+        AllianceCollege = College,
+        ClanStorage = Store
     }
 }
