@@ -34,7 +34,7 @@ public class AllianceResearchContent : BuildingContentControl
 
 	public void OpenResearch(AllianceResearchType researchType)
 	{
-		CloseItem();
+		CloseView(ref _item);
 		_trees.Visible = false;
 		_item = AddChild(IoCSetup.Resolve<ResearchItemContent>(researchType));
 	}
@@ -43,17 +43,8 @@ public class AllianceResearchContent : BuildingContentControl
 	{
 		if (_item == null)
 			return false;
-		CloseItem();
+		CloseView(ref _item);
 		_trees.Visible = true;
 		return true;
-	}
-
-	private void CloseItem()
-	{
-		if (_item == null)
-			return;
-		RemoveChild(_item);
-		_item.Clean();
-		_item = null;
 	}
 }

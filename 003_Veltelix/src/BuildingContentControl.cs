@@ -19,4 +19,16 @@ public class BuildingContentControl : DynamicControl, IRequireBack
 	{
 		return false;
 	}
+
+	/// <summary>
+	/// Takes an inner view out of the content and cleans it; a view not open is left alone.
+	/// </summary>
+	protected void CloseView<T>(ref T view) where T : DynamicControl
+	{
+		if (view == null)
+			return;
+		RemoveChild(view);
+		view.Clean();
+		view = null;
+	}
 }

@@ -39,7 +39,7 @@ public class GymContent : BuildingContentControl
 
 	public void OpenItem(int improveId)
 	{
-		CloseItem();
+		CloseView(ref _item);
 		if (_tree != null)
 			_tree.Visible = false;
 		_item = AddChild(IoCSetup.Resolve<GymItemContent>(improveId));
@@ -49,7 +49,7 @@ public class GymContent : BuildingContentControl
 	{
 		if (_item != null)
 		{
-			CloseItem();
+			CloseView(ref _item);
 			if (_tree != null)
 				_tree.Visible = true;
 			return true;
@@ -63,22 +63,9 @@ public class GymContent : BuildingContentControl
 		return false;
 	}
 
-	private void CloseItem()
-	{
-		if (_item == null)
-			return;
-		RemoveChild(_item);
-		_item.Clean();
-		_item = null;
-	}
-
 	private void CloseTree()
 	{
-		CloseItem();
-		if (_tree == null)
-			return;
-		RemoveChild(_tree);
-		_tree.Clean();
-		_tree = null;
+		CloseView(ref _item);
+		CloseView(ref _tree);
 	}
 }

@@ -47,7 +47,7 @@ public class ResearchContent : BuildingContentControl
 
 	public void OpenResearch(ResearchType researchType)
 	{
-		CloseItem();
+		CloseView(ref _item);
 		Data.ResearchType = researchType;
 		if (_tree != null)
 			_tree.Visible = false;
@@ -60,7 +60,7 @@ public class ResearchContent : BuildingContentControl
 	{
 		if (_item != null)
 		{
-			CloseItem();
+			CloseView(ref _item);
 			if (_tree != null)
 				_tree.Visible = true;
 			return true;
@@ -74,22 +74,9 @@ public class ResearchContent : BuildingContentControl
 		return false;
 	}
 
-	private void CloseItem()
-	{
-		if (_item == null)
-			return;
-		RemoveChild(_item);
-		_item.Clean();
-		_item = null;
-	}
-
 	private void CloseTree()
 	{
-		CloseItem();
-		if (_tree == null)
-			return;
-		RemoveChild(_tree);
-		_tree.Clean();
-		_tree = null;
+		CloseView(ref _item);
+		CloseView(ref _tree);
 	}
 }
