@@ -132,6 +132,8 @@ namespace Client.Tests
 			ResearchItemContent page = content.GetChilds<ResearchItemContent>(true).Single();
 			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
 			Assert.Single(page.GetChilds<AllianceCityResearchImproveBlock>(true));
+			// The first level's time, with no clan bonus to shorten it.
+			Assert.Equal(Helper.SecondsToString(60, " "), page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTime);
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
 
