@@ -1,82 +1,23 @@
 using Braredex.Vikings.Server.API.Dictionary;
-using Data;
-using EZData;
 
 /// <summary>
-/// Renames the player with the rename item (or buys the item on the way): the new name typed in
-/// (Name), what the player holds of the item and its price.
+/// Renames the player with the player rename item.
 /// </summary>
-public class ChangePlayerNamePanel : CompactDialog
+public class ChangePlayerNamePanel : RenamePanel
 {
-	private readonly Property<string> _privateNameProperty = new Property<string>();
-	private readonly Property<string> _privateCountProperty = new Property<string>();
-	private readonly Property<int> _privatePriceProperty = new Property<int>();
-	private readonly Property<bool> _privateHasItemProperty = new Property<bool>();
-
 	public ChangePlayerNamePanel()
-		: base("EmptyDialogWithShading")
+		: base(ItemType.UserRename, ChangePlayerNameBlockConst.LoggedInPrefabPath)
 	{
 	}
 
-	public Property<string> NameProperty { get { return _privateNameProperty; } }
-	public string Name { get { return NameProperty.GetValue(); } set { NameProperty.SetValue(value); } }
+	protected override string CaptionText { get { return Language.FB_Connect_Dialog.Win_ChangeName; } }
 
-	public Property<string> CountProperty { get { return _privateCountProperty; } }
-	public string Count { get { return CountProperty.GetValue(); } set { CountProperty.SetValue(value); } }
+	protected override string CurrentName { get { return CoreBase.Game.User.Name; } }
 
-	public Property<int> PriceProperty { get { return _privatePriceProperty; } }
-	public int Price { get { return PriceProperty.GetValue(); } set { PriceProperty.SetValue(value); } }
+	protected override string NameWarning { get { return Language.Message.YouHaveToEnterNewNameOfPlayer; } }
 
-	public Property<bool> HasItemProperty { get { return _privateHasItemProperty; } }
-	public bool HasItem { get { return HasItemProperty.GetValue(); } set { HasItemProperty.SetValue(value); } }
-
-	protected override void CreateControls()
+	protected override void Rename(string name, bool forMoney)
 	{
-		base.CreateControls();
-		var caption = new DialogCaptionControl(Language.FB_Connect_Dialog.Win_ChangeName);
-		caption.CloseClicked += PanelManager.Back;
-		AddCompactControl(AddChild(caption));
-		DynamicControl bg = AddChild(new ModalBackground());
-		AddCompactControl(bg.AddChild(BackgroundTopSpacing()));
-		AddCompactControl(bg.AddChild(new DynamicControl(ChangePlayerNameBlockConst.LoggedInPrefabPath)));
-		AddCompactControl(bg.AddChild(BackgroundBottomSpacing()));
-
-		Name = CoreBase.Game.User.Name;
-		DictionaryInfo.Item item = DataHelper.GetItemInfo(ItemType.UserRename, false);
-		ItemData data = DataHelper.GetUserItem(ItemType.UserRename);
-		long count = data != null ? data.Count : 0;
-		HasItem = count > 0;
-		Count = Language.Items_Store_Dialog.PlayerHas2 + " x" + Helper.FormatNumberWithSeparator(count);
-		Price = item != null ? item.RealMoney : 0;
-	}
-
-	protected virtual DynamicControl BackgroundTopSpacing()
-	{
-		return new VBorderSpacingControl(15);
-	}
-
-	protected virtual DynamicControl BackgroundBottomSpacing()
-	{
-		return new VBorderSpacingControl(15);
-	}
-
-	/// <summary>
-	/// Renames with the item held, or buys it (money) when none is held.
-	/// </summary>
-	public void ApplyClick()
-	{
-		string name = Name == null ? string.Empty : Name.Trim();
-		if (name.Length == 0 || name == CoreBase.Game.User.Name)
-		{
-			PanelManager.OpenWarningDialog(Language.Message.YouHaveToEnterNewNameOfPlayer);
-			return;
-		}
-		if (!HasItem && CoreBase.Game.User.Money < Price)
-		{
-			PanelManager.OpenNotEnoughtMoneyDialog(null, null, Price);
-			return;
-		}
-		PanelManager.Back();
-		CoreBase.Server.User.ChangeName(name, !HasItem);
+		CoreBase.Server.User.ChangeName(name, forMoney);
 	}
 }
