@@ -31,12 +31,17 @@ namespace Client.Tests
 		public void Job21TapOffTheMapOrOnAMonsterOfNoEventOpensNothing()
 		{
 			TestGame.Start();
-			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.Monster + ",'lx':150,'ly':95,'kid':1,'ll':1,'mid':99}]}");
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.Monster + ",'lx':150,'ly':95,'kid':1,'ll':1,'mid':99,'eid':4121}]}");
 			PanelManager.ShowWorldLocationDialog(null, new Point(512, 10, 1));
 			CoreBase.Game.KingdomManager.LocationClicked(new Point(150, 95, 1));
 
 			TestGame.RunFrames(5);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			// Once the monster's event is known, the same tap opens the monster's dialog.
+			Receive("{'e':'cmp.add','cmp':[{'tid':4121,'ctp':" + (int)CompetitionsType.Monstr + ",'st':" + (int)CompetitionStatus.Active + ",'t':3600,'mns':[{'id':99}]}]}");
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(150, 95, 1));
+			Assert.Equal(LocationType.Monster, TestGame.Opened<WorldLocationDialog>().Data.WorldLocation.Data.Type);
+			Receive("{'e':'cmp.del','tid':4121}");
 		}
 
 		[Fact]
@@ -118,9 +123,10 @@ namespace Client.Tests
 			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(118, 82, 1))).Key;
 
 			PanelManager.OpenCancelMarchDialog(marches[key]);
-			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
-			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			MarchCancelReturnBlock back = Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>());
+			Assert.Equal(Language.Common.Return, back.ButtonLabel);
+			back.Click();
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward && PanelManager.Instance.GetPanelsCount() == 0);
 			WaitUntilHome(key);
 		}
 
@@ -185,17 +191,20 @@ namespace Client.Tests
 		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
 		{
 			TestGame.Start();
-			foreach (BuildingType type in new[] { BuildingType.CommandCenter, BuildingType.Watchtower, BuildingType.Embassy, BuildingType.MilitaryBlock })
+			var openers = new Dictionary<BuildingType, System.Action> { { BuildingType.CommandCenter, PanelManager.OpenMarchPanel },
+				{ BuildingType.Watchtower, () => PanelManager.OpenSentinelPanel(LocationType.Wood) }, { BuildingType.Embassy, () => PanelManager.OpenEmbassyPanel() }, { BuildingType.MilitaryBlock, () => PanelManager.OpenAssaultInfo() } };
+			foreach (var opener in openers)
 			{
-				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)type + "'}]}");
+				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)opener.Key + "'}]}");
+				opener.Value();
+				TestGame.RunFrames(5);
+				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+				// Once the building stands, the same opener shows its screen.
+				AddBuilding(opener.Key);
+				opener.Value();
+				Assert.Equal(opener.Key, TestGame.Opened<BuildingPanel>().GetBuildingType());
+				TestGame.CloseAll();
 			}
-			PanelManager.OpenMarchPanel();
-			PanelManager.OpenSentinelPanel(LocationType.Wood);
-			PanelManager.OpenEmbassyPanel();
-			PanelManager.OpenAssaultInfo();
-
-			TestGame.RunFrames(5);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 		}
 
 		[Fact]
