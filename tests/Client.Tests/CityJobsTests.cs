@@ -188,7 +188,7 @@ namespace Client.Tests
 		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
 			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
 
 			var panel = TestGame.Opened<BuildingPanel>();
@@ -209,7 +209,7 @@ namespace Client.Tests
 		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
 			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
 
