@@ -60,7 +60,8 @@ public class BuildingView : InteractiveMapObject
 
 	public SpriteRenderer SpriteRndr;
 
-	public SpriteRenderer[] SpriteRndrs;
+	// Unity's serializer gives a public array field an empty array, so a view whose art never loads has no sprites.
+	public SpriteRenderer[] SpriteRndrs = new SpriteRenderer[0];
 
 	protected string _sortingLayerName = "1_1";
 

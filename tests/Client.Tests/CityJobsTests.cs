@@ -211,9 +211,14 @@ namespace Client.Tests
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
 			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
+			// A tap on the barracks in the city, whose art never loads.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			Assert.Equal(DictionaryInfo.BuildingType.Barracks, panel.GetBuildingType());
+			panel.SetTab(1);
 
-			var items = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
+			var items = panel.GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
 			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
 			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
 		}
