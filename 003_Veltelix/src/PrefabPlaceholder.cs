@@ -46,6 +46,27 @@ public static class PrefabPlaceholder
     };
 
     /// <summary>
+    /// The scene prefabs' placeholders by resource path: the scripts the views find on them.
+    /// </summary>
+    private static readonly Dictionary<string, Action<GameObject>> ViewPrefabs = new Dictionary<string, Action<GameObject>>
+    {
+        { "ViewPrefabs/CellView/CellView", go => go.AddComponent<CellView>() },
+    };
+
+    [RuntimeInitializeOnLoadMethod]
+    private static void CompleteViewPrefabs()
+    {
+        Resources.prefabPlaceholder = (path, prefab) =>
+        {
+            Action<GameObject> build;
+            if (ViewPrefabs.TryGetValue(path, out build))
+            {
+                build(prefab);
+            }
+        };
+    }
+
+    /// <summary>
     /// Completes a blank instance of the named prefab (one without any widget or panel) of the control.
     /// </summary>
     public static void Complete(GameObject instance, string prefabName, DynamicControl control)

@@ -1,7 +1,7 @@
 // Stands in for the Unity engine: Resources, TextAsset, WWW, AssetBundle and Caching. There are no prefabs,
 // scenes or art here: Resources.Load returns a blank placeholder of the asked type (a GameObject or component on
 // a GameObject that stays out of the scene until it is instantiated, an empty texture…), or null for an abstract
-// type. There is no network: WWW reads file:// addresses and plain paths from disk (the query string is ignored)
+// type; the game may complete a blank prefab by its path (prefabPlaceholder). There is no network: WWW reads file:// addresses and plain paths from disk (the query string is ignored)
 // and reports an error for any other address.
 using System;
 using System.IO;
@@ -11,6 +11,10 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
+		// Not Unity's: the game's prefabs are not shipped, so the game may complete a blank prefab by its path with
+		// the scripts and nodes that its placeholder carries.
+		public static Action<string, GameObject> prefabPlaceholder;
+
 		public static T Load<T> (string path) where T : Object { return (T)Load (path, typeof (T)); }
 		public static Object Load (string path) { return Load (path, typeof (Object)); }
 
@@ -19,8 +23,12 @@ namespace UnityEngine
 			var name = Path.GetFileName (path);
 			if (systemTypeInstance.IsAbstract)
 				return null;
-			if (systemTypeInstance == typeof (Object) || systemTypeInstance == typeof (GameObject))
-				return new GameObject (name, true);
+			if (systemTypeInstance == typeof (Object) || systemTypeInstance == typeof (GameObject)) {
+				var prefab = new GameObject (name, true);
+				if (prefabPlaceholder != null)
+					prefabPlaceholder (path, prefab);
+				return prefab;
+			}
 			if (typeof (Component).IsAssignableFrom (systemTypeInstance))
 				return new GameObject (name, true).AddComponent (systemTypeInstance);
 			var asset = (Object)Activator.CreateInstance (systemTypeInstance, true);

@@ -121,7 +121,9 @@ namespace Client.Tests
 		public void Job06PlotShopOffersWhatThePlotTakesAndTheCityLacks()
 		{
 			TestGame.Start();
-			PanelManager.OpenPlacementPanel(1, 3);
+			// A tap on the free resource plot 3 in the city, outside building mode.
+			TestGame.RunFramesUntil(() => UnityEngine.GameObject.Find("pl3_tResource") != null);
+			UnityEngine.GameObject.Find("pl3_tResource").GetComponent<CellView>().OnClick();
 
 			var shop = TestGame.Opened<BuildingsStorePanel>();
 			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);

@@ -33,12 +33,13 @@ namespace DictionaryInfo
 
 		/// <summary>
 		/// True when the plot is enabled, is not tied to another building, and the building takes
-		/// any plot or plots of this type; the same rules CityManager applies to its plots.
+		/// any plot or plots of this type; the same rules CityManager applies to its plots. With no
+		/// building (the city outside building mode) every enabled plot can be built on.
 		/// </summary>
 		public bool CanBuild(Building building)
 		{
 			if (!Enabled || building == null) {
-				return false;
+				return Enabled;
 			}
 
 			if (BuildingId != 0 && building.Id != BuildingId) {
