@@ -1,10 +1,13 @@
 // The start: plays Unity's part for the client. It builds what the game scene would hold (the objects carrying
 // CoreBase, PanelManager, Parameters and the other scene components), runs the engine stand-in's player loop at
 // 30 frames a second, and stands in for the screen and touch with lines typed on stdin:
-//   show              the open panels (PanelManager's stack, then the visible Ui controls) and their bound values
-//   tap PATH          invoke the command bound at PATH on the top panel (or the first panel below it that has
-//                     one), as a button binding would
-//   set PATH VALUE    set the property bound at PATH on the top panel, as an input field binding would
+//   show              the open panels (the visible Ui controls, then PanelManager's stack) and their bound values,
+//                     each with its controls below it as a tree: Type#k (the k-th control of that type that show
+//                     prints), (hidden) if hidden, and its bound values that are not empty
+//   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
+//                     one), as a button binding would, with the arguments converted to its parameter types; PATH
+//                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on
+//   set PATH VALUE    set the property bound at PATH, as an input field binding would
 //   wait N            let N frames run before the next line
 // The top panel is the last one PanelManager opened, or else the last visible control of the Ui.
 // The host ends when stdin ends (after the lines read so far) or when the application quits.
@@ -238,7 +241,7 @@ namespace Host
 				return 0;
 			}
 
-			string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			try
 			{
 				switch (words[0])
@@ -247,15 +250,16 @@ namespace Host
 						Show();
 						return 0;
 					case "tap":
-						Tap(words[1]);
+						Tap(words[1], words.Skip(2).ToArray());
 						return 0;
 					case "set":
-						Set(words[1], words.Length > 2 ? words[2] : string.Empty);
+						string[] rest = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+						Set(words[1], rest.Length > 2 ? rest[2] : string.Empty);
 						return 0;
 					case "wait":
 						return Math.Max(0, int.Parse(words[1], CultureInfo.InvariantCulture));
 				}
-				Console.WriteLine("host: unknown command '{0}' (show, tap PATH, set PATH VALUE, wait N)", words[0]);
+				Console.WriteLine("host: unknown command '{0}' (show, tap PATH [ARG...], set PATH VALUE, wait N)", words[0]);
 			}
 			catch (Exception exception)
 			{
@@ -264,73 +268,157 @@ namespace Host
 			return 0;
 		}
 
-		private static void Show()
+		/// <summary>
+		/// What show prints, in its order: each open panel (depth 0), then its controls depth-first, each named
+		/// Type#k, k counting that type's entries in this order.
+		/// </summary>
+		private static List<KeyValuePair<string, Context>> Shown(out List<int> depths)
 		{
-			List<Context> panels = OpenPanels();
-			Console.WriteLine("panels: {0}", panels.Count);
-			foreach (Context panel in panels)
+			var result = new List<KeyValuePair<string, Context>>();
+			var counts = new Dictionary<string, int>();
+			depths = new List<int>();
+			foreach (Context panel in OpenPanels())
 			{
-				Console.WriteLine("panel {0}", panel.GetType().Name);
-				foreach (KeyValuePair<string, Property> property in panel.GetProperties())
-				{
-					Console.WriteLine("  {0} = {1}", property.Key, Describe(property.Value.GetOjectValue()));
-				}
+				AddShown(panel, 0, result, depths, counts);
+			}
+			return result;
+		}
+
+		private static void AddShown(Context context, int depth, List<KeyValuePair<string, Context>> result, List<int> depths,
+			Dictionary<string, int> counts)
+		{
+			string type = context.GetType().Name;
+			int k;
+			counts.TryGetValue(type, out k);
+			counts[type] = k + 1;
+			result.Add(new KeyValuePair<string, Context>(type + "#" + k, context));
+			depths.Add(depth);
+			var control = context as DynamicControl;
+			for (int i = 0; control != null && i < control.ChildCount; i++)
+			{
+				AddShown(control.GetChild(i), depth + 1, result, depths, counts);
 			}
 		}
 
-		private static void Tap(string path)
+		private static void Show()
+		{
+			List<int> depths;
+			List<KeyValuePair<string, Context>> shown = Shown(out depths);
+			Console.WriteLine("panels: {0}", depths.Count(depth => depth == 0));
+			for (int i = 0; i < shown.Count; i++)
+			{
+				string name = shown[i].Key.EndsWith("#0", StringComparison.Ordinal) ? shown[i].Key.Substring(0, shown[i].Key.Length - 2) : shown[i].Key;
+				if (depths[i] == 0)
+				{
+					Console.WriteLine("panel {0}", name);
+					foreach (KeyValuePair<string, Property> property in shown[i].Value.GetProperties())
+					{
+						Console.WriteLine("  {0} = {1}", property.Key, Describe(property.Value.GetOjectValue()));
+					}
+					continue;
+				}
+				var line = new System.Text.StringBuilder(new string(' ', 2 * depths[i])).Append(shown[i].Key);
+				var control = shown[i].Value as DynamicControl;
+				if (control != null && !control.Visible)
+				{
+					line.Append(" (hidden)");
+				}
+				foreach (KeyValuePair<string, Property> property in control.GetProperties())
+				{
+					object value = property.Value.GetOjectValue();
+					if (value != null && !"".Equals(value))
+					{
+						line.Append(' ').Append(property.Key).Append('=').Append(Describe(value));
+					}
+				}
+				Console.WriteLine(line);
+			}
+		}
+
+		/// <summary>
+		/// What PATH names: on the panels, the top one first, or, where it begins with Type#k (or Type, #0), on
+		/// that entry of show.
+		/// </summary>
+		private static object Resolve(string path)
+		{
+			int dot = path.IndexOf('.');
+			string head = dot < 0 ? path : path.Substring(0, dot);
+			string rest = dot < 0 ? string.Empty : path.Substring(dot + 1);
+			object found = head.IndexOf('#') >= 0 ? null : OpenPanels().AsEnumerable().Reverse().Select(panel => panel.Resolve(path))
+				.FirstOrDefault(value => value != null);
+			if (found == null)
+			{
+				List<int> depths;
+				string name = head.IndexOf('#') >= 0 ? head : head + "#0";
+				Context entry = Shown(out depths).Where(item => item.Key == name).Select(item => item.Value).FirstOrDefault();
+				found = entry == null ? null : entry.Resolve(rest);
+			}
+			return found;
+		}
+
+		private static void Tap(string path, string[] args)
 		{
 			// The top panel first; a tap on what it doesn't hold reaches the visible panels below it, as on the screen.
-			Delegate command = OpenPanels().AsEnumerable().Reverse().Select(panel => panel.Resolve(path) as Delegate)
-				.FirstOrDefault(found => found != null);
+			var command = Resolve(path) as Delegate;
 			if (command == null)
 			{
 				throw new ArgumentException("no command at " + path);
 			}
-			command.DynamicInvoke();
+			ParameterInfo[] parameters = command.Method.GetParameters();
+			command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
 			Console.WriteLine("tapped {0}", path);
 		}
 
 		private static void Set(string path, string value)
 		{
-			Property property = TopPanel().Resolve(path) as Property;
+			// An input's bound property: its binding hands the value to the field, which raises what typing raises.
+			Property property = Resolve(path) as Property;
 			if (property == null)
 			{
 				throw new ArgumentException("no property at " + path);
 			}
-			Type type = property.ValueType;
-			object converted = type.IsEnum ? Enum.Parse(type, value, true)
-				: type == typeof(string) ? value
-				: Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
-			property.SetObjectValue(converted);
+			property.SetObjectValue(Parse(value, property.ValueType));
 			Console.WriteLine("set {0} = {1}", path, Describe(property.GetOjectValue()));
 		}
 
-		private static Context TopPanel()
+		/// <summary>
+		/// A typed word as a value of the type (an object takes a bool from true/false, as a toggle gives, or a number).
+		/// </summary>
+		private static object Parse(string value, Type type)
 		{
-			Context top = OpenPanels().LastOrDefault();
-			if (top == null)
+			bool flag;
+			int number;
+			if (type == typeof(object))
 			{
-				throw new InvalidOperationException("no open panel");
+				return bool.TryParse(value, out flag) ? flag : int.TryParse(value, out number) ? (object)number : value;
 			}
-			return top;
+			return type.IsEnum ? Enum.Parse(type, value, true)
+				: type == typeof(string) ? value
+				: Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
-		/// The visible controls of the Ui (the load screen, the first game panel, the HUD…) and above them the
-		/// panels PanelManager has opened, bottom first.
+		/// The visible controls of the Ui (the load screen, the first game panel, the HUD…, then the HUD's widgets
+		/// that the Ui leaves out of its list: the left panel, the map and boost buttons, the resource bars…) and
+		/// above them the panels PanelManager has opened, bottom first.
 		/// </summary>
 		private static List<Context> OpenPanels()
 		{
 			var result = new List<Context>();
 			object ui = StaticValue("Ngui", "gui");
-			var controls = ui == null ? null : ui.GetType().GetField("ControlList").GetValue(ui) as IEnumerable;
+			var controls = ui == null ? null : ui.GetType().GetField("ControlList").GetValue(ui) as IList;
 			if (controls != null)
 			{
-				foreach (object control in controls)
+				// The widgets the Ui leaves out of its list (a panel of its own opens through PanelManager); one
+				// without a Visible flag of its own sits in the HUD and shows with it.
+				bool hud = Ngui.gui.UpPanel.Visible;
+				IEnumerable<object> widgets = ui.GetType().GetProperties().Where(property => typeof(Context).IsAssignableFrom(property.PropertyType)
+						&& !typeof(DynamicPanel).IsAssignableFrom(property.PropertyType))
+					.Select(property => property.GetValue(ui)).Where(widget => widget != null && !controls.Contains(widget)).Distinct();
+				foreach (object control in controls.Cast<object>().Concat(widgets))
 				{
 					PropertyInfo visible = control.GetType().GetProperty("Visible");
-					if (visible != null && (bool)visible.GetValue(control))
+					if (visible != null ? (bool)visible.GetValue(control) : hud)
 					{
 						result.Add((Context)control);
 					}

@@ -16,7 +16,7 @@ public static class PrefabPlaceholder
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "World/WorldBackground", go => AddNode(go, "content", false) },
-        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
+        { "AlliancePanel/AllianceSearchControl", go => AddInput(go, "AllyName") },
         { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
@@ -103,6 +103,16 @@ public static class PrefabPlaceholder
         helper.Message = AddPath(go, "Content/Message").AddComponent<UILabelEx>();
         helper.Vip = AddPath(go, "Content/Vip").AddComponent<UISprite>();
         helper.Rank = AddPath(go, "Content/Rank").AddComponent<UISprite>();
+    }
+
+    /// <summary>
+    /// An input field whose text binds the control's property at the path.
+    /// </summary>
+    private static void AddInput(GameObject go, string path)
+    {
+        GameObject input = NGUITools.AddChild(go);
+        input.AddComponent<UIInputEx>();
+        input.AddComponent<NguiTextBinding>().Path = path;
     }
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
