@@ -63,6 +63,17 @@ namespace Host
 			new[] { "ProgressWidgetMovable/MovablePanel/AllianceItems", null, "UIPanel", "UITable" },
 			new[] { "ProgressWidgetMovable/MovablePanel/UpArrow", null },
 			new[] { "ProgressWidgetMovable/MovablePanel/DownArrow", null },
+			new[] { "BoostButton", null, "BoostPanelHelper" },
+			new[] { "SafeAreaUI", null, "ScreenSafeAreaUI_Unity" },
+			new[] { "SafeAreaUI/Canvas", null, "UnityEngine.Canvas", "UnityEngine.UI.CanvasScaler", "UnityEngine.UI.GraphicRaycaster" },
+			new[] { "SafeAreaUI/Canvas/TopShading", null, "UnityEngine.UI.Image" },
+			new[] { "SafeAreaUI/Canvas/TopPanel", null, "UnityEngine.RectTransform" },
+			new[] { "SafeAreaUI/Canvas/TopPanel/LeftButton", null, "UnityEngine.UI.Button" },
+			new[] { "SafeAreaUI/Canvas/TopPanel/LeftButton/Text", null, "UnityEngine.UI.Text" },
+			new[] { "SafeAreaUI/Canvas/TopPanel/LeftButton/Icon", null, "UnityEngine.UI.Image" },
+			new[] { "SafeAreaUI/Canvas/TopPanel/RightButton", null, "UnityEngine.UI.Button" },
+			new[] { "SafeAreaUI/Canvas/TopPanel/RightButton/Text", null, "UnityEngine.UI.Text" },
+			new[] { "SafeAreaUI/Canvas/TopPanel/RightButton/Icon", null, "UnityEngine.UI.Image" },
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
@@ -80,7 +91,12 @@ namespace Host
 			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "UpArrow", "ProgressWidgetMovable/MovablePanel/UpArrow", null },
 			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "DownArrow", "ProgressWidgetMovable/MovablePanel/DownArrow", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
-			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" }
+			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" },
+			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "LeftButton", "SafeAreaUI/Canvas/TopPanel/LeftButton", "UnityEngine.UI.Button" },
+			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "RightButton", "SafeAreaUI/Canvas/TopPanel/RightButton", "UnityEngine.UI.Button" },
+			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "TopPanel", "SafeAreaUI/Canvas/TopPanel", "UnityEngine.RectTransform" },
+			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "TopShadingPanel", "SafeAreaUI/Canvas/TopShading", "UnityEngine.UI.Image" },
+			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "AllUiControls", "SafeAreaUI/Canvas/TopPanel", null }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
@@ -189,9 +205,11 @@ namespace Host
 			{
 				Component owner = Find(link[0], link[1]);
 				object value = link[4] == null ? (object)_objects[link[3]] : Find(link[3], link[4]);
-				if (owner != null && value != null)
+				FieldInfo field = owner == null ? null : owner.GetType().GetField(link[2]);
+				if (field != null && value != null)
 				{
-					owner.GetType().GetField(link[2]).SetValue(owner, value);
+					// A list field holds the one object linked.
+					field.SetValue(owner, field.FieldType.IsArray ? new[] { (GameObject)value } : value);
 				}
 			}
 
@@ -360,6 +378,11 @@ namespace Host
 		{
 			// The top panel first; a tap on what it doesn't hold reaches the visible panels below it, as on the screen.
 			var command = Resolve(path) as Delegate;
+			if (command == null && TapObject(path, args))
+			{
+				Console.WriteLine("tapped {0}", path);
+				return;
+			}
 			if (command == null)
 			{
 				throw new ArgumentException("no command at " + path);
@@ -367,6 +390,47 @@ namespace Host
 			ParameterInfo[] parameters = command.Method.GetParameters();
 			command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
 			Console.WriteLine("tapped {0}", path);
+		}
+
+		/// <summary>
+		/// A tap on the scene object NAME (an object path, as GameObject.Find takes it): as a touch on the map, the
+		/// interactive map object it belongs to (a city building or plot) takes it, else the object gets OnClick as
+		/// the UI camera sends it (a map location). NAME.Method calls that method on the object's component, as a
+		/// button's On Click list does.
+		/// </summary>
+		private static bool TapObject(string path, string[] args)
+		{
+			GameObject target = GameObject.Find(path);
+			int dot = path.LastIndexOf('.');
+			if (target == null && dot > 0)
+			{
+				target = GameObject.Find(path.Substring(0, dot));
+				string name = path.Substring(dot + 1);
+				MethodInfo method = target == null ? null : target.GetComponents<MonoBehaviour>()
+					.Select(component => component.GetType().GetMethod(name, BindingFlags.Public | BindingFlags.Instance))
+					.FirstOrDefault(found => found != null);
+				if (method == null)
+				{
+					return false;
+				}
+				method.Invoke(target.GetComponent(method.DeclaringType), method.GetParameters()
+					.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
+				return true;
+			}
+			if (target == null)
+			{
+				return false;
+			}
+			var interactive = target.GetComponentInParent<InteractiveMapObject>();
+			if (interactive != null)
+			{
+				interactive.OnClick();
+			}
+			else
+			{
+				target.SendMessage("OnClick");
+			}
+			return true;
 		}
 
 		private static void Set(string path, string value)

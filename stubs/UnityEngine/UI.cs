@@ -37,6 +37,10 @@ namespace UnityEngine.EventSystems
 	public class UIBehaviour : MonoBehaviour
 	{
 	}
+
+	public class PointerEventData
+	{
+	}
 }
 
 namespace UnityEngine.UI
@@ -61,6 +65,9 @@ namespace UnityEngine.UI
 		public class ButtonClickedEvent : Events.UnityEvent { }
 
 		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent ();
+
+		// A click on the button (the host's tap) runs its listeners.
+		public virtual void OnPointerClick (EventSystems.PointerEventData eventData) { onClick.Invoke (); }
 	}
 
 	public class CanvasScaler : EventSystems.UIBehaviour
