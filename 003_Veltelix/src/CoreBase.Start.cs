@@ -1,29 +1,14 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
-using System.IO;
-using BundleCaching;
-using SimpleJson;
 using UnityEngine;
 
 public partial class CoreBase
 {
 	/// <summary>
-	/// The settings file the preloader reads; the shipped one lies in StreamingAssets and points
-	/// the balancer at the local server.
+	/// The game dictionary's bundle in files.json (Params.DictionaryBundleUrl), parsed by
+	/// DictionaryInfo.Dictionary.Parse.
 	/// </summary>
-	public const string MainJsonFile = "main.json";
-
-	/// <summary>
-	/// The game dictionary, parsed by DictionaryInfo.Dictionary.Parse.
-	/// </summary>
-	public const string DictionaryFile = "dictionary.json";
-
-	/// <summary>
-	/// The bundle list (files.json) the preloader would take from the CDN; its bundles are the files
-	/// under StreamingAssets, and a bundle it doesn't list gives no asset.
-	/// </summary>
-	public const string FilesFile = "files.json";
+	public const string DictionaryFile = "resources/dictionary.json";
 
 	private bool _isUiReady;
 	private Coroutine _beginGameCoroutine;
@@ -34,8 +19,9 @@ public partial class CoreBase
 	}
 
 	/// <summary>
-	/// Starts the game from the beginning: settings, dictionary, the balancer and then the game
-	/// server. A game already running is stopped first, so this also serves every restart.
+	/// Starts the game from the beginning: the preloader (main.json, files.json, the dictionary),
+	/// the balancer and then the game server. A game already running is stopped first, so this also
+	/// serves every restart.
 	/// </summary>
 	public void BeginGame()
 	{
@@ -64,25 +50,30 @@ public partial class CoreBase
 
 		Ngui.gui.LoadScreenPanel.Visible = true;
 		LoadProfile();
+		LoadSceneSettings();
 
-		if (Params.IsDebug)
+		// The preloader reads main.json (the server, maintenance, update, help and terms), the
+		// bundle list of files.json and the shared data, and starts the dictionary's load; it calls
+		// back only when all went well, and shows the error or notice itself otherwise.
+		bool isPreloaded = false;
+		Bundles.AllowLoad = true;
+		Bundles.Preloader.Preload(() => isPreloaded = true);
+		while (!isPreloaded)
 		{
-			Ngui.gui.LoadScreenPanel.DebugText = "1. Loading settings";
+			yield return null;
 		}
-		if (!LoadSettings() || !OpenBundles())
-		{
-			yield break;
-		}
-		yield return null;
 
 		if (Params.IsDebug)
 		{
 			Ngui.gui.LoadScreenPanel.DebugText = "2. Loading dictionary";
 		}
-		if (Game.Dictionary == null && !LoadDictionary())
+		yield return StartCoroutine(Bundles.Preloader.WaitDownloadDictionaryCoroutine());
+		if (Game.Dictionary == null)
 		{
+			Game.ConnectionError("Failed to load resources", string.Format("Dictionary: '{0}'", Params.DictionaryBundleUrl));
 			yield break;
 		}
+		Log("Dictionary parsed, version {0}", Game.Dictionary.Version);
 		Ngui.gui.LoadScreenPanel.IncrementStep(0.3f);
 		yield return null;
 
@@ -90,6 +81,7 @@ public partial class CoreBase
 		{
 			Ngui.gui.LoadScreenPanel.DebugText = "4. Connecting to login server";
 		}
+		Log("Server: {0}:{1}", Params.Ip, Params.Port);
 		yield return StartCoroutine(Game.ConnectCoroutine(Socket.BalancerSocket, Params.Ip, Params.Port));
 		if (!Socket.IsConnected(Socket.BalancerSocket))
 		{
@@ -121,89 +113,15 @@ public partial class CoreBase
 	}
 
 	/// <summary>
-	/// Takes the server address and the terms of use from main.json, as the preloader does;
-	/// without the server no connection is made.
+	/// What the scene's Parameters hold in this build: the client version of the player settings
+	/// (Application.version), and the preloader's main.json root and dictionary bundle in the files
+	/// shipped with the client (StreamingAssets stands for the CDN: versions/M.m.b/and_atc/main.json).
 	/// </summary>
-	private static bool LoadSettings()
+	private static void LoadSceneSettings()
 	{
-		string text = ReadStreamingAsset(MainJsonFile);
-		JSONNode mainJson = text == null ? null : JSON.Parse(text);
-		if (mainJson == null || !mainJson.ContainsKey("server"))
-		{
-			Game.ConnectionError("Failed to load resources", string.Format("Main JSON: '{0}'", MainJsonFile));
-			return false;
-		}
-
-		Params.Ip = mainJson["server"]["ip"].Value;
-		Params.Port = mainJson["server"]["port"].AsInt;
-
-		// The terms of use the login reports ("tou") or shows after the start.
-		if (mainJson.ContainsKey("termsOfUseVersion"))
-		{
-			Params.TermsOfUseVersion = mainJson["termsOfUseVersion"].AsInt;
-		}
-		if (mainJson.ContainsKey("termsOfUseUrl"))
-		{
-			Params.TermsOfUseUrl = mainJson["termsOfUseUrl"];
-		}
-		if (mainJson.ContainsKey("touShowingType"))
-		{
-			Params.TermsOfUseShowingType = (TermsOfUseShowingType)mainJson["touShowingType"].AsInt;
-		}
-		Log("Server: {0}:{1}", Params.Ip, Params.Port);
-		return true;
-	}
-
-	/// <summary>
-	/// Hands the asset loaders the bundle list, as the preloader's file list step does, and lets
-	/// them load.
-	/// </summary>
-	private static bool OpenBundles()
-	{
-		string text = ReadStreamingAsset(FilesFile);
-		JSONArray files = text == null ? null : JSON.Parse(text).AsArray;
-		if (files == null || !BundleCache.Create())
-		{
-			Game.ConnectionError("Failed to load resources", string.Format("Files JSON: '{0}'", FilesFile));
-			return false;
-		}
-
-		Bundles.RootPath = Application.streamingAssetsPath;
-		Bundles.Files = new Dictionary<string, FileDefinition>(files.Count);
-		foreach (JSONNode file in files)
-		{
-			var fileDefinition = new FileDefinition(file);
-			Bundles.Files[fileDefinition.Url] = fileDefinition;
-		}
-		Bundles.AllowLoad = true;
-		return true;
-	}
-
-	private static bool LoadDictionary()
-	{
-		string path = Path.Combine(Application.streamingAssetsPath, DictionaryFile);
-		if (!File.Exists(path))
-		{
-			Game.ConnectionError("Failed to load resources", string.Format("Dictionary: '{0}'", path));
-			return false;
-		}
-
-		byte[] bytes = File.ReadAllBytes(path);
-		Game.Dictionary = new DictionaryInfo.Dictionary();
-		Game.Dictionary.Parse(ref bytes);
-		Log("Dictionary parsed, version {0}", Game.Dictionary.Version);
-		return true;
-	}
-
-	private static string ReadStreamingAsset(string name)
-	{
-		string path = Path.Combine(Application.streamingAssetsPath, name);
-		if (!File.Exists(path))
-		{
-			LogWarning("Missing file: {0}", path);
-			return null;
-		}
-
-		return File.ReadAllText(path);
+		Params.VersionValue = Application.version;
+		Params.Version = new Version(Params.VersionValue);
+		Params.MainJsonRoot = Application.streamingAssetsPath + "/";
+		Params.DictionaryBundleUrl = DictionaryFile;
 	}
 }

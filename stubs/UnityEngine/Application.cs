@@ -26,7 +26,7 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isMobilePlatform { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static string version { get; set; } = "1.0";
+		public static string version { get; set; } = "1.0.0";
 		public static int targetFrameRate { get; set; } = -1;
 
 		// The data files the host ships beside the program.

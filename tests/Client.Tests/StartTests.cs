@@ -79,6 +79,12 @@ namespace Client.Tests
 			TestGame.Start();
 
 			Assert.True(CoreBase.Game.IsStarted);
+			// The preloader read main.json (terms, help, bank refresh), files.json and the shared data.
+			Assert.True(Bundles.IsPreloadDone);
+			Assert.Equal(1, CoreBase.Params.TermsOfUseVersion);
+			Assert.Equal(60, BankManager.TimeToRefreshAvailable);
+			Assert.False(string.IsNullOrEmpty(HelpBlock.HelpUrlEn));
+			Assert.True(Bundles.Files.ContainsKey(CoreBase.DictionaryFile));
 			// The balancer's user id, the game server's session, profile, money and city state reached the game.
 			Assert.Equal(1, CoreBase.Game.User.Id);
 			Assert.False(string.IsNullOrEmpty(CoreBase.Game.SessionId));

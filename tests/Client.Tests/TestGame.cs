@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using HSServer;
 using UnityEngine;
@@ -88,11 +89,16 @@ namespace Client.Tests
 			typeof(Server.ServerController).GetProperty("Instance").GetSetMethod(true).Invoke(null, new object[] { CoreBase.Server });
 		}
 
-		/// <summary>Writes main.json so that the next BeginGame connects to the port on this machine.</summary>
+		/// <summary>The copy of main.json the preloader reads in this run.</summary>
+		public static string MainJson
+		{
+			get { return Path.Combine(_streamingAssets, "versions", Application.version, "and_atc", "main.json"); }
+		}
+
+		/// <summary>Sets the port in main.json so that the next BeginGame connects to the port on this machine.</summary>
 		public static void PointAt(int port)
 		{
-			File.WriteAllText(Path.Combine(_streamingAssets, CoreBase.MainJsonFile),
-				"{\"server\": {\"ip\": \"127.0.0.1\", \"port\": " + port + "}}");
+			File.WriteAllText(MainJson, Regex.Replace(File.ReadAllText(MainJson), "\"port\": *[0-9]+", "\"port\": " + port));
 		}
 
 		/// <summary>Hands a server message to the game's controller as the socket layer does.</summary>

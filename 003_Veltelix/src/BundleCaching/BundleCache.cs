@@ -7,7 +7,7 @@ namespace BundleCaching
 {
 	/// <summary>
 	/// The bundles the client knows, by url. There is no CDN here: a bundle is read from the local file its url names
-	/// (relative urls under RootUrlPath), and a url with no local file is a resource the engine gives as a blank
+	/// (relative urls under RootUrlPath, itself under the streaming assets when relative), and a url with no local file is a resource the engine gives as a blank
 	/// placeholder.
 	/// </summary>
 	public class BundleCache
@@ -105,7 +105,7 @@ namespace BundleCaching
 				return new Uri(url).LocalPath;
 			if (Path.IsPathRooted(url) || string.IsNullOrEmpty(RootUrlPath) || RootUrlPath.Contains("://"))
 				return url;
-			return Path.Combine(RootUrlPath, url);
+			return Path.Combine(Application.streamingAssetsPath, RootUrlPath, url);
 		}
 	}
 }
