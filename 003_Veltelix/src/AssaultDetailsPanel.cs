@@ -274,8 +274,7 @@ internal class AssaultDetailsPanel : CaptionPanel
                     items[i].Clicked += AssaultPartyClickHandler;
                 }
 
-                items[i].UpdateItem(_partysList[i], _assaultData, AssaultPartyListItem.PartyItemState.Filled,
-                    refreshGraphic: true);
+                items[i].UpdateItem(_partysList[i], _assaultData, AssaultPartyListItem.PartyItemState.Filled);
             }
             else
             {
