@@ -48,8 +48,11 @@ public class AssaultPartyData : TimerData
     public int CreateTimeUnx { get { return GetCachedInt("cts"); } }
     /// <summary> Количество секунд с момента совершения ускорения на данный тайминг событий </summary>
     public int SpeedupTimeUnx { get { return GetCachedInt("cus"); } }
-    /// <summary> время выхода марша: отряд выходит в момент создания, в юникс-секунды </summary>
-    public int MarchStartUnxTime { get { return CreateTimeUnx; } }
+    /// <summary>
+    /// When the party's march is timed from, in unix seconds: its creation, or the speedup that
+    /// timed it anew (Time counts down from "cus").
+    /// </summary>
+    public int MarchStartUnxTime { get { return Math.Max(CreateTimeUnx, SpeedupTimeUnx); } }
 
     /// <summary> ID видимости марша (попутный вектор или встречный вектор) </summary>
     public MarchDirection MarchDirection { get { return (MarchDirection)GetCachedInt("did"); } }

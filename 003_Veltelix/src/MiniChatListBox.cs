@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The rooms of the mini chat, one widget a room, kept in room order; selecting one raises
-/// ItemSelected with its index. It moves nothing by itself, so it is always idle.
+/// ItemSelected with its index. It is busy while the player holds it to swipe, and letting go
+/// ends the swipe on the selected room.
 /// </summary>
 public class MiniChatListBox : MonoBehaviour
 {
@@ -11,9 +12,11 @@ public class MiniChatListBox : MonoBehaviour
 
 	public event ParameterHandler<int> ItemSelected;
 
+	private bool _pressed;
+
 	public bool IsIdle
 	{
-		get { return true; }
+		get { return !_pressed; }
 	}
 
 	public int SelectedIndex { get; private set; }
@@ -33,6 +36,16 @@ public class MiniChatListBox : MonoBehaviour
 	public void RemoveItem(UIWidget widget)
 	{
 		_items.RemoveAll(item => item.Value == widget);
+	}
+
+	/// <summary>
+	/// NGUI's press on the list: held, the player swipes the rooms; released, the room is chosen.
+	/// </summary>
+	private void OnPress(bool pressed)
+	{
+		_pressed = pressed;
+		if (!pressed)
+			SelectItem(SelectedIndex);
 	}
 
 	public void SelectItem(int index)
