@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The bar at the bottom of the city and map views. Its buttons' objects are bound from the scene,
-/// so the tutorial can point at the city/world switch; its menu button opens the main menu.
+/// so the tutorial can point at the city/world switch. Its buttons (the texts of XBottomPanel): the
+/// Map/City switch, the main menu, the clan, the mail, the barracks' training and the item shop.
 /// </summary>
 public class BottomPanel : PanelControl
 {
@@ -38,5 +39,39 @@ public class BottomPanel : PanelControl
 	public void MenuClick()
 	{
 		PanelManager.ShowMainMenu();
+	}
+
+	/// <summary>
+	/// The Map/City switch: from the world map back to the city, from elsewhere to the world map.
+	/// </summary>
+	public void CityWorldClick()
+	{
+		CoreBase.GuiManager.ChangeLocation(ViewSwitcher.Instance.CurrentViewType == GUILocationType.World ? GUILocationType.City : GUILocationType.World);
+	}
+
+	public void AllianceClick()
+	{
+		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>(), null, -1f);
+	}
+
+	public void MailClick()
+	{
+		PanelManager.OpenMails();
+	}
+
+	/// <summary>
+	/// The city's barracks at their training tab (the one after the information tab); a city
+	/// without barracks opens nothing.
+	/// </summary>
+	public void ForcesTrainingClick()
+	{
+		Data.BuildingData barracks = DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, CoreBase.Game.User.CurrentCityId);
+		if (barracks != null)
+			PanelManager.OpenBuildingPanel(barracks, 1);
+	}
+
+	public void ItemsClick()
+	{
+		PanelManager.OpenItemShop();
 	}
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// The intro that opens the game hides the game's frame (the top and bottom panels);
+/// The intro that opens the game hides the game's frame (the top and bottom panels and the common
+/// layer with the daily chest and login bonus);
 /// ShowGui brings it back, or hides it again.
 /// </summary>
 public static class IntroManager
@@ -10,5 +11,6 @@ public static class IntroManager
 			return;
 		Ngui.gui.UpPanel.Visible = show;
 		Ngui.gui.BottomPanel.Visible = show;
+		Ngui.gui.Common.Visible = show;
 	}
 }
