@@ -121,7 +121,9 @@ namespace Client.Tests
 		public void Job06PlotShopOffersWhatThePlotTakesAndTheCityLacks()
 		{
 			TestGame.Start();
-			PanelManager.OpenPlacementPanel(1, 3);
+			// A tap on the free resource plot 3 in the city, outside building mode.
+			TestGame.RunFramesUntil(() => UnityEngine.GameObject.Find("pl3_tResource") != null);
+			UnityEngine.GameObject.Find("pl3_tResource").GetComponent<CellView>().OnClick();
 
 			var shop = TestGame.Opened<BuildingsStorePanel>();
 			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);
@@ -188,7 +190,7 @@ namespace Client.Tests
 		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
 			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
 
 			var panel = TestGame.Opened<BuildingPanel>();
@@ -209,11 +211,16 @@ namespace Client.Tests
 		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
 			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
+			// A tap on the barracks in the city, whose art never loads.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			Assert.Equal(DictionaryInfo.BuildingType.Barracks, panel.GetBuildingType());
+			panel.SetTab(1);
 
-			var items = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
+			var items = panel.GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
 			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
 			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
 		}
