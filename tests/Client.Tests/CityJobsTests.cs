@@ -107,14 +107,22 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job05MainMenuOpensOverTheCity()
+		public void Job05BottomBarOpensTheMainMenuAndSwitchesToTheWorldAndBack()
 		{
 			TestGame.Start();
-			PanelManager.ShowMainMenu();
+			// The bottom bar's buttons, as the player taps them.
+			Ngui.gui.BottomPanel.MenuClick();
 
 			MainMenuPanel menu = TestGame.Opened<MainMenuPanel>();
 			Assert.IsType<Veltelix.MainMenuPanel>(menu);
 			Assert.Equal(Language.BottomPanel.Menu, menu.Caption);
+			Assert.Equal(25, menu.GetChilds<MainMenuBlockItem>(true).Count);
+
+			TestGame.CloseAll();
+			Ngui.gui.BottomPanel.CityWorldClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+			Ngui.gui.BottomPanel.CityWorldClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 		}
 
 		[Fact]
