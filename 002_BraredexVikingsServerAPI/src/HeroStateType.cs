@@ -8,9 +8,10 @@ namespace Braredex.Vikings.Server.API
 		Undefined,
 		Free,
 		Attack,
-		// Names the client uses that the list lacked; added after the existing values.
-		Garrisoned,
-		Idle,
-		INTHEWAR
+		// Names the client uses that the list lacked; added after the existing values. A hero at home is
+		// Free to the march checks and Garrisoned to the appearance change: one state under two names.
+		Garrisoned = Free,
+		Idle = 4,
+		INTHEWAR = 5
 	}
 }

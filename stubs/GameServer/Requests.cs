@@ -77,6 +77,7 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddHeroHandlers (handlers);
 			return handlers;
 		}
 
@@ -428,6 +429,7 @@ namespace GameServer
 		private void UseItem (Session session, JsonObject request)
 		{
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyHeroItem (session, request);
 				Ack (session, "act.itu");
 			}
 		}
@@ -435,6 +437,7 @@ namespace GameServer
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyHeroItem (session, request);
 				Ack (session, "act.itbu");
 			}
 		}
@@ -486,6 +489,12 @@ namespace GameServer
 			string name = Text (request["n"]);
 			if (city == null || string.IsNullOrWhiteSpace (name)) {
 				Error (session, ErrorParameters);
+				return;
+			}
+
+			// The name costs the rename item, or its price in gold.
+			int item = Int (_state["heroRenameItem"]);
+			if (item != 0 && (Bool (request["m"]) ? !Spend (session, item, 1) : !TakeItems (session, item, 1))) {
 				return;
 			}
 

@@ -79,18 +79,56 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job15HeroTabShowsTheHerosNameLevelAndExperience()
+		public void Job15HeroIsRenamedGainsExperienceAndLearnsASkill()
 		{
 			Build(BuildingType.PalaceWarrior);
-			TestGame.Receive("{\"e\":\"her.add\",\"cid\":1,\"her\":{\"n\":\"Sigurd\",\"hid\":1,\"sid\":1,\"l\":2,\"x\":15,\"p\":0,\"sp\":3,\"tid\":0,\"skl\":[]}}");
 			PanelManager.OpenHeroPanel();
-
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			HeroContent hero = Assert.IsType<HeroContent>(panel.GetTabByIndex(1));
-			Assert.Equal("Sigurd", hero.Name);
+			string name = hero.Name;
+
+			// An empty name is refused on the spot; a new one costs the rename item.
+			hero.RenameClick();
+			RenameHeroDialog rename = TestGame.Opened<RenameHeroDialog>();
+			UIInputEx input = rename.GetChilds<RenameHeroContent>(true)[0].Find("TopContent/HeroNameInput").GetComponent<UIInputEx>();
+			input.value = "";
+			rename.GetChilds<RenameHeroContent>(true)[0].Use();
+			Assert.Equal(Language.Message.SuchHeroNameIsUnacceptable, TestGame.Opened<AlertDialog>().TextProperty.GetValue());
+			PanelManager.Back();
+			input.value = "Ivar";
+			rename.GetChilds<RenameHeroContent>(true)[0].Use();
+			TestGame.RunFramesUntil(() => hero.Name == "Ivar");
+			Assert.NotEqual(name, hero.Name);
+
+			// A new appearance takes the appearance item.
+			hero.AppearanceClick();
+			ChangeSkinContent skins = TestGame.Opened<ChangeSkinPanel>().GetChilds<ChangeSkinContent>(true)[0];
+			System.Linq.Enumerable.First(skins.Skins.Items, s => s.Skin.Id == 2).Click();
+			skins.UseClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SkinId == 2);
+
+			// The energy is the server's, and an energy item adds to it.
+			Assert.StartsWith("5/", hero.Energy);
+			hero.EnergyItemsClick();
+			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == 15);
+			PanelManager.Back();
+
+			// An experience item raises the level, which brings a skill point.
+			hero.XpItemsClick();
+			HeroXpItemsPanel items = TestGame.Opened<HeroXpItemsPanel>();
+			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2);
+			PanelManager.Back();
+			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
 			Assert.Equal("2", hero.Level);
-			// The bar runs to the experience of the next level.
-			Assert.Equal("15/30", hero.Xp);
+
+			hero.SkillsClick();
+			HeroSkillsCategoryPanel skills = TestGame.Opened<HeroSkillsCategoryPanel>();
+			skills.GetChilds<SkillTreeItem>(true)[0].Click(1);
+			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
+			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
 		}
 
 		[Fact]

@@ -221,6 +221,11 @@ namespace Data
                     Skills[skill["sid"].AsInt] = skill["l"].AsInt;
                 }
             }
+
+            // The server's spell power replaces any that was advanced here since.
+            SpellPowerFloat = ServerSpellPower;
+            SpellPowerDouble = ServerSpellPower;
+            SpellPowerRestoreTime = ServerSpellPowerTime;
         }
 
         #endregion

@@ -1,0 +1,98 @@
+// Stands in for the game server: the hero of a city (appearance, skills, the experience and energy its items give)
+// as the client's HeroPlugin and ItemPlugin ask for them, answered from the state file and kept for the run. The
+// state's "heroItems" tell what an item gives the hero ("x" experience, "sp" energy), "heroLevelXp" the experience
+// each hero level needs (from level 1 up), "heroRenameItem" and "heroSkinItem" the items a rename and a new
+// appearance take.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		private void AddHeroHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.hrs"] = ChangeHeroSkin;
+			handlers["act.hru"] = UpgradeHeroSkill;
+		}
+
+		private void ChangeHeroSkin (Session session, JsonObject request)
+		{
+			JsonObject city = City (Int (request["cid"]));
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			// The appearance costs the appearance item, or its price in gold.
+			int item = Int (_state["heroSkinItem"]);
+			if (item != 0 && (Bool (request["m"]) ? !Spend (session, item, 1) : !TakeItems (session, item, 1))) {
+				return;
+			}
+
+			city["hero"]["sid"] = Int (request["sid"]);
+			city["hero"]["hid"] = Int (request["hid"]);
+			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = city["hero"].DeepClone () });
+			Ack (session, "act.hrs");
+		}
+
+		/// <summary>A skill point of the hero buys the next level of the skill.</summary>
+		private void UpgradeHeroSkill (Session session, JsonObject request)
+		{
+			JsonObject city = City (Int (request["cid"]));
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			JsonObject hero = city["hero"].AsObject ();
+			if (Int (hero["p"]) < 1) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			hero["p"] = Int (hero["p"]) - 1;
+			JsonObject skill = Find (hero["skl"].AsArray (), "sid", request["sid"]);
+			if (skill == null) {
+				skill = new JsonObject { ["sid"] = Int (request["sid"]), ["l"] = 0 };
+				hero["skl"].AsArray ().Add (skill);
+			}
+
+			skill["l"] = Int (skill["l"]) + 1;
+			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			Ack (session, "act.hru");
+		}
+
+		/// <summary>
+		/// What a used item gives the city's hero: experience (levels follow, each bringing a skill point) or energy.
+		/// </summary>
+		private void ApplyHeroItem (Session session, JsonObject request)
+		{
+			JsonNode effect = _state["heroItems"]?[Text (request["iid"])];
+			JsonObject city = City (Int (request["cid"]));
+			if (effect == null || city == null) {
+				return;
+			}
+
+			JsonObject hero = city["hero"].AsObject ();
+			long count = Math.Max (1, Long (request["c"]));
+			if (effect["x"] != null) {
+				hero["x"] = Number (hero["x"]) + Number (effect["x"]) * count;
+				JsonArray levels = _state["heroLevelXp"].AsArray ();
+				while (Int (hero["l"]) < levels.Count && Number (hero["x"]) >= Number (levels[Int (hero["l"])])) {
+					hero["l"] = Int (hero["l"]) + 1;
+					hero["p"] = Int (hero["p"]) + 1;
+				}
+
+				session.Send (new JsonObject { ["e"] = "her.lvl", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			}
+
+			if (effect["sp"] != null) {
+				hero["sp"] = Number (hero["sp"]) + Number (effect["sp"]) * count;
+				session.Send (new JsonObject { ["e"] = "her.spl", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			}
+		}
+	}
+}
