@@ -76,11 +76,14 @@ public static class PrefabPlaceholder
         {
             return;
         }
-        // The root the prefab binds as the control's content root is a node of its own.
-        var contentRoot = control.Resolve("ContentRoot") as EZData.Property<GameObject>;
-        if (contentRoot != null && contentRoot.GetValue() == null)
+        // The roots the prefab binds as the control's content root (and its bonus rows' root) are nodes of their own.
+        foreach (string root in new[] { "ContentRoot", "BonusesRoot" })
         {
-            contentRoot.SetValue(AddPath(instance, "ContentRoot"));
+            var rootProperty = control.Resolve(root) as EZData.Property<GameObject>;
+            if (rootProperty != null && rootProperty.GetValue() == null)
+            {
+                rootProperty.SetValue(AddPath(instance, root));
+            }
         }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))

@@ -32,7 +32,8 @@ public class SimpleIoC
 			return null;
 		if (args == null)
 			args = new object[0];
-		ConstructorInfo[] constructors = type.GetConstructors();
+		// The constructors the class declares, its protected ones too.
+		ConstructorInfo[] constructors = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		// A constructor taking exactly the given values goes before one that fills in defaults.
 		for (int pass = 0; pass < 2; pass++)
 		{

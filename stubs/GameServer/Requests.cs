@@ -78,6 +78,7 @@ namespace GameServer
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
 			AddHeroHandlers (handlers);
+			AddCounselorHandlers (handlers);
 			return handlers;
 		}
 

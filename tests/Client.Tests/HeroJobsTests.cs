@@ -132,19 +132,28 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job16CouncilShowsTheActiveCounselorAboveTheOnesToObtain()
+		public void Job16CounselorIsHiredActivatedAndRaisedForTheCouncilsTokens()
 		{
+			// The council asks for the counselors; the player has tokens enough to hire one.
 			Build(BuildingType.Council);
-			TestGame.Receive("{\"e\":\"csl.lst\",\"cid\":1,\"csl\":[{\"id\":1,\"l\":2,\"q\":1}]}");
-			TestGame.Receive("{\"e\":\"csl.acu\",\"cid\":1,\"csl\":{\"id\":1,\"spm\":10}}");
 			PanelManager.OpenCounselorPlace();
+			CouncilContent council = Assert.IsType<CouncilContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
+			CouncilLockedListItem locked = council.GetChilds<CouncilLockedListItem>(true)[0];
+			Assert.Equal(CouncilBaseListItem.CouncilItemState.CanHire, locked.State);
 
-			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			CouncilContent council = Assert.IsType<CouncilContent>(panel.GetTabByIndex(1));
-			CouncilActiveListItem active = Assert.Single(council.GetChilds<CouncilActiveListItem>(true));
-			Assert.Equal(2, active.Level);
-			// The second counselor of the dictionary is still to obtain.
-			Assert.Single(council.GetChilds<CouncilLockedListItem>(true));
+			locked.ButtonClick();
+			TestGame.Opened<CounselorNewObtainedDialog>();
+			PanelManager.Back();
+			PanelManager.OpenCounselorPlace();
+			council = Assert.IsType<CouncilContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
+			council.GetChilds<CouncilObtainedListItem>(true)[0].ButtonClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.ActiveCounselor != null);
+
+			// The next quality costs twenty tokens more.
+			PanelManager.OpenCounselorInfoPanel(1, CoreBase.Game.User.CurrentCity.ActiveCounselor);
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Fragments.Click();
+			TestGame.Opened<CounselorUpgradedDialog>();
+			Assert.Equal(Braredex.Vikings.Server.API.Counselor.CounselorQuality.Uncommon, CoreBase.Game.User.CurrentCity.ActiveCounselor.Quality);
 		}
 
 		[Fact]
