@@ -9,6 +9,8 @@ public class BuildingProgressBlock : ProgressBlock
 	public BuildingProgressBlock()
 		: base("Blocks/Progress")
 	{
+		// The building plugin has no request that cancels a city building's construction.
+		CancelEnabled = false;
 	}
 
 	public BuildingData QueueData { get; protected set; }
@@ -29,6 +31,7 @@ public class BuildingProgressBlock : ProgressBlock
 	{
 		if (QueueData == null)
 			return;
+		FreeBoostEnabled = !QueueData.IsAllianceBuilding && QueueData.RemainingTime < DataHelper.GetFreeSpeedupSeconds(FreeSpeedupProcessType.Construction);
 		TimeSeconds = QueueData.RemainingTime;
 		ScrollValue = QueueData.TotalTime > 0 ? 1 - QueueData.RemainingTime / QueueData.TotalTime : 1;
 	}
@@ -48,7 +51,18 @@ public class BuildingProgressBlock : ProgressBlock
 	}
 
 	/// <summary>
-	/// A city building's construction is not cancelled; the alliance city's version is.
+	/// Once little enough time is left the construction is completed for free.
+	/// </summary>
+	public override void FreeBoostClick()
+	{
+		base.FreeBoostClick();
+		if (QueueData == null || QueueData.FreeAccelerateDisabled())
+			return;
+		CoreBase.Server.Building.Complete(Data.CityId, QueueData.QueueKey);
+	}
+
+	/// <summary>
+	/// A city building's construction is not cancelled (its button is disabled); the alliance city's version is.
 	/// </summary>
 	protected virtual void CancelQueue()
 	{

@@ -11,6 +11,8 @@ public class BuildingProgressItem : ProgressItem
 	{
 		QueueData = queueData;
 		IsDestroy = isDestroy;
+		// A city construction is completed for free once little enough time is left.
+		_checkFreeAcceleration = !isDestroy && !queueData.IsAllianceBuilding;
 		ActionName = isDestroy ? Language.City_Dialog.DemolishingBuilding
 			: queueData.Level <= 1 ? Language.City_Dialog.ConstructingBuilding : Language.City_Dialog.UpgradingBuilding;
 	}
@@ -18,6 +20,16 @@ public class BuildingProgressItem : ProgressItem
 	public BuildingData QueueData { get; private set; }
 
 	public bool IsDestroy { get; private set; }
+
+	protected override FreeSpeedupProcessType FreeSpeedupProcessType
+	{
+		get { return FreeSpeedupProcessType.Construction; }
+	}
+
+	protected override void FreeAccelerateInternal()
+	{
+		CoreBase.Server.Building.Complete(QueueData.CityId, QueueData.QueueKey);
+	}
 
 	public override void IconClick()
 	{

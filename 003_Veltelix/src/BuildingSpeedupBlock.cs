@@ -12,6 +12,22 @@ public class BuildingSpeedupBlock : QueueSpeedupBlock
 		_checkFreeSpeedup = true;
 	}
 
+	protected override FreeSpeedupProcessType FreeSpeedupProcessType
+	{
+		get { return FreeSpeedupProcessType.Construction; }
+	}
+
+	/// <summary>
+	/// The free speed-up completes a city construction once little enough time is left.
+	/// </summary>
+	public override void FreeBoostClick()
+	{
+		base.FreeBoostClick();
+		if (_queueData == null || _queueData.FreeAccelerateDisabled() || AllianceCityBuilding || Data.Get<bool>("isDestroy"))
+			return;
+		CoreBase.Server.Building.Complete(Data.CityId, Data.QueueKey);
+	}
+
 	protected override Data.TimerData GetQueueData()
 	{
 		if (AllianceCityBuilding)

@@ -43,6 +43,7 @@ public static class PrefabPlaceholder
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
 
     /// <summary>

@@ -137,7 +137,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job06ChoosingABuildingForAPlotStartsItsConstruction()
+		public void Job06ChoosingABuildingForAPlotStartsItsConstructionThatTheFreeSpeedupCompletes()
 		{
 			TestGame.Start();
 			PanelManager.OpenPlacementPanel(1, 5);
@@ -151,6 +151,12 @@ namespace Client.Tests
 			var city = CoreBase.Game.User.GetCity(1);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
 			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
+
+			// A minute is left, less than the free speed-up's five: the HUD's free speed-up completes the construction.
+			var progress = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 5);
+			TestGame.RunFramesUntil(() => progress.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
+			progress.FreeAccelerate();
+			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5));
 		}
 
 		[Fact]
@@ -191,9 +197,15 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
-			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
-
+			// Menu, Research, the Economy class, then the research in its tree.
+			PanelManager.ShowMainMenu();
+			TestGame.Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)
+				.Single(item => item.Label == Language.Menu_Dialog.Research).ClickHandler();
 			var panel = TestGame.Opened<BuildingPanel>();
+			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
+				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
 			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
 			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
 			Assert.True(improve.Visible);
