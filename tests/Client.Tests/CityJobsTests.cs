@@ -196,7 +196,7 @@ namespace Client.Tests
 		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
 			// Menu, Research, the Economy class, then the research in its tree.
 			PanelManager.ShowMainMenu();
 			TestGame.Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)
@@ -223,7 +223,7 @@ namespace Client.Tests
 		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
 			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
 			// A tap on the barracks in the city, whose art never loads.
 			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks) != null);
