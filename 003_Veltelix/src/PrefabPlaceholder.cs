@@ -44,6 +44,7 @@ public static class PrefabPlaceholder
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
 
     /// <summary>
