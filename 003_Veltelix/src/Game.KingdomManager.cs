@@ -6,5 +6,7 @@ public partial class Game
 	{
 		KingdomManager = new KingdomManager();
 		KingdomManager.StartCoroutine();
+		// The kingdoms list is loaded once the game has started (a stop clears it).
+		GameStarted += () => CoreBase.Server.Kingdom.RequestKingdoms();
 	}
 }

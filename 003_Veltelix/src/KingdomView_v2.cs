@@ -1,10 +1,14 @@
+using System.Collections;
 using System.Collections.Generic;
+using Data;
 using UnityEngine;
 
 /// <summary>
 /// The world map view: shows one kingdom around the point looked at, keeps the blocks of locations
 /// loaded there, the skins prepared for them and the marches, and tells the panels when the kingdom
-/// or the point changes. The player's map settings (panel hiding, animated marches) are kept in
+/// or the point changes. While active it asks KingdomManager for the sectors around the point and
+/// puts the locations it receives on their blocks; each location object is named by its cell
+/// ("Location126_84"). The player's map settings (panel hiding, animated marches) are kept in
 /// PlayerPrefs.
 /// </summary>
 public class KingdomView_v2 : MapView
@@ -17,6 +21,12 @@ public class KingdomView_v2 : MapView
 
 	private const string AutomaticPanelHideKey = "KingdomView.AutomaticPanelHide";
 	private const string AnimatedMarchViewKey = "KingdomView.AnimatedMarchView";
+	private const string BlockPrefabPath = "ViewPrefabs/GlobalMap/KingdomBlock";
+
+	/// <summary>
+	/// The blocks shown reach this many sectors to each side of the sector looked at.
+	/// </summary>
+	private const int SectorsAround = 1;
 
 	public static KingdomView_v2 Instance { get; private set; }
 
@@ -48,6 +58,9 @@ public class KingdomView_v2 : MapView
 
 	public Point TargetLocationPoint { get; private set; }
 
+	private Transform _blocksContainer;
+	private KingdomBlock _blockPrefab;
+
 	public bool AutomaticPanelHide
 	{
 		get { return PlayerPrefs.GetInt(AutomaticPanelHideKey, 0) == 1; }
@@ -67,6 +80,40 @@ public class KingdomView_v2 : MapView
 		Pool.parent = transform;
 		MarchesContainer = new GameObject("Marches");
 		MarchesContainer.transform.parent = transform;
+		_blocksContainer = new GameObject("Blocks").transform;
+		_blocksContainer.parent = transform;
+		_blocksContainer.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Shown, the map looks at the point last looked at (the player's city at first) and follows the
+	/// locations the server sends; hidden, it stops watching its sectors.
+	/// </summary>
+	public override IEnumerator ChangeActiveState(bool activate)
+	{
+		if (Active == activate)
+		{
+			yield break;
+		}
+		Active = activate;
+		_blocksContainer.gameObject.SetActive(activate);
+		KingdomManager kingdoms = CoreBase.Game.KingdomManager;
+		if (activate)
+		{
+			Subscribe();
+			kingdoms.SectorReceived += SectorReceivedHandler;
+			kingdoms.LocationsReceived += LocationsReceivedHandler;
+			kingdoms.LocationReceived += LocationReceivedHandler;
+			LookAt(TargetLocationPoint ?? CoreBase.Game.User.CurrentCity.Point, Vector2.zero);
+		}
+		else
+		{
+			Unsubscribe();
+			kingdoms.SectorReceived -= SectorReceivedHandler;
+			kingdoms.LocationsReceived -= LocationsReceivedHandler;
+			kingdoms.LocationReceived -= LocationReceivedHandler;
+			kingdoms.UnSubscribeSectors();
+		}
 	}
 
 	/// <summary>
@@ -119,6 +166,11 @@ public class KingdomView_v2 : MapView
 
 	public void RequestSkin(KingdomLocation location, string skin)
 	{
+		// A location the dictionary has no model for shows none.
+		if (string.IsNullOrEmpty(skin))
+		{
+			return;
+		}
 		if (!PreparedSkins.ContainsKey(skin))
 		{
 			PreparedSkins.Add(skin, new PreparedSkinInfo());
@@ -173,5 +225,124 @@ public class KingdomView_v2 : MapView
 		{
 			PositionChanged(point);
 		}
+		if (Active)
+		{
+			ShowBlocks(point);
+		}
+	}
+
+	/// <summary>
+	/// Keeps a block for each sector around the point: blocks that went out of view are removed, new
+	/// ones show what the cache holds at once and are asked of the server.
+	/// </summary>
+	private void ShowBlocks(Point point)
+	{
+		int sectorX = point.X / KingdomHelper.BlockWidth;
+		int sectorY = point.Y / KingdomHelper.BlockHeight;
+		var sectors = new List<Point>();
+		for (int x = sectorX - SectorsAround; x <= sectorX + SectorsAround; x++)
+		{
+			for (int y = sectorY - SectorsAround; y <= sectorY + SectorsAround; y++)
+			{
+				if (x >= 0 && y >= 0 && x < KingdomHelper.Width / KingdomHelper.BlockWidth && y < KingdomHelper.Height / KingdomHelper.BlockHeight)
+				{
+					sectors.Add(new Point(x, y, point.Z));
+				}
+			}
+		}
+
+		foreach (Point sector in new List<Point>(ActiveBlocks.Keys))
+		{
+			if (!sectors.Contains(sector))
+			{
+				ActiveBlocks[sector].Clear();
+				Destroy(ActiveBlocks[sector].gameObject);
+				ActiveBlocks.Remove(sector);
+			}
+		}
+
+		var added = new List<Point>();
+		foreach (Point sector in sectors)
+		{
+			if (!ActiveBlocks.ContainsKey(sector))
+			{
+				ActiveBlocks.Add(sector, CreateBlock(sector));
+				added.Add(sector);
+			}
+		}
+		CoreBase.Game.KingdomManager.RequestKingdomSectorsFromCache(added);
+		CoreBase.Game.KingdomManager.SubscribeSectors(sectors);
+	}
+
+	private KingdomBlock CreateBlock(Point sector)
+	{
+		if (_blockPrefab == null)
+		{
+			// Kept inactive, so that a block wakes once it is complete and in place.
+			_blockPrefab = Resources.Load<KingdomBlock>(BlockPrefabPath);
+			_blockPrefab.gameObject.SetActive(false);
+		}
+		KingdomBlock block = Instantiate(_blockPrefab);
+		PrefabPlaceholder.CompleteKingdomBlock(block);
+		block.name = "Block" + sector.X + "_" + sector.Y;
+		block.transform.SetParent(_blocksContainer, false);
+		block.gameObject.SetActive(true);
+		block.Init(sector.X, sector.Y, sector.Z, KingdomHelper.GetKingdom(sector.Z));
+		foreach (KingdomBlock.KingdomBlockConfig config in block.Config)
+		{
+			config.Location.name = "Location" + config.Location.Point.X + "_" + config.Location.Point.Y;
+		}
+		return block;
+	}
+
+	private void SectorReceivedHandler(WorldSectorData sector, HashSet<Point> emptyPoints)
+	{
+		for (int i = 0; i < sector.Locations.Count; i++)
+		{
+			LocationReceivedHandler(sector.Locations[i]);
+		}
+		foreach (Point point in emptyPoints)
+		{
+			KingdomBlock block;
+			if (FindBlock(point, out block))
+			{
+				block.SetEmptyLocation(IndexInBlock(point), point);
+			}
+		}
+	}
+
+	private void LocationsReceivedHandler(Dictionary<Point, LocationData> locations)
+	{
+		foreach (LocationData location in locations.Values)
+		{
+			LocationReceivedHandler(location);
+		}
+	}
+
+	private void LocationReceivedHandler(LocationData location)
+	{
+		KingdomBlock block;
+		if (location == null || !FindBlock(location.Point, out block))
+		{
+			return;
+		}
+		Vector2 index = IndexInBlock(location.Point);
+		// A cell emptied before has lost its point; it takes the location's again.
+		KingdomLocation cell = block.Config.Find(config => config.Index == index).Location;
+		if (cell.Point != location.Point)
+		{
+			cell.Init(location.Point.X, location.Point.Y, location.Point.Z);
+		}
+		block.SetLocation(index, location);
+	}
+
+	private bool FindBlock(Point point, out KingdomBlock block)
+	{
+		return ActiveBlocks.TryGetValue(new Point(point.X / KingdomHelper.BlockWidth, point.Y / KingdomHelper.BlockHeight, point.Z), out block);
+	}
+
+	private static Vector2 IndexInBlock(Point point)
+	{
+		return new Vector2(point.X % KingdomHelper.BlockWidth, point.Y % KingdomHelper.BlockHeight);
 	}
 }

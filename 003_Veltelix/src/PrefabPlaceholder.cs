@@ -72,6 +72,48 @@ public static class PrefabPlaceholder
     }
 
     /// <summary>
+    /// A world map block with no cells (a blank prefab) gets its 4 by 8 cells: a ground tile and a
+    /// decor tile under the block's child node, and the location with its click renderer and material; the block's
+    /// background tile sits on the block.
+    /// </summary>
+    public static void CompleteKingdomBlock(KingdomBlock block)
+    {
+        if (block.Config.Count > 0)
+        {
+            return;
+        }
+        block.ChildsTransform = AddPath(block.gameObject, "Childs").transform;
+        block.BgTile = AddTile(block.gameObject, "Background");
+        for (int x = 0; x < KingdomHelper.BlockWidth; x++)
+        {
+            for (int y = 0; y < KingdomHelper.BlockHeight; y++)
+            {
+                string cell = "Cell" + x + "_" + y;
+                GameObject location = AddPath(block.gameObject, cell);
+                var config = new KingdomBlock.KingdomBlockConfig
+                {
+                    Index = new Vector2(x, y),
+                    Tile = AddTile(block.ChildsTransform.gameObject, cell + "Tile"),
+                    Decor = AddTile(block.ChildsTransform.gameObject, cell + "Decor"),
+                    Location = location.AddComponent<KingdomLocation>()
+                };
+                config.Location.rdr = AddPath(location, "Click").AddComponent<MeshRenderer>();
+                config.Location.SharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                block.Config.Add(config);
+            }
+        }
+    }
+
+    private static KingdomTile AddTile(GameObject parent, string name)
+    {
+        KingdomTile tile = AddPath(parent, name).AddComponent<KingdomTile>();
+        tile.tr = tile.transform;
+        tile.mr = tile.gameObject.AddComponent<MeshRenderer>();
+        tile.MeshFilter = tile.gameObject.AddComponent<MeshFilter>();
+        return tile;
+    }
+
+    /// <summary>
     /// The node at the path (made with its parents where missing) with the components a control finds there.
     /// </summary>
     private static void AddNodes(GameObject go, string path, params Type[] components)

@@ -19,12 +19,24 @@ namespace Client.Tests
 		public void Job21TappedMapLocationOpensItsDialogNamedForItsOwner()
 		{
 			TestGame.Start();
-			Receive("{'e':'lcn.upd','cs':[{'lid':3,'lx':140,'ly':90,'kid':1,'ll':2,'cid':7,'usr':{'uid':5,'fn':'Ivar','ul':4}}]}");
-			CoreBase.Game.KingdomManager.LocationClicked(new Point(140, 90, 1));
+			// The map looks at the player's city and shows the locations of the sectors around it.
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			try
+			{
+				KingdomLocation location = null;
+				TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find("Location126_84")?.GetComponent<KingdomLocation>())?.LocationData != null);
+				location.OnClick();
 
-			WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
-			Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
-			Assert.Equal("Ivar", Find<LocationCaptionControl>(dialog).Text);
+				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
+				Assert.Equal("Lagertha", Find<LocationCaptionControl>(dialog).Text);
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+			}
 		}
 
 		[Fact]
@@ -43,7 +55,6 @@ namespace Client.Tests
 		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
 		{
 			TestGame.Start();
-			CoreBase.Server.Kingdom.RequestKingdoms();
 			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
 			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
 
