@@ -214,7 +214,7 @@ namespace Client.Tests
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
 
 			var items = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
-			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
+			Assert.Equal(new[] { 1, 3, 6 }, items.Select(item => (int)item.Unit.Id));
 			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
 		}
 

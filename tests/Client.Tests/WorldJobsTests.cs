@@ -72,7 +72,7 @@ namespace Client.Tests
 
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			Assert.Equal(Language.Common.Reinforcement, panel.Caption);
-			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
+			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1, UnitId.Spy1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
 			var marches = CoreBase.Game.User.CurrentCity.March;
 			int before = marches.Count;
 			panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
@@ -102,7 +102,7 @@ namespace Client.Tests
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			WorldSendBlock send = Find<WorldSendBlock>(panel);
 			send.ChooseAllClick();
-			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			Assert.Equal(new long[] { 50, 50, 20 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
 			Assert.Equal("120 / 120", send.Count);
 		}
 

@@ -122,7 +122,8 @@ namespace Braredex.Vikings.Server.API.Dictionary{
         TreasureMedium = 107,
         TremorLair = 108,
         TrollTower = 109,
-        User = 110,
+        // A player's city, as the location dialog and the demo location read it.
+        User = City,
         UserCity = 111,
         UserThrone = 112,
         VarangianCheckpoint = 113,

@@ -13,7 +13,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Spy = 2,
         // Names the client uses that the list lacked; added after the existing values.
         Infantry = 3,
-        Military = 4,
-        Recon = 5
+        // The send panels' names of the attack and spy classes.
+        Military = Attack,
+        Recon = Spy
     }
 }
