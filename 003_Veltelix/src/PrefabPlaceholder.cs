@@ -16,7 +16,7 @@ public static class PrefabPlaceholder
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "World/WorldBackground", go => AddNode(go, "content", false) },
-        { "AlliancePanel/AllianceSearchControl", go => NGUITools.AddChild(go).AddComponent<UIInputEx>() },
+        { "AlliancePanel/AllianceSearchControl", go => AddInput(go, "AllyName") },
         { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
@@ -44,6 +44,27 @@ public static class PrefabPlaceholder
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
     };
+
+    /// <summary>
+    /// The scene prefabs' placeholders by resource path: the scripts the views find on them.
+    /// </summary>
+    private static readonly Dictionary<string, Action<GameObject>> ViewPrefabs = new Dictionary<string, Action<GameObject>>
+    {
+        { "ViewPrefabs/CellView/CellView", go => go.AddComponent<CellView>() },
+    };
+
+    [RuntimeInitializeOnLoadMethod]
+    private static void CompleteViewPrefabs()
+    {
+        Resources.prefabPlaceholder = (path, prefab) =>
+        {
+            Action<GameObject> build;
+            if (ViewPrefabs.TryGetValue(path, out build))
+            {
+                build(prefab);
+            }
+        };
+    }
 
     /// <summary>
     /// Completes a blank instance of the named prefab (one without any widget or panel) of the control.
@@ -145,6 +166,16 @@ public static class PrefabPlaceholder
         helper.Message = AddPath(go, "Content/Message").AddComponent<UILabelEx>();
         helper.Vip = AddPath(go, "Content/Vip").AddComponent<UISprite>();
         helper.Rank = AddPath(go, "Content/Rank").AddComponent<UISprite>();
+    }
+
+    /// <summary>
+    /// An input field whose text binds the control's property at the path.
+    /// </summary>
+    private static void AddInput(GameObject go, string path)
+    {
+        GameObject input = NGUITools.AddChild(go);
+        input.AddComponent<UIInputEx>();
+        input.AddComponent<NguiTextBinding>().Path = path;
     }
 
     private static void AddNode(GameObject go, string name, bool fillPanel)
