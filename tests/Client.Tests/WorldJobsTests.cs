@@ -196,17 +196,28 @@ namespace Client.Tests
 		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
 		{
 			TestGame.Start();
-			foreach (BuildingType type in new[] { BuildingType.CommandCenter, BuildingType.Watchtower, BuildingType.Embassy, BuildingType.MilitaryBlock })
+			var types = new[] { BuildingType.CommandCenter, BuildingType.Watchtower, BuildingType.Embassy, BuildingType.MilitaryBlock };
+			foreach (BuildingType type in types)
 			{
-				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)type + "'}]}");
+				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'" + (int)type + "'}]}");
 			}
-			PanelManager.OpenMarchPanel();
-			PanelManager.OpenSentinelPanel(LocationType.Wood);
-			PanelManager.OpenEmbassyPanel();
-			PanelManager.OpenAssaultInfo();
+			try
+			{
+				PanelManager.OpenMarchPanel();
+				PanelManager.OpenSentinelPanel(LocationType.Wood);
+				PanelManager.OpenEmbassyPanel();
+				PanelManager.OpenAssaultInfo();
 
-			TestGame.RunFrames(5);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+				TestGame.RunFrames(5);
+				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			}
+			finally
+			{
+				foreach (BuildingType type in types)
+				{
+					AddBuilding(type);
+				}
+			}
 		}
 
 		[Fact]
@@ -345,7 +356,7 @@ namespace Client.Tests
 
 		private static void AddBuilding(BuildingType type)
 		{
-			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
+			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
 		}
 
 		/// <summary>Waits (the stand-in's timers tick each second) until the march is home and its units back in the city.</summary>
