@@ -241,7 +241,7 @@ namespace Client.Tests
 			panel.SetTab(1);
 
 			var items = panel.GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
-			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
+			Assert.Equal(new[] { 1, 3, 6 }, items.Select(item => (int)item.Unit.Id));
 			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
 		}
 
