@@ -13,8 +13,6 @@ namespace Braredex.Vikings.Server.API
 		Rang1,
 		// Names the client uses that the list lacked; added after the existing values.
 		Administrator,
-		Chief,
-		ChiefAlliance,
 		CombatCouncilMember,
 		ConfidentialCouncilMember,
 		Deputy,
@@ -24,10 +22,13 @@ namespace Braredex.Vikings.Server.API
 		Member,
 		NewRecruit,
 		Officer,
-		Vice,
-		ViceChiefAlliance,
 		ViceLeader,
 		LEADER = Leader,
+		// The clan's chief and vice chief are its leader and rank 4.
+		Chief = Leader,
+		ChiefAlliance = Leader,
+		Vice = Rang4,
+		ViceChiefAlliance = Rang4,
 		none = Undefined
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API;
 using Data;
 
 /// <summary>
@@ -103,6 +104,7 @@ public class AllianceManager : BaseManager
 	void AllianceRemovedHandler()
 	{
 		User.Alliance = null;
+		User.AllianceRole = AllianceMemberRoleType.Undefined;
 		User.AllianceMembersCount = 0;
 		User.AllianceMembers.List.Clear();
 		foreach (var request in User.UserHelpRequests)
@@ -115,8 +117,19 @@ public class AllianceManager : BaseManager
 			AllianceHelpRequestsChanged();
 	}
 
+	/// <summary>
+	/// The player's own entry among the members gives the player's rank.
+	/// </summary>
+	void TakeRole(AllianceMemberEventData data)
+	{
+		foreach (var member in data.List)
+			if (member.User.Id == User.Id)
+				User.AllianceRole = member.Role;
+	}
+
 	void AllianceMemberListHandler(AllianceMemberEventData data)
 	{
+		TakeRole(data);
 		User.AllianceMembers = data;
 		User.AllianceMembersCount = data.List.Count;
 		if (AllianceMemberChanged != null)
@@ -128,6 +141,7 @@ public class AllianceManager : BaseManager
 	/// </summary>
 	void AllianceMemberChangedHandler(AllianceMemberEventData data)
 	{
+		TakeRole(data);
 		var members = User.AllianceMembers.List;
 		foreach (var member in data.List)
 		{

@@ -77,6 +77,8 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddAllianceHandlers (handlers);
+			AddEventHandlers (handlers);
 			return handlers;
 		}
 

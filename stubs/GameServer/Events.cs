@@ -1,0 +1,173 @@
+// Stands in for the game server: the running competitions of the state file (their details, rating, clan members'
+// points and presents), following the client's CompetitionsPlugin, and the daily chest and daily login bonus,
+// following its GamePlugin. What requests change is kept for the run.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		private void AddEventHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.cmo"] = OpenCompetition;
+			handlers["act.cmr"] = CompetitionRating;
+			handlers["act.cma"] = CompetitionAllianceMembers;
+			handlers["act.cmp"] = TakeCompetitionPresents;
+			handlers["act.lcr"] = OpenDailyChest;
+			handlers["act.dlo"] = TakeDailyLoginBonus;
+		}
+
+		/// <summary>At login: the competitions (cmp.add), the daily chest's timer (lct.add) and, when not yet taken, the day's login bonus (dlo.add).</summary>
+		private void SendEvents (Session session)
+		{
+			session.Send (new JsonObject { ["e"] = "cmp.add", ["cmp"] = _state["competitions"].DeepClone () });
+			session.Send (DailyChest ());
+			JsonObject bonus = _state["dailyLoginBonus"].AsObject ();
+			if (!Bool (bonus["taken"])) {
+				session.Send (new JsonObject { ["e"] = "dlo.add", ["bid"] = Int (bonus["bid"]) });
+			}
+		}
+
+		#region Competitions
+
+		private JsonObject Competition (Session session, JsonObject request)
+		{
+			JsonObject competition = Find (_state["competitions"].AsArray (), "tid", request["tid"]);
+			if (competition == null) {
+				Error (session, ErrorParameters);
+			}
+
+			return competition;
+		}
+
+		/// <summary>The players ranked by their points in the competition (its "points" by user id): [{pl, p, usr}].</summary>
+		private List<JsonNode> CompetitionMembers (JsonObject competition, Func<JsonObject, bool> which)
+		{
+			var members = new List<(double Points, JsonObject Profile)> ();
+			foreach (JsonObject profile in Profiles ()) {
+				if (which (profile)) {
+					members.Add ((Number (competition["points"]?[Text (profile["uid"])]), profile));
+				}
+			}
+
+			members.Sort ((a, b) => b.Points.CompareTo (a.Points));
+			return members.ConvertAll<JsonNode> (member => new JsonObject {
+				["pl"] = members.IndexOf (member) + 1, ["p"] = member.Points, ["usr"] = member.Profile.DeepClone ()
+			});
+		}
+
+		/// <summary>cmp.opn: the competition with the player's own points (pp).</summary>
+		private void OpenCompetition (Session session, JsonObject request)
+		{
+			JsonObject competition = Competition (session, request);
+			if (competition == null) {
+				return;
+			}
+
+			var entry = (JsonObject)competition.DeepClone ();
+			entry.Remove ("points");
+			entry["e"] = "cmp.opn";
+			entry["pp"] = Number (competition["points"]?[Text (_state["user"]["uid"])]);
+			session.Send (entry);
+		}
+
+		/// <summary>cmp.rtn: the page of the rating from f, c long, and the number ranked (ttl).</summary>
+		private void CompetitionRating (Session session, JsonObject request)
+		{
+			JsonObject competition = Competition (session, request);
+			if (competition == null) {
+				return;
+			}
+
+			List<JsonNode> members = CompetitionMembers (competition, profile => true);
+			int from = Math.Clamp (Int (request["f"]), 0, members.Count);
+			int count = Math.Clamp (Int (request["c"]), 0, members.Count - from);
+			session.Send (new JsonObject {
+				["e"] = "cmp.rtn", ["tid"] = Int (competition["tid"]), ["ttl"] = members.Count, ["mmb"] = new JsonArray (members.GetRange (from, count).ToArray ())
+			});
+		}
+
+		/// <summary>cmp.amb: the points of the player's clansmen.</summary>
+		private void CompetitionAllianceMembers (Session session, JsonObject request)
+		{
+			JsonObject competition = Competition (session, request);
+			if (competition == null) {
+				return;
+			}
+
+			int allianceId = Int (_state["user"]["aln"]?["aid"]);
+			List<JsonNode> members = CompetitionMembers (competition, profile => allianceId != 0 && Int (profile["aln"]?["aid"]) == allianceId);
+			session.Send (new JsonObject { ["e"] = "cmp.amb", ["tid"] = Int (competition["tid"]), ["mmb"] = new JsonArray (members.ToArray ()) });
+		}
+
+		/// <summary>The presents of a competition, once: they are given and the competition says so (cmp.upr with rp).</summary>
+		private void TakeCompetitionPresents (Session session, JsonObject request)
+		{
+			JsonObject competition = Competition (session, request);
+			if (competition == null) {
+				return;
+			}
+
+			if (Bool (competition["rp"])) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			competition["rp"] = true;
+			Award (session, competition["prs"] as JsonArray);
+			session.Send (new JsonObject { ["e"] = "cmp.upr", ["tid"] = Int (competition["tid"]), ["rp"] = true });
+			Ack (session, "act.cmp");
+		}
+
+		#endregion
+
+		#region Daily bonus
+
+		/// <summary>lct.add: the chest's key, city type and the seconds until it opens.</summary>
+		private JsonObject DailyChest ()
+		{
+			JsonObject chest = _state["dailyChest"].AsObject ();
+			var entry = new JsonObject { ["lti"] = Int (chest["lti"]), ["cid"] = Int (chest["cid"]), ["t"] = Math.Max (0, Long (chest["at"]) - Now) };
+			return new JsonObject { ["e"] = "lct.add", ["lct"] = new JsonArray (entry) };
+		}
+
+		/// <summary>A chest that is due gives its presents (lcp.rew) and closes until the next one (lct.add).</summary>
+		private void OpenDailyChest (Session session, JsonObject request)
+		{
+			JsonObject chest = _state["dailyChest"].AsObject ();
+			if (Long (chest["at"]) > Now || Int (request["cid"]) != Int (chest["cid"])) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			JsonArray presents = chest["prs"].AsArray ();
+			Award (session, presents);
+			session.Send (new JsonObject {
+				["e"] = "lcp.rew", ["lcp"] = new JsonArray (new JsonObject { ["cid"] = Int (chest["cid"]), ["prs"] = presents.DeepClone () })
+			});
+			chest["lti"] = Int (chest["lti"]) + 1;
+			chest["at"] = Now + Long (chest["interval"]);
+			session.Send (DailyChest ());
+			Ack (session, "act.lcr");
+		}
+
+		/// <summary>The day's login bonus, once: its presents are given.</summary>
+		private void TakeDailyLoginBonus (Session session, JsonObject request)
+		{
+			JsonObject bonus = _state["dailyLoginBonus"].AsObject ();
+			if (Bool (bonus["taken"])) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			bonus["taken"] = true;
+			Award (session, bonus["prs"] as JsonArray);
+			Ack (session, "act.dlo");
+		}
+
+		#endregion
+	}
+}
