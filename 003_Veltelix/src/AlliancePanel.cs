@@ -13,6 +13,12 @@ public class AlliancePanel : CaptionPanel
 	{
 		DontCleanPanel = true;
 		base.CreateControls();
+		BuildTabs();
+		CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
+	}
+
+	private void BuildTabs()
+	{
 		_tabs = new TabControl(null);
 		AddChild(_tabs);
 		TabButton button;
@@ -41,7 +47,6 @@ public class AlliancePanel : CaptionPanel
 			button.Text = Language.Alliance_PlayerNotIn_Dialog.Tab_Requests;
 		}
 		_tabs.SetSelectedIndex(Data != null ? Data.Get<int>("tabIndex") : 0, false);
-		CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
 	}
 
 	public override void Clean()
@@ -57,8 +62,8 @@ public class AlliancePanel : CaptionPanel
 			return;
 		}
 		// Joining or leaving changes every tab.
-		Clean();
-		CreateControls();
+		_tabs.Clean();
+		BuildTabs();
 		Update();
 	}
 }

@@ -42,8 +42,14 @@ namespace GameServer
 			handlers["act.ard"] = CancelRequest;
 			handlers["act.aru"] = InviteUser;
 			handlers["act.arn"] = CancelRequest;
-			handlers["act.rta"] = (session, request) => SendRequests (session, "rqu.add", false);
-			handlers["act.rba"] = (session, request) => SendRequests (session, "rqa.add", true);
+			handlers["act.rta"] = (session, request) => {
+				SendRequests (session, "rqu.add", false);
+				Ack (session, "act.rta");
+			};
+			handlers["act.rba"] = (session, request) => {
+				SendRequests (session, "rqa.add", true);
+				Ack (session, "act.rba");
+			};
 			handlers["act.alv"] = LeaveAlliance;
 			handlers["act.afa"] = ExpelMember;
 			handlers["act.ars"] = ChangeRole;
@@ -86,7 +92,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "aln.add", ["aln"] = AllianceEntry (alliance) });
 			var helps = new List<JsonNode> ();
 			foreach (JsonNode help in alliance["helps"].AsArray ()) {
-				if (Int (help["uid"]) != Int (_state["user"]["uid"])) {
+				if (Int (help["uid"]) != Int (_state["user"]["uid"]) && !HasHelped (help)) {
 					helps.Add (help);
 				}
 			}
@@ -313,6 +319,7 @@ namespace GameServer
 			}
 
 			session.Send (new JsonObject { ["e"] = "aln.inf", ["aln"] = AllianceEntry (alliance, true) });
+			Ack (session, "act.ain");
 		}
 
 		private void AllianceStatistics (Session session, JsonObject request)
@@ -326,6 +333,7 @@ namespace GameServer
 			JsonObject entry = AllianceEntry (alliance);
 			entry["e"] = "aln.sts";
 			session.Send (entry);
+			Ack (session, "act.ast");
 		}
 
 		#endregion
@@ -772,8 +780,9 @@ namespace GameServer
 			var helped = new List<JsonNode> ();
 			foreach (JsonNode key in keys) {
 				JsonObject help = Find (alliance["helps"].AsArray (), "pkk", key);
-				if (help != null && Int (help["uid"]) != Int (_state["user"]["uid"])) {
+				if (help != null && Int (help["uid"]) != Int (_state["user"]["uid"]) && !HasHelped (help)) {
 					help["hc"] = Int (help["hc"]) + 1;
+					(help["hlp"] ??= new JsonArray ()).AsArray ().Add (Int (_state["user"]["uid"]));
 					helped.Add (help);
 				}
 			}
@@ -782,6 +791,20 @@ namespace GameServer
 			session.Send (Event ("hur.del", "ids", helped.ToArray ()));
 			session.Send (new JsonObject { ["e"] = "cpn.upd", ["p"] = Int (_state["helpPoints"]) });
 			Ack (session, "act.hrh");
+		}
+
+		/// <summary>Whether the player is among the helpers (hlp) of the request.</summary>
+		private bool HasHelped (JsonNode help)
+		{
+			if (help["hlp"] is JsonArray helpers) {
+				foreach (JsonNode helper in helpers) {
+					if (Int (helper) == Int (_state["user"]["uid"])) {
+						return true;
+					}
+				}
+			}
+
+			return false;
 		}
 
 		/// <summary>The player buys items of the clan store: they go to the inventory and leave the store (sit.upd).</summary>

@@ -72,6 +72,7 @@ namespace GameServer
 			entry["e"] = "cmp.opn";
 			entry["pp"] = Number (competition["points"]?[Text (_state["user"]["uid"])]);
 			session.Send (entry);
+			Ack (session, "act.cmo");
 		}
 
 		/// <summary>cmp.rtn: the page of the rating from f, c long, and the number ranked (ttl).</summary>
@@ -88,6 +89,7 @@ namespace GameServer
 			session.Send (new JsonObject {
 				["e"] = "cmp.rtn", ["tid"] = Int (competition["tid"]), ["ttl"] = members.Count, ["mmb"] = new JsonArray (members.GetRange (from, count).ToArray ())
 			});
+			Ack (session, "act.cmr");
 		}
 
 		/// <summary>cmp.amb: the points of the player's clansmen.</summary>
@@ -101,6 +103,7 @@ namespace GameServer
 			int allianceId = Int (_state["user"]["aln"]?["aid"]);
 			List<JsonNode> members = CompetitionMembers (competition, profile => allianceId != 0 && Int (profile["aln"]?["aid"]) == allianceId);
 			session.Send (new JsonObject { ["e"] = "cmp.amb", ["tid"] = Int (competition["tid"]), ["mmb"] = new JsonArray (members.ToArray ()) });
+			Ack (session, "act.cma");
 		}
 
 		/// <summary>The presents of a competition, once: they are given and the competition says so (cmp.upr with rp).</summary>

@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel;
+using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using Xunit;
@@ -14,41 +16,108 @@ namespace Client.Tests
 	public class AllianceJobsTests
 	{
 		[Fact]
-		public void Job34AlliancePanelShowsTheClanOrTheSearch()
+		public void Job34FoundingLeavingSearchingAndJoiningAClanWithTheServer()
 		{
 			TestGame.Start();
 			LeaveAlliance();
 			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
-			Assert.Equal(Language.Common.Alliance, TestGame.Opened<AlliancePanel>().Caption);
-			TestGame.CloseAll();
-
-			JoinAlliance();
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
 			AlliancePanel panel = TestGame.Opened<AlliancePanel>();
-			Assert.Equal("[VIK] Jomsvikings", panel.Caption);
-			Assert.NotEmpty(panel.GetChilds<MyAllianceTabControl>(true));
+			Assert.Equal(Language.Common.Alliance, panel.Caption);
+			TabControl tabs = panel.GetChild<TabControl>();
+			tabs.SetSelectedIndex(1, false);
+			CreateAllianceMenuControl menu = panel.GetChilds<CreateAllianceMenuControl>(true).Single();
+			CreateAllianceConfirmBlock confirm = panel.GetChilds<CreateAllianceConfirmBlock>(true).Single();
+
+			// No name: the client refuses, and the server would too.
+			menu.Tag = "DAN";
+			confirm.CreateClick();
+			TestGame.Opened<AlertDialog>();
+			PanelManager.Back();
+			TestGame.Opened<AlliancePanel>();
+			menu.AllianceName = "Danes";
+			menu.CheckNameClick();
+			TestGame.RunFramesUntil(() => menu.NameFree);
+			menu.AllianceName = "Jomsvikings";
+			menu.CheckNameClick();
+			TestGame.RunFramesUntil(() => !menu.NameFree);
+			menu.AllianceName = "Danes";
+
+			confirm.CreateClick();
+			TestGame.RunFramesUntil(() => panel.Caption == "[DAN] Danes");
+			Assert.Equal(AllianceMemberRoleType.Leader, CoreBase.Game.User.AllianceRole);
+			// The leader sees the requests tab.
+			Assert.Equal(3, panel.GetChild<TabControl>().TabsCount);
+
+			// The only member leaves, and the clan is gone.
+			CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+			TestGame.RunFramesUntil(() => panel.Caption == Language.Common.Alliance);
+
+			// Search the clans by name, as typing in the search input does, and join the open one.
+			// The list asks for the clans of the player's language that are open to all.
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Count == 1);
+			AllianceSearchControl search = panel.GetChilds<AllianceSearchControl>(true).Single();
+			Type(search, "varan");
+			search.SearchClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Varangians");
+			Type(search, "joms");
+			search.SearchClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Jomsvikings");
+			AllianceSearchItemControlContainer found = panel.GetChilds<AllianceSearchItemControlContainer>(true).Single();
+			found.Enable();
+			// The request is sent without waiting, so it goes once the search's answer is in.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			found.GetChilds<AllianceSearchItemControl>(true).Single().SendRequestClick();
+			TestGame.RunFramesUntil(() => panel.Caption == "[JOM] Jomsvikings");
+			Assert.Equal(new[] { "Lagertha", CoreBase.Game.User.Name }.OrderBy(n => n), CoreBase.Game.User.AllianceMembers.List.Select(m => m.User.Name).OrderBy(n => n));
+			Assert.Equal("Lagertha", DataHelper.GetUserName(CoreBase.Game.User.Alliance.Leader));
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job35WallListsTheClansMessages()
+		public void Job35WallMessagesAndTheChiefsMessageToAll()
 		{
 			MyAllianceMenu(2);
 			AllianceWallPanel panel = TestGame.Opened<AllianceWallPanel>();
-			TestGame.Receive("{\"e\":\"wll.add\",\"wll\":[{\"aid\":7,\"mkk\":\"w1\",\"dt\":1767225600,\"m\":\"Skål\",\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}]}");
-			TestGame.RunFrames(2);
-			Assert.Equal("Skål", panel.GetChilds<AllianceWallMessageControl>(true).Single().TextProperty.GetValue());
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceWallMessageControl>(true).Any(m => m.TextProperty.GetValue() == "Skål, brothers!"));
+			panel.GetChilds<AllianceWallInteractiveBlockControl>(true).Single().WriteMessageClick();
+			AllianceWallWriteMessageDialogContent write = TestGame.Opened<AllianceWallWriteMessageDialog>().GetChilds<AllianceWallWriteMessageDialogContent>(true).Single();
+			write.MessageInput = "Ready to sail";
+			write.SendButtonClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceWallMessageControl>(true).Any(m => m.TextProperty.GetValue() == "Ready to sail"));
+			TestGame.CloseAll();
+			LeaveAlliance();
+
+			// Only the chief has the message to all; it reaches every member's mail box.
+			FoundAlliance("Geats", "GEA");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 9).Select();
+			AllianceMessageToAllPanel message = TestGame.Opened<AllianceMessageToAllPanel>();
+			string received = null;
+			ParameterHandler<MailReportEventData> mailAdded = mail => received = mail.List.Single().Message;
+			CoreBase.Server.Mail.MailAdd += mailAdded;
+			message.Title = "Muster";
+			message.Text = "All ships at dawn";
+			message.SendClick();
+			TestGame.RunFramesUntil(() => received != null);
+			CoreBase.Server.Mail.MailAdd -= mailAdded;
+			Assert.Equal("All ships at dawn", received);
+			TestGame.CloseAll();
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job36HelpPanelListsTheClansmensRequests()
+		public void Job36HelpingTheClansmensRequests()
 		{
 			MyAllianceMenu(6);
 			AllianceHelpPanel panel = TestGame.Opened<AllianceHelpPanel>();
 			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, panel.Caption);
-			TestGame.Receive("{\"e\":\"hur.add\",\"hur\":[{\"htp\":" + (int)HelpType.Construct + ",\"pkk\":\"c36\",\"cid\":1,\"hc\":2}]}");
-			Assert.Equal(HelpType.Construct + " 2", panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single().GetChilds<SimpleTextBlock>(true).Single().Text);
+			AllianceHelpRequestsTab requests = panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single();
+			// Lagertha asks for help with a construction.
+			Assert.Equal(HelpType.Construct + " 0", requests.GetChilds<SimpleTextBlock>(true).Single().Text);
+			requests.HelpAllClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0);
+			Assert.Equal(1, CoreBase.Game.User.HelpPointsData.Points);
+			Assert.Empty(requests.GetChilds<SimpleTextBlock>(true));
 			LeaveAlliance();
 		}
 
@@ -280,17 +349,34 @@ namespace Client.Tests
 			return "{\"tid\":" + timerId + ",\"ctp\":" + (int)type + ",\"st\":" + (int)status + ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"" + caption + "\"}}";
 		}
 
-		/// <summary>The player is in clan 7 "Jomsvikings" [VIK].</summary>
+		/// <summary>Types in the search's input: its text reaches the bound name and the input raises Changed.</summary>
+		private static void Type(AllianceSearchControl search, string text)
+		{
+			search.AllyName = text;
+			((UIInputBase)typeof(AllianceSearchControl).GetField("_input", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(search)).value = text;
+		}
+
+		/// <summary>The player joins the stand-in's open clan 7, "Jomsvikings" [JOM], as a clan's screen would ask.</summary>
 		private static void JoinAlliance()
 		{
-			TestGame.Receive("{\"e\":\"aln.add\",\"aln\":{\"aid\":7,\"n\":\"Jomsvikings\",\"t\":\"VIK\",\"mc\":1,\"mm\":50}}");
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceMembers.List.Count > 0);
+		}
+
+		/// <summary>The player founds a clan and leads it.</summary>
+		private static void FoundAlliance(string name, string tag)
+		{
+			CoreBase.Server.Alliance.CreateAlliance(name, tag, string.Empty, string.Empty, "en");
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader);
 		}
 
 		private static void LeaveAlliance()
 		{
-			if (CoreBase.Game.User.Alliance != null)
+			if (CoreBase.Game.User.HasAlliance())
 			{
-				TestGame.Receive("{\"e\":\"aln.rmv\"}");
+				CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 			}
 		}
 
