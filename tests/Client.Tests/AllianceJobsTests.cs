@@ -122,23 +122,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job37ClanStoreListsTheItemsTheClanProcured()
+		public void Job37ClanStoreListsItsItemsAndTheClanProcuresMore()
 		{
 			MyAllianceMenu(7);
 			AllianceMarketMainMenuPanel panel = TestGame.Opened<AllianceMarketMainMenuPanel>();
 			Assert.Equal(Language.ClanStore_Dialog.ClanStore, panel.Caption);
 			AllianceMarketContent store = panel.GetChilds<AllianceMarketContent>(true).Single();
-			Assert.True(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
-
-			TestGame.Receive("{\"e\":\"sit.upd\",\"itm\":[{\"iid\":1,\"c\":3}]}");
-			TestGame.RunFrames(3);
-			store = panel.GetChilds<AllianceMarketContent>(true).Single();
+			// The clan's store holds three speed-ups.
 			Assert.False(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
 			// The item's row is built once it is scrolled into view.
 			ListBox list = store.GetChild<ListBox>();
 			list.ShowItem(list.GetChildsCount<DynamicControl>() - 1);
 			TestGame.RunFrames(2);
-			Assert.Equal(1, store.GetChilds<AllianceMarketItem>(true).Single().Item.Id);
+			AllianceMarketItem item = store.GetChilds<AllianceMarketItem>(true).Single();
+			Assert.Equal(1, item.Item.Id);
+			Assert.Equal(3, CoreBase.Game.User.AllianceMarketItems[1].Count);
+
+			// Two more are procured for valour points, at the server's price of 10 each.
+			long valour = CoreBase.Game.User.ValourPoints;
+			item.Order();
+			AllianceMarketOrderBlock order = TestGame.Opened<AllianceMarketOrderPanel>().GetChilds<AllianceMarketOrderBlock>(true).Single();
+			order.Slider.SelectedCountTextProperty.SetValue("2");
+			order.Order();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == 5);
+			Assert.Equal(valour - 20, CoreBase.Game.User.ValourPoints);
 			LeaveAlliance();
 		}
 
@@ -228,32 +235,50 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job41CompetitionsListTheActiveOnesAndLeaveOutTheClosed()
+		public void Job41CompetitionsListTheActiveOnesAndOpenWithThePlayersPoints()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + Competition(4101, CompetitionsType.Raid, CompetitionStatus.Active, "Raid on Paris")
-				+ "," + Competition(4102, CompetitionsType.Raid, CompetitionStatus.Closed, "Raid on York") + "]}");
+			// A closed competition stays out of the list.
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[{\"tid\":4102,\"ctp\":" + (int)CompetitionsType.Raid + ",\"st\":" + (int)CompetitionStatus.Closed
+				+ ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"Raid on York\"}}]}");
 			PanelManager.OpenEventsListPanel();
 			CompetitionsPanel panel = TestGame.Opened<CompetitionsPanel>();
 			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, panel.PanelCaption);
-			Assert.Equal(new[] { "Raid on Paris" }, panel.GetChilds<CompetitionListItem>(true).Select(i => i.Name));
-			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4101}");
+			CompetitionListItem raid = panel.GetChilds<CompetitionListItem>(true).Single(i => i.Name == "Raid on Paris");
+			Assert.DoesNotContain("Raid on York", panel.GetChilds<CompetitionListItem>(true).Select(i => i.Name));
 			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4102}");
+
+			raid.Click();
+			TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4101);
+			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.PersonalPoints);
 		}
 
 		[Fact]
-		public void Job42KingdomBattleInfoHasTheKingdomsTabs()
+		public void Job42KingdomAndClanBattlesOpenWithTheirTabs()
 		{
 			TestGame.Start();
-			string battle = Competition(4201, CompetitionsType.KingdomsBattle, CompetitionStatus.Started, "Kingdoms at war");
-			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + battle.Insert(1, "\"ip\":{\"kid1\":1,\"kid2\":2},") + "]}");
 			PanelManager.OpenEventInfoPanel(4201);
 			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
-			TestGame.Receive("{\"e\":\"cmp.opn\"," + battle.Substring(1));
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4201);
+			TestGame.RunFrames(2);
 			TabControl tabs = panel.GetChild<TabControl>();
 			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Kingdoms, Language.DailyCompetitions_Dialog.Tab_Clan },
 				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
-			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4201}");
+			TestGame.CloseAll();
+
+			// The clan battle of the player's clan against the Varangians.
+			JoinAlliance();
+			PanelManager.OpenEventInfoPanel(4202);
+			panel = TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened.TimerId == 4202);
+			TestGame.RunFrames(2);
+			tabs = panel.GetChild<TabControl>();
+			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Clan, Language.DailyCompetitions_Dialog.Tab_Rating },
+				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
+			Assert.Equal("Varangians", AllianceBattleHelper.GetCustom(CoreBase.Game.User.CompetitionOpened).EnemyAlliance.Name);
+			TestGame.CloseAll();
+			LeaveAlliance();
 		}
 
 		[Fact]
