@@ -79,6 +79,8 @@ namespace GameServer
 			AddMarchHandlers (handlers);
 			AddHeroHandlers (handlers);
 			AddCounselorHandlers (handlers);
+			AddAllianceHandlers (handlers);
+			AddEventHandlers (handlers);
 			return handlers;
 		}
 
