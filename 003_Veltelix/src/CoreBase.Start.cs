@@ -47,6 +47,13 @@ public partial class CoreBase
 			PanelManager.Instance.Init();
 			_isUiReady = true;
 		}
+		else
+		{
+			// A restart closes what the game before it had open: its panels, the error dialog whose
+			// restart this may be, and the HUD's frame, which the city brings back once it loads.
+			PanelManager.CloseAll(false);
+			IntroManager.ShowGui(false);
+		}
 
 		Ngui.gui.LoadScreenPanel.Visible = true;
 		LoadProfile();

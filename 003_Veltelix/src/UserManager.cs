@@ -31,6 +31,8 @@ public class UserManager : BaseManager
         CoreBase.Server.User.MaxArmorsUpdate += MaxArmorsUpdateHandler;
         CoreBase.Server.User.BankViewModeChanged += BankViewModeChangedHandler;
         CoreBase.Server.User.RouletteChanged += RouletteChangedHandler;
+        CoreBase.Server.User.NameUpdate += NameUpdateHandler;
+        CoreBase.Server.User.AvatarUpdate += AvatarUpdateHandler;
     }
 
     public event EmptyHandler UserChanged;
@@ -62,6 +64,18 @@ public class UserManager : BaseManager
         User.Power = data.PowerTotal;
         User.Avatar = AvatarServerToLocal(data.Photo);
 
+        FireUserChanged();
+    }
+
+    private void NameUpdateHandler(string name)
+    {
+        User.Name = name;
+        FireUserChanged();
+    }
+
+    private void AvatarUpdateHandler(string photo)
+    {
+        User.Avatar = AvatarServerToLocal(photo);
         FireUserChanged();
     }
 

@@ -15,6 +15,10 @@ namespace GameServer
 	{
 		private const int ErrorItemNotFound = 106;
 
+		// The items a player's rename and avatar change take (or buy, when the request says "m").
+		private const int RenameItemId = 10;
+		private const int AvatarItemId = 99;
+
 		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
@@ -90,6 +94,10 @@ namespace GameServer
 				return;
 			}
 
+			if (!PayForItem (session, request, RenameItemId)) {
+				return;
+			}
+
 			_state["user"]["fn"] = name;
 			session.Send (new JsonObject { ["e"] = "act.unm", ["fn"] = name });
 		}
@@ -97,6 +105,10 @@ namespace GameServer
 		private void ChangeAvatar (Session session, JsonObject request)
 		{
 			string photo = Text (request["ph"]);
+			if (!PayForItem (session, request, AvatarItemId)) {
+				return;
+			}
+
 			_state["user"]["ph"] = photo;
 			session.Send (new JsonObject { ["e"] = "act.uph", ["uph"] = photo });
 		}
@@ -457,6 +469,12 @@ namespace GameServer
 			_state["money"] = money - price * count;
 			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = money - price * count });
 			return true;
+		}
+
+		/// <summary>Takes one of the item the player holds, or buys it when the request says "m".</summary>
+		private bool PayForItem (Session session, JsonObject request, int itemId)
+		{
+			return Bool (request["m"]) ? Spend (session, itemId, 1) : TakeItems (session, itemId, 1);
 		}
 
 		private bool TakeItems (Session session, int itemId, long count)

@@ -77,6 +77,39 @@ namespace Client.Tests
 			var info = panel.GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
 			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
 			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
+
+			// The server's answers to a rename and an avatar change reach the profile.
+			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Harald\"}");
+			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_3\"}");
+			Assert.Equal("Harald", info.UserName);
+			Assert.Equal("GUI/Avatars/avatar_3", CoreBase.Game.User.Avatar);
+			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Viking\"}");
+			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_1\"}");
+		}
+
+		[Fact]
+		public void Job03RenameAndAvatarChangeCostTheirItemsPriceThatThePlayerMustHave()
+		{
+			TestGame.Start();
+			info().ClickChangeAvatar();
+			Assert.Equal(100, TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single().Price);
+			TestGame.CloseAll();
+
+			info().ClickChangeName();
+			var rename = TestGame.Opened<ChangePlayerNamePanel>();
+			Assert.Equal(200, rename.Price);
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":150}");
+			rename.Name = "Harald";
+			rename.ApplyClick();
+			Assert.Equal(Language.Message.ImpossibleToPerformActionNotEnoughGoldGoToBankToBuyGold, TestGame.Opened<AlertDialog>().Data.Get<string>("text"));
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":500}");
+
+			ProfileInfoBlock info()
+			{
+				PanelManager.OpenPlayerProfile();
+				TestGame.RunFrames(10);
+				return TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
+			}
 		}
 
 		[Fact]
