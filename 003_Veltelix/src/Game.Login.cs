@@ -1,4 +1,5 @@
 using System.Collections;
+using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.User;
 using Data;
 using HSServer;
@@ -190,7 +191,13 @@ public partial class Game
 		}
 
 		CoreBase.LogWarning("Server error {0}", errorCode);
-		if (!IsStarted)
+		if (!IsStarted && errorCode == (int)CommonError.ServerNotReady)
+		{
+			// Its restart begins the game again.
+			StopGame(false);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<ServerNotReadyDialog>());
+		}
+		else if (!IsStarted)
 		{
 			ConnectionError("Login failed", string.Format("Server error {0}", errorCode));
 		}

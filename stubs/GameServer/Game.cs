@@ -140,6 +140,10 @@ namespace GameServer
 				return;
 			}
 
+			if (RefuseLogin (session)) {
+				return;
+			}
+
 			session.UserId = userId;
 			_gameSession = session;
 			Ack (session, "usr.atn");
@@ -188,6 +192,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "qsc.add", ["qsc"] = _state["quests"]["completed"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "qsd.add", ["qsd"] = _state["quests"]["closed"].DeepClone () });
 			session.Send (MailCounters ());
+			DropLater (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

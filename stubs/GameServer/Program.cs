@@ -148,6 +148,13 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>Closes the connection, as a server that goes away does.</summary>
+		public void Close ()
+		{
+			Log.Write ("[" + Id + "] dropped");
+			_client.Close ();
+		}
+
 		private bool ReadExactly (byte[] buffer)
 		{
 			int read = 0;

@@ -1,4 +1,8 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace Client.Tests
@@ -277,29 +281,69 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job61UpdateIsRequiredOrMayBePutOff()
+		public void Job61UpdateInMainJsonMayBePutOffAndMaintenanceStopsTheStart()
 		{
 			TestGame.Start();
-			PanelManager.ShowUpdate("market://update", true);
-			Assert.True(TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single().IsRequired);
-			TestGame.CloseAll();
-			PanelManager.ShowUpdate("market://update", false);
-			UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
-			Assert.False(content.IsRequired);
-			content.NoClick();
-			Assert.True(UpdateDialog.IsNotUpdateClicked);
-			Assert.False(UpdateDialog.IsOpened);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			string shipped = File.ReadAllText(TestGame.MainJson);
+			try
+			{
+				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"enabled\": false,\n\t\t\"url\": \"\"", "\"enabled\": true,\n\t\t\"url\": \"market://update\""));
+				CoreBase.Instance.BeginGame();
+				UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
+				Assert.False(content.IsRequired);
+				content.NoClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
+
+				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"maintenance\": {\n\t\t\"enabled\": false", "\"maintenance\": {\n\t\t\"enabled\": true"));
+				CoreBase.Instance.BeginGame();
+				TestGame.Opened<MaintenanceDialog>();
+				TestGame.RunFrames(20);
+				Assert.False(CoreBase.Game.IsStarted);
+				Assert.True(Ngui.gui.LoadScreenPanel.Visible);
+			}
+			finally
+			{
+				File.WriteAllText(TestGame.MainJson, shipped);
+				TestGame.Start();
+			}
 		}
 
 		[Fact]
-		public void Job61MaintenanceStopsTheGameUnderItsDialog()
+		public void Job61TheServersRefusalsBanAndDropOpenTheirDialogs()
 		{
 			TestGame.Start();
-			PanelManager.ShowMaintenance();
-			TestGame.Opened<MaintenanceDialog>();
-			Assert.False(CoreBase.Game.IsStarted);
-			Assert.True(Ngui.gui.LoadScreenPanel.Visible);
+			try
+			{
+				LogInTo("\"loginError\": 23");
+				TestGame.Opened<ServerNotReadyDialog>();
+				LogInTo("\"loginError\": 3");
+				Assert.Equal("Server error 3", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
+				LogInTo("\"ban\": 1");
+				TestGame.Opened<BannedAlertDialog>();
+				LogInTo("\"dropAfter\": 1");
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
+				Assert.Equal("Connection closed by the server", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
+				Assert.False(CoreBase.Game.IsStarted);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
+		}
+
+		/// <summary>Starts the game anew against a server stand-in whose state file has this value, as a new player.</summary>
+		private static void LogInTo(string value)
+		{
+			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
+			string key = value.Substring(0, value.IndexOf(':'));
+			File.WriteAllText(state, Regex.Replace(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json")), key + ": [a-z0-9]+", value));
+			int port = TestGame.FreePort();
+			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
+			Thread.Sleep(200);
+			TestGame.PointAt(port);
+			CoreBase.Instance.BeginGame();
+			TestGame.RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
+			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 	}
 }
