@@ -140,6 +140,10 @@ namespace GameServer
 				return;
 			}
 
+			if (RefuseLogin (session)) {
+				return;
+			}
+
 			session.UserId = userId;
 			_gameSession = session;
 			Ack (session, "usr.atn");
@@ -190,6 +194,7 @@ namespace GameServer
 			session.Send (MailCounters ());
 			SendAlliance (session);
 			SendEvents (session);
+			DropLater (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}
