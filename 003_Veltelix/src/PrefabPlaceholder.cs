@@ -43,6 +43,8 @@ public static class PrefabPlaceholder
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
 
     /// <summary>
@@ -75,11 +77,14 @@ public static class PrefabPlaceholder
         {
             return;
         }
-        // The root the prefab binds as the control's content root is a node of its own.
-        var contentRoot = control.Resolve("ContentRoot") as EZData.Property<GameObject>;
-        if (contentRoot != null && contentRoot.GetValue() == null)
+        // The roots the prefab binds as the control's content root (and its bonus rows' root) are nodes of their own.
+        foreach (string root in new[] { "ContentRoot", "BonusesRoot" })
         {
-            contentRoot.SetValue(AddPath(instance, "ContentRoot"));
+            var rootProperty = control.Resolve(root) as EZData.Property<GameObject>;
+            if (rootProperty != null && rootProperty.GetValue() == null)
+            {
+                rootProperty.SetValue(AddPath(instance, root));
+            }
         }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))
@@ -90,6 +95,48 @@ public static class PrefabPlaceholder
         {
             instance.AddComponent<UIWidget>();
         }
+    }
+
+    /// <summary>
+    /// A world map block with no cells (a blank prefab) gets its 4 by 8 cells: a ground tile and a
+    /// decor tile under the block's child node, and the location with its click renderer and material; the block's
+    /// background tile sits on the block.
+    /// </summary>
+    public static void CompleteKingdomBlock(KingdomBlock block)
+    {
+        if (block.Config.Count > 0)
+        {
+            return;
+        }
+        block.ChildsTransform = AddPath(block.gameObject, "Childs").transform;
+        block.BgTile = AddTile(block.gameObject, "Background");
+        for (int x = 0; x < KingdomHelper.BlockWidth; x++)
+        {
+            for (int y = 0; y < KingdomHelper.BlockHeight; y++)
+            {
+                string cell = "Cell" + x + "_" + y;
+                GameObject location = AddPath(block.gameObject, cell);
+                var config = new KingdomBlock.KingdomBlockConfig
+                {
+                    Index = new Vector2(x, y),
+                    Tile = AddTile(block.ChildsTransform.gameObject, cell + "Tile"),
+                    Decor = AddTile(block.ChildsTransform.gameObject, cell + "Decor"),
+                    Location = location.AddComponent<KingdomLocation>()
+                };
+                config.Location.rdr = AddPath(location, "Click").AddComponent<MeshRenderer>();
+                config.Location.SharedMaterial = new Material(Shader.Find("Unlit/Transparent"));
+                block.Config.Add(config);
+            }
+        }
+    }
+
+    private static KingdomTile AddTile(GameObject parent, string name)
+    {
+        KingdomTile tile = AddPath(parent, name).AddComponent<KingdomTile>();
+        tile.tr = tile.transform;
+        tile.mr = tile.gameObject.AddComponent<MeshRenderer>();
+        tile.MeshFilter = tile.gameObject.AddComponent<MeshFilter>();
+        return tile;
     }
 
     /// <summary>

@@ -19,12 +19,24 @@ namespace Client.Tests
 		public void Job21TappedMapLocationOpensItsDialogNamedForItsOwner()
 		{
 			TestGame.Start();
-			Receive("{'e':'lcn.upd','cs':[{'lid':3,'lx':140,'ly':90,'kid':1,'ll':2,'cid':7,'usr':{'uid':5,'fn':'Ivar','ul':4}}]}");
-			CoreBase.Game.KingdomManager.LocationClicked(new Point(140, 90, 1));
+			// The map looks at the player's city and shows the locations of the sectors around it.
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			try
+			{
+				KingdomLocation location = null;
+				TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find("Location126_84")?.GetComponent<KingdomLocation>())?.LocationData != null);
+				location.OnClick();
 
-			WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
-			Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
-			Assert.Equal("Ivar", Find<LocationCaptionControl>(dialog).Text);
+				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
+				Assert.Equal("Lagertha", Find<LocationCaptionControl>(dialog).Text);
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+			}
 		}
 
 		[Fact]
@@ -48,7 +60,6 @@ namespace Client.Tests
 		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
 		{
 			TestGame.Start();
-			CoreBase.Server.Kingdom.RequestKingdoms();
 			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
 			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
 
@@ -66,7 +77,7 @@ namespace Client.Tests
 
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			Assert.Equal(Language.Common.Reinforcement, panel.Caption);
-			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
+			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1, UnitId.Spy1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
 			var marches = CoreBase.Game.User.CurrentCity.March;
 			int before = marches.Count;
 			panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
@@ -96,7 +107,7 @@ namespace Client.Tests
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			WorldSendBlock send = Find<WorldSendBlock>(panel);
 			send.ChooseAllClick();
-			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			Assert.Equal(new long[] { 50, 50, 20 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
 			Assert.Equal("120 / 120", send.Count);
 		}
 
@@ -195,7 +206,7 @@ namespace Client.Tests
 				{ BuildingType.Watchtower, () => PanelManager.OpenSentinelPanel(LocationType.Wood) }, { BuildingType.Embassy, () => PanelManager.OpenEmbassyPanel() }, { BuildingType.MilitaryBlock, () => PanelManager.OpenAssaultInfo() } };
 			foreach (var opener in openers)
 			{
-				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)opener.Key + "'}]}");
+				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'" + (int)opener.Key + "'}]}");
 				opener.Value();
 				TestGame.RunFrames(5);
 				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
@@ -343,7 +354,7 @@ namespace Client.Tests
 
 		private static void AddBuilding(BuildingType type)
 		{
-			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
+			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
 		}
 
 		/// <summary>Waits (the stand-in's timers tick each second) until the march is home and its units back in the city.</summary>
