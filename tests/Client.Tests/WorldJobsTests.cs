@@ -29,7 +29,7 @@ namespace Client.Tests
 
 				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
 				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
-				Assert.Equal("Lagertha", Find<LocationCaptionControl>(dialog).Text);
+				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
 			}
 			finally
 			{
