@@ -1,12 +1,14 @@
 // The start: plays Unity's part for the client. It builds what the game scene would hold (the objects carrying
 // CoreBase, PanelManager, Parameters and the other scene components), runs the engine stand-in's player loop at
 // 30 frames a second, and stands in for the screen and touch with lines typed on stdin:
-//   show              the open panels (the visible Ui controls, then PanelManager's stack) and their bound values,
-//                     each with its controls below it as a tree: Type#k (the k-th control of that type that show
-//                     prints), (hidden) if hidden, and its bound values that are not empty
+//   show              the open panels (the visible Ui controls and HUD widgets, then PanelManager's stack) and their
+//                     bound values, each with its controls below it as a tree: Type#k (the k-th control of that
+//                     type that show prints), (hidden) if hidden, and its bound values that are not empty
 //   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
 //                     one), as a button binding would, with the arguments converted to its parameter types; PATH
 //                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on
+//   tap NAME[.Method] where no command is at PATH: touch the scene object NAME as a touch on the map does, or call
+//                     Method on its component as a button's On Click list does
 //   set PATH VALUE    set the property bound at PATH, as an input field binding would
 //   wait N            let N frames run before the next line
 // The top panel is the last one PanelManager opened, or else the last visible control of the Ui.
@@ -341,7 +343,7 @@ namespace Host
 				{
 					line.Append(" (hidden)");
 				}
-				foreach (KeyValuePair<string, Property> property in control.GetProperties())
+				foreach (KeyValuePair<string, Property> property in shown[i].Value.GetProperties())
 				{
 					object value = property.Value.GetOjectValue();
 					if (value != null && !"".Equals(value))
