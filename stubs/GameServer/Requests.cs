@@ -15,6 +15,10 @@ namespace GameServer
 	{
 		private const int ErrorItemNotFound = 106;
 
+		// The items a player's rename and avatar change take (or buy, when the request says "m").
+		private const int RenameItemId = 10;
+		private const int AvatarItemId = 99;
+
 		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
@@ -77,6 +81,10 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddHeroHandlers (handlers);
+			AddCounselorHandlers (handlers);
+			AddAllianceHandlers (handlers);
+			AddEventHandlers (handlers);
 			return handlers;
 		}
 
@@ -90,6 +98,10 @@ namespace GameServer
 				return;
 			}
 
+			if (!PayForItem (session, request, RenameItemId)) {
+				return;
+			}
+
 			_state["user"]["fn"] = name;
 			session.Send (new JsonObject { ["e"] = "act.unm", ["fn"] = name });
 		}
@@ -97,6 +109,10 @@ namespace GameServer
 		private void ChangeAvatar (Session session, JsonObject request)
 		{
 			string photo = Text (request["ph"]);
+			if (!PayForItem (session, request, AvatarItemId)) {
+				return;
+			}
+
 			_state["user"]["ph"] = photo;
 			session.Send (new JsonObject { ["e"] = "act.uph", ["uph"] = photo });
 		}
@@ -428,6 +444,7 @@ namespace GameServer
 		private void UseItem (Session session, JsonObject request)
 		{
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyHeroItem (session, request);
 				Ack (session, "act.itu");
 			}
 		}
@@ -435,6 +452,7 @@ namespace GameServer
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyHeroItem (session, request);
 				Ack (session, "act.itbu");
 			}
 		}
@@ -457,6 +475,12 @@ namespace GameServer
 			_state["money"] = money - price * count;
 			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = money - price * count });
 			return true;
+		}
+
+		/// <summary>Takes one of the item the player holds, or buys it when the request says "m".</summary>
+		private bool PayForItem (Session session, JsonObject request, int itemId)
+		{
+			return Bool (request["m"]) ? Spend (session, itemId, 1) : TakeItems (session, itemId, 1);
 		}
 
 		private bool TakeItems (Session session, int itemId, long count)
@@ -486,6 +510,12 @@ namespace GameServer
 			string name = Text (request["n"]);
 			if (city == null || string.IsNullOrWhiteSpace (name)) {
 				Error (session, ErrorParameters);
+				return;
+			}
+
+			// The name costs the rename item, or its price in gold.
+			int item = Int (_state["heroRenameItem"]);
+			if (item != 0 && (Bool (request["m"]) ? !Spend (session, item, 1) : !TakeItems (session, item, 1))) {
 				return;
 			}
 
