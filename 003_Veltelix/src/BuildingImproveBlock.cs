@@ -72,6 +72,9 @@ public class BuildingImproveBlock : ImproveBlock
 		ImproveButtonText = NextLevel == 1 ? Language.Common.Build : Language.Common.Improve;
 		SetPrices(building, NextLevel);
 		SetImproveTime(building, NextLevel);
+		// As the research block: the requirements must be met; a short price opens the resource shop.
+		DictionaryInfo.Condition problems = DataHelper.GetUpgradeProblems(Data.CityId, NextLevel, building);
+		CanImprove = problems != null && problems.Requirements.Count == 0;
 		var items = new Dictionary<int, long>();
 		DictionaryInfo.Obtains obtains = DataHelper.GetUpgradeObtains(building, NextLevel);
 		if (obtains != null && obtains.Virtual != null)

@@ -428,6 +428,7 @@ namespace GameServer
 		private void UseItem (Session session, JsonObject request)
 		{
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				Ack (session, "act.itu");
 			}
 		}
@@ -435,6 +436,7 @@ namespace GameServer
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				Ack (session, "act.itbu");
 			}
 		}

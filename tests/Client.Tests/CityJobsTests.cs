@@ -173,23 +173,28 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job07ResourceShopOffersTheFoodThatCoversTheShortfallAndClosesWhenNothingIsShort()
+		public void Job07TooLittleFoodForTheCastleOpensTheShopWhoseFoodRaisesTheCounter()
 		{
 			TestGame.Start();
-			DictionaryInfo.Obtains training = CoreBase.Game.Dictionary.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)1].Obtains;
-			var closed = new System.Collections.Generic.List<DynamicControl>();
-			PanelManager.Instance.PanelClosed += closed.Add;
-			PanelManager.OpenResourceBuyPanel(1, training, 1);
-			TestGame.RunFramesUntil(() => closed.Count > 0);
-			PanelManager.Instance.PanelClosed -= closed.Add;
-			Assert.IsAssignableFrom<ResourcesShopPanel>(closed.Single());
+			TestGame.Receive("{\"e\":\"rss.upd\",\"cid\":1,\"rss\":[{\"rid\":4,\"v\":100,\"g\":0,\"t\":0,\"c\":10000}]}");
+			ResourcesPanel counters = Ngui.gui.ResourcesPanel;
+			TestGame.RunFramesUntil(() => counters.Food == "[92907B]100[-]");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Castle) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Castle).OnClick();
+			var improve = TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single();
 
-			// Ten food a warrior: a thousand warriors cost more food than the city holds.
-			PanelManager.OpenResourceBuyPanel(1, training, 1000);
+			// The next level takes 500 food: the upgrade is refused and the shop offers the food that covers it.
+			Assert.Equal("[FF0000]500[-]", improve.FoodPrice);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			improve.ImproveClick();
 			var items = TestGame.Opened<ResourcesShopPanel>().GetChilds<ResourceItem>(true);
-			Assert.Equal(new[] { 42, 41 }, items.Select(item => item.Item.Id));
+			Assert.Equal(new[] { 41, 42 }, items.Select(item => item.Item.Id));
 			Assert.True(items[0].SuitableMarkVisible && items[0].Selected);
-			Assert.False(items[1].SuitableMarkVisible || items[1].Selected);
+			long money = CoreBase.Game.User.Money;
+			items[0].BuyAndUse();
+			TestGame.RunFramesUntil(() => counters.Food != "[92907B]100[-]");
+			Assert.Equal(money - 20, CoreBase.Game.User.Money);
+			Assert.True(DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Food) >= 1000);
 		}
 
 		[Fact]

@@ -1,0 +1,43 @@
+// Stands in for the game server: what a used item gives. The state file's "resourceItems" name the resource (rid)
+// and amount (v) an item adds to the city, its "boostItems" the boost (bid), value (v) and seconds (t) an item
+// starts; other items are only taken.
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		/// <summary>Applies count items to the city: its resource grows (rss.upd) or its boost starts (bst.add, bst.upd).</summary>
+		private void ApplyItems (Session session, int cityId, int itemId, long count)
+		{
+			string id = itemId.ToString ();
+			JsonNode resourceItem = _state["resourceItems"]?[id];
+			JsonObject city = City (cityId);
+			if (resourceItem != null && city != null) {
+				JsonObject resource = Find (city["resources"].AsArray (), "rid", resourceItem["rid"]);
+				resource["v"] = ResourceValue (resource) + Number (resourceItem["v"]) * count;
+				resource["at"] = Now;
+				session.Send (Event ("rss.upd", "rss", resource).With (cityId));
+			}
+
+			JsonNode boostItem = _state["boostItems"]?[id];
+			if (boostItem != null) {
+				JsonArray boosts = _state["boosts"].AsArray ();
+				JsonObject boost = Find (boosts, "bid", boostItem["bid"]);
+				string name = boost == null ? "bst.add" : "bst.upd";
+				if (boost == null) {
+					boost = new JsonObject { ["bid"] = Int (boostItem["bid"]) };
+					boosts.Add (boost);
+				}
+
+				long seconds = Long (boostItem["t"]) * count;
+				boost["v"] = Number (boostItem["v"]);
+				boost["iid"] = itemId;
+				boost["t"] = seconds;
+				boost["s"] = seconds;
+				session.Send (Event (name, "bst", boost));
+			}
+		}
+	}
+}
