@@ -389,6 +389,19 @@ namespace GameServer
 				return;
 			}
 
+			// Destroyed at once with a torch (the state's torchItem), bought with gold when m is set; else dismantled over time.
+			if (Bool (request["d"])) {
+				int torch = Int (_state["torchItem"]);
+				if (Bool (request["m"]) ? !Spend (session, torch, 1) : !TakeItems (session, torch, 1)) {
+					return;
+				}
+
+				city["buildings"].AsArray ().Remove (building);
+				session.Send (Event ("bld.del", "bld", building).With (cityId));
+				Ack (session, Text (request["e"]));
+				return;
+			}
+
 			var entry = (JsonObject)building.DeepClone ();
 			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
 

@@ -164,7 +164,10 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
-			PanelManager.OpenDeleteBuildingDialog(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Wood, 1));
+			// A tap on the field in the city, then its remove block.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingRemoveBlock>(true).Single().RemoveClick();
 
 			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
 			Assert.False(destroy.IsTorches);
