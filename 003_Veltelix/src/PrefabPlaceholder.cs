@@ -43,6 +43,7 @@ public static class PrefabPlaceholder
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
     };
 

@@ -79,6 +79,8 @@ namespace GameServer
 			AddMarchHandlers (handlers);
 			AddHeroHandlers (handlers);
 			AddCounselorHandlers (handlers);
+			AddAceHandlers (handlers);
+			AddEquipmentHandlers (handlers);
 			return handlers;
 		}
 
@@ -658,6 +660,9 @@ namespace GameServer
 					session.Send (Event ("bld.del", "bld", destroyed).With (timer.CityId));
 				}
 
+				break;
+			default:
+				CompleteCraft (session, timer);
 				break;
 			}
 		}

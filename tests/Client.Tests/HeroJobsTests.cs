@@ -179,7 +179,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job18ForgeOffersTheArmorsOfTheSlotOrSaysThereAreNone()
+		public void Job18ForgeCraftsTheArmorOfTheSlotAndGivesItWhenDone()
 		{
 			Build(BuildingType.Forge);
 			PanelManager.OpenCraft();
@@ -187,44 +187,55 @@ namespace Client.Tests
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			CraftContent craft = Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
 			Assert.Equal(Helper.GetLocalizedProtectionType((int)ProtectionType.Head), craft.SlotName);
-			Assert.Empty(craft.GetChilds<MessageBlock>(true));
-
 			// The dictionary has no boots.
 			craft.SelectTab(ProtectionType.Boots, ArmorCategory.Usual);
 			Assert.Single(craft.GetChilds<MessageBlock>(true));
+
+			craft.SelectTab(ProtectionType.Head, ArmorCategory.Usual);
+			PanelManager.OpenCraftArmorPanel(CoreBase.Game.Dictionary.Armors[1]);
+			BuildingsPanel.CraftArmorPanel armor = TestGame.Opened<BuildingsPanel.CraftArmorPanel>();
+			Assert.Equal(Language.BuildingInfo.Building + ": " + DataHelper.GetBuildingName(9, 0), armor.Caption);
+			int owned = CoreBase.Game.User.Armor.Count;
+			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
+			// The craft is queued, and its armor comes when it ends.
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Count == owned + 1);
 		}
 
 		[Fact]
-		public void Job19StorehouseArmorOpensItsDetails()
+		public void Job19StorehouseArmorIsWornByTheHeroAndAnotherDisassembled()
 		{
+			// The storehouse holds the armors of the server's state from the login on.
 			Build(BuildingType.Forge);
-			TestGame.Receive("{\"e\":\"arm.add\",\"arm\":[{\"akk\":7,\"aid\":1,\"uid\":\"a7\",\"qid\":1,\"jwr\":[],\"run\":[]}]}");
 			PanelManager.OpenCraft();
-
 			BuildingPanel forge = TestGame.Opened<BuildingPanel>();
-			JewelryArmorItem item = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 7);
-			Assert.Equal((string)Language.Armors.Armors_Name[1], item.Name);
-			item.Click();
-
+			List<JewelryArmorItem> items = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true);
+			JewelryArmorItem worn = items.Find(i => i.ArmorData.Key == 1);
+			Assert.Equal((string)Language.Armors.Armors_Name[1], worn.Name);
+			worn.Click();
 			ArmorDetailsPanel details = TestGame.Opened<ArmorDetailsPanel>();
-			Assert.Equal((string)Language.Armors.Armors_Name[1], details.Caption);
+			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Armors.List.Exists(a => a.Key == 1));
+
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
+			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
 		}
 
 		[Fact]
-		public void Job20WorkshopStashShowsTheJewelsOnceThePlayerHasSome()
+		public void Job20WorkshopStashShowsTheJewelsThePlayerHolds()
 		{
+			// The jewels of the server's state arrive at the login.
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
-			Assert.Empty(stash.GetChilds<JewelStashElement>(true));
-
-			TestGame.Receive("{\"e\":\"jwr.add\",\"jwr\":[{\"jid\":1,\"cls\":[{\"cid\":1,\"c\":3}]}]}");
-			// The stash rebuilds on the next frame.
 			TestGame.RunFrames(2);
 			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
-			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
+			Assert.Equal(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple], jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
 		[Fact]

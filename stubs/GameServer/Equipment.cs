@@ -1,0 +1,228 @@
+// Stands in for the game server: the forge, the storehouse and the jewelry workshop as the client's CraftPlugin and
+// HeroPlugin ask for them (crafting an armor on a timer, equipping the hero, disassembling, crafting and inserting
+// jewels and runes, combining rune fragments), and what the player owns of them at login, from the state file and
+// kept for the run. The state's "armors" are the storehouse's, "materials", "jewels", "runes" and "runeFragments"
+// what the player holds (per class "cls"), "craftTime" the seconds a craft takes and "runeFragmentsPerRune" how many
+// fragments make a rune.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		private void AddEquipmentHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.crs"] = CraftArmor;
+			handlers["act.asd"] = SpeedUpQueue;
+			handlers["act.acm"] = CompleteQueue;
+			handlers["act.acc"] = CancelQueue;
+			handlers["act.arr"] = DestroyArmor;
+			handlers["act.gaa2"] = EquipHero;
+			handlers["act.scj"] = (session, request) => CraftStone (session, request, "jct", "jkk", "jid");
+			handlers["act.scrc"] = (session, request) => CraftStone (session, request, "rct", "rkk", "rid");
+			handlers["act.inj"] = (session, request) => InsertStone (session, request, "jewels", "jwr", "jid", "jsid");
+			handlers["act.inr"] = (session, request) => InsertStone (session, request, "runes", "run", "rid", "rsid");
+			handlers["act.cbr"] = CombineRune;
+		}
+
+		/// <summary>What the player owns of the aces, armors, materials, jewels and runes, sent at login.</summary>
+		private void SendEquipment (Session session)
+		{
+			session.Send (new JsonObject { ["e"] = "ace.lst", ["aces"] = _state["aces"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "arm.add", ["arm"] = _state["armors"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "mat.add", ["mat"] = _state["materials"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "jwr.add", ["jwr"] = _state["jewels"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "run.add", ["run"] = _state["runes"].DeepClone () });
+			session.Send (new JsonObject { ["e"] = "rft.add", ["rft"] = _state["runeFragments"].DeepClone () });
+		}
+
+		/// <summary>The craft takes one of each chosen material and the armors given up, and queues the armor.</summary>
+		private void CraftArmor (Session session, JsonObject request)
+		{
+			int quality = 1;
+			foreach (JsonNode material in request["mtr"]?.AsArray () ?? new JsonArray ()) {
+				if (!TakeStone (session, "materials", "mat", "mid", material["mid"], Int (material["qid"]), 1)) {
+					Error (session, ErrorParameters);
+					return;
+				}
+
+				quality = Math.Max (quality, Int (material["qid"]));
+			}
+
+			foreach (JsonNode given in request["arm"]?.AsArray () ?? new JsonArray ()) {
+				JsonObject armor = Find (_state["armors"].AsArray (), "akk", given["akk"]);
+				if (armor != null) {
+					_state["armors"].AsArray ().Remove (armor);
+					session.Send (Event ("arm.del", "arm", armor));
+				}
+			}
+
+			var craft = new JsonObject { ["aid"] = Int (request["aid"]), ["qid"] = quality };
+			StartTimer (session, "cft", "ckk", Int (request["cid"]), craft, Long (_state["craftTime"]));
+			Ack (session, "act.crs");
+		}
+
+		/// <summary>A finished craft gives its armor, a finished jewel or rune craft its stones.</summary>
+		private void CompleteCraft (Session session, QueueTimer timer)
+		{
+			JsonObject entry = timer.Entry;
+			if (timer.Prefix == "cft") {
+				int key = 1;
+				foreach (JsonNode armor in _state["armors"].AsArray ()) {
+					key = Math.Max (key, Int (armor["akk"]) + 1);
+				}
+
+				foreach (JsonNode city in _state["cities"].AsArray ()) {
+					foreach (JsonNode armor in city["hero"]["arm"]?.AsArray () ?? new JsonArray ()) {
+						key = Math.Max (key, Int (armor["akk"]) + 1);
+					}
+				}
+
+				var made = new JsonObject {
+					["akk"] = key, ["aid"] = Int (entry["aid"]), ["uid"] = "a" + key, ["qid"] = Int (entry["qid"]),
+					["jwr"] = new JsonArray (), ["run"] = new JsonArray ()
+				};
+				_state["armors"].AsArray ().Add (made);
+				session.Send (Event ("arm.add", "arm", made));
+			} else if (timer.Prefix == "jct") {
+				AddStone (session, "jewels", "jwr", "jid", entry["tid"], Int (entry["qid"]), Long (entry["c"]));
+			} else if (timer.Prefix == "rct") {
+				AddStone (session, "runes", "run", "rid", entry["tid"], Int (entry["qid"]), Long (entry["c"]));
+			}
+		}
+
+		private void DestroyArmor (Session session, JsonObject request)
+		{
+			JsonObject armor = Find (_state["armors"].AsArray (), "akk", request["akk"]);
+			if (armor == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			_state["armors"].AsArray ().Remove (armor);
+			session.Send (Event ("arm.del", "arm", armor));
+			Ack (session, "act.arr");
+		}
+
+		/// <summary>The armor leaves the storehouse for the hero's slot; one worn there goes back.</summary>
+		private void EquipHero (Session session, JsonObject request)
+		{
+			JsonObject city = City (Int (request["cid"]));
+			JsonObject armor = Find (_state["armors"].AsArray (), "akk", request["akk"]);
+			if (city == null || armor == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			JsonObject hero = city["hero"].AsObject ();
+			if (hero["arm"] == null) {
+				hero["arm"] = new JsonArray ();
+			}
+
+			JsonObject worn = Find (hero["arm"].AsArray (), "sid", request["sid"]);
+			if (worn != null) {
+				hero["arm"].AsArray ().Remove (worn);
+				_state["armors"].AsArray ().Add (worn);
+				session.Send (Event ("arm.add", "arm", worn));
+			}
+
+			_state["armors"].AsArray ().Remove (armor);
+			armor["sid"] = Int (request["sid"]);
+			hero["arm"].AsArray ().Add (armor);
+			session.Send (Event ("arm.del", "arm", armor));
+			session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			Ack (session, "act.gaa2");
+		}
+
+		/// <summary>A jewel or rune craft of the class: a stone of a higher class takes stones of the class below.</summary>
+		private void CraftStone (Session session, JsonObject request, string prefix, string keyField, string typeField)
+		{
+			int quality = Int (request["clid"]);
+			long count = Math.Max (1, Long (request["c"]));
+			string list = prefix == "jct" ? "jewels" : "runes";
+			string key = prefix == "jct" ? "jwr" : "run";
+			if (quality > 1 && !TakeStone (session, list, key, typeField, request[typeField], quality - 1, count * Long (_state["stoneCombineCount"]))) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var craft = new JsonObject { ["tid"] = Int (request[typeField]), ["qid"] = quality, ["c"] = count };
+			StartTimer (session, prefix, keyField, Int (request["cid"]), craft, Long (_state["craftTime"]));
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Puts a held jewel or rune in the armor's slot, in the storehouse or on the hero.</summary>
+		private void InsertStone (Session session, JsonObject request, string list, string key, string typeField, string slotField)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject hero = City (cityId)?["hero"]?.AsObject ();
+			JsonObject armor = Find (_state["armors"].AsArray (), "akk", request["akk"]);
+			JsonObject worn = armor == null && hero?["arm"] != null ? Find (hero["arm"].AsArray (), "akk", request["akk"]) : null;
+			if ((armor ?? worn) == null || !TakeStone (session, list, key, typeField, request[typeField], Int (request["clid"]), 1)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			(armor ?? worn)[key].AsArray ().Add (new JsonObject { ["sid"] = Int (request[slotField]), [typeField] = Int (request[typeField]), ["qid"] = Int (request["clid"]) });
+			if (armor != null) {
+				session.Send (Event ("arm.upd", "arm", armor));
+			} else {
+				session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = cityId, ["her"] = hero.DeepClone () });
+			}
+
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Fragments of a rune make whole runes of the first class.</summary>
+		private void CombineRune (Session session, JsonObject request)
+		{
+			long count = Math.Max (1, Long (request["c"]));
+			JsonObject fragment = Find (_state["runeFragments"].AsArray (), "fid", request["rid"]);
+			long needed = count * Long (_state["runeFragmentsPerRune"]);
+			if (fragment == null || Long (fragment["c"]) < needed) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			fragment["c"] = Long (fragment["c"]) - needed;
+			session.Send (Event ("rft.upd", "rft", fragment));
+			AddStone (session, "runes", "run", "rid", request["rid"], 1, count);
+			Ack (session, "act.cbr");
+		}
+
+		private bool TakeStone (Session session, string list, string key, string typeField, JsonNode type, int quality, long count)
+		{
+			JsonObject stone = Find (_state[list].AsArray (), typeField, type);
+			JsonObject held = stone == null ? null : Find (stone["cls"].AsArray (), "cid", quality);
+			if (held == null || Long (held["c"]) < count) {
+				return false;
+			}
+
+			held["c"] = Long (held["c"]) - count;
+			session.Send (Event (key + ".upd", key, stone));
+			return true;
+		}
+
+		private void AddStone (Session session, string list, string key, string typeField, JsonNode type, int quality, long count)
+		{
+			JsonObject stone = Find (_state[list].AsArray (), typeField, type);
+			bool added = stone == null;
+			if (added) {
+				stone = new JsonObject { [typeField] = Int (type), ["cls"] = new JsonArray () };
+				_state[list].AsArray ().Add (stone);
+			}
+
+			JsonObject held = Find (stone["cls"].AsArray (), "cid", quality);
+			if (held == null) {
+				held = new JsonObject { ["cid"] = quality, ["c"] = 0 };
+				stone["cls"].AsArray ().Add (held);
+			}
+
+			held["c"] = Long (held["c"]) + count;
+			session.Send (Event (key + (added ? ".add" : ".upd"), key, stone));
+		}
+	}
+}
