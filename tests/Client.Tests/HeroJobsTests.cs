@@ -157,25 +157,20 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job17PantheonListsOnlyTheAcesTheFilterKeeps()
+		public void Job17PantheonAceIsActivatedAndUpgraded()
 		{
+			// The player's aces of the server's state arrive at the login.
 			Build(BuildingType.Pantheon);
-			TestGame.Receive("{\"e\":\"ace.lst\",\"aces\":[{\"aid\":1,\"l\":2,\"cid\":1}]}");
-			// The list keeps the filter chosen last: the aces the player has.
-			PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.Available);
-			try
-			{
-				PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			AceListItem ace = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItem>(true).Find(a => a.AceId == 1);
+			ace.ActivateClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetActiveAce(1) != null && DataHelper.GetActiveAce(1).Id == 1);
 
-				BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-				List<AceListItemContainer> aces = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItemContainer>(true);
-				Assert.Equal(new[] { 1, 2 }, aces.ConvertAll(a => a.AceId));
-				Assert.Equal(new[] { true, false }, aces.ConvertAll(a => a.Visible));
-			}
-			finally
-			{
-				PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.All);
-			}
+			// The upgrade is queued, and the next level comes when it ends.
+			ace.Clicked();
+			TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);
 		}
 
 		[Fact]
