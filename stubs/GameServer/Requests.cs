@@ -85,6 +85,8 @@ namespace GameServer
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);
 			AddEventHandlers (handlers);
+			AddAceHandlers (handlers);
+			AddEquipmentHandlers (handlers);
 			return handlers;
 		}
 
@@ -693,6 +695,9 @@ namespace GameServer
 					session.Send (Event ("bld.del", "bld", destroyed).With (timer.CityId));
 				}
 
+				break;
+			default:
+				CompleteCraft (session, timer);
 				break;
 			}
 		}
