@@ -16,17 +16,14 @@ namespace Braredex.Vikings.Server.API
 		Arrive,
 		Attack,
 		AtTarget,
-		Back,
 		Backing,
 		BackToSource,
-		CancelBack,
 		CITY,
 		Collect,
 		Collecting,
 		DEFAULT,
 		Deposit,
 		Destroyed,
-		Forth,
 		ForthAttack,
 		FromDestination,
 		Garrison,
@@ -36,7 +33,6 @@ namespace Braredex.Vikings.Server.API
 		Home,
 		Incoming,
 		Monster,
-		Move,
 		NORMAL,
 		OneWay,
 		OnWay,
@@ -54,6 +50,11 @@ namespace Braredex.Vikings.Server.API
 		ToTarget,
 		ToTroopsDear,
 		Transfer,
-		Wave
+		Wave,
+		// A march on its way to its target, and one on its way home.
+		Move = Forward,
+		Forth = Forward,
+		CancelBack = Backward,
+		Back = Backward
 	}
 }

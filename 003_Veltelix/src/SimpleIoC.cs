@@ -32,7 +32,10 @@ public class SimpleIoC
 			return null;
 		if (args == null)
 			args = new object[0];
-		ConstructorInfo[] constructors = type.GetConstructors();
+		// The public constructors first; an override built only through the container may keep its
+		// constructor protected.
+		var constructors = new List<ConstructorInfo>(type.GetConstructors());
+		constructors.AddRange(type.GetConstructors(BindingFlags.Instance | BindingFlags.NonPublic));
 		// A constructor taking exactly the given values goes before one that fills in defaults.
 		for (int pass = 0; pass < 2; pass++)
 		{
