@@ -44,6 +44,8 @@ public static class PrefabPlaceholder
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
 
     /// <summary>
@@ -76,11 +78,14 @@ public static class PrefabPlaceholder
         {
             return;
         }
-        // The root the prefab binds as the control's content root is a node of its own.
-        var contentRoot = control.Resolve("ContentRoot") as EZData.Property<GameObject>;
-        if (contentRoot != null && contentRoot.GetValue() == null)
+        // The roots the prefab binds as the control's content root (and its bonus rows' root) are nodes of their own.
+        foreach (string root in new[] { "ContentRoot", "BonusesRoot" })
         {
-            contentRoot.SetValue(AddPath(instance, "ContentRoot"));
+            var rootProperty = control.Resolve(root) as EZData.Property<GameObject>;
+            if (rootProperty != null && rootProperty.GetValue() == null)
+            {
+                rootProperty.SetValue(AddPath(instance, root));
+            }
         }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))

@@ -32,10 +32,8 @@ public class SimpleIoC
 			return null;
 		if (args == null)
 			args = new object[0];
-		// The public constructors first; an override built only through the container may keep its
-		// constructor protected.
-		var constructors = new List<ConstructorInfo>(type.GetConstructors());
-		constructors.AddRange(type.GetConstructors(BindingFlags.Instance | BindingFlags.NonPublic));
+		// The constructors the class declares, its protected ones too.
+		ConstructorInfo[] constructors = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 		// A constructor taking exactly the given values goes before one that fills in defaults.
 		for (int pass = 0; pass < 2; pass++)
 		{
