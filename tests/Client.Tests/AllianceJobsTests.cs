@@ -115,7 +115,7 @@ namespace Client.Tests
 			// Lagertha asks for help with a construction.
 			Assert.Equal(HelpType.Construct + " 0", requests.GetChilds<SimpleTextBlock>(true).Single().Text);
 			requests.HelpAllClick();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0 && CoreBase.Game.User.HelpPointsData != null);
 			Assert.Equal(1, CoreBase.Game.User.HelpPointsData.Points);
 			Assert.Empty(requests.GetChilds<SimpleTextBlock>(true));
 			LeaveAlliance();
