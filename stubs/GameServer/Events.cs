@@ -23,7 +23,12 @@ namespace GameServer
 		/// <summary>At login: the competitions (cmp.add), the daily chest's timer (lct.add) and, when not yet taken, the day's login bonus (dlo.add).</summary>
 		private void SendEvents (Session session)
 		{
-			session.Send (new JsonObject { ["e"] = "cmp.add", ["cmp"] = _state["competitions"].DeepClone () });
+			var competitions = new JsonArray ();
+			foreach (JsonNode competition in _state["competitions"].AsArray ()) {
+				competitions.Add (CompetitionEntry (competition.AsObject ()));
+			}
+
+			session.Send (new JsonObject { ["e"] = "cmp.add", ["cmp"] = competitions });
 			session.Send (DailyChest ());
 			JsonObject bonus = _state["dailyLoginBonus"].AsObject ();
 			if (!Bool (bonus["taken"])) {
@@ -41,6 +46,14 @@ namespace GameServer
 			}
 
 			return competition;
+		}
+
+		/// <summary>The competition as sent: its fields, without the players' points the stand-in keeps.</summary>
+		private static JsonObject CompetitionEntry (JsonObject competition)
+		{
+			var entry = (JsonObject)competition.DeepClone ();
+			entry.Remove ("points");
+			return entry;
 		}
 
 		/// <summary>The players ranked by their points in the competition (its "points" by user id): [{pl, p, usr}].</summary>
@@ -67,8 +80,7 @@ namespace GameServer
 				return;
 			}
 
-			var entry = (JsonObject)competition.DeepClone ();
-			entry.Remove ("points");
+			JsonObject entry = CompetitionEntry (competition);
 			entry["e"] = "cmp.opn";
 			entry["pp"] = Number (competition["points"]?[Text (_state["user"]["uid"])]);
 			session.Send (entry);

@@ -282,16 +282,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job43TasksPanelListsTheServersTasks()
+		public void Job43TasksNameTheirAwardsAndACompletedOneGivesItsReward()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"tcc.add\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\",\"cid\":1,\"tt\":1,\"sid\":1,\"tx\":3,\"d\":60,\"prs\":[]}]}");
-			PanelManager.OpenTasksPanel();
+			Ngui.gui.LeftPanel.OpenTasksPanel();
 			TasksPanel panel = TestGame.Opened<TasksPanel>();
 			Assert.Equal(Language.Tasks_Dialog.Win_Name, panel.Caption);
-			TaskListItem item = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "t43");
-			Assert.Equal((string)Language.Tasks.Title[3], item.Text);
-			TestGame.Receive("{\"e\":\"tsc.rmv\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\"}]}");
+			TaskListItem build = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "1");
+			Assert.Equal((string)Language.Tasks.Title[1], build.Text);
+			Assert.Equal(Language.Items.Name[1].Value, build.GetChilds<TaskAwardBonusBlock>(true).Single().Text);
+
+			// The completed task gives its speed-up and leaves the list.
+			long before = CoreBase.Game.User.Items.ContainsKey(2) ? CoreBase.Game.User.Items[2].Count : 0;
+			panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "3").ButtonClick();
+			TestGame.RunFramesUntil(() => !panel.GetChilds<TaskListItem>(true).Any(i => i.Task.Id == "3"));
+			Assert.Equal(before + 1, CoreBase.Game.User.Items[2].Count);
 		}
 
 		[Fact]
@@ -329,28 +334,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job45DailyChestWaitsOrAsksForItsPrizeAndLoginBonusShowsTheDaysAwards()
+		public void Job45TheDueChestGivesItsPrizeAndTheLoginBonusItsAwards()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":3600}]}");
+			// At login the chest is due and the day's login bonus waits.
+			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
+			long speedups = CoreBase.Game.User.Items[1].Count;
 			PanelManager.OpenDailyBonusPanel();
 			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
-			Assert.Equal(2, chest.PrizeState);
-			Assert.False(chest.PrizeEnabled);
-			Assert.NotEmpty(chest.Time);
+			// The due chest asks the server for its prize: a speed-up, and the next chest in an hour.
+			TestGame.RunFramesUntil(() => chest.GetChilds<ChestPresentItem>(true).Count == 1 && CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime > 0);
+			Assert.Equal(speedups + 1, CoreBase.Game.User.Items[1].Count);
+			chest.GetPrizeClick();
 			TestGame.CloseAll();
 
-			// A chest that is due asks the server for its prize at once.
-			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":0}]}");
-			PanelManager.OpenDailyBonusPanel();
-			Assert.Equal(1, TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single().PrizeState);
-			TestGame.CloseAll();
-
-			TestGame.Receive("{\"e\":\"dlo.add\",\"bid\":1}");
+			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
 			PanelManager.OpenDailyLoginBonusPanel();
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
+			long hours = CoreBase.Game.User.Items[2].Count;
+			block.Click();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Items[2].Count == hours + 3);
+			Assert.Equal(-1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
+			TestGame.CloseAll();
 		}
 
 		[Fact]
