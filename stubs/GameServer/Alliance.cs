@@ -73,6 +73,7 @@ namespace GameServer
 			handlers["act.hrh"] = GiveHelp;
 			handlers["act.bis"] = BuyFromStore;
 			handlers["act.bic"] = OrderToStore;
+			AddAllianceCityHandlers (handlers);
 		}
 
 		/// <summary>At login: the player's clan, its members, help requests and store, and the valour points.</summary>
@@ -99,6 +100,7 @@ namespace GameServer
 
 			session.Send (Event ("hur.add", "hur", helps.ToArray ()));
 			session.Send (Event ("sit.upd", "itm", ToArray (alliance["store"].AsArray ())));
+			SendAllianceCity (session, alliance);
 		}
 
 		#region Clans
@@ -272,6 +274,10 @@ namespace GameServer
 		private void Quit (Session session, JsonObject alliance)
 		{
 			_state["user"]["aln"] = new JsonObject { ["aid"] = 0 };
+			if (alliance["city"] != null) {
+				session.Send (new JsonObject { ["e"] = "aci.del", ["ad"] = false });
+			}
+
 			if (Members (alliance).Count == 0) {
 				_state["alliances"].AsArray ().Remove (alliance);
 			}

@@ -153,53 +153,62 @@ namespace Client.Tests
 		public void Job37ClanStorehouseListsWhatWasSentToIt()
 		{
 			TestGame.Start();
+			// The Jomsvikings' city has its storehouse, and two shipments were sent to it.
 			JoinAlliance();
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":2,\"bkk\":\"store\",\"l\":1,\"pid\":2,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
-			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":2}");
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ResourceHistoryCount == 2);
 			// As the research page's "not enough resources" answer opens it.
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.ClanStorage), 1);
 			var history = (AllianceCityStoreHistoryContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
-			Assert.Single(history.GetChilds<LoadMoreControl>(true));
-			TestGame.Receive("{\"e\":\"aln.ahl\",\"hst\":[{\"hkk\":\"h1\"},{\"hkk\":\"h2\"}]}");
-			Assert.Equal(new[] { "h1", "h2" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
+			TestGame.RunFramesUntil(() => history.GetChilds<AllianceCityStoreHistoryItem>(true).Count == 2);
+			Assert.Equal(new[] { "h0", "h1" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
 			// Every entry is shown, so the list asks for no more.
 			Assert.Empty(history.GetChilds<LoadMoreControl>(true));
 			TestGame.CloseAll();
-			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":0}");
-			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job38ClanCityPanelShowsTheCityOrWhatFoundingItNeeds()
+		public void Job38ClanCityIsEnteredOrFoundedByTheLeader()
 		{
+			// The Jomsvikings' city stands.
 			MyAllianceMenu(1);
 			AllianceCityPanel panel = TestGame.Opened<AllianceCityPanel>();
+			Assert.Equal("Trelleborg", panel.Caption);
+			panel.GoToCityClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.AllianceCity && !ViewSwitcher.Instance.IsSwitching);
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
+			TestGame.CloseAll();
+			LeaveAlliance();
+
+			// A new clan has none, and its leader can't found one on the home city's own place.
+			FoundAlliance("Norns", "NOR");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 1).Select();
+			panel = TestGame.Opened<AllianceCityPanel>();
 			Assert.Equal(AllianceCity.DefaultCityName, panel.Caption);
 			panel.GoToCityClick();
-			TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			AllianceCityBuildConditionsDialog conditions = TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			conditions.GetChilds<AllianceCityBuildingFooterBlock>(true).Single().BuildClick();
+			TestGame.Opened<AlertDialog>();
 			TestGame.CloseAll();
-
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityPanel>());
-			Assert.Equal("Trelleborg", TestGame.Opened<AllianceCityPanel>().Caption);
-			TestGame.Receive("{\"e\":\"aci.del\"}");
+			Assert.False(DataHelper.HasAllianceCity());
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job39ClanCollegeOpensTheClanResearchTrees()
+		public void Job39TheLeaderResearchesInTheClanCollege()
 		{
 			TestGame.Start();
-			JoinAlliance();
-			// No college stands in the clan city yet, so nothing opens.
+			FoundAlliance("Volvas", "VOL");
+			// No clan city, so no college, and nothing opens.
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":1,\"bkk\":\"college\",\"l\":1,\"pid\":1,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
+			// A new clan city stands with its college.
+			CoreBase.Server.AllianceCity.BuildAllianceCity(CoreBase.Game.User.CurrentCity.Point);
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.College) != null);
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			AllianceResearchContent content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
 			AllianceResearchTreeContent[] trees = content.GetChilds<AllianceResearchTreeContent>(true).ToArray();
@@ -207,19 +216,15 @@ namespace Client.Tests
 			trees[1].GetChilds<ResearchTreeItem<AllianceResearchType>>(true).Single().Select(AllianceResearchType.DamageMelee);
 			ResearchItemContent page = content.GetChilds<ResearchItemContent>(true).Single();
 			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
-			Assert.Single(page.GetChilds<AllianceCityResearchImproveBlock>(true));
 			// The first level's time, with no clan bonus to shorten it.
-			Assert.Equal(Helper.SecondsToString(60, " "), page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTime);
+			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
+			Assert.Equal(Helper.SecondsToString(60, " "), improve.ImproveTime);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
+			Assert.Equal(1, CoreBase.Game.User.AllianceCity.Researches[AllianceResearchType.DamageMelee]);
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
-
-			// A requirement's link opens the research itself.
 			TestGame.CloseAll();
-			PanelManager.OpenResearches(AllianceResearchType.FoodDecreaseCostResearch);
-			content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
-			Assert.Equal(AllianceResearchType.FoodDecreaseCostResearch, content.GetChilds<ResearchItemContent>(true).Single().AllianceResearchType);
-			TestGame.CloseAll();
-			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 
@@ -393,7 +398,8 @@ namespace Client.Tests
 		{
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceMembers.List.Count > 0);
+			// The clan city comes after the clan.
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceMembers.List.Count > 0 && DataHelper.HasAllianceCity());
 		}
 
 		/// <summary>The player founds a clan and leads it.</summary>

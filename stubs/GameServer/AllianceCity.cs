@@ -1,0 +1,209 @@
+// Stands in for the game server: the clan city of the player's clan (founding, renaming, removing), its buildings and
+// the clan researches learned in its college, following the client's AllianceCityPlugin, AllianceCityBuildingPlugin
+// and AllianceResearchPlugin. The city is the clan's "city" in the state file; what requests change is kept for the run.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		// AllianceCityStatus and AllianceCityUpdateType of the server API.
+		private const int CityConstructed = 2;
+		private const int CityUpdateAdd = 1;
+		private const int CityUpdateUpdate = 2;
+		private const int CityUpdateComplete = 5;
+
+		private void AddAllianceCityHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.abd"] = BuildAllianceCity;
+			handlers["act.rnc"] = RenameAllianceCity;
+			handlers["act.dac"] = DeleteAllianceCity;
+			handlers["act.abb"] = BuildAllianceBuilding;
+			handlers["act.abu"] = UpgradeAllianceBuilding;
+			handlers["act.ras"] = LearnAllianceResearch;
+			handlers["act.ahl"] = StoreHistory;
+		}
+
+		/// <summary>The clan city as it joins the player: the city with its resources (aci.add), its buildings (acb.upd) and its researches (arq.upd).</summary>
+		private void SendAllianceCity (Session session, JsonObject alliance)
+		{
+			if (alliance["city"] is not JsonObject city) {
+				return;
+			}
+
+			session.Send (CityEntry ("aci.add", city));
+			var buildings = new List<JsonNode> ();
+			foreach (JsonNode building in city["buildings"].AsArray ()) {
+				JsonObject entry = (JsonObject)building.DeepClone ();
+				entry["ut"] = CityUpdateAdd;
+				buildings.Add (entry);
+			}
+
+			session.Send (Event ("acb.upd", "acb", buildings.ToArray ()));
+			foreach (JsonNode research in city["researches"].AsArray ()) {
+				session.Send (ResearchEntry (research.AsObject ()));
+			}
+
+			session.Send (new JsonObject { ["e"] = "aln.ahc", ["c"] = city["history"]?.AsArray ().Count ?? 0 });
+		}
+
+		/// <summary>aln.ahl: the page from f, c long, of what was sent to the clan city's storehouse ({hkk}).</summary>
+		private void StoreHistory (Session session, JsonObject request)
+		{
+			JsonArray history = (MyAlliance ()?["city"]?["history"] as JsonArray) ?? new JsonArray ();
+			var page = new List<JsonNode> (ToArray (history));
+			int from = Math.Clamp (Int (request["f"]), 0, page.Count);
+			int count = Math.Clamp (Int (request["c"]), 0, page.Count - from);
+			session.Send (new JsonObject { ["e"] = "aln.ahl", ["hst"] = new JsonArray (page.GetRange (from, count).ConvertAll (entry => entry.DeepClone ()).ToArray ()) });
+			Ack (session, "act.ahl");
+		}
+
+		private static JsonObject CityEntry (string name, JsonObject city)
+		{
+			var entry = new JsonObject { ["e"] = name };
+			foreach (string field in new[] { "st", "n", "kid", "x", "y", "rss" }) {
+				entry[field] = city[field]?.DeepClone ();
+			}
+
+			return entry;
+		}
+
+		/// <summary>A learned research level as arq.upd: {rid, l, ekk, ut: Complete}.</summary>
+		private static JsonObject ResearchEntry (JsonObject research)
+		{
+			return new JsonObject {
+				["e"] = "arq.upd", ["rid"] = Int (research["rid"]), ["l"] = Int (research["l"]), ["ekk"] = "e" + Int (research["rid"]), ["ut"] = CityUpdateComplete, ["t"] = 0
+			};
+		}
+
+		/// <summary>The player's clan and its city, when the player leads the clan; else null (with the error sent).</summary>
+		private (JsonObject Alliance, JsonObject City) LedCity (Session session, bool mustExist = true)
+		{
+			JsonObject alliance = MyAlliance ();
+			if (alliance == null || Int (_state["user"]["aln"]["rid"]) != RoleLeader || (alliance["city"] is JsonObject) != mustExist) {
+				Error (session, ErrorParameters);
+				return (null, null);
+			}
+
+			return (alliance, alliance["city"] as JsonObject);
+		}
+
+		/// <summary>
+		/// The leader founds the clan city at the place chosen; it stands at once, named after the clan, with the buildings
+		/// a new clan city has (the state's allianceCityBuildings: its college and storehouse) and its first stores
+		/// (allianceCityResources).
+		/// </summary>
+		private void BuildAllianceCity (Session session, JsonObject request)
+		{
+			(JsonObject alliance, _) = LedCity (session, false);
+			if (alliance == null) {
+				return;
+			}
+
+			var city = new JsonObject {
+				["st"] = CityConstructed, ["n"] = Text (alliance["n"]), ["kid"] = Int (_state["user"]["lcn"]["kid"]),
+				["x"] = Int (request["lx"]), ["y"] = Int (request["ly"]), ["buildings"] = _state["allianceCityBuildings"].DeepClone (), ["researches"] = new JsonArray (),
+				["rss"] = _state["allianceCityResources"].DeepClone ()
+			};
+			alliance["city"] = city;
+			SendAllianceCity (session, alliance);
+			Ack (session, "act.abd");
+		}
+
+		private void RenameAllianceCity (Session session, JsonObject request)
+		{
+			(_, JsonObject city) = LedCity (session);
+			string name = Text (request["n"]).Trim ();
+			if (city == null || name.Length == 0) {
+				if (city != null) {
+					Error (session, ErrorParameters);
+				}
+
+				return;
+			}
+
+			city["n"] = name;
+			session.Send (CityEntry ("aci.upd", city));
+			Ack (session, "act.rnc");
+		}
+
+		private void DeleteAllianceCity (Session session, JsonObject request)
+		{
+			(JsonObject alliance, JsonObject city) = LedCity (session);
+			if (city == null) {
+				return;
+			}
+
+			alliance.Remove ("city");
+			session.Send (new JsonObject { ["e"] = "aci.del", ["ad"] = false });
+			Ack (session, "act.dac");
+		}
+
+		/// <summary>A clan building of the request's kind rises on a free placement of the city.</summary>
+		private void BuildAllianceBuilding (Session session, JsonObject request)
+		{
+			(_, JsonObject city) = LedCity (session);
+			if (city == null) {
+				return;
+			}
+
+			if (Find (city["buildings"].AsArray (), "pid", request["pid"]) != null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var building = new JsonObject { ["bid"] = Int (request["bid"]), ["bkk"] = "a" + NextKey (), ["l"] = 1, ["pid"] = Int (request["pid"]) };
+			city["buildings"].AsArray ().Add (building);
+			JsonObject entry = (JsonObject)building.DeepClone ();
+			entry["ut"] = CityUpdateAdd;
+			session.Send (Event ("acb.upd", "acb", entry));
+			Ack (session, "act.abb");
+		}
+
+		private void UpgradeAllianceBuilding (Session session, JsonObject request)
+		{
+			(_, JsonObject city) = LedCity (session);
+			JsonObject building = city == null ? null : Find (city["buildings"].AsArray (), "bkk", request["bkk"]);
+			if (building == null) {
+				if (city != null) {
+					Error (session, ErrorParameters);
+				}
+
+				return;
+			}
+
+			building["l"] = Int (building["l"]) + 1;
+			JsonObject entry = (JsonObject)building.DeepClone ();
+			entry["ut"] = CityUpdateUpdate;
+			session.Send (Event ("acb.upd", "acb", entry));
+			Ack (session, "act.abu");
+		}
+
+		/// <summary>The leader learns the next level of a clan research; it needs a college in the clan city.</summary>
+		private void LearnAllianceResearch (Session session, JsonObject request)
+		{
+			(_, JsonObject city) = LedCity (session);
+			if (city == null) {
+				return;
+			}
+
+			if (Find (city["buildings"].AsArray (), "bid", _state["allianceCollege"]) == null || Int (request["rid"]) <= 0) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			JsonObject research = Find (city["researches"].AsArray (), "rid", request["rid"]);
+			if (research == null) {
+				research = new JsonObject { ["rid"] = Int (request["rid"]), ["l"] = 0 };
+				city["researches"].AsArray ().Add (research);
+			}
+
+			research["l"] = Int (research["l"]) + 1;
+			session.Send (ResearchEntry (research));
+			Ack (session, "act.ras");
+		}
+	}
+}
