@@ -232,11 +232,15 @@ namespace Client.Tests
 		public void Job40SendResourcesNamesTheClansman()
 		{
 			TestGame.Start();
-			var member = new AllianceMemberData(SimpleJson.JSON.Parse("{\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}"));
-			PanelManager.OpenSendResourcePanel(member, 1);
+			JoinAlliance();
+			// The clansman the server listed, as a member's view opens the panel for him.
+			AllianceMemberData member = CoreBase.Game.User.AllianceMembers.List.Single(m => m.User.Id == 2);
+			PanelManager.OpenSendResourcePanel(member, CoreBase.Game.User.CurrentCityId);
 			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
 			Assert.Equal("Lagertha", panel.Caption);
 			Assert.Equal(Language.Common.Max, panel.GetChilds<SendResourceBlock>(true).Single().MaximumTitle);
+			TestGame.CloseAll();
+			LeaveAlliance();
 		}
 
 		[Fact]
