@@ -77,6 +77,39 @@ namespace Client.Tests
 			var info = panel.GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
 			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
 			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
+
+			// The server's answers to a rename and an avatar change reach the profile.
+			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Harald\"}");
+			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_3\"}");
+			Assert.Equal("Harald", info.UserName);
+			Assert.Equal("GUI/Avatars/avatar_3", CoreBase.Game.User.Avatar);
+			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Viking\"}");
+			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_1\"}");
+		}
+
+		[Fact]
+		public void Job03RenameAndAvatarChangeCostTheirItemsPriceThatThePlayerMustHave()
+		{
+			TestGame.Start();
+			info().ClickChangeAvatar();
+			Assert.Equal(100, TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single().Price);
+			TestGame.CloseAll();
+
+			info().ClickChangeName();
+			var rename = TestGame.Opened<ChangePlayerNamePanel>();
+			Assert.Equal(200, rename.Price);
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":150}");
+			rename.Name = "Harald";
+			rename.ApplyClick();
+			Assert.Equal(Language.Message.ImpossibleToPerformActionNotEnoughGoldGoToBankToBuyGold, TestGame.Opened<AlertDialog>().Data.Get<string>("text"));
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":500}");
+
+			ProfileInfoBlock info()
+			{
+				PanelManager.OpenPlayerProfile();
+				TestGame.RunFrames(10);
+				return TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
+			}
 		}
 
 		[Fact]
@@ -107,14 +140,22 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job05MainMenuOpensOverTheCity()
+		public void Job05BottomBarOpensTheMainMenuAndSwitchesToTheWorldAndBack()
 		{
 			TestGame.Start();
-			PanelManager.ShowMainMenu();
+			// The bottom bar's buttons, as the player taps them.
+			Ngui.gui.BottomPanel.MenuClick();
 
 			MainMenuPanel menu = TestGame.Opened<MainMenuPanel>();
 			Assert.IsType<Veltelix.MainMenuPanel>(menu);
 			Assert.Equal(Language.BottomPanel.Menu, menu.Caption);
+			Assert.Equal(25, menu.GetChilds<MainMenuBlockItem>(true).Count);
+
+			TestGame.CloseAll();
+			Ngui.gui.BottomPanel.CityWorldClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+			Ngui.gui.BottomPanel.CityWorldClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 		}
 
 		[Fact]
@@ -137,7 +178,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job06ChoosingABuildingForAPlotStartsItsConstruction()
+		public void Job06ChoosingABuildingForAPlotStartsItsConstructionThatTheFreeSpeedupCompletes()
 		{
 			TestGame.Start();
 			PanelManager.OpenPlacementPanel(1, 5);
@@ -151,6 +192,12 @@ namespace Client.Tests
 			var city = CoreBase.Game.User.GetCity(1);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
 			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
+
+			// A minute is left, less than the free speed-up's five: the HUD's free speed-up completes the construction.
+			var progress = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 5);
+			TestGame.RunFramesUntil(() => progress.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
+			progress.FreeAccelerate();
+			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5));
 		}
 
 		[Fact]
@@ -191,9 +238,15 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
-			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
-
+			// Menu, Research, the Economy class, then the research in its tree.
+			PanelManager.ShowMainMenu();
+			TestGame.Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)
+				.Single(item => item.Label == Language.Menu_Dialog.Research).ClickHandler();
 			var panel = TestGame.Opened<BuildingPanel>();
+			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
+				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
 			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
 			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
 			Assert.True(improve.Visible);
@@ -221,7 +274,7 @@ namespace Client.Tests
 			panel.SetTab(1);
 
 			var items = panel.GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
-			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
+			Assert.Equal(new[] { 1, 3, 6 }, items.Select(item => (int)item.Unit.Id));
 			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
 		}
 

@@ -19,31 +19,47 @@ namespace Client.Tests
 		public void Job21TappedMapLocationOpensItsDialogNamedForItsOwner()
 		{
 			TestGame.Start();
-			Receive("{'e':'lcn.upd','cs':[{'lid':3,'lx':140,'ly':90,'kid':1,'ll':2,'cid':7,'usr':{'uid':5,'fn':'Ivar','ul':4}}]}");
-			CoreBase.Game.KingdomManager.LocationClicked(new Point(140, 90, 1));
+			// The map looks at the player's city and shows the locations of the sectors around it.
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			try
+			{
+				KingdomLocation location = null;
+				TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find("Location126_84")?.GetComponent<KingdomLocation>())?.LocationData != null);
+				location.OnClick();
 
-			WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
-			Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
-			Assert.Equal("Ivar", Find<LocationCaptionControl>(dialog).Text);
+				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
+				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+			}
 		}
 
 		[Fact]
 		public void Job21TapOffTheMapOrOnAMonsterOfNoEventOpensNothing()
 		{
 			TestGame.Start();
-			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.Monster + ",'lx':150,'ly':95,'kid':1,'ll':1,'mid':99}]}");
+			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.Monster + ",'lx':150,'ly':95,'kid':1,'ll':1,'mid':99,'eid':4121}]}");
 			PanelManager.ShowWorldLocationDialog(null, new Point(512, 10, 1));
 			CoreBase.Game.KingdomManager.LocationClicked(new Point(150, 95, 1));
 
 			TestGame.RunFrames(5);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			// Once the monster's event is known, the same tap opens the monster's dialog.
+			Receive("{'e':'cmp.add','cmp':[{'tid':4121,'ctp':" + (int)CompetitionsType.Monstr + ",'st':" + (int)CompetitionStatus.Active + ",'t':3600,'mns':[{'id':99}]}]}");
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(150, 95, 1));
+			Assert.Equal(LocationType.Monster, TestGame.Opened<WorldLocationDialog>().Data.WorldLocation.Data.Type);
+			Receive("{'e':'cmp.del','tid':4121}");
 		}
 
 		[Fact]
 		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
 		{
 			TestGame.Start();
-			CoreBase.Server.Kingdom.RequestKingdoms();
 			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
 			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
 
@@ -61,7 +77,7 @@ namespace Client.Tests
 
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			Assert.Equal(Language.Common.Reinforcement, panel.Caption);
-			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
+			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1, UnitId.Spy1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
 			var marches = CoreBase.Game.User.CurrentCity.March;
 			int before = marches.Count;
 			panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
@@ -91,7 +107,7 @@ namespace Client.Tests
 			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
 			WorldSendBlock send = Find<WorldSendBlock>(panel);
 			send.ChooseAllClick();
-			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			Assert.Equal(new long[] { 50, 50, 20 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
 			Assert.Equal("120 / 120", send.Count);
 		}
 
@@ -118,9 +134,10 @@ namespace Client.Tests
 			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(118, 82, 1))).Key;
 
 			PanelManager.OpenCancelMarchDialog(marches[key]);
-			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
-			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			MarchCancelReturnBlock back = Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>());
+			Assert.Equal(Language.Common.Return, back.ButtonLabel);
+			back.Click();
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward && PanelManager.Instance.GetPanelsCount() == 0);
 			WaitUntilHome(key);
 		}
 
@@ -185,17 +202,20 @@ namespace Client.Tests
 		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
 		{
 			TestGame.Start();
-			foreach (BuildingType type in new[] { BuildingType.CommandCenter, BuildingType.Watchtower, BuildingType.Embassy, BuildingType.MilitaryBlock })
+			var openers = new Dictionary<BuildingType, System.Action> { { BuildingType.CommandCenter, PanelManager.OpenMarchPanel },
+				{ BuildingType.Watchtower, () => PanelManager.OpenSentinelPanel(LocationType.Wood) }, { BuildingType.Embassy, () => PanelManager.OpenEmbassyPanel() }, { BuildingType.MilitaryBlock, () => PanelManager.OpenAssaultInfo() } };
+			foreach (var opener in openers)
 			{
-				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'w" + (int)type + "'}]}");
+				Receive("{'e':'bld.del','cid':1,'bld':[{'bkk':'" + (int)opener.Key + "'}]}");
+				opener.Value();
+				TestGame.RunFrames(5);
+				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+				// Once the building stands, the same opener shows its screen.
+				AddBuilding(opener.Key);
+				opener.Value();
+				Assert.Equal(opener.Key, TestGame.Opened<BuildingPanel>().GetBuildingType());
+				TestGame.CloseAll();
 			}
-			PanelManager.OpenMarchPanel();
-			PanelManager.OpenSentinelPanel(LocationType.Wood);
-			PanelManager.OpenEmbassyPanel();
-			PanelManager.OpenAssaultInfo();
-
-			TestGame.RunFrames(5);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 		}
 
 		[Fact]
@@ -334,7 +354,7 @@ namespace Client.Tests
 
 		private static void AddBuilding(BuildingType type)
 		{
-			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'w" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
+			Receive("{'e':'bld.add','cid':1,'bld':[{'bid':" + (int)type + ",'bkk':'" + (int)type + "','l':1,'pid':" + (int)type + "}]}");
 		}
 
 		/// <summary>Waits (the stand-in's timers tick each second) until the march is home and its units back in the city.</summary>
