@@ -63,6 +63,12 @@ namespace Host
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
+			new[] { "ChatMiniPanel", null, "ChatMiniPanel" },
+			new[] { "ChatMiniPanel/ListBox", null, "MiniChatListBox" },
+			new[] { "ChatMiniPanel/Item", null, "UIWidget" },
+			new[] { "ChatMiniPanel/Item/Icon", null, "UISprite" },
+			new[] { "ChatMiniPanel/Item/Label1", null, "UILabelEx" },
+			new[] { "ChatMiniPanel/Item/Label2", null, "UILabelEx" },
 			new[] { "CoreBase", null, "CoreBase" }
 		};
 
@@ -77,7 +83,9 @@ namespace Host
 			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "UpArrow", "ProgressWidgetMovable/MovablePanel/UpArrow", null },
 			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "DownArrow", "ProgressWidgetMovable/MovablePanel/DownArrow", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
-			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" }
+			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" },
+			new[] { "ChatMiniPanel", "ChatMiniPanel", "MiniChatListBox", "ChatMiniPanel/ListBox", "MiniChatListBox" },
+			new[] { "ChatMiniPanel", "ChatMiniPanel", "ChatMiniItem", "ChatMiniPanel/Item", null }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and

@@ -22,7 +22,9 @@ public class AddContactDialog : CompactDialog
 		base.CreateControls();
 		AddCompactControl(AddChild(new DialogCaptionControl(CaptionText)));
 		var bg = AddChild(new ModalBackground());
-		AddCompactControl(bg.AddChild(IoCSetup.Resolve<UserInfoControl>(Data.Get<Data.UserData>("user").Id, DataHelper.GetUserName(Data.Get<Data.UserData>("user")))));
+		// The player's name; UserInfoControl shows only a player already in the lists (it closes
+		// the dialog for anyone else).
+		AddCompactControl(bg.AddChild(new MessageBlock(DataHelper.GetUserName(Data.Get<Data.UserData>("user")))));
 		AddCompactControl(bg.AddChild(CreateCommentControl()));
 	}
 }

@@ -43,6 +43,7 @@ public class BankPanel : CaptionPanel
 				continue;
 			_scroll.AddChild(new OfferItem(proposal, position++));
 		}
+		_scroll.Update();
 	}
 
 	/// <summary>

@@ -40,6 +40,7 @@ public abstract class BaseChatTab : DynamicControl
 	{
 		_messages = AddChild(new Scroll());
 		_chatFieldControl = AddChild(IoCSetup.Resolve<ChatInputFieldControl>());
+		_chatFieldControl.RoomType = _roomType;
 	}
 
 	protected virtual void RemoveChatControls()

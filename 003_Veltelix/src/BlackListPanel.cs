@@ -3,14 +3,20 @@ using Braredex.Vikings.Server.API;
 using Data;
 
 /// <summary>
-/// The player's contacts and blacklist, a tab each: the rows of the list, then the bottom button
-/// that deletes the marked contacts or unblocks the marked players.
+/// The player's contacts and blacklist, a tab each: the search field, the rows of the list, then
+/// the bottom button that deletes the marked contacts or unblocks the marked players. The search
+/// keeps the rows whose name starts with its text; a player's id opens the dialog that adds him to
+/// the tab's list.
 /// </summary>
 public class BlackListPanel : CaptionPanel
 {
 	private TabControl _tabs;
 	private Scroll _contacts;
 	private Scroll _blacklist;
+	private SearchContactControl _contactsSearch;
+	private SearchContactControl _blacklistSearch;
+	private BlackListBottomControl _contactsBottom;
+	private BlackListBottomControl _blacklistBottom;
 
 	protected override void CreateControls()
 	{
@@ -18,8 +24,14 @@ public class BlackListPanel : CaptionPanel
 		Caption = Language.Menu_Dialog.Blacklist;
 
 		_tabs = AddChild(new TabControl());
-		_contacts = AddList(Language.Menu_Dialog.InContact, IoCSetup.Resolve<ContactsBottomControl>(), DeleteContactsClick);
-		_blacklist = AddList(Language.Menu_Dialog.Blacklist, IoCSetup.Resolve<BlackListBottomControl>(), UnblockClick);
+		_contactsSearch = new SearchContactControl(false);
+		_contactsSearch.OnSearch += SearchContactClick;
+		_contactsBottom = IoCSetup.Resolve<ContactsBottomControl>();
+		_contacts = AddList(Language.Menu_Dialog.InContact, _contactsSearch, _contactsBottom, DeleteContactsClick);
+		_blacklistSearch = new SearchContactControl(false);
+		_blacklistSearch.OnSearch += SearchBlacklistClick;
+		_blacklistBottom = IoCSetup.Resolve<BlackListBottomControl>();
+		_blacklist = AddList(Language.Menu_Dialog.Blacklist, _blacklistSearch, _blacklistBottom, UnblockClick);
 		FillLists();
 
 		CoreBase.Game.ContactsManager.ContactsChanged += ContactsChangedHandler;
@@ -33,11 +45,12 @@ public class BlackListPanel : CaptionPanel
 		base.Clean();
 	}
 
-	private Scroll AddList(string caption, BlackListBottomControl bottom, EmptyHandler action)
+	private Scroll AddList(string caption, SearchContactControl search, BlackListBottomControl bottom, EmptyHandler action)
 	{
 		var content = new DynamicControl("EmptyControl");
 		var tab = _tabs.AddTab(content, TabButtonIcons.Player);
 		tab.Text = caption;
+		content.AddChild(search);
 		var list = content.AddChild(new Scroll());
 		content.AddChild(bottom);
 		bottom.ActionClicked += action;
@@ -47,15 +60,57 @@ public class BlackListPanel : CaptionPanel
 	private void FillLists()
 	{
 		_contacts.CleanChilds();
-		foreach (ContactData contact in CoreBase.Game.User.Contacts.Values)
+		foreach (ContactData contact in _contactsSearch.Apply(CoreBase.Game.User.Contacts.Values, true))
 		{
-			_contacts.AddChild(new ContactsItem(contact));
+			AddRow(_contacts, new ContactsItem(contact));
 		}
 		_blacklist.CleanChilds();
-		foreach (BlacklistUserData user in CoreBase.Game.User.BlacklistUsers.Values)
+		foreach (BlacklistUserData user in _blacklistSearch.Apply(CoreBase.Game.User.BlacklistUsers.Values, true))
 		{
-			_blacklist.AddChild(new BlackListItemControl(null) { User = user });
+			AddRow(_blacklist, new BlackListItemControl(null) { User = user });
 		}
+		_contacts.Update();
+		_blacklist.Update();
+		CheckedChangedHandler();
+	}
+
+	private void AddRow(Scroll list, BlackListItemControl row)
+	{
+		list.AddChild(row);
+		row.CheckedProperty.OnChange += CheckedChangedHandler;
+	}
+
+	/// <summary>
+	/// The bottom button acts only while a row of its list is marked.
+	/// </summary>
+	private void CheckedChangedHandler()
+	{
+		_contactsBottom.ActionEnabled = GetChecked(_contacts).Count > 0;
+		_blacklistBottom.ActionEnabled = GetChecked(_blacklist).Count > 0;
+	}
+
+	private void SearchContactClick()
+	{
+		int userId;
+		if (int.TryParse(_contactsSearch.SearchText, out userId))
+		{
+			_contactsSearch.SearchText = string.Empty;
+			CoreBase.Game.ContactsManager.GetUserInfo(userId, PanelManager.OpenAddUserContactDialog);
+		}
+		else
+			FillLists();
+	}
+
+	private void SearchBlacklistClick()
+	{
+		int userId;
+		if (int.TryParse(_blacklistSearch.SearchText, out userId))
+		{
+			_blacklistSearch.SearchText = string.Empty;
+			CoreBase.Game.BlacklistManager.GetUserInfo(userId, PanelManager.OpenAddBlacklistUserDialog);
+		}
+		else
+			FillLists();
 	}
 
 	private static List<int> GetChecked(Scroll list)

@@ -1,7 +1,8 @@
 using EZData;
 
 /// <summary>
-/// The text field under a chat room; player names picked from the messages are appended to it.
+/// The text field under a chat room; player names picked from the messages are appended to it, and
+/// Send sends the text to the room.
 /// </summary>
 public class ChatInputFieldControl : DynamicControl
 {
@@ -17,5 +18,16 @@ public class ChatInputFieldControl : DynamicControl
 	{
 		get { return CurrentTextProperty.GetValue(); }
 		set { CurrentTextProperty.SetValue(value); }
+	}
+
+	/// <summary>
+	/// The room of the tab the field is under.
+	/// </summary>
+	public Braredex.Vikings.Server.API.ChatRoomType RoomType { get; set; }
+
+	public void SendClick()
+	{
+		CoreBase.Server.Chat.SendMessage(RoomType, CurrentText);
+		CurrentText = string.Empty;
 	}
 }

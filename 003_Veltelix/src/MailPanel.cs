@@ -1,5 +1,5 @@
 /// <summary>
-/// The mail screen PanelManager.OpenMails opens, with the system mail tab.
+/// The mail screen PanelManager.OpenMails opens, with the system mail tab and the reports tab.
 /// </summary>
 public class MailPanel : MailPanelBase
 {
@@ -7,5 +7,6 @@ public class MailPanel : MailPanelBase
 	{
 		var tab = _tabs.AddTab(IoCSetup.Resolve<SystemMailContent>(_tabs), TabButtonIcons.Mail);
 		tab.Text = Language.Information_AboutOtherPlayers_Dialog.Tab_Mail;
+		_tabs.AddTab(IoCSetup.Resolve<ReportMailContent>(_tabs), TabButtonIcons.Report);
 	}
 }

@@ -1,17 +1,23 @@
 /// <summary>
-/// Keeps the count of read and unread news (Game.NewsStatusData) and tells when news come or are
-/// read.
+/// Keeps the count of read and unread news (Game.NewsStatusData) and the news the server sent, and
+/// tells when news come or are read.
 /// </summary>
 public class NewsManager : BaseManager
 {
 	public NewsManager()
 	{
 		CoreBase.Server.News.NewsStatus += NewsStatusHandler;
+		CoreBase.Server.News.NewsList += NewsListHandler;
 		CoreBase.Server.News.NewsRead += NewsReadHandler;
 		CoreBase.Server.News.NewsReadAll += NewsReadAllHandler;
 	}
 
 	public event EmptyHandler NewsAdd;
+
+	/// <summary>
+	/// The news of the last usr.nws.
+	/// </summary>
+	public System.Collections.Generic.List<NewsData> News { get; private set; }
 
 	public event EmptyHandler ReadedNewsUpdate;
 
@@ -22,6 +28,11 @@ public class NewsManager : BaseManager
 		Game.NewsStatusData = data;
 		if (NewsAdd != null)
 			NewsAdd();
+	}
+
+	void NewsListHandler(System.Collections.Generic.List<NewsData> news)
+	{
+		News = news;
 	}
 
 	void NewsReadHandler(int newsId)

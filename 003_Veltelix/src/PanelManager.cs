@@ -1592,7 +1592,9 @@ public class PanelManager : MonoBehaviour
 
     public static void OpenNews()
     {
-        Instance.OpenPanel(IoCSetup.ResolveType<NewsPanel>());
+        var data = new PanelData();
+        data.Set("news", CoreBase.Game.NewsManager.News);
+        Instance.OpenPanel(IoCSetup.ResolveType<NewsPanel>(), data);
         SoundManager.Instance.PlaySoundByName(SoundInGame.click_base, string.Empty, null);
     }
 

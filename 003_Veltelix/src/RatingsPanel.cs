@@ -2,12 +2,19 @@ using Braredex.Vikings.Server.API;
 using EZData;
 
 /// <summary>
-/// The ratings: a tab of players and one of clans (PanelData "tabIndex" picks one), each showing
-/// the category and the period chosen in their dialogs.
+/// The ratings: a tab of players and one of clans (PanelData "tabIndex" picks one), each listing
+/// the rows of the category and the period chosen in their dialogs, best first.
 /// </summary>
 public class RatingsPanel : CaptionPanel
 {
+	/// <summary>
+	/// The rows asked for at once.
+	/// </summary>
+	public const int PageSize = 100;
+
 	private TabControl _tabs;
+	private Scroll _players;
+	private Scroll _clans;
 	private readonly Property<string> _privateTypeTextProperty = new Property<string>();
 	private readonly Property<string> _privatePeriodTextProperty = new Property<string>();
 
@@ -36,23 +43,58 @@ public class RatingsPanel : CaptionPanel
 		base.CreateControls();
 		Caption = Language.Ranking_Dialog.Win_Name;
 		_tabs = AddChild(new TabControl());
-		_tabs.AddTab(new DynamicControl("EmptyControl"), TabButtonIcons.Rating).Text = Language.Ranking_Dialog.Tab_Jarls;
-		_tabs.AddTab(new DynamicControl("EmptyControl"), TabButtonIcons.ClanRating).Text = Language.Ranking_Dialog.Tab_Clans;
+		_players = AddList(TabButtonIcons.Rating, Language.Ranking_Dialog.Tab_Jarls);
+		_clans = AddList(TabButtonIcons.ClanRating, Language.Ranking_Dialog.Tab_Clans);
 		_tabs.SetSelectedIndex(Data.Get<int>("tabIndex"), false);
-		SetType(RatingType.PowerUser);
+		CoreBase.Server.Ratings.RatingsReceived += RatingsReceivedHandler;
+		Type = RatingType.PowerUser;
 		SetPeriod(RatingPeriodType.Current);
+		CoreBase.Server.Ratings.RequestRatings(RatingType.PowerAlliance, Period, 0, PageSize);
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Server.Ratings.RatingsReceived -= RatingsReceivedHandler;
+		base.Clean();
+	}
+
+	private Scroll AddList(string icon, string caption)
+	{
+		var content = new DynamicControl("EmptyControl");
+		_tabs.AddTab(content, icon).Text = caption;
+		return content.AddChild(new Scroll());
 	}
 
 	private void SetType(RatingType type)
 	{
 		Type = type;
 		TypeText = LanguageHelper.GetRatingType(type);
+		CoreBase.Server.Ratings.RequestRatings(type, Period, 0, PageSize);
 	}
 
 	private void SetPeriod(RatingPeriodType period)
 	{
 		Period = period;
 		PeriodText = LanguageHelper.GetRatingPeriod(period);
+		SetType(Type);
+	}
+
+	/// <summary>
+	/// The clans' power fills the clans' tab, the other types the players' tab: a row a player or
+	/// clan, with its place and rating.
+	/// </summary>
+	private void RatingsReceivedHandler(Data.RatingsEventData data)
+	{
+		bool clans = data.Type == RatingType.PowerAlliance;
+		if (!clans && (data.Type != Type || data.Period != Period))
+			return;
+		Scroll list = clans ? _clans : _players;
+		list.CleanChilds();
+		foreach (Data.RatingsData row in data.List)
+		{
+			string name = clans ? row.User.Alliance.Name : DataHelper.GetUserName(row.User);
+			list.AddChild(new MessageBlock(string.Format("{0}. {1} {2}", row.Place, name, row.Rating)));
+		}
 	}
 
 	public void TypeClick()

@@ -19,12 +19,12 @@ public abstract class UserInfoDialog : CompactDialog
 	{
 		base.CreateControls();
 
-		// Both lookups read the same "user" key; only the one matching the dialog type is
-		// non-null, and the ternaries below pick it.
-		var blacklistUser = Data.Get<BlacklistUserData>("user");
-		var contact = Data.Get<ContactData>("user");
+		// The "user" key holds a blacklisted player or a contact, as the dialog type says; only
+		// that one is read.
 		_type = Data.Get<UserInfoDialogType>("type");
 		var isBlacklistControl = _type == UserInfoDialogType.Blacklist;
+		var blacklistUser = isBlacklistControl ? Data.Get<BlacklistUserData>("user") : null;
+		var contact = isBlacklistControl ? null : Data.Get<ContactData>("user");
 		var userId = isBlacklistControl ? blacklistUser.Id : contact.Id;
 		var userName = isBlacklistControl ? blacklistUser.Name : contact.Name;
 		var description = isBlacklistControl ? blacklistUser.Description : contact.Description;

@@ -188,6 +188,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "qsc.add", ["qsc"] = _state["quests"]["completed"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "qsd.add", ["qsd"] = _state["quests"]["closed"].DeepClone () });
 			session.Send (MailCounters ());
+			SendAccount (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

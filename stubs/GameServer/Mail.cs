@@ -11,6 +11,17 @@ namespace GameServer
 	{
 		// MailGroup and MailType of the server API.
 		private const int MailPrivate = 2;
+		private const int MailLetterInbox = 4;
+		private const int MailReports = 6;
+		private const int MailBattle = 3;
+		private const int MailSpyFail = 6;
+		private const int MailSpySuccess = 54;
+		// MarchType, BattleMailType, BattleResultType and SpyFailReason of the server API.
+		private const int MarchSpy = 2;
+		private const int BattleAttack = 1;
+		private const int BattleWon = 1;
+		private const int SpyFailEmptyLocation = 4;
+		private const int SpyFailWithoutUser = 5;
 
 		private void AddMailHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -132,7 +143,7 @@ namespace GameServer
 			Ack (session, Text (request["e"]));
 		}
 
-		/// <summary>The sent letter joins the private mails, addressed to its recipient.</summary>
+		/// <summary>The sent letter joins the letters (the group the client reads them from), addressed to its recipient.</summary>
 		private void SendMail (Session session, JsonObject request)
 		{
 			JsonObject recipient = Profile (Int (request["uid"]));
@@ -142,13 +153,61 @@ namespace GameServer
 			}
 
 			var mail = new JsonObject {
-				["mkk"] = "m" + NextKey (), ["gid"] = MailPrivate, ["tid"] = MailPrivate, ["u"] = false, ["tm"] = Now,
-				["tl"] = Text (request["tl"]), ["m"] = Text (request["m"]), ["usr"] = recipient.DeepClone ()
+				["mkk"] = MailKey (), ["gid"] = MailLetterInbox, ["tid"] = MailPrivate, ["u"] = false, ["tm"] = Now,
+				["tl"] = Text (request["tl"]), ["ms"] = Text (request["m"]), ["usr"] = recipient.DeepClone ()
 			};
 			_state["mails"].AsArray ().Add (mail);
 			session.Send (Event ("mal.add", "mal", mail));
-			session.Send (MailCounters (MailPrivate));
+			session.Send (MailCounters (MailLetterInbox));
 			Ack (session, "act.mps");
+		}
+
+		/// <summary>A mail key that no mail of the state holds.</summary>
+		private string MailKey ()
+		{
+			string key;
+			do {
+				key = "m" + NextKey ();
+			} while (Find (_state["mails"].AsArray (), "mkk", key) != null);
+
+			return key;
+		}
+
+		/// <summary>
+		/// A march that reached its target brings its report: a spy march a spy report (failed where nobody lives),
+		/// any other a battle won against the target, with the troop's units.
+		/// </summary>
+		private void ReportMarch (Session session, QueueTimer timer)
+		{
+			JsonObject march = timer.Entry;
+			if (timer.Prefix != "mrq" || Int (march["did"]) != MarchForward) {
+				return;
+			}
+
+			JsonNode target = march["usr"].DeepClone ();
+			var mail = new JsonObject { ["mkk"] = MailKey (), ["gid"] = MailReports, ["u"] = true, ["tm"] = Now, ["usr"] = target };
+			if (Int (march["mid"]) != MarchSpy) {
+				var units = new JsonArray ();
+				foreach (JsonNode unit in march["unt"].AsArray ()) {
+					units.Add (new JsonObject { ["uid"] = Int (unit["uid"]), ["t"] = Long (unit["c"]), ["s"] = Long (unit["c"]), ["d"] = 0, ["r"] = 0 });
+				}
+
+				mail["tid"] = MailBattle;
+				mail["bid"] = BattleAttack;
+				mail["rid"] = BattleWon;
+				mail["atc"] = new JsonObject { ["usr"] = _state["user"].DeepClone (), ["unt"] = units };
+				mail["def"] = new JsonObject { ["usr"] = target.DeepClone (), ["unt"] = new JsonArray () };
+			} else if (target["uid"] == null) {
+				mail["tid"] = MailSpyFail;
+				mail["fid"] = Int (target["lcn"]["lid"]) == LocationEmpty ? SpyFailEmptyLocation : SpyFailWithoutUser;
+			} else {
+				mail["tid"] = MailSpySuccess;
+				mail["snd"] = _state["user"].DeepClone ();
+			}
+
+			_state["mails"].AsArray ().Add (mail);
+			session.Send (Event ("mal.add", "mal", mail));
+			session.Send (MailCounters (MailReports));
 		}
 
 		#endregion

@@ -77,6 +77,8 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddBankHandlers (handlers);
+			AddSocialHandlers (handlers);
 			return handlers;
 		}
 
@@ -630,6 +632,7 @@ namespace GameServer
 			case "mrq":
 				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
 				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
+				ReportMarch (session, timer);
 				break;
 			case "rsq":
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");

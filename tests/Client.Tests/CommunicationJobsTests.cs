@@ -12,18 +12,20 @@ namespace Client.Tests
 	public class CommunicationJobsTests
 	{
 		[Fact]
-		public void Job47BankListsTheOffersAndAnUnpaidPurchaseGrantsNothing()
+		public void Job47BankListsTheServersOffersRefreshesThemAndAnUnpaidPurchaseGrantsNothing()
 		{
 			TestGame.Start();
-			InAppBilling billing = InAppBilling.instance;
-			TestGame.Receive("{\"e\":\"prd.add\",\"bnk\":[{\"pid\":\"gold1\",\"pkk\":\"sku.gold1\",\"p\":\"4.99\"}]}");
-			TestGame.Receive("{\"e\":\"bnk.upd\",\"bnk\":[{\"ppi\":7,\"pid\":\"gold1\",\"tid\":1,\"m\":\"500\",\"am\":\"100\",\"p\":\"4.99\",\"sr\":1}]}");
-			TestGame.RunFramesUntil(() => billing.PriceLoaded);
 			long money = CoreBase.Game.User.Money;
+			Ngui.gui.UpPanel.BankBtnClick();
+			BankPanel panel = TestGame.Opened<BankPanel>();
+			Assert.Equal(new[] { 1, 2 }, panel.GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
 
-			PanelManager.OpenBank();
-			BankPanel.OfferItem offer = TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Single();
-			Assert.Equal(7, offer.Proposal.ProposalId);
+			// A refresh brings the offers and the store's products anew: the store prices them.
+			InAppBilling billing = InAppBilling.instance;
+			CoreBase.Game.User.Proposals.Clear();
+			panel.GetChilds<BankRefreshOffersControl>(true).Single().OnRefreshClicked();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Proposals.Count == 2 && billing.PriceLoaded);
+			BankPanel.OfferItem offer = panel.GetChilds<BankPanel.OfferItem>(true).First();
 			Assert.Equal("600", offer.Money);
 			Assert.Equal(4.99f, offer.Proposal.Proposal);
 
@@ -49,13 +51,11 @@ namespace Client.Tests
 		public void Job48VipAccountShowsTheServersStatus()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"vps.upd\",\"vps\":{\"id\":2,\"p\":250,\"sid\":1,\"t\":3600,\"s\":0}}");
-
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<VipAccountPanel>());
+			Ngui.gui.UpPanel.OpenVipStatusPanel();
 			VipStatusBlock status = TestGame.Opened<VipAccountPanel>().GetChilds<VipStatusBlock>(true).Single();
-			Assert.Equal(string.Format(Language.Vip_Dialog.BonusesOfNLevel, 2), status.BonusCaptionText);
+			Assert.Equal(string.Format(Language.Vip_Dialog.BonusesOfNLevel, 1), status.BonusCaptionText);
 			Assert.True(status.IsActive);
-			Assert.Equal(250, CoreBase.Game.User.VipPoints);
+			Assert.Equal(150, CoreBase.Game.User.VipPoints);
 		}
 
 		[Fact]
@@ -82,7 +82,12 @@ namespace Client.Tests
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 			CoreBase.Params.RateUsEnabled = true;
-			PanelManager.ShowRateUsDialog(1);
+			// The server's request waits while the hero's new level shows.
+			Ngui.gui.NewHeroLevel.Visible = true;
+			TestGame.Receive("{\"e\":\"usr.rtu\",\"t\":1}");
+			TestGame.RunFrames(3);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			Ngui.gui.NewHeroLevel.Visible = false;
 			RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
 			Assert.False(rateUs.SendEnabled);
 			rateUs.Star4Click();
@@ -95,16 +100,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job50MailListsTheServersSystemMail()
+		public void Job50ALetterWrittenToAPlayerIsReadInHisMailTab()
 		{
 			TestGame.Start();
 			PanelManager.OpenMails();
-			MailPanel panel = TestGame.Opened<MailPanel>();
-			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"m50\",\"gid\":3,\"tid\":1,\"sid\":1,\"u\":true,\"tm\":1893456000,\"t\":\"Fleet\",\"ms\":\"The ships are ready.\"}]}");
-			SystemMailListItem item = panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "m50");
-			Assert.Equal((string)Language.Types_Of_System_Messages.Title[1], item.Nickname);
-			Assert.Equal("The ships are ready.", item.LastMessage);
-			Assert.True(item.Unread);
+			TestGame.RunFramesUntil(() => TestGame.Opened<MailPanel>().GetChilds<SystemMailListItem>(true).Any(i => i.LastMessage == "Welcome to Midgard."));
+			TestGame.CloseAll();
+
+			Data.UserStatistic statistic = null;
+			ParameterHandler<Data.UserStatistic> received = s => statistic = s;
+			CoreBase.Game.EnemyManager.StatisticReceived += received;
+			CoreBase.Game.EnemyManager.RequestStatistic(2);
+			TestGame.RunFramesUntil(() => statistic != null);
+			CoreBase.Game.EnemyManager.StatisticReceived -= received;
+			PanelManager.ShowEnemyPlayerPanel(statistic, EnemyPlayerPanel.EnemyPlayerPanelTab.Mail);
+			EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
+			Assert.Empty(panel.GetChilds<PrivateMailMessageList>(true).Single().GetChilds<MessageBlock>(true));
+			MailInputFieldControl input = panel.GetChilds<MailInputFieldControl>(true).Single();
+			input.CurrentText = "Sail at dawn";
+			input.SendClicked();
+			TestGame.RunFramesUntil(() => panel.GetChilds<PrivateMailMessageList>(true).Single().GetChilds<MessageBlock>(true).Any(m => m.Text == "Sail at dawn"));
 		}
 
 		[Fact]
@@ -122,40 +137,78 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job51SharedSpyFailReportGivesItsReason()
+		public void Job51AMarchThatEndsBringsItsReportWhichOpensFromTheReportsTab()
 		{
 			TestGame.Start();
-			var mail = new Data.ReportMailData(SimpleJson.JSON.Parse("{\"mkk\":\"r51\",\"gid\":1,\"tid\":6,\"fid\":2,\"tm\":1893456000,\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}")) { IsFull = true, IsShared = true };
-			var data = new PanelData();
-			data.Set("mail", mail);
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<MailSharedPanel>(), data);
-			MailDescriptionBlock block = TestGame.Opened<MailSharedPanel>().GetChilds<MailDescriptionBlock>(true).Single();
-			Assert.Equal((string)Language.ReportsMoreDetailed_Dialogs.ActionNotCompleted_Espionage[2], block.Reason);
+			CityData city = CoreBase.Game.User.CurrentCity;
+			int marches = city.March.Count;
+			CoreBase.Server.March.Send(city.Id, Braredex.Vikings.Server.API.MarchType.Spy, new Point(118, 82, 1), new System.Collections.Generic.Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, long> { [(Braredex.Vikings.Server.API.Dictionary.UnitId)1] = 5 }, false);
+			TestGame.RunFramesUntil(() => city.March.Count > marches);
+			CoreBase.Server.March.Speedup(city.Id, city.March.Keys.Last(), 1, false);
+			TestGame.RunFramesUntil(() => city.March.Count == marches);
+
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			panel.Tabs.SetSelectedIndex(1, false);
+			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailListItem>(true).Any());
+			ReportMailListItem item = panel.GetChilds<ReportMailListItem>(true).First();
+			Assert.NotNull(item.ReportMail.SpyFail);
+			item.Click();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
+			MailDescriptionBlock block = panel.GetChilds<MailDescriptionBlock>(true).Single();
+			Assert.Equal((string)Language.ReportsMoreDetailed_Dialogs.ActionNotCompleted_Espionage[(int)Braredex.Vikings.Server.API.SpyFailReason.LocationWithoutUser], block.Reason);
 		}
 
 		[Fact]
-		public void Job52ChatShowsTheKingdomsMessages()
+		public void Job52TheMiniChatOpensTheChatWhereASentMessageShows()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"cht.add\",\"cht\":[{\"uid\":2,\"fn\":\"Lagertha\",\"rid\":1,\"id\":1,\"kid\":1,\"m\":\"Skal!\",\"t\":1767225600}]}");
-			PanelManager.Instance.OpenPanel(typeof(ChatPanel), null, -1f);
-			ChatPanel panel = TestGame.Opened<ChatPanel>();
-			BaseMessage message = panel.GetChilds<CommonChatTab>(true).Single().GetChilds<BaseMessage>(true).Last();
-			Assert.EndsWith(" Skal!", message.Message);
-			Assert.Contains("Lagertha", message.Name);
+			UnityEngine.GameObject.Find("ChatMiniPanel").GetComponent<ChatMiniPanel>().OpenChatClicked();
+			CommonChatTab tab = TestGame.Opened<ChatPanel>().GetChilds<CommonChatTab>(true).Single();
+			ChatInputFieldControl input = tab.GetChilds<ChatInputFieldControl>(true).Single();
+			input.CurrentText = "Skal!";
+			input.SendClick();
+			TestGame.RunFramesUntil(() => tab.GetChilds<BaseMessage>(true).Any(m => m.Message.EndsWith(" Skal!")));
+			Assert.Contains(CoreBase.Game.User.Name, tab.GetChilds<BaseMessage>(true).Last().Name);
 		}
 
 		[Fact]
-		public void Job53ContactsAndBlacklistListTheServersPlayers()
+		public void Job53AContactIsAddedCommentedAndRemovedAndAPlayerBlockedAndUnblocked()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"cnt.add\",\"cnt\":[{\"uid\":2,\"n\":\"Lagertha\",\"d\":\"shieldmaiden\"}]}");
-			TestGame.Receive("{\"e\":\"blk.add\",\"blk\":[{\"uid\":8,\"n\":\"Rollo\",\"d\":\"traitor\"}]}");
 			PanelManager.OpenBlackList();
 			BlackListPanel panel = TestGame.Opened<BlackListPanel>();
-			var items = panel.GetChilds<BlackListItemControl>(true);
-			Assert.Contains(items, i => i is ContactsItem && i.UserName == "Lagertha");
-			Assert.Contains(items, i => !(i is ContactsItem) && i.UserName == "Rollo" && i.Description == "traitor");
+			SearchContactControl[] searches = panel.GetChilds<SearchContactControl>(true).ToArray();
+			searches[0].SearchText = "2";
+			searches[0].SearchClick();
+			AddContactUserCommentControl add = TestGame.Opened<AddContactDialog>().GetChilds<AddContactUserCommentControl>(true).Single();
+			add.CommentText = "shieldmaiden";
+			add.SaveClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ContactsItem>(true).Any(i => i.UserName == "Lagertha" && i.Description == "shieldmaiden"));
+
+			ContactsItem contact = panel.GetChilds<ContactsItem>(true).Single();
+			contact.MoreBtnClick();
+			BlacklistUserCommentControl comment = TestGame.Opened<UserInfoDialog>().GetChilds<BlacklistUserCommentControl>(true).Single();
+			comment.CommentText = "jarl's daughter";
+			comment.SaveClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ContactsItem>(true).Single().Description == "jarl's daughter");
+
+			BlackListBottomControl[] bottoms = panel.GetChilds<BlackListBottomControl>(true).ToArray();
+			Assert.False(bottoms[0].ActionEnabled);
+			panel.GetChilds<ContactsItem>(true).Single().CheckClick();
+			Assert.True(bottoms[0].ActionEnabled);
+			bottoms[0].ActionClick();
+			TestGame.RunFramesUntil(() => !panel.GetChilds<ContactsItem>(true).Any());
+
+			searches[1].SearchText = "2";
+			searches[1].SearchClick();
+			AddContactUserCommentControl block = TestGame.Opened<AddBlacklistUserDialog>().GetChilds<AddContactUserCommentControl>(true).Single();
+			Assert.IsType<AddBlacklistUserCommentControl>(block);
+			block.SaveClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<BlackListItemControl>(true).Any(i => i.UserName == "Lagertha"));
+			panel.GetChilds<BlackListItemControl>(true).Single().CheckClick();
+			bottoms[1].ActionClick();
+			TestGame.RunFramesUntil(() => !panel.GetChilds<BlackListItemControl>(true).Any());
 		}
 
 		[Fact]
@@ -174,12 +227,16 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job55NewsWithoutItemsSaysSoAndUrgentNewsShowItsText()
+		public void Job55NewsShowTheServersNewsOrSayThereAreNoneAndUrgentNewsShowItsText()
 		{
 			TestGame.Start();
 			PanelManager.OpenNews();
 			NewsPanel news = TestGame.Opened<NewsPanel>();
-			Assert.Equal(Language.News.NoNews, news.GetChilds<MessageBlock>(true).Single().Text);
+			Assert.Equal("The longships sail\nRaids open in spring.", news.GetChilds<MessageBlock>(true).Single().Text);
+			TestGame.CloseAll();
+			TestGame.Receive("{\"e\":\"usr.nws\",\"cnt\":0,\"nop\":0,\"nws\":[]}");
+			PanelManager.OpenNews();
+			Assert.Equal(Language.News.NoNews, TestGame.Opened<NewsPanel>().GetChilds<MessageBlock>(true).Single().Text);
 
 			PanelManager.OpenUrgentNews(new NewsData(SimpleJson.JSON.Parse("{\"nid\":3,\"cap\":[{\"l\":\"en\",\"t\":\"Storm\"}],\"des\":[{\"l\":\"en\",\"t\":\"Ships stay in port.\"}]}")));
 			UrgentNewsDialog urgent = TestGame.Opened<UrgentNewsDialog>();
@@ -189,17 +246,20 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job56RatingsTakeTheTypeChosenInTheirDialog()
+		public void Job56RatingsListThePlayersOfTheTypeChosenInTheirDialog()
 		{
 			TestGame.Start();
-			PanelManager.ShowRatings(1);
+			PanelManager.ShowRatings(0);
 			RatingsPanel panel = TestGame.Opened<RatingsPanel>();
 			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.PowerUser), panel.TypeText);
+			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Count == 2);
+			Assert.Equal(new[] { "1. Lagertha 900", "2. Viking 120" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
 			panel.TypeClick();
 			TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(Braredex.Vikings.Server.API.RatingType.Attack);
 			Assert.Same(panel, TestGame.Opened<RatingsPanel>());
-			Assert.Equal(Braredex.Vikings.Server.API.RatingType.Attack, panel.Type);
 			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.Attack), panel.TypeText);
+			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Any(m => m.Text == "1. Lagertha 250"));
+			Assert.Equal(new[] { "1. Lagertha 250", "2. Viking 40" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
 		}
 
 		[Fact]

@@ -6,12 +6,13 @@ namespace Server
 {
 	/// <summary>
 	/// Client connector for the chat rooms: the messages come as cht.add, a list of chat lines of
-	/// any room.
+	/// any room; a message is sent to its room with act.cht.
 	/// </summary>
 	public class ChatPlugin : BasePlugin
 	{
 		#region Commands
 		public const string CHAT_MESSAGES_ADD = "cht.add";
+		public const string CHAT_MESSAGE_SEND = "act.cht";
 		#endregion
 
 
@@ -25,6 +26,14 @@ namespace Server
 
 		#region Events
 		public event ParameterHandler<List<ChatData>> MessagesAdded;
+		#endregion
+
+
+		#region Methods
+		public void SendMessage(Braredex.Vikings.Server.API.ChatRoomType room, string message)
+		{
+			SendAndWait(RequestBuilder.Build(CHAT_MESSAGE_SEND).AddParam("rid", (int)room).AddParam("m", message));
+		}
 		#endregion
 
 

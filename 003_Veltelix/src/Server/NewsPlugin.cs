@@ -2,8 +2,8 @@ namespace Server
 {
 	/// <summary>
 	/// Client connector for the news. Its events keep the names declared in GamePlugin: usr.nws
-	/// brings the count of news and of unread ones, act.nws the id of a news read, usr.rns marks
-	/// the news before it read.
+	/// brings the count of news and of unread ones and the news themselves (nws), act.nws the id of
+	/// a news read, usr.rns marks the news before it read.
 	/// </summary>
 	public class NewsPlugin : BasePlugin
 	{
@@ -20,6 +20,8 @@ namespace Server
 		#region Events
 		public event ParameterHandler<NewsStatusData> NewsStatus;
 
+		public event ParameterHandler<System.Collections.Generic.List<NewsData>> NewsList;
+
 		public event ParameterHandler<int> NewsRead;
 
 		public event EmptyHandler NewsReadAll;
@@ -31,6 +33,16 @@ namespace Server
 		{
 			if (NewsStatus != null)
 				NewsStatus(new NewsStatusData(data.Data));
+			if (NewsList == null)
+				return;
+			var list = new System.Collections.Generic.List<NewsData>();
+			SimpleJson.JSONArray news = data.GetArray("nws");
+			if (news != null)
+			{
+				foreach (SimpleJson.JSONNode node in news)
+					list.Add(new NewsData(node));
+			}
+			NewsList(list);
 		}
 
 		private void NewsReadHandler(SocketEventData data)
