@@ -79,6 +79,12 @@ namespace Host
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
+			new[] { "ChatMiniPanel", null, "ChatMiniPanel" },
+			new[] { "ChatMiniPanel/ListBox", null, "MiniChatListBox" },
+			new[] { "ChatMiniPanel/Item", null, "UIWidget" },
+			new[] { "ChatMiniPanel/Item/Icon", null, "UISprite" },
+			new[] { "ChatMiniPanel/Item/Label1", null, "UILabelEx" },
+			new[] { "ChatMiniPanel/Item/Label2", null, "UILabelEx" },
 			new[] { "CoreBase", null, "CoreBase" }
 		};
 
@@ -94,6 +100,8 @@ namespace Host
 			new[] { "ProgressWidgetMovable/MovablePanel", "ProgressPanel", "DownArrow", "ProgressWidgetMovable/MovablePanel/DownArrow", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "Content", "FirstGameWidget/Content", null },
 			new[] { "FirstGameWidget", "FirstGameWidget", "TotalUsers", "FirstGameWidget/Content/TotalUsers", "UILabel" },
+			new[] { "ChatMiniPanel", "ChatMiniPanel", "MiniChatListBox", "ChatMiniPanel/ListBox", "MiniChatListBox" },
+			new[] { "ChatMiniPanel", "ChatMiniPanel", "ChatMiniItem", "ChatMiniPanel/Item", null },
 			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "LeftButton", "SafeAreaUI/Canvas/TopPanel/LeftButton", "UnityEngine.UI.Button" },
 			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "RightButton", "SafeAreaUI/Canvas/TopPanel/RightButton", "UnityEngine.UI.Button" },
 			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "TopPanel", "SafeAreaUI/Canvas/TopPanel", "UnityEngine.RectTransform" },

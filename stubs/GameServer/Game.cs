@@ -192,6 +192,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "qsc.add", ["qsc"] = _state["quests"]["completed"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "qsd.add", ["qsd"] = _state["quests"]["closed"].DeepClone () });
 			session.Send (MailCounters ());
+			SendAccount (session);
 			SendAlliance (session);
 			SendEvents (session);
 			DropLater (session);
