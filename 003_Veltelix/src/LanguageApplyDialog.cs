@@ -2,7 +2,7 @@ using EZData;
 
 /// <summary>
 /// Confirms the language picked in the list (PanelData "currentLanguage"): Apply switches the texts
-/// to it, Cancel keeps the current one.
+/// to it and closes the list, Cancel keeps the current one.
 /// </summary>
 public class LanguageApplyDialog : CompactDialog
 {
@@ -32,10 +32,14 @@ public class LanguageApplyDialog : CompactDialog
 		AddCompactControl(bg.AddChild(new MessageBlock(Text + "\n" + Language.Settings_Dialog.SettingsToTakeEffectRestartApplication)));
 	}
 
+	/// <summary>
+	/// The list the language was picked in closes too, back to the settings.
+	/// </summary>
 	public void ApplyClick()
 	{
 		PanelManager.Back();
 		LanguageInitializer.ChangeLanguage(SelectedLanguage);
+		PanelManager.Close(PanelManager.Instance.GetPanel<LanguageListDialog>());
 	}
 
 	public void CancelClick()

@@ -238,7 +238,21 @@ namespace Client.Tests
 			SoundManager.IsMusicOn = music;
 
 			settings.ChangeLanguageClick();
-			Assert.IsType<Veltelix.LanguageListDialog>(TestGame.Opened<LanguageListDialog>());
+			var list = TestGame.Opened<LanguageListDialog>();
+			Assert.IsType<Veltelix.LanguageListDialog>(list);
+			list.GetChilds<LanguageListItem>(true).Single(item => item.Language == "de").ClickTile();
+			TestGame.Opened<LanguageApplyDialog>().ApplyClick();
+			try
+			{
+				// Applied, the list closes back to the settings, which show the new language.
+				Assert.Equal("de", LanguageInitializer.currentLang);
+				TestGame.Opened<SettingsPanel>();
+				Assert.Equal(LanguageInitializer.getLanguageName("de"), PanelManager.Instance.ActivePanel.GetChilds<SettingsControl>(true).Single().LanguageCaptionText);
+			}
+			finally
+			{
+				LanguageInitializer.ChangeLanguage(LanguageInitializer.DefaultLanguage);
+			}
 		}
 
 		[Fact]
