@@ -262,9 +262,10 @@ namespace Client.Tests
 			PanelManager.OpenHelpDialog();
 			Assert.Equal(Language.Menu_Dialog.Help, TestGame.Opened<HelpPanel>().Block.HelpText);
 			PanelManager.OpenAboutGame();
-			TestGame.Opened<AboutGamePanel>();
+			Assert.Equal("Version: " + UnityEngine.Application.version, TestGame.Opened<AboutGamePanel>().GetChilds<AboutGameBlock>(true).Single().VersionValue);
 			PanelManager.OpenHowToPlayDialog();
-			TestGame.Opened<HowToPlayPanel>();
+			// The help page comes from main.json through the preloader.
+			Assert.Equal("https://help.example/vikings/en/index.html", TestGame.Opened<HowToPlayPanel>().GetChilds<NativeBrowerControl>(true).Single().Url);
 		}
 
 		[Fact]
