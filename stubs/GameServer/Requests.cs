@@ -668,6 +668,8 @@ namespace GameServer
 
 				break;
 			}
+
+			SendCompletionPopup (session, timer);
 		}
 
 		/// <summary>The list's entry matching the queue entry on the field, or a new one holding the given fields of it.</summary>
