@@ -703,6 +703,8 @@ namespace GameServer
 				CompleteCraft (session, timer);
 				break;
 			}
+
+			SendCompletionPopup (session, timer);
 		}
 
 		/// <summary>The list's entry matching the queue entry on the field, or a new one holding the given fields of it.</summary>
