@@ -194,6 +194,7 @@ namespace GameServer
 			session.Send (MailCounters ());
 			SendAlliance (session);
 			SendEvents (session);
+			SendUnitsImproves (session);
 			DropLater (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });

@@ -19,7 +19,7 @@ namespace GameServer
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
-		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk" };
+		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk", "ikk" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
 
@@ -85,6 +85,7 @@ namespace GameServer
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);
 			AddEventHandlers (handlers);
+			AddGymHandlers (handlers);
 			return handlers;
 		}
 
@@ -685,6 +686,9 @@ namespace GameServer
 				JsonObject building = Entry (city["buildings"].AsArray (), "bkk", entry, out bool newBuilding, "bid", "bkk", "pid", "r");
 				building["l"] = Int (entry["l"]);
 				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
+				break;
+			case "uiq":
+				CompleteImprove (session, entry);
 				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);
