@@ -48,34 +48,49 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job13ItemShopOpensOnTheInventoryOfTheItemsTheyOwn()
+		public void Job13ItemShopSellsAFoodItemThatTheInventoryUses()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":50,\"c\":7}]}");
-			PanelManager.OpenItemShop(ItemType.AttackIncrease, System.Array.IndexOf(ItemShopPanel.Groups, ItemGroup.Bonus));
-
+			// The bottom bar's Items button, the store's resource tab, buy the food, then use it from the inventory.
+			Ngui.gui.BottomPanel.ItemsClick();
 			ItemShopPanel panel = TestGame.Opened<ItemShopPanel>();
 			Assert.Equal(Language.Items_Store_Dialog.WindowName, panel.Caption);
-			// The player owns an item of the type, so the inventory opens.
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Resource).Click();
+			ShopItem food = panel.GetChilds<ShopItem>(true).Find(i => i.Item.Id == 41);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			food.Buy();
+			TestGame.RunFramesUntil(() => DataHelper.GetUserItem(41) != null);
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Use).Click();
 			Assert.True(panel.IsInventory);
-			Assert.Equal(ItemGroup.Bonus, panel.SelectedGroup);
-			InventoryItem attack = Assert.Single(panel.GetChilds<InventoryItem>(true));
-			Assert.Equal(50, attack.Item.Id);
-			Assert.Equal(7, attack.Count);
+			InventoryItem owned = panel.GetChilds<InventoryItem>(true).Find(i => i.Item.Id == 41);
+			double before = DataHelper.GetResourceCountInDouble(ResourceType.Food);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			owned.Use();
+			// The thousand food the item gives reaches the city.
+			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 1000);
 		}
 
 		[Fact]
-		public void Job14BoostPanelShowsTheActiveBoostAndHowMuchOfItHasRun()
+		public void Job14BoostPanelActivatesTheBoostItsShopSells()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bst.add\",\"bst\":[{\"bid\":" + (int)BoostType.AttackIncrease + ",\"v\":20,\"iid\":0,\"t\":600,\"s\":2400}]}");
-			PanelManager.OpenBoostPanel();
-
-			BoostPanel panel = TestGame.Opened<BoostPanel>();
-			BoostItem attack = panel.GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
+			TestGame.Receive("{\"e\":\"bst.del\",\"bst\":[{\"bid\":" + (int)BoostType.AttackIncrease + "}]}");
+			// The boost button in the HUD, the attack boost, its shop, then buy and use.
+			GameObject.Find("BoostButton").GetComponent<BoostPanelHelper>().OpenBoostPanel();
+			BoostItem attack = TestGame.Opened<BoostPanel>().GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
+			Assert.False(attack.IsActive);
+			attack.OpenItemShop();
+			BuyableItem boost = Assert.Single(TestGame.Opened<BoostShopPanel>().GetChilds<BuyableItem>(true));
+			Assert.Equal(50, boost.Item.Id);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			boost.BuyAndUse();
+			// An hour of twenty percent more attack, none of it run yet: the HUD's button and the panel show it.
+			TestGame.RunFramesUntil(() => Ngui.gui.BoostButton.DisplayActiveBoost);
+			TestGame.CloseAll();
+			GameObject.Find("BoostButton").GetComponent<BoostPanelHelper>().OpenBoostPanel();
+			attack = TestGame.Opened<BoostPanel>().GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
 			Assert.True(attack.IsActive);
-			// 600 s left of 2400 s: three quarters have run.
-			Assert.Equal(0.75, attack.ActiveBoostProgress, 2);
+			Assert.Equal(0, attack.ActiveBoostProgress, 2);
 		}
 
 		[Fact]
