@@ -195,6 +195,7 @@ namespace GameServer
 			SendAccount (session);
 			SendAlliance (session);
 			SendEvents (session);
+			SendUnitsImproves (session);
 			DropLater (session);
 			SendEquipment (session);
 
