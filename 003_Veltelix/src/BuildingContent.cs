@@ -90,7 +90,8 @@ public class BuildingContent : DynamicControl
 				AddStoneTabs(new JewelProvider(), Language.Jewellery_Dialog.TabName_Cache, Language.Jewellery_Dialog.TabName_Combine);
 				break;
 			case BuildingType.RuneShop:
-				AddStoneTabs(new RuneProvider(), Language.Runes_Dialog.Collection_Tab, Language.Runes_Dialog.Fragments_Tab);
+				AddStoneTabs(new RuneProvider(), Language.Runes_Dialog.Collection_Tab, Language.Jewellery_Dialog.TabName_Combine);
+				AddTab(IoCSetup.Resolve<FragmentCombintionContent>(), TabButtonIcons.RuneFragments, Language.Runes_Dialog.Fragments_Tab);
 				break;
 			case BuildingType.UnitsImprover:
 				AddTab(IoCSetup.Resolve<GymContent>(), TabButtonIcons.Research, Language.ValkyriesCitadel_Dialog.Tab_ImprovedTroops);

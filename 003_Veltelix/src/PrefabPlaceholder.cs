@@ -38,6 +38,13 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "BuildingsPanel/RuneShop/Combination/Combination", go =>
+            {
+                AddNodes(go, "ResultElement/MaterialClass", typeof(UISprite));
+                AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
+                AddNodes(go, "StoneCount/Label", typeof(UILabel));
+            }
+        },
         { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
         { "ChatPanel/InputChat", go => AddNodes(go, "Tiles/Background", typeof(UIWidget)) },
         { "ChatPanel/ChatMessage", AddChatMessageNodes },

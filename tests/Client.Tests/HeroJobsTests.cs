@@ -234,16 +234,28 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job20RuneShopNotBuiltAsksForTheBuildingInsteadOfOpening()
+		public void Job20RuneShopAsksForItsBuildingThenCombinesFragmentsIntoARune()
 		{
 			TestGame.Start();
 			Assert.Null(DataHelper.GetBuildingByType(BuildingType.RuneShop, 1));
 			PanelManager.OpenRuneShop();
-
 			AlertDialog alert = TestGame.Opened<AlertDialog>();
 			string name = DataHelper.GetBuildingName(DataHelper.GetBuildingInfo(BuildingType.RuneShop));
 			Assert.Equal(string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, name), alert.TextProperty.GetValue());
 			Assert.Equal(1, PanelManager.Instance.GetPanelsCount());
+			TestGame.CloseAll();
+
+			// Built, its fragments tab makes runes of the fragments the player holds.
+			Build(BuildingType.RuneShop);
+			PanelManager.OpenRuneShop();
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			FragmentCombintionContent fragments = Assert.IsType<FragmentCombintionContent>(panel.GetTabByIndex(3));
+			panel.SetTab(3);
+			TestGame.RunFrames(2);
+			int runes = CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Simple];
+			fragments.GetChilds<FragmentElement>(true)[0].FragmentClick();
+			fragments.CombinationBlock.CombineClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Simple] == runes + 2);
 		}
 
 		/// <summary>Starts the game and has the server add a building of the type to city 1 unless it stands there, on its plot (key "b" and the type).</summary>

@@ -14,6 +14,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         AllianceResource = 7,
         // Names the client uses that the list lacked; added after the existing values.
         Resources = 8,
-        UserItem = 9
+        UserItem = 9,
+        // A price in rune fragments (DictionaryInfo.RuneFragmetPrice).
+        RuneFragment = 10
     }
 }

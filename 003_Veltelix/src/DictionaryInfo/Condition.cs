@@ -68,6 +68,8 @@ namespace DictionaryInfo
 					return new MaterialPrice(data);
 				case PriceType.Jewelry:
 					return new JewelSimplePrice(data);
+				case PriceType.RuneFragment:
+					return new RuneFragmetPrice(data);
 				default:
 					return null;
 			}
