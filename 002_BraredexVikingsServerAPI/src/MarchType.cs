@@ -34,7 +34,6 @@ namespace Braredex.Vikings.Server.API
 		Defend,
 		Dragon,
 		DragonRaid,
-		Espionage,
 		EspionageAssault,
 		GetMarchAnimals,
 		GroupOnslaught,
@@ -47,12 +46,10 @@ namespace Braredex.Vikings.Server.API
 		MonsterOnslaught,
 		MonsterRaid,
 		MonsterStart,
-		Observation,
 		Onslaught,
 		Onslaught_Counter,
 		Outpost,
 		Raid,
-		Reinforcement,
 		ResourceTransport,
 		ResourceTransportToAllianceCity,
 		Return,
@@ -61,6 +58,10 @@ namespace Braredex.Vikings.Server.API
 		ScoutMission,
 		ShamanReinforcements,
 		TreasureExplore,
-		WarriorsReinforcements
+		WarriorsReinforcements,
+		// The send panels' names of the spy and reinforcement marches.
+		Espionage = Spy,
+		Observation = Spy,
+		Reinforcement = Reinforce
 	}
 }

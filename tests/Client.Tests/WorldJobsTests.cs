@@ -19,23 +19,16 @@ namespace Client.Tests
 		public void Job21TappedMapLocationOpensItsDialogNamedForItsOwner()
 		{
 			TestGame.Start();
-			// The map looks at the player's city and shows the locations of the sectors around it.
-			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 			try
 			{
-				KingdomLocation location = null;
-				TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find("Location126_84")?.GetComponent<KingdomLocation>())?.LocationData != null);
-				location.OnClick();
-
-				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+				// The map looks at the player's city and shows the locations of the sectors around it.
+				WorldLocationDialog dialog = TapOnTheMap("Location126_84");
 				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
 				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
 			}
 			finally
 			{
-				TestGame.CloseAll();
-				CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
-				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+				BackToTheCity();
 			}
 		}
 
@@ -69,23 +62,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job22SentReinforcementLeavesTheCityAsAMarchToItsTarget()
+		public void Job22AttackSentFromTheMapLeavesTheCityAsAMarchToItsTarget()
 		{
 			TestGame.Start();
-			AddBuilding(BuildingType.CommandCenter);
-			PanelManager.ShowWorldSendUnitsPanel(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"), MarchType.Reinforcement);
-
-			WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
-			Assert.Equal(Language.Common.Reinforcement, panel.Caption);
-			Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1, UnitId.Spy1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
 			var marches = CoreBase.Game.User.CurrentCity.March;
 			int before = marches.Count;
-			panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
-			Find<WorldSendBlock>(panel).SendClick();
+			try
+			{
+				TapOnTheMap("Location126_84").GetChilds<WorldEnemyUserButtonBlock>(true)[0].LeftClick();
+				// Her city is below level six: the player is asked first.
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 
-			TestGame.RunFramesUntil(() => marches.Count > before && PanelManager.Instance.GetPanelsCount() == 0);
+				WorldSendUnitsPanelWithBonuses panel = TestGame.Opened<WorldSendUnitsPanelWithBonuses>();
+				Assert.Equal(new[] { UnitId.Warrior1, UnitId.Archer1 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.Unit.Id));
+				panel.GetChilds<WorldSendUnitItem>(true)[0].SelectUnits(20);
+				Find<WorldSendBlock>(panel).SendClick();
+				TestGame.RunFramesUntil(() => marches.Count > before);
+			}
+			finally
+			{
+				BackToTheCity();
+			}
+
 			MarchData march = marches.Values.Single(sent => sent.User.Name == "Lagertha" && sent.Direction == MarchDirection.Forward);
-			Assert.Equal(MarchType.Reinforcement, march.Type);
+			Assert.Equal(MarchType.Attack, march.Type);
 			Assert.Equal(new Point(126, 84, 1), march.Location.Point);
 			Assert.True(march.HasHero);
 			Assert.Equal(20, march.UnitList.Single(unit => unit.Id == UnitId.Warrior1).Total);
@@ -112,16 +112,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job23CommandCenterListsTheCitysMarches()
+		public void Job23MarchListedInTheCommandCenterIsSpedUpWithAnItem()
 		{
 			TestGame.Start();
-			AddBuilding(BuildingType.CommandCenter);
-			Receive("{'e':'mrq.add','cid':1,'mrq':[{'mkk':'w23','mid':" + (int)MarchType.Attack + ",'t':60,'s':60,'usr':{'uid':2,'fn':'Lagertha','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
-			PanelManager.OpenMarchPanel();
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(123, 78, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
 
+			// The HUD's marches button opens the command center on its marches tab.
+			Ngui.gui.UserMarchButton.Click();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			var marches = Assert.IsAssignableFrom<CommandCenterMarchesContent>(panel.GetTabByIndex(2));
-			Assert.Contains(marches.GetChilds<CommandCenterMarchItem>(true), item => item.March.Key == "w23");
+			var list = Assert.IsAssignableFrom<CommandCenterMarchesContent>(panel.GetTabByIndex(2));
+			list.GetChilds<CommandCenterMarchItem>(true).Single(item => item.March.Key == key).Click();
+			CommandCenterMarchDetailPanel details = TestGame.Opened<CommandCenterMarchDetailPanel>();
+			details.GetChilds<CommonButton>(true).Single(button => button.Text == Language.Common.SpeedUp).Click();
+
+			// Five minutes off a one-minute march: it ends, and the troop is home.
+			TestGame.Opened<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 5).Use();
+			TestGame.RunFramesUntil(() => !marches.ContainsKey(key));
+			TestGame.CloseAll();
 		}
 
 		[Fact]
@@ -333,6 +343,23 @@ namespace Client.Tests
 			Assert.False(status.InfoVisible);
 			Assert.Equal("[SHW] Shieldmaidens", status.Alliance);
 			Assert.Equal(126, status.PositionX);
+		}
+
+		/// <summary>Switches to the world map, which looks at the player's city, and taps the location object of the name.</summary>
+		private static WorldLocationDialog TapOnTheMap(string name)
+		{
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			KingdomLocation location = null;
+			TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find(name)?.GetComponent<KingdomLocation>())?.LocationData != null);
+			location.OnClick();
+			return TestGame.Opened<WorldLocationDialog>();
+		}
+
+		private static void BackToTheCity()
+		{
+			TestGame.CloseAll();
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
 		}
 
 		private static WorldLocationData Location(string json)
