@@ -22,7 +22,7 @@ public static class KingdomHelper
 		public readonly short[,] decor = new short[Width, Height];
 		/// <summary>Background of each block; -1 is the default background.</summary>
 		public readonly short[,] backgroud = new short[Width / BlockWidth, Height / BlockHeight];
-		/// <summary>0 is open land, 1 is blocked, 2 is forest.</summary>
+		/// <summary>0 is no land (nothing opens there and nothing can stand there), 1 is land, 2 is forest.</summary>
 		public readonly byte[,] cellType = new byte[Width, Height];
 
 		public KingdomInfo(int id)
@@ -31,6 +31,13 @@ public static class KingdomHelper
 			Fill(foreground, -1);
 			Fill(decor, -1);
 			Fill(backgroud, -1);
+			for (int x = 0; x < Width; x++)
+			{
+				for (int y = 0; y < Height; y++)
+				{
+					cellType[x, y] = 1;
+				}
+			}
 		}
 
 		private static void Fill(short[,] array, short value)
@@ -51,7 +58,7 @@ public static class KingdomHelper
 	private static readonly Dictionary<int, KingdomInfo> _kingdoms = new Dictionary<int, KingdomInfo>();
 
 	/// <summary>
-	/// The layout of a kingdom. There are no map files here, so each kingdom is open land without
+	/// The layout of a kingdom. There are no map files here, so each kingdom is land without
 	/// tiles; the layout is built once per kingdom and kept.
 	/// </summary>
 	public static KingdomInfo GetKingdom(int kingdomId)

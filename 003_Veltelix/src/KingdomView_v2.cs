@@ -179,19 +179,25 @@ public class KingdomView_v2 : MapView
 		{
 			Preload = false,
 			sender = location,
-			Callback = go => location.SkinLoadedCallback(go, skin)
+			// Missing art loads as nothing, and the location stays without a model.
+			Callback = go =>
+			{
+				if (go != null)
+				{
+					location.SkinLoadedCallback(go, skin);
+				}
+			}
 		}, skin, false, 1);
 	}
 
 	/// <summary>
-	/// A click in the throne's or a wonder's area opens the location looked at.
+	/// A click in the throne's or a wonder's area opens the throne or the wonder: the location at the
+	/// centre of the area, in the kingdom looked at.
 	/// </summary>
 	public void ClickThroneOrWonder()
 	{
-		if (TargetLocationPoint != null)
-		{
-			PanelManager.ShowWorldLocationDialog(null, TargetLocationPoint);
-		}
+		Point centre = DataHelper.ThroneKingdomPoint;
+		CoreBase.Game.KingdomManager.LocationClicked(new Point(centre.X, centre.Y, CurrentKingdomId));
 	}
 
 	/// <summary>

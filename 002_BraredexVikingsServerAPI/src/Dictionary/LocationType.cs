@@ -116,7 +116,8 @@ namespace Braredex.Vikings.Server.API.Dictionary{
         StoneQuarryMotherEvent = 101,
         SUB_HERO = 102,
         Throne = 103,
-        ThroneBuilding = 104,
+        // The throne and the wonder as the kingdom updates and the location click read them.
+        ThroneBuilding = Emperor_Throne,
         ThroneKingdom = 105,
         ThroneOfTitans = 106,
         TreasureMedium = 107,
@@ -131,7 +132,7 @@ namespace Braredex.Vikings.Server.API.Dictionary{
         Void = 115,
         Watchtower = 116,
         WonderFortress = 117,
-        WonderMonument = 118,
+        WonderMonument = Wonder,
         WonderTown = 119,
         World_Wonder = 120,
         WorldGoldMine = 121,
