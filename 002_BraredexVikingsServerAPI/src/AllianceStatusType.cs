@@ -12,6 +12,7 @@ namespace Braredex.Vikings.Server.API
 		// Names the client uses that the list lacked; added after the existing values.
 		ByInvitation,
 		FreeEntry,
-		Open
+		// The screens' name of an open clan.
+		Open = Opened
 	}
 }
