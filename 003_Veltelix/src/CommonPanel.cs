@@ -744,6 +744,9 @@ public class CommonPanel : Control
         PanelManager.Instance.OutdoorFullscreenChanged += InstanceOnOutdoorFullscreenChangedHandler;
         CoreBase.Game.DailyBonusManager.DailyBonusUpdated += DailyBonusUpdatedHandler;
         CoreBase.Game.DailyBonusManager.DailyLoginBonusAdded += DailyBonusManagerOnDailyLoginBonusAdded;
+        // Seeded from the manager, which holds what the login brought before this panel started.
+        _dailyBonusData = CoreBase.Game.DailyBonusManager.DailyBonus;
+        _loginButtonEnabled = CoreBase.Game.DailyBonusManager.DailyLoginBonusID > 0;
         CoreBase.Game.DailyBonusManager.DailyLoginBonusGetted += DailyBonusManagerOnDailyLoginBonusGetted;
         CoreBase.Game.NewsManager.NewsAdd += NewsAddHandler;
         CoreBase.Game.NewsManager.ReadedNewsUpdate += NewsAddHandler;

@@ -349,7 +349,8 @@ namespace Client.Tests
 			// At login the chest is due and the day's login bonus waits.
 			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
 			long speedups = CoreBase.Game.User.Items[1].Count;
-			PanelManager.OpenDailyBonusPanel();
+			// The HUD's chest, which started after the login brought the chest's timer.
+			Ngui.gui.Common.ChestClick();
 			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
 			// The due chest asks the server for its prize: a speed-up, and the next chest in an hour.
 			TestGame.RunFramesUntil(() => chest.GetChilds<ChestPresentItem>(true).Count == 1 && CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime > 0);
@@ -358,7 +359,7 @@ namespace Client.Tests
 			TestGame.CloseAll();
 
 			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
-			PanelManager.OpenDailyLoginBonusPanel();
+			Ngui.gui.Common.LoginBonusClick();
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
