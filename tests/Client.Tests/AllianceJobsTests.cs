@@ -250,7 +250,7 @@ namespace Client.Tests
 			// A closed competition stays out of the list.
 			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[{\"tid\":4102,\"ctp\":" + (int)CompetitionsType.Raid + ",\"st\":" + (int)CompetitionStatus.Closed
 				+ ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"Raid on York\"}}]}");
-			PanelManager.OpenEventsListPanel();
+			Ngui.gui.LeftPanel.OpenEventsPanel();
 			CompetitionsPanel panel = TestGame.Opened<CompetitionsPanel>();
 			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, panel.PanelCaption);
 			CompetitionListItem raid = panel.GetChilds<CompetitionListItem>(true).Single(i => i.Name == "Raid on Paris");
@@ -267,7 +267,7 @@ namespace Client.Tests
 		public void Job42KingdomAndClanBattlesOpenWithTheirTabs()
 		{
 			TestGame.Start();
-			PanelManager.OpenEventInfoPanel(4201);
+			Ngui.gui.LeftPanel.OpenKingdomsBattle();
 			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4201);
 			TestGame.RunFrames(2);
@@ -278,7 +278,7 @@ namespace Client.Tests
 
 			// The clan battle of the player's clan against the Varangians.
 			JoinAlliance();
-			PanelManager.OpenEventInfoPanel(4202);
+			Ngui.gui.LeftPanel.OpenAllianceBattle();
 			panel = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened.TimerId == 4202);
 			TestGame.RunFrames(2);
@@ -330,7 +330,7 @@ namespace Client.Tests
 		public void Job44QuestListRecommendsAnActiveQuestAndListsTheDoneOnesLast()
 		{
 			TestGame.Start();
-			PanelManager.OpenQuestList();
+			Ngui.gui.LeftPanel.OpenQuestList();
 			QuestListPanel panel = TestGame.Opened<QuestListPanel>();
 			Assert.IsType<Veltelix.QuestListPanel>(panel);
 			Assert.Equal(new[] { "Name your city", "Name your hero" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
