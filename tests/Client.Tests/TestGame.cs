@@ -63,6 +63,13 @@ namespace Client.Tests
 			}
 			// The city loads and the load screen closes before a screen can open.
 			RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Ngui.gui.LoadScreenPanel.Visible);
+			// The player accepts the terms of use that main.json asks after the first start.
+			var terms = PanelManager.Instance.ActivePanel as TermsOfUseDialog;
+			if (terms != null)
+			{
+				terms.AcceptClick();
+				RunFramesUntil(() => !PanelManager.Instance.IsPanelOpening);
+			}
 			CloseAll();
 		}
 
