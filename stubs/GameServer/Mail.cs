@@ -15,13 +15,13 @@ namespace GameServer
 		private const int MailReports = 6;
 		private const int MailBattle = 3;
 		private const int MailSpyFail = 6;
-		private const int MailSpySuccess = 54;
-		// MarchType, BattleMailType, BattleResultType and SpyFailReason of the server API.
+		// MarchType, SpyFailReason, and the BattleMailType and BattleResultType names the client's reports read.
 		private const int MarchSpy = 2;
-		private const int BattleAttack = 1;
-		private const int BattleWon = 1;
 		private const int SpyFailEmptyLocation = 4;
 		private const int SpyFailWithoutUser = 5;
+		private const int BattleAttackerResults = 13;
+		private const int BattleAttackerSpying = 15;
+		private const int BattleVictory = 8;
 
 		private void AddMailHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -174,8 +174,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A march that reached its target brings its report: a spy march a spy report (failed where nobody lives),
-		/// any other a battle won against the target, with the troop's units.
+		/// A march that reached its target brings its report: a battle won against the target, or a spy report on
+		/// the player there, with the troop's units; spying where no player lives fails.
 		/// </summary>
 		private void ReportMarch (Session session, QueueTimer timer)
 		{
@@ -185,24 +185,22 @@ namespace GameServer
 			}
 
 			JsonNode target = march["usr"].DeepClone ();
+			bool spy = Int (march["mid"]) == MarchSpy;
 			var mail = new JsonObject { ["mkk"] = MailKey (), ["gid"] = MailReports, ["u"] = true, ["tm"] = Now, ["usr"] = target };
-			if (Int (march["mid"]) != MarchSpy) {
+			if (spy && target["uid"] == null) {
+				mail["tid"] = MailSpyFail;
+				mail["fid"] = Int (target["lcn"]["lid"]) == LocationEmpty ? SpyFailEmptyLocation : SpyFailWithoutUser;
+			} else {
 				var units = new JsonArray ();
 				foreach (JsonNode unit in march["unt"].AsArray ()) {
 					units.Add (new JsonObject { ["uid"] = Int (unit["uid"]), ["t"] = Long (unit["c"]), ["s"] = Long (unit["c"]), ["d"] = 0, ["r"] = 0 });
 				}
 
 				mail["tid"] = MailBattle;
-				mail["bid"] = BattleAttack;
-				mail["rid"] = BattleWon;
+				mail["bid"] = spy ? BattleAttackerSpying : BattleAttackerResults;
+				mail["rid"] = BattleVictory;
 				mail["atc"] = new JsonObject { ["usr"] = _state["user"].DeepClone (), ["unt"] = units };
 				mail["def"] = new JsonObject { ["usr"] = target.DeepClone (), ["unt"] = new JsonArray () };
-			} else if (target["uid"] == null) {
-				mail["tid"] = MailSpyFail;
-				mail["fid"] = Int (target["lcn"]["lid"]) == LocationEmpty ? SpyFailEmptyLocation : SpyFailWithoutUser;
-			} else {
-				mail["tid"] = MailSpySuccess;
-				mail["snd"] = _state["user"].DeepClone ();
 			}
 
 			_state["mails"].AsArray ().Add (mail);
