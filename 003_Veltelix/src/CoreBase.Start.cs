@@ -49,9 +49,11 @@ public partial class CoreBase
 		}
 		else
 		{
-			// A restart closes what the game before it had open: its panels, the error dialog whose
-			// restart this may be, and the HUD's frame, which the city brings back once it loads.
+			// A restart closes what the start before it had open: its panels, the error dialog whose
+			// restart this may be, the first-game screen, which the balancer's answer shows again, and
+			// the HUD's frame, which the city brings back once it loads.
 			PanelManager.CloseAll(false);
+			Ngui.gui.FirstGamePanel.Hide(true);
 			IntroManager.ShowGui(false);
 		}
 

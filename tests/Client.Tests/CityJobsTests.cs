@@ -107,8 +107,9 @@ namespace Client.Tests
 			ProfileInfoBlock info()
 			{
 				PanelManager.OpenPlayerProfile();
-				TestGame.RunFrames(10);
-				return TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
+				DynamicControl tab = TestGame.Opened<BuildingPanel>().GetTabByIndex(1);
+				TestGame.RunFramesUntil(() => tab.GetChilds<ProfileInfoBlock>(true).Count == 1);
+				return tab.GetChilds<ProfileInfoBlock>(true).Single();
 			}
 		}
 

@@ -307,7 +307,7 @@ namespace Client.Tests
 				UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
 				Assert.False(content.IsRequired);
 				content.NoClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 
 				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"maintenance\": {\n\t\t\"enabled\": false", "\"maintenance\": {\n\t\t\"enabled\": true"));
 				CoreBase.Instance.BeginGame();
