@@ -81,6 +81,14 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddHeroHandlers (handlers);
+			AddCounselorHandlers (handlers);
+			AddAllianceHandlers (handlers);
+			AddEventHandlers (handlers);
+			AddAceHandlers (handlers);
+			AddEquipmentHandlers (handlers);
+			AddBankHandlers (handlers);
+			AddSocialHandlers (handlers);
 			return handlers;
 		}
 
@@ -401,6 +409,19 @@ namespace GameServer
 				return;
 			}
 
+			// Destroyed at once with a torch (the state's torchItem), bought with gold when m is set; else dismantled over time.
+			if (Bool (request["d"])) {
+				int torch = Int (_state["torchItem"]);
+				if (Bool (request["m"]) ? !Spend (session, torch, 1) : !TakeItems (session, torch, 1)) {
+					return;
+				}
+
+				city["buildings"].AsArray ().Remove (building);
+				session.Send (Event ("bld.del", "bld", building).With (cityId));
+				Ack (session, Text (request["e"]));
+				return;
+			}
+
 			var entry = (JsonObject)building.DeepClone ();
 			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
 
@@ -440,6 +461,8 @@ namespace GameServer
 		private void UseItem (Session session, JsonObject request)
 		{
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
+				ApplyHeroItem (session, request);
 				Ack (session, "act.itu");
 			}
 		}
@@ -447,6 +470,8 @@ namespace GameServer
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
+				ApplyHeroItem (session, request);
 				Ack (session, "act.itbu");
 			}
 		}
@@ -504,6 +529,12 @@ namespace GameServer
 			string name = Text (request["n"]);
 			if (city == null || string.IsNullOrWhiteSpace (name)) {
 				Error (session, ErrorParameters);
+				return;
+			}
+
+			// The name costs the rename item, or its price in gold.
+			int item = Int (_state["heroRenameItem"]);
+			if (item != 0 && (Bool (request["m"]) ? !Spend (session, item, 1) : !TakeItems (session, item, 1))) {
 				return;
 			}
 
@@ -648,6 +679,7 @@ namespace GameServer
 			case "mrq":
 				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
 				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
+				ReportMarch (session, timer);
 				break;
 			case "rsq":
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
@@ -666,6 +698,9 @@ namespace GameServer
 					session.Send (Event ("bld.del", "bld", destroyed).With (timer.CityId));
 				}
 
+				break;
+			default:
+				CompleteCraft (session, timer);
 				break;
 			}
 

@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts.NGUIScripts.Dynamic.Panels.DailyLoginBonusPanel;
+using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Data;
 using Xunit;
@@ -14,62 +16,136 @@ namespace Client.Tests
 	public class AllianceJobsTests
 	{
 		[Fact]
-		public void Job34AlliancePanelShowsTheClanOrTheSearch()
+		public void Job34FoundingLeavingSearchingAndJoiningAClanWithTheServer()
 		{
 			TestGame.Start();
 			LeaveAlliance();
 			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
-			Assert.Equal(Language.Common.Alliance, TestGame.Opened<AlliancePanel>().Caption);
-			TestGame.CloseAll();
-
-			JoinAlliance();
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
 			AlliancePanel panel = TestGame.Opened<AlliancePanel>();
-			Assert.Equal("[VIK] Jomsvikings", panel.Caption);
-			Assert.NotEmpty(panel.GetChilds<MyAllianceTabControl>(true));
+			Assert.Equal(Language.Common.Alliance, panel.Caption);
+			TabControl tabs = panel.GetChild<TabControl>();
+			tabs.SetSelectedIndex(1, false);
+			CreateAllianceMenuControl menu = panel.GetChilds<CreateAllianceMenuControl>(true).Single();
+			CreateAllianceConfirmBlock confirm = panel.GetChilds<CreateAllianceConfirmBlock>(true).Single();
+
+			// No name: the client refuses, and the server would too.
+			menu.Tag = "DAN";
+			confirm.CreateClick();
+			TestGame.Opened<AlertDialog>();
+			PanelManager.Back();
+			TestGame.Opened<AlliancePanel>();
+			menu.AllianceName = "Danes";
+			menu.CheckNameClick();
+			TestGame.RunFramesUntil(() => menu.NameFree);
+			menu.AllianceName = "Jomsvikings";
+			menu.CheckNameClick();
+			TestGame.RunFramesUntil(() => !menu.NameFree);
+			menu.AllianceName = "Danes";
+
+			confirm.CreateClick();
+			TestGame.RunFramesUntil(() => panel.Caption == "[DAN] Danes");
+			Assert.Equal(AllianceMemberRoleType.Leader, CoreBase.Game.User.AllianceRole);
+			// The leader sees the requests tab.
+			Assert.Equal(3, panel.GetChild<TabControl>().TabsCount);
+
+			// The only member leaves, and the clan is gone.
+			CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+			TestGame.RunFramesUntil(() => panel.Caption == Language.Common.Alliance);
+
+			// Search the clans by name, as typing in the search input does, and join the open one.
+			// The list asks for the clans of the player's language that are open to all.
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Count == 1);
+			AllianceSearchControl search = panel.GetChilds<AllianceSearchControl>(true).Single();
+			Type(search, "varan");
+			search.SearchClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Varangians");
+			Type(search, "joms");
+			search.SearchClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Jomsvikings");
+			AllianceSearchItemControlContainer found = panel.GetChilds<AllianceSearchItemControlContainer>(true).Single();
+			found.Enable();
+			// The request is sent without waiting, so it goes once the search's answer is in.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			found.GetChilds<AllianceSearchItemControl>(true).Single().SendRequestClick();
+			TestGame.RunFramesUntil(() => panel.Caption == "[JOM] Jomsvikings");
+			Assert.Equal(new[] { "Lagertha", CoreBase.Game.User.Name }.OrderBy(n => n), CoreBase.Game.User.AllianceMembers.List.Select(m => m.User.Name).OrderBy(n => n));
+			Assert.Equal("Lagertha", DataHelper.GetUserName(CoreBase.Game.User.Alliance.Leader));
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job35WallListsTheClansMessages()
+		public void Job35WallMessagesAndTheChiefsMessageToAll()
 		{
 			MyAllianceMenu(2);
 			AllianceWallPanel panel = TestGame.Opened<AllianceWallPanel>();
-			TestGame.Receive("{\"e\":\"wll.add\",\"wll\":[{\"aid\":7,\"mkk\":\"w1\",\"dt\":1767225600,\"m\":\"Skål\",\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}]}");
-			TestGame.RunFrames(2);
-			Assert.Equal("Skål", panel.GetChilds<AllianceWallMessageControl>(true).Single().TextProperty.GetValue());
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceWallMessageControl>(true).Any(m => m.TextProperty.GetValue() == "Skål, brothers!"));
+			panel.GetChilds<AllianceWallInteractiveBlockControl>(true).Single().WriteMessageClick();
+			AllianceWallWriteMessageDialogContent write = TestGame.Opened<AllianceWallWriteMessageDialog>().GetChilds<AllianceWallWriteMessageDialogContent>(true).Single();
+			write.MessageInput = "Ready to sail";
+			write.SendButtonClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceWallMessageControl>(true).Any(m => m.TextProperty.GetValue() == "Ready to sail"));
+			TestGame.CloseAll();
+			LeaveAlliance();
+
+			// Only the chief has the message to all; it reaches every member's mail box.
+			FoundAlliance("Geats", "GEA");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 9).Select();
+			AllianceMessageToAllPanel message = TestGame.Opened<AllianceMessageToAllPanel>();
+			string received = null;
+			ParameterHandler<MailReportEventData> mailAdded = mail => received = mail.List.Single().Message;
+			CoreBase.Server.Mail.MailAdd += mailAdded;
+			message.Title = "Muster";
+			message.Text = "All ships at dawn";
+			message.SendClick();
+			TestGame.RunFramesUntil(() => received != null);
+			CoreBase.Server.Mail.MailAdd -= mailAdded;
+			Assert.Equal("All ships at dawn", received);
+			TestGame.CloseAll();
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job36HelpPanelListsTheClansmensRequests()
+		public void Job36HelpingTheClansmensRequests()
 		{
 			MyAllianceMenu(6);
 			AllianceHelpPanel panel = TestGame.Opened<AllianceHelpPanel>();
 			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, panel.Caption);
-			TestGame.Receive("{\"e\":\"hur.add\",\"hur\":[{\"htp\":" + (int)HelpType.Construct + ",\"pkk\":\"c36\",\"cid\":1,\"hc\":2}]}");
-			Assert.Equal(HelpType.Construct + " 2", panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single().GetChilds<SimpleTextBlock>(true).Single().Text);
+			AllianceHelpRequestsTab requests = panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single();
+			// Lagertha asks for help with a construction.
+			Assert.Equal(HelpType.Construct + " 0", requests.GetChilds<SimpleTextBlock>(true).Single().Text);
+			requests.HelpAllClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0 && CoreBase.Game.User.HelpPointsData != null);
+			Assert.Equal(1, CoreBase.Game.User.HelpPointsData.Points);
+			Assert.Empty(requests.GetChilds<SimpleTextBlock>(true));
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job37ClanStoreListsTheItemsTheClanProcured()
+		public void Job37ClanStoreListsItsItemsAndTheClanProcuresMore()
 		{
 			MyAllianceMenu(7);
 			AllianceMarketMainMenuPanel panel = TestGame.Opened<AllianceMarketMainMenuPanel>();
 			Assert.Equal(Language.ClanStore_Dialog.ClanStore, panel.Caption);
 			AllianceMarketContent store = panel.GetChilds<AllianceMarketContent>(true).Single();
-			Assert.True(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
-
-			TestGame.Receive("{\"e\":\"sit.upd\",\"itm\":[{\"iid\":1,\"c\":3}]}");
-			TestGame.RunFrames(3);
-			store = panel.GetChilds<AllianceMarketContent>(true).Single();
+			// The clan's store holds three speed-ups.
 			Assert.False(store.GetChilds<AllianceMarketEmptyBlock>(true).Single().Visible);
 			// The item's row is built once it is scrolled into view.
 			ListBox list = store.GetChild<ListBox>();
 			list.ShowItem(list.GetChildsCount<DynamicControl>() - 1);
 			TestGame.RunFrames(2);
-			Assert.Equal(1, store.GetChilds<AllianceMarketItem>(true).Single().Item.Id);
+			AllianceMarketItem item = store.GetChilds<AllianceMarketItem>(true).Single();
+			Assert.Equal(1, item.Item.Id);
+			Assert.Equal(3, CoreBase.Game.User.AllianceMarketItems[1].Count);
+
+			// Two more are procured for valour points, at the server's price of 10 each.
+			long valour = CoreBase.Game.User.ValourPoints;
+			item.Order();
+			AllianceMarketOrderBlock order = TestGame.Opened<AllianceMarketOrderPanel>().GetChilds<AllianceMarketOrderBlock>(true).Single();
+			order.Slider.SelectedCountTextProperty.SetValue("2");
+			order.Order();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == 5);
+			Assert.Equal(valour - 20, CoreBase.Game.User.ValourPoints);
 			LeaveAlliance();
 		}
 
@@ -77,53 +153,62 @@ namespace Client.Tests
 		public void Job37ClanStorehouseListsWhatWasSentToIt()
 		{
 			TestGame.Start();
+			// The Jomsvikings' city has its storehouse, and two shipments were sent to it.
 			JoinAlliance();
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":2,\"bkk\":\"store\",\"l\":1,\"pid\":2,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
-			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":2}");
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ResourceHistoryCount == 2);
 			// As the research page's "not enough resources" answer opens it.
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.ClanStorage), 1);
 			var history = (AllianceCityStoreHistoryContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
-			Assert.Single(history.GetChilds<LoadMoreControl>(true));
-			TestGame.Receive("{\"e\":\"aln.ahl\",\"hst\":[{\"hkk\":\"h1\"},{\"hkk\":\"h2\"}]}");
-			Assert.Equal(new[] { "h1", "h2" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
+			TestGame.RunFramesUntil(() => history.GetChilds<AllianceCityStoreHistoryItem>(true).Count == 2);
+			Assert.Equal(new[] { "h0", "h1" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
 			// Every entry is shown, so the list asks for no more.
 			Assert.Empty(history.GetChilds<LoadMoreControl>(true));
 			TestGame.CloseAll();
-			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":0}");
-			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job38ClanCityPanelShowsTheCityOrWhatFoundingItNeeds()
+		public void Job38ClanCityIsEnteredOrFoundedByTheLeader()
 		{
+			// The Jomsvikings' city stands.
 			MyAllianceMenu(1);
 			AllianceCityPanel panel = TestGame.Opened<AllianceCityPanel>();
+			Assert.Equal("Trelleborg", panel.Caption);
+			panel.GoToCityClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.AllianceCity && !ViewSwitcher.Instance.IsSwitching);
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
+			TestGame.CloseAll();
+			LeaveAlliance();
+
+			// A new clan has none, and its leader can't found one on the home city's own place.
+			FoundAlliance("Norns", "NOR");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 1).Select();
+			panel = TestGame.Opened<AllianceCityPanel>();
 			Assert.Equal(AllianceCity.DefaultCityName, panel.Caption);
 			panel.GoToCityClick();
-			TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			AllianceCityBuildConditionsDialog conditions = TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			conditions.GetChilds<AllianceCityBuildingFooterBlock>(true).Single().BuildClick();
+			TestGame.Opened<AlertDialog>();
 			TestGame.CloseAll();
-
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityPanel>());
-			Assert.Equal("Trelleborg", TestGame.Opened<AllianceCityPanel>().Caption);
-			TestGame.Receive("{\"e\":\"aci.del\"}");
+			Assert.False(DataHelper.HasAllianceCity());
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job39ClanCollegeOpensTheClanResearchTrees()
+		public void Job39TheLeaderResearchesInTheClanCollege()
 		{
 			TestGame.Start();
-			JoinAlliance();
-			// No college stands in the clan city yet, so nothing opens.
+			FoundAlliance("Volvas", "VOL");
+			// No clan city, so no college, and nothing opens.
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":1,\"bkk\":\"college\",\"l\":1,\"pid\":1,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
+			// A new clan city stands with its college.
+			CoreBase.Server.AllianceCity.BuildAllianceCity(CoreBase.Game.User.CurrentCity.Point);
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.College) != null);
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			AllianceResearchContent content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
 			AllianceResearchTreeContent[] trees = content.GetChilds<AllianceResearchTreeContent>(true).ToArray();
@@ -131,19 +216,15 @@ namespace Client.Tests
 			trees[1].GetChilds<ResearchTreeItem<AllianceResearchType>>(true).Single().Select(AllianceResearchType.DamageMelee);
 			ResearchItemContent page = content.GetChilds<ResearchItemContent>(true).Single();
 			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
-			Assert.Single(page.GetChilds<AllianceCityResearchImproveBlock>(true));
 			// The first level's time, with no clan bonus to shorten it.
-			Assert.Equal(Helper.SecondsToString(60, " "), page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTime);
+			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
+			Assert.Equal(Helper.SecondsToString(60, " "), improve.ImproveTime);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
+			Assert.Equal(1, CoreBase.Game.User.AllianceCity.Researches[AllianceResearchType.DamageMelee]);
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
-
-			// A requirement's link opens the research itself.
 			TestGame.CloseAll();
-			PanelManager.OpenResearches(AllianceResearchType.FoodDecreaseCostResearch);
-			content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
-			Assert.Equal(AllianceResearchType.FoodDecreaseCostResearch, content.GetChilds<ResearchItemContent>(true).Single().AllianceResearchType);
-			TestGame.CloseAll();
-			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 
@@ -151,53 +232,80 @@ namespace Client.Tests
 		public void Job40SendResourcesNamesTheClansman()
 		{
 			TestGame.Start();
-			var member = new AllianceMemberData(SimpleJson.JSON.Parse("{\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}"));
-			PanelManager.OpenSendResourcePanel(member, 1);
+			JoinAlliance();
+			// The clansman the server listed, as a member's view opens the panel for him.
+			AllianceMemberData member = CoreBase.Game.User.AllianceMembers.List.Single(m => m.User.Id == 2);
+			PanelManager.OpenSendResourcePanel(member, CoreBase.Game.User.CurrentCityId);
 			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
 			Assert.Equal("Lagertha", panel.Caption);
 			Assert.Equal(Language.Common.Max, panel.GetChilds<SendResourceBlock>(true).Single().MaximumTitle);
+			TestGame.CloseAll();
+			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job41CompetitionsListTheActiveOnesAndLeaveOutTheClosed()
+		public void Job41CompetitionsListTheActiveOnesAndOpenWithThePlayersPoints()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + Competition(4101, CompetitionsType.Raid, CompetitionStatus.Active, "Raid on Paris")
-				+ "," + Competition(4102, CompetitionsType.Raid, CompetitionStatus.Closed, "Raid on York") + "]}");
+			// A closed competition stays out of the list.
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[{\"tid\":4102,\"ctp\":" + (int)CompetitionsType.Raid + ",\"st\":" + (int)CompetitionStatus.Closed
+				+ ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"Raid on York\"}}]}");
 			PanelManager.OpenEventsListPanel();
 			CompetitionsPanel panel = TestGame.Opened<CompetitionsPanel>();
 			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, panel.PanelCaption);
-			Assert.Equal(new[] { "Raid on Paris" }, panel.GetChilds<CompetitionListItem>(true).Select(i => i.Name));
-			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4101}");
+			CompetitionListItem raid = panel.GetChilds<CompetitionListItem>(true).Single(i => i.Name == "Raid on Paris");
+			Assert.DoesNotContain("Raid on York", panel.GetChilds<CompetitionListItem>(true).Select(i => i.Name));
 			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4102}");
+
+			raid.Click();
+			TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4101);
+			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.PersonalPoints);
 		}
 
 		[Fact]
-		public void Job42KingdomBattleInfoHasTheKingdomsTabs()
+		public void Job42KingdomAndClanBattlesOpenWithTheirTabs()
 		{
 			TestGame.Start();
-			string battle = Competition(4201, CompetitionsType.KingdomsBattle, CompetitionStatus.Started, "Kingdoms at war");
-			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[" + battle.Insert(1, "\"ip\":{\"kid1\":1,\"kid2\":2},") + "]}");
 			PanelManager.OpenEventInfoPanel(4201);
 			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
-			TestGame.Receive("{\"e\":\"cmp.opn\"," + battle.Substring(1));
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4201);
+			TestGame.RunFrames(2);
 			TabControl tabs = panel.GetChild<TabControl>();
 			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Kingdoms, Language.DailyCompetitions_Dialog.Tab_Clan },
 				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
-			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4201}");
+			TestGame.CloseAll();
+
+			// The clan battle of the player's clan against the Varangians.
+			JoinAlliance();
+			PanelManager.OpenEventInfoPanel(4202);
+			panel = TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened.TimerId == 4202);
+			TestGame.RunFrames(2);
+			tabs = panel.GetChild<TabControl>();
+			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Clan, Language.DailyCompetitions_Dialog.Tab_Rating },
+				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
+			Assert.Equal("Varangians", AllianceBattleHelper.GetCustom(CoreBase.Game.User.CompetitionOpened).EnemyAlliance.Name);
+			TestGame.CloseAll();
+			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job43TasksPanelListsTheServersTasks()
+		public void Job43TasksNameTheirAwardsAndACompletedOneGivesItsReward()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"tcc.add\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\",\"cid\":1,\"tt\":1,\"sid\":1,\"tx\":3,\"d\":60,\"prs\":[]}]}");
-			PanelManager.OpenTasksPanel();
+			Ngui.gui.LeftPanel.OpenTasksPanel();
 			TasksPanel panel = TestGame.Opened<TasksPanel>();
 			Assert.Equal(Language.Tasks_Dialog.Win_Name, panel.Caption);
-			TaskListItem item = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "t43");
-			Assert.Equal((string)Language.Tasks.Title[3], item.Text);
-			TestGame.Receive("{\"e\":\"tsc.rmv\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\"}]}");
+			TaskListItem build = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "1");
+			Assert.Equal((string)Language.Tasks.Title[1], build.Text);
+			Assert.Equal(Language.Items.Name[1].Value, build.GetChilds<TaskAwardBonusBlock>(true).Single().Text);
+
+			// The completed task gives its speed-up and leaves the list.
+			long before = CoreBase.Game.User.Items.ContainsKey(2) ? CoreBase.Game.User.Items[2].Count : 0;
+			panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "3").ButtonClick();
+			TestGame.RunFramesUntil(() => !panel.GetChilds<TaskListItem>(true).Any(i => i.Task.Id == "3"));
+			Assert.Equal(before + 1, CoreBase.Game.User.Items[2].Count);
 		}
 
 		[Fact]
@@ -235,28 +343,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job45DailyChestWaitsOrAsksForItsPrizeAndLoginBonusShowsTheDaysAwards()
+		public void Job45TheDueChestGivesItsPrizeAndTheLoginBonusItsAwards()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":3600}]}");
+			// At login the chest is due and the day's login bonus waits.
+			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
+			long speedups = CoreBase.Game.User.Items[1].Count;
 			PanelManager.OpenDailyBonusPanel();
 			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
-			Assert.Equal(2, chest.PrizeState);
-			Assert.False(chest.PrizeEnabled);
-			Assert.NotEmpty(chest.Time);
+			// The due chest asks the server for its prize: a speed-up, and the next chest in an hour.
+			TestGame.RunFramesUntil(() => chest.GetChilds<ChestPresentItem>(true).Count == 1 && CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime > 0);
+			Assert.Equal(speedups + 1, CoreBase.Game.User.Items[1].Count);
+			chest.GetPrizeClick();
 			TestGame.CloseAll();
 
-			// A chest that is due asks the server for its prize at once.
-			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":0}]}");
-			PanelManager.OpenDailyBonusPanel();
-			Assert.Equal(1, TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single().PrizeState);
-			TestGame.CloseAll();
-
-			TestGame.Receive("{\"e\":\"dlo.add\",\"bid\":1}");
+			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
 			PanelManager.OpenDailyLoginBonusPanel();
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
+			long hours = CoreBase.Game.User.Items[2].Count;
+			block.Click();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Items[2].Count == hours + 3);
+			Assert.Equal(-1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
+			TestGame.CloseAll();
 		}
 
 		[Fact]
@@ -280,17 +390,35 @@ namespace Client.Tests
 			return "{\"tid\":" + timerId + ",\"ctp\":" + (int)type + ",\"st\":" + (int)status + ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"" + caption + "\"}}";
 		}
 
-		/// <summary>The player is in clan 7 "Jomsvikings" [VIK].</summary>
+		/// <summary>Types in the search's input: its text reaches the bound name and the input raises Changed.</summary>
+		private static void Type(AllianceSearchControl search, string text)
+		{
+			search.AllyName = text;
+			((UIInputBase)typeof(AllianceSearchControl).GetField("_input", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(search)).value = text;
+		}
+
+		/// <summary>The player joins the stand-in's open clan 7, "Jomsvikings" [JOM], as a clan's screen would ask.</summary>
 		private static void JoinAlliance()
 		{
-			TestGame.Receive("{\"e\":\"aln.add\",\"aln\":{\"aid\":7,\"n\":\"Jomsvikings\",\"t\":\"VIK\",\"mc\":1,\"mm\":50}}");
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+			// The clan city comes after the clan.
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceMembers.List.Count > 0 && DataHelper.HasAllianceCity());
+		}
+
+		/// <summary>The player founds a clan and leads it.</summary>
+		private static void FoundAlliance(string name, string tag)
+		{
+			CoreBase.Server.Alliance.CreateAlliance(name, tag, string.Empty, string.Empty, "en");
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader);
 		}
 
 		private static void LeaveAlliance()
 		{
-			if (CoreBase.Game.User.Alliance != null)
+			if (CoreBase.Game.User.HasAlliance())
 			{
-				TestGame.Receive("{\"e\":\"aln.rmv\"}");
+				CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 			}
 		}
 

@@ -141,21 +141,31 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job05MainMenuOpensOverTheCity()
+		public void Job05BottomBarOpensTheMainMenuAndSwitchesToTheWorldAndBack()
 		{
 			TestGame.Start();
-			PanelManager.ShowMainMenu();
+			// The bottom bar's buttons, as the player taps them.
+			Ngui.gui.BottomPanel.MenuClick();
 
 			MainMenuPanel menu = TestGame.Opened<MainMenuPanel>();
 			Assert.IsType<Veltelix.MainMenuPanel>(menu);
 			Assert.Equal(Language.BottomPanel.Menu, menu.Caption);
+			Assert.Equal(25, menu.GetChilds<MainMenuBlockItem>(true).Count);
+
+			TestGame.CloseAll();
+			Ngui.gui.BottomPanel.CityWorldClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+			Ngui.gui.BottomPanel.CityWorldClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 		}
 
 		[Fact]
 		public void Job06PlotShopOffersWhatThePlotTakesAndTheCityLacks()
 		{
 			TestGame.Start();
-			PanelManager.OpenPlacementPanel(1, 3);
+			// A tap on the free resource plot 3 in the city, outside building mode.
+			TestGame.RunFramesUntil(() => UnityEngine.GameObject.Find("pl3_tResource") != null);
+			UnityEngine.GameObject.Find("pl3_tResource").GetComponent<CellView>().OnClick();
 
 			var shop = TestGame.Opened<BuildingsStorePanel>();
 			Assert.Equal(Language.Buildings_Store_Dialog.WindowName, shop.Caption);
@@ -169,7 +179,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job06ChoosingABuildingForAPlotStartsItsConstruction()
+		public void Job06ChoosingABuildingForAPlotStartsItsConstructionThatTheFreeSpeedupCompletes()
 		{
 			TestGame.Start();
 			PanelManager.OpenPlacementPanel(1, 5);
@@ -183,6 +193,12 @@ namespace Client.Tests
 			var city = CoreBase.Game.User.GetCity(1);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
 			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
+
+			// A minute is left, less than the free speed-up's five: the HUD's free speed-up completes the construction.
+			var progress = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 5);
+			TestGame.RunFramesUntil(() => progress.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
+			progress.FreeAccelerate();
+			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5));
 		}
 
 		[Fact]
@@ -190,7 +206,10 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
-			PanelManager.OpenDeleteBuildingDialog(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Wood, 1));
+			// A tap on the field in the city, then its remove block.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingRemoveBlock>(true).Single().RemoveClick();
 
 			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
 			Assert.False(destroy.IsTorches);
@@ -199,33 +218,44 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job07ResourceShopOffersTheFoodThatCoversTheShortfallAndClosesWhenNothingIsShort()
+		public void Job07TooLittleFoodForTheCastleOpensTheShopWhoseFoodRaisesTheCounter()
 		{
 			TestGame.Start();
-			DictionaryInfo.Obtains training = CoreBase.Game.Dictionary.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)1].Obtains;
-			var closed = new System.Collections.Generic.List<DynamicControl>();
-			PanelManager.Instance.PanelClosed += closed.Add;
-			PanelManager.OpenResourceBuyPanel(1, training, 1);
-			TestGame.RunFramesUntil(() => closed.Count > 0);
-			PanelManager.Instance.PanelClosed -= closed.Add;
-			Assert.IsAssignableFrom<ResourcesShopPanel>(closed.Single());
+			TestGame.Receive("{\"e\":\"rss.upd\",\"cid\":1,\"rss\":[{\"rid\":4,\"v\":100,\"g\":0,\"t\":0,\"c\":10000}]}");
+			ResourcesPanel counters = Ngui.gui.ResourcesPanel;
+			TestGame.RunFramesUntil(() => counters.Food == "[92907B]100[-]");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Castle) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Castle).OnClick();
+			var improve = TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single();
 
-			// Ten food a warrior: a thousand warriors cost more food than the city holds.
-			PanelManager.OpenResourceBuyPanel(1, training, 1000);
+			// The next level takes 500 food: the upgrade is refused and the shop offers the food that covers it.
+			Assert.Equal("[FF0000]500[-]", improve.FoodPrice);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			improve.ImproveClick();
 			var items = TestGame.Opened<ResourcesShopPanel>().GetChilds<ResourceItem>(true);
-			Assert.Equal(new[] { 42, 41 }, items.Select(item => item.Item.Id));
+			Assert.Equal(new[] { 41, 42 }, items.Select(item => item.Item.Id));
 			Assert.True(items[0].SuitableMarkVisible && items[0].Selected);
-			Assert.False(items[1].SuitableMarkVisible || items[1].Selected);
+			long money = CoreBase.Game.User.Money;
+			items[0].BuyAndUse();
+			TestGame.RunFramesUntil(() => counters.Food != "[92907B]100[-]");
+			Assert.Equal(money - 20, CoreBase.Game.User.Money);
+			Assert.True(DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Food) >= 1000);
 		}
 
 		[Fact]
 		public void Job08LearningAResearchPutsItsProgressInPlaceOfThePrice()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":11,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
-			PanelManager.OpenResearches(1, (Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
-
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			// Menu, Research, the Economy class, then the research in its tree.
+			PanelManager.ShowMainMenu();
+			TestGame.Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)
+				.Single(item => item.Label == Language.Menu_Dialog.Research).ClickHandler();
 			var panel = TestGame.Opened<BuildingPanel>();
+			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
+				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
 			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
 			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
 			Assert.True(improve.Visible);
@@ -243,12 +273,17 @@ namespace Client.Tests
 		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":9,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"b9\",\"l\":1,\"pid\":6,\"r\":0}]}");
 			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Barracks, 1), 1);
+			// A tap on the barracks in the city, whose art never loads.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			Assert.Equal(DictionaryInfo.BuildingType.Barracks, panel.GetBuildingType());
+			panel.SetTab(1);
 
-			var items = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
-			Assert.Equal(new[] { 1, 3 }, items.Select(item => (int)item.Unit.Id));
+			var items = panel.GetTabByIndex(1).GetChilds<BarrackUnitListItem>(true);
+			Assert.Equal(new[] { 1, 3, 6 }, items.Select(item => (int)item.Unit.Id));
 			Assert.Equal(Language.BuildingInfo.YouHave + "70", items[1].YouHaveValue);
 		}
 

@@ -79,60 +79,102 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job15HeroTabShowsTheHerosNameLevelAndExperience()
+		public void Job15HeroIsRenamedGainsExperienceAndLearnsASkill()
 		{
 			Build(BuildingType.PalaceWarrior);
-			TestGame.Receive("{\"e\":\"her.add\",\"cid\":1,\"her\":{\"n\":\"Sigurd\",\"hid\":1,\"sid\":1,\"l\":2,\"x\":15,\"p\":0,\"sp\":3,\"tid\":0,\"skl\":[]}}");
 			PanelManager.OpenHeroPanel();
-
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			HeroContent hero = Assert.IsType<HeroContent>(panel.GetTabByIndex(1));
-			Assert.Equal("Sigurd", hero.Name);
+			string name = hero.Name;
+
+			// An empty name is refused on the spot; a new one costs the rename item.
+			hero.RenameClick();
+			RenameHeroDialog rename = TestGame.Opened<RenameHeroDialog>();
+			UIInputEx input = rename.GetChilds<RenameHeroContent>(true)[0].Find("TopContent/HeroNameInput").GetComponent<UIInputEx>();
+			input.value = "";
+			rename.GetChilds<RenameHeroContent>(true)[0].Use();
+			Assert.Equal(Language.Message.SuchHeroNameIsUnacceptable, TestGame.Opened<AlertDialog>().TextProperty.GetValue());
+			PanelManager.Back();
+			input.value = "Ivar";
+			rename.GetChilds<RenameHeroContent>(true)[0].Use();
+			TestGame.RunFramesUntil(() => hero.Name == "Ivar");
+			Assert.NotEqual(name, hero.Name);
+
+			// A new appearance takes the appearance item.
+			hero.AppearanceClick();
+			ChangeSkinContent skins = TestGame.Opened<ChangeSkinPanel>().GetChilds<ChangeSkinContent>(true)[0];
+			System.Linq.Enumerable.First(skins.Skins.Items, s => s.Skin.Id == 2).Click();
+			skins.UseClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SkinId == 2);
+
+			// The energy is the server's, and an energy item adds to it.
+			Assert.StartsWith("5/", hero.Energy);
+			hero.EnergyItemsClick();
+			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == 15);
+			PanelManager.Back();
+
+			// An experience item raises the level, which brings a skill point.
+			hero.XpItemsClick();
+			HeroXpItemsPanel items = TestGame.Opened<HeroXpItemsPanel>();
+			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2);
+			PanelManager.Back();
+			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
 			Assert.Equal("2", hero.Level);
-			// The bar runs to the experience of the next level.
-			Assert.Equal("15/30", hero.Xp);
+
+			hero.SkillsClick();
+			HeroSkillsCategoryPanel skills = TestGame.Opened<HeroSkillsCategoryPanel>();
+			skills.GetChilds<SkillTreeItem>(true)[0].Click(1);
+			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
+			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
 		}
 
 		[Fact]
-		public void Job16CouncilShowsTheActiveCounselorAboveTheOnesToObtain()
+		public void Job16CounselorIsHiredActivatedAndRaisedForTheCouncilsTokens()
 		{
+			// The council asks for the counselors; the player has tokens enough to hire one.
 			Build(BuildingType.Council);
-			TestGame.Receive("{\"e\":\"csl.lst\",\"cid\":1,\"csl\":[{\"id\":1,\"l\":2,\"q\":1}]}");
-			TestGame.Receive("{\"e\":\"csl.acu\",\"cid\":1,\"csl\":{\"id\":1,\"spm\":10}}");
 			PanelManager.OpenCounselorPlace();
+			CouncilContent council = Assert.IsType<CouncilContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
+			CouncilLockedListItem locked = council.GetChilds<CouncilLockedListItem>(true)[0];
+			Assert.Equal(CouncilBaseListItem.CouncilItemState.CanHire, locked.State);
 
-			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			CouncilContent council = Assert.IsType<CouncilContent>(panel.GetTabByIndex(1));
-			CouncilActiveListItem active = Assert.Single(council.GetChilds<CouncilActiveListItem>(true));
-			Assert.Equal(2, active.Level);
-			// The second counselor of the dictionary is still to obtain.
-			Assert.Single(council.GetChilds<CouncilLockedListItem>(true));
+			locked.ButtonClick();
+			TestGame.Opened<CounselorNewObtainedDialog>();
+			PanelManager.Back();
+			PanelManager.OpenCounselorPlace();
+			council = Assert.IsType<CouncilContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
+			council.GetChilds<CouncilObtainedListItem>(true)[0].ButtonClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.ActiveCounselor != null);
+
+			// The next quality costs twenty tokens more.
+			PanelManager.OpenCounselorInfoPanel(1, CoreBase.Game.User.CurrentCity.ActiveCounselor);
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Fragments.Click();
+			TestGame.Opened<CounselorUpgradedDialog>();
+			Assert.Equal(Braredex.Vikings.Server.API.Counselor.CounselorQuality.Uncommon, CoreBase.Game.User.CurrentCity.ActiveCounselor.Quality);
 		}
 
 		[Fact]
-		public void Job17PantheonListsOnlyTheAcesTheFilterKeeps()
+		public void Job17PantheonAceIsActivatedAndUpgraded()
 		{
+			// The player's aces of the server's state arrive at the login.
 			Build(BuildingType.Pantheon);
-			TestGame.Receive("{\"e\":\"ace.lst\",\"aces\":[{\"aid\":1,\"l\":2,\"cid\":1}]}");
-			// The list keeps the filter chosen last: the aces the player has.
-			PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.Available);
-			try
-			{
-				PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			AceListItem ace = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItem>(true).Find(a => a.AceId == 1);
+			ace.ActivateClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetActiveAce(1) != null && DataHelper.GetActiveAce(1).Id == 1);
 
-				BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-				List<AceListItemContainer> aces = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItemContainer>(true);
-				Assert.Equal(new[] { 1, 2 }, aces.ConvertAll(a => a.AceId));
-				Assert.Equal(new[] { true, false }, aces.ConvertAll(a => a.Visible));
-			}
-			finally
-			{
-				PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.All);
-			}
+			// The upgrade is queued, and the next level comes when it ends.
+			ace.Clicked();
+			TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);
 		}
 
 		[Fact]
-		public void Job18ForgeOffersTheArmorsOfTheSlotOrSaysThereAreNone()
+		public void Job18ForgeCraftsTheArmorOfTheSlotAndGivesItWhenDone()
 		{
 			Build(BuildingType.Forge);
 			PanelManager.OpenCraft();
@@ -140,44 +182,55 @@ namespace Client.Tests
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			CraftContent craft = Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
 			Assert.Equal(Helper.GetLocalizedProtectionType((int)ProtectionType.Head), craft.SlotName);
-			Assert.Empty(craft.GetChilds<MessageBlock>(true));
-
 			// The dictionary has no boots.
 			craft.SelectTab(ProtectionType.Boots, ArmorCategory.Usual);
 			Assert.Single(craft.GetChilds<MessageBlock>(true));
+
+			craft.SelectTab(ProtectionType.Head, ArmorCategory.Usual);
+			PanelManager.OpenCraftArmorPanel(CoreBase.Game.Dictionary.Armors[1]);
+			BuildingsPanel.CraftArmorPanel armor = TestGame.Opened<BuildingsPanel.CraftArmorPanel>();
+			Assert.Equal(Language.BuildingInfo.Building + ": " + DataHelper.GetBuildingName(9, 0), armor.Caption);
+			int owned = CoreBase.Game.User.Armor.Count;
+			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
+			// The craft is queued, and its armor comes when it ends.
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Count == owned + 1);
 		}
 
 		[Fact]
-		public void Job19StorehouseArmorOpensItsDetails()
+		public void Job19StorehouseArmorIsWornByTheHeroAndAnotherDisassembled()
 		{
+			// The storehouse holds the armors of the server's state from the login on.
 			Build(BuildingType.Forge);
-			TestGame.Receive("{\"e\":\"arm.add\",\"arm\":[{\"akk\":7,\"aid\":1,\"uid\":\"a7\",\"qid\":1,\"jwr\":[],\"run\":[]}]}");
 			PanelManager.OpenCraft();
-
 			BuildingPanel forge = TestGame.Opened<BuildingPanel>();
-			JewelryArmorItem item = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 7);
-			Assert.Equal((string)Language.Armors.Armors_Name[1], item.Name);
-			item.Click();
-
+			List<JewelryArmorItem> items = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true);
+			JewelryArmorItem worn = items.Find(i => i.ArmorData.Key == 1);
+			Assert.Equal((string)Language.Armors.Armors_Name[1], worn.Name);
+			worn.Click();
 			ArmorDetailsPanel details = TestGame.Opened<ArmorDetailsPanel>();
-			Assert.Equal((string)Language.Armors.Armors_Name[1], details.Caption);
+			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Armors.List.Exists(a => a.Key == 1));
+
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
+			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
 		}
 
 		[Fact]
-		public void Job20WorkshopStashShowsTheJewelsOnceThePlayerHasSome()
+		public void Job20WorkshopStashShowsTheJewelsThePlayerHolds()
 		{
+			// The jewels of the server's state arrive at the login.
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
-			Assert.Empty(stash.GetChilds<JewelStashElement>(true));
-
-			TestGame.Receive("{\"e\":\"jwr.add\",\"jwr\":[{\"jid\":1,\"cls\":[{\"cid\":1,\"c\":3}]}]}");
-			// The stash rebuilds on the next frame.
 			TestGame.RunFrames(2);
 			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
-			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
+			Assert.Equal(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple], jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
 		[Fact]
