@@ -86,6 +86,10 @@ namespace GameServer
 			AddAllianceHandlers (handlers);
 			AddEventHandlers (handlers);
 			AddGymHandlers (handlers);
+			AddAceHandlers (handlers);
+			AddEquipmentHandlers (handlers);
+			AddBankHandlers (handlers);
+			AddSocialHandlers (handlers);
 			return handlers;
 		}
 
@@ -676,6 +680,7 @@ namespace GameServer
 			case "mrq":
 				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
 				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
+				ReportMarch (session, timer);
 				break;
 			case "rsq":
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
@@ -698,7 +703,12 @@ namespace GameServer
 				}
 
 				break;
+			default:
+				CompleteCraft (session, timer);
+				break;
 			}
+
+			SendCompletionPopup (session, timer);
 		}
 
 		/// <summary>The list's entry matching the queue entry on the field, or a new one holding the given fields of it.</summary>

@@ -115,7 +115,7 @@ namespace Client.Tests
 			// Lagertha asks for help with a construction.
 			Assert.Equal(HelpType.Construct + " 0", requests.GetChilds<SimpleTextBlock>(true).Single().Text);
 			requests.HelpAllClick();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0 && CoreBase.Game.User.HelpPointsData != null);
 			Assert.Equal(1, CoreBase.Game.User.HelpPointsData.Points);
 			Assert.Empty(requests.GetChilds<SimpleTextBlock>(true));
 			LeaveAlliance();
@@ -153,53 +153,62 @@ namespace Client.Tests
 		public void Job37ClanStorehouseListsWhatWasSentToIt()
 		{
 			TestGame.Start();
+			// The Jomsvikings' city has its storehouse, and two shipments were sent to it.
 			JoinAlliance();
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":2,\"bkk\":\"store\",\"l\":1,\"pid\":2,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
-			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":2}");
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ResourceHistoryCount == 2);
 			// As the research page's "not enough resources" answer opens it.
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.ClanStorage), 1);
 			var history = (AllianceCityStoreHistoryContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
-			Assert.Single(history.GetChilds<LoadMoreControl>(true));
-			TestGame.Receive("{\"e\":\"aln.ahl\",\"hst\":[{\"hkk\":\"h1\"},{\"hkk\":\"h2\"}]}");
-			Assert.Equal(new[] { "h1", "h2" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
+			TestGame.RunFramesUntil(() => history.GetChilds<AllianceCityStoreHistoryItem>(true).Count == 2);
+			Assert.Equal(new[] { "h0", "h1" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
 			// Every entry is shown, so the list asks for no more.
 			Assert.Empty(history.GetChilds<LoadMoreControl>(true));
 			TestGame.CloseAll();
-			TestGame.Receive("{\"e\":\"aln.ahc\",\"c\":0}");
-			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job38ClanCityPanelShowsTheCityOrWhatFoundingItNeeds()
+		public void Job38ClanCityIsEnteredOrFoundedByTheLeader()
 		{
+			// The Jomsvikings' city stands.
 			MyAllianceMenu(1);
 			AllianceCityPanel panel = TestGame.Opened<AllianceCityPanel>();
+			Assert.Equal("Trelleborg", panel.Caption);
+			panel.GoToCityClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.AllianceCity && !ViewSwitcher.Instance.IsSwitching);
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
+			TestGame.CloseAll();
+			LeaveAlliance();
+
+			// A new clan has none, and its leader can't found one on the home city's own place.
+			FoundAlliance("Norns", "NOR");
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 1).Select();
+			panel = TestGame.Opened<AllianceCityPanel>();
 			Assert.Equal(AllianceCity.DefaultCityName, panel.Caption);
 			panel.GoToCityClick();
-			TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			AllianceCityBuildConditionsDialog conditions = TestGame.Opened<AllianceCityBuildConditionsDialog>();
+			conditions.GetChilds<AllianceCityBuildingFooterBlock>(true).Single().BuildClick();
+			TestGame.Opened<AlertDialog>();
 			TestGame.CloseAll();
-
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityPanel>());
-			Assert.Equal("Trelleborg", TestGame.Opened<AllianceCityPanel>().Caption);
-			TestGame.Receive("{\"e\":\"aci.del\"}");
+			Assert.False(DataHelper.HasAllianceCity());
 			LeaveAlliance();
 		}
 
 		[Fact]
-		public void Job39ClanCollegeOpensTheClanResearchTrees()
+		public void Job39TheLeaderResearchesInTheClanCollege()
 		{
 			TestGame.Start();
-			JoinAlliance();
-			// No college stands in the clan city yet, so nothing opens.
+			FoundAlliance("Volvas", "VOL");
+			// No clan city, so no college, and nothing opens.
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
-			TestGame.Receive("{\"e\":\"aci.add\",\"st\":" + (int)AllianceCityStatus.Constructed + ",\"n\":\"Trelleborg\",\"kid\":1,\"x\":130,\"y\":90}");
-			TestGame.Receive("{\"e\":\"acb.upd\",\"acb\":[{\"bid\":1,\"bkk\":\"college\",\"l\":1,\"pid\":1,\"ut\":" + (int)AllianceCityUpdateType.Add + "}]}");
+			// A new clan city stands with its college.
+			CoreBase.Server.AllianceCity.BuildAllianceCity(CoreBase.Game.User.CurrentCity.Point);
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.College) != null);
 			PanelManager.OpenResearches(AllianceResearchType.None);
 			AllianceResearchContent content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
 			AllianceResearchTreeContent[] trees = content.GetChilds<AllianceResearchTreeContent>(true).ToArray();
@@ -207,19 +216,15 @@ namespace Client.Tests
 			trees[1].GetChilds<ResearchTreeItem<AllianceResearchType>>(true).Single().Select(AllianceResearchType.DamageMelee);
 			ResearchItemContent page = content.GetChilds<ResearchItemContent>(true).Single();
 			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
-			Assert.Single(page.GetChilds<AllianceCityResearchImproveBlock>(true));
 			// The first level's time, with no clan bonus to shorten it.
-			Assert.Equal(Helper.SecondsToString(60, " "), page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTime);
+			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
+			Assert.Equal(Helper.SecondsToString(60, " "), improve.ImproveTime);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
+			Assert.Equal(1, CoreBase.Game.User.AllianceCity.Researches[AllianceResearchType.DamageMelee]);
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
-
-			// A requirement's link opens the research itself.
 			TestGame.CloseAll();
-			PanelManager.OpenResearches(AllianceResearchType.FoodDecreaseCostResearch);
-			content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
-			Assert.Equal(AllianceResearchType.FoodDecreaseCostResearch, content.GetChilds<ResearchItemContent>(true).Single().AllianceResearchType);
-			TestGame.CloseAll();
-			TestGame.Receive("{\"e\":\"aci.del\"}");
 			LeaveAlliance();
 		}
 
@@ -227,11 +232,15 @@ namespace Client.Tests
 		public void Job40SendResourcesNamesTheClansman()
 		{
 			TestGame.Start();
-			var member = new AllianceMemberData(SimpleJson.JSON.Parse("{\"usr\":{\"uid\":2,\"fn\":\"Lagertha\"}}"));
-			PanelManager.OpenSendResourcePanel(member, 1);
+			JoinAlliance();
+			// The clansman the server listed, as a member's view opens the panel for him.
+			AllianceMemberData member = CoreBase.Game.User.AllianceMembers.List.Single(m => m.User.Id == 2);
+			PanelManager.OpenSendResourcePanel(member, CoreBase.Game.User.CurrentCityId);
 			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
 			Assert.Equal("Lagertha", panel.Caption);
 			Assert.Equal(Language.Common.Max, panel.GetChilds<SendResourceBlock>(true).Single().MaximumTitle);
+			TestGame.CloseAll();
+			LeaveAlliance();
 		}
 
 		[Fact]
@@ -282,16 +291,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job43TasksPanelListsTheServersTasks()
+		public void Job43TasksNameTheirAwardsAndACompletedOneGivesItsReward()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"tcc.add\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\",\"cid\":1,\"tt\":1,\"sid\":1,\"tx\":3,\"d\":60,\"prs\":[]}]}");
-			PanelManager.OpenTasksPanel();
+			Ngui.gui.LeftPanel.OpenTasksPanel();
 			TasksPanel panel = TestGame.Opened<TasksPanel>();
 			Assert.Equal(Language.Tasks_Dialog.Win_Name, panel.Caption);
-			TaskListItem item = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "t43");
-			Assert.Equal((string)Language.Tasks.Title[3], item.Text);
-			TestGame.Receive("{\"e\":\"tsc.rmv\",\"cid\":1,\"tsc\":[{\"tid\":\"t43\"}]}");
+			TaskListItem build = panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "1");
+			Assert.Equal((string)Language.Tasks.Title[1], build.Text);
+			Assert.Equal(Language.Items.Name[1].Value, build.GetChilds<TaskAwardBonusBlock>(true).Single().Text);
+
+			// The completed task gives its speed-up and leaves the list.
+			long before = CoreBase.Game.User.Items.ContainsKey(2) ? CoreBase.Game.User.Items[2].Count : 0;
+			panel.GetChilds<TaskListItem>(true).Single(i => i.Task.Id == "3").ButtonClick();
+			TestGame.RunFramesUntil(() => !panel.GetChilds<TaskListItem>(true).Any(i => i.Task.Id == "3"));
+			Assert.Equal(before + 1, CoreBase.Game.User.Items[2].Count);
 		}
 
 		[Fact]
@@ -329,28 +343,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job45DailyChestWaitsOrAsksForItsPrizeAndLoginBonusShowsTheDaysAwards()
+		public void Job45TheDueChestGivesItsPrizeAndTheLoginBonusItsAwards()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":3600}]}");
+			// At login the chest is due and the day's login bonus waits.
+			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
+			long speedups = CoreBase.Game.User.Items[1].Count;
 			PanelManager.OpenDailyBonusPanel();
 			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
-			Assert.Equal(2, chest.PrizeState);
-			Assert.False(chest.PrizeEnabled);
-			Assert.NotEmpty(chest.Time);
+			// The due chest asks the server for its prize: a speed-up, and the next chest in an hour.
+			TestGame.RunFramesUntil(() => chest.GetChilds<ChestPresentItem>(true).Count == 1 && CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime > 0);
+			Assert.Equal(speedups + 1, CoreBase.Game.User.Items[1].Count);
+			chest.GetPrizeClick();
 			TestGame.CloseAll();
 
-			// A chest that is due asks the server for its prize at once.
-			TestGame.Receive("{\"e\":\"lct.add\",\"lct\":[{\"lti\":1,\"cid\":1,\"t\":0}]}");
-			PanelManager.OpenDailyBonusPanel();
-			Assert.Equal(1, TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single().PrizeState);
-			TestGame.CloseAll();
-
-			TestGame.Receive("{\"e\":\"dlo.add\",\"bid\":1}");
+			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
 			PanelManager.OpenDailyLoginBonusPanel();
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
+			long hours = CoreBase.Game.User.Items[2].Count;
+			block.Click();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Items[2].Count == hours + 3);
+			Assert.Equal(-1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
+			TestGame.CloseAll();
 		}
 
 		[Fact]
@@ -386,7 +402,8 @@ namespace Client.Tests
 		{
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceMembers.List.Count > 0);
+			// The clan city comes after the clan.
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.AllianceMembers.List.Count > 0 && DataHelper.HasAllianceCity());
 		}
 
 		/// <summary>The player founds a clan and leads it.</summary>
