@@ -15,16 +15,33 @@ namespace Client.Tests
 	public class HeroJobsTests
 	{
 		[Fact]
-		public void Job11GymListsTheLevelsLearnedOfEachTroopType()
+		public void Job11GymImprovesATroopTypeAndTheImprovementIsCancelled()
 		{
 			Build(BuildingType.UnitsImprover);
 			TestGame.Receive("{\"e\":\"uim.add\",\"uim\":[{\"tid\":1,\"rid\":1,\"lvl\":[{\"iid\":1,\"lid\":2}]}]}");
-			PanelManager.OpenUnitsImprove(1, 0);
-
+			// A tap on the gym in the city, its improvement tab, the melee troops and their first improvement.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover).OnClick();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
 			GymUnitTypeListItem melee = panel.GetTabByIndex(1).GetChilds<GymUnitTypeListItem>(true).Find(i => i.UnitType == UnitType.Melee);
 			Assert.Equal(string.Format(Language.ValkyriesCitadel_Dialog.Upgrades_NofN, "2", 3), melee.LearnedNofN);
 			Assert.True(melee.CanBeResearched);
+			melee.Click();
+			TestGame.RunFrames(5);
+			Assert.Single(panel.GetTabByIndex(1).GetChilds<GymTreeItem>(true)).Click(1);
+			TestGame.RunFrames(5);
+			GymImproveImproveBlock improve = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveImproveBlock>(true));
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			// The troop type has improvements already, so no first-improvement warning asks.
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.UnitsImproveQueue.Count == 1);
+
+			GymImproveProgressBlock progress = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveProgressBlock>(true));
+			TestGame.RunFramesUntil(() => progress.Visible && PanelManager.Instance.ActivePanel == panel);
+			progress.CancelClick();
+			Assert.Single(TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true)).YesClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.UnitsImproveQueue.Count == 0);
 		}
 
 		[Fact]
