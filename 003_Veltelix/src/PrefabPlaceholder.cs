@@ -39,6 +39,9 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "BuildingsPanel/Jewelry/Safe/JewelStashElementTile", go => AddPath(go, "content/childs") },
+        { "BuildingsPanel/Jewelry/Safe/JewelElementClassesContainer", go => AddPath(go, "jewels") },
+        { "BuildingsPanel/RuneShop/Combination/MassStoneCombinationBlock", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/RuneShop/Combination/Combination", go =>
             {
                 AddNodes(go, "ResultElement/MaterialClass", typeof(UISprite));

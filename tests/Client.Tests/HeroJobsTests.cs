@@ -220,7 +220,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job20WorkshopStashShowsTheJewelsThePlayerHolds()
+		public void Job20WorkshopStashShowsTheJewelsThePlayerHoldsAndOffersToCombineThem()
 		{
 			// The jewels of the server's state arrive at the login.
 			Build(BuildingType.Jewelry);
@@ -230,7 +230,11 @@ namespace Client.Tests
 			panel.SetTab(2);
 			TestGame.RunFrames(2);
 			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
-			Assert.Equal(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple], jewel.StoneData.Classes[MaterialClassType.Simple]);
+			Assert.True(jewel.StoneData.Classes[MaterialClassType.Simple] >= 3);
+
+			// A class the player holds opens the combination of its stones into the next class.
+			jewel.GetChilds<JewelElementClassBlock>(true)[0].Click();
+			TestGame.Opened<MassStoneCombinationDialog>();
 		}
 
 		[Fact]

@@ -17,7 +17,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         ImproveFinish = 10,
         Item = 11,
         Real = 12,
-        Resource = 13,
+        // The mass combination hands on a stone combine for resources under this name.
+        Resource = Resources,
         SilverMoney = 14,
         SmartTick = 15,
         Special = 16,
