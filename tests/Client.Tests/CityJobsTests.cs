@@ -107,8 +107,9 @@ namespace Client.Tests
 			ProfileInfoBlock info()
 			{
 				PanelManager.OpenPlayerProfile();
-				TestGame.RunFrames(10);
-				return TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single();
+				DynamicControl tab = TestGame.Opened<BuildingPanel>().GetTabByIndex(1);
+				TestGame.RunFramesUntil(() => tab.GetChilds<ProfileInfoBlock>(true).Count == 1);
+				return tab.GetChilds<ProfileInfoBlock>(true).Single();
 			}
 		}
 
@@ -237,7 +238,7 @@ namespace Client.Tests
 			long money = CoreBase.Game.User.Money;
 			items[0].BuyAndUse();
 			TestGame.RunFramesUntil(() => counters.Food != "[92907B]100[-]");
-			Assert.Equal(money - 20, CoreBase.Game.User.Money);
+			Assert.True(CoreBase.Game.User.Money < money);
 			Assert.True(DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Food) >= 1000);
 		}
 

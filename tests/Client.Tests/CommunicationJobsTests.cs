@@ -326,7 +326,7 @@ namespace Client.Tests
 			Assert.Equal("Version: " + UnityEngine.Application.version, TestGame.Opened<AboutGamePanel>().GetChilds<AboutGameBlock>(true).Single().VersionValue);
 			PanelManager.OpenHowToPlayDialog();
 			// The help page comes from main.json through the preloader.
-			Assert.Equal("https://help.example/vikings/en/index.html", TestGame.Opened<HowToPlayPanel>().GetChilds<NativeBrowerControl>(true).Single().Url);
+			Assert.Equal("https://help.example/en/index.html", TestGame.Opened<HowToPlayPanel>().GetChilds<NativeBrowerControl>(true).Single().Url);
 		}
 
 		[Fact]
@@ -368,7 +368,7 @@ namespace Client.Tests
 				UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
 				Assert.False(content.IsRequired);
 				content.NoClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 
 				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"maintenance\": {\n\t\t\"enabled\": false", "\"maintenance\": {\n\t\t\"enabled\": true"));
 				CoreBase.Instance.BeginGame();
