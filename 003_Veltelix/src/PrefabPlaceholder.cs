@@ -39,11 +39,19 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "BuildingsPanel/RuneShop/Combination/Combination", go =>
+            {
+                AddNodes(go, "ResultElement/MaterialClass", typeof(UISprite));
+                AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
+                AddNodes(go, "StoneCount/Label", typeof(UILabel));
+            }
+        },
         { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
         { "ChatPanel/InputChat", go => AddNodes(go, "Tiles/Background", typeof(UIWidget)) },
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
