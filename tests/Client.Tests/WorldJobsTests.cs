@@ -242,15 +242,19 @@ namespace Client.Tests
 		public void Job27TopLevelLairShowsThreeRewardsAndTheRestBehindMore()
 		{
 			TestGame.Start();
-			string reward = "{'pid':" + (int)PresentType.Resource + ",'rid':1,'v':100}";
-			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WoodLair + ",'lx':131,'ly':71,'kid':1,'ll':7,'prs':[" + string.Join(",", Enumerable.Repeat(reward, 5)) + "]}]}");
-			CoreBase.Game.KingdomManager.LocationClicked(new Point(131, 71, 1));
-
-			WorldMonsterDenLocationMaterialsBlock rewards = Find<WorldMonsterDenLocationMaterialsBlock>(TestGame.Opened<WorldLocationDialog>());
-			Assert.Equal(3, rewards.GetChilds<MonsterItem>().Count);
-			Assert.Equal("+2", rewards.MoreCount);
-			rewards.MoreClick();
-			TestGame.Opened<BossLairInfoDialog>();
+			try
+			{
+				// The lair Fafnir near the player's city holds five rewards.
+				WorldMonsterDenLocationMaterialsBlock rewards = Find<WorldMonsterDenLocationMaterialsBlock>(TapOnTheMap("Location125_90"));
+				Assert.Equal(3, rewards.GetChilds<MonsterItem>().Count);
+				Assert.Equal("+2", rewards.MoreCount);
+				rewards.MoreClick();
+				TestGame.Opened<BossLairInfoDialog>();
+			}
+			finally
+			{
+				BackToTheCity();
+			}
 		}
 
 		[Fact]
