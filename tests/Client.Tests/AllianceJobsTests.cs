@@ -118,6 +118,22 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0 && CoreBase.Game.User.HelpPointsData != null);
 			Assert.Equal(1, CoreBase.Game.User.HelpPointsData.Points);
 			Assert.Empty(requests.GetChilds<SimpleTextBlock>(true));
+			TestGame.CloseAll();
+
+			// The player asks the clan to speed up a research under way.
+			string[] running = CoreBase.Game.User.ResearchQueue.Keys.ToArray();
+			CoreBase.Server.Research.Learn((ResearchType)1, ObtainType.ByRes);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.ResearchQueue.Count > running.Length && !Server.BasePlugin.IsWaitCommand);
+			string research = CoreBase.Game.User.ResearchQueue.Keys.Except(running).Single();
+			MyAllianceMenu(6);
+			foreach (MyHelpRequestItem mine in TestGame.Opened<AllianceHelpPanel>().GetChilds<MyHelpRequestItem>(true))
+			{
+				mine.HelpClick();
+			}
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.ContainsUserHelpRequest(HelpType.Research, research));
+			TestGame.CloseAll();
+			CoreBase.Server.Research.Cancel(research);
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.ResearchQueue.ContainsKey(research) && !Server.BasePlugin.IsWaitCommand);
 			LeaveAlliance();
 		}
 
@@ -401,6 +417,10 @@ namespace Client.Tests
 		/// <summary>The player joins the stand-in's open clan 7, "Jomsvikings" [JOM], as a clan's screen would ask.</summary>
 		private static void JoinAlliance()
 		{
+			if (CoreBase.Game.User.HasAlliance())
+			{
+				return;
+			}
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
 			// The clan city comes after the clan.

@@ -8,9 +8,10 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Explore = 2,
         LazaretRecover = 3,
         // Names the client uses that the list lacked; added after the existing values.
-        Construction = 4,
         Improve = 5,
-        Research = 6,
-        UnitImprove = 7
+        UnitImprove = 7,
+        // The screens' names of the construction and research helps.
+        Construction = Construct,
+        Research = Explore
     }
 }
