@@ -19,7 +19,7 @@ namespace GameServer
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
-		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk" };
+		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk", "ikk" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
 
@@ -85,6 +85,11 @@ namespace GameServer
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);
 			AddEventHandlers (handlers);
+			AddAceHandlers (handlers);
+			AddEquipmentHandlers (handlers);
+			AddBankHandlers (handlers);
+			AddSocialHandlers (handlers);
+			AddGymHandlers (handlers);
 			return handlers;
 		}
 
@@ -405,6 +410,19 @@ namespace GameServer
 				return;
 			}
 
+			// Destroyed at once with a torch (the state's torchItem), bought with gold when m is set; else dismantled over time.
+			if (Bool (request["d"])) {
+				int torch = Int (_state["torchItem"]);
+				if (Bool (request["m"]) ? !Spend (session, torch, 1) : !TakeItems (session, torch, 1)) {
+					return;
+				}
+
+				city["buildings"].AsArray ().Remove (building);
+				session.Send (Event ("bld.del", "bld", building).With (cityId));
+				Ack (session, Text (request["e"]));
+				return;
+			}
+
 			var entry = (JsonObject)building.DeepClone ();
 			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
 
@@ -444,6 +462,7 @@ namespace GameServer
 		private void UseItem (Session session, JsonObject request)
 		{
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				ApplyHeroItem (session, request);
 				Ack (session, "act.itu");
 			}
@@ -452,6 +471,7 @@ namespace GameServer
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				ApplyHeroItem (session, request);
 				Ack (session, "act.itbu");
 			}
@@ -660,6 +680,7 @@ namespace GameServer
 			case "mrq":
 				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
 				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
+				ReportMarch (session, timer);
 				break;
 			case "rsq":
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
@@ -671,6 +692,9 @@ namespace GameServer
 				building["l"] = Int (entry["l"]);
 				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
 				break;
+			case "uiq":
+				CompleteImprove (session, entry);
+				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);
 				if (destroyed != null) {
@@ -679,7 +703,12 @@ namespace GameServer
 				}
 
 				break;
+			default:
+				CompleteCraft (session, timer);
+				break;
 			}
+
+			SendCompletionPopup (session, timer);
 		}
 
 		/// <summary>The list's entry matching the queue entry on the field, or a new one holding the given fields of it.</summary>

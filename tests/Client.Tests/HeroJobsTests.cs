@@ -48,34 +48,49 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job13ItemShopOpensOnTheInventoryOfTheItemsTheyOwn()
+		public void Job13ItemShopSellsAFoodItemThatTheInventoryUses()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":50,\"c\":7}]}");
-			PanelManager.OpenItemShop(ItemType.AttackIncrease, System.Array.IndexOf(ItemShopPanel.Groups, ItemGroup.Bonus));
-
+			// The bottom bar's Items button, the store's resource tab, buy the food, then use it from the inventory.
+			Ngui.gui.BottomPanel.ItemsClick();
 			ItemShopPanel panel = TestGame.Opened<ItemShopPanel>();
 			Assert.Equal(Language.Items_Store_Dialog.WindowName, panel.Caption);
-			// The player owns an item of the type, so the inventory opens.
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Resource).Click();
+			ShopItem food = panel.GetChilds<ShopItem>(true).Find(i => i.Item.Id == 41);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			food.Buy();
+			TestGame.RunFramesUntil(() => DataHelper.GetUserItem(41) != null);
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Use).Click();
 			Assert.True(panel.IsInventory);
-			Assert.Equal(ItemGroup.Bonus, panel.SelectedGroup);
-			InventoryItem attack = Assert.Single(panel.GetChilds<InventoryItem>(true));
-			Assert.Equal(50, attack.Item.Id);
-			Assert.Equal(7, attack.Count);
+			InventoryItem owned = panel.GetChilds<InventoryItem>(true).Find(i => i.Item.Id == 41);
+			double before = DataHelper.GetResourceCountInDouble(ResourceType.Food);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			owned.Use();
+			// The thousand food the item gives reaches the city.
+			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 1000);
 		}
 
 		[Fact]
-		public void Job14BoostPanelShowsTheActiveBoostAndHowMuchOfItHasRun()
+		public void Job14BoostPanelActivatesTheBoostItsShopSells()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bst.add\",\"bst\":[{\"bid\":" + (int)BoostType.AttackIncrease + ",\"v\":20,\"iid\":0,\"t\":600,\"s\":2400}]}");
-			PanelManager.OpenBoostPanel();
-
-			BoostPanel panel = TestGame.Opened<BoostPanel>();
-			BoostItem attack = panel.GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
+			TestGame.Receive("{\"e\":\"bst.del\",\"bst\":[{\"bid\":" + (int)BoostType.AttackIncrease + "}]}");
+			// The boost button in the HUD, the attack boost, its shop, then buy and use.
+			GameObject.Find("BoostButton").GetComponent<BoostPanelHelper>().OpenBoostPanel();
+			BoostItem attack = TestGame.Opened<BoostPanel>().GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
+			Assert.False(attack.IsActive);
+			attack.OpenItemShop();
+			BuyableItem boost = Assert.Single(TestGame.Opened<BoostShopPanel>().GetChilds<BuyableItem>(true));
+			Assert.Equal(50, boost.Item.Id);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			boost.BuyAndUse();
+			// An hour of twenty percent more attack, none of it run yet: the HUD's button and the panel show it.
+			TestGame.RunFramesUntil(() => Ngui.gui.BoostButton.DisplayActiveBoost);
+			TestGame.CloseAll();
+			GameObject.Find("BoostButton").GetComponent<BoostPanelHelper>().OpenBoostPanel();
+			attack = TestGame.Opened<BoostPanel>().GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
 			Assert.True(attack.IsActive);
-			// 600 s left of 2400 s: three quarters have run.
-			Assert.Equal(0.75, attack.ActiveBoostProgress, 2);
+			Assert.Equal(0, attack.ActiveBoostProgress, 2);
 		}
 
 		[Fact]
@@ -157,29 +172,24 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job17PantheonListsOnlyTheAcesTheFilterKeeps()
+		public void Job17PantheonAceIsActivatedAndUpgraded()
 		{
+			// The player's aces of the server's state arrive at the login.
 			Build(BuildingType.Pantheon);
-			TestGame.Receive("{\"e\":\"ace.lst\",\"aces\":[{\"aid\":1,\"l\":2,\"cid\":1}]}");
-			// The list keeps the filter chosen last: the aces the player has.
-			PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.Available);
-			try
-			{
-				PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(BuildingType.Pantheon, 1), 1);
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			AceListItem ace = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItem>(true).Find(a => a.AceId == 1);
+			ace.ActivateClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetActiveAce(1) != null && DataHelper.GetActiveAce(1).Id == 1);
 
-				BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-				List<AceListItemContainer> aces = Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItemContainer>(true);
-				Assert.Equal(new[] { 1, 2 }, aces.ConvertAll(a => a.AceId));
-				Assert.Equal(new[] { true, false }, aces.ConvertAll(a => a.Visible));
-			}
-			finally
-			{
-				PlayerPrefs.SetInt("aceFilterTypePrefKey", (int)AcesListFilterControl.AceStateFilterType.All);
-			}
+			// The upgrade is queued, and the next level comes when it ends.
+			ace.Clicked();
+			TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);
 		}
 
 		[Fact]
-		public void Job18ForgeOffersTheArmorsOfTheSlotOrSaysThereAreNone()
+		public void Job18ForgeCraftsTheArmorOfTheSlotAndGivesItWhenDone()
 		{
 			Build(BuildingType.Forge);
 			PanelManager.OpenCraft();
@@ -187,57 +197,80 @@ namespace Client.Tests
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			CraftContent craft = Assert.IsType<CraftContent>(panel.GetTabByIndex(2));
 			Assert.Equal(Helper.GetLocalizedProtectionType((int)ProtectionType.Head), craft.SlotName);
-			Assert.Empty(craft.GetChilds<MessageBlock>(true));
-
 			// The dictionary has no boots.
 			craft.SelectTab(ProtectionType.Boots, ArmorCategory.Usual);
 			Assert.Single(craft.GetChilds<MessageBlock>(true));
+
+			craft.SelectTab(ProtectionType.Head, ArmorCategory.Usual);
+			PanelManager.OpenCraftArmorPanel(CoreBase.Game.Dictionary.Armors[1]);
+			BuildingsPanel.CraftArmorPanel armor = TestGame.Opened<BuildingsPanel.CraftArmorPanel>();
+			Assert.Equal(Language.BuildingInfo.Building + ": " + DataHelper.GetBuildingName(9, 0), armor.Caption);
+			int owned = CoreBase.Game.User.Armor.Count;
+			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
+			// The craft is queued, and its armor comes when it ends.
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Count == owned + 1);
 		}
 
 		[Fact]
-		public void Job19StorehouseArmorOpensItsDetails()
+		public void Job19StorehouseArmorIsWornByTheHeroAndAnotherDisassembled()
 		{
+			// The storehouse holds the armors of the server's state from the login on.
 			Build(BuildingType.Forge);
-			TestGame.Receive("{\"e\":\"arm.add\",\"arm\":[{\"akk\":7,\"aid\":1,\"uid\":\"a7\",\"qid\":1,\"jwr\":[],\"run\":[]}]}");
 			PanelManager.OpenCraft();
-
 			BuildingPanel forge = TestGame.Opened<BuildingPanel>();
-			JewelryArmorItem item = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 7);
-			Assert.Equal((string)Language.Armors.Armors_Name[1], item.Name);
-			item.Click();
-
+			List<JewelryArmorItem> items = forge.GetTabByIndex(1).GetChilds<JewelryArmorItem>(true);
+			JewelryArmorItem worn = items.Find(i => i.ArmorData.Key == 1);
+			Assert.Equal((string)Language.Armors.Armors_Name[1], worn.Name);
+			worn.Click();
 			ArmorDetailsPanel details = TestGame.Opened<ArmorDetailsPanel>();
-			Assert.Equal((string)Language.Armors.Armors_Name[1], details.Caption);
+			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Armors.List.Exists(a => a.Key == 1));
+
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
+			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
 		}
 
 		[Fact]
-		public void Job20WorkshopStashShowsTheJewelsOnceThePlayerHasSome()
+		public void Job20WorkshopStashShowsTheJewelsThePlayerHolds()
 		{
+			// The jewels of the server's state arrive at the login.
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
-			Assert.Empty(stash.GetChilds<JewelStashElement>(true));
-
-			TestGame.Receive("{\"e\":\"jwr.add\",\"jwr\":[{\"jid\":1,\"cls\":[{\"cid\":1,\"c\":3}]}]}");
-			// The stash rebuilds on the next frame.
 			TestGame.RunFrames(2);
 			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
-			Assert.Equal(3, jewel.StoneData.Classes[MaterialClassType.Simple]);
+			Assert.Equal(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple], jewel.StoneData.Classes[MaterialClassType.Simple]);
 		}
 
 		[Fact]
-		public void Job20RuneShopNotBuiltAsksForTheBuildingInsteadOfOpening()
+		public void Job20RuneShopAsksForItsBuildingThenCombinesFragmentsIntoARune()
 		{
 			TestGame.Start();
 			Assert.Null(DataHelper.GetBuildingByType(BuildingType.RuneShop, 1));
 			PanelManager.OpenRuneShop();
-
 			AlertDialog alert = TestGame.Opened<AlertDialog>();
 			string name = DataHelper.GetBuildingName(DataHelper.GetBuildingInfo(BuildingType.RuneShop));
 			Assert.Equal(string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, name), alert.TextProperty.GetValue());
 			Assert.Equal(1, PanelManager.Instance.GetPanelsCount());
+			TestGame.CloseAll();
+
+			// Built, its fragments tab makes runes of the fragments the player holds.
+			Build(BuildingType.RuneShop);
+			PanelManager.OpenRuneShop();
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			FragmentCombintionContent fragments = Assert.IsType<FragmentCombintionContent>(panel.GetTabByIndex(3));
+			panel.SetTab(3);
+			TestGame.RunFrames(2);
+			int runes = CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Simple];
+			fragments.GetChilds<FragmentElement>(true)[0].FragmentClick();
+			fragments.CombinationBlock.CombineClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Simple] == runes + 2);
 		}
 
 		/// <summary>Starts the game and has the server add a building of the type to city 1 unless it stands there, on its plot (key "b" and the type).</summary>
