@@ -3,7 +3,8 @@
 // 30 frames a second, and stands in for the screen and touch with lines typed on stdin:
 //   show              the open panels (the visible Ui controls and HUD widgets, then PanelManager's stack) and their
 //                     bound values, each with its controls below it as a tree: Type#k (the k-th control of that
-//                     type that show prints), (hidden) if hidden, and its bound values that are not empty
+//                     type that show prints), (hidden) if hidden, and its bound values that are not empty, and the
+//                     items of its bound collections as Name[i], a step of PATH below (a tap ending at one selects it)
 //   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
 //                     one), as a button binding would, with the arguments converted to its parameter types; PATH
 //                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on
@@ -343,6 +344,7 @@ namespace Host
 					{
 						Console.WriteLine("  {0} = {1}", property.Key, Describe(property.Value.GetOjectValue()));
 					}
+					ShowItems(shown[i].Value, 1);
 					continue;
 				}
 				var line = new System.Text.StringBuilder(new string(' ', 2 * depths[i])).Append(shown[i].Key);
@@ -360,7 +362,71 @@ namespace Host
 					}
 				}
 				Console.WriteLine(line);
+				ShowItems(shown[i].Value, depths[i] + 1);
 			}
+		}
+
+		/// <summary>
+		/// The items of the control's bound collections (the rows or tiles of its lists and grids), each as
+		/// Name[i] with its bound values that are not empty, (selected) where the collection selects it.
+		/// </summary>
+		private static void ShowItems(Context control, int depth)
+		{
+			foreach (KeyValuePair<string, Collection> collection in Collections(control))
+			{
+				PropertyInfo selected = collection.Value.GetType().GetProperty("SelectedIndex");
+				for (int i = 0; i < collection.Value.ItemsCount; i++)
+				{
+					var line = new System.Text.StringBuilder(new string(' ', 2 * depth)).Append(collection.Key).Append('[').Append(i).Append(']');
+					if (selected != null && (int)selected.GetValue(collection.Value) == i)
+					{
+						line.Append(" (selected)");
+					}
+					Context item = collection.Value.GetBaseItem(i);
+					foreach (KeyValuePair<string, Property> property in item == null ? new Dictionary<string, Property>() : item.GetProperties())
+					{
+						object value = property.Value.GetOjectValue();
+						if (value != null && !"".Equals(value))
+						{
+							line.Append(' ').Append(property.Key).Append('=').Append(Describe(value));
+						}
+					}
+					Console.WriteLine(line);
+				}
+			}
+		}
+
+		private static IEnumerable<KeyValuePair<string, Collection>> Collections(Context control)
+		{
+			return control.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+				.Where(property => typeof(Collection).IsAssignableFrom(property.PropertyType) && property.GetIndexParameters().Length == 0)
+				.Select(property => new KeyValuePair<string, Collection>(property.Name, property.GetValue(control) as Collection))
+				.Concat(control.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
+					.Where(field => typeof(Collection).IsAssignableFrom(field.FieldType))
+					.Select(field => new KeyValuePair<string, Collection>(field.Name, field.GetValue(control) as Collection)))
+				.Where(pair => pair.Value != null);
+		}
+
+		/// <summary>
+		/// What the binding path names on the context, where a name may be Name[i], the i-th item of the
+		/// collection Name (a path ending at Name[i] names the collection and the item, to select it).
+		/// </summary>
+		private static object ResolveOn(Context context, string path)
+		{
+			int open = path.IndexOf('[');
+			if (open < 0)
+			{
+				return context.Resolve(path);
+			}
+			int close = path.IndexOf(']', open);
+			var collection = context.Resolve(path.Substring(0, open)) as Collection;
+			int index = int.Parse(path.Substring(open + 1, close - open - 1), CultureInfo.InvariantCulture);
+			Context item = collection == null ? null : collection.GetBaseItem(index);
+			if (item == null)
+			{
+				return null;
+			}
+			return close + 1 < path.Length ? ResolveOn(item, path.Substring(close + 2)) : new KeyValuePair<Collection, int>(collection, index);
 		}
 
 		/// <summary>
@@ -372,14 +438,14 @@ namespace Host
 			int dot = path.IndexOf('.');
 			string head = dot < 0 ? path : path.Substring(0, dot);
 			string rest = dot < 0 ? string.Empty : path.Substring(dot + 1);
-			object found = head.IndexOf('#') >= 0 ? null : OpenPanels().AsEnumerable().Reverse().Select(panel => panel.Resolve(path))
+			object found = head.IndexOf('#') >= 0 ? null : OpenPanels().AsEnumerable().Reverse().Select(panel => ResolveOn(panel, path))
 				.FirstOrDefault(value => value != null);
 			if (found == null)
 			{
 				List<int> depths;
 				string name = head.IndexOf('#') >= 0 ? head : head + "#0";
 				Context entry = Shown(out depths).Where(item => item.Key == name).Select(item => item.Value).FirstOrDefault();
-				found = entry == null ? null : entry.Resolve(rest);
+				found = entry == null ? null : ResolveOn(entry, rest);
 			}
 			return found;
 		}
@@ -387,7 +453,16 @@ namespace Host
 		private static void Tap(string path, string[] args)
 		{
 			// The top panel first; a tap on what it doesn't hold reaches the visible panels below it, as on the screen.
-			var command = Resolve(path) as Delegate;
+			object found = Resolve(path);
+			if (found is KeyValuePair<Collection, int>)
+			{
+				// A row of a list without a command of its own: the tap selects it, as the list does.
+				var row = (KeyValuePair<Collection, int>)found;
+				row.Key.GetType().GetMethod("SelectItem", new[] { typeof(int) }).Invoke(row.Key, new object[] { row.Value });
+				Console.WriteLine("tapped {0}", path);
+				return;
+			}
+			var command = found as Delegate;
 			if (command == null && TapObject(path, args))
 			{
 				Console.WriteLine("tapped {0}", path);
