@@ -304,9 +304,13 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":10,\"bkk\":\"h10\",\"l\":1,\"pid\":7,\"r\":0}]}");
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Hospital, 1), 1);
+			// A tap on the hospital in the city, then its healing tab.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Hospital) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Hospital).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
 
-			var hospital = (HospitalContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(1);
+			var hospital = (HospitalContent)panel.GetTabByIndex(1);
 			var wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
 			Assert.Equal(1, (int)wounded.UnitId);
 			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
