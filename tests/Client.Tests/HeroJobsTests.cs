@@ -45,22 +45,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job12SpeedupOffersTheItemThatCoversTheRemainingTime()
+		public void Job12WallUpgradeIsSpedUpByTheItemThatCoversItsTime()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"uiq.add\",\"uiq\":[{\"ikk\":\"speed12\",\"iid\":1,\"lid\":3,\"rid\":1,\"t\":1000,\"s\":1200}]}");
-			PanelManager.ShowUnitImproveSpeedup("speed12");
+			// A tap on the wall in the city, its upgrade, then the speed-up of its progress.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.Wall) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.Wall).OnClick();
+			BuildingPanel building = TestGame.Opened<BuildingPanel>();
+			int level = DataHelper.GetBuildingByType(BuildingType.Wall, 1).Level;
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			Assert.Single(building.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true)).ImproveClick();
+			BuildingProgressBlock progress = Assert.Single(building.GetTabByIndex(0).GetChilds<BuildingProgressBlock>(true));
+			TestGame.RunFramesUntil(() => progress.Visible && !Server.BasePlugin.IsWaitCommand);
+			progress.BoostClick();
 
-			UnitImproveSpeedupPanel panel = TestGame.Opened<UnitImproveSpeedupPanel>();
+			BuildingSpeedupPanel panel = TestGame.Opened<BuildingSpeedupPanel>();
 			Assert.Equal(Language.SpeedUpProcess_Dialog.Win_Name, panel.Caption);
 			List<ResourceItem> items = panel.GetChilds<ResourceItem>(true);
-			// The item of one hour covers the 1000 s left, and comes first.
-			Assert.Equal(new[] { 2, 1 }, items.ConvertAll(i => i.Item.Id));
+			// The five minutes item covers the minutes left, and comes first.
+			Assert.Equal(new[] { 1, 2 }, items.ConvertAll(i => i.Item.Id));
 			Assert.True(items[0].Selected);
 			Assert.False(items[1].Selected);
-
-			// The speedup closes itself once its timer is gone.
-			TestGame.Receive("{\"e\":\"uiq.del\",\"uiq\":[{\"ikk\":\"speed12\"}]}");
+			items[0].Use();
+			// The upgrade ends and the speed-up closes itself.
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(BuildingType.Wall, 1).Level == level + 1);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
 		}
 
