@@ -6,7 +6,7 @@
 //                     type that show prints), (hidden) if hidden, and its bound values that are not empty, and the
 //                     items of its bound collections as Name[i], a step of PATH below (a tap ending at one selects it)
 //   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
-//                     one), as a button binding would, with the arguments converted to its parameter types; PATH
+//                     one; a dialog on top takes the taps below it), as a button binding would, with the arguments converted to its parameter types; PATH
 //                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on
 //   tap NAME[.Method] where no command is at PATH: touch the scene object NAME as a touch on the map does, or call
 //                     Method on its component as a button's On Click list does
@@ -471,6 +471,13 @@ namespace Host
 			if (command == null)
 			{
 				throw new ArgumentException("no command at " + path);
+			}
+			// A dialog on top takes the touches meant for the screens below it.
+			var dialog = OpenPanels().LastOrDefault() as DynamicDialog;
+			var control = command.Target as DynamicControl;
+			if (dialog != null && (control == null || control != dialog && control.FindParent<DynamicDialog>() != dialog))
+			{
+				throw new InvalidOperationException(dialog.GetType().Name + " is on top");
 			}
 			ParameterInfo[] parameters = command.Method.GetParameters();
 			command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
