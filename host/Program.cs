@@ -6,7 +6,8 @@
 //                     type that show prints), (hidden) if hidden, and its bound values that are not empty, and the
 //                     items of its bound collections as Name[i], a step of PATH below (a tap ending at one selects it)
 //   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
-//                     one; a dialog on top takes the taps below it), as a button binding would, with the arguments converted to its parameter types; PATH
+//                     one; a dialog on top takes the taps below it), as a button binding would, with the
+//                     arguments converted to its parameter types; PATH
 //                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on
 //   tap NAME[.Method] where no command is at PATH: touch the scene object NAME as a touch on the map does, or call
 //                     Method on its component as a button's On Click list does
