@@ -30,7 +30,6 @@ namespace Braredex.Vikings.Server.API
 		ClanLairAttack,
 		Convoy,
 		CounselorMonsterHit,
-		CreateAssaultAttack,
 		Defend,
 		Dragon,
 		DragonRaid,
@@ -38,7 +37,6 @@ namespace Braredex.Vikings.Server.API
 		GetMarchAnimals,
 		GroupOnslaught,
 		Invasion,
-		JoinToAssault,
 		KingsDaughter,
 		LocationAttack,
 		MARCH_TYPE_ASSAULT,
@@ -62,6 +60,9 @@ namespace Braredex.Vikings.Server.API
 		// The send panels' names of the spy and reinforcement marches.
 		Espionage = Spy,
 		Observation = Spy,
-		Reinforcement = Reinforce
+		Reinforcement = Reinforce,
+		// The rally send panel's names of the marches that create a rally and join one.
+		CreateAssaultAttack = Assault,
+		JoinToAssault = AssaultReinforcement
 	}
 }

@@ -81,6 +81,7 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddAssaultHandlers (handlers);
 			AddHeroHandlers (handlers);
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);

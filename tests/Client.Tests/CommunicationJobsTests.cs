@@ -256,15 +256,15 @@ namespace Client.Tests
 			PanelManager.ShowRatings(0);
 			RatingsPanel panel = TestGame.Opened<RatingsPanel>();
 			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.PowerUser), panel.TypeText);
-			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Count == 4);
+			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Count == 5);
 			// The players by their power, then the clans by their members' power.
-			Assert.Equal(new[] { "1. Lagertha 900", "2. Ivar 400", "3. Viking 120", "1. Jomsvikings 900" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
+			Assert.Equal(new[] { "1. Lagertha 900", "2. Ivar 400", "3. Viking 120", "1. Jomsvikings 900", "2. Varangians 400" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
 			panel.TypeClick();
 			TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(Braredex.Vikings.Server.API.RatingType.Attack);
 			Assert.Same(panel, TestGame.Opened<RatingsPanel>());
 			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.Attack), panel.TypeText);
 			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Any(m => m.Text == "1. Lagertha 250"));
-			Assert.Equal(new[] { "1. Lagertha 250", "2. Viking 40", "3. Ivar 0", "1. Jomsvikings 900" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
+			Assert.Equal(new[] { "1. Lagertha 250", "2. Viking 40", "3. Ivar 0", "1. Jomsvikings 900", "2. Varangians 400" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
 		}
 
 		[Fact]

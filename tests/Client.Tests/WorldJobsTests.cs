@@ -209,6 +209,47 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job26RallyOnAClanCityFromTheMapGathersTheTroopInTheAssaultInfo()
+		{
+			TestGame.Start();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+			try
+			{
+				// Ivar's city, of the clan Varangians: the rally asks for its start time, then its troop.
+				TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				// Its content is internal: tapped as the host taps a binding.
+				DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
+				time.GetType().GetMethod("AssaultClick").Invoke(time, null);
+				WorldSendAssaultPanel panel = TestGame.Opened<WorldSendAssaultPanel>();
+				Find<WorldSendBlock>(panel).ChooseAllClick();
+				Find<WorldSendBlock>(panel).SendClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
+				// The send screen closes the panels below the new one some frames later.
+				TestGame.RunFrames(10);
+				AssaultData assault = PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
+				Assert.Equal("Ivar", assault.UserDestination.Name);
+				Assert.Equal(CoreBase.Game.User.Id, assault.UserCreator.Id);
+				Assert.Equal(120, assault.MaxUnits);
+				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
+
+				// The player withdraws his troop: the rally is gone and the units are home.
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true)[0].RemoveMemberClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count > home && PanelManager.Instance.ActivePanel?.GetType().Name != "AssaultDetailsPanel_v2");
+			}
+			finally
+			{
+				BackToTheCity();
+				CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+			}
+		}
+
+		[Fact]
 		public void Job23To26BuildingScreensOpenNothingWithoutTheirBuilding()
 		{
 			TestGame.Start();
