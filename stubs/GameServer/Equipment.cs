@@ -217,12 +217,14 @@ namespace GameServer
 
 			JsonObject held = Find (stone["cls"].AsArray (), "cid", quality);
 			if (held == null) {
+				// The client adds an added class's count to what it holds, and updates only the classes it knows.
 				held = new JsonObject { ["cid"] = quality, ["c"] = 0 };
 				stone["cls"].AsArray ().Add (held);
+				added = true;
 			}
 
 			held["c"] = Long (held["c"]) + count;
-			session.Send (Event (key + (added ? ".add" : ".upd"), key, stone));
+			session.Send (added ? Event (key + ".add", key, new JsonObject { [typeField] = Int (type), ["cls"] = new JsonArray (new JsonObject { ["cid"] = quality, ["c"] = count }) }) : Event (key + ".upd", key, stone));
 		}
 	}
 }

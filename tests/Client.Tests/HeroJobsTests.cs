@@ -266,7 +266,12 @@ namespace Client.Tests
 
 			// A class the player holds opens the combination of its stones into the next class.
 			jewel.GetChilds<JewelElementClassBlock>(true)[0].Click();
-			TestGame.Opened<MassStoneCombinationDialog>();
+			int simple = jewel.StoneData.Classes[MaterialClassType.Simple];
+			TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0].ResourceCombineClick();
+			// The combination is queued, its progress shows on the combination tab, and its stone of the next class comes when it ends.
+			TestGame.RunFramesUntil(() => panel.GetChilds<JewelryCombinationLayer>(true).Count == 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual));
+			Assert.True(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple] < simple);
 		}
 
 		[Fact]
