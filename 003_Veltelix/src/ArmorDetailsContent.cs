@@ -25,7 +25,7 @@ public class ArmorDetailsContent : DynamicControl
 
 		_scroll.AddChild(new StorehouseArmorDescriptionBlock(armor));
 		_scroll.AddChild(new VBorderSpacingControl(5));
-		_scroll.AddChild(new HeroSetArmorJewelBlock());
+		_scroll.AddChild(new ArmorJewelBlock());
 		_scroll.AddChild(new VBorderSpacingControl(5));
 		_scroll.AddChild(new StorehouseArmorCharacteristicBlock(armor));
 		_scroll.AddChild(IoCSetup.Resolve<ArmorBonusBlock>());

@@ -1,5 +1,5 @@
 /// <summary>
-/// Takes a jewel out of its armor slot for gold (Data.ArmorData, "heroArmor", "stoneSlot").
+/// Takes a jewel or rune out of its armor slot for gold (Data.ArmorData, "stoneSlot", "stoneProvider").
 /// </summary>
 public class BuyJewerlyExtractionItemPanel : TextButtonsDialog
 {
@@ -22,7 +22,6 @@ public class BuyJewerlyExtractionItemPanel : TextButtonsDialog
 		if (armor == null || Server.BasePlugin.IsWaitCommand)
 			return;
 		PanelManager.Back();
-		CoreBase.Server.Craft.RemoveJewel(CoreBase.Game.User.CurrentCityId, Data.Get<bool>("heroArmor"), armor.Key,
-			Data.Get<int>("slotId"), Data.Get<int>("stoneSlot"), 0, true);
+		Data.Get<StoneProvider>(StoneProvider.STONE_PROVIDER_KEY).RemoveStone(CoreBase.Game.User.CurrentCityId, armor, Data.Get<int>("stoneSlot"), 0, true);
 	}
 }

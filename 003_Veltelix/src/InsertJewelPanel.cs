@@ -3,7 +3,7 @@ using Braredex.Vikings.Server.API.Dictionary;
 
 /// <summary>
 /// Picks the stone to insert into an empty armor slot (Data.ArmorData, "slot", "stoneProvider"): one
-/// row per owned stone and class that the armor can take; its button inserts it and closes the panel.
+/// row per owned stone and class that the armor can take; its button opens the stone's dialog to insert it.
 /// </summary>
 public class InsertJewelPanel : CaptionPanel
 {
@@ -49,8 +49,17 @@ public class InsertJewelPanel : CaptionPanel
 				var row = new TextWithOrnamentAndButton(string.Format("{0} ({1}) x{2}", stoneData.Stone.Name, stoneProvider.TextProvider.ClassName(classType), pair.Value), Language.Jewellery_Dialog.BtnInsert);
 				row.Clicked += () =>
 				{
-					stoneProvider.InsertStone(CoreBase.Game.User.CurrentCityId, armor, slot, classType, type);
-					PanelManager.Back();
+					// The stone's dialog in its insert state holds the insert buttons, which close it and this panel.
+					var data = new PanelData { ArmorData = armor };
+					data.Set("state", JewelryInformationDialog.JewelryInformationState.Insert);
+					data.Set("stone", stoneData.Stone);
+					data.Set("class", classType);
+					data.Set("classType", classType);
+					data.Set("stoneType", type);
+					data.Set("stoneSlot", slot);
+					data.Set("heroArmor", !CoreBase.Game.User.Armor.ContainsKey(armor.Key));
+					data.Set(StoneProvider.STONE_PROVIDER_KEY, stoneProvider);
+					PanelManager.Instance.OpenPanel(typeof(JewelryInformationDialog), data);
 				};
 				_scroll.AddChild(row);
 			}

@@ -3,7 +3,7 @@ using EZData;
 
 /// <summary>
 /// The body of the jewel dialog: the stone's icon and bonus, and by state the way on: combining in
-/// the workshop, or taking it out of the armor slot (Data.ArmorData, "heroArmor", "stoneSlot").
+/// the workshop, putting it in an armor slot or taking it out (Data.ArmorData, "heroArmor", "stoneSlot").
 /// The game's version gives each state's height.
 /// </summary>
 public class JewelryInformationContent : DynamicControl
@@ -41,6 +41,8 @@ public class JewelryInformationContent : DynamicControl
 			AddChild(new JewelryInformationIcon(stone, classType, Data.Contain("count"), Data.Get<int>("count")));
 			BonusText = Language.Jewellery_Dialog.StoneInfoBonusStone;
 		}
+		if (State == JewelryInformationDialog.JewelryInformationState.Insert)
+			AddChild(IoCSetup.Resolve<JewleryInsertButtons>());
 		ExtractVisible = State == JewelryInformationDialog.JewelryInformationState.Extract;
 		CombineVisible = State == JewelryInformationDialog.JewelryInformationState.Combination;
 	}

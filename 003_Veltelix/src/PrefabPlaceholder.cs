@@ -39,6 +39,7 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "BuildingsPanel/Jewelry/JewelInfo/JewelryStoneDetailsIconBlock", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Jewelry/Safe/JewelStashElementTile", go => AddPath(go, "content/childs") },
         { "BuildingsPanel/Jewelry/Safe/JewelElementClassesContainer", go => AddPath(go, "jewels") },
         { "BuildingsPanel/RuneShop/Combination/MassStoneCombinationBlock", go => go.AddComponent<PreferableSizeController>() },

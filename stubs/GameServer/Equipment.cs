@@ -1,6 +1,6 @@
 // Stands in for the game server: the forge, the storehouse and the jewelry workshop as the client's CraftPlugin and
 // HeroPlugin ask for them (crafting an armor on a timer, equipping the hero, disassembling, crafting and inserting
-// jewels and runes, combining rune fragments), and what the player owns of them at login, from the state file and
+// jewels and runes, taking them out, combining rune fragments), and what the player owns of them at login, from the state file and
 // kept for the run. The state's "armors" are the storehouse's, "materials", "jewels", "runes" and "runeFragments"
 // what the player holds (per class "cls"), "craftTime" the seconds a craft takes and "runeFragmentsPerRune" how many
 // fragments make a rune.
@@ -25,6 +25,8 @@ namespace GameServer
 			handlers["act.scrc"] = (session, request) => CraftStone (session, request, "rct", "rkk", "rid");
 			handlers["act.inj"] = (session, request) => InsertStone (session, request, "jewels", "jwr", "jid", "jsid");
 			handlers["act.inr"] = (session, request) => InsertStone (session, request, "runes", "run", "rid", "rsid");
+			handlers["act.rmj"] = (session, request) => RemoveStone (session, request, "jewels", "jwr", "jid", "jsid");
+			handlers["act.rmr"] = (session, request) => RemoveStone (session, request, "runes", "run", "rid", "rsid");
 			handlers["act.cbr"] = CombineRune;
 		}
 
@@ -171,6 +173,33 @@ namespace GameServer
 				session.Send (Event ("arm.upd", "arm", armor));
 			} else {
 				session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = cityId, ["her"] = hero.DeepClone () });
+			}
+
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Takes the jewel or rune out of the armor's slot: bought out with gold (m) or an item (iid) it goes back to the player, else it breaks.</summary>
+		private void RemoveStone (Session session, JsonObject request, string list, string key, string typeField, string slotField)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject hero = City (cityId)?["hero"]?.AsObject ();
+			JsonObject armor = Find (_state["armors"].AsArray (), "akk", request["akk"]);
+			JsonObject worn = armor == null && hero?["arm"] != null ? Find (hero["arm"].AsArray (), "akk", request["akk"]) : null;
+			JsonObject stone = (armor ?? worn) == null ? null : Find ((armor ?? worn)[key].AsArray (), "sid", request[slotField]);
+			if (stone == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			(armor ?? worn)[key].AsArray ().Remove (stone);
+			if (armor != null) {
+				session.Send (Event ("arm.upd", "arm", armor));
+			} else {
+				session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = cityId, ["her"] = hero.DeepClone () });
+			}
+
+			if (Bool (request["m"]) || Int (request["iid"]) != 0) {
+				AddStone (session, list, key, typeField, stone[typeField], Int (stone["qid"]), 1);
 			}
 
 			Ack (session, Text (request["e"]));

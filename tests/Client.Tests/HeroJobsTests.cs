@@ -246,7 +246,22 @@ namespace Client.Tests
 			PanelManager.CloseAll();
 			PanelManager.OpenCraft();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
-			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
+			details = TestGame.Opened<ArmorDetailsPanel>();
+
+			// A jewel the player holds goes into the armor's first slot, and bought out it comes back.
+			ArmorJewelTile slot = details.GetChilds<ArmorJewelTile>(true)[0];
+			int jewels = CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple];
+			slot.InfoButtonClick();
+			TestGame.Opened<InsertJewelPanel>().GetChilds<TextWithOrnamentAndButton>(true)[0].Click();
+			TestGame.Opened<JewelryInformationDialog>().GetChilds<JewleryInsertButtons>(true)[0].RedBtnClick();
+			TestGame.RunFramesUntil(() => !slot.IsEmpty);
+			Assert.IsType<ArmorDetailsPanel>(PanelManager.Instance.ActivePanel);
+			Assert.Equal(jewels - 1, CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple]);
+			slot.RedButtonClick();
+			TestGame.Opened<BuyJewerlyExtractionItemPanel>().RemoveClick();
+			TestGame.RunFramesUntil(() => slot.IsEmpty && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple] == jewels);
+
+			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
 			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
 			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
 		}
