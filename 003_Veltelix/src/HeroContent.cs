@@ -3,8 +3,8 @@ using EZData;
 
 /// <summary>
 /// The hero tab of the palace: the hero's name, level, experience and energy, the six armor slots,
-/// and the ways to the skills, characteristics, appearance, name and the experience and energy
-/// items.
+/// the ways to the skills, characteristics, appearance, name and the experience and energy
+/// items, and the slots of the hero's sets.
 /// </summary>
 public class HeroContent : BuildingContentControl
 {
@@ -42,6 +42,9 @@ public class HeroContent : BuildingContentControl
 		UserHeroDataProvider.Instance.XpChanged += Refresh;
 		UserHeroDataProvider.Instance.SpellPowerChanged += Refresh;
 		Refresh();
+		// A slot for each set of the dictionary, to save the hero's set in or unblock.
+		foreach (DictionaryInfo.HeroSet set in CoreBase.Game.Dictionary.HeroSets.Values)
+			AddChild(IoCSetup.Resolve<HeroCreateUnblockSetBlock>(set));
 	}
 
 	public override void Clean()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Data;
 
 /// <summary>
-/// Keeps the hero of each city (level, experience, spell power, armour) and its phantom.
+/// Keeps the hero of each city (level, experience, spell power, armour, saved sets) and its phantom.
 /// </summary>
 public class HeroManager : BaseManager
 {
@@ -13,6 +13,7 @@ public class HeroManager : BaseManager
 		CoreBase.Server.Hero.HeroArmorChanged += HeroArmorChangedHandler;
 		CoreBase.Server.Hero.HeroSpellPowerChanged += HeroSpellPowerChangedHandler;
 		CoreBase.Server.Hero.HeroFantomChanged += HeroFantomChangedHandler;
+		CoreBase.Server.Hero.HeroSetChanged += HeroSetChangedHandler;
 	}
 
 	/// <summary>
@@ -100,6 +101,30 @@ public class HeroManager : BaseManager
 		ApplyHero(data);
 		if (HeroSpellPowerChanged != null)
 			HeroSpellPowerChanged();
+	}
+
+	/// <summary>
+	/// The saved sets of the event's hero: added and updated sets are stored by their id, removed
+	/// ones dropped; the hero's views hear it as a change of the hero.
+	/// </summary>
+	void HeroSetChangedHandler(UpdateTypes type, HeroSetEventData data)
+	{
+		var hero = GetCity(data.CityId).Hero;
+		if (hero == null)
+			return;
+
+		foreach (HeroSetData set in data.Sets)
+		{
+			if (type == UpdateTypes.Remove)
+				hero.Sets.Remove(set.SetId);
+			else if (hero.Sets.ContainsKey(set.SetId))
+				hero.Sets[set.SetId].Update(set);
+			else
+				hero.Sets[set.SetId] = set;
+		}
+
+		if (HeroChanged != null)
+			HeroChanged(data.CityId);
 	}
 
 	/// <summary>

@@ -57,6 +57,7 @@ public static class PrefabPlaceholder
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
 

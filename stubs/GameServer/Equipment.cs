@@ -1,6 +1,6 @@
 // Stands in for the game server: the forge, the storehouse and the jewelry workshop as the client's CraftPlugin and
 // HeroPlugin ask for them (crafting an armor on a timer, equipping the hero, disassembling, crafting and inserting
-// jewels and runes, taking them out, combining rune fragments), and what the player owns of them at login, from the state file and
+// jewels and runes, taking them out, combining rune fragments, saving, renaming and deleting the hero's sets), and what the player owns of them at login, from the state file and
 // kept for the run. The state's "armors" are the storehouse's, "materials", "jewels", "runes" and "runeFragments"
 // what the player holds (per class "cls"), "craftTime" the seconds a craft takes and "runeFragmentsPerRune" how many
 // fragments make a rune.
@@ -28,6 +28,10 @@ namespace GameServer
 			handlers["act.rmj"] = (session, request) => RemoveStone (session, request, "jewels", "jwr", "jid", "jsid");
 			handlers["act.rmr"] = (session, request) => RemoveStone (session, request, "runes", "run", "rid", "rsid");
 			handlers["act.cbr"] = CombineRune;
+			handlers["act.sec"] = (session, request) => SaveHeroSet (session, request, true);
+			handlers["act.seu"] = (session, request) => SaveHeroSet (session, request, false);
+			handlers["act.sen"] = RenameHeroSet;
+			handlers["act.sed"] = DeleteHeroSet;
 		}
 
 		/// <summary>What the player owns of the aces, armors, materials, jewels and runes, sent at login.</summary>
@@ -203,6 +207,59 @@ namespace GameServer
 			}
 
 			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>Saves the hero's armors and skills in the set's slot (act.sec with its name "n", or act.seu over a saved one), kept in the hero's "sets".</summary>
+		private void SaveHeroSet (Session session, JsonObject request, bool create)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject hero = City (cityId)?["hero"]?.AsObject ();
+			JsonObject set = hero?["sets"] == null ? null : Find (hero["sets"].AsArray (), "sid", request["sid"]);
+			if (hero == null || (set == null) != create || (create && string.IsNullOrWhiteSpace (Text (request["n"])))) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			if (create) {
+				set = new JsonObject { ["sid"] = Int (request["sid"]), ["n"] = Text (request["n"]) };
+				hero["sets"] ??= new JsonArray ();
+				hero["sets"].AsArray ().Add (set);
+			}
+
+			set["arm"] = hero["arm"]?.DeepClone () ?? new JsonArray ();
+			set["skl"] = hero["skl"]?.DeepClone () ?? new JsonArray ();
+			session.Send (new JsonObject { ["e"] = create ? "set.add" : "set.upd", ["cid"] = cityId, ["set"] = new JsonArray (set.DeepClone ()) });
+			Ack (session, Text (request["e"]));
+		}
+
+		private void RenameHeroSet (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonNode sets = City (cityId)?["hero"]?["sets"];
+			JsonObject set = sets == null ? null : Find (sets.AsArray (), "sid", request["sid"]);
+			if (set == null || string.IsNullOrWhiteSpace (Text (request["n"]))) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			set["n"] = Text (request["n"]);
+			session.Send (new JsonObject { ["e"] = "set.upd", ["cid"] = cityId, ["set"] = new JsonArray (set.DeepClone ()) });
+			Ack (session, "act.sen");
+		}
+
+		private void DeleteHeroSet (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonNode sets = City (cityId)?["hero"]?["sets"];
+			JsonObject set = sets == null ? null : Find (sets.AsArray (), "sid", request["sid"]);
+			if (set == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			sets.AsArray ().Remove (set);
+			session.Send (new JsonObject { ["e"] = "set.del", ["cid"] = cityId, ["set"] = new JsonArray (set.DeepClone ()) });
+			Ack (session, "act.sed");
 		}
 
 		/// <summary>Fragments of a rune make whole runes of the first class.</summary>

@@ -161,6 +161,20 @@ namespace Client.Tests
 			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
 			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
+
+			// The hero tab's first set slot saves the hero's set under the name given; the second waits for the first.
+			PanelManager.CloseAll();
+			PanelManager.OpenHeroPanel();
+			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
+			List<HeroCreateUnblockSetBlock> slots = hero.GetChilds<HeroCreateUnblockSetBlock>(true);
+			Assert.Equal(Language.SetHero.InaccessibleSlot, slots[1].Title);
+			slots[0].CreateSetBtnClick();
+			CreateChangeHeroSetDialogContent create = TestGame.Opened<CreateChangeHeroSetDialog>().GetChilds<CreateChangeHeroSetDialogContent>(true)[0];
+			create.SetNameInput = "Raid";
+			create.CreateBtnClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
+			Assert.Equal("Raid", CoreBase.Game.User.CurrentCity.Hero.Sets[1].Name);
+			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
 		}
 
 		[Fact]
