@@ -289,21 +289,37 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job30BookmarkSavedOnTheMapIsListedInTheBookmarks()
+		public void Job30BookmarkSavedOnTheMapIsListedInTheBookmarksAndRemoved()
 		{
 			TestGame.Start();
-			PanelManager.ShowWorldLocationEditBookmarkDialog(Location("{'lid':4,'lx':100,'ly':60,'kid':1,'ll':1,'ln':'Ford'}"));
+			var fafnir = new Point(125, 90, 1);
+			try
+			{
+				Find<LocationCaptionControl>(TapOnTheMap("Location125_90")).BookmarkClick();
+				LocationEditBookmarkBlock edit = Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>());
+				Assert.False(edit.CanRemove);
+				edit.Comment = "lair";
+				edit.SaveClick();
+				TestGame.RunFramesUntil(() => DataHelper.GetBookmark(fafnir) != null);
+				Assert.Equal("lair", DataHelper.GetBookmark(fafnir).Description);
 
-			LocationEditBookmarkBlock edit = Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>());
-			Assert.False(edit.CanRemove);
-			edit.Comment = "crossing";
-			edit.SaveClick();
-			TestGame.RunFramesUntil(() => DataHelper.GetBookmark(new Point(100, 60, 1)) != null);
-			Assert.Equal("crossing", DataHelper.GetBookmark(new Point(100, 60, 1)).Description);
+				Ngui.gui.UpPanel.ShowBookmarksPanel();
+				BookmarksPanel panel = TestGame.Opened<BookmarksPanel>();
+				Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text == "Fafnir (1: 125, 90)");
+				TestGame.CloseAll();
 
-			PanelManager.OpenBookmarksPanel(false);
-			BookmarksPanel panel = TestGame.Opened<BookmarksPanel>();
-			Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text == "Ford (1: 100, 60)");
+				// The bookmarked lair's caption opens the bookmark again, now with its removal.
+				Find<LocationCaptionControl>(TapOnTheMap("Location125_90")).BookmarkClick();
+				edit = Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>());
+				Assert.True(edit.CanRemove);
+				edit.RemoveClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => DataHelper.GetBookmark(fafnir) == null);
+			}
+			finally
+			{
+				BackToTheCity();
+			}
 		}
 
 		[Fact]
