@@ -278,6 +278,24 @@ namespace Client.Tests
 		public void Job29MovingTheCityWithAClanAsksFirstAndYesMoves()
 		{
 			TestGame.Start();
+			try
+			{
+				// The bookmarked empty cell stays on the map; its dialog moves the city there with the teleport.
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				KingdomLocation meadow = null;
+				TestGame.RunFramesUntil(() => (meadow = UnityEngine.GameObject.Find("Location122_81")?.GetComponent<KingdomLocation>()) != null);
+				meadow.OnClick();
+				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(122, 81, 1));
+			}
+			finally
+			{
+				CoreBase.Server.City.ReplaceCity(CoreBase.Game.User.CurrentCityId, 120, 80, false, false);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(120, 80, 1));
+				BackToTheCity();
+			}
+
 			bool moved = false;
 			PanelManager.OpenMoveCityWithAllianceDialog(() => moved = true);
 
