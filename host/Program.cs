@@ -56,6 +56,10 @@ namespace Host
 			new[] { "FishkaScene/OfferScene/SpecialOffer", null },
 			new[] { "FishkaScene/OfferScene/PackageOffer", null },
 			new[] { "EngineeringWorksButton", null },
+			new[] { "QuestButton", null, "UIWidget" },
+			new[] { "TutorialArrow", null },
+			new[] { "TutorialSpot", null, "UITexture" },
+			new[] { "TutorialAnimationEffect", null },
 			new[] { "UpPanelMovable", null },
 			new[] { "BottomPanelMovable", null },
 			new[] { "ProgressWidgetMovable", null },
@@ -115,6 +119,10 @@ namespace Host
 		{
 			new[] { "FirstGamePanel.Widget", "FirstGameWidget", "FirstGameWidget" },
 			new[] { "Common.EngineeringWorksButtonGameObject", "EngineeringWorksButton", null },
+			new[] { "LeftPanel.QuestButtonGameObject", "QuestButton", null },
+			new[] { "InputBlockerPanel.Arrow", "TutorialArrow", null },
+			new[] { "InputBlockerPanel.Spot", "TutorialSpot", null },
+			new[] { "InputBlockerPanel.AnimationEffect", "TutorialAnimationEffect", null },
 			new[] { "UpPanel.PanelMovable", "UpPanelMovable", null },
 			new[] { "BottomPanel.PanelMovable", "BottomPanelMovable", null },
 			new[] { "ProgressWidget.PanelMovable", "ProgressWidgetMovable", null }

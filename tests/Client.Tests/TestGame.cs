@@ -29,7 +29,11 @@ namespace Client.Tests
 			if (_streamingAssets == null)
 			{
 				_serverPort = FreePort();
-				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString() })) { IsBackground = true }.Start();
+				// The tests' player has done the tutorial, so that its stages point at nothing the tests open.
+				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
+				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
+					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]"));
+				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;
 				foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
