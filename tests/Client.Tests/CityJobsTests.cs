@@ -273,7 +273,7 @@ namespace Client.Tests
 		public void Job09BarracksListEveryUnitWithTheCountThePlayerHas()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"b15\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"k6\",\"l\":1,\"pid\":6,\"r\":0}]}");
 			TestGame.Receive("{\"e\":\"unt.upd\",\"cid\":1,\"unt\":[{\"uid\":3,\"c\":70}]}");
 			// A tap on the barracks in the city, whose art never loads.
 			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Barracks) != null);
@@ -304,9 +304,13 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":10,\"bkk\":\"h10\",\"l\":1,\"pid\":7,\"r\":0}]}");
-			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Hospital, 1), 1);
+			// A tap on the hospital in the city, then its healing tab.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Hospital) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Hospital).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
 
-			var hospital = (HospitalContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(1);
+			var hospital = (HospitalContent)panel.GetTabByIndex(1);
 			var wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
 			Assert.Equal(1, (int)wounded.UnitId);
 			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);

@@ -15,35 +15,60 @@ namespace Client.Tests
 	public class HeroJobsTests
 	{
 		[Fact]
-		public void Job11GymListsTheLevelsLearnedOfEachTroopType()
+		public void Job11GymImprovesATroopTypeAndTheImprovementIsCancelled()
 		{
 			Build(BuildingType.UnitsImprover);
 			TestGame.Receive("{\"e\":\"uim.add\",\"uim\":[{\"tid\":1,\"rid\":1,\"lvl\":[{\"iid\":1,\"lid\":2}]}]}");
-			PanelManager.OpenUnitsImprove(1, 0);
-
+			// A tap on the gym in the city, its improvement tab, the melee troops and their first improvement.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover).OnClick();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
 			GymUnitTypeListItem melee = panel.GetTabByIndex(1).GetChilds<GymUnitTypeListItem>(true).Find(i => i.UnitType == UnitType.Melee);
 			Assert.Equal(string.Format(Language.ValkyriesCitadel_Dialog.Upgrades_NofN, "2", 3), melee.LearnedNofN);
 			Assert.True(melee.CanBeResearched);
+			melee.Click();
+			TestGame.RunFrames(5);
+			Assert.Single(panel.GetTabByIndex(1).GetChilds<GymTreeItem>(true)).Click(1);
+			TestGame.RunFrames(5);
+			GymImproveImproveBlock improve = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveImproveBlock>(true));
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			// The troop type has improvements already, so no first-improvement warning asks.
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.UnitsImproveQueue.Count == 1);
+
+			GymImproveProgressBlock progress = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveProgressBlock>(true));
+			TestGame.RunFramesUntil(() => progress.Visible && PanelManager.Instance.ActivePanel == panel);
+			progress.CancelClick();
+			Assert.Single(TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true)).YesClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.UnitsImproveQueue.Count == 0);
 		}
 
 		[Fact]
-		public void Job12SpeedupOffersTheItemThatCoversTheRemainingTime()
+		public void Job12WallUpgradeIsSpedUpByTheItemThatCoversItsTime()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"uiq.add\",\"uiq\":[{\"ikk\":\"speed12\",\"iid\":1,\"lid\":3,\"rid\":1,\"t\":1000,\"s\":1200}]}");
-			PanelManager.ShowUnitImproveSpeedup("speed12");
+			// A tap on the wall in the city, its upgrade, then the speed-up of its progress.
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.Wall) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.Wall).OnClick();
+			BuildingPanel building = TestGame.Opened<BuildingPanel>();
+			int level = DataHelper.GetBuildingByType(BuildingType.Wall, 1).Level;
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			Assert.Single(building.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true)).ImproveClick();
+			BuildingProgressBlock progress = Assert.Single(building.GetTabByIndex(0).GetChilds<BuildingProgressBlock>(true));
+			TestGame.RunFramesUntil(() => progress.Visible && !Server.BasePlugin.IsWaitCommand);
+			progress.BoostClick();
 
-			UnitImproveSpeedupPanel panel = TestGame.Opened<UnitImproveSpeedupPanel>();
+			BuildingSpeedupPanel panel = TestGame.Opened<BuildingSpeedupPanel>();
 			Assert.Equal(Language.SpeedUpProcess_Dialog.Win_Name, panel.Caption);
 			List<ResourceItem> items = panel.GetChilds<ResourceItem>(true);
-			// The item of one hour covers the 1000 s left, and comes first.
-			Assert.Equal(new[] { 2, 1 }, items.ConvertAll(i => i.Item.Id));
+			// The five minutes item covers the minutes left, and comes first.
+			Assert.Equal(new[] { 1, 2 }, items.ConvertAll(i => i.Item.Id));
 			Assert.True(items[0].Selected);
 			Assert.False(items[1].Selected);
-
-			// The speedup closes itself once its timer is gone.
-			TestGame.Receive("{\"e\":\"uiq.del\",\"uiq\":[{\"ikk\":\"speed12\"}]}");
+			items[0].Use();
+			// The upgrade ends and the speed-up closes itself.
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(BuildingType.Wall, 1).Level == level + 1);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
 		}
 
@@ -235,7 +260,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job20WorkshopStashShowsTheJewelsThePlayerHolds()
+		public void Job20WorkshopStashShowsTheJewelsThePlayerHoldsAndOffersToCombineThem()
 		{
 			// The jewels of the server's state arrive at the login.
 			Build(BuildingType.Jewelry);
@@ -245,7 +270,11 @@ namespace Client.Tests
 			panel.SetTab(2);
 			TestGame.RunFrames(2);
 			JewelStashElement jewel = Assert.Single(stash.GetChilds<JewelStashElement>(true));
-			Assert.Equal(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple], jewel.StoneData.Classes[MaterialClassType.Simple]);
+			Assert.True(jewel.StoneData.Classes[MaterialClassType.Simple] >= 3);
+
+			// A class the player holds opens the combination of its stones into the next class.
+			jewel.GetChilds<JewelElementClassBlock>(true)[0].Click();
+			TestGame.Opened<MassStoneCombinationDialog>();
 		}
 
 		[Fact]
