@@ -283,6 +283,23 @@ namespace Client.Tests
 			TestGame.Opened<BuyJewerlyExtractionItemPanel>().RemoveClick();
 			TestGame.RunFramesUntil(() => slot.IsEmpty && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple] == jewels);
 
+			// The fourth slot of an armor of the second class takes a rune, once the city has the rune workshop.
+			Build(BuildingType.RuneShop);
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 3).Click();
+			slot = TestGame.Opened<ArmorDetailsPanel>().GetChilds<ArmorJewelTile>(true)[3];
+			slot.InfoButtonClick();
+			TestGame.Opened<InsertJewelPanel>().GetChilds<TextWithOrnamentAndButton>(true)[0].Click();
+			TestGame.Opened<JewelryInformationDialog>().GetChilds<JewleryInsertButtons>(true)[0].RedBtnClick();
+			TestGame.RunFramesUntil(() => !slot.IsEmpty);
+			Assert.Single(CoreBase.Game.User.Armor[3].Runes);
+
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
+			details = TestGame.Opened<ArmorDetailsPanel>();
+
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
 			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
 			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
