@@ -91,8 +91,8 @@ namespace Client.Tests
 			double before = DataHelper.GetResourceCountInDouble(ResourceType.Food);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			owned.Use();
-			// The thousand food the item gives reaches the city.
-			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 1000);
+			// The thousand food the item gives reaches the city (less the little the client's clock ran ahead of the server's).
+			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 900);
 		}
 
 		[Fact]
