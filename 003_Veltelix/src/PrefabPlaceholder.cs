@@ -39,6 +39,7 @@ public static class PrefabPlaceholder
                 AddNodes(go, "ResultElement/Texture", typeof(UITexture), typeof(TweenAlpha), typeof(TweenScale));
             }
         },
+        { "BuildingsPanel/Jewelry/JewelInfo/JewelryStoneDetailsIconBlock", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Jewelry/Safe/JewelStashElementTile", go => AddPath(go, "content/childs") },
         { "BuildingsPanel/Jewelry/Safe/JewelElementClassesContainer", go => AddPath(go, "jewels") },
         { "BuildingsPanel/RuneShop/Combination/MassStoneCombinationBlock", go => go.AddComponent<PreferableSizeController>() },
@@ -56,6 +57,7 @@ public static class PrefabPlaceholder
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
     };
 
