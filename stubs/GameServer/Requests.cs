@@ -82,6 +82,7 @@ namespace GameServer
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
 			AddAssaultHandlers (handlers);
+			AddDignityHandlers (handlers);
 			AddHeroHandlers (handlers);
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);

@@ -398,11 +398,22 @@ namespace Client.Tests
 		public void Job32DignitySelectListsTheTitlesTheKingCanStillGive()
 		{
 			TestGame.Start();
-			PanelManager.ShowDignitySelectPanel(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"));
-
+			// Opened as the title button of a city's dialog opens it (for the clan holding the wonder): the server's titles nobody holds.
+			WorldLocationData lagertha = Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}");
+			PanelManager.ShowDignitySelectPanel(lagertha);
 			DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
-			Receive("{'e':'dgu.add','dgn':[{'did':2}]}");
-			Assert.Equal(new[] { "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
+			TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 2);
+			Assert.Equal(new[] { "Skald", "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
+			panel.GetChilds<DignityListItem>(true)[1].Click();
+			Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+
+			// Berserker given, only Skald is left to give.
+			TestGame.CloseAll();
+			PanelManager.ShowDignitySelectPanel(lagertha);
+			panel = TestGame.Opened<DignitySelectPanel>();
+			TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 1);
+			Assert.Equal("Skald", panel.GetChilds<DignityListItem>(true)[0].Name);
 			Assert.Empty(panel.GetChilds<NoBlock>(true));
 
 			Receive("{'e':'dgu.add','dgn':[]}");

@@ -25,7 +25,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Dignity15 = 15,
         Dignity16 = 16,
         // Names the client uses that the list lacked; added after the existing values.
-        NoDignity = 17,
+        NoDignity = Undefined,
         None = Undefined
     }
 }
