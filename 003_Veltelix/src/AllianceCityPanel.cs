@@ -14,19 +14,11 @@ public class AllianceCityPanel : CaptionPanel
 	}
 
 	/// <summary>
-	/// Goes to the alliance city, or shows what founding one near the player's city needs.
+	/// Goes to the alliance city, or to the world map, whose empty places the leader founds it on.
 	/// </summary>
 	public void GoToCityClick()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
-		if (DataHelper.HasAllianceCity())
-		{
-			CoreBase.GuiManager.ChangeLocation(GUILocationType.AllianceCity);
-		}
-		else
-		{
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityBuildConditionsDialog>(),
-				new PanelData { WorldLocationPoint = CoreBase.Game.User.CurrentCity.Point });
-		}
+		CoreBase.GuiManager.ChangeLocation(DataHelper.HasAllianceCity() ? GUILocationType.AllianceCity : GUILocationType.World);
 	}
 }

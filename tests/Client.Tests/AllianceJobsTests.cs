@@ -197,18 +197,25 @@ namespace Client.Tests
 			TestGame.CloseAll();
 			LeaveAlliance();
 
-			// A new clan has none, and its leader can't found one on the home city's own place.
+			// A new clan has none; its leader goes to the map and founds it on an empty place there.
 			FoundAlliance("Norns", "NOR");
 			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
 			TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 1).Select();
 			panel = TestGame.Opened<AllianceCityPanel>();
 			Assert.Equal(AllianceCity.DefaultCityName, panel.Caption);
 			panel.GoToCityClick();
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+			TestGame.CloseAll();
+			// As the build block of an empty place's dialog hands on that dialog's data.
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityBuildConditionsDialog>(), new PanelData { WorldLocation = new WorldLocationData(new Point(122, 76, 1), null) });
 			AllianceCityBuildConditionsDialog conditions = TestGame.Opened<AllianceCityBuildConditionsDialog>();
 			conditions.GetChilds<AllianceCityBuildingFooterBlock>(true).Single().BuildClick();
-			TestGame.Opened<AlertDialog>();
+			TestGame.Opened<DoubleTextedAlertDialog>().YesClick();
+			TestGame.RunFramesUntil(() => DataHelper.HasAllianceCity());
+			Assert.Equal(new Point(122, 76, 1), CoreBase.Game.User.AllianceCity.Data.Point);
 			TestGame.CloseAll();
-			Assert.False(DataHelper.HasAllianceCity());
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 			LeaveAlliance();
 		}
 
