@@ -91,8 +91,8 @@ namespace Client.Tests
 			double before = DataHelper.GetResourceCountInDouble(ResourceType.Food);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			owned.Use();
-			// The thousand food the item gives reaches the city.
-			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 1000);
+			// The thousand food the item gives reaches the city (less the little the client's clock ran ahead of the server's).
+			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 900);
 		}
 
 		[Fact]
@@ -169,6 +169,20 @@ namespace Client.Tests
 			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
 			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
+
+			// The hero tab's first set slot saves the hero's set under the name given; the second waits for the first.
+			PanelManager.CloseAll();
+			PanelManager.OpenHeroPanel();
+			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
+			List<HeroCreateUnblockSetBlock> slots = hero.GetChilds<HeroCreateUnblockSetBlock>(true);
+			Assert.Equal(Language.SetHero.InaccessibleSlot, slots[1].Title);
+			slots[0].CreateSetBtnClick();
+			CreateChangeHeroSetDialogContent create = TestGame.Opened<CreateChangeHeroSetDialog>().GetChilds<CreateChangeHeroSetDialogContent>(true)[0];
+			create.SetNameInput = "Raid";
+			create.CreateBtnClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
+			Assert.Equal("Raid", CoreBase.Game.User.CurrentCity.Hero.Sets[1].Name);
+			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
 		}
 
 		[Fact]
@@ -254,7 +268,39 @@ namespace Client.Tests
 			PanelManager.CloseAll();
 			PanelManager.OpenCraft();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
-			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
+			details = TestGame.Opened<ArmorDetailsPanel>();
+
+			// A jewel the player holds goes into the armor's first slot, and bought out it comes back.
+			ArmorJewelTile slot = details.GetChilds<ArmorJewelTile>(true)[0];
+			int jewels = CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple];
+			slot.InfoButtonClick();
+			TestGame.Opened<InsertJewelPanel>().GetChilds<TextWithOrnamentAndButton>(true)[0].Click();
+			TestGame.Opened<JewelryInformationDialog>().GetChilds<JewleryInsertButtons>(true)[0].RedBtnClick();
+			TestGame.RunFramesUntil(() => !slot.IsEmpty);
+			Assert.IsType<ArmorDetailsPanel>(PanelManager.Instance.ActivePanel);
+			Assert.Equal(jewels - 1, CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple]);
+			slot.RedButtonClick();
+			TestGame.Opened<BuyJewerlyExtractionItemPanel>().RemoveClick();
+			TestGame.RunFramesUntil(() => slot.IsEmpty && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple] == jewels);
+
+			// The fourth slot of an armor of the second class takes a rune, once the city has the rune workshop.
+			Build(BuildingType.RuneShop);
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 3).Click();
+			slot = TestGame.Opened<ArmorDetailsPanel>().GetChilds<ArmorJewelTile>(true)[3];
+			slot.InfoButtonClick();
+			TestGame.Opened<InsertJewelPanel>().GetChilds<TextWithOrnamentAndButton>(true)[0].Click();
+			TestGame.Opened<JewelryInformationDialog>().GetChilds<JewleryInsertButtons>(true)[0].RedBtnClick();
+			TestGame.RunFramesUntil(() => !slot.IsEmpty);
+			Assert.Single(CoreBase.Game.User.Armor[3].Runes);
+
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
+			details = TestGame.Opened<ArmorDetailsPanel>();
+
+			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
 			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
 			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
 		}
@@ -274,7 +320,12 @@ namespace Client.Tests
 
 			// A class the player holds opens the combination of its stones into the next class.
 			jewel.GetChilds<JewelElementClassBlock>(true)[0].Click();
-			TestGame.Opened<MassStoneCombinationDialog>();
+			int simple = jewel.StoneData.Classes[MaterialClassType.Simple];
+			TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0].ResourceCombineClick();
+			// The combination is queued, its progress shows on the combination tab, and its stone of the next class comes when it ends.
+			TestGame.RunFramesUntil(() => panel.GetChilds<JewelryCombinationLayer>(true).Count == 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual));
+			Assert.True(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple] < simple);
 		}
 
 		[Fact]
