@@ -196,6 +196,7 @@ namespace GameServer
 			SendAlliance (session);
 			SendEvents (session);
 			DropLater (session);
+			SendEquipment (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

@@ -85,6 +85,8 @@ namespace GameServer
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);
 			AddEventHandlers (handlers);
+			AddAceHandlers (handlers);
+			AddEquipmentHandlers (handlers);
 			AddBankHandlers (handlers);
 			AddSocialHandlers (handlers);
 			return handlers;
@@ -407,6 +409,19 @@ namespace GameServer
 				return;
 			}
 
+			// Destroyed at once with a torch (the state's torchItem), bought with gold when m is set; else dismantled over time.
+			if (Bool (request["d"])) {
+				int torch = Int (_state["torchItem"]);
+				if (Bool (request["m"]) ? !Spend (session, torch, 1) : !TakeItems (session, torch, 1)) {
+					return;
+				}
+
+				city["buildings"].AsArray ().Remove (building);
+				session.Send (Event ("bld.del", "bld", building).With (cityId));
+				Ack (session, Text (request["e"]));
+				return;
+			}
+
 			var entry = (JsonObject)building.DeepClone ();
 			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
 
@@ -446,6 +461,7 @@ namespace GameServer
 		private void UseItem (Session session, JsonObject request)
 		{
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				ApplyHeroItem (session, request);
 				Ack (session, "act.itu");
 			}
@@ -454,6 +470,7 @@ namespace GameServer
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
+				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				ApplyHeroItem (session, request);
 				Ack (session, "act.itbu");
 			}
@@ -682,7 +699,12 @@ namespace GameServer
 				}
 
 				break;
+			default:
+				CompleteCraft (session, timer);
+				break;
 			}
+
+			SendCompletionPopup (session, timer);
 		}
 
 		/// <summary>The list's entry matching the queue entry on the field, or a new one holding the given fields of it.</summary>

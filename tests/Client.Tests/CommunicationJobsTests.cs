@@ -299,7 +299,21 @@ namespace Client.Tests
 			SoundManager.IsMusicOn = music;
 
 			settings.ChangeLanguageClick();
-			Assert.IsType<Veltelix.LanguageListDialog>(TestGame.Opened<LanguageListDialog>());
+			var list = TestGame.Opened<LanguageListDialog>();
+			Assert.IsType<Veltelix.LanguageListDialog>(list);
+			list.GetChilds<LanguageListItem>(true).Single(item => item.Language == "de").ClickTile();
+			TestGame.Opened<LanguageApplyDialog>().ApplyClick();
+			try
+			{
+				// Applied, the list closes back to the settings, which show the new language.
+				Assert.Equal("de", LanguageInitializer.currentLang);
+				TestGame.Opened<SettingsPanel>();
+				Assert.Equal(LanguageInitializer.getLanguageName("de"), PanelManager.Instance.ActivePanel.GetChilds<SettingsControl>(true).Single().LanguageCaptionText);
+			}
+			finally
+			{
+				LanguageInitializer.ChangeLanguage(LanguageInitializer.DefaultLanguage);
+			}
 		}
 
 		[Fact]
@@ -309,9 +323,10 @@ namespace Client.Tests
 			PanelManager.OpenHelpDialog();
 			Assert.Equal(Language.Menu_Dialog.Help, TestGame.Opened<HelpPanel>().Block.HelpText);
 			PanelManager.OpenAboutGame();
-			TestGame.Opened<AboutGamePanel>();
+			Assert.Equal("Version: " + UnityEngine.Application.version, TestGame.Opened<AboutGamePanel>().GetChilds<AboutGameBlock>(true).Single().VersionValue);
 			PanelManager.OpenHowToPlayDialog();
-			TestGame.Opened<HowToPlayPanel>();
+			// The help page comes from main.json through the preloader.
+			Assert.Equal("https://help.example/vikings/en/index.html", TestGame.Opened<HowToPlayPanel>().GetChilds<NativeBrowerControl>(true).Single().Url);
 		}
 
 		[Fact]
