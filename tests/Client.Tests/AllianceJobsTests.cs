@@ -250,7 +250,7 @@ namespace Client.Tests
 			// A closed competition stays out of the list.
 			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[{\"tid\":4102,\"ctp\":" + (int)CompetitionsType.Raid + ",\"st\":" + (int)CompetitionStatus.Closed
 				+ ",\"t\":3600,\"cpt\":{\"" + LanguageInitializer.currentLang + "\":\"Raid on York\"}}]}");
-			PanelManager.OpenEventsListPanel();
+			Ngui.gui.LeftPanel.OpenEventsPanel();
 			CompetitionsPanel panel = TestGame.Opened<CompetitionsPanel>();
 			Assert.Equal(Language.DailyCompetitions_Dialog.Win_Name, panel.PanelCaption);
 			CompetitionListItem raid = panel.GetChilds<CompetitionListItem>(true).Single(i => i.Name == "Raid on Paris");
@@ -267,7 +267,7 @@ namespace Client.Tests
 		public void Job42KingdomAndClanBattlesOpenWithTheirTabs()
 		{
 			TestGame.Start();
-			PanelManager.OpenEventInfoPanel(4201);
+			Ngui.gui.LeftPanel.OpenKingdomsBattle();
 			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4201);
 			TestGame.RunFrames(2);
@@ -278,7 +278,7 @@ namespace Client.Tests
 
 			// The clan battle of the player's clan against the Varangians.
 			JoinAlliance();
-			PanelManager.OpenEventInfoPanel(4202);
+			Ngui.gui.LeftPanel.OpenAllianceBattle();
 			panel = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened.TimerId == 4202);
 			TestGame.RunFrames(2);
@@ -330,7 +330,7 @@ namespace Client.Tests
 		public void Job44QuestListRecommendsAnActiveQuestAndListsTheDoneOnesLast()
 		{
 			TestGame.Start();
-			PanelManager.OpenQuestList();
+			Ngui.gui.LeftPanel.OpenQuestList();
 			QuestListPanel panel = TestGame.Opened<QuestListPanel>();
 			Assert.IsType<Veltelix.QuestListPanel>(panel);
 			Assert.Equal(new[] { "Name your city", "Name your hero" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
@@ -349,7 +349,8 @@ namespace Client.Tests
 			// At login the chest is due and the day's login bonus waits.
 			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
 			long speedups = CoreBase.Game.User.Items[1].Count;
-			PanelManager.OpenDailyBonusPanel();
+			// The HUD's chest, which started after the login brought the chest's timer.
+			Ngui.gui.Common.ChestClick();
 			ChestBlock chest = TestGame.Opened<ChestPanel>().GetChilds<ChestBlock>(true).Single();
 			// The due chest asks the server for its prize: a speed-up, and the next chest in an hour.
 			TestGame.RunFramesUntil(() => chest.GetChilds<ChestPresentItem>(true).Count == 1 && CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime > 0);
@@ -358,7 +359,7 @@ namespace Client.Tests
 			TestGame.CloseAll();
 
 			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
-			PanelManager.OpenDailyLoginBonusPanel();
+			Ngui.gui.Common.LoginBonusClick();
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
 			Assert.Equal("+3", block.SecondBonusCount);
