@@ -23,6 +23,8 @@ namespace GameServer
 		private const int BattleAttackerSpying = 15;
 		private const int BattleVictory = 8;
 
+		private int _mailKey;
+
 		private void AddMailHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.mls"] = ListMails;
@@ -162,12 +164,12 @@ namespace GameServer
 			Ack (session, "act.mps");
 		}
 
-		/// <summary>A mail key that no mail of the state holds.</summary>
+		/// <summary>A mail key that no mail of the state holds, counted apart from the other keys.</summary>
 		private string MailKey ()
 		{
 			string key;
 			do {
-				key = "m" + NextKey ();
+				key = "m" + ++_mailKey;
 			} while (Find (_state["mails"].AsArray (), "mkk", key) != null);
 
 			return key;
