@@ -1,6 +1,6 @@
 // Stands in for the game server: what a used item gives. The state file's "resourceItems" name the resource (rid)
 // and amount (v) an item adds to the city, its "boostItems" the boost (bid), value (v) and seconds (t) an item
-// starts; other items are only taken.
+// starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds; other items are only taken.
 using System.Text.Json.Nodes;
 using static GameServer.LenientJson;
 
@@ -8,7 +8,7 @@ namespace GameServer
 {
 	public partial class Game
 	{
-		/// <summary>Applies count items to the city: its resource grows (rss.upd) or its boost starts (bst.add, bst.upd).</summary>
+		/// <summary>Applies count items to the city: its resource grows (rss.upd) or its boost starts (bst.add, bst.upd), or the storehouse grows (inv.upd).</summary>
 		private void ApplyItems (Session session, int cityId, int itemId, long count)
 		{
 			string id = itemId.ToString ();
@@ -37,6 +37,12 @@ namespace GameServer
 				boost["t"] = seconds;
 				boost["s"] = seconds;
 				session.Send (Event (name, "bst", boost));
+			}
+
+			JsonNode slotItem = _state["armorSlotItems"]?[id];
+			if (slotItem != null) {
+				_state["maxArmors"] = Long (_state["maxArmors"]) + Long (slotItem) * count;
+				session.Send (new JsonObject { ["e"] = "inv.upd", ["i"] = Long (_state["maxArmors"]) });
 			}
 		}
 	}

@@ -245,6 +245,11 @@ namespace Client.Tests
 			BuildingsPanel.CraftArmorPanel armor = TestGame.Opened<BuildingsPanel.CraftArmorPanel>();
 			Assert.Equal(Language.BuildingInfo.Building + ": " + DataHelper.GetBuildingName(9, 0), armor.Caption);
 			int owned = CoreBase.Game.User.Armor.Count;
+			// A full storehouse asks for more places first: the bought item adds the server's 10.
+			CoreBase.Game.User.CurrentCity.MaxArmors = owned;
+			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
+			TestGame.Opened<ExtendArmorInventoryDialog>().GetChilds<ExtendArmourInventoryBlock>(true)[0].BuyAndUse();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.MaxArmors == 60);
 			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
 			// The craft is queued, and its armor comes when it ends.
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Count == owned + 1);
