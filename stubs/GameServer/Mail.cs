@@ -185,6 +185,10 @@ namespace GameServer
 			if (timer.Prefix != "mrq" || Int (march["did"]) != MarchForward) {
 				return;
 			}
+			if (Int (march["mid"]) == MarchHeroMonster) {
+				HitMonster (session, timer);
+				return;
+			}
 
 			JsonNode target = march["usr"].DeepClone ();
 			bool spy = Int (march["mid"]) == MarchSpy;

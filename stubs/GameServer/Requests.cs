@@ -81,6 +81,7 @@ namespace GameServer
 			AddWorldHandlers (handlers);
 			AddMailHandlers (handlers);
 			AddMarchHandlers (handlers);
+			AddMonsterHandlers (handlers);
 			AddAssaultHandlers (handlers);
 			AddDignityHandlers (handlers);
 			AddHeroHandlers (handlers);

@@ -66,6 +66,8 @@ namespace Data
 					break;
 				case MailType.MONSTER_ATTACK_SUCCESS:
 				case MailType.MONSTER_ATTACK_TIMEOUT:
+				case MailType.HeroMissionMonster:
+				case MailType.AdvisorMissionReport:
 					// The mail type is passed on so the monster payload can tell success from
 					// timeout.
 					Monster = new MonsterMailData(data, Type);
