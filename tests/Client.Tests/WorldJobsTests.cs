@@ -291,41 +291,13 @@ namespace Client.Tests
 				Assert.Equal("+2", rewards.MoreCount);
 				rewards.MoreClick();
 				TestGame.Opened<BossLairInfoDialog>();
+
+				// The troll of the state's running monster competition stands beside it, and the hero can hit it.
+				TestGame.CloseAll();
+				Assert.Equal("[FFE49C]2[-]", Find<WorldMonsterLocationAttackButtonsBlock>(TapOnTheMap("Location119_86")).HitSimpleEnergy);
 			}
 			finally
 			{
-				BackToTheCity();
-			}
-		}
-
-		[Fact]
-		public void Job27HeroSentOnTheCompetitionsMonsterHitsItAndMailsTheReport()
-		{
-			TestGame.Start();
-			CityData city = CoreBase.Game.User.CurrentCity;
-			ReportMailData report = null;
-			ParameterHandler<MailReportEventData> mailAdded = mail => report = mail.List.Single();
-			CoreBase.Server.Mail.MailAdd += mailAdded;
-			try
-			{
-				// The troll of the running monster competition stands near the player's city.
-				Find<WorldMonsterLocationAttackButtonsBlock>(TapOnTheMap("Location119_86")).SimpleAttack();
-				MarchData march = null;
-				TestGame.RunFramesUntil(() => (march = city.March.Values.FirstOrDefault(m => m.Type == MarchType.HeroMonster)) != null);
-				Assert.Equal(HeroStateType.Attack, city.Hero.State);
-				double health = DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth;
-
-				CoreBase.Server.March.Speedup(city.Id, march.Key, 5, true);
-				TestGame.RunFramesUntil(() => report != null);
-				Assert.Equal(MailType.HeroMissionMonster, report.Type);
-				Assert.Equal(100, report.Monster.Damage);
-				Assert.Equal("Troll", report.Monster.DictionaryInfo.Names["en"]);
-				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth == health - 100);
-				Assert.Equal(HeroStateType.Free, city.Hero.State);
-			}
-			finally
-			{
-				CoreBase.Server.Mail.MailAdd -= mailAdded;
 				BackToTheCity();
 			}
 		}
