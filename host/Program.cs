@@ -39,7 +39,7 @@ namespace Host
 			new[] { "PanelsRoot", "PanelsRoot" },
 			new[] { "Parameters", null, "Parameters" },
 			new[] { "PanelManager", null, "PanelManager" },
-			new[] { "UI Root", null, "UnityEngine.Camera", "Ngui" },
+			new[] { "UI Root", null, "UnityEngine.Camera", "UICamera", "Ngui" },
 			new[] { "FirstGameWidget", null, "FirstGameWidget" },
 			new[] { "FirstGameWidget/Content", null },
 			new[] { "FirstGameWidget/Content/TotalUsers", null, "UILabel" },
@@ -84,6 +84,7 @@ namespace Host
 			new[] { "SafeAreaUI/Canvas/TopPanel/RightButton/Icon", null, "UnityEngine.UI.Image" },
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
+			new[] { "KingdomsView", null, "KingdomsView" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
 			new[] { "ChatMiniPanel", null, "ChatMiniPanel" },
 			new[] { "ChatMiniPanel/ListBox", null, "MiniChatListBox" },
@@ -112,7 +113,11 @@ namespace Host
 			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "RightButton", "SafeAreaUI/Canvas/TopPanel/RightButton", "UnityEngine.UI.Button" },
 			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "TopPanel", "SafeAreaUI/Canvas/TopPanel", "UnityEngine.RectTransform" },
 			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "TopShadingPanel", "SafeAreaUI/Canvas/TopShading", "UnityEngine.UI.Image" },
-			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "AllUiControls", "SafeAreaUI/Canvas/TopPanel", null }
+			new[] { "SafeAreaUI", "ScreenSafeAreaUI_Unity", "AllUiControls", "SafeAreaUI/Canvas/TopPanel", null },
+			new[] { "KingdomsView", "KingdomsView", "KingdomsInfoPrefab", "ViewPrefabs/KingdomsMap/KingdomsInfo", "prefab" },
+			new[] { "KingdomsView", "KingdomsView", "KingdomsBackPrefab", "ViewPrefabs/KingdomsMap/KingdomsBack", "prefab" },
+			new[] { "KingdomsView", "KingdomsView", "CompetitionsArrowEffectPrefab", "ViewPrefabs/KingdomsMap/CompetitionsArrowEffect", "prefab" },
+			new[] { "KingdomsView", "KingdomsView", "BackSprites", "13", "blank" }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
@@ -224,8 +229,11 @@ namespace Host
 			foreach (string[] link in Links)
 			{
 				Component owner = Find(link[0], link[1]);
-				object value = link[4] == null ? (object)_objects[link[3]] : Find(link[3], link[4]);
 				FieldInfo field = owner == null ? null : owner.GetType().GetField(link[2]);
+				// A linked prefab is the game's placeholder of its resource path; a list of art, that many blank assets.
+				object value = link[4] == "prefab" ? Resources.Load<GameObject>(link[3])
+					: link[4] == "blank" ? (field == null ? null : Blanks(field.FieldType, int.Parse(link[3], CultureInfo.InvariantCulture)))
+					: link[4] == null ? (object)_objects[link[3]] : Find(link[3], link[4]);
 				if (field != null && value != null)
 				{
 					// A list field holds the one object linked.
@@ -264,6 +272,16 @@ namespace Host
 			return type == null ? null : _objects[path].GetComponent(type);
 		}
 
+		private static IList Blanks(Type listType, int count)
+		{
+			var list = (IList)Activator.CreateInstance(listType);
+			for (int i = 0; i < count; i++)
+			{
+				list.Add(Activator.CreateInstance(listType.GetGenericArguments()[0], true));
+			}
+			return list;
+		}
+
 		private static Type FindType(string name)
 		{
 			return _client.GetType(name) ?? typeof(GameObject).Assembly.GetType(name) ?? typeof(Context).Assembly.GetType(name);
@@ -296,14 +314,32 @@ namespace Host
 						return 0;
 					case "wait":
 						return Math.Max(0, int.Parse(words[1], CultureInfo.InvariantCulture));
+					case "zoom":
+						Zoom(float.Parse(words[1], CultureInfo.InvariantCulture));
+						return 0;
 				}
-				Console.WriteLine("host: unknown command '{0}' (show, tap PATH [ARG...], set PATH VALUE, wait N)", words[0]);
+				Console.WriteLine("host: unknown command '{0}' (show, tap PATH [ARG...], set PATH VALUE, wait N, zoom F)", words[0]);
 			}
 			catch (Exception exception)
 			{
 				Console.WriteLine("host: {0}: {1}", line, (exception.InnerException ?? exception).Message);
 			}
 			return 0;
+		}
+
+		/// <summary>
+		/// A pinch on the map: the map input raises its zoom with the fingers' distance before over their distance
+		/// after (above 1 the fingers close, zooming out).
+		/// </summary>
+		private static void Zoom(float delta)
+		{
+			Component input = Find("InputController", "InputController_v2");
+			var zoom = (Delegate)input.GetType().GetField("ZoomEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(input);
+			if (zoom != null)
+			{
+				zoom.DynamicInvoke(delta);
+			}
+			Console.WriteLine("zoomed {0}", delta.ToString(CultureInfo.InvariantCulture));
 		}
 
 		/// <summary>

@@ -100,6 +100,8 @@ public class KingdomView_v2 : MapView
 		KingdomManager kingdoms = CoreBase.Game.KingdomManager;
 		if (activate)
 		{
+			// The map opens at its farthest zoom.
+			CameraHelper.Instance.CameraDistance = MaximumZoom;
 			Subscribe();
 			kingdoms.SectorReceived += SectorReceivedHandler;
 			kingdoms.LocationsReceived += LocationsReceivedHandler;
@@ -114,6 +116,21 @@ public class KingdomView_v2 : MapView
 			kingdoms.LocationReceived -= LocationReceivedHandler;
 			kingdoms.UnSubscribeSectors();
 		}
+	}
+
+	/// <summary>
+	/// A pinch moves the camera within the zoom limits; pinched out past the farthest, the world map gives way to
+	/// the kingdoms map.
+	/// </summary>
+	protected override void InputControllerZoomEvent(float delta)
+	{
+		float distance = CameraHelper.Instance.CameraDistance * delta;
+		if (distance > MaximumZoom)
+		{
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.Kingdoms);
+			return;
+		}
+		CameraHelper.Instance.CameraDistance = Mathf.Max(distance, MinimumZoom);
 	}
 
 	/// <summary>

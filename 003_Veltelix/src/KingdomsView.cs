@@ -547,6 +547,8 @@ public partial class KingdomsView : MapView
                 continue;
 
             var obj = Instantiate(KingdomsInfoPrefab);
+            // Named by its kingdom, as the world map's locations are by their cells.
+            obj.name = "Kingdom" + kingdom.Value.KingdomId;
             var script = obj.GetComponent<KingdomsInfoView>();
             obj.transform.parent = this.transform;
             script.Init(kingdom.Value);

@@ -67,7 +67,20 @@ public static class PrefabPlaceholder
     private static readonly Dictionary<string, Action<GameObject>> ViewPrefabs = new Dictionary<string, Action<GameObject>>
     {
         { "ViewPrefabs/CellView/CellView", go => go.AddComponent<CellView>() },
+        { "ViewPrefabs/KingdomsMap/KingdomsInfo", AddKingdomsInfoNodes },
+        { "ViewPrefabs/KingdomsMap/KingdomsBack", go => go.AddComponent<SpriteRenderer>() },
+        { "ViewPrefabs/KingdomsMap/KingdomUILabel", go => { go.AddComponent<UIPanel>(); go.AddComponent<KingdomUILabel>(); } },
     };
+
+    /// <summary>
+    /// A kingdom on the kingdoms map: its wonder's picture is a renderer with its material.
+    /// </summary>
+    private static void AddKingdomsInfoNodes(GameObject go)
+    {
+        MeshRenderer texture = AddPath(go, "Texture").AddComponent<MeshRenderer>();
+        texture.sharedMaterial = new Material(Shader.Find("Custom/Building"));
+        go.AddComponent<KingdomsInfoView>().Texture = texture;
+    }
 
     [RuntimeInitializeOnLoadMethod]
     private static void CompleteViewPrefabs()

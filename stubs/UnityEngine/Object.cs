@@ -604,6 +604,10 @@ namespace UnityEngine
 			var b = source as Behaviour;
 			if (b != null)
 				((Behaviour)target).enabled = b.enabled;
+			// A renderer's clone shares its materials, as in Unity.
+			var r = source as Renderer;
+			if (r != null)
+				((Renderer)target).sharedMaterial = r.sharedMaterial;
 			for (var type = source.GetType (); type != null && !s_EngineBases.Contains (type); type = type.BaseType)
 				foreach (var f in type.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 					if (!IsSerialized (f))
