@@ -117,7 +117,9 @@ namespace Host
 			new[] { "KingdomsView", "KingdomsView", "KingdomsInfoPrefab", "ViewPrefabs/KingdomsMap/KingdomsInfo", "prefab" },
 			new[] { "KingdomsView", "KingdomsView", "KingdomsBackPrefab", "ViewPrefabs/KingdomsMap/KingdomsBack", "prefab" },
 			new[] { "KingdomsView", "KingdomsView", "CompetitionsArrowEffectPrefab", "ViewPrefabs/KingdomsMap/CompetitionsArrowEffect", "prefab" },
-			new[] { "KingdomsView", "KingdomsView", "BackSprites", "13", "blank" }
+			new[] { "KingdomsView", "KingdomsView", "BackSprites", "13", "blank" },
+			new[] { "KingdomsView", "KingdomsView", "MinimumZoom", "0.5", "value" },
+			new[] { "KingdomsView", "KingdomsView", "MaximumZoom", "2", "value" }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
@@ -230,8 +232,10 @@ namespace Host
 			{
 				Component owner = Find(link[0], link[1]);
 				FieldInfo field = owner == null ? null : owner.GetType().GetField(link[2]);
-				// A linked prefab is the game's placeholder of its resource path; a list of art, that many blank assets.
-				object value = link[4] == "prefab" ? Resources.Load<GameObject>(link[3])
+				// A linked prefab is the game's placeholder of its resource path; a list of art, that many blank assets; a
+				// value, the inspector's number.
+				object value = link[4] == "value" ? (field == null ? null : Convert.ChangeType(link[3], field.FieldType, CultureInfo.InvariantCulture))
+					: link[4] == "prefab" ? Resources.Load<GameObject>(link[3])
 					: link[4] == "blank" ? (field == null ? null : Blanks(field.FieldType, int.Parse(link[3], CultureInfo.InvariantCulture)))
 					: link[4] == null ? (object)_objects[link[3]] : Find(link[3], link[4]);
 				if (field != null && value != null)

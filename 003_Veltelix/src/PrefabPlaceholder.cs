@@ -67,6 +67,17 @@ public static class PrefabPlaceholder
     private static readonly Dictionary<string, Action<GameObject>> ViewPrefabs = new Dictionary<string, Action<GameObject>>
     {
         { "ViewPrefabs/CellView/CellView", go => go.AddComponent<CellView>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIBookmark", go => go.AddComponent<LocationUIBookmark>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIName", go => go.AddComponent<LocationUIName>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIWonderName", go => go.AddComponent<LocationUIWonderName>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIWonderTitle", go => go.AddComponent<LocationUIWonderTitle>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIMonsterName", go => go.AddComponent<LocationUIMonsterName>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUILevel", go => go.AddComponent<LocationUILevel>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIMonsterLevel", go => go.AddComponent<LocationUIMonsterLevel>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUITimer", go => go.AddComponent<LocationUITimer>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIWaiter", go => go.AddComponent<LocationUIWaiter>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIEmperor", go => go.AddComponent<LocationUIEmperor>() },
+        { "ViewPrefabs/GlobalMap/LocationUI/LocationUIAllianceCityName", go => go.AddComponent<LocationUIAllianceCityName>() },
         { "ViewPrefabs/KingdomsMap/KingdomsInfo", AddKingdomsInfoNodes },
         { "ViewPrefabs/KingdomsMap/KingdomsBack", go => go.AddComponent<SpriteRenderer>() },
         { "ViewPrefabs/KingdomsMap/KingdomUILabel", go => { go.AddComponent<UIPanel>(); go.AddComponent<KingdomUILabel>(); } },
