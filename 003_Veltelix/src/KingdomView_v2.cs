@@ -102,6 +102,16 @@ public class KingdomView_v2 : MapView
 		{
 			// The map opens at its farthest zoom.
 			CameraHelper.Instance.CameraDistance = MaximumZoom;
+			// Hidden, the cells dropped their overlays and bookmark flags (KingdomLocation.OnDisable); shown
+			// again, they take them back.
+			foreach (KingdomBlock block in ActiveBlocks.Values)
+			{
+				foreach (KingdomBlock.KingdomBlockConfig config in block.Config)
+				{
+					config.Location.SetLocation(config.Location.LocationData);
+					config.Location.UpdateBookmark();
+				}
+			}
 			Subscribe();
 			kingdoms.SectorReceived += SectorReceivedHandler;
 			kingdoms.LocationsReceived += LocationsReceivedHandler;

@@ -53,12 +53,39 @@ namespace Client.Tests
 		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
 		{
 			TestGame.Start();
-			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
-			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
+			try
+			{
+				// Pinched out past its farthest zoom, the world map gives way to the kingdoms map.
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+				var input = UnityEngine.Object.FindObjectOfType<InputController_v2>();
+				((System.Delegate)typeof(InputController_v2).GetField("ZoomEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.GetValue(input)).DynamicInvoke(2f);
+				KingdomsInfoView midgard = null;
+				TestGame.RunFramesUntil(() => (midgard = UnityEngine.GameObject.Find("Kingdom1")?.GetComponent<KingdomsInfoView>()) != null && !ViewSwitcher.Instance.IsSwitching);
+				Assert.Equal(GUILocationType.Kingdoms, ViewSwitcher.Instance.CurrentViewType);
+				midgard.OnClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.GetPanel<KingdomInfoDialog>() != null);
 
-			KingdomInfoControl info = Find<KingdomInfoControl>(TestGame.Opened<KingdomInfoDialog>());
-			Assert.Equal("Midgard #1", info.KingdomName);
-			Assert.Equal(Language.Bookmarks_Dialog.ThereIsNot, info.King);
+				KingdomInfoControl info = Find<KingdomInfoControl>(TestGame.Opened<KingdomInfoDialog>());
+				Assert.Equal("Midgard #1", info.KingdomName);
+				Assert.Equal(Language.Bookmarks_Dialog.ThereIsNot, info.King);
+				TestGame.CloseAll();
+
+				// A number no kingdom has is refused; the kingdom's number is looked at.
+				Ngui.gui.UpPanel.FindKingdom();
+				KingdomFindControl find = Find<KingdomFindControl>(TestGame.Opened<KingdomFindDialog>());
+				find.InputText = "0";
+				find.GoClick();
+				Assert.Equal(Language.Kingdom_Dialog.YouEnteredWrongKingdomNumber, find.WarningCaption);
+				find.InputText = "1";
+				find.GoClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.GetPanel<KingdomFindDialog>() == null);
+			}
+			finally
+			{
+				BackToTheCity();
+			}
 		}
 
 		[Fact]
