@@ -147,11 +147,13 @@ namespace Client.Tests
 			skins.UseClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SkinId == 2);
 
-			// The energy is the server's, and an energy item adds to it.
-			Assert.StartsWith("5/", hero.Energy);
+			// The energy is the server's (5 at the start, less what hits on monsters spent), and an energy item adds
+			// to it.
+			int energy = CoreBase.Game.User.CurrentCity.Hero.SpellPower;
+			Assert.StartsWith(energy + "/", hero.Energy);
 			hero.EnergyItemsClick();
 			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == 15);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == energy + 10);
 			PanelManager.Back();
 
 			// An experience item raises the level, which brings a skill point.

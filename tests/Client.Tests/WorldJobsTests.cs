@@ -319,12 +319,43 @@ namespace Client.Tests
 				rewards.MoreClick();
 				TestGame.Opened<BossLairInfoDialog>();
 
-				// The troll of the state's running monster competition stands beside it, and the hero can hit it.
-				TestGame.CloseAll();
-				Assert.Equal("[FFE49C]2[-]", Find<WorldMonsterLocationAttackButtonsBlock>(TapOnTheMap("Location119_86")).HitSimpleEnergy);
 			}
 			finally
 			{
+				BackToTheCity();
+			}
+		}
+
+		[Fact]
+		public void Job27HeroSentOnTheCompetitionsMonsterHitsItAndMailsTheReport()
+		{
+			TestGame.Start();
+			CityData city = CoreBase.Game.User.CurrentCity;
+			ReportMailData report = null;
+			ParameterHandler<MailReportEventData> mailAdded = mail => report = mail.List.Single();
+			CoreBase.Server.Mail.MailAdd += mailAdded;
+			try
+			{
+				// The troll of the state's running monster competition stands near the player's city.
+				WorldMonsterLocationAttackButtonsBlock attack = Find<WorldMonsterLocationAttackButtonsBlock>(TapOnTheMap("Location119_86"));
+				Assert.Equal("[FFE49C]2[-]", attack.HitSimpleEnergy);
+				double health = DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth;
+				attack.SimpleAttack();
+				MarchData march = null;
+				TestGame.RunFramesUntil(() => (march = city.March.Values.FirstOrDefault(m => m.Type == MarchType.HeroMonster)) != null);
+				Assert.Equal(HeroStateType.Attack, city.Hero.State);
+
+				// The march ends (sped up with an item): the troll is hit and the report comes.
+				CoreBase.Server.March.Speedup(city.Id, march.Key, 5, false);
+				TestGame.RunFramesUntil(() => report != null && city.Hero.State == HeroStateType.Free);
+				Assert.Equal(MailType.HeroMissionMonster, report.Type);
+				Assert.Equal(100, report.Monster.Damage);
+				Assert.Equal("Troll", report.Monster.DictionaryInfo.Names["en"]);
+				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth == health - 100);
+			}
+			finally
+			{
+				CoreBase.Server.Mail.MailAdd -= mailAdded;
 				BackToTheCity();
 			}
 		}
