@@ -84,6 +84,7 @@ namespace Host
 			new[] { "SafeAreaUI/Canvas/TopPanel/RightButton/Icon", null, "UnityEngine.UI.Image" },
 			new[] { "CityView", null, "CityViewImpl" },
 			new[] { "KingdomView", null, "KingdomView_v2" },
+			new[] { "AllianceCityView", null, "Assets.Game.Scripts.MapView.City.AllianceCityViewImpl" },
 			new[] { "ViewSwitcher", null, "ViewSwitcher" },
 			new[] { "ChatMiniPanel", null, "ChatMiniPanel" },
 			new[] { "ChatMiniPanel/ListBox", null, "MiniChatListBox" },
@@ -520,7 +521,14 @@ namespace Host
 			}
 			if (target == null)
 			{
-				return false;
+				// An empty map cell hides itself; a touch on the terrain there reaches it all the same.
+				KingdomLocation cell = _objects["KingdomView"].GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == path);
+				if (cell == null)
+				{
+					return false;
+				}
+				cell.OnClick();
+				return true;
 			}
 			var interactive = target.GetComponentInParent<InteractiveMapObject>();
 			if (interactive != null)

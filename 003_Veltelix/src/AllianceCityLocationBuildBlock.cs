@@ -16,6 +16,8 @@ public class AllianceCityLocationBuildBlock : DialogControl
 	public void BuildClick()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
+		// The founding closes the dialog of the place it was chosen on.
+		Data.Set("parentPanel", ParentPanel);
 		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityBuildConditionsDialog>(), Data);
 	}
 }

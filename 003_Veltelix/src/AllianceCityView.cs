@@ -1086,7 +1086,7 @@ public class AllianceCityView : MapView, ICityView
 
     private void RestoreCameraPosition()
     {
-        if (CoreBase.Game.IsFast)
+        if (CoreBase.Game != null && CoreBase.Game.IsFast)
         {
             // In fast mode the camera is only restored during a switch to this view.
             if (!ViewSwitcher.Instance.IsSwitching || (ViewSwitcher.Instance.CurrentViewType != GUILocationType.AllianceCity))

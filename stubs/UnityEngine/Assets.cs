@@ -103,7 +103,8 @@ namespace UnityEngine
 	}
 
 	// A bundle file read from disk holds one text asset, the file's text (configs are shipped as plain text files);
-	// there is no art format to read, so it holds no asset of any other type.
+	// there is no art format to read: a texture asked of it is a blank placeholder, and it holds no asset of any
+	// other type.
 	public class AssetBundle : Object
 	{
 		TextAsset text;
@@ -120,9 +121,10 @@ namespace UnityEngine
 
 		public AssetBundleRequest LoadAllAssetsAsync (Type type)
 		{
-			var assets = (Object[])Array.CreateInstance (type, type.IsAssignableFrom (typeof (TextAsset)) ? 1 : 0);
+			bool texture = type == typeof (Texture2D);
+			var assets = (Object[])Array.CreateInstance (type, texture || type.IsAssignableFrom (typeof (TextAsset)) ? 1 : 0);
 			if (assets.Length > 0)
-				assets[0] = text;
+				assets[0] = texture ? new Texture2D (8, 8) { name = name } : (Object)text;
 			return new AssetBundleRequest { allAssets = assets };
 		}
 

@@ -11,7 +11,6 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Building,
         Constructed,
         // Names the client uses that the list lacked; added after the existing values.
-        Approved,
         Blocked,
         Construction,
         Destroyed,
@@ -20,6 +19,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
         InConstruction,
         NotBuild,
         Valid,
-        Work
+        Work,
+        // The built city the clan city view opens.
+        Approved = Constructed
     }
 }
