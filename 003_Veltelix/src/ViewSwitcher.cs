@@ -122,7 +122,8 @@ public class ViewSwitcher : MonoBehaviour
 			case GUILocationType.Kingdoms:
 				return FindObjectOfType<KingdomsView>();
 			case GUILocationType.AllianceCity:
-				return FindObjectOfType<AllianceCityView>();
+				// The view deactivates its object when left, so it is found again by its instance.
+				return AllianceCityView.Instance ?? FindObjectOfType<AllianceCityView>();
 		}
 		return null;
 	}

@@ -192,6 +192,10 @@ namespace Client.Tests
 			Assert.Equal("Trelleborg", panel.Caption);
 			panel.GoToCityClick();
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.AllianceCity && !ViewSwitcher.Instance.IsSwitching);
+			// The clan city view stands, with its buildings around the center.
+			Assert.Same(AllianceCityView.Instance, ViewSwitcher.Instance.CurrentView);
+			Assert.NotNull(AllianceCityView.Instance.GetBuildingViewByKey("center"));
+			Assert.NotNull(AllianceCityView.Instance.GetBuildingViewByKey("college"));
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 			TestGame.CloseAll();
@@ -206,13 +210,20 @@ namespace Client.Tests
 			panel.GoToCityClick();
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
 			TestGame.CloseAll();
-			// As the build block of an empty place's dialog hands on that dialog's data.
-			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AllianceCityBuildConditionsDialog>(), new PanelData { WorldLocation = new WorldLocationData(new Point(122, 76, 1), null) });
+			// A touch on an empty place of the map: its cell keeps itself hidden until touched.
+			KingdomLocation place = null;
+			TestGame.RunFramesUntil(() => (place = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).SingleOrDefault(l => l.name == "Location122_76")) != null);
+			Assert.False(place.gameObject.activeSelf);
+			place.OnClick();
+			WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+			dialog.GetChilds<AllianceCityLocationBuildBlock>(true).Single().BuildClick();
 			AllianceCityBuildConditionsDialog conditions = TestGame.Opened<AllianceCityBuildConditionsDialog>();
 			conditions.GetChilds<AllianceCityBuildingFooterBlock>(true).Single().BuildClick();
 			TestGame.Opened<DoubleTextedAlertDialog>().YesClick();
 			TestGame.RunFramesUntil(() => DataHelper.HasAllianceCity());
 			Assert.Equal(new Point(122, 76, 1), CoreBase.Game.User.AllianceCity.Data.Point);
+			// The founding closes the place's dialog.
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
@@ -229,10 +240,12 @@ namespace Client.Tests
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
-			// A new clan city stands with its college.
+			// A new clan city stands with its college; the leader enters it and taps the college.
 			CoreBase.Server.AllianceCity.BuildAllianceCity(CoreBase.Game.User.CurrentCity.Point);
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.College) != null);
-			PanelManager.OpenResearches(AllianceResearchType.None);
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.AllianceCity);
+			TestGame.RunFramesUntil(() => AllianceCityView.Instance.Active && !ViewSwitcher.Instance.IsSwitching);
+			AllianceCityView.Instance.GetBuildingViewByKey("college").OnClick();
 			AllianceResearchContent content = (AllianceResearchContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
 			AllianceResearchTreeContent[] trees = content.GetChilds<AllianceResearchTreeContent>(true).ToArray();
 			Assert.Equal(new[] { ResearchClass.Economy, ResearchClass.Combat }, trees.Select(t => t.ResearchClass));
@@ -242,12 +255,16 @@ namespace Client.Tests
 			// The first level's time, with no clan bonus to shorten it.
 			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
 			Assert.Equal(Helper.SecondsToString(60, " "), improve.ImproveTime);
+			// The leader may learn: the button shows, not the chief's warning.
+			Assert.True(improve.HasPermissions);
 			improve.ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
 			Assert.Equal(1, CoreBase.Game.User.AllianceCity.Researches[AllianceResearchType.DamageMelee]);
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
 			TestGame.CloseAll();
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 			LeaveAlliance();
 		}
 
