@@ -27,11 +27,8 @@ namespace Braredex.Vikings.Server.API
 		AttackReinforcement,
 		AutoMonster,
 		AutoMonsterFail,
-		BATTLE_SHIELD_SUCCESS,
 		CantMonster,
 		CityShield,
-		CityShieldScan,
-		CityShieldScanned,
 		Combat,
 		CombatUnion,
 		DEFENCE_SUMMARY_STATE_USED_FOR_REINFORCEMENT,
@@ -77,6 +74,10 @@ namespace Braredex.Vikings.Server.API
 		CantAttack = AttackFail,
 		CantSpy = SpyFail,
 		CantReinforce = ReinforceFail,
-		CantAssault = AssaultFail
+		CantAssault = AssaultFail,
+		// The shield scan's report, as the mail list, the report screen and the mail's data name it.
+		CityShieldScan = CityShield,
+		CityShieldScanned = CityShield,
+		BATTLE_SHIELD_SUCCESS = CityShield
 	}
 }

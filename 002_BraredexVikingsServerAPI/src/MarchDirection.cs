@@ -14,7 +14,6 @@ namespace Braredex.Vikings.Server.API
 		Fighting,
 		// Names the client uses that the list lacked; added after the existing values.
 		Arrive,
-		Attack,
 		AtTarget,
 		Backing,
 		BackToSource,
@@ -53,6 +52,7 @@ namespace Braredex.Vikings.Server.API
 		Wave,
 		// A march on its way to its target, and one on its way home.
 		Move = Forward,
+		Attack = Forward,
 		Forth = Forward,
 		CancelBack = Backward,
 		Back = Backward

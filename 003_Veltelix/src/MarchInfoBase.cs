@@ -980,7 +980,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 if (isCity)
                 {
                     return string.Format(GetDescriptionText(Language.CommandCenter_Dialog.OnslaughtOnTownOfJarlN), GetOtherUserName());
@@ -1014,7 +1013,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 if (isCity)
                 {
                     return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.YouAttackCityOfJarlN), GetOtherUserName());
@@ -1039,7 +1037,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 // Someone else's reinforcement always names the sender, whatever the location.
                 if(!IsMyMarch)
                 {
@@ -1066,7 +1063,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
             case MarchDirection.Harvest:
                 if (isCity)
                 {
@@ -1088,7 +1084,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 if (IsMyMarch)
                 {
                     return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.YouSentResourcesToJarlNInCityN), GetOtherUserName(), GetOtherLocationName());
@@ -1106,7 +1101,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.YouSentResourcesToStronghold), GetClanCitadelName());
             case MarchDirection.CancelBack:
                 // The return text passes the citadel name as plain text, without the location
@@ -1127,7 +1121,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 // The monster name is colored and bold inside the description color.
                 return string.Format(GetDescriptionText(Language.CommandCenter_Dialog.PlayerAttackedInvaders), string.Format("[{0}][b]{1}[/b][-]", _helper.LocationNameColor, name));
             case MarchDirection.Stay:
@@ -1143,7 +1136,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.YouAttackLocationN), GetMonsterLairShortDesription());
             case MarchDirection.CancelBack:
                 return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.TroopReturnsFromLocationN), GetMonsterLairShortDesription());
@@ -1176,7 +1168,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 return string.Format(GetDescriptionText(Language.Advisor.ShamanWentExorciseSpirit), string.Format("[{0}][b]{1}[/b][-]", _helper.LocationNameColor, name));
             case MarchDirection.Stay:
                 return GetDescriptionText("@Counselor fighting with spirit@");
@@ -1191,7 +1182,6 @@ public abstract class MarchInfoBase : MarchControl
         switch (MarchBase.Direction)
         {
             case MarchDirection.Move:
-            case MarchDirection.Attack:
                 return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.YouAttackLocationN), GetCounselorMonsterLairShortDesription());
             case MarchDirection.CancelBack:
                 return string.Format(GetDescriptionText(Language.CommandCenter_MarchMoreDetailed_Screen.TroopReturnsFromLocationN), GetCounselorMonsterLairShortDesription());

@@ -59,6 +59,7 @@ public static class PrefabPlaceholder
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
+        { "Mail/Report/Block/ResourceGain", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "content"); } },
     };
 
     /// <summary>

@@ -289,6 +289,11 @@ namespace GameServer
 				}
 			}
 
+			// The teleport takes the state's teleport item, or with m the price in gold of the one bought instead.
+			if (Text (request["e"]) == "act.ctr" && !PayForItem (session, request, Int (_state[Bool (request["m"]) ? "teleportBuyItem" : "teleportItem"]))) {
+				return;
+			}
+
 			city["x"] = x;
 			city["y"] = y;
 			city["kid"] = kingdomId;

@@ -22,6 +22,7 @@ namespace GameServer
 			handlers["act.mra"] = SendMarch;
 			handlers["act.mrr"] = ReturnMarch;
 			handlers["act.mrs"] = SpeedUpQueue;
+			handlers["act.mac"] = CancelMarch;
 		}
 
 		private void SendMarch (Session session, JsonObject request)
@@ -63,12 +64,32 @@ namespace GameServer
 				return;
 			}
 
+			TurnBack (session, timer);
+			Ack (session, "act.mrr");
+		}
+
+		/// <summary>A march still on its way out is called back for the state's march return item, or its price in gold (m).</summary>
+		private void CancelMarch (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			if (timer == null || timer.Prefix != "mrq" || Int (timer.Entry["did"]) != MarchForward) {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			if (PayForItem (session, request, Int (_state["marchReturnItem"]))) {
+				TurnBack (session, timer);
+				Ack (session, "act.mac");
+			}
+		}
+
+		private void TurnBack (Session session, QueueTimer timer)
+		{
 			long elapsed = timer.Total - Math.Max (0, timer.End - Now);
 			timer.Entry["did"] = MarchBackward;
 			timer.Total = elapsed;
 			timer.End = Now + elapsed;
 			session.Send (QueueEvent (timer, "upd"));
-			Ack (session, "act.mrr");
 		}
 
 		/// <summary>The owner of the march's target, with the location under lcn, as the client reads a march's user.</summary>

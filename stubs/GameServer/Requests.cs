@@ -92,6 +92,7 @@ namespace GameServer
 			AddBankHandlers (handlers);
 			AddSocialHandlers (handlers);
 			AddGymHandlers (handlers);
+			AddShieldHandlers (handlers);
 			return handlers;
 		}
 

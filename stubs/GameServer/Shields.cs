@@ -1,0 +1,60 @@
+// Stands in for the game server: the scan of a shield on the map. The guard is bribed for the state's
+// "scanShieldPrice" in gold, and the report mail tells when the shield of the location there began and ends, from
+// the location's shield boost (a city's peace treaty, another location's guard; t: seconds left, s: its whole length).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using static GameServer.LenientJson;
+
+namespace GameServer
+{
+	public partial class Game
+	{
+		// MailType and BoostType of the server API.
+		private const int MailCityShield = 22;
+		private const int BoostCityDefence = 130;
+		private const int BoostShield = 249;
+
+		private void AddShieldHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
+		{
+			handlers["act.ssb"] = ScanShield;
+		}
+
+		private void ScanShield (Session session, JsonObject request)
+		{
+			JsonObject target = Target (Int (request["x"]), Int (request["y"]), Int (request["kid"]));
+			if (Int (target["lcn"]["lid"]) == LocationEmpty) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			long price = Long (_state["scanShieldPrice"]);
+			long money = Long (_state["money"]);
+			if (money < price) {
+				Error (session, ErrorMoneyNotEnough);
+				return;
+			}
+
+			_state["money"] = money - price;
+			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = money - price });
+			var mail = new JsonObject {
+				["mkk"] = MailKey (), ["gid"] = MailReports, ["tid"] = MailCityShield, ["u"] = true, ["tm"] = Now,
+				["usr"] = target.DeepClone (), ["lcn"] = target
+			};
+			JsonArray boosts = target["lcn"]["bst"] as JsonArray ?? new JsonArray ();
+			JsonObject shield = Find (boosts, "bid", JsonValue.Create (BoostCityDefence)) ?? Find (boosts, "bid", JsonValue.Create (BoostShield));
+			if (shield != null) {
+				DateTimeOffset end = DateTimeOffset.UtcNow.AddSeconds (Long (shield["t"]));
+				mail["et"] = end.ToString ("o");
+				if (shield["s"] != null) {
+					mail["st"] = end.AddSeconds (-Long (shield["s"])).ToString ("o");
+				}
+			}
+
+			_state["mails"].AsArray ().Add (mail);
+			session.Send (Event ("mal.add", "mal", mail));
+			session.Send (MailCounters (MailReports));
+			Ack (session, "act.ssb");
+		}
+	}
+}
