@@ -1,7 +1,8 @@
 // Stands in for the game server: the player's marches. A sent march takes its units out of the city and runs on
 // the queue timers (mrq, keyed by mkk) for the state file's march duration; when it ends, or once it is turned
-// back, the troop is home again and its units rejoin the city. The target is the location the state holds at
-// the march's point, else an empty cell there.
+// back (act.mrr; on its way out also for the state's march return item or its gold, act.mac), the troop is home
+// again and its units rejoin the city. The target is the location the state holds at the march's point, else an
+// empty cell there.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;

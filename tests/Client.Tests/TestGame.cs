@@ -22,6 +22,9 @@ namespace Client.Tests
 		private static string _streamingAssets;
 		private static int _serverPort;
 
+		/// <summary>The player's gold when the game first started, before any test spent some.</summary>
+		public static long FirstLoginMoney { get; private set; } = -1;
+
 		/// <summary>Builds the scene and the server once, starts the game unless it runs, and closes what panels are open.</summary>
 		public static void Start()
 		{
@@ -67,6 +70,8 @@ namespace Client.Tests
 			}
 			// The city loads and the load screen closes before a screen can open.
 			RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Ngui.gui.LoadScreenPanel.Visible);
+			if (FirstLoginMoney < 0)
+				FirstLoginMoney = CoreBase.Game.User.Money;
 			// The player accepts the terms of use that main.json asks after the first start.
 			var terms = PanelManager.Instance.ActivePanel as TermsOfUseDialog;
 			if (terms != null)

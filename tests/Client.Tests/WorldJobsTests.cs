@@ -135,19 +135,31 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job23MarchTurnedBackFromItsCancelDialogHeadsHome()
+		public void Job23OutgoingMarchIsCalledBackWithTheReturnItemFromItsCancelDialog()
 		{
 			TestGame.Start();
 			var marches = CoreBase.Game.User.CurrentCity.March;
 			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(118, 82, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
 			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(118, 82, 1))));
 			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(118, 82, 1))).Key;
+			long returnItems = DataHelper.GetUserItem(Veltelix.Framework.Constants.MarchReturnItemId).Count;
 
-			PanelManager.OpenCancelMarchDialog(marches[key]);
-			MarchCancelReturnBlock back = Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>());
-			Assert.Equal(Language.Common.Return, back.ButtonLabel);
-			back.Click();
-			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward && PanelManager.Instance.GetPanelsCount() == 0);
+			// The march's details in the command center offer its cancel; on a march still going out the dialog shows the return item.
+			Ngui.gui.UserMarchButton.Click();
+			var list = Assert.IsAssignableFrom<CommandCenterMarchesContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(2));
+			list.GetChilds<CommandCenterMarchItem>(true).Single(item => item.March.Key == key).Click();
+			TestGame.Opened<CommandCenterMarchDetailPanel>().GetChilds<CommonButton>(true).Single(button => button.Text == Language.Common.Cancel).Click();
+			MarchCancelDialog dialog = TestGame.Opened<MarchCancelDialog>();
+			Assert.False(Find<MarchCancelReturnBlock>(dialog).Visible);
+			MarchCancelCancelBlock cancel = Find<MarchCancelCancelBlock>(dialog);
+			Assert.True(cancel.Visible && cancel.HasItem);
+			cancel.Use();
+
+			// The item is used up and the troop heads home.
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
+			Assert.False(cancel.Visible);
+			Assert.Equal(returnItems - 1, DataHelper.GetUserItem(Veltelix.Framework.Constants.MarchReturnItemId)?.Count ?? 0);
+			TestGame.CloseAll();
 			WaitUntilHome(key);
 		}
 
@@ -299,29 +311,49 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job28ShieldScanAsksTheServerForTheCitysShield()
+		public void Job28ShieldScanOfACityBringsTheReportOfItsPeaceTreaty()
 		{
 			TestGame.Start();
-			PanelManager.OpenScanShieldDialog(Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}"));
+			long money = CoreBase.Game.User.Money;
+			try
+			{
+				// Ivar's city is under a peace treaty; its dialog's shield block opens the scan.
+				Find<WorldDefenceInfoBlock>(TapOnTheMap("Location117_75")).ScanButtonClicked();
+				ScanShieldContent content = Find<ScanShieldContent>(TestGame.Opened<ScanShieldDialog>());
+				Assert.Equal(Language.ScannerSchild.YouCanFindOutWhenPeaceTreatyTownExpires, content.Text);
+				content.ScanClick();
+				Assert.False(PanelManager.Instance.ActivePanel is ScanShieldDialog);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Money < money);
+			}
+			finally
+			{
+				BackToTheCity();
+			}
 
-			ScanShieldContent content = Find<ScanShieldContent>(TestGame.Opened<ScanShieldDialog>());
-			Assert.Equal(Language.ScannerSchild.YouCanFindOutWhenPeaceTreatyTownExpires, content.Text);
-			bool acknowledged = false;
-			ParameterHandler<Server.SocketEventData> ack = message => acknowledged |= message.ActionField == Server.KingdomPlugin.RQ_SCAN_SHIELD;
-			CoreBase.Server.Event += ack;
-			content.ScanClick();
-			TestGame.RunFramesUntil(() => acknowledged);
-			CoreBase.Server.Event -= ack;
-			Assert.False(PanelManager.Instance.ActivePanel is ScanShieldDialog);
+			// The guard's report waits in the reports: the treaty began two days before it ends.
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			panel.Tabs.SetSelectedIndex(1, false);
+			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailListItem>(true).Any(item => item.ReportMail.Type == MailType.CityShield));
+			panel.GetChilds<ReportMailListItem>(true).First(item => item.ReportMail.Type == MailType.CityShield).Click();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ReportCityShieldScanBlock>(true).Any());
+			ReportCityShieldScanBlock report = panel.GetChilds<ReportCityShieldScanBlock>(true).Single();
+			Assert.Equal(Language.ScannerSchild.SuccessFulBriberyOfGuard_TimePeaceTreatyWillEnd, report.ShieldEstimatedTitle);
+			System.DateTime end = System.DateTime.ParseExact(report.ShieldEstimatedTime, "HH:mm dd/MM/yyyy", null);
+			Assert.Equal(end.AddDays(-2), System.DateTime.ParseExact(report.ShieldStartTime, "HH:mm dd/MM/yyyy", null));
+			TestGame.CloseAll();
 		}
 
 		[Fact]
 		public void Job29MovingTheCityWithAClanAsksFirstAndYesMoves()
 		{
 			TestGame.Start();
+			int teleport = DataHelper.GetItemInfoForTeleportCategory(ItemType.TeleportPrize, TeleportCategory.Default).Id;
+			long teleports = DataHelper.GetUserItem(teleport).Count;
+			long money = CoreBase.Game.User.Money;
 			try
 			{
-				// The bookmarked empty cell stays on the map; its dialog moves the city there with the teleport.
+				// The bookmarked empty cell stays on the map; its dialog moves the city there with the teleport, which is used up.
 				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 				KingdomLocation meadow = null;
 				TestGame.RunFramesUntil(() => (meadow = UnityEngine.GameObject.Find("Location122_81")?.GetComponent<KingdomLocation>()) != null);
@@ -329,13 +361,16 @@ namespace Client.Tests
 				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(122, 81, 1));
+				Assert.Equal(teleports - 1, DataHelper.GetUserItem(teleport)?.Count ?? 0);
 			}
 			finally
 			{
-				CoreBase.Server.City.ReplaceCity(CoreBase.Game.User.CurrentCityId, 120, 80, false, false);
+				// Without the item, the move back costs the framing certificate's gold.
+				CoreBase.Server.City.ReplaceCity(CoreBase.Game.User.CurrentCityId, 120, 80, true, false);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(120, 80, 1));
 				BackToTheCity();
 			}
+			Assert.Equal(money - DataHelper.GetItemInfoForTeleportCategory(ItemType.FramingCertificate, TeleportCategory.Default).RealMoney, CoreBase.Game.User.Money);
 
 			bool moved = false;
 			PanelManager.OpenMoveCityWithAllianceDialog(() => moved = true);
