@@ -60,6 +60,7 @@ public static class PrefabPlaceholder
         { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
         { "BuildingsPanel/AllianceCity/Improve/AllianceCityBuildingImproveBlock", go => AddPath(go, "Table") },
+        { "Mail/Report/Block/ResourceGain", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "content"); } },
     };
 
     /// <summary>
