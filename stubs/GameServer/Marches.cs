@@ -1,7 +1,8 @@
 // Stands in for the game server: the player's marches. A sent march takes its units out of the city and runs on
 // the queue timers (mrq, keyed by mkk) for the state file's march duration; when it ends, or once it is turned
-// back, the troop is home again and its units rejoin the city. The target is the location the state holds at
-// the march's point, else an empty cell there.
+// back (act.mrr; on its way out also for the state's march return item or its gold, act.mac), the troop is home
+// again and its units rejoin the city. The target is the location the state holds at the march's point, else an
+// empty cell there.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -22,6 +23,7 @@ namespace GameServer
 			handlers["act.mra"] = SendMarch;
 			handlers["act.mrr"] = ReturnMarch;
 			handlers["act.mrs"] = SpeedUpQueue;
+			handlers["act.mac"] = CancelMarch;
 		}
 
 		private void SendMarch (Session session, JsonObject request)
@@ -63,12 +65,32 @@ namespace GameServer
 				return;
 			}
 
+			TurnBack (session, timer);
+			Ack (session, "act.mrr");
+		}
+
+		/// <summary>A march still on its way out is called back for the state's march return item, or its price in gold (m).</summary>
+		private void CancelMarch (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			if (timer == null || timer.Prefix != "mrq" || Int (timer.Entry["did"]) != MarchForward) {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			if (PayForItem (session, request, Int (_state["marchReturnItem"]))) {
+				TurnBack (session, timer);
+				Ack (session, "act.mac");
+			}
+		}
+
+		private void TurnBack (Session session, QueueTimer timer)
+		{
 			long elapsed = timer.Total - Math.Max (0, timer.End - Now);
 			timer.Entry["did"] = MarchBackward;
 			timer.Total = elapsed;
 			timer.End = Now + elapsed;
 			session.Send (QueueEvent (timer, "upd"));
-			Ack (session, "act.mrr");
 		}
 
 		/// <summary>The owner of the march's target, with the location under lcn, as the client reads a march's user.</summary>

@@ -16,7 +16,7 @@ namespace GameServer
 		private const int MarchHeroMonster = 9;
 		private const int HeroFree = 1;
 		private const int HeroAttack = 2;
-		private const int MailHeroMissionMonster = 32;
+		private const int MailHeroMissionMonster = 29;
 
 		private void AddMonsterHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
