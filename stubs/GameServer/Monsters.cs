@@ -1,7 +1,8 @@
 // Stands in for the game server: the hero's hits on a monster of a running monster competition. A hit (act.mrh) costs
 // the hero the state's spell power per hit (monsterHit.power; a power attack spends it on as many hits as it pays for,
 // at least two) and sends him on a march (mrq) to the monster; when the march ends the monster loses the state's
-// damage per hit (lcn.upd), the hero is free again (her.stt) and the hit's report comes in the reports group.
+// damage per hit (lcn.upd), the hero is free again (her.stt) and the hit's report (the monster's health before the
+// hit, mh, and the damage, d) comes in the reports group.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -79,8 +80,9 @@ namespace GameServer
 			}
 
 			long hits = Long (march["th"]);
-			long damage = Math.Min (Long (monster["h"]), hits * Long (_state["monsterHit"]["damage"]));
-			monster["h"] = Long (monster["h"]) - damage;
+			long health = Long (monster["h"]);
+			long damage = Math.Min (health, hits * Long (_state["monsterHit"]["damage"]));
+			monster["h"] = health - damage;
 			session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (monster.DeepClone ()) });
 
 			JsonNode competitionMonster = null;
@@ -92,7 +94,7 @@ namespace GameServer
 
 			var mail = new JsonObject {
 				["mkk"] = MailKey (), ["gid"] = MailReports, ["u"] = true, ["tm"] = Now, ["tid"] = MailHeroMissionMonster,
-				["usr"] = march["usr"].DeepClone (), ["th"] = hits, ["ch"] = 0, ["d"] = damage, ["mh"] = Long (monster["h"]), ["p"] = Bool (march["p"]),
+				["usr"] = march["usr"].DeepClone (), ["th"] = hits, ["ch"] = 0, ["d"] = damage, ["mh"] = health, ["p"] = Bool (march["p"]),
 				["sp"] = Long (hero["sp"]), ["msp"] = Long (hero["spm"]), ["hsp"] = hits * Long (_state["monsterHit"]["power"]),
 				["prs"] = new JsonArray (), ["mns"] = competitionMonster,
 				["atc"] = new JsonObject { ["usr"] = _state["user"].DeepClone (), ["her"] = hero.DeepClone () }
