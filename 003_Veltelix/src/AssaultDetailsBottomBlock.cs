@@ -98,7 +98,7 @@ public class AssaultDetailsBottomBlock : DynamicControl
         var data = new PanelData();
         data.CityId = CoreBase.Game.User.CurrentCityId;
         data.WorldLocation = new WorldLocationData(_assaultData.UserCreator.Location.Point, _assaultData.UserCreator.Location);
-        data.Set("marchType", MarchType.Assault);
+        data.Set("marchType", MarchType.JoinToAssault);
         data.Set("assaultData", _assaultData);
         data.Set("startTime", _assaultData.TimeId);
 
@@ -251,7 +251,7 @@ public class AssaultDetailsBottomBlock : DynamicControl
         if (_assaultData.UserDestination.Location.Level > 5)
             return false;
 
-        PanelManager.ShowPlayerLessThanLevelSixDialog(this, new WorldLocationData(_assaultData.UserCreator.Location.Point, _assaultData.UserCreator.Location), MarchType.Assault, _assaultData);
+        PanelManager.ShowPlayerLessThanLevelSixDialog(this, new WorldLocationData(_assaultData.UserCreator.Location.Point, _assaultData.UserCreator.Location), MarchType.AssaultReinforcement, _assaultData);
         return true;
     }
 

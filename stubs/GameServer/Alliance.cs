@@ -268,6 +268,7 @@ namespace GameServer
 			}
 
 			SendMembership (session, alliance);
+			SendAssaultCount (session);
 		}
 
 		/// <summary>The player's clan ends for the player: aln.rmv, and a clan left with no members is gone.</summary>

@@ -1,7 +1,12 @@
 // Stands in for the game server: the clan's joint onslaughts (rallies). A rally (act.aad) takes its units out of the
 // city and gathers at its creator's city for the wait its timer id names in the state's "assaultTimers"; the player's
-// rallies are kept for the run ("assaults") and listed again on act.aal (ass.add), each with its parties (ass.pas);
-// a party that leaves (act.apc) brings its units home.
+// rallies are kept for the run ("assaults", with the clansmen's rallies of the state) and listed again on act.aal
+// (ass.add) to the members of the creator's clan, each with its parties (ass.pas, again on act.aao); their count is
+// ass.cnt (jc). A party that joins (act.aaj) leaves the city and stands in the rally at once (ass.pre), in a slot
+// that a full rally (ass.osr) opens for the state's "assaultSlotItem" or its price in gold (with ex, or act.aex);
+// a party that leaves (act.apc) brings its units home. The creator cancels the rally (act.asc: every party home)
+// or sets it off (act.aas): each of the player's parties marches on the target (mrq), and the rally ends with
+// the march (ass.del).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -13,12 +18,36 @@ namespace GameServer
 	{
 		// AssaultStatus of the server API.
 		private const int AssaultJoining = 1;
+		private const int AssaultAttack = 2;
+		// MarchDirection and MarchType of the server API.
+		private const int MarchAttack = 8;
+		private const int MarchAssaultMember = 7;
+		private const int MarchAssaultCreator = 8;
 
 		private void AddAssaultHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.aad"] = CreateAssault;
 			handlers["act.aal"] = ListAssaults;
 			handlers["act.apc"] = RemoveAssaultParty;
+			handlers["act.aao"] = (session, request) => {
+				JsonObject assault = ClanAssault (request["aid"]);
+				if (assault != null) {
+					session.Send (new JsonObject { ["e"] = "ass.pas", ["aid"] = assault["asid"]?.DeepClone (), ["pas"] = assault["pas"].DeepClone () });
+				}
+				Ack (session, "act.aao");
+			};
+			handlers["act.aaj"] = JoinAssault;
+			handlers["act.aex"] = (session, request) => {
+				JsonObject assault = ClanAssault (request["aid"]);
+				if (assault == null || !ExtendAssault (session, assault, Bool (request["m"]))) {
+					Error (session, ErrorParameters);
+					return;
+				}
+				Ack (session, "act.aex");
+				SendAssaultUpdate (session, assault);
+			};
+			handlers["act.aas"] = StartAssault;
+			handlers["act.asc"] = CancelAssault;
 		}
 
 		/// <summary>act.aad {cid, x, y, h, unt, tid}: the rally on the target at x, y, its creator's troop its first party.</summary>
@@ -50,7 +79,7 @@ namespace GameServer
 				["cts"] = Now, ["fts"] = Now + Long (wait), ["cus"] = Now,
 				["pas"] = new JsonArray (new JsonObject {
 					["mid"] = assaultId + "p1", ["usr"] = creator.DeepClone (), ["unt"] = troop, ["h"] = Bool (request["h"]),
-					["did"] = MarchForward, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
+					["did"] = MarchForward, ["cid"] = cityId, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
 				})
 			};
 			assaults.Add (assault);
@@ -62,13 +91,163 @@ namespace GameServer
 
 		private void ListAssaults (Session session, JsonObject request)
 		{
+			SendAssaults (session, ClanAssaults ());
+			Ack (session, "act.aal");
+		}
+
+		/// <summary>The rallies of the player's clan: those whose creator is of it.</summary>
+		private List<JsonObject> ClanAssaults ()
+		{
 			var assaults = new List<JsonObject> ();
+			int allianceId = Int (_state["user"]["aln"]?["aid"]);
 			foreach (JsonNode assault in (_state["assaults"] ?? new JsonArray ()).AsArray ()) {
-				assaults.Add (assault.AsObject ());
+				if (allianceId != 0 && Int (assault["crt"]["aln"]?["aid"]) == allianceId) {
+					assaults.Add (assault.AsObject ());
+				}
 			}
 
-			SendAssaults (session, assaults);
-			Ack (session, "act.aal");
+			return assaults;
+		}
+
+		private JsonObject ClanAssault (JsonNode id)
+		{
+			return ClanAssaults ().Find (assault => Text (assault["asid"]) == Text (id));
+		}
+
+		/// <summary>ass.cnt: how many rallies the player's clan holds.</summary>
+		private void SendAssaultCount (Session session)
+		{
+			session.Send (new JsonObject { ["e"] = "ass.cnt", ["jc"] = ClanAssaults ().Count });
+		}
+
+		/// <summary>act.aaj {aid, cid, h, unt, ex, m}: the player's troop joins the rally in a free slot, or in one it opens
+		/// (ex, for an item or gold with m); with no slot free the client is asked to open one (ass.osr).</summary>
+		private void JoinAssault (Session session, JsonObject request)
+		{
+			JsonObject assault = ClanAssault (request["aid"]);
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			List<(JsonNode Id, long Count)> units = UnitList (request["unt"]);
+			long count = 0;
+			foreach ((JsonNode _, long c) in units) {
+				count += c;
+			}
+
+			if (assault == null || city == null || count == 0 || Int (assault["sid"]) != AssaultJoining || !Enough (city["units"].AsArray (), units)
+				|| Long (assault["cu"]) + count > Long (assault["mu"])) {
+				Error (session, city == null ? ErrorCityNotFound : ErrorParameters);
+				return;
+			}
+
+			if (Int (assault["cm"]) >= Int (assault["mm"])) {
+				if (!Bool (request["ex"])) {
+					session.Send (new JsonObject { ["e"] = "ass.osr", ["aid"] = assault["asid"]?.DeepClone () });
+					Ack (session, "act.aaj");
+					return;
+				}
+				if (!ExtendAssault (session, assault, Bool (request["m"]))) {
+					return;
+				}
+			}
+
+			var troop = new JsonArray ();
+			foreach ((JsonNode id, long c) in units) {
+				troop.Add (new JsonObject { ["uid"] = Int (id), ["c"] = c, ["t"] = c, ["s"] = c });
+			}
+
+			JsonArray parties = assault["pas"].AsArray ();
+			var party = new JsonObject {
+				["mid"] = Text (assault["asid"]) + "p" + (parties.Count + assault["rmc"].AsArray ().Count + 1), ["usr"] = _state["user"].DeepClone (),
+				["unt"] = troop, ["h"] = Bool (request["h"]), ["did"] = MarchAttack, ["cid"] = cityId, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
+			};
+			parties.Add (party);
+			assault["cu"] = Long (assault["cu"]) + count;
+			assault["cm"] = Int (assault["cm"]) + 1;
+
+			Ack (session, "act.aaj");
+			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), units, -1)).With (cityId));
+			session.Send (new JsonObject { ["e"] = "ass.pas", ["aid"] = assault["asid"]?.DeepClone (), ["pas"] = new JsonArray (party.DeepClone ()) });
+			session.Send (new JsonObject { ["e"] = "ass.pre", ["aid"] = assault["asid"]?.DeepClone (), ["uid"] = Int (_state["user"]["uid"]), ["mid"] = party["mid"]?.DeepClone () });
+			SendAssaultUpdate (session, assault);
+		}
+
+		/// <summary>One more slot in the rally, for the slot item, or its price in gold with money.</summary>
+		private bool ExtendAssault (Session session, JsonObject assault, bool money)
+		{
+			int itemId = Int (_state["assaultSlotItem"]);
+			if (money ? !Spend (session, itemId, 1) : !TakeItems (session, itemId, 1)) {
+				return false;
+			}
+
+			assault["mm"] = Int (assault["mm"]) + 1;
+			return true;
+		}
+
+		/// <summary>act.aas {cid, aid}: the creator sets the rally off; each of the player's parties marches on the target.</summary>
+		private void StartAssault (Session session, JsonObject request)
+		{
+			JsonObject assault = ClanAssault (request["aid"]);
+			if (assault == null || Int (assault["crt"]["uid"]) != Int (_state["user"]["uid"]) || Int (assault["sid"]) != AssaultJoining) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			assault["sid"] = AssaultAttack;
+			assault["cts"] = Now;
+			assault["fts"] = Now + Long (_state["durations"]["march"]);
+			Ack (session, "act.aas");
+			SendAssaultUpdate (session, assault);
+			foreach (JsonNode party in assault["pas"].AsArray ()) {
+				if (Int (party["usr"]["uid"]) == Int (_state["user"]["uid"])) {
+					var march = new JsonObject {
+						["mid"] = Text (party["mid"]) == Text (assault["asid"]) + "p1" ? MarchAssaultCreator : MarchAssaultMember, ["did"] = MarchForward,
+						["h"] = Bool (party["h"]), ["unt"] = party["unt"].DeepClone (), ["usr"] = assault["dst"].DeepClone (), ["asid"] = assault["asid"]?.DeepClone ()
+					};
+					StartTimer (session, "mrq", "mkk", Int (party["cid"] ?? request["cid"]), march, Long (_state["durations"]["march"]));
+				}
+			}
+		}
+
+		/// <summary>A rally's march has ended: the rally is over (ass.del).</summary>
+		private void EndAssault (Session session, JsonObject march)
+		{
+			JsonArray assaults = (_state["assaults"] ?? new JsonArray ()).AsArray ();
+			JsonObject assault = march["asid"] == null ? null : Find (assaults, "asid", march["asid"]);
+			if (assault != null) {
+				assaults.Remove (assault);
+				session.Send (new JsonObject { ["e"] = "ass.del", ["aid"] = assault["asid"]?.DeepClone () });
+				SendAssaultCount (session);
+			}
+		}
+
+		/// <summary>act.asc {cid, aid}: the creator calls the rally off; every party of the player is home again.</summary>
+		private void CancelAssault (Session session, JsonObject request)
+		{
+			JsonObject assault = ClanAssault (request["aid"]);
+			if (assault == null || Int (assault["crt"]["uid"]) != Int (_state["user"]["uid"]) || Int (assault["sid"]) != AssaultJoining) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			_state["assaults"].AsArray ().Remove (assault);
+			Ack (session, "act.asc");
+			foreach (JsonNode party in assault["pas"].AsArray ()) {
+				int cityId = Int (party["cid"] ?? request["cid"]);
+				if (Int (party["usr"]["uid"]) == Int (_state["user"]["uid"]) && City (cityId) is JsonObject city) {
+					session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), UnitList (party["unt"]), 1)).With (cityId));
+				}
+			}
+			session.Send (new JsonObject { ["e"] = "ass.del", ["aid"] = assault["asid"]?.DeepClone () });
+			SendAssaultCount (session);
+		}
+
+		/// <summary>ass.upd: the rally without its parties.</summary>
+		private static void SendAssaultUpdate (Session session, JsonObject assault)
+		{
+			var entry = (JsonObject)assault.DeepClone ();
+			entry.Remove ("pas");
+			entry["e"] = "ass.upd";
+			session.Send (entry);
 		}
 
 		/// <summary>act.apc {aid, cid, uid, mid}: the party leaves the rally and its units are home again; a rally left

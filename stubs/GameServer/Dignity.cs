@@ -1,6 +1,8 @@
 // Stands in for the game server: the titles (dignities) that the clan holding a kingdom's wonder gives. The wonder's
 // state (act.wst → wns.upd) is its location's: its sid, and the clan of its owner (usr.aln). The titles are the
-// state's "dignities"; a player's title stands in his profile's dgn (did), and so on his city's location.
+// state's "dignities"; a player's title stands in his profile's dgn (did), and so on his city's location. An attack
+// or a rally that reaches a wonder wins it, as the stand-in's battles are won: the wonder is the attacker's, and
+// so his clan's (lcn.upd, wns.upd).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -12,6 +14,9 @@ namespace GameServer
 	{
 		// LocationType of the server API.
 		private const int LocationWonder = 10;
+		// WonderLocationState and MarchType of the server API.
+		private const int WonderCaptured = 4;
+		private const int MarchTypeAttack = 1;
 
 		private void AddDignityHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -30,6 +35,33 @@ namespace GameServer
 			}
 
 			Ack (session, "act.wst");
+		}
+
+		/// <summary>A march has reached its target: a rally's march ends the rally, and an attack of a player in a clan
+		/// takes the wonder there.</summary>
+		private void EndMarch (Session session, QueueTimer timer)
+		{
+			JsonObject march = timer.Entry;
+			if (Int (march["did"]) != MarchForward) {
+				return;
+			}
+
+			EndAssault (session, march);
+			int type = Int (march["mid"]);
+			JsonNode target = march["usr"]["lcn"];
+			if ((type != MarchTypeAttack && type != MarchAssaultCreator && type != MarchAssaultMember) || Int (_state["user"]["aln"]?["aid"]) == 0) {
+				return;
+			}
+
+			foreach (JsonNode location in _state["locations"].AsArray ()) {
+				if (Int (location["lid"]) == LocationWonder && Int (location["lx"]) == Int (target["lx"]) && Int (location["ly"]) == Int (target["ly"])
+					&& Int (location["kid"]) == Int (target["kid"])) {
+					location["usr"] = _state["user"].DeepClone ();
+					location["sid"] = WonderCaptured;
+					session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
+					session.Send (new JsonObject { ["e"] = "wns.upd", ["sid"] = WonderCaptured, ["sts"] = 0, ["aid"] = Int (_state["user"]["aln"]["aid"]) });
+				}
+			}
 		}
 
 		/// <summary>The titles with their holders (all), or those nobody holds (unused).</summary>

@@ -198,6 +198,7 @@ namespace GameServer
 			SendUnitsImproves (session);
 			DropLater (session);
 			SendEquipment (session);
+			SendAssaultCount (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

@@ -15,7 +15,8 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Closed,
         Golden,
         Over,
-        Running,
-        Started
+        // The rally screens' names of a rally that has set off.
+        Running = Attack,
+        Started = Attack
     }
 }

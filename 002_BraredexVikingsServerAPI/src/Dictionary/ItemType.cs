@@ -114,7 +114,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         AddVipPoints = 95,
         AllianceResources = 96,
         AllianceTasksRefresh = 97,
-        AssaultSlotUnlockingItem = 98,
+        AssaultSlotUnlockingItem = AssaultExtend,
         AvatarChange = 99,
         BoostSkin = 100,
         CitySkinBoost = 101,
