@@ -2,7 +2,8 @@
 // state (act.wst → wns.upd) is its location's: its sid, and the clan of its owner (usr.aln). The titles are the
 // state's "dignities"; a player's title stands in his profile's dgn (did), and so on his city's location. An attack
 // or a rally that reaches a wonder wins it, as the stand-in's battles are won: the wonder is the attacker's, and
-// so his clan's (lcn.upd, wns.upd).
+// so his clan's (lcn.upd, wns.upd), and its defenders (the location's "def", listed on act.wdf as wnd.def) are
+// beaten.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -21,6 +22,7 @@ namespace GameServer
 		private void AddDignityHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.wst"] = RequestWonderState;
+			handlers["act.wdf"] = RequestWonderDefenders;
 			handlers["act.dga"] = (session, request) => SendDignities (session, "dga.add", true);
 			handlers["act.dgu"] = (session, request) => SendDignities (session, "dgu.add", false);
 			handlers["act.sdg"] = SetDignity;
@@ -35,6 +37,29 @@ namespace GameServer
 			}
 
 			Ack (session, "act.wst");
+		}
+
+		/// <summary>act.wdf {kid, x, y}: the troops defending the wonder (def), and all their units with the fraction of
+		/// their owner (unf).</summary>
+		private void RequestWonderDefenders (Session session, JsonObject request)
+		{
+			var defenders = new JsonArray ();
+			var units = new JsonArray ();
+			foreach (JsonObject location in Locations (Int (request["kid"]))) {
+				if (Int (location["lid"]) == LocationWonder && Int (location["lx"]) == Int (request["x"]) && Int (location["ly"]) == Int (request["y"])) {
+					foreach (JsonNode defender in (location["def"] ?? new JsonArray ()).AsArray ()) {
+						defenders.Add (defender.DeepClone ());
+						foreach (JsonNode unit in defender["unt"].AsArray ()) {
+							var entry = (JsonObject)unit.DeepClone ();
+							entry["fid"] = Int (defender["usr"]["fid"]);
+							units.Add (entry);
+						}
+					}
+				}
+			}
+
+			session.Send (new JsonObject { ["e"] = "wnd.def", ["def"] = defenders, ["unf"] = units });
+			Ack (session, "act.wdf");
 		}
 
 		/// <summary>A march has reached its target: a rally's march ends the rally, and an attack of a player in a clan
@@ -58,6 +83,7 @@ namespace GameServer
 					&& Int (location["kid"]) == Int (target["kid"])) {
 					location["usr"] = _state["user"].DeepClone ();
 					location["sid"] = WonderCaptured;
+					location["def"] = new JsonArray ();
 					session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
 					session.Send (new JsonObject { ["e"] = "wns.upd", ["sid"] = WonderCaptured, ["sts"] = 0, ["aid"] = Int (_state["user"]["aln"]["aid"]) });
 				}

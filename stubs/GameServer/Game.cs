@@ -199,6 +199,7 @@ namespace GameServer
 			DropLater (session);
 			SendEquipment (session);
 			SendAssaultCount (session);
+			SendThroneWinners (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

@@ -83,6 +83,7 @@ namespace GameServer
 			AddMarchHandlers (handlers);
 			AddAssaultHandlers (handlers);
 			AddDignityHandlers (handlers);
+			AddThroneHandlers (handlers);
 			AddHeroHandlers (handlers);
 			AddCounselorHandlers (handlers);
 			AddAllianceHandlers (handlers);

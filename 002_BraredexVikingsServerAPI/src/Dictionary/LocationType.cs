@@ -115,8 +115,9 @@ namespace Braredex.Vikings.Server.API.Dictionary{
         StoneQuarry = 100,
         StoneQuarryMotherEvent = 101,
         SUB_HERO = 102,
-        Throne = 103,
-        // The throne and the wonder as the kingdom updates and the location click read them.
+        // The throne and the wonder as the kingdom updates, the location click, the throne's buttons, panel and
+        // reports and the rally's target read them.
+        Throne = Emperor_Throne,
         ThroneBuilding = Emperor_Throne,
         ThroneKingdom = 105,
         ThroneOfTitans = 106,
@@ -136,8 +137,8 @@ namespace Braredex.Vikings.Server.API.Dictionary{
         WonderTown = 119,
         World_Wonder = 120,
         WorldGoldMine = 121,
-        WorldThrone = 122,
-        WorldWonder = 123,
+        WorldThrone = Emperor_Throne,
+        WorldWonder = Wonder,
         XStrongHold = 124,
         Default = Undefined,
         None = Undefined,
