@@ -19,8 +19,7 @@ namespace GameServer
 		// AssaultStatus of the server API.
 		private const int AssaultJoining = 1;
 		private const int AssaultAttack = 2;
-		// MarchDirection and MarchType of the server API.
-		private const int MarchAttack = 8;
+		// MarchType of the server API.
 		private const int MarchAssaultMember = 7;
 		private const int MarchAssaultCreator = 8;
 
@@ -158,7 +157,7 @@ namespace GameServer
 			JsonArray parties = assault["pas"].AsArray ();
 			var party = new JsonObject {
 				["mid"] = Text (assault["asid"]) + "p" + (parties.Count + assault["rmc"].AsArray ().Count + 1), ["usr"] = _state["user"].DeepClone (),
-				["unt"] = troop, ["h"] = Bool (request["h"]), ["did"] = MarchAttack, ["cid"] = cityId, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
+				["unt"] = troop, ["h"] = Bool (request["h"]), ["did"] = MarchForward, ["cid"] = cityId, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
 			};
 			parties.Add (party);
 			assault["cu"] = Long (assault["cu"]) + count;
@@ -183,7 +182,8 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>act.aas {cid, aid}: the creator sets the rally off; each of the player's parties marches on the target.</summary>
+		/// <summary>act.aas {cid, aid}: the creator sets the rally off; each of the player's parties marches on the target,
+		/// and the rally is under way (sid, its march's key mkk).</summary>
 		private void StartAssault (Session session, JsonObject request)
 		{
 			JsonObject assault = ClanAssault (request["aid"]);
@@ -196,7 +196,6 @@ namespace GameServer
 			assault["cts"] = Now;
 			assault["fts"] = Now + Long (_state["durations"]["march"]);
 			Ack (session, "act.aas");
-			SendAssaultUpdate (session, assault);
 			foreach (JsonNode party in assault["pas"].AsArray ()) {
 				if (Int (party["usr"]["uid"]) == Int (_state["user"]["uid"])) {
 					var march = new JsonObject {
@@ -204,8 +203,11 @@ namespace GameServer
 						["h"] = Bool (party["h"]), ["unt"] = party["unt"].DeepClone (), ["usr"] = assault["dst"].DeepClone (), ["asid"] = assault["asid"]?.DeepClone ()
 					};
 					StartTimer (session, "mrq", "mkk", Int (party["cid"] ?? request["cid"]), march, Long (_state["durations"]["march"]));
+					// The rally's key is its creator's march.
+					assault["mkk"] ??= march["mkk"]?.DeepClone ();
 				}
 			}
+			SendAssaultUpdate (session, assault);
 		}
 
 		/// <summary>A rally's march has ended: the rally is over (ass.del).</summary>

@@ -229,29 +229,48 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 			try
 			{
-				// Ivar's city, of the clan Varangians: the rally asks for its start time, then its troop.
-				TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
-				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				// Its content is internal: tapped as the host taps a binding.
-				DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
-				time.GetType().GetMethod("AssaultClick").Invoke(time, null);
-				WorldSendAssaultPanel panel = TestGame.Opened<WorldSendAssaultPanel>();
-				Find<WorldSendBlock>(panel).ChooseAllClick();
-				Find<WorldSendBlock>(panel).SendClick();
+				// Lagertha's rally: the map's rally button opens it, and the player's troop joins it in a slot bought with gold.
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.AssaultCount?.JoinCount == 1);
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+				Ngui.gui.AssaultButton.Click();
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultDetailsBottomBlock>(true).Any(join => join.CanJoin) &&
 					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
-				// The send screen closes the panels below the new one some frames later.
-				TestGame.RunFrames(10);
-				AssaultData assault = PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
+				long money = CoreBase.Game.User.Money;
+				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
+				Find<AssaultDetailsBottomBlock>(PanelManager.Instance.ActivePanel).Click();
+				SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+				Find<UnlockAssaultSlotContent>(TestGame.Opened<UnlockAssaultSlotDialog>()).BuyAndUse();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name));
+				Assert.Equal(money - 50, CoreBase.Game.User.Money);
+				Assert.True(CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count < home);
+
+				// The player withdraws his troop: the units are home.
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == CoreBase.Game.User.Name).RemoveMemberClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home);
+				TestGame.CloseAll();
+
+				// His own rally on Ivar's city, of the clan Varangians, called off: the troop is home and the rally gone.
+				AssaultData assault = CreateRallyOnIvar();
 				Assert.Equal("Ivar", assault.UserDestination.Name);
 				Assert.Equal(CoreBase.Game.User.Id, assault.UserCreator.Id);
 				Assert.Equal(120, assault.MaxUnits);
-				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
-
-				// The player withdraws his troop: the rally is gone and the units are home.
-				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true)[0].RemoveMemberClick();
+				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count > home && PanelManager.Instance.ActivePanel?.GetType().Name != "AssaultDetailsPanel_v2");
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
+
+				// Another one, set off: its troop marches on Ivar, and when the march is over, so is the rally.
+				assault = CreateRallyOnIvar();
+				AssaultDetailsListTopItem top = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				top.StartClick();
+				TestGame.RunFramesUntil(() => top.IsAttackStarted && CoreBase.Game.User.CurrentCity.March.ContainsKey(assault.Key ?? ""));
+				Assert.Equal(MarchType.AssaultCreatorAttack, CoreBase.Game.User.CurrentCity.March[assault.Key].Type);
+				top.SpeedClick();
+				TestGame.Opened<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 5).Use();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
 			}
 			finally
 			{
@@ -468,6 +487,29 @@ namespace Client.Tests
 			Assert.False(status.InfoVisible);
 			Assert.Equal("[SHW] Shieldmaidens", status.Alliance);
 			Assert.Equal(126, status.PositionX);
+		}
+
+		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop; its details are open.</summary>
+		private static AssaultData CreateRallyOnIvar()
+		{
+			// Ivar's city: the rally asks for its start time, then its troop.
+			TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
+			Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+			// Its content is internal: tapped as the host taps a binding.
+			DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
+			time.GetType().GetMethod("AssaultClick").Invoke(time, null);
+			SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
+			// The send screen closes the panels below the new one some frames later.
+			TestGame.RunFrames(10);
+			return PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
+		}
+
+		private static void SendAllUnits(DynamicPanel panel)
+		{
+			Find<WorldSendBlock>(panel).ChooseAllClick();
+			Find<WorldSendBlock>(panel).SendClick();
 		}
 
 		/// <summary>Switches to the world map, which looks at the player's city, and taps the location object of the name.</summary>
