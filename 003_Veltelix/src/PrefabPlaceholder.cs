@@ -60,6 +60,7 @@ public static class PrefabPlaceholder
         { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
         { "Mail/Report/Block/ResourceGain", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "content"); } },
+        { "WorldThrone/WinnersTab/ThroneBattleWinnersInfoAllWinnersControl", go => AddPath(go, "content") },
     };
 
     /// <summary>

@@ -281,9 +281,11 @@ namespace GameServer
 
 			if (Members (alliance).Count == 0) {
 				_state["alliances"].AsArray ().Remove (alliance);
+				LoseWonders (session, alliance);
 			}
 
 			session.Send (new JsonObject { ["e"] = "aln.rmv" });
+			SendAssaultCount (session);
 		}
 
 		private void DeleteAlliance (Session session, JsonObject request)

@@ -3,7 +3,7 @@
 // state's "dignities"; a player's title stands in his profile's dgn (did), and so on his city's location. An attack
 // or a rally that reaches a wonder wins it, as the stand-in's battles are won: the wonder is the attacker's, and
 // so his clan's (lcn.upd, wns.upd), and its defenders (the location's "def", listed on act.wdf as wnd.def) are
-// beaten.
+// beaten; a clan that is gone loses it to the one that held it before.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -81,11 +81,29 @@ namespace GameServer
 			foreach (JsonNode location in _state["locations"].AsArray ()) {
 				if (Int (location["lid"]) == LocationWonder && Int (location["lx"]) == Int (target["lx"]) && Int (location["ly"]) == Int (target["ly"])
 					&& Int (location["kid"]) == Int (target["kid"])) {
+					location["was"] ??= new JsonObject { ["usr"] = location["usr"]?.DeepClone (), ["sid"] = Int (location["sid"]), ["def"] = location["def"]?.DeepClone () };
 					location["usr"] = _state["user"].DeepClone ();
 					location["sid"] = WonderCaptured;
 					location["def"] = new JsonArray ();
 					session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
 					session.Send (new JsonObject { ["e"] = "wns.upd", ["sid"] = WonderCaptured, ["sts"] = 0, ["aid"] = Int (_state["user"]["aln"]["aid"]) });
+				}
+			}
+		}
+
+		/// <summary>The wonders of a clan that is gone are held again as before it took them.</summary>
+		private void LoseWonders (Session session, JsonObject alliance)
+		{
+			foreach (JsonNode location in _state["locations"].AsArray ()) {
+				if (location["was"] is JsonObject was && Int (location["usr"]?["aln"]?["aid"]) == Int (alliance["aid"])) {
+					location["sid"] = Int (was["sid"]);
+					location["usr"] = was["usr"]?.DeepClone ();
+					location["def"] = was["def"]?.DeepClone () ?? new JsonArray ();
+					location.AsObject ().Remove ("was");
+					if (location["usr"] == null) {
+						location.AsObject ().Remove ("usr");
+					}
+					session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
 				}
 			}
 		}

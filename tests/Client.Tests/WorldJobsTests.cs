@@ -22,7 +22,8 @@ namespace Client.Tests
 			try
 			{
 				// The map looks at the player's city and shows the locations of the sectors around it.
-				WorldLocationDialog dialog = TapOnTheMap("Location126_84");
+				CoreBase.Game.KingdomManager.LocationClicked(new Point(126, 84, 1));
+				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
 				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
 				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
 			}
@@ -236,7 +237,7 @@ namespace Client.Tests
 				Ngui.gui.AssaultButton.Click();
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
 					PanelManager.Instance.ActivePanel.GetChilds<AssaultDetailsBottomBlock>(true).Any(join => join.CanJoin) &&
-					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1 && !PanelManager.Instance.IsPanelOpening);
 				long money = CoreBase.Game.User.Money;
 				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
 				Find<AssaultDetailsBottomBlock>(PanelManager.Instance.ActivePanel).Click();
@@ -443,36 +444,52 @@ namespace Client.Tests
 			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.ThroneBuilding + ",'lx':256,'ly':512,'kid':-5,'sid':" + (int)WonderLocationState.CapturedByAlliance + ",'usr':{'uid':1,'fn':'Viking'}}]}");
 			PanelManager.ShowWorldThronePanel(null);
 
-			ThroneInfoBlock info = Find<ThroneInfoBlock>(TestGame.Opened<WorldThronePanel>());
+			WorldThronePanel panel = TestGame.Opened<WorldThronePanel>();
+			ThroneInfoBlock info = Find<ThroneInfoBlock>(panel);
 			Assert.Equal(Language.EmperorKingdom.Status_CapturedByYou, info.Status);
 			Assert.Equal(Language.EmperorKingdom.YouCapturedThroneJotunheim, info.UserText);
+			// The emperors of the past, from the server.
+			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Count(winner => winner.Nickname != null) == 2);
+			Assert.Equal(new[] { "[VAR] Ivar", "[JOM] Lagertha" }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Nickname));
 		}
 
 		[Fact]
-		public void Job32DignitySelectListsTheTitlesTheKingCanStillGive()
+		public void Job32TheLeaderOfTheClanThatTookTheWonderGivesTheTitlesLeft()
 		{
 			TestGame.Start();
-			// Opened as the title button of a city's dialog opens it (for the clan holding the wonder): the server's titles nobody holds.
-			WorldLocationData lagertha = Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}");
-			PanelManager.ShowDignitySelectPanel(lagertha);
-			DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
-			TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 2);
-			Assert.Equal(new[] { "Skald", "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
-			panel.GetChilds<DignityListItem>(true)[1].Click();
-			Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			try
+			{
+				TakeTheWonderWithANewClan();
+				// The player leads the clan holding the wonder, as the title button of a city's dialog asks; it opens the list of
+				// the server's titles nobody holds.
+				Assert.Equal(CoreBase.Game.User.Alliance.Id, CoreBase.Game.User.WonderState.AllianceId);
+				Assert.True(CoreBase.Game.User.IsAllianceLeaderOrRang4);
+				WorldLocationData lagertha = Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}");
+				PanelManager.ShowDignitySelectPanel(lagertha);
+				DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
+				TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 2);
+				Assert.Equal(new[] { "Skald", "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
+				panel.GetChilds<DignityListItem>(true)[1].Click();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				// The title given, the alert and the list close.
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && PanelManager.Instance.GetPanelsCount() == 0);
 
-			// Berserker given, only Skald is left to give.
-			TestGame.CloseAll();
-			PanelManager.ShowDignitySelectPanel(lagertha);
-			panel = TestGame.Opened<DignitySelectPanel>();
-			TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 1);
-			Assert.Equal("Skald", panel.GetChilds<DignityListItem>(true)[0].Name);
-			Assert.Empty(panel.GetChilds<NoBlock>(true));
+				// Berserker given, only Skald is left to give.
+				TestGame.CloseAll();
+				PanelManager.ShowDignitySelectPanel(lagertha);
+				panel = TestGame.Opened<DignitySelectPanel>();
+				TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 1);
+				Assert.Equal("Skald", panel.GetChilds<DignityListItem>(true)[0].Name);
+				Assert.Empty(panel.GetChilds<NoBlock>(true));
 
-			Receive("{'e':'dgu.add','dgn':[]}");
-			Assert.Empty(panel.GetChilds<DignityListItem>(true));
-			Assert.Single(panel.GetChilds<NoBlock>(true));
+				Receive("{'e':'dgu.add','dgn':[]}");
+				Assert.Empty(panel.GetChilds<DignityListItem>(true));
+				Assert.Single(panel.GetChilds<NoBlock>(true));
+			}
+			finally
+			{
+				LeaveTheClan();
+			}
 		}
 
 		[Fact]
@@ -480,13 +497,34 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WonderMonument + ",'lx':256,'ly':512,'kid':1," +
-				"'usr':{'uid':2,'fn':'Lagertha','aln':{'aid':9,'n':'Shieldmaidens','t':'SHW'},'lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
+				"'usr':{'uid':2,'fn':'Lagertha','aln':{'aid':19,'n':'Shieldmaidens','t':'SHW'},'lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
 			PanelManager.ShowWorldWonderPanel(null);
 
 			WonderCaptureStatusControl status = Find<WonderCaptureStatusControl>(TestGame.Opened<WorldWonderPanel>());
 			Assert.False(status.InfoVisible);
 			Assert.Equal("[SHW] Shieldmaidens", status.Alliance);
 			Assert.Equal(126, status.PositionX);
+			TestGame.CloseAll();
+			try
+			{
+				// Taken by the player's new clan: the wonder's dialog (as the map opens it) is his clan's, and its panel shows its
+				// holder and its troops (Ivar's defenders were beaten).
+				TakeTheWonderWithANewClan();
+				PanelManager.ShowWorldWonderDialog(CoreBase.Game.User.WorldLocations[new Point(256, 512, 1)]);
+				WorldWonderLocationDialog dialog = TestGame.Opened<WorldWonderLocationDialog>();
+				TestGame.RunFramesUntil(() => dialog.GetChilds<WonderInfoControl>(true).Count == 1);
+				dialog.GetChilds<WonderInfoControl>(true)[0].InfoClick();
+				WorldWonderPanel panel = TestGame.Opened<WorldWonderPanel>();
+				Assert.Equal("[DAN] Danes", Find<WonderCaptureStatusControl>(panel).Alliance);
+				panel.GetChild<TabControl>().SetSelectedIndex(1, false);
+				EmbassyClassListContent troops = Find<EmbassyClassListContent>(panel);
+				TestGame.RunFramesUntil(() => troops.GetChilds<NoBlock>(true).Any(none => none.Visible));
+				Assert.Empty(troops.GetChilds<WonderCommonUnitsContent>(true));
+			}
+			finally
+			{
+				LeaveTheClan();
+			}
 		}
 
 		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop; its details are open.</summary>
@@ -508,8 +546,10 @@ namespace Client.Tests
 
 		private static void SendAllUnits(DynamicPanel panel)
 		{
-			Find<WorldSendBlock>(panel).ChooseAllClick();
-			Find<WorldSendBlock>(panel).SendClick();
+			WorldSendBlock send = Find<WorldSendBlock>(panel);
+			send.ChooseAllClick();
+			TestGame.RunFramesUntil(() => !send.SendButtonDisabled && !Server.BasePlugin.IsWaitCommand);
+			send.SendClick();
 		}
 
 		/// <summary>Switches to the world map, which looks at the player's city, and taps the location object of the name.</summary>
@@ -520,6 +560,28 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find(name)?.GetComponent<KingdomLocation>())?.LocationData != null);
 			location.OnClick();
 			return TestGame.Opened<WorldLocationDialog>();
+		}
+
+		/// <summary>The player founds a clan and attacks the kingdom's wonder; the march, sped up, wins it for his clan.</summary>
+		private static void TakeTheWonderWithANewClan()
+		{
+			var wonder = new Point(256, 512, 1);
+			CoreBase.Server.Alliance.CreateAlliance("Danes", "DAN", string.Empty, string.Empty, string.Empty);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.IsAllianceLeaderOrRang4 && !Server.BasePlugin.IsWaitCommand);
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, wonder, new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(wonder)));
+			PanelManager.ShowMarchSpeedup(CoreBase.Game.User.CurrentCityId, marches.Values.First(sent => sent.Location.Point.Equals(wonder)).Key);
+			TestGame.Opened<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 5).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.WonderState?.AllianceId == CoreBase.Game.User.Alliance.Id && !marches.Values.Any(sent => sent.Location.Point.Equals(wonder)));
+			TestGame.CloseAll();
+		}
+
+		private static void LeaveTheClan()
+		{
+			BackToTheCity();
+			CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 		}
 
 		private static void BackToTheCity()
