@@ -311,8 +311,8 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 	}
 
 	/// <summary>
-	/// Opens the start-time picker with the AssaultCreator march type from the player's current
-	/// city.
+	/// Opens the start-time picker with the march type that creates a rally, the one the rally's send
+	/// panel reads, from the player's current city.
 	/// </summary>
 	private void StormAction(bool showNoPointDialog = false)
 	{
@@ -324,7 +324,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 		PanelData panelDatum = new PanelData();
 		panelDatum.CityId = CoreBase.Game.User.CurrentCityId;
 		panelDatum.WorldLocation = this.Data.WorldLocation;
-		panelDatum.Set("marchType", Braredex.Vikings.Server.API.MarchType.AssaultCreator);
+		panelDatum.Set("marchType", Braredex.Vikings.Server.API.MarchType.CreateAssaultAttack);
 		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<SelectAssaultStartTimePanel>(), panelDatum, -1f);
 	}
 
