@@ -13,15 +13,12 @@ public class BankManager : BaseManager
 	/// </summary>
 	public static int TimeToRefreshAvailable;
 
-	readonly List<ProposalData> _sortedProposals = new List<ProposalData>();
-
 	public BankManager()
 	{
 		CoreBase.Server.Bank.Added += AddedHandler;
 		CoreBase.Server.Bank.Changed += ChangedHandler;
 		CoreBase.Server.Bank.ShowProposal += ShowProposalHandler;
 		CoreBase.Server.Bank.ProductList += ProductListHandler;
-		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	public event EmptyHandler Changed;
@@ -34,21 +31,32 @@ public class BankManager : BaseManager
 	public DateTime NextOffersRefresh { get; set; }
 
 	/// <summary>
-	/// The offers by their sort id, lowest first.
+	/// The player's offers by their sort id, lowest first.
 	/// </summary>
 	public List<ProposalData> NewSortedProposals
 	{
-		get { return _sortedProposals; }
+		get
+		{
+			var sorted = new List<ProposalData>(User.Proposals);
+			// A stable sort, so offers with one sort id keep the server's order.
+			for (int i = 1; i < sorted.Count; i++)
+			{
+				var item = sorted[i];
+				int j = i - 1;
+				while (j >= 0 && sorted[j].SortId > item.SortId)
+				{
+					sorted[j + 1] = sorted[j];
+					j--;
+				}
+				sorted[j + 1] = item;
+			}
+			return sorted;
+		}
 	}
 
 	public void RefreshOffers()
 	{
 		CoreBase.Server.Bank.RefreshOffers();
-	}
-
-	void GameStoppedHandler()
-	{
-		_sortedProposals.Clear();
 	}
 
 	void AddedHandler(BankEventData data)
@@ -91,21 +99,6 @@ public class BankManager : BaseManager
 
 	void OnChanged()
 	{
-		_sortedProposals.Clear();
-		_sortedProposals.AddRange(User.Proposals);
-		// A stable sort, so offers with one sort id keep the server's order.
-		for (int i = 1; i < _sortedProposals.Count; i++)
-		{
-			var item = _sortedProposals[i];
-			int j = i - 1;
-			while (j >= 0 && _sortedProposals[j].SortId > item.SortId)
-			{
-				_sortedProposals[j + 1] = _sortedProposals[j];
-				j--;
-			}
-			_sortedProposals[j + 1] = item;
-		}
-
 		if (Changed != null)
 			Changed();
 	}

@@ -251,7 +251,7 @@ namespace Client.Tests
 			CoreBase.Game.User.CurrentCity.MaxArmors = owned;
 			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
 			TestGame.Opened<ExtendArmorInventoryDialog>().GetChilds<ExtendArmourInventoryBlock>(true)[0].BuyAndUse();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.MaxArmors == 60);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.MaxArmors == 60 && !Server.BasePlugin.IsWaitCommand);
 			armor.GetChilds<CraftArmorImproveBlock>(true)[0].CraftClick();
 			// The craft is queued, and its armor comes when it ends.
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Count == owned + 1);
@@ -299,7 +299,7 @@ namespace Client.Tests
 			slot.InfoButtonClick();
 			TestGame.Opened<InsertJewelPanel>().GetChilds<TextWithOrnamentAndButton>(true)[0].Click();
 			TestGame.Opened<JewelryInformationDialog>().GetChilds<JewleryInsertButtons>(true)[0].RedBtnClick();
-			TestGame.RunFramesUntil(() => !slot.IsEmpty);
+			TestGame.RunFramesUntil(() => !slot.IsEmpty && !Server.BasePlugin.IsWaitCommand);
 			Assert.Single(CoreBase.Game.User.Armor[3].Runes);
 
 			PanelManager.CloseAll();

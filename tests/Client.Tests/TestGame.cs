@@ -159,7 +159,9 @@ namespace Client.Tests
 
 		public static void RunFramesUntil(Func<bool> done)
 		{
-			for (int frame = 0; frame < 400 && !done(); frame++)
+			// At least 400 frames and 10 s, as the stand-in's timers run on the clock.
+			var clock = System.Diagnostics.Stopwatch.StartNew();
+			for (int frame = 0; (frame < 400 || clock.ElapsedMilliseconds < 10000) && !done(); frame++)
 			{
 				PlayerLoop.RunFrame(0.05f);
 				Thread.Sleep(5);
