@@ -76,6 +76,9 @@ public class BuildingContent : DynamicControl
 			case BuildingType.Watchtower:
 				AddTab(IoCSetup.Resolve<SentinelContent>(), TabButtonIcons.Sentinel, Language.WatchTower_Dialog.Tab_Navigator);
 				break;
+			case BuildingType.Market:
+				AddTab(IoCSetup.Resolve<MarketContent>(), TabButtonIcons.HelpResources, Language.Market_Dialog.Tab_ResoursesHelp);
+				break;
 			case BuildingType.CommandCenter:
 				AddTab(IoCSetup.Resolve<CommandCenterUnitsContent>(), TabButtonIcons.ArmyInTown, Language.CommandCenter_Dialog.Tab_ForcesInCity);
 				AddTab(IoCSetup.Resolve<CommandCenterMarchesContent>(), TabButtonIcons.Marches, Language.CommandCenter_Dialog.Tab_Marches);

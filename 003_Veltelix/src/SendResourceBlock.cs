@@ -3,6 +3,7 @@ using EZData;
 
 /// <summary>
 /// A clansman in the market: his name and the button that opens the sending of resources to him.
+/// In the send panel the block heads it: its buttons fill in the most and send.
 /// </summary>
 public class SendResourceBlock : DynamicControl
 {
@@ -25,6 +26,11 @@ public class SendResourceBlock : DynamicControl
 		get { return _recipient; }
 	}
 
+	/// <summary>
+	/// The send panel the block heads, or null in the market's list of clansmen.
+	/// </summary>
+	public SendResourcesPanel Panel { get; set; }
+
 	public Property<string> NameProperty { get { return _privateNameProperty; } }
 	public string Name { get { return NameProperty.GetValue(); } set { NameProperty.SetValue(value); } }
 
@@ -45,8 +51,21 @@ public class SendResourceBlock : DynamicControl
 		MaximumTitle = string.Empty;
 	}
 
+	public void MaximumClick()
+	{
+		if (Panel != null)
+		{
+			Panel.SelectMaximum();
+		}
+	}
+
 	public void SendClick()
 	{
+		if (Panel != null)
+		{
+			Panel.Send();
+			return;
+		}
 		PanelManager.OpenSendResourcePanel(_recipient, CoreBase.Game.User.CurrentCityId);
 	}
 }

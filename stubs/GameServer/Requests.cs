@@ -92,6 +92,7 @@ namespace GameServer
 			AddBankHandlers (handlers);
 			AddSocialHandlers (handlers);
 			AddGymHandlers (handlers);
+			AddMarketHandlers (handlers);
 			return handlers;
 		}
 
@@ -660,6 +661,10 @@ namespace GameServer
 		/// <summary>Ends a queue entry and applies it: units join the city, a research or building gains its level.</summary>
 		private void Complete (Session session, QueueTimer timer)
 		{
+			if (DeliverResources (session, timer)) {
+				return;
+			}
+
 			_timers.Remove (timer);
 			timer.End = Math.Min (timer.End, Now);
 			if (timer.Prefix == "tsc") {
