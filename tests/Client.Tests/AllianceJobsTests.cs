@@ -256,13 +256,83 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			JoinAlliance();
-			// The clansman the server listed, as a member's view opens the panel for him.
-			AllianceMemberData member = CoreBase.Game.User.AllianceMembers.List.Single(m => m.User.Id == 2);
-			PanelManager.OpenSendResourcePanel(member, CoreBase.Game.User.CurrentCityId);
-			SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
-			Assert.Equal("Lagertha", panel.Caption);
-			Assert.Equal(Language.Common.Max, panel.GetChilds<SendResourceBlock>(true).Single().MaximumTitle);
-			TestGame.CloseAll();
+			CityData city = CoreBase.Game.User.CurrentCity;
+			double wood = 0;
+			// A tap on her city on the map, looked at and loaded, and its Help button.
+			void HelpOnLagerthasCity()
+			{
+				var point = new Point(126, 84, 1);
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+				KingdomView_v2.ShowLocation(point);
+				// The map asks for the sectors it looks at, but not again within half a minute: her sector (4 by 8 cells) is asked anew.
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				CoreBase.Game.KingdomManager.RequestKingdomSectorsFromServer(new System.Collections.Generic.List<Point> { new Point(point.X / 4, point.Y / 8, 1) });
+				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(point)?.Data?.User != null);
+				CoreBase.Game.KingdomManager.LocationClicked(point);
+				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				dialog.GetChilds<WorldEnemyUserButtonBlock>(true)[0].RightClick();
+			}
+
+			try
+			{
+				// Help on a clansman's city needs a market: without one, an alert names it.
+				if (DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Market) == null)
+				{
+					HelpOnLagerthasCity();
+					Assert.Equal(string.Format(Language.Message.ToPerformThisActionYouHaveToConstructBuildingN, DataHelper.GetBuildingName(12)),
+						TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true)[0].Text);
+					WorldJobsTests.BackToTheCity();
+					// Its plot's shop builds one, and the free speed-up completes it.
+					PanelManager.OpenPlacementPanel(1, 12);
+					TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true)
+						.Single(item => item.Building.Type == DictionaryInfo.BuildingType.Market).Click();
+					TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+					TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+					TestGame.RunFramesUntil(() => Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Any(item => item.QueueData.PlacementId == 12 && item.FreeBoostEnabled));
+					TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+					Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 12).FreeAccelerate();
+					TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Market) != null);
+					TestGame.CloseAll();
+				}
+
+				HelpOnLagerthasCity();
+				SendResourcesPanel panel = TestGame.Opened<SendResourcesPanel>();
+				Assert.Equal("Lagertha", panel.Caption);
+				SendResourceBlock block = panel.GetChilds<SendResourceBlock>(true).Single();
+				Assert.Equal(Language.Common.Max, block.MaximumTitle);
+				// The market's first level carries 1,000 in all: the food is cut to what is left beside the wood.
+				var items = panel.GetChilds<SendResourceItem>(true);
+				items.Single(item => item.Resource == ResourceType.Wood).Slider.SelectedCountTextProperty.SetValue("300");
+				SendResourceItem food = items.Single(item => item.Resource == ResourceType.Food);
+				food.Slider.SelectedCountTextProperty.SetValue("2000");
+				Assert.Equal(700, food.Slider.SelectedCount);
+				Assert.Equal(Language.Market_Dialog.TotalSelected + " 1,000/1,000", panel.TotalSelected);
+				Assert.Equal(Language.Market_Dialog.Tax30 + " 300", panel.Tax);
+
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				wood = city.Resources[ResourceType.Wood].Value;
+				block.SendClick();
+				TestGame.RunFramesUntil(() => city.March.Values.Any(march => march.Type == MarchType.ResourceTransport));
+			}
+			finally
+			{
+				WorldJobsTests.BackToTheCity();
+			}
+
+			// The caravan carries them to her, and they have left the city.
+			MarchData caravan = city.March.Values.Single(march => march.Type == MarchType.ResourceTransport);
+			Assert.Equal("Lagertha", caravan.User.Name);
+			Assert.Equal(300, caravan.Resources.Resources[ResourceType.Wood]);
+			Assert.Equal(700, caravan.Resources.Resources[ResourceType.Food]);
+			Assert.True(city.Resources[ResourceType.Wood].Value < wood - 290);
+			// Sped up, it unloads and turns back; sped up again, it is home.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.March.Speedup(1, caravan.Key, 5, true);
+			TestGame.RunFramesUntil(() => city.March[caravan.Key].Direction == MarchDirection.Backward && !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.March.Speedup(1, caravan.Key, 5, true);
+			TestGame.RunFramesUntil(() => !city.March.ContainsKey(caravan.Key));
 			LeaveAlliance();
 		}
 

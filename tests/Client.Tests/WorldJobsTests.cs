@@ -445,7 +445,7 @@ namespace Client.Tests
 			return TestGame.Opened<WorldLocationDialog>();
 		}
 
-		private static void BackToTheCity()
+		internal static void BackToTheCity()
 		{
 			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);

@@ -134,6 +134,7 @@ namespace Server
             "act.mra",
             "act.mrh",
             "act.mrr",
+            "act.mrt",
             "act.msa",
             "act.rnr",
             "act.mlr",
