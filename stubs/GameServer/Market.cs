@@ -1,7 +1,7 @@
 // Stands in for the game server: the market's caravans to a clansman (act.mrt). The resources leave the sending
 // city at once (rss.upd) on a ResourceTransport march (mrq, as Marches.cs runs marches) to the clansman's city;
 // when it arrives the clansman's state gets them less the state's "marketFee" percent, and the caravan turns back
-// and is home after as long again.
+// and is home after as long again. A caravan turned back on its way (act.mrr) brings its load home.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -72,11 +72,31 @@ namespace GameServer
 			Ack (session, "act.mrt");
 		}
 
-		/// <summary>A caravan that arrives unloads in the clansman's state and turns back; false for any other march end.</summary>
+		/// <summary>
+		/// A caravan that arrives unloads in the clansman's state and turns back; one turned back on its way brings its
+		/// load home to the city. False for any other march end, and for a caravan home.
+		/// </summary>
 		private bool DeliverResources (Session session, QueueTimer timer)
 		{
 			JsonObject march = timer.Entry;
-			if (timer.Prefix != "mrq" || Int (march["mid"]) != MarchResourceTransport || Int (march["did"]) != MarchForward) {
+			if (timer.Prefix != "mrq" || Int (march["mid"]) != MarchResourceTransport) {
+				return false;
+			}
+
+			if (Int (march["did"]) != MarchForward) {
+				var returned = new List<JsonNode> ();
+				JsonObject city = City (timer.CityId);
+				foreach (JsonNode entry in march["rss"].AsArray ()) {
+					JsonObject resource = Find (city["resources"].AsArray (), "rid", entry["rid"]);
+					resource["v"] = ResourceValue (resource) + Long (entry["v"]);
+					resource["at"] = Now;
+					returned.Add (resource);
+				}
+
+				if (returned.Count > 0) {
+					session.Send (Event ("rss.upd", "rss", returned.ToArray ()).With (timer.CityId));
+				}
+
 				return false;
 			}
 

@@ -93,6 +93,7 @@ namespace GameServer
 			AddSocialHandlers (handlers);
 			AddGymHandlers (handlers);
 			AddMarketHandlers (handlers);
+			AddShieldHandlers (handlers);
 			return handlers;
 		}
 
