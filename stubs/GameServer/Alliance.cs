@@ -268,6 +268,7 @@ namespace GameServer
 			}
 
 			SendMembership (session, alliance);
+			SendAssaultCount (session);
 		}
 
 		/// <summary>The player's clan ends for the player: aln.rmv, and a clan left with no members is gone.</summary>
@@ -280,9 +281,11 @@ namespace GameServer
 
 			if (Members (alliance).Count == 0) {
 				_state["alliances"].AsArray ().Remove (alliance);
+				LoseWonders (session, alliance);
 			}
 
 			session.Send (new JsonObject { ["e"] = "aln.rmv" });
+			SendAssaultCount (session);
 		}
 
 		private void DeleteAlliance (Session session, JsonObject request)

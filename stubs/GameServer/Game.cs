@@ -198,6 +198,8 @@ namespace GameServer
 			SendUnitsImproves (session);
 			DropLater (session);
 			SendEquipment (session);
+			SendAssaultCount (session);
+			SendThroneWinners (session);
 
 			session.Send (new JsonObject { ["e"] = "gam.stt" });
 		}

@@ -22,7 +22,8 @@ namespace Client.Tests
 			try
 			{
 				// The map looks at the player's city and shows the locations of the sectors around it.
-				WorldLocationDialog dialog = TapOnTheMap("Location126_84");
+				CoreBase.Game.KingdomManager.LocationClicked(new Point(126, 84, 1));
+				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
 				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
 				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
 			}
@@ -53,12 +54,39 @@ namespace Client.Tests
 		public void Job21KingdomFromTheKingdomsListShowsItsInfo()
 		{
 			TestGame.Start();
-			TestGame.RunFramesUntil(() => CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(1));
-			PanelManager.ShowKingdomLocationDialog(CoreBase.Game.KingdomManager.KingdomsById[1]);
+			try
+			{
+				// Pinched out past its farthest zoom, the world map gives way to the kingdoms map.
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+				var input = UnityEngine.Object.FindObjectOfType<InputController_v2>();
+				((System.Delegate)typeof(InputController_v2).GetField("ZoomEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.GetValue(input)).DynamicInvoke(2f);
+				KingdomsInfoView midgard = null;
+				TestGame.RunFramesUntil(() => (midgard = UnityEngine.GameObject.Find("Kingdom1")?.GetComponent<KingdomsInfoView>()) != null && !ViewSwitcher.Instance.IsSwitching);
+				Assert.Equal(GUILocationType.Kingdoms, ViewSwitcher.Instance.CurrentViewType);
+				midgard.OnClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.GetPanel<KingdomInfoDialog>() != null);
 
-			KingdomInfoControl info = Find<KingdomInfoControl>(TestGame.Opened<KingdomInfoDialog>());
-			Assert.Equal("Midgard #1", info.KingdomName);
-			Assert.Equal(Language.Bookmarks_Dialog.ThereIsNot, info.King);
+				KingdomInfoControl info = Find<KingdomInfoControl>(TestGame.Opened<KingdomInfoDialog>());
+				Assert.Equal("Midgard #1", info.KingdomName);
+				Assert.Equal(Language.Bookmarks_Dialog.ThereIsNot, info.King);
+				TestGame.CloseAll();
+
+				// A number no kingdom has is refused; the kingdom's number is looked at.
+				Ngui.gui.UpPanel.FindKingdom();
+				KingdomFindControl find = Find<KingdomFindControl>(TestGame.Opened<KingdomFindDialog>());
+				find.InputText = "0";
+				find.GoClick();
+				Assert.Equal(Language.Kingdom_Dialog.YouEnteredWrongKingdomNumber, find.WarningCaption);
+				find.InputText = "1";
+				find.GoClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.GetPanel<KingdomFindDialog>() == null);
+			}
+			finally
+			{
+				BackToTheCity();
+			}
 		}
 
 		[Fact]
@@ -229,29 +257,48 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 			try
 			{
-				// Ivar's city, of the clan Varangians: the rally asks for its start time, then its troop.
-				TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
-				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				// Its content is internal: tapped as the host taps a binding.
-				DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
-				time.GetType().GetMethod("AssaultClick").Invoke(time, null);
-				WorldSendAssaultPanel panel = TestGame.Opened<WorldSendAssaultPanel>();
-				Find<WorldSendBlock>(panel).ChooseAllClick();
-				Find<WorldSendBlock>(panel).SendClick();
+				// Lagertha's rally: the map's rally button opens it, and the player's troop joins it in a slot bought with gold.
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.AssaultCount?.JoinCount == 1);
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+				Ngui.gui.AssaultButton.Click();
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
-					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
-				// The send screen closes the panels below the new one some frames later.
-				TestGame.RunFrames(10);
-				AssaultData assault = PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultDetailsBottomBlock>(true).Any(join => join.CanJoin) &&
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1 && !PanelManager.Instance.IsPanelOpening);
+				long money = CoreBase.Game.User.Money;
+				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
+				Find<AssaultDetailsBottomBlock>(PanelManager.Instance.ActivePanel).Click();
+				SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+				Find<UnlockAssaultSlotContent>(TestGame.Opened<UnlockAssaultSlotDialog>()).BuyAndUse();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name));
+				Assert.Equal(money - 50, CoreBase.Game.User.Money);
+				Assert.True(CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count < home);
+
+				// The player withdraws his troop: the units are home.
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == CoreBase.Game.User.Name).RemoveMemberClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home);
+				TestGame.CloseAll();
+
+				// His own rally on Ivar's city, of the clan Varangians, called off: the troop is home and the rally gone.
+				AssaultData assault = CreateRallyOnIvar();
 				Assert.Equal("Ivar", assault.UserDestination.Name);
 				Assert.Equal(CoreBase.Game.User.Id, assault.UserCreator.Id);
 				Assert.Equal(120, assault.MaxUnits);
-				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
-
-				// The player withdraws his troop: the rally is gone and the units are home.
-				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true)[0].RemoveMemberClick();
+				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count > home && PanelManager.Instance.ActivePanel?.GetType().Name != "AssaultDetailsPanel_v2");
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
+
+				// Another one, set off: its troop marches on Ivar, and when the march is over, so is the rally.
+				assault = CreateRallyOnIvar();
+				AssaultDetailsListTopItem top = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				top.StartClick();
+				TestGame.RunFramesUntil(() => top.IsAttackStarted && CoreBase.Game.User.CurrentCity.March.ContainsKey(assault.Key ?? ""));
+				Assert.Equal(MarchType.AssaultCreatorAttack, CoreBase.Game.User.CurrentCity.March[assault.Key].Type);
+				top.SpeedClick();
+				TestGame.Opened<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 5).Use();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
 			}
 			finally
 			{
@@ -303,9 +350,44 @@ namespace Client.Tests
 				Assert.Equal("+2", rewards.MoreCount);
 				rewards.MoreClick();
 				TestGame.Opened<BossLairInfoDialog>();
+
 			}
 			finally
 			{
+				BackToTheCity();
+			}
+		}
+
+		[Fact]
+		public void Job27HeroSentOnTheCompetitionsMonsterHitsItAndMailsTheReport()
+		{
+			TestGame.Start();
+			CityData city = CoreBase.Game.User.CurrentCity;
+			ReportMailData report = null;
+			ParameterHandler<MailReportEventData> mailAdded = mail => report = mail.List.Single();
+			CoreBase.Server.Mail.MailAdd += mailAdded;
+			try
+			{
+				// The troll of the state's running monster competition stands near the player's city.
+				WorldMonsterLocationAttackButtonsBlock attack = Find<WorldMonsterLocationAttackButtonsBlock>(TapOnTheMap("Location119_86"));
+				Assert.Equal("[FFE49C]2[-]", attack.HitSimpleEnergy);
+				double health = DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth;
+				attack.SimpleAttack();
+				MarchData march = null;
+				TestGame.RunFramesUntil(() => (march = city.March.Values.FirstOrDefault(m => m.Type == MarchType.HeroMonster)) != null);
+				Assert.Equal(HeroStateType.Attack, city.Hero.State);
+
+				// The march ends (sped up with an item): the troll is hit and the report comes.
+				CoreBase.Server.March.Speedup(city.Id, march.Key, 5, false);
+				TestGame.RunFramesUntil(() => report != null && city.Hero.State == HeroStateType.Free);
+				Assert.Equal(MailType.HeroMissionMonster, report.Type);
+				Assert.Equal(100, report.Monster.Damage);
+				Assert.Equal("Troll", report.Monster.DictionaryInfo.Names["en"]);
+				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth == health - 100);
+			}
+			finally
+			{
+				CoreBase.Server.Mail.MailAdd -= mailAdded;
 				BackToTheCity();
 			}
 		}
@@ -424,36 +506,52 @@ namespace Client.Tests
 			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.ThroneBuilding + ",'lx':256,'ly':512,'kid':-5,'sid':" + (int)WonderLocationState.CapturedByAlliance + ",'usr':{'uid':1,'fn':'Viking'}}]}");
 			PanelManager.ShowWorldThronePanel(null);
 
-			ThroneInfoBlock info = Find<ThroneInfoBlock>(TestGame.Opened<WorldThronePanel>());
+			WorldThronePanel panel = TestGame.Opened<WorldThronePanel>();
+			ThroneInfoBlock info = Find<ThroneInfoBlock>(panel);
 			Assert.Equal(Language.EmperorKingdom.Status_CapturedByYou, info.Status);
 			Assert.Equal(Language.EmperorKingdom.YouCapturedThroneJotunheim, info.UserText);
+			// The emperors of the past, from the server.
+			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Count(winner => winner.Nickname != null) == 2);
+			Assert.Equal(new[] { "[VAR] Ivar", "[JOM] Lagertha" }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Nickname));
 		}
 
 		[Fact]
-		public void Job32DignitySelectListsTheTitlesTheKingCanStillGive()
+		public void Job32TheLeaderOfTheClanThatTookTheWonderGivesTheTitlesLeft()
 		{
 			TestGame.Start();
-			// Opened as the title button of a city's dialog opens it (for the clan holding the wonder): the server's titles nobody holds.
-			WorldLocationData lagertha = Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}");
-			PanelManager.ShowDignitySelectPanel(lagertha);
-			DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
-			TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 2);
-			Assert.Equal(new[] { "Skald", "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
-			panel.GetChilds<DignityListItem>(true)[1].Click();
-			Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			try
+			{
+				TakeTheWonderWithANewClan();
+				// The player leads the clan holding the wonder, as the title button of a city's dialog asks; it opens the list of
+				// the server's titles nobody holds.
+				Assert.Equal(CoreBase.Game.User.Alliance.Id, CoreBase.Game.User.WonderState.AllianceId);
+				Assert.True(CoreBase.Game.User.IsAllianceLeaderOrRang4);
+				WorldLocationData lagertha = Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}");
+				PanelManager.ShowDignitySelectPanel(lagertha);
+				DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
+				TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 2);
+				Assert.Equal(new[] { "Skald", "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
+				panel.GetChilds<DignityListItem>(true)[1].Click();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				// The title given, the alert and the list close.
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && PanelManager.Instance.GetPanelsCount() == 0);
 
-			// Berserker given, only Skald is left to give.
-			TestGame.CloseAll();
-			PanelManager.ShowDignitySelectPanel(lagertha);
-			panel = TestGame.Opened<DignitySelectPanel>();
-			TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 1);
-			Assert.Equal("Skald", panel.GetChilds<DignityListItem>(true)[0].Name);
-			Assert.Empty(panel.GetChilds<NoBlock>(true));
+				// Berserker given, only Skald is left to give.
+				TestGame.CloseAll();
+				PanelManager.ShowDignitySelectPanel(lagertha);
+				panel = TestGame.Opened<DignitySelectPanel>();
+				TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 1);
+				Assert.Equal("Skald", panel.GetChilds<DignityListItem>(true)[0].Name);
+				Assert.Empty(panel.GetChilds<NoBlock>(true));
 
-			Receive("{'e':'dgu.add','dgn':[]}");
-			Assert.Empty(panel.GetChilds<DignityListItem>(true));
-			Assert.Single(panel.GetChilds<NoBlock>(true));
+				Receive("{'e':'dgu.add','dgn':[]}");
+				Assert.Empty(panel.GetChilds<DignityListItem>(true));
+				Assert.Single(panel.GetChilds<NoBlock>(true));
+			}
+			finally
+			{
+				LeaveTheClan();
+			}
 		}
 
 		[Fact]
@@ -461,13 +559,59 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			Receive("{'e':'lcn.upd','cs':[{'lid':" + (int)LocationType.WonderMonument + ",'lx':256,'ly':512,'kid':1," +
-				"'usr':{'uid':2,'fn':'Lagertha','aln':{'aid':9,'n':'Shieldmaidens','t':'SHW'},'lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
+				"'usr':{'uid':2,'fn':'Lagertha','aln':{'aid':19,'n':'Shieldmaidens','t':'SHW'},'lcn':{'lid':3,'lx':126,'ly':84,'kid':1}}}]}");
 			PanelManager.ShowWorldWonderPanel(null);
 
 			WonderCaptureStatusControl status = Find<WonderCaptureStatusControl>(TestGame.Opened<WorldWonderPanel>());
 			Assert.False(status.InfoVisible);
 			Assert.Equal("[SHW] Shieldmaidens", status.Alliance);
 			Assert.Equal(126, status.PositionX);
+			TestGame.CloseAll();
+			try
+			{
+				// Taken by the player's new clan: the wonder's dialog (as the map opens it) is his clan's, and its panel shows its
+				// holder and its troops (Ivar's defenders were beaten).
+				TakeTheWonderWithANewClan();
+				PanelManager.ShowWorldWonderDialog(CoreBase.Game.User.WorldLocations[new Point(256, 512, 1)]);
+				WorldWonderLocationDialog dialog = TestGame.Opened<WorldWonderLocationDialog>();
+				TestGame.RunFramesUntil(() => dialog.GetChilds<WonderInfoControl>(true).Count == 1);
+				dialog.GetChilds<WonderInfoControl>(true)[0].InfoClick();
+				WorldWonderPanel panel = TestGame.Opened<WorldWonderPanel>();
+				Assert.Equal("[DAN] Danes", Find<WonderCaptureStatusControl>(panel).Alliance);
+				panel.GetChild<TabControl>().SetSelectedIndex(1, false);
+				EmbassyClassListContent troops = Find<EmbassyClassListContent>(panel);
+				TestGame.RunFramesUntil(() => troops.GetChilds<NoBlock>(true).Any(none => none.Visible));
+				Assert.Empty(troops.GetChilds<WonderCommonUnitsContent>(true));
+			}
+			finally
+			{
+				LeaveTheClan();
+			}
+		}
+
+		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop; its details are open.</summary>
+		private static AssaultData CreateRallyOnIvar()
+		{
+			// Ivar's city: the rally asks for its start time, then its troop.
+			TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
+			Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+			// Its content is internal: tapped as the host taps a binding.
+			DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
+			time.GetType().GetMethod("AssaultClick").Invoke(time, null);
+			SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
+			// The send screen closes the panels below the new one some frames later.
+			TestGame.RunFrames(10);
+			return PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
+		}
+
+		private static void SendAllUnits(DynamicPanel panel)
+		{
+			WorldSendBlock send = Find<WorldSendBlock>(panel);
+			send.ChooseAllClick();
+			TestGame.RunFramesUntil(() => !send.SendButtonDisabled && !Server.BasePlugin.IsWaitCommand);
+			send.SendClick();
 		}
 
 		/// <summary>Switches to the world map, which looks at the player's city, and taps the location object of the name.</summary>
@@ -478,6 +622,28 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find(name)?.GetComponent<KingdomLocation>())?.LocationData != null);
 			location.OnClick();
 			return TestGame.Opened<WorldLocationDialog>();
+		}
+
+		/// <summary>The player founds a clan and attacks the kingdom's wonder; the march, sped up, wins it for his clan.</summary>
+		private static void TakeTheWonderWithANewClan()
+		{
+			var wonder = new Point(256, 512, 1);
+			CoreBase.Server.Alliance.CreateAlliance("Danes", "DAN", string.Empty, string.Empty, string.Empty);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && CoreBase.Game.User.IsAllianceLeaderOrRang4 && !Server.BasePlugin.IsWaitCommand);
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, wonder, new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(wonder)));
+			PanelManager.ShowMarchSpeedup(CoreBase.Game.User.CurrentCityId, marches.Values.First(sent => sent.Location.Point.Equals(wonder)).Key);
+			TestGame.Opened<MarchSpeedupPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 5).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.WonderState?.AllianceId == CoreBase.Game.User.Alliance.Id && !marches.Values.Any(sent => sent.Location.Point.Equals(wonder)));
+			TestGame.CloseAll();
+		}
+
+		private static void LeaveTheClan()
+		{
+			BackToTheCity();
+			CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 		}
 
 		internal static void BackToTheCity()
