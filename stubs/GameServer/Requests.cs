@@ -94,6 +94,7 @@ namespace GameServer
 			AddBankHandlers (handlers);
 			AddSocialHandlers (handlers);
 			AddGymHandlers (handlers);
+			AddMarketHandlers (handlers);
 			AddShieldHandlers (handlers);
 			return handlers;
 		}
@@ -663,6 +664,10 @@ namespace GameServer
 		/// <summary>Ends a queue entry and applies it: units join the city, a research or building gains its level.</summary>
 		private void Complete (Session session, QueueTimer timer)
 		{
+			if (DeliverResources (session, timer)) {
+				return;
+			}
+
 			_timers.Remove (timer);
 			timer.End = Math.Min (timer.End, Now);
 			if (timer.Prefix == "tsc") {

@@ -646,7 +646,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 		}
 
-		private static void BackToTheCity()
+		internal static void BackToTheCity()
 		{
 			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
