@@ -241,8 +241,8 @@ public class BankPanelHelper : Control
 
     private ProposalData GetPreferedNewSortProduct()
     {
-        // Takes the top entry of NewSortedProposals, if any.
-        ProposalData pdata = CoreBase.Game.BankManager.NewSortedProposals.Count > 0
+        // Takes the top entry of NewSortedProposals, but the emptiness check is on User.Proposals.
+        ProposalData pdata = CoreBase.Game.User.Proposals.Count > 0
             ? CoreBase.Game.BankManager.NewSortedProposals[0]
             : null;
 
