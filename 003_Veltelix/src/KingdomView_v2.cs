@@ -307,6 +307,19 @@ public class KingdomView_v2 : MapView
 		CoreBase.Game.KingdomManager.SubscribeSectors(sectors);
 	}
 
+	/// <summary>
+	/// Drops the blocks of a stopped game; the next look builds them anew and asks for their sectors.
+	/// </summary>
+	public void ClearBlocks()
+	{
+		foreach (KingdomBlock block in ActiveBlocks.Values)
+		{
+			block.Clear();
+			Destroy(block.gameObject);
+		}
+		ActiveBlocks.Clear();
+	}
+
 	private KingdomBlock CreateBlock(Point sector)
 	{
 		if (_blockPrefab == null)
