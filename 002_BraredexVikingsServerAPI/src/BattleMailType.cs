@@ -43,8 +43,6 @@ namespace Braredex.Vikings.Server.API
 		DefenseFightHelp,
 		DefenseLose,
 		DefenseUltra,
-		EspionageAttacker,
-		EspionageDefender,
 		FirstFight,
 		Linked,
 		Onslaught,
@@ -60,9 +58,12 @@ namespace Braredex.Vikings.Server.API
 		SuccessfulDefense,
 		SuccessfulDevastation,
 		SuccessfulScaut,
-		SupremacyAttacker,
-		SupremacyDefender,
 		UpdateCityPriorityAttacker,
-		WallFightHelp
+		WallFightHelp,
+		// The report list's names of the battle and spy reports the report screens read.
+		EspionageAttacker = AttackerSpying,
+		EspionageDefender = DefenderSpying,
+		SupremacyAttacker = AttackerBattleResults,
+		SupremacyDefender = DefenderBattleResults
 	}
 }

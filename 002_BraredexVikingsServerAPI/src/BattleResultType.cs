@@ -14,7 +14,8 @@ namespace Braredex.Vikings.Server.API
 		Defeat,
 		Defense,
 		Success,
-		Victory,
-		Win
+		// The report list's and report screens' names of the attacker's won battle.
+		Victory = Won,
+		Win = Won
 	}
 }

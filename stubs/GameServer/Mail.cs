@@ -21,7 +21,7 @@ namespace GameServer
 		private const int SpyFailWithoutUser = 5;
 		private const int BattleAttackerResults = 13;
 		private const int BattleAttackerSpying = 15;
-		private const int BattleVictory = 8;
+		private const int BattleVictory = 1;
 
 		private int _mailKey;
 
