@@ -302,13 +302,22 @@ namespace GameServer
 			city["y"] = y;
 			city["kid"] = kingdomId;
 			JsonNode own = _state["user"]["lcn"];
+			session.Send (new JsonObject { ["e"] = "cty.upd", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
 			if (Int (own["cid"]) == cityId) {
+				// The map's cells: the place left is empty (location type 1), the new one the player's city.
+				var left = new JsonObject { ["lid"] = 1, ["lx"] = Int (own["lx"]), ["ly"] = Int (own["ly"]), ["kid"] = Int (own["kid"]) };
 				own["lx"] = x;
 				own["ly"] = y;
 				own["kid"] = kingdomId;
+				var moved = new JsonArray (left);
+				foreach (JsonObject location in Locations (kingdomId)) {
+					if (Int (location["lx"]) == x && Int (location["ly"]) == y) {
+						moved.Add (location);
+					}
+				}
+				session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = moved });
 			}
 
-			session.Send (new JsonObject { ["e"] = "cty.upd", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
 			Ack (session, Text (request["e"]));
 		}
 
