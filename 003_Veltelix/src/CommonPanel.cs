@@ -746,7 +746,6 @@ public class CommonPanel : Control
         CoreBase.Game.DailyBonusManager.DailyLoginBonusAdded += DailyBonusManagerOnDailyLoginBonusAdded;
         // Seeded from the manager, which holds what the login brought before this panel started.
         _dailyBonusData = CoreBase.Game.DailyBonusManager.DailyBonus;
-        _loginButtonEnabled = CoreBase.Game.DailyBonusManager.DailyLoginBonusID > 0;
         CoreBase.Game.DailyBonusManager.DailyLoginBonusGetted += DailyBonusManagerOnDailyLoginBonusGetted;
         CoreBase.Game.NewsManager.NewsAdd += NewsAddHandler;
         CoreBase.Game.NewsManager.ReadedNewsUpdate += NewsAddHandler;
@@ -767,7 +766,7 @@ public class CommonPanel : Control
         SpecialOffer = _fishkaScene.transform.Find("OfferScene/SpecialOffer").gameObject;
         PackageOffer = _fishkaScene.transform.Find("OfferScene/PackageOffer").gameObject;
 
-        _loginButtonEnabled = false;
+        _loginButtonEnabled = CoreBase.Game.DailyBonusManager.DailyLoginBonusID > 0;
         UpdateLoginButtonVisibleState();
         UpdateNewsButtonVisibleState();
          

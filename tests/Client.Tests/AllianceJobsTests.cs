@@ -469,6 +469,8 @@ namespace Client.Tests
 			TestGame.CloseAll();
 
 			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
+			// The HUD shows its button for the bonus the login brought.
+			Assert.True(Ngui.gui.Common.LoginBonusVisible);
 			Ngui.gui.Common.LoginBonusClick();
 			DailyLoginBonusBlock block = TestGame.Opened<DailyLoginBonusPanel>().GetChilds<DailyLoginBonusBlock>(true).Single();
 			Assert.Equal("+1", block.FirstBonusCount);
