@@ -444,6 +444,9 @@ namespace Client.Tests
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(122, 81, 1));
 				Assert.Equal(teleports - 1, DataHelper.GetUserItem(teleport)?.Count ?? 0);
+				// The map shows the city at its new place, and the place it left empty.
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.WorldLocations.TryGetValue(new Point(122, 81, 1), out WorldLocationData cell) && cell.Data.Type == LocationType.User);
+				Assert.False(CoreBase.Game.User.WorldLocations.ContainsKey(new Point(120, 80, 1)));
 			}
 			finally
 			{
