@@ -529,15 +529,15 @@ namespace Client.Tests
 				// the server's titles nobody holds.
 				Assert.Equal(CoreBase.Game.User.Alliance.Id, CoreBase.Game.User.WonderState.AllianceId);
 				Assert.True(CoreBase.Game.User.IsAllianceLeaderOrRang4);
-				WorldLocationData lagertha = Location("{'lid':3,'lx':126,'ly':84,'kid':1,'ll':4,'cid':1,'usr':{'uid':2,'fn':'Lagertha'}}");
-				PanelManager.ShowDignitySelectPanel(lagertha);
+				TapOnTheMap("Location126_84").GetChilds<WorldEnemyUserButtonBlock>(true)[0].DignityClick();
 				DignitySelectPanel panel = TestGame.Opened<DignitySelectPanel>();
+				WorldLocationData lagertha = panel.Data.WorldLocation;
 				TestGame.RunFramesUntil(() => panel.GetChilds<DignityListItem>(true).Count == 2);
 				Assert.Equal(new[] { "Skald", "Berserker" }, panel.GetChilds<DignityListItem>(true).Select(item => item.Name));
 				panel.GetChilds<DignityListItem>(true)[1].Click();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				// The title given, the alert and the list close.
-				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && PanelManager.Instance.GetPanelsCount() == 0);
+				// The title given, the alert and the list close, back to her city's dialog.
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && PanelManager.Instance.ActivePanel is WorldLocationDialog);
 
 				// Berserker given, only Skald is left to give.
 				TestGame.CloseAll();
@@ -553,6 +553,7 @@ namespace Client.Tests
 			}
 			finally
 			{
+				BackToTheCity();
 				LeaveTheClan();
 			}
 		}
