@@ -304,8 +304,8 @@ namespace GameServer
 			JsonNode own = _state["user"]["lcn"];
 			session.Send (new JsonObject { ["e"] = "cty.upd", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
 			if (Int (own["cid"]) == cityId) {
-				// The map's cells: the place left is empty (location type 1), the new one the player's city.
-				var left = new JsonObject { ["lid"] = 1, ["lx"] = Int (own["lx"]), ["ly"] = Int (own["ly"]), ["kid"] = Int (own["kid"]) };
+				// The map's cells: the place left is empty, the new one the player's city.
+				var left = new JsonObject { ["lid"] = LocationEmpty, ["lx"] = Int (own["lx"]), ["ly"] = Int (own["ly"]), ["kid"] = Int (own["kid"]) };
 				own["lx"] = x;
 				own["ly"] = y;
 				own["kid"] = kingdomId;
