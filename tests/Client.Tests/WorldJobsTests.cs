@@ -437,6 +437,7 @@ namespace Client.Tests
 			{
 				// The bookmarked empty cell stays on the map; its dialog moves the city there with the teleport, which is used up.
 				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				KingdomView_v2.ShowLocation(CoreBase.Game.User.CurrentCity.Point);
 				KingdomLocation meadow = null;
 				TestGame.RunFramesUntil(() => (meadow = UnityEngine.GameObject.Find("Location122_81")?.GetComponent<KingdomLocation>()) != null);
 				meadow.OnClick();
@@ -618,10 +619,11 @@ namespace Client.Tests
 			send.SendClick();
 		}
 
-		/// <summary>Switches to the world map, which looks at the player's city, and taps the location object of the name.</summary>
+		/// <summary>Switches to the world map, looks at the player's city (as the HUD's city button does) and taps the location object of the name.</summary>
 		private static WorldLocationDialog TapOnTheMap(string name)
 		{
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			KingdomView_v2.ShowLocation(CoreBase.Game.User.CurrentCity.Point);
 			KingdomLocation location = null;
 			TestGame.RunFramesUntil(() => (location = UnityEngine.GameObject.Find(name)?.GetComponent<KingdomLocation>())?.LocationData != null);
 			location.OnClick();
