@@ -29,13 +29,14 @@ namespace Braredex.Vikings.Server.API
 		AllianceFortressAttackTaken,
 		AllianceHelpBattleLose,
 		AllianceHelpBattleWin,
-		AllianceInvintation,
 		AllianceInvite,
 		AlliancePowerSucceed,
-		AllianceRequest,
 		AllianceWarResult,
-		RequestToAlliance,
 		WAR_DEFEND_MAIL,
-		WAR_DESTROY_MAIL
+		WAR_DESTROY_MAIL,
+		// A player's request to join a clan and a clan's invitation, under the names the request lists use.
+		AllianceRequest = AllianceApply,
+		RequestToAlliance = AllianceApply,
+		AllianceInvintation = AllianceInvite
 	}
 }

@@ -61,7 +61,13 @@ public class AlliancePanel : CaptionPanel
 		{
 			return;
 		}
-		// Joining or leaving changes every tab.
+		// Joining or leaving changes every tab. The old tabs' text inputs leave the scene first:
+		// the tabs are destroyed only at the frame's end, and the new clan search takes the
+		// scene's one text input as its own.
+		foreach (UIInputEx input in _tabs.Instance.GetComponentsInChildren<UIInputEx>())
+		{
+			input.gameObject.SetActive(false);
+		}
 		_tabs.Clean();
 		BuildTabs();
 		Update();

@@ -46,7 +46,8 @@ public class AllianceUserRequestsControl : DynamicControl
 			{
 				continue;
 			}
-			string from = request.User != null ? DataHelper.GetUserName(request.User) : request.Alliance != null ? request.Alliance.Name : string.Empty;
+			// The clan's leaders see the player, the player the clan.
+			string from = CoreBase.Game.User.HasAlliance() && request.User != null ? DataHelper.GetUserName(request.User) : request.Alliance != null ? request.Alliance.Name : string.Empty;
 			var row = _scroll.AddChild(new WorldLocationTextBlock(from, "AlliancePanel/AllianceUserRequestItem"));
 			string key = request.Key;
 			row.Clicked += () => Accept(key);

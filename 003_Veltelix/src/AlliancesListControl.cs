@@ -227,7 +227,8 @@ public class AlliancesListControl : DynamicControl
                 continue;
             }
 
-            bool isRequested = false;
+            // The player's own clan is asked to join by nobody.
+            bool isRequested = CoreBase.Game.User.Alliance != null && CoreBase.Game.User.Alliance.Id == node.Id;
             if (_withRequests) {
                 for (var j = 0; j < _requestsList.Count; j++) {
                     RequestData request = _requestsList[j];

@@ -44,6 +44,8 @@ public class CreateAllianceMenuControl : DynamicControl
 	protected override void CreateControls()
 	{
 		base.CreateControls();
+		// A new clan speaks the player's language, the one the clan list filters by first.
+		Language = LanguageInitializer.currentLang;
 		CoreBase.Server.Alliance.NameChecked += NameCheckedHandler;
 		CoreBase.Server.Alliance.TagChecked += TagCheckedHandler;
 	}

@@ -17,7 +17,7 @@ namespace GameServer
 		private const int RoleRang1 = 5;
 		private const int StatusOpened = 1;
 		private const int MessageAllianceApply = 10;
-		private const int MessageAllianceInvite = 24;
+		private const int MessageAllianceInvite = 23;
 		private const int HelpConstruct = 1;
 		private const int HelpExplore = 2;
 		private const int HelpUnitImprove = 7;
@@ -56,7 +56,12 @@ namespace GameServer
 			handlers["act.ald"] = ChangeLeader;
 			handlers["act.acs"] = (session, request) => ChangeAlliance (session, request, "sid", "s");
 			handlers["act.ads"] = (session, request) => ChangeAlliance (session, request, "d", "d");
-			handlers["act.agb"] = (session, request) => ChangeAlliance (session, request, "g", "g");
+			handlers["act.agb"] = (session, request) => {
+				// The new crest costs the crest item (the state's allianceCrestItem), or its price in gold.
+				if (MyAlliance () != null && PayForItem (session, request, Int (_state["allianceCrestItem"]))) {
+					ChangeAlliance (session, request, "g", "g");
+				}
+			};
 			handlers["act.ara"] = RenameAlliance;
 			handlers["act.wll"] = WallList;
 			handlers["act.wad"] = WallAdd;
@@ -572,6 +577,11 @@ namespace GameServer
 			string tag = Text (request["t"]).Trim ();
 			if (alliance == null || (name != Text (alliance["n"]) && !IsFree ("n", name)) || (tag != Text (alliance["t"]) && !IsFree ("t", tag))) {
 				Error (session, ErrorParameters);
+				return;
+			}
+
+			// The clan's new name costs the rename item (the state's allianceRenameItem), or its price in gold.
+			if (!PayForItem (session, request, Int (_state["allianceRenameItem"]))) {
 				return;
 			}
 

@@ -20,7 +20,7 @@ namespace GameServer
 			return JsonNode.Parse (DoubleQuote (text), null, Options);
 		}
 
-		/// <summary>Rewrites single-quoted strings as double-quoted ones; double-quoted strings pass unchanged.</summary>
+		/// <summary>Rewrites single-quoted strings as double-quoted ones; double-quoted strings and comments pass unchanged.</summary>
 		private static string DoubleQuote (string text)
 		{
 			var result = new StringBuilder (text.Length);
@@ -28,7 +28,13 @@ namespace GameServer
 			for (int i = 0; i < text.Length; i++) {
 				char ch = text[i];
 				if (quote == '\0') {
-					if (ch == '\'' || ch == '"') {
+					if (ch == '/' && i + 1 < text.Length && (text[i + 1] == '/' || text[i + 1] == '*')) {
+						// A comment is copied as it stands: a quote in it opens no string.
+						int end = text[i + 1] == '/' ? text.IndexOf ('\n', i) : text.IndexOf ("*/", i + 2) + 1;
+						end = end <= 0 ? text.Length - 1 : end;
+						result.Append (text, i, end - i + 1);
+						i = end;
+					} else if (ch == '\'' || ch == '"') {
 						quote = ch;
 						result.Append ('"');
 					} else {
