@@ -72,7 +72,7 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>cmp.opn: the competition with the player's own points (pp).</summary>
+		/// <summary>cmp.opn: the competition with the player's points (p), which are his own (pp).</summary>
 		private void OpenCompetition (Session session, JsonObject request)
 		{
 			JsonObject competition = Competition (session, request);
@@ -82,7 +82,20 @@ namespace GameServer
 
 			JsonObject entry = CompetitionEntry (competition);
 			entry["e"] = "cmp.opn";
-			entry["pp"] = Number (competition["points"]?[Text (_state["user"]["uid"])]);
+			entry["p"] = Number (competition["points"]?[Text (_state["user"]["uid"])]);
+			entry["pp"] = entry["p"].DeepClone ();
+			// A clan war's two clans and their points in one (aip).
+			if (competition["aln1"] != null) {
+				var pair = new JsonObject ();
+				foreach (JsonNode side in AllianceSides (competition)) {
+					foreach (var field in side.AsObject ()) {
+						pair[field.Key] = field.Value.DeepClone ();
+					}
+				}
+
+				entry["aip"] = pair;
+			}
+
 			session.Send (entry);
 			Ack (session, "act.cmo");
 		}
@@ -98,10 +111,41 @@ namespace GameServer
 			List<JsonNode> members = CompetitionMembers (competition, profile => true);
 			int from = Math.Clamp (Int (request["f"]), 0, members.Count);
 			int count = Math.Clamp (Int (request["c"]), 0, members.Count - from);
-			session.Send (new JsonObject {
+			var rating = new JsonObject {
 				["e"] = "cmp.rtn", ["tid"] = Int (competition["tid"]), ["ttl"] = members.Count, ["mmb"] = new JsonArray (members.GetRange (from, count).ToArray ())
-			});
+			};
+			// A war's two sides, one entry each (okp: kid1/k1p, then kid2/k2p; oap: aid1/a1p, then aid2/a2p),
+			// with the points of their players, for the war's own tabs (not the league's rating, lg); no other war
+			// runs beside it (otkp, otap).
+			if (!Bool (request["lg"]) && competition["aln1"] != null) {
+				rating["oap"] = AllianceSides (competition);
+				rating["otap"] = new JsonArray ();
+			} else if (!Bool (request["lg"]) && competition["ip"] is JsonObject kingdoms) {
+				rating["okp"] = new JsonArray (
+					Side (competition, "kid1", "k1p", Int (kingdoms["kid1"]), profile => Int (profile["lcn"]?["kid"])),
+					Side (competition, "kid2", "k2p", Int (kingdoms["kid2"]), profile => Int (profile["lcn"]?["kid"])));
+				rating["otkp"] = new JsonArray ();
+			}
+
+			session.Send (rating);
 			Ack (session, "act.cmr");
+		}
+
+		private JsonArray AllianceSides (JsonObject competition)
+		{
+			return new JsonArray (
+				Side (competition, "aid1", "a1p", Int (competition["aln1"]["aid"]), profile => Int (profile["aln"]?["aid"])),
+				Side (competition, "aid2", "a2p", Int (competition["aln2"]["aid"]), profile => Int (profile["aln"]?["aid"])));
+		}
+
+		private JsonObject Side (JsonObject competition, string idKey, string pointsKey, int id, Func<JsonObject, int> sideOf)
+		{
+			double points = 0;
+			foreach (JsonNode member in CompetitionMembers (competition, profile => sideOf (profile) == id)) {
+				points += Number (member["p"]);
+			}
+
+			return new JsonObject { [idKey] = id, [pointsKey] = points };
 		}
 
 		/// <summary>cmp.amb: the points of the player's clansmen.</summary>
