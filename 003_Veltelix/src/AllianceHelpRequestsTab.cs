@@ -54,8 +54,19 @@ public class AllianceHelpRequestsTab : DynamicControl
 		}
 		foreach (AllianceHelpRequestData request in requests)
 		{
-			_scroll.AddChild(new SimpleTextBlock(request.Type + " " + request.HelpersCount, 5));
+			string user = request.User != null ? DataHelper.GetUserName(request.User) : string.Empty;
+			_scroll.AddChild(new SimpleTextBlock(user + ": " + Describe(request), 5));
 		}
 		Update();
+	}
+
+	/// <summary>
+	/// What the clansman builds: the building and the level it reaches; other processes by their kind.
+	/// </summary>
+	private static string Describe(AllianceHelpRequestData request)
+	{
+		return request.Type == Braredex.Vikings.Server.API.Dictionary.HelpType.Construct
+			? DataHelper.GetBuildingName(request.BuildingId) + " " + request.Level
+			: request.Type.ToString();
 	}
 }

@@ -99,7 +99,10 @@ namespace GameServer
 			var helps = new List<JsonNode> ();
 			foreach (JsonNode help in alliance["helps"].AsArray ()) {
 				if (Int (help["uid"]) != Int (_state["user"]["uid"]) && !HasHelped (help)) {
-					helps.Add (help);
+					// With the clansman who asks (usr).
+					JsonObject entry = help.DeepClone ().AsObject ();
+					entry["usr"] = Profile (Int (help["uid"]))?.DeepClone ();
+					helps.Add (entry);
 				}
 			}
 
@@ -777,7 +780,8 @@ namespace GameServer
 
 			var help = new JsonObject {
 				["htp"] = helpType, ["pkk"] = Text (request[keyField]), ["cid"] = timer.CityId, ["uid"] = Int (_state["user"]["uid"]), ["hc"] = 0,
-				["t"] = Math.Max (0, timer.End - Now), ["s"] = timer.Total
+				["t"] = Math.Max (0, timer.End - Now), ["s"] = timer.Total,
+				["bid"] = timer.Entry["bid"]?.DeepClone (), ["l"] = timer.Entry["l"]?.DeepClone ()
 			};
 			alliance["helps"].AsArray ().Add (help);
 			session.Send (Event ("hrq.add", "hrq", help));

@@ -17,5 +17,11 @@ namespace Data
 		public override int CityId { get { return GetCachedInt("cid"); } }
 		public int HelpersCount { get { return GetCachedInt("hc"); } }
 		public override string TimerKey { get { return ProcessKey; } }
+		/// <summary>
+		/// The clansman who asks, and the building ("bid") and level ("l") of his process.
+		/// </summary>
+		public UserData User { get { return GetCached<UserData>("usr"); } }
+		public int BuildingId { get { return GetCachedInt("bid"); } }
+		public int Level { get { return GetCachedInt("l"); } }
 	}
 }
