@@ -11,7 +11,13 @@ public class AllianceCityStoreHistoryItem : DynamicControl
 	public AllianceCityStoreHistoryItem(ResourceHistoryData data) : base("AllianceCity/AllianceCityStoreHistoryItem")
 	{
 		HistoryData = data;
-		Text = data.Key;
+		// Who sent what to the storehouse.
+		var sent = new System.Collections.Generic.List<string>();
+		foreach (CityResourceData resource in data.Resources)
+		{
+			sent.Add(resource.AllianceResourceId + " " + Helper.ConvertDoubleNumberToString(resource.Value));
+		}
+		Text = (data.User != null ? DataHelper.GetUserName(data.User) : data.Key) + ": " + string.Join(", ", sent.ToArray());
 	}
 
 	public ResourceHistoryData HistoryData { get; private set; }

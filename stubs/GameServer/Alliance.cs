@@ -830,17 +830,23 @@ namespace GameServer
 			return false;
 		}
 
-		/// <summary>The player buys items of the clan store: they go to the inventory and leave the store (sit.upd).</summary>
+		/// <summary>
+		/// The player buys items of the clan store for his loyalty points (the state's storeLoyaltyPrices each): they go
+		/// to the inventory and leave the store (sit.upd, usr.lpn).
+		/// </summary>
 		private void BuyFromStore (Session session, JsonObject request)
 		{
 			JsonObject alliance = MyAlliance ();
 			JsonObject item = alliance == null ? null : Find (alliance["store"].AsArray (), "iid", request["iid"]);
 			long count = Long (request["c"]);
-			if (item == null || count <= 0 || count > Long (item["c"])) {
+			long price = Long (_state["storeLoyaltyPrices"]?[Text (request["iid"])]) * count;
+			if (item == null || count <= 0 || count > Long (item["c"]) || price > Long (_state["loyaltyPoints"])) {
 				Error (session, ErrorItemNotEnough);
 				return;
 			}
 
+			_state["loyaltyPoints"] = Long (_state["loyaltyPoints"]) - price;
+			session.Send (new JsonObject { ["e"] = "usr.lpn", ["lpn"] = Long (_state["loyaltyPoints"]) });
 			item["c"] = Long (item["c"]) - count;
 			session.Send (Event ("sit.upd", "itm", item));
 			GiveItems (session, Int (item["iid"]), count);

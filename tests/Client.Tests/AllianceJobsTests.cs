@@ -112,8 +112,8 @@ namespace Client.Tests
 			AllianceHelpPanel panel = TestGame.Opened<AllianceHelpPanel>();
 			Assert.Equal(Language.Alliance_PlayerIn_HelpClan_Screen.Win_Name, panel.Caption);
 			AllianceHelpRequestsTab requests = panel.GetChild<TabControl>().GetChilds<AllianceHelpRequestsTab>(true).Single();
-			// Lagertha asks for help with a construction.
-			Assert.Equal(HelpType.Construct + " 0", requests.GetChilds<SimpleTextBlock>(true).Single().Text);
+			// Lagertha asks for help with her wall's level 5.
+			Assert.Equal("Lagertha: " + DataHelper.GetBuildingName(11) + " 5", requests.GetChilds<SimpleTextBlock>(true).Single().Text);
 			requests.HelpAllClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceHelpRequests.Count == 0 && CoreBase.Game.User.HelpPointsData != null);
 			Assert.Equal(1, CoreBase.Game.User.HelpPointsData.Points);
@@ -176,7 +176,7 @@ namespace Client.Tests
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.ClanStorage), 1);
 			var history = (AllianceCityStoreHistoryContent)TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1);
 			TestGame.RunFramesUntil(() => history.GetChilds<AllianceCityStoreHistoryItem>(true).Count == 2);
-			Assert.Equal(new[] { "h0", "h1" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
+			Assert.Equal(new[] { "Lagertha: WoodExt 500", "Ivar: StoneExt 300, MetalExt 200" }, history.GetChilds<AllianceCityStoreHistoryItem>(true).Select(i => i.Text));
 			// Every entry is shown, so the list asks for no more.
 			Assert.Empty(history.GetChilds<LoadMoreControl>(true));
 			TestGame.CloseAll();
@@ -368,9 +368,12 @@ namespace Client.Tests
 			TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4102}");
 
 			raid.Click();
-			TestGame.Opened<CompetitionInfoPanel>();
+			CompetitionInfoPanel info = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4101);
+			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.Points);
 			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.PersonalPoints);
+			// The raid's rating ranks its players.
+			TestGame.RunFramesUntil(() => info.GetChilds<CompetitionRatingItemsList>(true).Count == 3);
 		}
 
 		[Fact]
@@ -384,6 +387,10 @@ namespace Client.Tests
 			TabControl tabs = panel.GetChild<TabControl>();
 			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Kingdoms, Language.DailyCompetitions_Dialog.Tab_Clan },
 				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
+			// The kingdoms tab fills with the two sides the server names.
+			tabs.SetSelectedIndex(1);
+			TestGame.RunFramesUntil(() => panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Count == 1);
+			Assert.Equal("300", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints1);
 			TestGame.CloseAll();
 
 			// The clan battle of the player's clan against the Varangians.
@@ -393,9 +400,12 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened.TimerId == 4202);
 			TestGame.RunFrames(2);
 			tabs = panel.GetChild<TabControl>();
-			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Clan, Language.DailyCompetitions_Dialog.Tab_Rating },
+			Assert.Equal(new[] { Language.DailyCompetitions_Dialog.Tab_Info, Language.DailyCompetitions_Dialog.Tab_Clan, Language.DailyCompetitions_Dialog.Tab_Rating, Language.DailyCompetitions_Dialog.Tab_Clansmen },
 				Enumerable.Range(0, tabs.TabsCount).Select(i => tabs.GetTabButton(i).Text));
 			Assert.Equal("Varangians", AllianceBattleHelper.GetCustom(CoreBase.Game.User.CompetitionOpened).EnemyAlliance.Name);
+			tabs.SetSelectedIndex(1);
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceBattlePointsBlock>(true).Count == 1);
+			Assert.Equal("80", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints1);
 			TestGame.CloseAll();
 			LeaveAlliance();
 		}

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using SimpleJson;
 
 namespace Data
@@ -11,6 +12,11 @@ namespace Data
 		public ResourceHistoryData(JSONNode data) : base(data) { }
 
 		public string Key { get { return GetCachedString("hkk"); } }
+		/// <summary>
+		/// The clansman ("usr") and the resources he sent ("rss": "rid", "v").
+		/// </summary>
+		public UserData User { get { return GetCached<UserData>("usr"); } }
+		public List<CityResourceData> Resources { get { return GetCached<ArrayData<CityResourceData>>("rss").List; } }
 
 		public override bool Equals(object obj)
 		{
