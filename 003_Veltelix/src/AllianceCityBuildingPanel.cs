@@ -8,13 +8,22 @@ using DictionaryInfo;
 public class AllianceCityBuildingPanel : BuildingPanel
 {
 	/// <summary>
-	/// The college gives its research tab and the storehouse the history of what was sent to it; the
-	/// other alliance buildings have only their information tab.
+	/// The college gives its research tab, the storehouse the history of what was sent to it and the
+	/// centre the city's profile, where the city is renamed or destroyed; the other alliance buildings
+	/// have only their information tab.
 	/// </summary>
 	protected override void AddBuildingTabs(BuildingType type)
 	{
 		switch (Building.AllianceBuildingType)
 		{
+			case AllianceBuildingType.Center:
+				var profile = IoCSetup.Resolve<AllianceCityProfileContainer>();
+				AddTab(profile, TabButtonIcons.AllianceCityProfile, null);
+				profile.AddChild(new WorldLocationTextBlock(Language.ClanCity.ChangeCityName_Caption, "AlliancePanel/AllianceUserRequestItem")).Clicked +=
+					() => PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<ChangeAllianceCityNamePanel>());
+				profile.AddChild(new WorldLocationTextBlock(Language.ClanCity.DestroyCity_btn, "AlliancePanel/AllianceUserRequestItem")).Clicked +=
+					() => PanelManager.ShowDestroyAllianceCityDialog();
+				break;
 			case AllianceBuildingType.College:
 				AddTab(new AllianceResearchContent(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);
 				break;

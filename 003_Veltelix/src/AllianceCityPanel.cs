@@ -19,6 +19,8 @@ public class AllianceCityPanel : CaptionPanel
 	public void GoToCityClick()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
+		// The clan's panels close before the view changes, as the city's own enter buttons do.
+		PanelManager.CloseAll();
 		CoreBase.GuiManager.ChangeLocation(DataHelper.HasAllianceCity() ? GUILocationType.AllianceCity : GUILocationType.World);
 	}
 }

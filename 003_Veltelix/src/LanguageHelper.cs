@@ -280,6 +280,9 @@ public class LanguageHelper
 				return (string)Language.Stronghold_Statistics_BonusesOfBuildings_Screen.Statistic_CommonBlock[4];
 			case BuildingBonusType.JewelryGemFusingSpeed:
 				return (string)Language.Stronghold_Statistics_BonusesOfBuildings_Screen.Statistic_CommonBlock[5];
+			//================================================Clan city
+			case BuildingBonusType.AllianceCityClanPower:
+				return Language.ClanCity.ClanPower;
 		}
 		return string.Format("@{0}@", type);
 	}

@@ -125,6 +125,11 @@ namespace GameServer
 				return;
 			}
 
+			// The city's new name costs the rename item (the state's allianceCityRenameItem), or its price in gold.
+			if (!PayForItem (session, request, Int (_state["allianceCityRenameItem"]))) {
+				return;
+			}
+
 			city["n"] = name;
 			session.Send (CityEntry ("aci.upd", city));
 			Ack (session, "act.rnc");
