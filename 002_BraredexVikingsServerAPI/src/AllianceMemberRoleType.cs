@@ -12,11 +12,9 @@ namespace Braredex.Vikings.Server.API
 		Rang2,
 		Rang1,
 		// Names the client uses that the list lacked; added after the existing values.
-		Administrator,
 		CombatCouncilMember,
 		ConfidentialCouncilMember,
 		Deputy,
-		DeputyLeader,
 		Founder,
 		FoundingPartner,
 		Member,
@@ -29,6 +27,9 @@ namespace Braredex.Vikings.Server.API
 		ChiefAlliance = Leader,
 		Vice = Rang4,
 		ViceChiefAlliance = Rang4,
+		// Those who may cancel a clan research: the leader and rank 4, as its cancel button has them.
+		Administrator = Leader,
+		DeputyLeader = Rang4,
 		none = Undefined
 	}
 }

@@ -96,8 +96,9 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("ResearchUpdated"))
         {
-            if (subscribe) { game.ResearchManager.Changed += ResearchChangedHandler; game.ResearchManager.QueueChanged += ResearchQueueChangedHandler; }
-            else { game.ResearchManager.Changed -= ResearchChangedHandler; game.ResearchManager.QueueChanged -= ResearchQueueChangedHandler; }
+            // The clan's researches and their queue too, for the blocks of a clan research.
+            if (subscribe) { game.ResearchManager.Changed += ResearchChangedHandler; game.ResearchManager.QueueChanged += ResearchQueueChangedHandler; game.AllianceResearchManager.ResearchChanged += AllianceResearchChangedHandler; game.AllianceResearchManager.ExplorationChanged += AllianceExplorationChangedHandler; }
+            else { game.ResearchManager.Changed -= ResearchChangedHandler; game.ResearchManager.QueueChanged -= ResearchQueueChangedHandler; game.AllianceResearchManager.ResearchChanged -= AllianceResearchChangedHandler; game.AllianceResearchManager.ExplorationChanged -= AllianceExplorationChangedHandler; }
         }
         if (IsOverridden("UnitsImproveUpdate"))
         {
@@ -148,6 +149,16 @@ public class BaseBlock : DynamicControl
     }
 
     private void ResearchQueueChangedHandler(UpdateTypes type, List<string> keys)
+    {
+        ResearchUpdated();
+    }
+
+    private void AllianceResearchChangedHandler(AllianceResearchType type, UpdateTypes change)
+    {
+        ResearchUpdated();
+    }
+
+    private void AllianceExplorationChangedHandler(Data.AllianceResearchData research, UpdateTypes change)
     {
         ResearchUpdated();
     }

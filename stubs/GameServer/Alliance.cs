@@ -836,13 +836,21 @@ namespace GameServer
 		/// </summary>
 		private void BuyFromStore (Session session, JsonObject request)
 		{
+			if (TakeFromStore (session, request)) {
+				Ack (session, "act.bis");
+			}
+		}
+
+		/// <summary>Moves the request's items (iid, c) from the clan store to the player's inventory for his loyalty points.</summary>
+		private bool TakeFromStore (Session session, JsonObject request)
+		{
 			JsonObject alliance = MyAlliance ();
 			JsonObject item = alliance == null ? null : Find (alliance["store"].AsArray (), "iid", request["iid"]);
 			long count = Long (request["c"]);
 			long price = Long (_state["storeLoyaltyPrices"]?[Text (request["iid"])]) * count;
 			if (item == null || count <= 0 || count > Long (item["c"]) || price > Long (_state["loyaltyPoints"])) {
 				Error (session, ErrorItemNotEnough);
-				return;
+				return false;
 			}
 
 			_state["loyaltyPoints"] = Long (_state["loyaltyPoints"]) - price;
@@ -850,7 +858,7 @@ namespace GameServer
 			item["c"] = Long (item["c"]) - count;
 			session.Send (Event ("sit.upd", "itm", item));
 			GiveItems (session, Int (item["iid"]), count);
-			Ack (session, "act.bis");
+			return true;
 		}
 
 		/// <summary>The clan procures items for its store at the state's valour price each (storePrices); aln.vpn and sit.upd.</summary>

@@ -1,5 +1,6 @@
 // Stands in for the game server: the clan city of the player's clan (founding, renaming, removing), its buildings and
-// the clan researches learned in its college, following the client's AllianceCityPlugin, AllianceCityBuildingPlugin
+// the clan researches learned in its college (each runs for its time and can be sped up or cancelled), following the
+// client's AllianceCityPlugin, AllianceCityBuildingPlugin
 // and AllianceResearchPlugin. The city is the clan's "city" in the state file; what requests change is kept for the run.
 using System;
 using System.Collections.Generic;
@@ -14,6 +15,7 @@ namespace GameServer
 		private const int CityConstructed = 2;
 		private const int CityUpdateAdd = 1;
 		private const int CityUpdateUpdate = 2;
+		private const int CityUpdateCancel = 4;
 		private const int CityUpdateComplete = 5;
 
 		private void AddAllianceCityHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
@@ -24,6 +26,13 @@ namespace GameServer
 			handlers["act.abb"] = BuildAllianceBuilding;
 			handlers["act.abu"] = UpgradeAllianceBuilding;
 			handlers["act.ras"] = LearnAllianceResearch;
+			handlers["act.sep"] = (session, request) => {
+				// Speed-ups bought from the clan store for loyalty points (p) are used at once.
+				if (!Bool (request["p"]) || TakeFromStore (session, request)) {
+					SpeedUpQueue (session, request);
+				}
+			};
+			handlers["act.eac"] = CancelQueue;
 			handlers["act.ahl"] = StoreHistory;
 		}
 
@@ -187,7 +196,11 @@ namespace GameServer
 			Ack (session, "act.abu");
 		}
 
-		/// <summary>The leader learns the next level of a clan research; it needs a college in the clan city.</summary>
+		/// <summary>
+		/// The leader learns the next level of a clan research; it needs a college in the clan city. It takes the
+		/// research's time and price (the state's allianceResearches, as the dictionary's levels) from the city's
+		/// resources and runs in the clan city's queue (arq.upd).
+		/// </summary>
 		private void LearnAllianceResearch (Session session, JsonObject request)
 		{
 			(_, JsonObject city) = LedCity (session);
@@ -195,20 +208,61 @@ namespace GameServer
 				return;
 			}
 
-			if (Find (city["buildings"].AsArray (), "bid", _state["allianceCollege"]) == null || Int (request["rid"]) <= 0) {
+			JsonNode cost = _state["allianceResearches"]?[Text (request["rid"])];
+			if (Find (city["buildings"].AsArray (), "bid", _state["allianceCollege"]) == null || cost == null) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
+			foreach (JsonNode price in cost["rss"].AsArray ()) {
+				JsonObject resource = Find (city["rss"].AsArray (), "rid", price["rid"]);
+				if (resource == null || Number (resource["v"]) < Number (price["v"])) {
+					Error (session, ErrorParameters);
+					return;
+				}
+			}
+
+			ChangeCityResources (session, city, cost, -1);
 			JsonObject research = Find (city["researches"].AsArray (), "rid", request["rid"]);
+			var entry = new JsonObject { ["rid"] = Int (request["rid"]), ["l"] = Int (research?["l"]) + 1 };
+			StartTimer (session, "arq", "ekk", 0, entry, Long (cost["t"]));
+			Ack (session, "act.ras");
+		}
+
+		/// <summary>The research's level is the clan's once its time is up.</summary>
+		private void CompleteAllianceResearch (Session session, JsonObject entry)
+		{
+			if (MyAlliance ()?["city"] is not JsonObject city) {
+				return;
+			}
+
+			JsonObject research = Find (city["researches"].AsArray (), "rid", entry["rid"]);
 			if (research == null) {
-				research = new JsonObject { ["rid"] = Int (request["rid"]), ["l"] = 0 };
+				research = new JsonObject { ["rid"] = Int (entry["rid"]) };
 				city["researches"].AsArray ().Add (research);
 			}
 
-			research["l"] = Int (research["l"]) + 1;
+			research["l"] = Int (entry["l"]);
 			session.Send (ResearchEntry (research));
-			Ack (session, "act.ras");
+		}
+
+		/// <summary>A cancelled research gives its price back to the city.</summary>
+		private void RefundAllianceResearch (Session session, JsonObject entry)
+		{
+			JsonNode cost = _state["allianceResearches"]?[Text (entry["rid"])];
+			if (MyAlliance ()?["city"] is JsonObject city && cost != null) {
+				ChangeCityResources (session, city, cost, 1);
+			}
+		}
+
+		private static void ChangeCityResources (Session session, JsonObject city, JsonNode cost, int sign)
+		{
+			foreach (JsonNode price in cost["rss"].AsArray ()) {
+				JsonObject resource = Find (city["rss"].AsArray (), "rid", price["rid"]);
+				resource["v"] = Number (resource["v"]) + sign * Number (price["v"]);
+			}
+
+			session.Send (CityEntry ("aci.upd", city));
 		}
 	}
 }

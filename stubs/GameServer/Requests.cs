@@ -591,6 +591,13 @@ namespace GameServer
 			var entry = (JsonObject)timer.Entry.DeepClone ();
 			entry["t"] = Math.Max (0, timer.End - Now);
 			entry["s"] = timer.Total;
+			if (timer.Prefix == "arq") {
+				// A clan research has one event, arq.upd, whose ut says what happened to it.
+				entry["e"] = "arq.upd";
+				entry["ut"] = change == "add" ? CityUpdateAdd : change == "upd" ? CityUpdateUpdate : CityUpdateCancel;
+				return entry;
+			}
+
 			var message = new JsonObject { ["e"] = timer.Prefix + "." + change };
 			if (timer.CityId != 0) {
 				message["cid"] = timer.CityId;
@@ -626,6 +633,10 @@ namespace GameServer
 			JsonObject reply = QueueEvent (timer, "upd");
 			reply["e"] = Text (request["e"]);
 			session.Send (reply);
+			if (timer.Prefix == "arq") {
+				session.Send (QueueEvent (timer, "upd"));
+			}
+
 			if (timer.End <= Now) {
 				Complete (session, timer);
 			}
@@ -641,6 +652,10 @@ namespace GameServer
 
 			_timers.Remove (timer);
 			session.Send (QueueEvent (timer, "del"));
+			if (timer.Prefix == "arq") {
+				RefundAllianceResearch (session, timer.Entry);
+			}
+
 			if (timer.Prefix == "lrr") {
 				List<(JsonNode Id, long Count)> units = UnitList (timer.Entry["unt"]);
 				session.Send (Event ("lzr.upd", "unt", Move (City (timer.CityId)["wounded"].AsArray (), units, 1)).With (timer.CityId));
@@ -705,6 +720,9 @@ namespace GameServer
 				break;
 			case "uiq":
 				CompleteImprove (session, entry);
+				break;
+			case "arq":
+				CompleteAllianceResearch (session, entry);
 				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);

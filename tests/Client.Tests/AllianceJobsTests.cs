@@ -254,12 +254,27 @@ namespace Client.Tests
 			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
 			// The first level's time, with no clan bonus to shorten it.
 			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
-			Assert.Equal(Helper.SecondsToString(60, " "), improve.ImproveTime);
+			Assert.Equal(Helper.SecondsToString(600, " "), improve.ImproveTime);
 			// The leader may learn: the button shows, not the chief's warning.
 			Assert.True(improve.HasPermissions);
 			improve.ImproveClick();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
-			Assert.Equal(1, CoreBase.Game.User.AllianceCity.Researches[AllianceResearchType.DamageMelee]);
+			// The research runs for its time: its progress shows on the page.
+			AllianceCityResearchProgressBlock progress = page.GetChilds<AllianceCityResearchProgressBlock>(true).Single();
+			TestGame.RunFramesUntil(() => progress.Visible);
+			// A speed-up of the clan store, bought for loyalty points, takes five minutes off it.
+			CoreBase.Server.Alliance.AllianceItemOrder(96, 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 1);
+			progress.BoostClick();
+			// The store's row (a pooled row of the shared game may stand for it) is the last.
+			ResourceItem speedup = TestGame.Opened<AllianceResearchSpeedupPanel>().GetChilds<ResourceItem>(true).Last();
+			speedup.BuyAndUse();
+			TestGame.RunFramesUntil(() => AllianceResearchManager.FindExplorationQueueByType(AllianceResearchType.DamageMelee).RemainingTime < 301 && !Server.BasePlugin.IsWaitCommand);
+			PanelManager.Back();
+			// Cancelled, it leaves the queue unlearned.
+			progress.CancelClick();
+			TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+			TestGame.RunFramesUntil(() => AllianceResearchManager.FindExplorationQueueByType(AllianceResearchType.DamageMelee) == null);
+			Assert.False(CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
 			TestGame.CloseAll();
