@@ -1,5 +1,6 @@
-// Stands in for the game server: the mail box (lists, reading, removing, sending), contacts, quests closed by the
-// client and the city's moves on the map, answered from the state file and kept for the run.
+// Stands in for the game server: the mail box (lists, reading, removing, sending), contacts, quests (completed by
+// play as the state's goals say, closed by the client with their reward) and the city's moves on the map, answered
+// from the state file and kept for the run.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -253,6 +254,7 @@ namespace GameServer
 			Ack (session, "act.cnr");
 		}
 
+		/// <summary>A quest is closed; one that play completed gives its reward (its goal's prs).</summary>
 		private void CloseQuest (Session session, JsonObject request)
 		{
 			var quest = new JsonObject { ["qid"] = Int (request["qid"]) };
@@ -264,10 +266,31 @@ namespace GameServer
 			JsonObject completed = Find (_state["quests"]["completed"].AsArray (), "qid", quest["qid"]);
 			if (completed != null) {
 				_state["quests"]["completed"].AsArray ().Remove (completed);
+				Award (session, Find (QuestGoals (), "qid", quest["qid"])?["prs"] as JsonArray);
 			}
 
 			session.Send (Event ("qsd.add", "qsd", quest));
 			Ack (session, "act.qsc");
+		}
+
+		private JsonArray QuestGoals ()
+		{
+			return _state["quests"]["goals"] as JsonArray ?? new JsonArray ();
+		}
+
+		/// <summary>The quests whose goal what the player did meets are completed (qsc.add), once.</summary>
+		private void CompleteQuests (Session session, Func<JsonNode, bool> met)
+		{
+			foreach (JsonNode goal in QuestGoals ()) {
+				JsonArray completed = _state["quests"]["completed"].AsArray ();
+				if (!met (goal) || Find (completed, "qid", goal["qid"]) != null || Find (_state["quests"]["closed"].AsArray (), "qid", goal["qid"]) != null) {
+					continue;
+				}
+
+				var quest = new JsonObject { ["qid"] = Int (goal["qid"]) };
+				completed.Add (quest);
+				session.Send (Event ("qsc.add", "qsc", quest));
+			}
 		}
 
 		#endregion

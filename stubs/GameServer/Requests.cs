@@ -700,6 +700,7 @@ namespace GameServer
 				JsonObject unit = Entry (city["units"].AsArray (), "uid", entry, out _, "uid");
 				unit["c"] = Long (unit["c"]) + Long (entry["c"]);
 				session.Send (Event ("unt.upd", "unt", unit).With (timer.CityId));
+				CompleteQuests (session, goal => goal["uid"] != null && Int (goal["uid"]) == Int (entry["uid"]) && Long (entry["c"]) >= Long (goal["c"]));
 				break;
 			case "lrr":
 			case "mrq":
@@ -717,6 +718,7 @@ namespace GameServer
 				JsonObject building = Entry (city["buildings"].AsArray (), "bkk", entry, out bool newBuilding, "bid", "bkk", "pid", "r");
 				building["l"] = Int (entry["l"]);
 				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
+				CompleteQuests (session, goal => goal["bid"] != null && Int (goal["bid"]) == Int (building["bid"]) && Int (building["l"]) >= Int (goal["l"]));
 				break;
 			case "uiq":
 				CompleteImprove (session, entry);

@@ -327,6 +327,14 @@ namespace Client.Tests
 					Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 12).FreeAccelerate();
 					TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Market) != null);
 					TestGame.CloseAll();
+					// Building it completes the quest that asks for it (job 44), whose panel gives its reward.
+					TestGame.RunFramesUntil(() => CoreBase.Game.User.Quests.GetQuestStatus(4403) == QuestStatus.Completed && !Server.BasePlugin.IsWaitCommand);
+					long rewards = DataHelper.GetUserItem(1) != null ? DataHelper.GetUserItem(1).Count : 0;
+					Ngui.gui.LeftPanel.OpenQuestList();
+					TestGame.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Name == "Build a market").Click();
+					TestGame.Opened<QuestPanel>().TakeAwardClick();
+					TestGame.RunFramesUntil(() => CoreBase.Game.User.Quests.GetQuestStatus(4403) == QuestStatus.Closed && DataHelper.GetUserItem(1).Count == rewards + 2);
+					TestGame.CloseAll();
 				}
 
 				HelpOnLagerthasCity();
@@ -468,13 +476,14 @@ namespace Client.Tests
 			Ngui.gui.LeftPanel.OpenQuestList();
 			QuestListPanel panel = TestGame.Opened<QuestListPanel>();
 			Assert.IsType<Veltelix.QuestListPanel>(panel);
-			Assert.Equal(new[] { "Name your city", "Name your hero" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
+			Assert.Equal("Name your city", panel.GetChilds<QuestListItem>(true).First().Name);
 
 			// A done quest leaves the recommendation and goes under Done, after the active ones.
 			TestGame.Receive("{\"e\":\"qsc.add\",\"qsc\":[{\"qid\":4401}]}");
 			TestGame.RunFrames(3);
-			Assert.Equal(new[] { "Name your hero", "Name your city" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
-			Assert.True(panel.GetChilds<QuestListItem>(true)[1].IsCompleted);
+			var rows = panel.GetChilds<QuestListItem>(true);
+			Assert.NotEqual("Name your city", rows.First().Name);
+			Assert.True(rows.FindLastIndex(i => !i.IsCompleted) < rows.FindIndex(i => i.Name == "Name your city" && i.IsCompleted));
 		}
 
 		[Fact]
