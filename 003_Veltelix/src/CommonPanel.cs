@@ -744,8 +744,6 @@ public class CommonPanel : Control
         PanelManager.Instance.OutdoorFullscreenChanged += InstanceOnOutdoorFullscreenChangedHandler;
         CoreBase.Game.DailyBonusManager.DailyBonusUpdated += DailyBonusUpdatedHandler;
         CoreBase.Game.DailyBonusManager.DailyLoginBonusAdded += DailyBonusManagerOnDailyLoginBonusAdded;
-        // Seeded from the manager, which holds what the login brought before this panel started.
-        _dailyBonusData = CoreBase.Game.DailyBonusManager.DailyBonus;
         CoreBase.Game.DailyBonusManager.DailyLoginBonusGetted += DailyBonusManagerOnDailyLoginBonusGetted;
         CoreBase.Game.NewsManager.NewsAdd += NewsAddHandler;
         CoreBase.Game.NewsManager.ReadedNewsUpdate += NewsAddHandler;
@@ -766,7 +764,7 @@ public class CommonPanel : Control
         SpecialOffer = _fishkaScene.transform.Find("OfferScene/SpecialOffer").gameObject;
         PackageOffer = _fishkaScene.transform.Find("OfferScene/PackageOffer").gameObject;
 
-        _loginButtonEnabled = CoreBase.Game.DailyBonusManager.DailyLoginBonusID > 0;
+        _loginButtonEnabled = false;
         UpdateLoginButtonVisibleState();
         UpdateNewsButtonVisibleState();
          

@@ -45,6 +45,9 @@ public partial class CoreBase
 				yield return null;
 			}
 			PanelManager.Instance.Init();
+			// The HUD and the panels are the scene's, started when it loads, before any login, so they
+			// see the first game's events.
+			yield return StartCoroutine(Ngui.gui.Init());
 			_isUiReady = true;
 		}
 		else

@@ -62,8 +62,6 @@ public partial class CoreBase : MonoBehaviour
 		}
 
 		_isFirstLoadDone = true;
-		// The HUD reads the player and subscribes to the managers, so the Ui starts once the first game has.
-		Instance.StartCoroutine(Ngui.gui.Init());
 		if (OnFirstLoadDone != null)
 		{
 			OnFirstLoadDone();

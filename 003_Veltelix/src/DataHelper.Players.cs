@@ -154,6 +154,11 @@ public static partial class DataHelper
 	/// </summary>
 	private static int CountTasks(TaskStatus status)
 	{
+		// The HUD starts before the login brings a player.
+		if (User == null)
+		{
+			return 0;
+		}
 		bool isVip = User.VipStatusData != null && User.VipStatusData.RemainingTime > 0;
 		return User.Tasks.Values.Count(task => task.Status == status && (isVip || task.Class != TaskClass.Vip));
 	}

@@ -35,12 +35,13 @@ public abstract class HumanUpPanelContext : Context
 	protected abstract HumanDataProvider Provider { get; }
 
 	/// <summary>
-	/// Reads the provider again; a human not yet loaded leaves the figures as they are.
+	/// Reads the provider again; a human not yet loaded (or no player yet: the HUD starts before the
+	/// login) leaves the figures as they are.
 	/// </summary>
 	public void Refresh()
 	{
 		HumanDataProvider provider = Provider;
-		if (provider == null || provider.HumanData == null)
+		if (provider == null || CoreBase.Game.User == null || provider.HumanData == null)
 			return;
 		Level = provider.Level;
 		XpProgress = provider.MaxXp > 0 ? (float)provider.Xp / provider.MaxXp : 1f;

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The NGUI root of the scene: its camera, the object that runs UI coroutines, and gui, the root
 /// Ui context with every panel. gui is built when the root wakes; the start runs its staged Init
-/// once the first game has started.
+/// before the login, as the scene's load would.
 /// </summary>
 public class Ngui : MonoBehaviour
 {
