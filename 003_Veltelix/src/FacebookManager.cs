@@ -2,7 +2,8 @@ using Facebook.Unity;
 
 /// <summary>
 /// Signs the player in to Facebook and keeps the name and picture it gives. Login asks the
-/// Facebook SDK; when it reports no login, FbNotLoggedIn gets the failure.
+/// Facebook SDK; its token becomes the player's Facebook token, and a login it refuses goes to
+/// FbNotLoggedIn.
 /// </summary>
 public class FacebookManager : BaseManager
 {
@@ -18,13 +19,20 @@ public class FacebookManager : BaseManager
 
 	public void Login()
 	{
-		if (!FB.IsLoggedIn)
+		FB.LogInWithReadPermissions(new[] { "public_profile" }, LoginHandler);
+	}
+
+	void LoginHandler(ILoginResult result)
+	{
+		if (!string.IsNullOrEmpty(result.Error) || result.AccessToken == null)
 		{
 			if (FbNotLoggedIn != null)
-				FbNotLoggedIn(new LoginResult("Facebook login is not available"));
+				FbNotLoggedIn(result);
 			return;
 		}
 
+		CoreBase.Params.FacebookToken = result.AccessToken.TokenString;
+		Game.SaveProfile();
 		if (FbLoggedIn != null)
 			FbLoggedIn();
 		if (UserNameLoaded != null)
@@ -36,21 +44,12 @@ public class FacebookManager : BaseManager
 	/// </summary>
 	public void Logout(bool restart)
 	{
+		FB.LogOut();
 		UserName = null;
 		UserAvatarURL = null;
 		CoreBase.Params.FacebookToken = string.Empty;
 		Game.SaveProfile();
 		if (restart)
 			CoreBase.Instance.BeginGame();
-	}
-
-	class LoginResult : ILoginResult
-	{
-		public LoginResult(string error)
-		{
-			Error = error;
-		}
-
-		public string Error { get; private set; }
 	}
 }

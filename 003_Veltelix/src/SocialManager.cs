@@ -10,10 +10,17 @@ public class SocialManager : BaseManager
 	public SocialManager()
 	{
 		CoreBase.Server.Social.StateEvent += StateHandler;
+		CoreBase.Server.Social.UserEvent += UserHandler;
 		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
 	public StateData State { get; private set; }
+
+	/// <summary>
+	/// The service of a restore asked in the game, whose account the server's answer shows; a
+	/// restore from the first-game screen takes the account at once.
+	/// </summary>
+	public BindingService? RestoreService { get; set; }
 
 	public bool IsFacebookLinked
 	{
@@ -46,5 +53,16 @@ public class SocialManager : BaseManager
 	void StateHandler(StateData data)
 	{
 		State = data;
+	}
+
+	void UserHandler(Data.Social.UserData data)
+	{
+		if (RestoreService == null)
+			return;
+		var panelData = new PanelData();
+		panelData.Set("user", data);
+		panelData.Set("service", RestoreService.Value);
+		RestoreService = null;
+		PanelManager.Instance.OpenPanel(typeof(Social.AccountFoundPanel), panelData);
 	}
 }

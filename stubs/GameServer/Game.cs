@@ -193,6 +193,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "qsd.add", ["qsd"] = _state["quests"]["closed"].DeepClone () });
 			session.Send (MailCounters ());
 			SendAccount (session);
+			session.Send (LinkState ());
 			SendAlliance (session);
 			SendEvents (session);
 			SendUnitsImproves (session);

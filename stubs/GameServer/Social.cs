@@ -1,5 +1,6 @@
 // Stands in for the game server: adding and removing contacts, the chat (a message goes back to its room as cht.add
-// from the sender) and the ratings, ranked from the state file's player and the other players.
+// from the sender), the ratings, ranked from the state file's player and the other players, and the links of the
+// player to a sign-in service's token (abc.bfb…), by which another game restores him (abc.rfb, abc.cra).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -22,7 +23,106 @@ namespace GameServer
 			handlers["act.cht"] = SendChatMessage;
 			handlers["act.rtt"] = (session, request) => SendRatings (session, request, "rtn.rtt");
 			handlers["act.rat"] = (session, request) => SendRatings (session, request, "rtn.alt");
+			foreach (string service in LinkCommands) {
+				handlers["abc.b" + service] = LinkAccount;
+				handlers["abc.r" + service] = RestoreAccount;
+			}
+			handlers["abc.cra"] = ConfirmRestore;
 		}
+
+		#region Links
+
+		// The services' parts of SocialPlugin's link and restore commands, in BindingService order (Facebook, Game Center,
+		// Google Play Games) and their flags in usr.bgu.
+		private static readonly string[] LinkCommands = { "fb", "gc", "pgdc" };
+		private static readonly string[] LinkFlags = { "fb", "gc", "gp" };
+
+		/// <summary>The player (his whole state) each service's token is linked to; a deleted profile's stays.</summary>
+		private readonly Dictionary<string, JsonObject> _links = new Dictionary<string, JsonObject> ();
+
+		/// <summary>The player a restore on the game connection found, until it is confirmed.</summary>
+		private JsonObject _restoring;
+
+		private static string LinkKey (JsonObject request)
+		{
+			return Text (request["e"]).Substring (5) + ":" + Text (request["token"]);
+		}
+
+		/// <summary>The services the player is linked to (usr.bgu).</summary>
+		private JsonObject LinkState ()
+		{
+			var state = new JsonObject { ["e"] = "usr.bgu" };
+			for (int i = 0; i < LinkCommands.Length; i++) {
+				state[LinkFlags[i]] = false;
+				foreach (KeyValuePair<string, JsonObject> link in _links) {
+					if (link.Value == _state && link.Key.StartsWith (LinkCommands[i] + ":")) {
+						state[LinkFlags[i]] = true;
+					}
+				}
+			}
+			return state;
+		}
+
+		private void LinkAccount (Session session, JsonObject request)
+		{
+			if (string.IsNullOrEmpty (Text (request["token"]))) {
+				Error (session, ErrorToken);
+				return;
+			}
+
+			_links[LinkKey (request)] = _state;
+			session.Send (LinkState ());
+			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>
+		/// The account the token is linked to (usr.bui). Before the game login (on the balancer) the restore takes it at
+		/// once, and the login that follows is its player's; in the game it waits for abc.cra.
+		/// </summary>
+		private void RestoreAccount (Session session, JsonObject request)
+		{
+			if (!_links.TryGetValue (LinkKey (request), out JsonObject found)) {
+				Error (session, ErrorUserNotFound);
+				return;
+			}
+
+			JsonNode user = found["user"];
+			string loginId = null;
+			foreach (KeyValuePair<string, JsonNode> account in found["accounts"].AsObject ()) {
+				loginId ??= account.Key;
+			}
+
+			Ack (session, Text (request["e"]));
+			session.Send (new JsonObject {
+				["e"] = "usr.bui", ["n"] = Text (user["fn"]), ["ph"] = Text (user["ph"]), ["p"] = Number (user["pwr"]), ["cl"] = Int (user["cl"]),
+				["kid"] = Int (user["lcn"]["kid"]), ["r"] = Long (found["registered"]), ["v"] = Now, ["lid"] = loginId
+			});
+			_restoring = found;
+			if (session.UserId == 0) {
+				ConfirmRestore (session, request);
+			}
+		}
+
+		/// <summary>The found player becomes this device's: its login ids log in to him from now on.</summary>
+		private void ConfirmRestore (Session session, JsonObject request)
+		{
+			if (_restoring == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			foreach (KeyValuePair<string, JsonNode> account in _state["accounts"].AsObject ()) {
+				_restoring["accounts"][account.Key] = Int (_restoring["user"]["uid"]);
+			}
+			_state = _restoring;
+			_restoring = null;
+			_timers.Clear ();
+			if (Text (request["e"]) == "abc.cra") {
+				Ack (session, "abc.cra");
+			}
+		}
+
+		#endregion
 
 		#region Contacts
 

@@ -56,13 +56,34 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job02LinkingWithoutASignInOpensTheErrorDialog()
+		public void Job02FacebookLinkRestoresTheLinkedPlayerInANewGame()
 		{
 			TestGame.Start();
-			PanelManager.OpenSaveSocialPanel();
+			try
+			{
+				TestGame.LogInTo();
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				TestGame.RunFrames(10);
+				CoreBase.Server.User.ChangeName("Ragnar", true);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Name == "Ragnar");
+				PanelManager.OpenSocialPanel();
+				TestGame.Opened<Social.SocialPanel>().LinkClick();
+				TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.Facebook);
+				TestGame.RunFramesUntil(() => CoreBase.Game.SocialManager.IsFacebookLinked);
 
-			TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
-			TestGame.Opened<Social.ErrorDialog>();
+				// The profile deleted, the new game restores the linked player from the first-game screen.
+				CoreBase.Server.User.DeleteProfile();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.IsStarted && Ngui.gui.FirstGamePanel.Visible);
+				Ngui.gui.FirstGamePanel.RestoreClick();
+				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.Facebook);
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && CoreBase.Game.SocialManager.State != null);
+				Assert.Equal("Ragnar", CoreBase.Game.User.Name);
+				Assert.True(CoreBase.Game.SocialManager.IsFacebookLinked);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
 		}
 
 		[Fact]

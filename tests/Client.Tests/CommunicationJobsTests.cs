@@ -390,13 +390,13 @@ namespace Client.Tests
 			TestGame.Start();
 			try
 			{
-				LogInTo("\"loginError\": 23");
+				TestGame.LogInTo("\"loginError\": 23");
 				TestGame.Opened<ServerNotReadyDialog>();
-				LogInTo("\"loginError\": 3");
+				TestGame.LogInTo("\"loginError\": 3");
 				Assert.Equal("Server error 3", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
-				LogInTo("\"ban\": 1");
+				TestGame.LogInTo("\"ban\": 1");
 				TestGame.Opened<BannedAlertDialog>();
-				LogInTo("\"dropAfter\": 1");
+				TestGame.LogInTo("\"dropAfter\": 1");
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
 				Assert.Equal("Connection closed by the server", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
 				Assert.False(CoreBase.Game.IsStarted);
@@ -405,21 +405,6 @@ namespace Client.Tests
 			{
 				TestGame.Start();
 			}
-		}
-
-		/// <summary>Starts the game anew against a server stand-in whose state file has this value, as a new player.</summary>
-		private static void LogInTo(string value)
-		{
-			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
-			string key = value.Substring(0, value.IndexOf(':'));
-			File.WriteAllText(state, Regex.Replace(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json")), key + ": [a-z0-9]+", value));
-			int port = TestGame.FreePort();
-			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
-			Thread.Sleep(200);
-			TestGame.PointAt(port);
-			CoreBase.Instance.BeginGame();
-			TestGame.RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
-			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 	}
 }

@@ -50,9 +50,9 @@ namespace Client.Tests
 				// CoreBase begins the game when the scene starts.
 				BuildScene();
 			}
-			else if (!CoreBase.Game.IsStarted || !CoreBase.Socket.IsGameConnected)
+			else if (!CoreBase.Game.IsStarted || !CoreBase.Socket.IsGameConnected || CoreBase.Params.Port != _serverPort)
 			{
-				// A test that built a game of its own may have closed the shared connections.
+				// A test that built a game of its own may have closed the shared connections or logged in to a server of its own.
 				CloseAll();
 				PointAt(_serverPort);
 				CoreBase.Instance.BeginGame();
@@ -115,6 +115,21 @@ namespace Client.Tests
 		public static void PointAt(int port)
 		{
 			File.WriteAllText(MainJson, Regex.Replace(File.ReadAllText(MainJson), "\"port\": *[0-9]+", "\"port\": " + port));
+		}
+
+		/// <summary>Starts the game anew against a server stand-in of its own whose state file has this value (or the shipped state), as a new player.</summary>
+		public static void LogInTo(string value = null)
+		{
+			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
+			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
+			File.WriteAllText(state, value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+			int port = FreePort();
+			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
+			Thread.Sleep(200);
+			PointAt(port);
+			CoreBase.Instance.BeginGame();
+			RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
+			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 
 		/// <summary>Hands a server message to the game's controller as the socket layer does.</summary>

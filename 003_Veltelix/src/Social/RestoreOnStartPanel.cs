@@ -2,7 +2,7 @@ namespace Social
 {
 	/// <summary>
 	/// Restores a linked account from the first-game screen, before any game login; Data
-	/// "callback" learns whether a restore was sent.
+	/// "callback" learns whether the account was restored.
 	/// </summary>
 	public class RestoreOnStartPanel : TextButtonsDialog
 	{
@@ -24,8 +24,15 @@ namespace Social
 			SocialServices.SignIn(service, data =>
 			{
 				PanelManager.Back();
+				// The login follows once the server has found the account (and stopped waiting).
+				ParameterHandler<global::Data.Social.UserData> found = null;
+				found = user =>
+				{
+					CoreBase.Server.Social.UserEvent -= found;
+					Answer(true);
+				};
+				CoreBase.Server.Social.UserEvent += found;
 				CoreBase.Server.Social.Restore(service, data, false);
-				Answer(true);
 			});
 		}
 

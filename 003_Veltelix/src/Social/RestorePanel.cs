@@ -23,6 +23,7 @@ namespace Social
 			SocialServices.SignIn(service, data =>
 			{
 				PanelManager.Back();
+				CoreBase.Game.SocialManager.RestoreService = service;
 				CoreBase.Server.Social.Restore(service, data);
 			});
 		}
