@@ -58,7 +58,7 @@ namespace Host
 			new[] { "FishkaScene/OfferScene/SpecialOffer", null },
 			new[] { "FishkaScene/OfferScene/PackageOffer", null },
 			new[] { "EngineeringWorksButton", null },
-			new[] { "QuestButton", null, "UIWidget" },
+			new[] { "QuestButton", null, "UIWidget", "NguiCommandBinding" },
 			new[] { "TutorialArrow", null },
 			new[] { "TutorialSpot", null, "UITexture" },
 			new[] { "TutorialAnimationEffect", null },
@@ -120,7 +120,8 @@ namespace Host
 			new[] { "KingdomsView", "KingdomsView", "CompetitionsArrowEffectPrefab", "ViewPrefabs/KingdomsMap/CompetitionsArrowEffect", "prefab" },
 			new[] { "KingdomsView", "KingdomsView", "BackSprites", "13", "blank" },
 			new[] { "KingdomsView", "KingdomsView", "MinimumZoom", "0.5", "value" },
-			new[] { "KingdomsView", "KingdomsView", "MaximumZoom", "2", "value" }
+			new[] { "KingdomsView", "KingdomsView", "MaximumZoom", "2", "value" },
+			new[] { "QuestButton", "NguiCommandBinding", "Path", "OpenQuestList", "value" }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
@@ -530,8 +531,41 @@ namespace Host
 				throw new InvalidOperationException(dialog.GetType().Name + " is on top");
 			}
 			ParameterInfo[] parameters = command.Method.GetParameters();
-			command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
+			ThroughBlocker(control == null ? null : control.Instance, control is InputBlockerPanel, command.Method.Name,
+				() => command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray()));
 			Console.WriteLine("tapped {0}", path);
+		}
+
+		/// <summary>
+		/// The tutorial's input blocker takes the touches outside its spot, as on the screen: a tap reaches only the object
+		/// it points at (or the control holding it), where its fake action takes the tap's place and its additional action
+		/// follows the tap. Its own buttons (the tutorial dialog's) take their taps, and a scene button bound to the command
+		/// tapped is that object.
+		/// </summary>
+		private static void ThroughBlocker(GameObject touched, bool own, string command, Action tap)
+		{
+			InputBlockerPanel blocker = Ngui.gui.InputBlockerPanel;
+			if (own || !blocker.BlockerVisible)
+			{
+				tap();
+				return;
+			}
+			GameObject target = blocker.TargetObject;
+			bool bound = target != null && command != null && target.GetComponents<NguiCommandBinding>().Any(binding => binding.Path == command);
+			if (!bound && (target == null || touched == null || !(target.transform.IsChildOf(touched.transform) || touched.transform.IsChildOf(target.transform))))
+			{
+				throw new InvalidOperationException("the tutorial's blocker is on top" + (target == null ? string.Empty : ", pointing at " + target.name));
+			}
+			if (blocker.FakeAction != null)
+			{
+				blocker.FakeAction();
+				return;
+			}
+			tap();
+			if (blocker.AdditionalAction != null)
+			{
+				blocker.AdditionalAction();
+			}
 		}
 
 		/// <summary>
@@ -555,8 +589,8 @@ namespace Host
 				{
 					return false;
 				}
-				method.Invoke(target.GetComponent(method.DeclaringType), method.GetParameters()
-					.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
+				ThroughBlocker(target, false, name, () => method.Invoke(target.GetComponent(method.DeclaringType), method.GetParameters()
+					.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray()));
 				return true;
 			}
 			if (target == null)
@@ -571,14 +605,17 @@ namespace Host
 				return true;
 			}
 			var interactive = target.GetComponentInParent<InteractiveMapObject>();
-			if (interactive != null)
+			ThroughBlocker(target, false, null, () =>
 			{
-				interactive.OnClick();
-			}
-			else
-			{
-				target.SendMessage("OnClick");
-			}
+				if (interactive != null)
+				{
+					interactive.OnClick();
+				}
+				else
+				{
+					target.SendMessage("OnClick");
+				}
+			});
 			return true;
 		}
 

@@ -12,6 +12,8 @@ public static class PrefabPlaceholder
     private static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>
     {
         { "EmptyPanel", go => go.AddComponent<UIPanel>() },
+        { "QuestPanel", go => { go.AddComponent<UIPanel>(); AddCommandButton(go, "TakeAward", "TakeAwardClick"); } },
+        { "Blocks/Progress", go => { AddCommandButton(go, "FreeBoost", "FreeBoostClick"); AddCommandButton(go, "Boost", "BoostClick"); } },
         { "EmptyDialog", AddDialogNodes },
         { "EmptyDialogWithShading", AddDialogNodes },
         { "BackgroundControl", go => AddNode(go, "content", false) },
@@ -127,6 +129,13 @@ public static class PrefabPlaceholder
                 rootProperty.SetValue(AddPath(instance, root));
             }
         }
+        // An improve block's prefab binds its improve button, which the tutorial points at.
+        var improveButton = control.Resolve("ImproveButtonGameObject") as EZData.Property<GameObject>;
+        if (improveButton != null && improveButton.GetValue() == null)
+        {
+            improveButton.SetValue(AddPath(instance, "ImproveButton"));
+            improveButton.GetValue().AddComponent<UIWidget>();
+        }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))
         {
@@ -190,6 +199,16 @@ public static class PrefabPlaceholder
         {
             node.AddComponent(component);
         }
+    }
+
+    /// <summary>
+    /// A button of the prefab: its widget, and the binding of its click to the control's command.
+    /// </summary>
+    private static void AddCommandButton(GameObject go, string path, string command)
+    {
+        GameObject button = AddPath(go, path);
+        button.AddComponent<UIWidget>();
+        button.AddComponent<NguiCommandBinding>().Path = command;
     }
 
     private static void AddDialogNodes(GameObject go)

@@ -9,6 +9,10 @@ public class QuestPanel : CaptionPanel
 {
 	private QuestBase _quest;
 
+	public QuestPanel() : base("QuestPanel")
+	{
+	}
+
 	protected override void CreateControls()
 	{
 		base.CreateControls();

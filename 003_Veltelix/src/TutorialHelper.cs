@@ -83,7 +83,9 @@ public static class TutorialHelper
     public static void FocusOnStartQuestButton(DynamicControl panel)
     {
         var questPanel = panel as QuestPanel;
-        if (questPanel == null || questPanel.UIWidget == null)
+        // The panel's root holds its panel; its widgets lie below it.
+        UIWidget widget = questPanel != null && questPanel.Instance != null ? questPanel.Instance.GetComponentInChildren<UIWidget>() : null;
+        if (widget == null)
         {
             ErrorHandler("panel is not quest panel");
             return;
@@ -94,7 +96,7 @@ public static class TutorialHelper
             screen.UpdateFakeAction(null);
             PanelManager.CloseAll(true);
         });
-        Focus(screen, questPanel.UIWidget, questPanel.Instance);
+        Focus(screen, widget, questPanel.Instance);
     }
 
     /// <summary>

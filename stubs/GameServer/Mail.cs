@@ -270,6 +270,25 @@ namespace GameServer
 			Ack (session, "act.qsc");
 		}
 
+		/// <summary>
+		/// The quests whose goal (the state's quest "goals": a building bid built, a research rid learned, a march of the
+		/// type mt sent) the value reaches are completed (qsc.add), once.
+		/// </summary>
+		private void CompleteQuests (Session session, string field, JsonNode value)
+		{
+			JsonArray completed = _state["quests"]["completed"].AsArray ();
+			foreach (JsonNode goal in _state["quests"]["goals"].AsArray ()) {
+				if (goal[field] == null || Int (goal[field]) != Int (value) || Find (completed, "qid", goal["qid"]) != null
+					|| Find (_state["quests"]["closed"].AsArray (), "qid", goal["qid"]) != null) {
+					continue;
+				}
+
+				var quest = new JsonObject { ["qid"] = Int (goal["qid"]) };
+				completed.Add (quest);
+				session.Send (Event ("qsc.add", "qsc", quest.DeepClone ()));
+			}
+		}
+
 		#endregion
 
 		#region City moves

@@ -402,6 +402,13 @@ namespace GameServer
 				["pid"] = Int (request["pid"]),
 				["r"] = building == null ? 0 : Int (building["r"])
 			};
+			if (building == null) {
+				// A new building stands on its plot at level 0 while it is built.
+				var placed = (JsonObject)entry.DeepClone ();
+				placed["l"] = 0;
+				city["buildings"].AsArray ().Add (placed);
+				session.Send (Event ("bld.add", "bld", placed).With (cityId));
+			}
 			StartTimer (session, "blq", "ckk", cityId, entry, Long (_state["durations"]["building"]) * level);
 			Ack (session, Text (request["e"]));
 		}
@@ -697,11 +704,13 @@ namespace GameServer
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
 				research["l"] = Int (entry["l"]);
 				session.Send (Event (newResearch ? "rsc.add" : "rsc.upd", "rsc", research));
+				CompleteQuests (session, "rid", research["rid"]);
 				break;
 			case "blq":
 				JsonObject building = Entry (city["buildings"].AsArray (), "bkk", entry, out bool newBuilding, "bid", "bkk", "pid", "r");
 				building["l"] = Int (entry["l"]);
 				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
+				CompleteQuests (session, "bid", building["bid"]);
 				break;
 			case "uiq":
 				CompleteImprove (session, entry);
