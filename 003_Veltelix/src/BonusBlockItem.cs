@@ -16,6 +16,7 @@ public class BonusBlockItem : DynamicControl
 		Percentage,
 		Km,
 		Text,
+		Count,
 	}
 
 	protected readonly IBonusBlockItemHelper _helper;

@@ -38,6 +38,16 @@ public class BuildingBonusItem : BonusBlockItem
 			case BuildingBonusType.Power:
 				CurrentBonusValue = GetStringByValueType(value, nextValue, BonusValueType.General, true);
 				break;
+			case BuildingBonusType.HeroPoints:
+			case BuildingBonusType.HeroMonsterPoints:
+			case BuildingBonusType.MarchesNumber:
+			case BuildingBonusType.UnitsInMarch:
+			case BuildingBonusType.MaxNumberOfReinforcements:
+			case BuildingBonusType.MaxSizeOfResourcesHelp:
+			case BuildingBonusType.HospitalCapacity:
+			case BuildingBonusType.NumberOfUnitsInTraining:
+				CurrentBonusValue = GetStringByValueType(value, nextValue, BonusValueType.Count, false);
+				break;
 			default:
 				CurrentBonusValue = GetStringByValueType(value, nextValue, BonusValueType.Percentage, false);
 				break;

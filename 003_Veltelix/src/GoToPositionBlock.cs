@@ -218,10 +218,8 @@ public class GoToPositionBlock : DialogControl
         var hasError = false;
 
         // Empty input and a lone "-" are rejected before int.Parse, which would throw on them.
-        // Only the upper bound is checked: for example, with MAX_MAP_X_COORD 1000, the value 1001
-        // is rejected but -5 passes.
         if (string.IsNullOrEmpty(PositionX) || string.Equals(PositionX, "-") ||
-            (int.Parse(PositionX) > CoreBase.Params.MAX_MAP_X_COORD))
+            (int.Parse(PositionX) > CoreBase.Params.MAX_MAP_X_COORD) || int.Parse(PositionX) < 0)
         {
             MessageLabel = Language.Bookmarks_Dialog.EnteredWrongCoordinates;
             WrongX = false;
@@ -230,7 +228,7 @@ public class GoToPositionBlock : DialogControl
 
         if (string.IsNullOrEmpty(PositionY) ||
             string.Equals(PositionY, "-") ||
-            (int.Parse(PositionY) > CoreBase.Params.MAX_MAP_Y_COORD))
+            (int.Parse(PositionY) > CoreBase.Params.MAX_MAP_Y_COORD) || int.Parse(PositionY) < 0)
         {
             MessageLabel = Language.Bookmarks_Dialog.EnteredWrongCoordinates;
             WrongY = false;

@@ -101,6 +101,8 @@ public class KingdomFindControl : DialogControl
 	/// </summary>
 	private void TextChange()
 	{
+		// A changed number is not yet the wrong one: the warning waits for the next Go.
+		WarningVisible = false;
 		var textBuff = InputText;
 		if (string.IsNullOrEmpty(textBuff))
 		{

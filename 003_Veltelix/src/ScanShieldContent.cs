@@ -25,6 +25,19 @@ public class ScanShieldContent : DynamicControl
 		SoundManager.Instance.PlaySoundByName("click_base");
 		Point point = Data.WorldLocationPoint;
 		PanelManager.Back();
+		Server.BasePlugin.Waiting += WaitScanHandler;
 		CoreBase.Server.Kingdom.ScanShield(point.Z, point.X, point.Y, true);
+	}
+
+	/// <summary>
+	/// The guard's price is the server's: a scan refused for want of gold opens the not-enough-money dialog.
+	/// </summary>
+	private void WaitScanHandler(string command, CommandWaitingType type, int error)
+	{
+		if (type == CommandWaitingType.Start)
+			return;
+		Server.BasePlugin.Waiting -= WaitScanHandler;
+		if (type == CommandWaitingType.Error && error == (int)Braredex.Vikings.Server.API.UserError.MoneyNotEnough)
+			PanelManager.OpenNotEnoughtMoneyDialog();
 	}
 }

@@ -61,6 +61,11 @@ namespace GameServer
 				return;
 			}
 
+			JsonObject target = Target (Int (request["x"]), Int (request["y"]), Int (_state["user"]["lcn"]?["kid"]));
+			if (StoppedByPeaceTreaty (session, request, target)) {
+				return;
+			}
+
 			var troop = new JsonArray ();
 			long count = 0;
 			foreach ((JsonNode id, long c) in units) {
@@ -73,7 +78,7 @@ namespace GameServer
 			var creator = (JsonObject)_state["user"].DeepClone ();
 			int kingdomId = Int (creator["lcn"]?["kid"]);
 			var assault = new JsonObject {
-				["asid"] = assaultId, ["rmc"] = new JsonArray (), ["crt"] = creator, ["dst"] = Target (Int (request["x"]), Int (request["y"]), kingdomId),
+				["asid"] = assaultId, ["rmc"] = new JsonArray (), ["crt"] = creator, ["dst"] = target,
 				["mu"] = count, ["cu"] = count, ["mm"] = 5, ["cm"] = 1, ["tid"] = Int (request["tid"]), ["sid"] = AssaultJoining,
 				["cts"] = Now, ["fts"] = Now + Long (wait), ["cus"] = Now,
 				["pas"] = new JsonArray (new JsonObject {

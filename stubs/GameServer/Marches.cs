@@ -46,12 +46,18 @@ namespace GameServer
 				troop.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count, ["t"] = count, ["s"] = count });
 			}
 
+			JsonObject target = Target (Int (request["x"]), Int (request["y"]), Int (request["kid"]));
+			int type = Int (request["mid"]);
+			if ((type == MarchTypeAttack || type == MarchSpy) && StoppedByPeaceTreaty (session, request, target)) {
+				return;
+			}
+
 			// The send is acknowledged first: the send screen closes on the answer, before the march shows.
 			Ack (session, "act.mra");
 			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), units, -1)).With (cityId));
 			var entry = new JsonObject {
 				["mid"] = Int (request["mid"]), ["did"] = MarchForward, ["h"] = Bool (request["h"]), ["unt"] = troop,
-				["usr"] = Target (Int (request["x"]), Int (request["y"]), Int (request["kid"]))
+				["usr"] = target
 			};
 			StartTimer (session, "mrq", "mkk", cityId, entry, Long (_state["durations"]["march"]));
 		}

@@ -1,6 +1,8 @@
 // Stands in for the game server: the scan of a shield on the map. The guard is bribed for the state's
 // "scanShieldPrice" in gold, and the report mail tells when the shield of the location there began and ends, from
 // the location's shield boost (a city's peace treaty, another location's guard; t: seconds left, s: its whole length).
+// The player's own peace treaty (the state's boosts) keeps him from spying on, attacking or rallying on another player:
+// the march is refused unless it is sent on all the same (f), which ends the treaty.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -14,10 +16,32 @@ namespace GameServer
 		private const int MailCityShield = 22;
 		private const int BoostCityDefence = 130;
 		private const int BoostShield = 249;
+		private const int BoostPeaceTreaty = 6;
+		// UserWarning of the server API.
+		private const int ErrorPeaceTreaty = 1127;
 
 		private void AddShieldHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.ssb"] = ScanShield;
+		}
+
+		/// <summary>Whether the player's peace treaty stops a hostile march on the target (act.err); sent on all the same (f) it ends the treaty (bst.del).</summary>
+		private bool StoppedByPeaceTreaty (Session session, JsonObject request, JsonObject target)
+		{
+			JsonArray boosts = _state["boosts"].AsArray ();
+			JsonObject treaty = Find (boosts, "bid", JsonValue.Create (BoostPeaceTreaty));
+			if (treaty == null || target["uid"] == null) {
+				return false;
+			}
+
+			if (!Bool (request["f"])) {
+				Error (session, ErrorPeaceTreaty);
+				return true;
+			}
+
+			boosts.Remove (treaty);
+			session.Send (Event ("bst.del", "bst", treaty));
+			return false;
 		}
 
 		private void ScanShield (Session session, JsonObject request)

@@ -229,7 +229,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         MiningShield = 204,
         Na = 205,
         NationalSkill = 206,
-        NoAggression = 207,
+        NoAggression = NonAggression, // the peace treaty, as PeaceTreaty and WeAreFriends
         NpcAttackCooldownDit = 208,
         OffenceHorseDignitySkill = 209,
         OffenceHorseDignitySkill_Increase = 210,
@@ -252,7 +252,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         OrnamentTripleRuneUse = 227,
         OrnamentTwentyRuneUse = 228,
         ParallelBuilding = 229,
-        PeaceTreaty = 230,
+        PeaceTreaty = NonAggression,
         PracticeInSwordsmenshipUseBoost = 231,
         ProtectionShield = 232,
         ProtectResources = 233,
@@ -319,7 +319,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         WallTroopOffensiveBonus_CitySkin = 294,
         WarRank = 295,
         WarriorTrainingOnPercent = 296,
-        WeAreFriends = 297,
+        WeAreFriends = NonAggression,
         NONE = Undefined,
         None = Undefined
     }
