@@ -29,7 +29,8 @@ public class LocationCaptionControl : DialogControl
 		Text = _caption ?? (location != null && location.Data != null ? GetLocationName(location.Data) : string.Empty);
 	}
 
-	private static string GetLocationName(Data.LocationData data)
+	/// <summary>The name the caption shows: the owner with his clan's tag, else the location's own name or its kind's.</summary>
+	public static string GetLocationName(Data.LocationData data)
 	{
 		if (data.User != null && data.User.Id != 0)
 		{

@@ -2,8 +2,8 @@ using Data;
 using EZData;
 
 /// <summary>
-/// Adding or changing the bookmark of the panel's map point: its comment and colour (type); the
-/// remove button drops an existing one.
+/// Adding or changing the bookmark of the panel's map point: its comment and colour (type), named as the
+/// location's caption; the remove button drops an existing one. Past the player's bookmark places none is added.
 /// </summary>
 public class LocationEditBookmarkBlock : DynamicControl
 {
@@ -42,10 +42,17 @@ public class LocationEditBookmarkBlock : DynamicControl
 		{
 			CoreBase.Server.User.UpdateBookmark(_bookmark.Key, Type, Comment ?? string.Empty);
 		}
+		else if (CoreBase.Game.User.Bookmarks.Count >= CoreBase.Game.User.BookmarkQuantity)
+		{
+			// Every place is taken: the dialog of the item that adds more opens instead.
+			PanelManager.Back();
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<MoreBookmarksDialog>(), new PanelData { CityId = CoreBase.Game.User.CurrentCityId });
+			return;
+		}
 		else
 		{
 			var location = Data.WorldLocation;
-			string name = location != null && location.Data != null ? location.Data.Name : string.Empty;
+			string name = location != null && location.Data != null ? LocationCaptionControl.GetLocationName(location.Data) : string.Empty;
 			CoreBase.Server.User.AddBookmark(Data.WorldLocationPoint, Type, name ?? string.Empty, Comment ?? string.Empty);
 		}
 		PanelManager.Back();
