@@ -127,7 +127,7 @@ namespace GameServer
 			Ack (session, reply == "dga.add" ? "act.dga" : "act.dgu");
 		}
 
-		/// <summary>act.sdg {uid, did}: the player gets the title nobody holds yet (dgn.add).</summary>
+		/// <summary>act.sdg {uid, did}: the player gets the title nobody holds yet (dgn.add), and his city on the map shows it (lcn.upd).</summary>
 		private void SetDignity (Session session, JsonObject request)
 		{
 			JsonObject profile = Profile (Int (request["uid"]));
@@ -138,11 +138,18 @@ namespace GameServer
 			}
 
 			profile["dgn"] = new JsonArray (new JsonObject { ["did"] = dignityId });
-			if (profile["lcn"] is JsonObject city) {
-				city["did"] = dignityId;
-			}
 			Ack (session, "act.sdg");
 			session.Send (new JsonObject { ["e"] = "dgn.add", ["did"] = dignityId, ["usr"] = profile.DeepClone () });
+			if (profile["lcn"] is JsonObject city) {
+				// The city shows the title until the state's dignity duration is over.
+				city["did"] = dignityId;
+				city["dt"] = Now + Long (_state["durations"]["dignity"]);
+				var location = (JsonObject)city.DeepClone ();
+				var owner = (JsonObject)profile.DeepClone ();
+				owner.Remove ("lcn");
+				location["usr"] = owner;
+				session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location) });
+			}
 		}
 
 		private List<int> DignityIds ()
