@@ -172,7 +172,8 @@ public class AssaultDetailsListTopItem : AssaultListItem
 				if (IsAttackStarted)
 						return;
 
-				NeedUtintsToStart = FormatUnitsCount (_checker.NeedUtintsToStart);
+				// Past the threshold the checker's need is negative: none are needed.
+				NeedUtintsToStart = FormatUnitsCount (System.Math.Max (0, _checker.NeedUtintsToStart));
 
 				CanStart = _checker.CanStart;
 

@@ -171,6 +171,9 @@ internal class AssaultDetailsPanel_v2 : CaptionPanel
     {
         if (v.Id != _assaultData.Id)
             return;
+        // The parties of the update's removed users have left the rally.
+        if (v.RemoveUsersId != null)
+            _partysList.RemoveAll(party => v.RemoveUsersId.Contains(party.Id));
         UpdateDetails();
         // This re-announces the open assault to the server after each update for it.
         CoreBase.Server.Assault.AssaultOpen(_assaultData.Id);

@@ -72,8 +72,9 @@ public class AssaultManager : BaseManager
 			Assaults[assault.Id] = known = assault;
 			AddTimer(assault);
 		}
+		// The listeners get the update itself: its removed users (rmc) are read when it is made.
 		if (AssaultUpdate != null)
-			AssaultUpdate(known);
+			AssaultUpdate(assault);
 	}
 
 	void AssaultDeleteHandler(string assaultId)
