@@ -141,13 +141,13 @@ public class ThroneInfoBlock : DynamicControl
     }
 
     /// <summary>
-    /// Captured maps to the "not captured" status text; states not listed leave Status unchanged.
+    /// States not listed leave Status unchanged.
     /// </summary>
     protected virtual void SetStatusText()
     {
         switch (Data.WorldLocation.Data.WonderState)
         {
-            case WonderLocationState.Captured:
+            case WonderLocationState.Free:
                 Status = Language.EmperorKingdom.Status_NotCaptured;
                 break;
             case WonderLocationState.CapturedByAlliance:
@@ -167,7 +167,7 @@ public class ThroneInfoBlock : DynamicControl
     {
         switch (Data.WorldLocation.Data.WonderState)
         {
-            case WonderLocationState.Captured:
+            case WonderLocationState.Free:
                 UserText = Language.EmperorKingdom.ThroneJotunheimNotCaptured;
                 break;
             case WonderLocationState.CapturedByAlliance:

@@ -121,22 +121,23 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Competition,
         NonAggression,
         Captured,
-        // Names the client uses that the list lacked; added after the existing values.
+        // Names the client uses that the list lacked; added after the existing values. The throne's dialog and
+        // panel name its three states twice: not captured (Free), held while its cooldown runs and its emperor's reign.
         AllianceWar = 5,
         AllianceWarDeclared = 6,
-        Blocked = 7,
+        Blocked = CapturedAfterCooldown,
         CapturedAfterCooldown = 8,
         CapturedBeforeCooldown = 9,
-        CapturedByAlliance = 10,
+        CapturedByAlliance = CapturedBeforeCooldown,
         Capturing = 11,
         ExactlyDefended = 12,
         Inactive = 13,
-        NotCaptured = 14,
-        Occupied = 15,
+        NotCaptured = Free,
+        Occupied = CapturedBeforeCooldown,
         Protected = 16,
         Seige = 17,
         Siege = 18,
-        UnderConstruction = 19,
+        UnderConstruction = CapturedAfterCooldown,
         UnderProtection = 20,
         Unlooted = 21
     }
