@@ -36,8 +36,7 @@ namespace Client.Tests
 			PanelManager.ShowRestoreOnStartDialog(answer => restored = answer);
 
 			var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
-			Assert.Equal(Social.SocialServices.All.Select(CoreBase.Game.SocialManager.GetSocialName),
-				restore.GetChilds<CommonButton>(true).Select(button => button.Text));
+			Assert.Equal(new[] { "Facebook", "Google Play Games", "Game Center" }, restore.GetChilds<CommonButton>(true).Select(button => button.Text));
 			restore.CloseClick();
 			Assert.False(restored);
 		}

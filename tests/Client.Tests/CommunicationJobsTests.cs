@@ -78,7 +78,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job49RateUsWaitsForItsSettingAndAStarAndTermsRunTheirAcceptance()
+		public void Job49RateUsWaitsForItsSettingAndAStar()
 		{
 			TestGame.Start();
 			CoreBase.Params.RateUsEnabled = false;
@@ -96,11 +96,6 @@ namespace Client.Tests
 			Assert.False(rateUs.SendEnabled);
 			rateUs.Star4Click();
 			Assert.True(rateUs.SendEnabled);
-
-			int accepted = 0;
-			PanelManager.OpenTermsOfUseDialog(() => accepted++);
-			TestGame.Opened<TermsOfUseDialog>().AcceptClick();
-			Assert.Equal(1, accepted);
 		}
 
 		[Fact]

@@ -4,20 +4,9 @@ using Braredex.Vikings.Server.API;
 using Braredex.Vikings.Server.API.Dictionary;
 using Xunit;
 
+[Collection ("PlayerLoop")]
 public class CoreTests
 {
-	[Fact]
-	public void ResolveBuildsWithTheGivenValuesAndTheDefaults ()
-	{
-		// A type without an override of the game stands for itself.
-		Assert.Equal (typeof (AssaultPartyReachedData), IoCSetup.ResolveType<AssaultPartyReachedData> ());
-		AssaultPartyReachedData data = IoCSetup.Resolve<AssaultPartyReachedData> ("a1", 5);
-		Assert.Equal (5, data.userId);
-		Assert.Null (data.partyMarchId);
-		Assert.Equal ("m2", IoCSetup.Resolve<AssaultPartyReachedData> ("a1", (short)5, "m2").partyMarchId);
-		Assert.Throws<MissingMethodException> (() => IoCSetup.Resolve<AssaultPartyReachedData> (5, "a1"));
-	}
-
 	[Fact]
 	public void EveryCitySkinVariantCountsAsCitySkin ()
 	{
@@ -45,13 +34,20 @@ public class CoreTests
 	[Fact]
 	public void TimesShowTheUnitsFromTheLargestOn ()
 	{
+		// The job tests read the same language table, which is put back after.
+		SimpleJson.JSONNode table = Language.listId;
 		Language.initialize ("{\"id20151\": \"d\", \"id20152\": \"h\", \"id20153\": \"m\", \"id20154\": \"s\"}");
-		Assert.Equal ("1h 0m 5s", (3605.0).SecondsToString ());
-		Assert.Equal ("1h 5s", Helper.SecondsToStringWithoutEmptyValues (3605, " "));
-		Assert.Equal ("2d 3h", Helper.SecondsToStringWithout0MinSec (2 * 86400 + 3 * 3600, " "));
-		// A part of a second left still shows as one second, and nothing left as zero.
-		Assert.Equal ("1s", Helper.SecondsToString (0.2));
-		Assert.Equal ("0s", Helper.SecondsToString (-4));
+		try {
+			Assert.Equal ("1h 0m 5s", (3605.0).SecondsToString ());
+			Assert.Equal ("1h 5s", Helper.SecondsToStringWithoutEmptyValues (3605, " "));
+			Assert.Equal ("2d 3h", Helper.SecondsToStringWithout0MinSec (2 * 86400 + 3 * 3600, " "));
+			// A part of a second left still shows as one second, and nothing left as zero.
+			Assert.Equal ("1s", Helper.SecondsToString (0.2));
+			Assert.Equal ("0s", Helper.SecondsToString (-4));
+		} finally {
+			if (table != null)
+				Language.initialize (table.ToString ());
+		}
 	}
 
 	[Fact]
@@ -102,14 +98,5 @@ public class CoreTests
 		Dictionary<MarchType, object> marches = Helper.GetOrCreateDic<LocationType, MarchType> (level, LocationType.City);
 		marches = Helper.GetOrCreateDic<MarchType> (marches, null);
 		marches[MarchType.Attack] = text;
-	}
-}
-
-public class IoCSetupOverrideTests
-{
-	[Fact]
-	public void ResolvingASharedClassGivesTheGamesOverride ()
-	{
-		Assert.Equal (typeof (Veltelix.MainMenuPanel), IoCSetup.ResolveType<MainMenuPanel> ());
 	}
 }

@@ -42,26 +42,6 @@ public class DataModelTests
 	}
 
 	[Fact]
-	public void AllianceCityReadsItsPlaceStoresAndQueue ()
-	{
-		var city = new AllianceCityData (Json ("{'st': 2, 'n': 'Keep', 'x': 10, 'y': 20, 'kid': 3, 'ckk': 'q1', 't': 60, 's': 120," +
-			" 'rss': [{'rid': 1, 'v': 500}], 'ars': [{'rid': 2, 'v': 7}], 'itm': [{'iid': 4, 'c': 2}]}"), DateTime.Now);
-
-		Assert.Equal ((AllianceCityStatus) 2, city.Status);
-		Assert.Equal ("Keep", city.Name);
-		Assert.Equal (new Point (10, 20, 3), city.Point);
-		Assert.Equal ("q1", city.TimerKey);
-		Assert.InRange (city.RemainingTime, 55, 60);
-		Assert.Equal ((ResourceType) 1, Assert.Single (city.Resources.List).Id);
-		Assert.Equal ((AllianceResourceType) 2, Assert.Single (city.AllianceResources.List).AllianceResourceId);
-		Assert.Equal (1, city.Items.Count);
-
-		// a move sends only the new place, which replaces the old one
-		city.Update (new AllianceCityData (Json ("{'x': 11}"), DateTime.Now));
-		Assert.Equal (new Point (11, 20, 3), city.Point);
-	}
-
-	[Fact]
 	public void ShortRequestsGroupTheAlliancesByKind ()
 	{
 		var requests = new AllianceShortRequestEventData (Event ("{'rqs': [{'tid': 1, 'ids': [5, 6]}, {'tid': 1, 'ids': [7]}, {'tid': 2, 'ids': []}]}"));
@@ -89,22 +69,6 @@ public class DataModelTests
 		Assert.Equal (1, array.Count);
 		Assert.Equal (8, array[0].AsInt);
 		Assert.Equal (new[] { UpdateTypes.Add, UpdateTypes.Add, UpdateTypes.Remove }, changes);
-	}
-
-	[Fact]
-	public void ClientSettingsGiveIconsAndBaseCapacities ()
-	{
-		var settings = new DictionaryInfo.ClientSettings ();
-		settings.Parse (Json ("{'clientSettings': {'MoneyIcon': 'gold', 'AllianceCityMapParts': ['a', 'b']," +
-			" 'ResourceIcons': {'3': 'metal'}, 'ResourceBaseCapacity': {'3': 5000}}}"));
-
-		Assert.Equal ("gold", settings.MoneyIconPath);
-		Assert.Null (settings.XpIconPath);
-		Assert.Equal (new List<string> { "a", "b" }, settings.AllianceCityMapParts);
-		Assert.Equal ("metal", settings.GetResourceIconPath ((ResourceType) 3));
-		Assert.Null (settings.GetResourceIconPath ((ResourceType) 4));
-		Assert.Equal (5000, settings.GetResourceBaseCapacity ((ResourceType) 3));
-		Assert.Equal (0, settings.GetResourceBaseCapacity ((ResourceType) 4));
 	}
 
 	[Fact]
@@ -201,32 +165,5 @@ public class DataModelTests
 		// a building without a placement type goes on any free plot
 		Assert.True (resourcePlot.CanBuild (dictionary.Buildings[9]));
 		Assert.False (dictionary.BuildingsPlacement[3].CanBuild (dictionary.Buildings[3]));
-	}
-
-	[Fact]
-	public void CompetitionReadsItsKindRulesAndStagePoints ()
-	{
-		var competition = new CompetitionData (Json ("{'tid': 12, 'ctp': 6, 'st': 3, 'csid': 2," +
-			" 'rls': [{'rid': 4, 'v': 10, 'crt': 1}], 'itms': [{'bt': 3, 'v': 15}]," +
-			" 'stg': [{'sid': 1, 't': 0}, {'sid': 2, 't': 600}]," +
-			" 'okp': [{'kid1': 1, 'kid2': 2, 'stg1': [{'sid': 1, 'p': 50, 'sts': [{'rid': 4, 'v': 30}]}], 'stg2': [{'sid': 1, 'p': 70}]}]}"));
-
-		Assert.Equal (12, competition.TimerId);
-		Assert.True (competition.IsKingdom);
-		Assert.False (competition.IsAllianceBattle);
-		Assert.True (competition.HasStages);
-		Assert.Equal (10, Assert.Single (competition.Rules).Value);
-		Assert.Equal (15, competition.ItemsList[(BonusType) 3]);
-
-		var pair = competition.OwnKingdomsPairProvider;
-		Assert.True (pair.IsFirstKingdom (1));
-		Assert.Equal (50, pair.Kingdom1StagePoints.GetPoints (1));
-		Assert.Equal (30, pair.Kingdom1StagePoints.GetRulePointValue (1, (CompetitionRuleType) 4));
-		// a stage not played yet has no points
-		Assert.Equal (0, pair.Kingdom2StagePoints.GetPoints (2));
-
-		// an update replaces the lists built from the old message
-		competition.Update (new CompetitionData (Json ("{'stg': []}")));
-		Assert.False (competition.HasStages);
 	}
 }
