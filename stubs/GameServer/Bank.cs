@@ -1,6 +1,7 @@
 // Stands in for the game server: the bank's offers and store products, the VIP status, the rate-us request and the
 // news, sent at login from the state file; a refresh of the offers (act.rfp) sends them anew. No purchase is ever
-// confirmed. The rate-us request (usr.rtu) goes out only when the state's rateUs flag (its reason) is set.
+// confirmed. The rate-us request (usr.rtu) goes out only when the state's rateUs flag (its reason) is set. A promo
+// code (act.prm) of the state's promoCodes gives its presents once (prm.suc); another is refused.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -13,6 +14,7 @@ namespace GameServer
 		private void AddBankHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.rfp"] = RefreshOffers;
+			handlers["act.prm"] = ActivatePromoCode;
 		}
 
 		/// <summary>What the player's account holds beside the city at login: bank, VIP, rate us and news.</summary>
@@ -37,6 +39,21 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "prd.add", ["bnk"] = _state["bankProducts"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "bnk.upd", ["bnk"] = _state["bankOffers"].DeepClone () });
 			Ack (session, "act.rfp");
+		}
+
+		/// <summary>The code's presents are given, and told with prm.suc; the code is then used up.</summary>
+		private void ActivatePromoCode (Session session, JsonObject request)
+		{
+			string code = Text (request["p"]);
+			if (!(_state["promoCodes"]?[code] is JsonArray presents)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			_state["promoCodes"].AsObject ().Remove (code);
+			Award (session, presents);
+			session.Send (new JsonObject { ["e"] = "prm.suc", ["prs"] = presents });
+			Ack (session, "act.prm");
 		}
 
 		/// <summary>usr.nws: the count of news (cnt), of unread ones (nop) and the news themselves (nws).</summary>

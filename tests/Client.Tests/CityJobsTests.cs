@@ -77,13 +77,23 @@ namespace Client.Tests
 			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
 			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
 
-			// The server's answers to a rename and an avatar change reach the profile.
-			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Harald\"}");
-			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_3\"}");
-			Assert.Equal("Harald", info.UserName);
-			Assert.Equal("GUI/Avatars/avatar_3", CoreBase.Game.User.Avatar);
-			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Viking\"}");
-			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_1\"}");
+			// A rename and an avatar change bought with gold go to the server, whose answers reach the profile; then back.
+			foreach (string name in new[] { "Harald", "Viking" })
+			{
+				info.ClickChangeName();
+				var rename = TestGame.Opened<ChangePlayerNamePanel>();
+				rename.Name = name;
+				rename.ApplyClick();
+				TestGame.RunFramesUntil(() => info.UserName == name);
+			}
+			foreach (int avatar in new[] { 3, 1 })
+			{
+				info.ClickChangeAvatar();
+				var block = TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single();
+				block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { avatar });
+				block.BuyAndUseClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Avatar == "GUI/Avatars/avatar_" + avatar);
+			}
 		}
 
 		[Fact]

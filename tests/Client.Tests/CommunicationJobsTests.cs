@@ -70,7 +70,6 @@ namespace Client.Tests
 			PromocodePanel panel = TestGame.Opened<PromocodePanel>();
 			panel.Code = " VIKING ";
 			panel.InsertClick();
-			TestGame.Receive("{\"e\":\"prm.suc\",\"prs\":[{\"pid\":2,\"v\":\"300\"}]}");
 
 			PromocodeRewardPanel reward = TestGame.Opened<PromocodeRewardPanel>();
 			Assert.Equal(Language.PromoCode.YouGotGiftsCaption, reward.Caption);
@@ -214,15 +213,18 @@ namespace Client.Tests
 		public void Job54AnotherPlayersStatisticsOpenHisPanel()
 		{
 			TestGame.Start();
-			Data.UserStatistic statistic = null;
-			ParameterHandler<Data.UserStatistic> received = s => statistic = s;
-			CoreBase.Game.EnemyManager.StatisticReceived += received;
-			TestGame.Receive("{\"e\":\"usr.stt\",\"uid\":5,\"usr\":{\"uid\":5,\"fid\":2,\"ul\":4,\"fn\":\"Ivar\",\"ph\":\"2\",\"aln\":{\"aid\":0},\"lcn\":{\"lid\":3,\"lx\":90,\"ly\":60,\"kid\":1,\"ll\":4}},\"her\":{\"n\":\"Ubbe\",\"hid\":1,\"sid\":1,\"l\":2,\"skl\":[]},\"vl\":0,\"lv\":1767225600,\"stt\":[],\"rtn\":[]}");
-			CoreBase.Game.EnemyManager.StatisticReceived -= received;
-			PanelManager.ShowEnemyPlayerPanel(statistic);
-			EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
-			Assert.Equal("Ivar", panel.Caption);
-			Assert.Single(panel.GetChilds<EnemyHeroTabControl>(true));
+			try
+			{
+				// A tap on Ivar's city on the map, then the details of its owner, which the server sends.
+				WorldJobsTests.TapOnTheMap("Location117_75").GetChilds<WorldUserInfoBlock>(true)[0].DetailBtnClick();
+				EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
+				Assert.Equal("Ivar", panel.Caption);
+				Assert.Single(panel.GetChilds<EnemyHeroTabControl>(true));
+			}
+			finally
+			{
+				WorldJobsTests.BackToTheCity();
+			}
 		}
 
 		[Fact]

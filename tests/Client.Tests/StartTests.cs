@@ -89,7 +89,7 @@ namespace Client.Tests
 			Assert.Equal(1, CoreBase.Game.User.Id);
 			Assert.False(string.IsNullOrEmpty(CoreBase.Game.SessionId));
 			Assert.Equal("Viking", CoreBase.Game.User.Name);
-			Assert.Equal(500, TestGame.FirstLoginMoney);
+			Assert.Equal(2000, TestGame.FirstLoginMoney);
 			Assert.Equal("Hedeby", CoreBase.Game.User.GetCity(1).Name);
 			Assert.True(CoreBase.Game.ServerTime > 0);
 			// The login id is kept, so the next start logs in without the first game panel.

@@ -32,10 +32,12 @@ namespace Client.Tests
 			if (_streamingAssets == null)
 			{
 				_serverPort = FreePort();
-				// The tests' player has done the tutorial, so that its stages point at nothing the tests open.
+				// The tests' player has done the tutorial, so that its stages point at nothing the tests open,
 				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
-					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]"));
+					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					// and gold for the purchases of every test.
+					.Replace("\"money\": 500", "\"money\": 2000"));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;

@@ -620,7 +620,7 @@ namespace Client.Tests
 		}
 
 		/// <summary>Switches to the world map, looks at the player's city (as the HUD's city button does) and taps the location object of the name.</summary>
-		private static WorldLocationDialog TapOnTheMap(string name)
+		internal static WorldLocationDialog TapOnTheMap(string name)
 		{
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 			KingdomView_v2.ShowLocation(CoreBase.Game.User.CurrentCity.Point);
