@@ -256,7 +256,7 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
-			// Menu, Research, the Economy class, then the research in its tree.
+			// Menu, Research, the Economy class, then a research not learnt yet in its tree.
 			PanelManager.ShowMainMenu();
 			TestGame.Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)
 				.Single(item => item.Label == Language.Menu_Dialog.Research).ClickHandler();
@@ -264,12 +264,12 @@ namespace Client.Tests
 			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
 				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
 			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
-				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)2);
 			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
 			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
 			Assert.True(improve.Visible);
 			Assert.False(progress.Visible);
-			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), improve.ImproveText);
+			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 1), improve.ImproveText);
 			// A click while an earlier request waits for its answer is ignored.
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			improve.ImproveClick();

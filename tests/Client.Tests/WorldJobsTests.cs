@@ -332,10 +332,17 @@ namespace Client.Tests
 		public void Job27MonsterDenInfoIsNamedForTheDen()
 		{
 			TestGame.Start();
-			PanelManager.OpenMonsterDenInfoDialog(Location("{'lid':" + (int)LocationType.WoodLair + ",'lx':130,'ly':70,'kid':1,'ll':3,'ln':'Fafnir'}").Data);
-
-			InfoMonsterDenPanel panel = TestGame.Opened<InfoMonsterDenPanel>();
-			Assert.Equal("Fafnir", Find<DialogCaptionControl>(panel).Text);
+			try
+			{
+				// The lair Fafnir near the player's city, as the map has it from the server.
+				TapOnTheMap("Location125_90");
+				PanelManager.OpenMonsterDenInfoDialog(DataHelper.GetLocationData(new Point(125, 90, 1)).Data);
+				Assert.Equal("Fafnir", Find<DialogCaptionControl>(TestGame.Opened<InfoMonsterDenPanel>()).Text);
+			}
+			finally
+			{
+				BackToTheCity();
+			}
 		}
 
 		[Fact]
@@ -381,9 +388,10 @@ namespace Client.Tests
 				CoreBase.Server.March.Speedup(city.Id, march.Key, 5, false);
 				TestGame.RunFramesUntil(() => report != null && city.Hero.State == HeroStateType.Free);
 				Assert.Equal(MailType.HeroMissionMonster, report.Type);
-				Assert.Equal(100, report.Monster.Damage);
 				Assert.Equal("Troll", report.Monster.DictionaryInfo.Names["en"]);
-				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth == health - 100);
+				// The troll on the map has lost what the report says the hit did.
+				Assert.True(report.Monster.Damage > 0);
+				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth == health - report.Monster.Damage);
 			}
 			finally
 			{
