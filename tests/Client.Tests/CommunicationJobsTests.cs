@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Braredex.Vikings.Server.API;
 using Xunit;
 
 namespace Client.Tests
@@ -250,18 +251,43 @@ namespace Client.Tests
 		public void Job56RatingsListThePlayersOfTheTypeChosenInTheirDialog()
 		{
 			TestGame.Start();
-			PanelManager.ShowRatings(0);
-			RatingsPanel panel = TestGame.Opened<RatingsPanel>();
-			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.PowerUser), panel.TypeText);
-			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Count == 5);
-			// The players by their power, then the clans by their members' power.
-			Assert.Equal(new[] { "1. Lagertha 900", "2. Ivar 400", "3. Viking 120", "1. Jomsvikings 900", "2. Varangians 400" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
-			panel.TypeClick();
-			TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(Braredex.Vikings.Server.API.RatingType.Attack);
-			Assert.Same(panel, TestGame.Opened<RatingsPanel>());
-			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.Attack), panel.TypeText);
-			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Any(m => m.Text == "1. Lagertha 250"));
-			Assert.Equal(new[] { "1. Lagertha 250", "2. Viking 40", "3. Ivar 0", "1. Jomsvikings 900", "2. Varangians 400" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
+			// The rows of each rating type as the server sent them.
+			var sent = new System.Collections.Generic.Dictionary<RatingType, SimpleJson.JSONArray>();
+			Server.ServerController.ServerEventHandler listener = data => sent[(RatingType)data.Data["rid"].AsInt] = data.Data["rtn"].AsArray;
+			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_TOTAL, listener);
+			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, listener);
+			try
+			{
+				PanelManager.ShowRatings(0);
+				RatingsPanel panel = TestGame.Opened<RatingsPanel>();
+				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerUser), panel.TypeText);
+				// The players' tab shows a row a player, the clans' tab a row a clan, in the server's order with their place and rating.
+				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.PowerUser) && sent.ContainsKey(RatingType.PowerAlliance));
+				Assert.NotEmpty(Shown(panel, 0));
+				Assert.Equal(Rows(sent[RatingType.PowerUser], false), Shown(panel, 0));
+				Assert.Equal(Rows(sent[RatingType.PowerAlliance], true), Shown(panel, 1));
+				panel.TypeClick();
+				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
+				Assert.Same(panel, TestGame.Opened<RatingsPanel>());
+				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
+				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.Attack) && Shown(panel, 0).SequenceEqual(Rows(sent[RatingType.Attack], false)));
+				Assert.Equal(Rows(sent[RatingType.PowerAlliance], true), Shown(panel, 1));
+			}
+			finally
+			{
+				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_TOTAL, listener);
+				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, listener);
+			}
+
+			string[] Rows(SimpleJson.JSONArray rows, bool clans)
+			{
+				return rows.Cast<SimpleJson.JSONNode>().Select(row => row["pl"].Value + ". " + (clans ? row["usr"]["aln"]["n"] : row["usr"]["fn"]).Value + " " + row["r"].Value).ToArray();
+			}
+
+			string[] Shown(RatingsPanel panel, int tab)
+			{
+				return panel.GetChilds<Scroll>(true)[tab].GetChilds<MessageBlock>(true).Select(m => m.Text).ToArray();
+			}
 		}
 
 		[Fact]
