@@ -278,18 +278,27 @@ namespace GameServer
 			return _state["quests"]["goals"] as JsonArray ?? new JsonArray ();
 		}
 
+		/// <summary>
+		/// The quests whose goal (the state's quest "goals": a building bid built, a research rid learned, a march of the
+		/// type mt sent) the value reaches are completed (qsc.add), once.
+		/// </summary>
+		private void CompleteQuests (Session session, string field, JsonNode value)
+		{
+			CompleteQuests (session, goal => goal[field] != null && Int (goal[field]) == Int (value));
+		}
+
 		/// <summary>The quests whose goal what the player did meets are completed (qsc.add), once.</summary>
 		private void CompleteQuests (Session session, Func<JsonNode, bool> met)
 		{
+			JsonArray completed = _state["quests"]["completed"].AsArray ();
 			foreach (JsonNode goal in QuestGoals ()) {
-				JsonArray completed = _state["quests"]["completed"].AsArray ();
 				if (!met (goal) || Find (completed, "qid", goal["qid"]) != null || Find (_state["quests"]["closed"].AsArray (), "qid", goal["qid"]) != null) {
 					continue;
 				}
 
 				var quest = new JsonObject { ["qid"] = Int (goal["qid"]) };
 				completed.Add (quest);
-				session.Send (Event ("qsc.add", "qsc", quest));
+				session.Send (Event ("qsc.add", "qsc", quest.DeepClone ()));
 			}
 		}
 
