@@ -4,7 +4,8 @@
 // a fixed step). Each frame advances Time (time, deltaTime, unscaledDeltaTime, frameCount; realtimeSinceStartup
 // is the wall clock), then runs, for the behaviours enabled and active in the hierarchy, in creation order:
 //   Start (once, before the behaviour's first Update; a Start returning IEnumerator runs as a coroutine),
-//   Update, due Invoke/InvokeRepeating calls, coroutines waiting on null / WaitForSeconds / a nested coroutine /
+//   Update, the callbacks posted to the main thread's SynchronizationContext (as Unity's, which the player loop
+//   installs on the thread that runs it), due Invoke/InvokeRepeating calls, coroutines waiting on null / WaitForSeconds / a nested coroutine /
 //   a CustomYieldInstruction / an AsyncOperation, LateUpdate, coroutines waiting on WaitForEndOfFrame,
 //   then the Destroy calls made during the frame.
 // PlayerLoop.RunInitializeOnLoadMethods (assembly) calls the [RuntimeInitializeOnLoadMethod] methods, as the
@@ -15,6 +16,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -30,6 +32,9 @@ namespace UnityEngine
 		internal static bool InFrame { get; private set; }
 
 		internal static float RealTime { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
+
+		// The main thread is the one that builds the scene and runs the frames.
+		static PlayerLoop () { MainThreadContext.Install (); }
 
 		public static void RunInitializeOnLoadMethods (Assembly assembly)
 		{
@@ -56,6 +61,7 @@ namespace UnityEngine
 				throw new InvalidOperationException ("RunFrame called from inside a frame.");
 			s_LastFrameAt = s_Clock.Elapsed.TotalSeconds;
 			InFrame = true;
+			MainThreadContext.Install ();
 			try {
 				Time.Advance (deltaTime);
 				foreach (var b in s_Behaviours.ToArray ())
@@ -66,6 +72,7 @@ namespace UnityEngine
 							b.StartCoroutine (routine);
 					}
 				Each ("Update");
+				MainThreadContext.RunPosted ();
 				RunInvokes ();
 				RunCoroutines (false);
 				Each ("LateUpdate");
@@ -81,6 +88,37 @@ namespace UnityEngine
 			foreach (var b in s_Behaviours.ToArray ())
 				if (b.m_Started && !b.m_Destroyed && b.isActiveAndEnabled)
 					Messages.Call (b, message);
+		}
+
+		// Work posted from other threads (a worker's callback) runs on the main thread in the next frame.
+		sealed class MainThreadContext : SynchronizationContext
+		{
+			static readonly MainThreadContext s_Context = new MainThreadContext ();
+			static readonly System.Collections.Concurrent.ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> s_Posted =
+				new System.Collections.Concurrent.ConcurrentQueue<KeyValuePair<SendOrPostCallback, object>> ();
+
+			public static void Install ()
+			{
+				if (Current != s_Context)
+					SetSynchronizationContext (s_Context);
+			}
+
+			public override void Post (SendOrPostCallback d, object state)
+			{
+				s_Posted.Enqueue (new KeyValuePair<SendOrPostCallback, object> (d, state));
+			}
+
+			public static void RunPosted ()
+			{
+				// Only what was posted before this frame's turn; what these post waits for the next frame.
+				for (int n = s_Posted.Count; n > 0 && s_Posted.TryDequeue (out var posted); n--) {
+					try {
+						posted.Key (posted.Value);
+					} catch (Exception e) {
+						Debug.LogException (e);
+					}
+				}
+			}
 		}
 
 		internal static void Register (MonoBehaviour b) { s_Behaviours.Add (b); }
