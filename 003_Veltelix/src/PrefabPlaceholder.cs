@@ -65,6 +65,7 @@ public static class PrefabPlaceholder
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
         { "BuildingsPanel/AllianceCity/Improve/AllianceCityBuildingImproveBlock", go => AddPath(go, "Table") },
         { "Mail/Report/Block/ResourceGain", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "content"); } },
+        { "BuildingsPanel/Castle/StatisticItems/Economy/EconomyDetailButtons", go => AddPath(go, "content") },
         { "WorldThrone/WinnersTab/ThroneBattleWinnersInfoAllWinnersControl", go => AddPath(go, "content") },
     };
 

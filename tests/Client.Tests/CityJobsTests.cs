@@ -155,6 +155,7 @@ namespace Client.Tests
 			var power = statistics.GetChilds<PowerStatisticTab>(true).Single();
 			Assert.True(power.Visible);
 			Assert.Equal("4,321", power.GetChilds<DetailTownStatisticHead>(true).Single().Value);
+			Assert.Equal("120", power.MaxPower);
 		}
 
 		[Fact]
@@ -168,6 +169,8 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => economy.GetChilds<DetailTownStatisticHead>(true).Count > 0);
 			// The server's total (900) is below what the city produced (1,000): the head shows the rows' sum.
 			Assert.Equal("1,000", economy.GetChilds<DetailTownStatisticHead>(true)[0].Value);
+			// Above the rows, a tile for each of the five resources with the city's production an hour.
+			Assert.Equal(new[] { "3,600", "1,800", "1,800", "720", "360" }, economy.GetChilds<ResourceStatisticsTileBlock>(true).Select(tile => tile.Value));
 		}
 
 		[Fact]
