@@ -233,7 +233,7 @@ public class UserManager : BaseManager
 
     /// <summary>
     /// Polls once per frame and shows the dialog only when no view switch, hero level-up or new VIP
-    /// level dialog is showing.
+    /// level dialog is showing and no panel is opening.
     /// </summary>
     private IEnumerator RateUsCoroutine(int reason)
     {
@@ -251,6 +251,12 @@ public class UserManager : BaseManager
             }
 
             if (CoreBase.Game.VipStatusManager.IsNewVipLevelDialogVisible)
+            {
+                continue;
+            }
+
+            // PanelManager drops an open while another panel is opening (the terms at a new player's login).
+            if (PanelManager.Instance.IsPanelOpening)
             {
                 continue;
             }

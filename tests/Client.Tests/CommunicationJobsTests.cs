@@ -99,6 +99,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job49NewPlayerAskedAtLoginRatesOverTheTermsAndGoesToTheStore()
+		{
+			TestGame.Start();
+			try
+			{
+				// The server's request comes while the terms dialog opens, and waits for it.
+				TestGame.LogInTo("\"rateUs\": 1");
+				RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
+				rateUs.Star4Click();
+				Assert.Equal("https://store.example/app", RateUsContent.GetUrl(rateUs.Stars));
+				rateUs.SendClick();
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+			}
+			finally
+			{
+				TestGame.Start();
+			}
+		}
+
+		[Fact]
 		public void Job50ALetterWrittenToAPlayerIsReadInHisMailTab()
 		{
 			TestGame.Start();
