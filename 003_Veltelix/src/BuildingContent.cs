@@ -61,8 +61,8 @@ public class BuildingContent : DynamicControl
 				AddTab(IoCSetup.Resolve<BarrackUnitListContent>(), TabButtonIcons.Army, Language.CommandCenter_Dialog.Tab_ForcesInCity);
 				break;
 			case BuildingType.Hospital:
-				AddTab(IoCSetup.Resolve<HospitalContent>(), TabButtonIcons.Infirmary, null);
-				AddTab(IoCSetup.Resolve<HospitalContentResurrection>(), TabButtonIcons.Resurrection, null);
+				AddTab(IoCSetup.Resolve<HospitalContent>(), TabButtonIcons.Infirmary, Language.Lazaret_Dialog.Tab_Healing);
+				AddTab(IoCSetup.Resolve<HospitalContentResurrection>(), TabButtonIcons.Resurrection, Language.Lazaret_Dialog.Tab_Resurrection);
 				break;
 			case BuildingType.Academy:
 				AddTab(IoCSetup.Resolve<ResearchContent>(), TabButtonIcons.Research, Language.Researches_Dialog.Tab_Research);

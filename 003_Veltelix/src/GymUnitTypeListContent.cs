@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DictionaryInfo;
 using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
@@ -33,10 +34,11 @@ public class GymUnitTypeListContent : DynamicControl
 
         _scroll = this.AddChild<Scroll>();
 		
-		// One list item per UnitType value, in enum order, skipping only Invalidated.
-		foreach (UnitType unitType in Enum.GetValues(typeof(UnitType)))
+		// One list item per UnitType value, in enum order (an alias's value once), skipping Invalidated and the
+		// troops after Scout, which are no gym class (the language names the seven classes up to Scout).
+		foreach (UnitType unitType in Enum.GetValues(typeof(UnitType)).Cast<UnitType>().Distinct())
 		{
-			if (unitType == UnitType.Invalidated)
+			if (unitType == UnitType.Invalidated || unitType > UnitType.Scout)
 			{
 				continue;
 			}

@@ -33,7 +33,7 @@ public class MassiveApplyContent : DynamicControl
     /// <summary>
     /// Item types whose effect row is hidden in Use and BuyAndUse modes.
     /// </summary>
-    protected static readonly List<Braredex.Vikings.Server.API.Dictionary.ItemType> ItemTypesWithHiddenAction;
+    protected static readonly List<Braredex.Vikings.Server.API.Dictionary.ItemType> ItemTypesWithHiddenAction = new List<Braredex.Vikings.Server.API.Dictionary.ItemType>();
 
     /// <summary>
     /// Read once in CreateControls. It decides which buttons are shown and how the slider limit is

@@ -45,6 +45,8 @@ public class ResourceItem : BuyableItem
 		UseButtonVisible = Count > 0;
 		BuyAndUseButtonVisible = Item.RealMoney > 0;
 		PriceVisible = BuyAndUseButtonVisible;
+		// Bulk use, as in the inventory: a multi-apply item that can be used or bought, and no tutorial running.
+		MassiveActionAvailable = Item.MultyApply && (UseButtonVisible || BuyAndUseButtonVisible) && !TutorialManager.Instance.IsTutorialActive;
 	}
 
 	protected override void SendToServerBuyAndUse(int itemId, int cityId, int count)

@@ -94,12 +94,13 @@ public class SpeedupBlock : ProgressBlock
 
     public SpeedupBlock() : base("Blocks/Speedup")
     {
-            
+        // The speed-up panel's progress has no cancel; the queue's own progress block cancels it.
+        CancelEnabled = false;
     }
 
     public SpeedupBlock(string prefabName) : base(prefabName)
     {
-            
+        CancelEnabled = false;
     }
     #region Methods
 

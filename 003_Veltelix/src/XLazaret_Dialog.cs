@@ -55,4 +55,20 @@ public class XLazaret_Dialog
             return (string)Language.listId["id20518"];
         }
     }
+
+    public string Tab_Healing
+    {
+        get
+        {
+            return (string)Language.listId["id21800"];
+        }
+    }
+
+    public string Tab_Resurrection
+    {
+        get
+        {
+            return (string)Language.listId["id21801"];
+        }
+    }
 }

@@ -177,6 +177,9 @@ namespace GameServer
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
 				session.Send (CityEvent ("wll.upd", cityId, "unt", city["hidden"].AsArray ()));
 				session.Send (CityEvent ("lzr.add", cityId, "unt", city["wounded"].AsArray ()));
+				if (city["fallen"] != null) {
+					session.Send (CityEvent ("rcv.add", cityId, "unt", city["fallen"].AsArray ()));
+				}
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 			}
 

@@ -5,6 +5,7 @@
 // (act.gpp, act.gpp2, act.azp, act.asp*, act.fpp …) are only acknowledged: no purchase is ever confirmed.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json.Nodes;
 using System.Threading;
 using static GameServer.LenientJson;
@@ -19,6 +20,13 @@ namespace GameServer
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
+		// ObtainType.Money: a research learnt for gold.
+		private const int ObtainMoney = 2;
+
+		// The game dictionary the client reads (a copy beside the stand-in): the times and gold prices of its levels.
+		private static readonly Lazy<JsonObject> GameDictionary = new Lazy<JsonObject> (
+			() => (JsonObject)LenientJson.Parse (File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "dictionary.json"))));
+
 		private static readonly string[] QueueKeyFields = { "tkk", "ekk", "ckk", "dkk", "lkk", "qkk", "tid", "mkk", "ikk" };
 
 		private readonly List<QueueTimer> _timers = new List<QueueTimer> ();
@@ -32,6 +40,8 @@ namespace GameServer
 			public JsonObject Entry;
 			public long End;
 			public long Total;
+			// The events' name where it isn't Prefix (the resurrection queue, rcq, of lrr entries).
+			public string Event;
 		}
 
 		private Dictionary<string, Action<Session, JsonObject>> CreateHandlers ()
@@ -60,6 +70,7 @@ namespace GameServer
 				["act.lzd"] = KillWounded,
 				["act.lzs"] = SpeedUpQueue,
 				["act.lzn"] = CancelQueue,
+				["act.rcv"] = ResurrectUnits,
 				// Research
 				["act.rsa"] = LearnResearch,
 				["act.rsu"] = LearnResearch,
@@ -344,6 +355,51 @@ namespace GameServer
 			Ack (session, "act.lzr");
 		}
 
+		/// <summary>Fallen units (the city's "fallen", rcv) go into the resurrection queue (rcq) and join the city's units when it ends.</summary>
+		private void ResurrectUnits (Session session, JsonObject request)
+		{
+			int cityId = Int (request["cid"]);
+			JsonObject city = City (cityId);
+			List<(JsonNode Id, long Count)> units = UnitList (request["unt"]);
+			if (city == null || city["fallen"] == null || !Enough (city["fallen"].AsArray (), units)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			var queued = new JsonArray ();
+			long total = 0;
+			foreach ((JsonNode id, long count) in units) {
+				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
+				total += count;
+			}
+
+			SendFallen (session, cityId, Move (city["fallen"].AsArray (), units, -1));
+			StartTimer (session, "lrr", "lkk", cityId, new JsonObject { ["unt"] = queued }, Long (_state["durations"]["recovery"]) * total, eventName: "rcq");
+			Ack (session, "act.rcv");
+		}
+
+		/// <summary>The changed fallen units: those none is left of are gone from the list (rcv.del), the others updated (rcv.upd).</summary>
+		private void SendFallen (Session session, int cityId, JsonNode[] changed)
+		{
+			var gone = new List<JsonNode> ();
+			var left = new List<JsonNode> ();
+			foreach (JsonNode unit in changed) {
+				(Long (unit["c"]) > 0 ? left : gone).Add (unit);
+			}
+
+			foreach (JsonNode unit in gone) {
+				City (cityId)["fallen"].AsArray ().Remove (unit);
+			}
+
+			if (gone.Count > 0) {
+				session.Send (Event ("rcv.del", "unt", gone.ToArray ()).With (cityId));
+			}
+
+			if (left.Count > 0) {
+				session.Send (Event ("rcv.upd", "unt", left.ToArray ()).With (cityId));
+			}
+		}
+
 		private void KillWounded (Session session, JsonObject request)
 		{
 			// The resurrection screen sends act.lzd too, with no count: its units are not the hospital's.
@@ -379,7 +435,21 @@ namespace GameServer
 			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
 			int level = (research == null ? 0 : Int (research["l"])) + 1;
 			var entry = new JsonObject { ["rid"] = researchId, ["l"] = level };
-			StartTimer (session, "rsq", "ekk", 0, entry, Long (_state["durations"]["research"]) * level);
+			JsonObject levelInfo = Level ("researches", "researchType", researchId, level);
+			// For gold the level's price is paid and the research is learnt at once.
+			if (Int (request["oid"]) == ObtainMoney) {
+				if (!PayGold (session, LevelPrice (levelInfo))) {
+					return;
+				}
+
+				JsonObject learnt = Entry (_state["researches"].AsArray (), "rid", entry, out bool created, "rid");
+				learnt["l"] = level;
+				session.Send (Event (created ? "rsc.add" : "rsc.upd", "rsc", learnt));
+				Ack (session, Text (request["e"]));
+				return;
+			}
+
+			StartTimer (session, "rsq", "ekk", 0, entry, LevelTime (levelInfo, Long (_state["durations"]["research"]) * level));
 			Ack (session, Text (request["e"]));
 		}
 
@@ -402,7 +472,8 @@ namespace GameServer
 				["pid"] = Int (request["pid"]),
 				["r"] = building == null ? 0 : Int (building["r"])
 			};
-			StartTimer (session, "blq", "ckk", cityId, entry, Long (_state["durations"]["building"]) * level);
+			JsonObject levelInfo = Level ("buildings", "id", Int (entry["bid"]), level);
+			StartTimer (session, "blq", "ckk", cityId, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
 			Ack (session, Text (request["e"]));
 		}
 
@@ -429,8 +500,10 @@ namespace GameServer
 				return;
 			}
 
+			// Dismantled in half the time its level took to build.
 			var entry = (JsonObject)building.DeepClone ();
-			StartTimer (session, "drq", "dkk", cityId, entry, Long (_state["durations"]["building"]));
+			long built = LevelTime (Level ("buildings", "id", Int (building["bid"]), Int (building["l"])), Long (_state["durations"]["building"]) * 2);
+			StartTimer (session, "drq", "dkk", cityId, entry, built / 2);
 
 			Ack (session, Text (request["e"]));
 		}
@@ -486,21 +559,60 @@ namespace GameServer
 		/// <summary>Pays the price of the items in gold; false (with the error sent) when it can't.</summary>
 		private bool Spend (Session session, int itemId, long count)
 		{
-			long price = Long (_state["prices"][itemId.ToString ()]);
+			return PayGold (session, Long (_state["prices"][itemId.ToString ()]) * count);
+		}
+
+		/// <summary>Pays the gold; false (with the error sent) when there is no price or too little gold.</summary>
+		private bool PayGold (Session session, long price)
+		{
 			if (price <= 0) {
 				Error (session, ErrorObtainNotFound);
 				return false;
 			}
 
 			long money = Long (_state["money"]);
-			if (money < price * count) {
+			if (money < price) {
 				Error (session, ErrorMoneyNotEnough);
 				return false;
 			}
 
-			_state["money"] = money - price * count;
-			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = money - price * count });
+			_state["money"] = money - price;
+			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = money - price });
 			return true;
+		}
+
+		/// <summary>The level of the dictionary section's entry whose idField is id; null where there is none.</summary>
+		private static JsonObject Level (string section, string idField, int id, int level)
+		{
+			JsonObject entry = Find (GameDictionary.Value[section].AsArray (), idField, JsonValue.Create (id));
+			return entry == null ? null : Find (entry["levels"].AsArray (), "id", JsonValue.Create (level));
+		}
+
+		/// <summary>The level's time (its obtain that has one), or the fallback where the dictionary has none.</summary>
+		private static long LevelTime (JsonObject level, long fallback)
+		{
+			foreach (JsonNode obtain in level == null ? new JsonArray () : level["obtains"].AsArray ()) {
+				if (obtain["time"] != null) {
+					return Long (obtain["time"]);
+				}
+			}
+
+			return fallback;
+		}
+
+		/// <summary>The level's price in gold (its prices of type 2, Money); 0 where it has none.</summary>
+		private static long LevelPrice (JsonObject level)
+		{
+			long price = 0;
+			foreach (JsonNode obtain in level == null ? new JsonArray () : level["obtains"].AsArray ()) {
+				foreach (JsonNode item in obtain["prices"]?.AsArray () ?? new JsonArray ()) {
+					if (Int (item["type"]) == 2) {
+						price += Long (item["value"]);
+					}
+				}
+			}
+
+			return price;
 		}
 
 		/// <summary>Takes one of the item the player holds, or buys it when the request says "m".</summary>
@@ -554,14 +666,14 @@ namespace GameServer
 
 		#region Queues
 
-		private void StartTimer (Session session, string prefix, string keyField, int cityId, JsonObject entry, long seconds, string change = "add")
+		private void StartTimer (Session session, string prefix, string keyField, int cityId, JsonObject entry, long seconds, string change = "add", string eventName = null)
 		{
 			if (entry[keyField] == null) {
 				entry[keyField] = prefix + NextKey ();
 			}
 
 			var timer = new QueueTimer {
-				Prefix = prefix, KeyField = keyField, CityId = cityId, Entry = entry, Total = seconds, End = Now + seconds
+				Prefix = prefix, KeyField = keyField, CityId = cityId, Entry = entry, Total = seconds, End = Now + seconds, Event = eventName
 			};
 			_timers.Add (timer);
 			session.Send (QueueEvent (timer, change));
@@ -591,7 +703,7 @@ namespace GameServer
 			var entry = (JsonObject)timer.Entry.DeepClone ();
 			entry["t"] = Math.Max (0, timer.End - Now);
 			entry["s"] = timer.Total;
-			var message = new JsonObject { ["e"] = timer.Prefix + "." + change };
+			var message = new JsonObject { ["e"] = (timer.Event ?? timer.Prefix) + "." + change };
 			if (timer.CityId != 0) {
 				message["cid"] = timer.CityId;
 			}
@@ -643,7 +755,8 @@ namespace GameServer
 			session.Send (QueueEvent (timer, "del"));
 			if (timer.Prefix == "lrr") {
 				List<(JsonNode Id, long Count)> units = UnitList (timer.Entry["unt"]);
-				session.Send (Event ("lzr.upd", "unt", Move (City (timer.CityId)["wounded"].AsArray (), units, 1)).With (timer.CityId));
+				bool fallen = timer.Event == "rcq";
+				session.Send (Event (fallen ? "rcv.upd" : "lzr.upd", "unt", Move (City (timer.CityId)[fallen ? "fallen" : "wounded"].AsArray (), units, 1)).With (timer.CityId));
 			}
 
 			Ack (session, Text (request["e"]));

@@ -61,11 +61,12 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 1280; } }
-		public static int height { get { return 720; } }
+		// The portrait screen the game is laid out for (768 game units wide, its 768 by 1024 reference).
+		public static int width { get { return 768; } }
+		public static int height { get { return 1024; } }
 		public static float dpi { get { return 96f; } }
 		public static int sleepTimeout { get; set; } = -2;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }

@@ -184,7 +184,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Silver = 165,
         Speedup = SpeedUp,
         SpeedupHero = 167,
-        SpeedUpInstructions = 168,
+        SpeedUpInstructions = SpeedUp,
         SpellPower = 169,
         StayUnitCounselorEnergy = 170,
         Stone = 171,

@@ -8,8 +8,9 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Money = 2,
         // Names the client uses that the list lacked; added after the existing values.
         Buy = 3,
-        ByMoney = 4,
-        ByRes = 5,
+        // The research block's names for Money and Resources.
+        ByMoney = Money,
+        ByRes = Resources,
         Combine = 6,
         Donate = 7,
         Fragments = 8,

@@ -6,8 +6,8 @@ namespace Server
 	using Braredex.Vikings.Server.API.Dictionary;
 	
 	/// <summary>
-	/// Client connector for resurrecting units. Unit and queue events share the same event codes
-	/// here, see the constructor.
+	/// Client connector for resurrecting units: the fallen units (rcv.*, their "unt") and the
+	/// resurrection queue (rcq.*, its "lrr" entries).
 	/// </summary>
 	public class ResurrectionPlugin : BasePlugin
 	{
@@ -16,13 +16,9 @@ namespace Server
 		public const string UNITS_ADD = "rcv.add";
 		public const string UNITS_UPDATE = "rcv.upd";
 		public const string UNITS_REMOVE = "rcv.del";
-		/// <summary>
-		/// These codes are identical to UNITS_ADD, UNITS_UPDATE and UNITS_REMOVE above. Each code
-		/// is therefore registered with two handlers.
-		/// </summary>
-		public const string ADD_RESURRECTION_QUEUE = "rcv.add";
-		public const string UPDATE_RESURRECTION_QUEUE = "rcv.upd";
-		public const string REMOVE_RESURRECTION_QUEUE = "rcv.del";
+		public const string ADD_RESURRECTION_QUEUE = "rcq.add";
+		public const string UPDATE_RESURRECTION_QUEUE = "rcq.upd";
+		public const string REMOVE_RESURRECTION_QUEUE = "rcq.del";
 		public const string RECOVER_UNITS = "act.rcv";
 		/// <summary>
 		/// Same command string as RecoveryPlugin.REMOVE_UNIT, but this method sends no "cnt".
@@ -39,8 +35,6 @@ namespace Server
 		#region Constructors
 		public ResurrectionPlugin(ServerController server)
 		{
-			// Each incoming rcv.* event is passed both to a units handler and to a queue handler.
-			// Subscribers of both events see the same message.
 			server.AddServerEventListener(UNITS_ADD, UnitsAddHandler);
 			server.AddServerEventListener(UNITS_UPDATE, UnitsUpdateHandler);
 			server.AddServerEventListener(UNITS_REMOVE, UnitsRemoveHandler);
