@@ -388,7 +388,7 @@ public class BoostItem : DynamicControl
 		UpdateData();
 	}
 
-	public void OpenItemShop()
+	public virtual void OpenItemShop()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
 		PanelManager.OpenBoostShop(_type);

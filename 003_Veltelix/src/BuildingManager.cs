@@ -81,26 +81,19 @@ public class BuildingManager : BaseManager
 	}
 
 	/// <summary>
-	/// A city builds or demolishes as many buildings at once as it has builders (at least one).
-	/// When all are busy, the speed-up of the first queued building opens and false is returned.
+	/// A city builds or demolishes as many buildings at once as it has builders: one (or its Builders), and a
+	/// second while the parallel building boost of the second builder's item runs. When all are busy the
+	/// in-process dialog opens (the running construction's speed-up, or the second builder) and false is returned.
 	/// </summary>
 	public bool CheckBuildingTask(int cityId)
 	{
 		var city = GetCity(cityId);
-		int builders = city.Builders > 0 ? city.Builders : 1;
+		int builders = (city.Builders > 0 ? city.Builders : 1)
+			+ (CoreBase.Game.User.Boosts.ContainsKey(Braredex.Vikings.Server.API.Dictionary.BoostType.ParallelBuilding) ? 1 : 0);
 		if (city.BuildingsQueue.Count + city.DestroyQueue.Count < builders)
 			return true;
 
-		foreach (var pair in city.BuildingsQueue)
-		{
-			PanelManager.ShowBuildingSpeedup(cityId, pair.Key);
-			return false;
-		}
-		foreach (var pair in city.DestroyQueue)
-		{
-			PanelManager.ShowBuildingSpeedup(cityId, pair.Key, true);
-			return false;
-		}
+		PanelManager.OpenBuildingIsInProcessDialog();
 		return false;
 	}
 

@@ -18,6 +18,7 @@ public class CityManager : BaseManager
     {
         CoreBase.Server.City.CityNameChanged += new Parameter2Handler<int, string>(CityNameChangedHandler);
         CoreBase.Server.City.CitySkinChanged += new Parameter2Handler<int, int>(CitySkinChangedHandler);
+        CoreBase.Server.City.CityBoostSkinChanged += CityBoostSkinChangedHandler;
         CoreBase.Server.City.CityPositionChanged += new Parameter2Handler<int, Point>(CityPositionChangedHandler);
         CoreBase.Server.City.CityResourceChanged += new ParameterHandler<Data.CityResourceEventData>(CityResourceChangedHandler);
         CoreBase.Server.City.CityResourceAnimatedChanged += new ParameterHandler<Data.CityResourceAnimatedEventData>(CityResourceAnimatedChangedHandler);
@@ -310,6 +311,12 @@ public class CityManager : BaseManager
     {
         var city = CoreBase.Game.User.GetCity(id);
         city.SkinId = skinId;
+        FireCityChange(id);
+    }
+
+    private void CityBoostSkinChangedHandler(int id, Data.CityBoostSkinData skin)
+    {
+        CoreBase.Game.User.GetCity(id).BoostSkin = skin;
         FireCityChange(id);
     }
 

@@ -177,6 +177,10 @@ namespace GameServer
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
 				session.Send (CityEvent ("wll.upd", cityId, "unt", city["hidden"].AsArray ()));
 				session.Send (CityEvent ("lzr.add", cityId, "unt", city["wounded"].AsArray ()));
+				if (city["boostSkin"] != null) {
+					session.Send (SkinEvent (cityId, city["boostSkin"].AsObject ()));
+				}
+
 				if (city["fallen"] != null) {
 					session.Send (CityEvent ("rcv.add", cityId, "unt", city["fallen"].AsArray ()));
 				}

@@ -1,6 +1,8 @@
 // Stands in for the game server: what a used item gives. The state file's "resourceItems" name the resource (rid)
 // and amount (v) an item adds to the city, its "boostItems" the boost (bid), value (v) and seconds (t) an item
-// starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds; other items are only taken.
+// starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds, its "skinItems" the city skin (sid)
+// an item puts on the city for seconds (t); other items are only taken.
+using System;
 using System.Text.Json.Nodes;
 using static GameServer.LenientJson;
 
@@ -39,11 +41,26 @@ namespace GameServer
 				session.Send (Event (name, "bst", boost));
 			}
 
+			// The city wears the skin for its time (the city's boostSkin, cty.csu).
+			JsonNode skinItem = _state["skinItems"]?[id];
+			if (skinItem != null && city != null) {
+				long seconds = Long (skinItem["t"]) * count;
+				city["boostSkin"] = new JsonObject { ["sid"] = Int (skinItem["sid"]), ["t"] = seconds, ["s"] = seconds, ["at"] = Now };
+				session.Send (SkinEvent (cityId, city["boostSkin"].AsObject ()));
+			}
+
 			JsonNode slotItem = _state["armorSlotItems"]?[id];
 			if (slotItem != null) {
 				_state["maxArmors"] = Long (_state["maxArmors"]) + Long (slotItem) * count;
 				session.Send (new JsonObject { ["e"] = "inv.upd", ["i"] = Long (_state["maxArmors"]) });
 			}
+		}
+
+		/// <summary>The city skin event: its sid, and the seconds left (t) of its total (s).</summary>
+		private static JsonObject SkinEvent (int cityId, JsonObject skin)
+		{
+			long left = Math.Max (0, Long (skin["t"]) - (Now - Long (skin["at"])));
+			return new JsonObject { ["e"] = "cty.csu", ["cid"] = cityId, ["sid"] = Int (skin["sid"]), ["t"] = left, ["s"] = Long (skin["s"]) };
 		}
 	}
 }

@@ -314,14 +314,14 @@ namespace Client.Tests
 				// ContainerizedItemsScroll builds its items as they come into view.
 				scroll = panel.AddChild(new Scroll { DisableInvisibleItems = true });
 				scroll.ItemVisibleChanged += (item, visible) => shown[item] = visible;
-				for (int i = 0; i < 10; i++)
+				for (int i = 0; i < 20; i++)
 				{
 					scroll.AddChild(new SpacingControl(0, 100));
 				}
 			});
 			int inView = (height + 99) / 100;
 
-			Assert.Equal(1000 - height, scroll.MaxScrollAbsolutePosition);
+			Assert.Equal(2000 - height, scroll.MaxScrollAbsolutePosition);
 			Assert.True(shown[scroll.GetChild(inView - 1)]);
 			Assert.False(shown[scroll.GetChild(inView)]);
 			scroll.ShowItem(3);
@@ -335,7 +335,7 @@ namespace Client.Tests
 			scroll.CleanChilds();
 			// Emptied, the list is back at its top.
 			Assert.Equal(0, scroll.AbsoluteYOffset);
-			for (int i = 0; i < 10; i++)
+			for (int i = 0; i < 20; i++)
 			{
 				scroll.AddChild(new SpacingControl(0, 100));
 			}

@@ -116,7 +116,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         AllianceTasksRefresh = 97,
         AssaultSlotUnlockingItem = AssaultExtend,
         AvatarChange = 99,
-        BoostSkin = 100,
+        BoostSkin = CitySkin,
         CitySkinBoost = 101,
         CitySkinUnlocked = 102,
         CombatStone = 103,

@@ -34,6 +34,7 @@ namespace Server
 			server.AddServerEventListener(CITY_PHANTOM_UPDATE, CityPhantomUpdateHandler);
 			server.AddServerEventListener(CITY_PHANTOM_DELETE, CityPhantomDeleteHandler);
 			server.AddServerEventListener(GOLD_ANIMATION, GoldAnimationHandler);
+			server.AddServerEventListener(ItemPlugin.SKINS_UPDATE, CityBoostSkinUpdateHandler);
 			// The count of teleport items comes back in the acknowledgement itself.
 			server.AddServerEventListener(ELDER_TELEPORT_ITEMS_COUNT, NeededItemsCountHandler);
 		}
@@ -46,6 +47,11 @@ namespace Server
 		public event Parameter2Handler<int, int> CitySkinChanged;
 
 		public event Parameter2Handler<int, Point> CityPositionChanged;
+
+		/// <summary>
+		/// The city's skin (cty.csu: the skin "sid" and its time), or null when it has none.
+		/// </summary>
+		public event Parameter2Handler<int, CityBoostSkinData> CityBoostSkinChanged;
 
 		public event ParameterHandler<CityResourceEventData> CityResourceChanged;
 
@@ -149,6 +155,12 @@ namespace Server
 
 			if (data.Data.ContainsKey("x") && CityPositionChanged != null)
 				CityPositionChanged(cityId, new Point(data.GetInt("x"), data.GetInt("y"), data.GetInt("kid")));
+		}
+
+		private void CityBoostSkinUpdateHandler(SocketEventData data)
+		{
+			if (CityBoostSkinChanged != null)
+				CityBoostSkinChanged(data.GetInt("cid"), data.GetInt("sid") > 0 ? new CityBoostSkinData(data.Data, data.ReceiveTime) : null);
 		}
 
 		private void CityResourceChangedHandler(SocketEventData data)
