@@ -91,8 +91,8 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("BuildingsUpdated"))
         {
-            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; }
-            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; }
+            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; game.BuildingManager.DestroyChanged += BuildingsChangedHandler; }
+            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; game.BuildingManager.DestroyChanged -= BuildingsChangedHandler; }
         }
         if (IsOverridden("ResearchUpdated"))
         {

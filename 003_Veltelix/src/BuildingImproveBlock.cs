@@ -63,7 +63,8 @@ public class BuildingImproveBlock : ImproveBlock
 		if (Data == null || ParentPanel == null || ParentPanel.IsCleaning)
 			return;
 		DictionaryInfo.Building building = Building;
-		if (building == null || NextLevel > building.MaxLevel)
+		// While the building is upgraded or pulled down, its progress block stands in its place.
+		if (building == null || NextLevel > building.MaxLevel || IsInProgress())
 		{
 			Visible = false;
 			return;
@@ -88,6 +89,16 @@ public class BuildingImproveBlock : ImproveBlock
 		}
 		ItemsHolder.SetPrices(items);
 		ItemsHolder.Visible = items.Count > 0;
+	}
+
+	/// <summary>
+	/// The building (Data "buildingData") is in the construction or the demolition queue.
+	/// </summary>
+	protected bool IsInProgress()
+	{
+		BuildingData data = Data.Get<BuildingData>("buildingData");
+		return data != null && (DataHelper.GetQueueBuilding(data.Key, Data.CityId, data.IsAllianceBuilding) != null
+			|| DataHelper.GetDestroyBuilding(data.Key, Data.CityId, data.IsAllianceBuilding) != null);
 	}
 
 	public override void ImproveClick()

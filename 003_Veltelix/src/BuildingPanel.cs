@@ -75,6 +75,18 @@ public class BuildingPanel : CaptionPanel
 		{
 			SetTab(Data.Get<int>("tabIndex"));
 		}
+		CoreBase.Game.BuildingManager.Changed += BuildingsChangedHandler;
+	}
+
+	/// <summary>
+	/// A building pulled down (by a torch, or at the end of its demolition) takes its panel with it.
+	/// </summary>
+	private void BuildingsChangedHandler(UpdateTypes type, int cityId, System.Collections.Generic.List<string> keys)
+	{
+		if (type == UpdateTypes.Remove && BuildingData != null && cityId == BuildingData.CityId && keys.Contains(BuildingData.Key))
+		{
+			PanelManager.Close(this);
+		}
 	}
 
 	/// <summary>
@@ -109,6 +121,7 @@ public class BuildingPanel : CaptionPanel
 
 	public override void Clean()
 	{
+		CoreBase.Game.BuildingManager.Changed -= BuildingsChangedHandler;
 		_content = null;
 		BuildingData = null;
 		Building = null;

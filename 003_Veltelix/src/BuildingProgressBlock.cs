@@ -1,8 +1,8 @@
 using Data;
 
 /// <summary>
-/// The building's construction or upgrade in progress: time left, speed-up; hidden while the
-/// building is not queued. QueueData is the queue entry shown.
+/// The building's construction, upgrade or demolition in progress: time left, speed-up; hidden while
+/// the building is not queued. QueueData is the queue entry shown.
 /// </summary>
 public class BuildingProgressBlock : ProgressBlock
 {
@@ -15,6 +15,11 @@ public class BuildingProgressBlock : ProgressBlock
 
 	public BuildingData QueueData { get; protected set; }
 
+	/// <summary>
+	/// QueueData is the building's demolition (its key the demolition key).
+	/// </summary>
+	public bool IsDestroy { get; protected set; }
+
 	protected override void BuildingsUpdated()
 	{
 		base.BuildingsUpdated();
@@ -22,6 +27,7 @@ public class BuildingProgressBlock : ProgressBlock
 			return;
 		BuildingData building = Data.Get<BuildingData>("buildingData");
 		QueueData = building != null ? DataHelper.GetQueueBuilding(building.Key, Data.CityId, building.IsAllianceBuilding) : null;
+		IsDestroy = QueueData == null && building != null && (QueueData = DataHelper.GetDestroyBuilding(building.Key, Data.CityId, building.IsAllianceBuilding)) != null;
 		Visible = QueueData != null;
 		if (QueueData != null)
 			Title = DataHelper.GetBuildingName(QueueData);
@@ -31,7 +37,8 @@ public class BuildingProgressBlock : ProgressBlock
 	{
 		if (QueueData == null)
 			return;
-		FreeBoostEnabled = !QueueData.IsAllianceBuilding && QueueData.RemainingTime < DataHelper.GetFreeSpeedupSeconds(FreeSpeedupProcessType.Construction);
+		// As in the HUD's progress list, a demolition has no free speed-up.
+		FreeBoostEnabled = !IsDestroy && !QueueData.IsAllianceBuilding && QueueData.RemainingTime < DataHelper.GetFreeSpeedupSeconds(FreeSpeedupProcessType.Construction);
 		TimeSeconds = QueueData.RemainingTime;
 		ScrollValue = QueueData.TotalTime > 0 ? 1 - QueueData.RemainingTime / QueueData.TotalTime : 1;
 	}
@@ -70,6 +77,6 @@ public class BuildingProgressBlock : ProgressBlock
 
 	protected virtual void ShowBuildingSpeedup()
 	{
-		PanelManager.ShowBuildingSpeedup(Data.CityId, QueueData.QueueKey);
+		PanelManager.ShowBuildingSpeedup(Data.CityId, IsDestroy ? QueueData.DestroyKey : QueueData.QueueKey, IsDestroy);
 	}
 }

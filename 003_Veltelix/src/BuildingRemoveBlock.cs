@@ -21,7 +21,8 @@ public class BuildingRemoveBlock : BaseBlock
 		if (Data == null)
 			return;
 		BuildingData data = Data.Get<BuildingData>("buildingData");
-		Visible = data != null && data.Building.Removable && !data.IsAllianceBuilding;
+		Visible = data != null && data.Building.Removable && !data.IsAllianceBuilding
+			&& DataHelper.GetQueueBuilding(data.Key, Data.CityId) == null && DataHelper.GetDestroyBuilding(data.Key, Data.CityId) == null;
 		Text = Language.BuildingInfo.YouCanRemoveBuilding;
 	}
 
