@@ -530,7 +530,9 @@ namespace Host
 				throw new InvalidOperationException(dialog.GetType().Name + " is on top");
 			}
 			ParameterInfo[] parameters = command.Method.GetParameters();
-			command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType) : null).ToArray());
+			// A sender that no word gives is the control's object, as a button hands its own to the command.
+			command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType)
+				: parameter.ParameterType == typeof(object) && control != null ? control.Instance : null).ToArray());
 			Console.WriteLine("tapped {0}", path);
 		}
 

@@ -740,6 +740,9 @@ namespace GameServer
 			session.Send (reply);
 			if (timer.End <= Now) {
 				Complete (session, timer);
+			} else {
+				// The queue's own update: the time it has left now.
+				session.Send (QueueEvent (timer, "upd"));
 			}
 		}
 
