@@ -332,36 +332,26 @@ namespace GameServer
 			return changed.ToArray ();
 		}
 
-		/// <summary>Wounded units go into the recovery queue (lrr) and join the city's units when it ends.</summary>
 		private void RecoverUnits (Session session, JsonObject request)
 		{
-			int cityId = Int (request["cid"]);
-			JsonObject city = City (cityId);
-			List<(JsonNode Id, long Count)> units = UnitList (request["unt"]);
-			if (city == null || !Enough (city["wounded"].AsArray (), units)) {
-				Error (session, ErrorParameters);
-				return;
-			}
-
-			var queued = new JsonArray ();
-			long total = 0;
-			foreach ((JsonNode id, long count) in units) {
-				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
-				total += count;
-			}
-
-			session.Send (Event ("lzr.upd", "unt", Move (city["wounded"].AsArray (), units, -1)).With (cityId));
-			StartTimer (session, "lrr", "lkk", cityId, new JsonObject { ["unt"] = queued }, Long (_state["durations"]["recovery"]) * total);
-			Ack (session, "act.lzr");
+			QueueUnits (session, request, "wounded", null);
 		}
 
-		/// <summary>Fallen units (the city's "fallen", rcv) go into the resurrection queue (rcq) and join the city's units when it ends.</summary>
 		private void ResurrectUnits (Session session, JsonObject request)
+		{
+			QueueUnits (session, request, "fallen", "rcq");
+		}
+
+		/// <summary>
+		/// The city's wounded (healed: lzr, the recovery queue lrr) or fallen units (resurrected: rcv, the resurrection
+		/// queue rcq, of lrr entries) go into the queue and join the city's units when it ends.
+		/// </summary>
+		private void QueueUnits (Session session, JsonObject request, string list, string queueEvent)
 		{
 			int cityId = Int (request["cid"]);
 			JsonObject city = City (cityId);
 			List<(JsonNode Id, long Count)> units = UnitList (request["unt"]);
-			if (city == null || city["fallen"] == null || !Enough (city["fallen"].AsArray (), units)) {
+			if (city == null || city[list] == null || !Enough (city[list].AsArray (), units)) {
 				Error (session, ErrorParameters);
 				return;
 			}
@@ -373,9 +363,15 @@ namespace GameServer
 				total += count;
 			}
 
-			SendFallen (session, cityId, Move (city["fallen"].AsArray (), units, -1));
-			StartTimer (session, "lrr", "lkk", cityId, new JsonObject { ["unt"] = queued }, Long (_state["durations"]["recovery"]) * total, eventName: "rcq");
-			Ack (session, "act.rcv");
+			JsonNode[] left = Move (city[list].AsArray (), units, -1);
+			if (queueEvent == null) {
+				session.Send (Event ("lzr.upd", "unt", left).With (cityId));
+			} else {
+				SendFallen (session, cityId, left);
+			}
+
+			StartTimer (session, "lrr", "lkk", cityId, new JsonObject { ["unt"] = queued }, Long (_state["durations"]["recovery"]) * total, eventName: queueEvent);
+			Ack (session, Text (request["e"]));
 		}
 
 		/// <summary>The changed fallen units: those none is left of are gone from the list (rcv.del), the others updated (rcv.upd).</summary>

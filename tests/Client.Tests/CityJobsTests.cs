@@ -218,6 +218,60 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job06BusyBuilderOpensTheInProcessDialogWhoseSecondBuilderBuildsTwoAtOnce()
+		{
+			TestGame.Start();
+			var city = CoreBase.Game.User.GetCity(1);
+			int parallel = (int)Braredex.Vikings.Server.API.Dictionary.BoostType.ParallelBuilding;
+			TestGame.Receive("{\"e\":\"bst.del\",\"bst\":[{\"bid\":" + parallel + "}]}");
+			TestGame.Receive("{\"e\":\"rss.upd\",\"cid\":1,\"rss\":[{\"rid\":1,\"v\":9000,\"g\":0,\"t\":0,\"c\":10000},{\"rid\":4,\"v\":9000,\"g\":0,\"t\":0,\"c\":10000}]}");
+			// The castle is upgraded, so the only builder is busy when the wall is to be improved.
+			TestGame.Receive("{\"e\":\"blq.add\",\"cid\":1,\"blq\":[{\"bid\":1,\"bkk\":\"1\",\"l\":2,\"pid\":1,\"r\":0,\"ckk\":\"busy\",\"t\":600,\"s\":600}]}");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wall) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wall).OnClick();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+
+			// The dialog offers the second builder, whose item is bought and used there.
+			TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single().HireClick();
+			TestGame.Opened<HireSecondBuilderPanel>().GetChilds<ResourceItem>(true).Single().BuyAndUse();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Boosts.ContainsKey((Braredex.Vikings.Server.API.Dictionary.BoostType)parallel) && !Server.BasePlugin.IsWaitCommand);
+			TestGame.CloseAll();
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wall).OnClick();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+			Assert.IsType<BuildingPanel>(PanelManager.Instance.ActivePanel);
+			TestGame.RunFramesUntil(() => city.BuildingsQueue.Count == 2);
+
+			// The castle's upgrade ends, the free speed-up completes the wall's, and the second builder goes.
+			TestGame.Receive("{\"e\":\"blq.del\",\"cid\":1,\"blq\":[{\"ckk\":\"busy\"}]}");
+			var wall = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 2);
+			TestGame.RunFramesUntil(() => wall.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
+			wall.FreeAccelerate();
+			TestGame.RunFramesUntil(() => city.BuildingsQueue.Count == 0);
+			TestGame.Receive("{\"e\":\"bst.del\",\"bst\":[{\"bid\":" + parallel + "}]}");
+		}
+
+		[Fact]
+		public void Job06AFieldPulledDownShowsItsDemolitionAndTakesItsPanelAlong()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			var info = panel.GetTabByIndex(0);
+
+			// While it is dismantled, its progress stands in place of the upgrade and the remove offer.
+			TestGame.Receive("{\"e\":\"drq.add\",\"cid\":1,\"drq\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0,\"dkk\":\"d7\",\"t\":30,\"s\":30}]}");
+			TestGame.RunFramesUntil(() => info.GetChilds<BuildingProgressBlock>(true).Single().Visible);
+			Assert.False(info.GetChilds<BuildingImproveBlock>(true).Single().Visible);
+			Assert.False(info.GetChilds<BuildingRemoveBlock>(true).Single().Visible);
+			TestGame.Receive("{\"e\":\"drq.del\",\"cid\":1,\"drq\":[{\"bid\":3,\"bkk\":\"w6\",\"dkk\":\"d7\"}]}");
+			TestGame.Receive("{\"e\":\"bld.del\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"pid\":4}]}");
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
+		}
+
+		[Fact]
 		public void Job07TooLittleFoodForTheCastleOpensTheShopWhoseFoodRaisesTheCounter()
 		{
 			TestGame.Start();
@@ -267,6 +321,28 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => progress.Visible);
 			Assert.False(improve.Visible);
 			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
+		}
+
+		[Fact]
+		public void Job08AResearchLearntForGoldCostsItsPriceAndIsLearntAtOnce()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			PanelManager.OpenResearches(1);
+			var panel = TestGame.Opened<BuildingPanel>();
+			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
+				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
+			// The second economy research, which the other research tests leave alone.
+			var research = (Braredex.Vikings.Server.API.Dictionary.ResearchType)2;
+			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single().Select(research);
+			int level;
+			CoreBase.Game.User.Research.TryGetValue(research, out level);
+			long money = CoreBase.Game.User.Money;
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single().DonateImproveClick();
+
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Research.ContainsKey(research) && CoreBase.Game.User.Research[research] == level + 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Money == money - DataHelper.GetUpgradeMoney(research, level + 1));
 		}
 
 		[Fact]
@@ -320,6 +396,27 @@ namespace Client.Tests
 			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
 			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
 			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);
+		}
+
+		[Fact]
+		public void Job10HospitalResurrectsTheFallenChosen()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":10,\"bkk\":\"h10\",\"l\":1,\"pid\":7,\"r\":0}]}");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Hospital) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Hospital).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(2);
+
+			// The fallen the server sent at login; all chosen, and they rise in the resurrection queue.
+			var resurrection = (HospitalContentResurrection)panel.GetTabByIndex(2);
+			Assert.Equal(10L, resurrection.GetChilds<HospitalUnitResurrectionItem>(true).Single().MaxRecoverUnitsNumber);
+			var resurrect = resurrection.GetChilds<HospitalResurrectBlock>(true).Single();
+			resurrect.SelectAllClick();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			resurrect.ResurrectClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) != null);
+			Assert.Empty(CoreBase.Game.User.ResurrectionUnits);
 		}
 
 		private static Data.BuildingData Castle()

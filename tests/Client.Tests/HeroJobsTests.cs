@@ -45,6 +45,19 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job11GymListsEachTroopClassOnce()
+		{
+			Build(BuildingType.UnitsImprover);
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover).OnClick();
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
+
+			Assert.Equal(new[] { UnitType.Melee, UnitType.Cavalry, UnitType.Range, UnitType.Killer, UnitType.Siege, UnitType.Scout },
+				panel.GetTabByIndex(1).GetChilds<GymUnitTypeListItem>(true).ConvertAll(i => i.UnitType));
+		}
+
+		[Fact]
 		public void Job12WallUpgradeIsSpedUpByTheItemThatCoversItsTime()
 		{
 			TestGame.Start();
@@ -70,6 +83,38 @@ namespace Client.Tests
 			// The upgrade ends and the speed-up closes itself.
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(BuildingType.Wall, 1).Level == level + 1);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
+		}
+
+		[Fact]
+		public void Job12MassSpeedupAppliesTheChosenCountOfAnItemToATraining()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"k6\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			PanelManager.OpenUnitDetails(1, (UnitId)1, true, false, false, true);
+			UnitPanel unit = TestGame.Opened<UnitPanel>();
+			BarrackTrainBlock train = Assert.Single(unit.GetChilds<BarrackTrainBlock>(true));
+			train.Slider.SetSelectedCount(100);
+			Assert.Equal(100, train.Slider.SelectedCount);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			train.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.UnitsQueue.Count == 1);
+			BarrackTrainingProgressBlock progress = Assert.Single(unit.GetChilds<BarrackTrainingProgressBlock>(true));
+			TestGame.RunFramesUntil(() => progress.Visible && !Server.BasePlugin.IsWaitCommand);
+			progress.BoostClick();
+
+			// A long tap on the five minutes item opens the panel's own block, whose count is used at once.
+			UnitTrainingSpeedupPanel panel = TestGame.Opened<UnitTrainingSpeedupPanel>();
+			Assert.False(Assert.Single(panel.GetChilds<UnitTrainingSpeedupBlock>(true)).CancelEnabled);
+			ResourceItem five = panel.GetChilds<ResourceItem>(true).Find(i => i.Item.Id == 1);
+			Assert.True(five.MassiveActionAvailable);
+			five.MassiveUse(five.Instance);
+			MassiveSpeedupBlock block = Assert.Single(panel.GetChilds<MassiveSpeedupBlock>(true));
+			Assert.True(block.MassiveSpeedupBlockVisible);
+			block.Slider.SetMaxSliderValue();
+			long count = block.Slider.SelectedCount;
+			long owned = DataHelper.GetUserItem(1).Count;
+			Assert.Single(panel.GetChilds<MassiveSpeedupButtonsBlock>(true)).UseButtonClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetUserItem(1).Count == owned - count && CoreBase.Game.User.CurrentCity.UnitsQueue.Count == 0);
 		}
 
 		[Fact]
@@ -116,6 +161,25 @@ namespace Client.Tests
 			attack = TestGame.Opened<BoostPanel>().GetChilds<BoostItem>(true).Find(i => i.Name == Language.Boosts.BoostsName[(int)BoostType.AttackIncrease].Value);
 			Assert.True(attack.IsActive);
 			Assert.Equal(0, attack.ActiveBoostProgress, 2);
+		}
+
+		[Fact]
+		public void Job14ACitySkinBoughtFromTheBoostPanelIsTheCitysSkin()
+		{
+			TestGame.Start();
+			// The boost panel's development tab holds the city skin, whose shop sells the skin.
+			GameObject.Find("BoostButton").GetComponent<BoostPanelHelper>().OpenBoostPanel();
+			BoostPanel boosts = TestGame.Opened<BoostPanel>();
+			boosts.GetChilds<TabButton>(true).Find(t => t.Text == Language.Boosts.Development_Tab).Click();
+			Assert.Single(boosts.GetChilds<CityBoostItem>(true)).OpenItemShop();
+			CityBoostShopPanel shop = TestGame.Opened<CityBoostShopPanel>();
+			ResourceItem skin = Assert.Single(shop.GetChilds<ResourceItem>(true));
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			skin.BuyAndUse();
+
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.BoostSkin != null && !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(skin.Item.Value, CoreBase.Game.User.CurrentCity.BoostSkin.Skin.Id);
+			TestGame.RunFramesUntil(() => shop.GetChilds<ActiveBoostItem>(true).Count == 1);
 		}
 
 		[Fact]
