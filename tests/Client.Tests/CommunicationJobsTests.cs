@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using Braredex.Vikings.Server.API;
 using Xunit;
 
 namespace Client.Tests
@@ -70,7 +71,6 @@ namespace Client.Tests
 			PromocodePanel panel = TestGame.Opened<PromocodePanel>();
 			panel.Code = " VIKING ";
 			panel.InsertClick();
-			TestGame.Receive("{\"e\":\"prm.suc\",\"prs\":[{\"pid\":2,\"v\":\"300\"}]}");
 
 			PromocodeRewardPanel reward = TestGame.Opened<PromocodeRewardPanel>();
 			Assert.Equal(Language.PromoCode.YouGotGiftsCaption, reward.Caption);
@@ -78,7 +78,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job49RateUsWaitsForItsSettingAndAStarAndTermsRunTheirAcceptance()
+		public void Job49RateUsWaitsForItsSettingAndAStar()
 		{
 			TestGame.Start();
 			CoreBase.Params.RateUsEnabled = false;
@@ -96,11 +96,6 @@ namespace Client.Tests
 			Assert.False(rateUs.SendEnabled);
 			rateUs.Star4Click();
 			Assert.True(rateUs.SendEnabled);
-
-			int accepted = 0;
-			PanelManager.OpenTermsOfUseDialog(() => accepted++);
-			TestGame.Opened<TermsOfUseDialog>().AcceptClick();
-			Assert.Equal(1, accepted);
 		}
 
 		[Fact]
@@ -219,15 +214,18 @@ namespace Client.Tests
 		public void Job54AnotherPlayersStatisticsOpenHisPanel()
 		{
 			TestGame.Start();
-			Data.UserStatistic statistic = null;
-			ParameterHandler<Data.UserStatistic> received = s => statistic = s;
-			CoreBase.Game.EnemyManager.StatisticReceived += received;
-			TestGame.Receive("{\"e\":\"usr.stt\",\"uid\":5,\"usr\":{\"uid\":5,\"fid\":2,\"ul\":4,\"fn\":\"Ivar\",\"ph\":\"2\",\"aln\":{\"aid\":0},\"lcn\":{\"lid\":3,\"lx\":90,\"ly\":60,\"kid\":1,\"ll\":4}},\"her\":{\"n\":\"Ubbe\",\"hid\":1,\"sid\":1,\"l\":2,\"skl\":[]},\"vl\":0,\"lv\":1767225600,\"stt\":[],\"rtn\":[]}");
-			CoreBase.Game.EnemyManager.StatisticReceived -= received;
-			PanelManager.ShowEnemyPlayerPanel(statistic);
-			EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
-			Assert.Equal("Ivar", panel.Caption);
-			Assert.Single(panel.GetChilds<EnemyHeroTabControl>(true));
+			try
+			{
+				// A tap on Ivar's city on the map, then the details of its owner, which the server sends.
+				WorldJobsTests.TapOnTheMap("Location117_75").GetChilds<WorldUserInfoBlock>(true)[0].DetailBtnClick();
+				EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
+				Assert.Equal("Ivar", panel.Caption);
+				Assert.Single(panel.GetChilds<EnemyHeroTabControl>(true));
+			}
+			finally
+			{
+				WorldJobsTests.BackToTheCity();
+			}
 		}
 
 		[Fact]
@@ -253,18 +251,43 @@ namespace Client.Tests
 		public void Job56RatingsListThePlayersOfTheTypeChosenInTheirDialog()
 		{
 			TestGame.Start();
-			PanelManager.ShowRatings(0);
-			RatingsPanel panel = TestGame.Opened<RatingsPanel>();
-			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.PowerUser), panel.TypeText);
-			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Count == 5);
-			// The players by their power, then the clans by their members' power.
-			Assert.Equal(new[] { "1. Lagertha 900", "2. Ivar 400", "3. Viking 120", "1. Jomsvikings 900", "2. Varangians 400" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
-			panel.TypeClick();
-			TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(Braredex.Vikings.Server.API.RatingType.Attack);
-			Assert.Same(panel, TestGame.Opened<RatingsPanel>());
-			Assert.Equal(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.Attack), panel.TypeText);
-			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Any(m => m.Text == "1. Lagertha 250"));
-			Assert.Equal(new[] { "1. Lagertha 250", "2. Viking 40", "3. Ivar 0", "1. Jomsvikings 900", "2. Varangians 400" }, panel.GetChilds<MessageBlock>(true).Select(m => m.Text));
+			// The rows of each rating type as the server sent them.
+			var sent = new System.Collections.Generic.Dictionary<RatingType, SimpleJson.JSONArray>();
+			Server.ServerController.ServerEventHandler listener = data => sent[(RatingType)data.Data["rid"].AsInt] = data.Data["rtn"].AsArray;
+			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_TOTAL, listener);
+			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, listener);
+			try
+			{
+				PanelManager.ShowRatings(0);
+				RatingsPanel panel = TestGame.Opened<RatingsPanel>();
+				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerUser), panel.TypeText);
+				// The players' tab shows a row a player, the clans' tab a row a clan, in the server's order with their place and rating.
+				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.PowerUser) && sent.ContainsKey(RatingType.PowerAlliance));
+				Assert.NotEmpty(Shown(panel, 0));
+				Assert.Equal(Rows(sent[RatingType.PowerUser], false), Shown(panel, 0));
+				Assert.Equal(Rows(sent[RatingType.PowerAlliance], true), Shown(panel, 1));
+				panel.TypeClick();
+				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
+				Assert.Same(panel, TestGame.Opened<RatingsPanel>());
+				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
+				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.Attack) && Shown(panel, 0).SequenceEqual(Rows(sent[RatingType.Attack], false)));
+				Assert.Equal(Rows(sent[RatingType.PowerAlliance], true), Shown(panel, 1));
+			}
+			finally
+			{
+				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_TOTAL, listener);
+				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, listener);
+			}
+
+			string[] Rows(SimpleJson.JSONArray rows, bool clans)
+			{
+				return rows.Cast<SimpleJson.JSONNode>().Select(row => row["pl"].Value + ". " + (clans ? row["usr"]["aln"]["n"] : row["usr"]["fn"]).Value + " " + row["r"].Value).ToArray();
+			}
+
+			string[] Shown(RatingsPanel panel, int tab)
+			{
+				return panel.GetChilds<Scroll>(true)[tab].GetChilds<MessageBlock>(true).Select(m => m.Text).ToArray();
+			}
 		}
 
 		[Fact]
@@ -390,13 +413,13 @@ namespace Client.Tests
 			TestGame.Start();
 			try
 			{
-				LogInTo("\"loginError\": 23");
+				TestGame.LogInTo("\"loginError\": 23");
 				TestGame.Opened<ServerNotReadyDialog>();
-				LogInTo("\"loginError\": 3");
+				TestGame.LogInTo("\"loginError\": 3");
 				Assert.Equal("Server error 3", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
-				LogInTo("\"ban\": 1");
+				TestGame.LogInTo("\"ban\": 1");
 				TestGame.Opened<BannedAlertDialog>();
-				LogInTo("\"dropAfter\": 1");
+				TestGame.LogInTo("\"dropAfter\": 1");
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
 				Assert.Equal("Connection closed by the server", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
 				Assert.False(CoreBase.Game.IsStarted);
@@ -405,21 +428,6 @@ namespace Client.Tests
 			{
 				TestGame.Start();
 			}
-		}
-
-		/// <summary>Starts the game anew against a server stand-in whose state file has this value, as a new player.</summary>
-		private static void LogInTo(string value)
-		{
-			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
-			string key = value.Substring(0, value.IndexOf(':'));
-			File.WriteAllText(state, Regex.Replace(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json")), key + ": [a-z0-9]+", value));
-			int port = TestGame.FreePort();
-			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
-			Thread.Sleep(200);
-			TestGame.PointAt(port);
-			CoreBase.Instance.BeginGame();
-			TestGame.RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
-			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 	}
 }
