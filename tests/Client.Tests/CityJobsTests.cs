@@ -107,11 +107,12 @@ namespace Client.Tests
 			info().ClickChangeName();
 			var rename = TestGame.Opened<ChangePlayerNamePanel>();
 			Assert.Equal(200, rename.Price);
+			long money = CoreBase.Game.User.Money;
 			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":150}");
 			rename.Name = "Harald";
 			rename.ApplyClick();
 			Assert.Equal(Language.Message.ImpossibleToPerformActionNotEnoughGoldGoToBankToBuyGold, TestGame.Opened<AlertDialog>().Data.Get<string>("text"));
-			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":500}");
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":" + money + "}");
 
 			ProfileInfoBlock info()
 			{
