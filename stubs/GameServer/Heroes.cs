@@ -1,8 +1,8 @@
 // Stands in for the game server: the hero of a city (appearance, skills, the experience and energy its items give)
 // as the client's HeroPlugin and ItemPlugin ask for them, answered from the state file and kept for the run. The
 // state's "heroItems" tell what an item gives the hero ("x" experience, "sp" energy), "heroLevelXp" the experience
-// each hero level needs (from level 1 up), "heroRenameItem" and "heroSkinItem" the items a rename and a new
-// appearance take.
+// each hero level needs (from level 1 up), "heroRenameItem", "heroSkinItem" and "heroResetItem" the items a rename, a new
+// appearance and a reset of the skills take. Energy rises no higher than the hero's maximum ("spm").
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -16,6 +16,7 @@ namespace GameServer
 		{
 			handlers["act.hrs"] = ChangeHeroSkin;
 			handlers["act.hru"] = UpgradeHeroSkill;
+			handlers["act.hrr"] = ResetHeroSkills;
 		}
 
 		private void ChangeHeroSkin (Session session, JsonObject request)
@@ -65,6 +66,29 @@ namespace GameServer
 			Ack (session, "act.hru");
 		}
 
+		/// <summary>The reset item, or its price in gold, takes back the hero's skills and gives him their points again.</summary>
+		private void ResetHeroSkills (Session session, JsonObject request)
+		{
+			JsonObject city = City (Int (request["cid"]));
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			if (!PayForItem (session, request, Int (_state["heroResetItem"]))) {
+				return;
+			}
+
+			JsonObject hero = city["hero"].AsObject ();
+			foreach (JsonNode skill in hero["skl"].AsArray ()) {
+				hero["p"] = Int (hero["p"]) + Int (skill["l"]);
+			}
+
+			hero["skl"] = new JsonArray ();
+			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			Ack (session, "act.hrr");
+		}
+
 		/// <summary>
 		/// What a used item gives the city's hero: experience (levels follow, each bringing a skill point) or energy.
 		/// </summary>
@@ -90,7 +114,7 @@ namespace GameServer
 			}
 
 			if (effect["sp"] != null) {
-				hero["sp"] = Number (hero["sp"]) + Number (effect["sp"]) * count;
+				hero["sp"] = Math.Min (Number (hero["spm"]), Number (hero["sp"]) + Number (effect["sp"]) * count);
 				session.Send (new JsonObject { ["e"] = "her.spl", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			}
 		}

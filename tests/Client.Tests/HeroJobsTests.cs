@@ -148,12 +148,12 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SkinId == 2);
 
 			// The energy is the server's (5 at the start, less what hits on monsters spent), and an energy item adds
-			// to it.
+			// to it, up to the hero's maximum.
 			int energy = CoreBase.Game.User.CurrentCity.Hero.SpellPower;
 			Assert.StartsWith(energy + "/", hero.Energy);
 			hero.EnergyItemsClick();
 			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == energy + 10);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == System.Math.Min(energy + 10, CoreBase.Game.User.CurrentCity.Hero.SpellPowerMax));
 			PanelManager.Back();
 
 			// An experience item raises the level, which brings a skill point.
@@ -171,6 +171,13 @@ namespace Client.Tests
 			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
 			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
+
+			// The reset item takes the skills back and gives their points again.
+			int points = CoreBase.Game.User.CurrentCity.Hero.FreePoints;
+			skills.GetChilds<HeroSkillTreePointsBlock>(true)[0].ResetSkillsClick();
+			TestGame.Opened<HeroSkillsResetDialog>().GetChilds<HeroSkillsResetContent>(true)[0].Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.Count == 0);
+			Assert.Equal(points + 1, CoreBase.Game.User.CurrentCity.Hero.FreePoints);
 
 			// The hero tab's first set slot saves the hero's set under the name given; the second waits for the first.
 			PanelManager.CloseAll();
