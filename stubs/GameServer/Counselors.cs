@@ -1,7 +1,10 @@
 // Stands in for the game server: the counselors of the council as the client's CounselorPlugin asks for them (the
-// list, hiring, activating, raising the quality), answered from the state file and kept for the run. The state's
-// "counselors" are the player's, "activeCounselor" the active one's id, "counselorNew" what a hired one starts
-// with, "counselorItem" the item hiring and raising pay in and "counselorPrices" how many of it each quality costs.
+// list, hiring, activating, raising the quality, experience items, skills and their reset, armor), answered from the
+// state file and kept for the run. The state's "counselors" are the player's, "activeCounselor" the active one's id,
+// "counselorNew" what a hired one starts with (its open armor slots "slt"), "counselorItem" the item hiring and raising
+// pay in and "counselorPrices" how many of it each quality costs; "counselorXpItems" the experience an item gives,
+// "counselorLevelXp" the experience each level needs (from level 1 up, each bringing a skill point "sk") and
+// "counselorResetItem" the item a reset of the skills takes.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -17,6 +20,11 @@ namespace GameServer
 			handlers["act.csa"] = HireCounselor;
 			handlers["csl.act"] = ActivateCounselor;
 			handlers["csl.upg"] = UpgradeCounselor;
+			handlers["csl.itm"] = UseCounselorItem;
+			handlers["act.csu"] = UpgradeCounselorSkill;
+			handlers["act.csd"] = ResetCounselorSkills;
+			handlers["act.caa"] = AddCounselorArmor;
+			handlers["act.car"] = RemoveCounselorArmor;
 		}
 
 		private void ListCounselors (Session session, JsonObject request)
@@ -78,6 +86,118 @@ namespace GameServer
 			counselor["q"] = Int (counselor["q"]) + 1;
 			session.Send (new JsonObject { ["e"] = "csl.qty", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
 			Ack (session, "csl.upg");
+		}
+
+		/// <summary>An experience item (or its price in gold) raises the counselor's experience; levels follow, each with a skill point.</summary>
+		private void UseCounselorItem (Session session, JsonObject request)
+		{
+			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
+			JsonNode xp = _state["counselorXpItems"]?[Text (request["iid"])];
+			long count = Math.Max (1, Long (request["c"]));
+			if (counselor == null || xp == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			if (Bool (request["m"]) ? !Spend (session, Int (request["iid"]), count) : !TakeItems (session, Int (request["iid"]), count)) {
+				return;
+			}
+
+			counselor["x"] = Number (counselor["x"]) + Number (xp) * count;
+			JsonArray levels = _state["counselorLevelXp"].AsArray ();
+			while (Int (counselor["l"]) <= levels.Count && Number (counselor["x"]) >= Number (levels[Int (counselor["l"]) - 1])) {
+				counselor["l"] = Int (counselor["l"]) + 1;
+				counselor["sk"] = Int (counselor["sk"]) + 1;
+			}
+
+			session.Send (new JsonObject { ["e"] = "csl.lvl", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
+			Ack (session, "csl.itm");
+		}
+
+		/// <summary>A skill point of the counselor buys the next level of the skill.</summary>
+		private void UpgradeCounselorSkill (Session session, JsonObject request)
+		{
+			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
+			if (counselor == null || Int (counselor["sk"]) < 1) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			counselor["sk"] = Int (counselor["sk"]) - 1;
+			JsonObject skill = Find (counselor["skl"].AsArray (), "sid", request["sid"]);
+			if (skill == null) {
+				skill = new JsonObject { ["sid"] = Int (request["sid"]), ["l"] = 0 };
+				counselor["skl"].AsArray ().Add (skill);
+			}
+
+			skill["l"] = Int (skill["l"]) + 1;
+			session.Send (new JsonObject { ["e"] = "csl.skl", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
+			Ack (session, "act.csu");
+		}
+
+		/// <summary>The reset item, or its price in gold, takes back the counselor's skills and gives their points again.</summary>
+		private void ResetCounselorSkills (Session session, JsonObject request)
+		{
+			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
+			if (counselor == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			if (!PayForItem (session, request, Int (_state["counselorResetItem"]))) {
+				return;
+			}
+
+			foreach (JsonNode skill in counselor["skl"].AsArray ()) {
+				counselor["sk"] = Int (counselor["sk"]) + Int (skill["l"]);
+			}
+
+			counselor["skl"] = new JsonArray ();
+			session.Send (new JsonObject { ["e"] = "csl.skl", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
+			Ack (session, "act.csd");
+		}
+
+		/// <summary>The armor leaves the storehouse for the counselor's open slot; one worn there goes back.</summary>
+		private void AddCounselorArmor (Session session, JsonObject request)
+		{
+			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
+			JsonObject armor = Find (_state["armors"].AsArray (), "akk", request["akk"]);
+			if (counselor == null || armor == null || Find (counselor["slt"]?.AsArray () ?? new JsonArray (), "sid", request["sid"]) == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			counselor["arm"] ??= new JsonArray ();
+			JsonObject worn = Find (counselor["arm"].AsArray (), "sid", request["sid"]);
+			if (worn != null) {
+				counselor["arm"].AsArray ().Remove (worn);
+				_state["armors"].AsArray ().Add (worn);
+				session.Send (Event ("arm.add", "arm", worn));
+			}
+
+			_state["armors"].AsArray ().Remove (armor);
+			armor["sid"] = Int (request["sid"]);
+			counselor["arm"].AsArray ().Add (armor);
+			session.Send (Event ("arm.del", "arm", armor));
+			session.Send (new JsonObject { ["e"] = "csl.arm", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
+			Ack (session, "act.caa");
+		}
+
+		/// <summary>The armor of the counselor's slot goes back to the storehouse.</summary>
+		private void RemoveCounselorArmor (Session session, JsonObject request)
+		{
+			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
+			JsonObject worn = counselor?["arm"] == null ? null : Find (counselor["arm"].AsArray (), "sid", request["sid"]);
+			if (worn == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			counselor["arm"].AsArray ().Remove (worn);
+			_state["armors"].AsArray ().Add (worn);
+			session.Send (Event ("arm.add", "arm", worn));
+			session.Send (new JsonObject { ["e"] = "csl.arm", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
+			Ack (session, "act.car");
 		}
 
 		private bool PayCounselorQuality (Session session, int quality)

@@ -217,6 +217,18 @@ namespace Client.Tests
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Fragments.Click();
 			TestGame.Opened<CounselorUpgradedDialog>();
 			Assert.Equal(Braredex.Vikings.Server.API.Counselor.CounselorQuality.Uncommon, CoreBase.Game.User.CurrentCity.ActiveCounselor.Quality);
+
+			// An experience item raises the counselor a level, whose skill point learns a skill.
+			PanelManager.CloseAll();
+			Data.CounselorData counselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
+			PanelManager.OpenCounselorInfoPanel(1, counselor);
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Exp.Click();
+			TestGame.Opened<HeroXpItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1);
+			PanelManager.Back();
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorSkillTreeContent>(true)[0].Click(1);
+			TestGame.Opened<HeroSkillDetailsPanel>().GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => counselor.Skills.ContainsKey(1));
 		}
 
 		[Fact]
