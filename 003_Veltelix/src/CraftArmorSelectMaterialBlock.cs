@@ -82,7 +82,7 @@ public class CraftArmorSelectMaterialBlock : DynamicControl
 
 	public void SetResult(Data.ArmorData armor)
 	{
-		Result = string.Format("{0} ({1})", (string)Language.Armors.Armors_Name[armor.Id], armor.ClassType);
+		Result = string.Format("{0} ({1})", (string)Language.Armors.Armors_Name[armor.Id], (string)Language.Armors.Armors_Types[(int)armor.ClassType]);
 		ResultVisible = true;
 		CraftCurrentArmor();
 	}

@@ -44,8 +44,10 @@ public class JewelryArmorItem : DynamicControl
 	{
 		base.CreateControls();
 		Name = (string)Language.Armors.Armors_Name[ArmorData.Id];
-		ClassName = ArmorData.ClassType.ToString();
-		IsDressed = HumanProvider != null && HumanProvider.EquipArmors.List.Exists(a => a.UniqueId == ArmorData.UniqueId);
+		ClassName = (string)Language.Armors.Armors_Types[(int)ArmorData.ClassType];
+		// In the storehouse the wearer is whoever the armor suits, as the armor's details find him.
+		HumanDataProvider wearer = HumanProvider ?? HumanDataProvider.GetSuitableForArmorData(Armor, ArmorData);
+		IsDressed = wearer != null && wearer.EquipArmors.List.Exists(a => a.UniqueId == ArmorData.UniqueId);
 		SetImage(ImageProperty, Armor.IconURL);
 		CoreBase.Game.CraftManager.ArmorChanged += ArmorChangedHandler;
 	}

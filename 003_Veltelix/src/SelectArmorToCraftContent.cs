@@ -42,7 +42,7 @@ public class SelectArmorToCraftContent : DynamicControl
 			: base("BuildingsPanel/Blacksmith/Craft/SelectArmorToCraftItem")
 		{
 			_armor = armor;
-			Name = string.Format("{0} ({1})", (string)Language.Armors.Armors_Name[armor.Id], armor.ClassType);
+			Name = string.Format("{0} ({1})", (string)Language.Armors.Armors_Name[armor.Id], (string)Language.Armors.Armors_Types[(int)armor.ClassType]);
 		}
 
 		public Property<string> NameProperty { get { return _privateNameProperty; } }

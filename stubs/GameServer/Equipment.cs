@@ -1,9 +1,9 @@
 // Stands in for the game server: the forge, the storehouse and the jewelry workshop as the client's CraftPlugin and
-// HeroPlugin ask for them (crafting an armor on a timer, equipping the hero, disassembling, crafting and inserting
+// HeroPlugin ask for them (crafting an armor on a timer, equipping the hero and taking it off, disassembling, crafting and inserting
 // jewels and runes, taking them out, combining rune fragments, saving, renaming and deleting the hero's sets), and what the player owns of them at login, from the state file and
 // kept for the run. The state's "armors" are the storehouse's, "materials", "jewels", "runes" and "runeFragments"
-// what the player holds (per class "cls"), "craftTime" the seconds a craft takes and "runeFragmentsPerRune" how many
-// fragments make a rune.
+// what the player holds (per class "cls"), "craftTime" the seconds a craft takes, "runeFragmentsPerRune" how many
+// fragments make a rune and "armorMaterials" the materials (mid, count c) a disassembled armor gives back.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -21,6 +21,7 @@ namespace GameServer
 			handlers["act.acc"] = CancelQueue;
 			handlers["act.arr"] = DestroyArmor;
 			handlers["act.gaa2"] = EquipHero;
+			handlers["act.gar2"] = TakeOffHero;
 			handlers["act.scj"] = (session, request) => CraftStone (session, request, "jct", "jkk", "jid");
 			handlers["act.scrc"] = (session, request) => CraftStone (session, request, "rct", "rkk", "rid");
 			handlers["act.inj"] = (session, request) => InsertStone (session, request, "jewels", "jwr", "jid", "jsid");
@@ -110,6 +111,11 @@ namespace GameServer
 
 			_state["armors"].AsArray ().Remove (armor);
 			session.Send (Event ("arm.del", "arm", armor));
+			// Part of the materials come back, of the armor's class.
+			foreach (JsonNode material in _state["armorMaterials"]?[Text (armor["aid"])]?.AsArray () ?? new JsonArray ()) {
+				AddStone (session, "materials", "mat", "mid", material["mid"], Int (armor["qid"]), Long (material["c"]));
+			}
+
 			Ack (session, "act.arr");
 		}
 
@@ -141,6 +147,23 @@ namespace GameServer
 			session.Send (Event ("arm.del", "arm", armor));
 			session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			Ack (session, "act.gaa2");
+		}
+
+		/// <summary>The armor of the hero's slot goes back to the storehouse.</summary>
+		private void TakeOffHero (Session session, JsonObject request)
+		{
+			JsonObject hero = City (Int (request["cid"]))?["hero"]?.AsObject ();
+			JsonObject worn = hero?["arm"] == null ? null : Find (hero["arm"].AsArray (), "sid", request["sid"]);
+			if (worn == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			hero["arm"].AsArray ().Remove (worn);
+			_state["armors"].AsArray ().Add (worn);
+			session.Send (Event ("arm.add", "arm", worn));
+			session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			Ack (session, "act.gar2");
 		}
 
 		/// <summary>A jewel or rune craft of the class: a stone of a higher class takes stones of the class below.</summary>

@@ -291,6 +291,15 @@ namespace Client.Tests
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Armors.List.Exists(a => a.Key == 1));
 
+			// The storehouse shows it worn, and taken off it is back there.
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			worn = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 1);
+			Assert.True(worn.IsDressed);
+			worn.Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.ContainsKey(1) && CoreBase.Game.User.CurrentCity.Hero.Armors.List.Count == 0);
+
 			PanelManager.CloseAll();
 			PanelManager.OpenCraft();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
@@ -326,9 +335,11 @@ namespace Client.Tests
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
 			details = TestGame.Opened<ArmorDetailsPanel>();
 
+			// Disassembled, it gives back part of its materials.
+			int materials = CoreBase.Game.User.Materials[1].Classes[MaterialClassType.Simple];
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
 			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
-			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2) && CoreBase.Game.User.Materials[1].Classes[MaterialClassType.Simple] == materials + 1);
 		}
 
 		[Fact]
