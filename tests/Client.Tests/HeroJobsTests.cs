@@ -349,6 +349,20 @@ namespace Client.Tests
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+
+			// The combination tab combines the jewels chosen there (eight or more, as many as the player sets), paid
+			// in what the workshop counts.
+			int usual = CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) ? CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] : 0;
+			panel.SetTab(1);
+			TestGame.RunFrames(2);
+			JewelryCombintionContent combination = Assert.IsType<JewelryCombintionContent>(panel.GetTabByIndex(1));
+			combination.GetChilds<JewelryElement>(true)[0].MaterialClick();
+			combination.GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
+			MassStoneCombinationBlock mass = TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0];
+			mass.Slider.SetSelectedCount(1);
+			mass.ResourceCombineClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] == usual + 1);
+
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
 			TestGame.RunFrames(2);

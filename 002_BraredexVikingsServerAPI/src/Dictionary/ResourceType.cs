@@ -17,7 +17,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Beer = 6,
         Gold = 7,
         Grain = 8,
-        Material = 9,
+        // The combination tab's name of the resource the workshop's stash calls Tax, the one jewels are priced in.
+        Material = Tax,
         Money = 10,
         Population = 11,
         Rubies = 12,
