@@ -229,6 +229,14 @@ namespace Client.Tests
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorSkillTreeContent>(true)[0].Click(1);
 			TestGame.Opened<HeroSkillDetailsPanel>().GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
 			TestGame.RunFramesUntil(() => counselor.Skills.ContainsKey(1));
+
+			// The counselors' armor of the storehouse goes on an open slot of his.
+			PanelManager.Back();
+			CounselorEquipmentBlock equipment = TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0];
+			System.Linq.Enumerable.First(equipment.ArmorSlots.Items).Click();
+			TestGame.Opened<CounselorInventoryPanel>().GetChilds<JewelryArmorItem>(true)[0].Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => counselor.ArmorInSlots.ContainsKey(1) && !CoreBase.Game.User.Armor.ContainsKey(4));
 		}
 
 		[Fact]

@@ -11,14 +11,15 @@ namespace Braredex.Vikings.Server.API.Dictionary
         Usual,
         Monster,
         // Names the client uses that the list lacked; added after the existing values.
-        CouncilorArmor,
-        CounselorArmor,
+        CounselorArmor = 3,
         FromCraft,
         InvadersLair,
         Relic,
         Shaman,
         Special,
         SpecialOpened,
-        Tournament
+        Tournament,
+        // The counselor equipment block's name of the counselors' armor.
+        CouncilorArmor = CounselorArmor
     }
 }
