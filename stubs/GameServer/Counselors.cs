@@ -118,19 +118,11 @@ namespace GameServer
 		private void UpgradeCounselorSkill (Session session, JsonObject request)
 		{
 			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
-			if (counselor == null || Int (counselor["sk"]) < 1) {
+			if (counselor == null || !LearnSkill (counselor, "sk", request["sid"])) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			counselor["sk"] = Int (counselor["sk"]) - 1;
-			JsonObject skill = Find (counselor["skl"].AsArray (), "sid", request["sid"]);
-			if (skill == null) {
-				skill = new JsonObject { ["sid"] = Int (request["sid"]), ["l"] = 0 };
-				counselor["skl"].AsArray ().Add (skill);
-			}
-
-			skill["l"] = Int (skill["l"]) + 1;
 			session.Send (new JsonObject { ["e"] = "csl.skl", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
 			Ack (session, "act.csu");
 		}
@@ -148,11 +140,7 @@ namespace GameServer
 				return;
 			}
 
-			foreach (JsonNode skill in counselor["skl"].AsArray ()) {
-				counselor["sk"] = Int (counselor["sk"]) + Int (skill["l"]);
-			}
-
-			counselor["skl"] = new JsonArray ();
+			ResetSkills (counselor, "sk");
 			session.Send (new JsonObject { ["e"] = "csl.skl", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
 			Ack (session, "act.csd");
 		}
@@ -167,18 +155,7 @@ namespace GameServer
 				return;
 			}
 
-			counselor["arm"] ??= new JsonArray ();
-			JsonObject worn = Find (counselor["arm"].AsArray (), "sid", request["sid"]);
-			if (worn != null) {
-				counselor["arm"].AsArray ().Remove (worn);
-				_state["armors"].AsArray ().Add (worn);
-				session.Send (Event ("arm.add", "arm", worn));
-			}
-
-			_state["armors"].AsArray ().Remove (armor);
-			armor["sid"] = Int (request["sid"]);
-			counselor["arm"].AsArray ().Add (armor);
-			session.Send (Event ("arm.del", "arm", armor));
+			WearArmor (session, counselor, armor, request["sid"]);
 			session.Send (new JsonObject { ["e"] = "csl.arm", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
 			Ack (session, "act.caa");
 		}
@@ -187,15 +164,11 @@ namespace GameServer
 		private void RemoveCounselorArmor (Session session, JsonObject request)
 		{
 			JsonObject counselor = Find (_state["counselors"].AsArray (), "id", request["csl"]);
-			JsonObject worn = counselor?["arm"] == null ? null : Find (counselor["arm"].AsArray (), "sid", request["sid"]);
-			if (worn == null) {
+			if (counselor == null || !TakeOffArmor (session, counselor, request["sid"])) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			counselor["arm"].AsArray ().Remove (worn);
-			_state["armors"].AsArray ().Add (worn);
-			session.Send (Event ("arm.add", "arm", worn));
 			session.Send (new JsonObject { ["e"] = "csl.arm", ["cid"] = Int (request["cid"]), ["csl"] = counselor.DeepClone () });
 			Ack (session, "act.car");
 		}

@@ -130,21 +130,7 @@ namespace GameServer
 			}
 
 			JsonObject hero = city["hero"].AsObject ();
-			if (hero["arm"] == null) {
-				hero["arm"] = new JsonArray ();
-			}
-
-			JsonObject worn = Find (hero["arm"].AsArray (), "sid", request["sid"]);
-			if (worn != null) {
-				hero["arm"].AsArray ().Remove (worn);
-				_state["armors"].AsArray ().Add (worn);
-				session.Send (Event ("arm.add", "arm", worn));
-			}
-
-			_state["armors"].AsArray ().Remove (armor);
-			armor["sid"] = Int (request["sid"]);
-			hero["arm"].AsArray ().Add (armor);
-			session.Send (Event ("arm.del", "arm", armor));
+			WearArmor (session, hero, armor, request["sid"]);
 			session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			Ack (session, "act.gaa2");
 		}
@@ -153,17 +139,38 @@ namespace GameServer
 		private void TakeOffHero (Session session, JsonObject request)
 		{
 			JsonObject hero = City (Int (request["cid"]))?["hero"]?.AsObject ();
-			JsonObject worn = hero?["arm"] == null ? null : Find (hero["arm"].AsArray (), "sid", request["sid"]);
-			if (worn == null) {
+			if (hero == null || !TakeOffArmor (session, hero, request["sid"])) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			hero["arm"].AsArray ().Remove (worn);
-			_state["armors"].AsArray ().Add (worn);
-			session.Send (Event ("arm.add", "arm", worn));
 			session.Send (new JsonObject { ["e"] = "her.arm", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			Ack (session, "act.gar2");
+		}
+
+		/// <summary>The armor leaves the storehouse for the wearer's slot (his "arm"); one worn there goes back.</summary>
+		private void WearArmor (Session session, JsonObject wearer, JsonObject armor, JsonNode slot)
+		{
+			wearer["arm"] ??= new JsonArray ();
+			TakeOffArmor (session, wearer, slot);
+			_state["armors"].AsArray ().Remove (armor);
+			armor["sid"] = Int (slot);
+			wearer["arm"].AsArray ().Add (armor);
+			session.Send (Event ("arm.del", "arm", armor));
+		}
+
+		/// <summary>The armor of the wearer's slot goes back to the storehouse; false when the slot holds none.</summary>
+		private bool TakeOffArmor (Session session, JsonObject wearer, JsonNode slot)
+		{
+			JsonObject worn = wearer["arm"] == null ? null : Find (wearer["arm"].AsArray (), "sid", slot);
+			if (worn == null) {
+				return false;
+			}
+
+			wearer["arm"].AsArray ().Remove (worn);
+			_state["armors"].AsArray ().Add (worn);
+			session.Send (Event ("arm.add", "arm", worn));
+			return true;
 		}
 
 		/// <summary>A jewel or rune craft of the class: a stone of a higher class takes stones of the class below.</summary>

@@ -49,19 +49,11 @@ namespace GameServer
 			}
 
 			JsonObject hero = city["hero"].AsObject ();
-			if (Int (hero["p"]) < 1) {
+			if (!LearnSkill (hero, "p", request["sid"])) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			hero["p"] = Int (hero["p"]) - 1;
-			JsonObject skill = Find (hero["skl"].AsArray (), "sid", request["sid"]);
-			if (skill == null) {
-				skill = new JsonObject { ["sid"] = Int (request["sid"]), ["l"] = 0 };
-				hero["skl"].AsArray ().Add (skill);
-			}
-
-			skill["l"] = Int (skill["l"]) + 1;
 			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			Ack (session, "act.hru");
 		}
@@ -80,13 +72,37 @@ namespace GameServer
 			}
 
 			JsonObject hero = city["hero"].AsObject ();
-			foreach (JsonNode skill in hero["skl"].AsArray ()) {
-				hero["p"] = Int (hero["p"]) + Int (skill["l"]);
-			}
-
-			hero["skl"] = new JsonArray ();
+			ResetSkills (hero, "p");
 			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			Ack (session, "act.hrr");
+		}
+
+		/// <summary>A skill point of the hero or counselor (its field "points") buys the next level of the skill; false without one.</summary>
+		private static bool LearnSkill (JsonObject human, string points, JsonNode skillId)
+		{
+			if (Int (human[points]) < 1) {
+				return false;
+			}
+
+			human[points] = Int (human[points]) - 1;
+			JsonObject skill = Find (human["skl"].AsArray (), "sid", skillId);
+			if (skill == null) {
+				skill = new JsonObject { ["sid"] = Int (skillId), ["l"] = 0 };
+				human["skl"].AsArray ().Add (skill);
+			}
+
+			skill["l"] = Int (skill["l"]) + 1;
+			return true;
+		}
+
+		/// <summary>Takes back the skills of the hero or counselor and gives their points again.</summary>
+		private static void ResetSkills (JsonObject human, string points)
+		{
+			foreach (JsonNode skill in human["skl"].AsArray ()) {
+				human[points] = Int (human[points]) + Int (skill["l"]);
+			}
+
+			human["skl"] = new JsonArray ();
 		}
 
 		/// <summary>
