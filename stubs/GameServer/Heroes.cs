@@ -1,8 +1,8 @@
 // Stands in for the game server: the hero of a city (appearance, skills, the experience and energy its items give)
 // as the client's HeroPlugin and ItemPlugin ask for them, answered from the state file and kept for the run. The
 // state's "heroItems" tell what an item gives the hero ("x" experience, "sp" energy), "heroLevelXp" the experience
-// each hero level needs (from level 1 up), "heroRenameItem" and "heroSkinItem" the items a rename and a new
-// appearance take.
+// each hero level needs (from level 1 up), "heroRenameItem", "heroSkinItem" and "heroResetItem" the items a rename, a new
+// appearance and a reset of the skills take. Energy rises no higher than the hero's maximum ("spm").
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -16,6 +16,7 @@ namespace GameServer
 		{
 			handlers["act.hrs"] = ChangeHeroSkin;
 			handlers["act.hru"] = UpgradeHeroSkill;
+			handlers["act.hrr"] = ResetHeroSkills;
 		}
 
 		private void ChangeHeroSkin (Session session, JsonObject request)
@@ -48,21 +49,60 @@ namespace GameServer
 			}
 
 			JsonObject hero = city["hero"].AsObject ();
-			if (Int (hero["p"]) < 1) {
+			if (!LearnSkill (hero, "p", request["sid"])) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			hero["p"] = Int (hero["p"]) - 1;
-			JsonObject skill = Find (hero["skl"].AsArray (), "sid", request["sid"]);
+			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			Ack (session, "act.hru");
+		}
+
+		/// <summary>The reset item, or its price in gold, takes back the hero's skills and gives him their points again.</summary>
+		private void ResetHeroSkills (Session session, JsonObject request)
+		{
+			JsonObject city = City (Int (request["cid"]));
+			if (city == null) {
+				Error (session, ErrorCityNotFound);
+				return;
+			}
+
+			if (!PayForItem (session, request, Int (_state["heroResetItem"]))) {
+				return;
+			}
+
+			JsonObject hero = city["hero"].AsObject ();
+			ResetSkills (hero, "p");
+			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+			Ack (session, "act.hrr");
+		}
+
+		/// <summary>A skill point of the hero or counselor (its field "points") buys the next level of the skill; false without one.</summary>
+		private static bool LearnSkill (JsonObject human, string points, JsonNode skillId)
+		{
+			if (Int (human[points]) < 1) {
+				return false;
+			}
+
+			human[points] = Int (human[points]) - 1;
+			JsonObject skill = Find (human["skl"].AsArray (), "sid", skillId);
 			if (skill == null) {
-				skill = new JsonObject { ["sid"] = Int (request["sid"]), ["l"] = 0 };
-				hero["skl"].AsArray ().Add (skill);
+				skill = new JsonObject { ["sid"] = Int (skillId), ["l"] = 0 };
+				human["skl"].AsArray ().Add (skill);
 			}
 
 			skill["l"] = Int (skill["l"]) + 1;
-			session.Send (new JsonObject { ["e"] = "her.prf", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
-			Ack (session, "act.hru");
+			return true;
+		}
+
+		/// <summary>Takes back the skills of the hero or counselor and gives their points again.</summary>
+		private static void ResetSkills (JsonObject human, string points)
+		{
+			foreach (JsonNode skill in human["skl"].AsArray ()) {
+				human[points] = Int (human[points]) + Int (skill["l"]);
+			}
+
+			human["skl"] = new JsonArray ();
 		}
 
 		/// <summary>
@@ -90,7 +130,7 @@ namespace GameServer
 			}
 
 			if (effect["sp"] != null) {
-				hero["sp"] = Number (hero["sp"]) + Number (effect["sp"]) * count;
+				hero["sp"] = Math.Min (Number (hero["spm"]), Number (hero["sp"]) + Number (effect["sp"]) * count);
 				session.Send (new JsonObject { ["e"] = "her.spl", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
 			}
 		}

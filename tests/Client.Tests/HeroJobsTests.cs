@@ -212,12 +212,12 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SkinId == 2);
 
 			// The energy is the server's (5 at the start, less what hits on monsters spent), and an energy item adds
-			// to it.
+			// to it, up to the hero's maximum.
 			int energy = CoreBase.Game.User.CurrentCity.Hero.SpellPower;
 			Assert.StartsWith(energy + "/", hero.Energy);
 			hero.EnergyItemsClick();
 			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == energy + 10);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == System.Math.Min(energy + 10, CoreBase.Game.User.CurrentCity.Hero.SpellPowerMax));
 			PanelManager.Back();
 
 			// An experience item raises the level, which brings a skill point.
@@ -235,6 +235,13 @@ namespace Client.Tests
 			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
 			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
+
+			// The reset item takes the skills back and gives their points again.
+			int points = CoreBase.Game.User.CurrentCity.Hero.FreePoints;
+			skills.GetChilds<HeroSkillTreePointsBlock>(true)[0].ResetSkillsClick();
+			TestGame.Opened<HeroSkillsResetDialog>().GetChilds<HeroSkillsResetContent>(true)[0].Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.Count == 0);
+			Assert.Equal(points + 1, CoreBase.Game.User.CurrentCity.Hero.FreePoints);
 
 			// The hero tab's first set slot saves the hero's set under the name given; the second waits for the first.
 			PanelManager.CloseAll();
@@ -274,6 +281,26 @@ namespace Client.Tests
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Fragments.Click();
 			TestGame.Opened<CounselorUpgradedDialog>();
 			Assert.Equal(Braredex.Vikings.Server.API.Counselor.CounselorQuality.Uncommon, CoreBase.Game.User.CurrentCity.ActiveCounselor.Quality);
+
+			// An experience item raises the counselor a level, whose skill point learns a skill.
+			PanelManager.CloseAll();
+			Data.CounselorData counselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
+			PanelManager.OpenCounselorInfoPanel(1, counselor);
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Exp.Click();
+			TestGame.Opened<HeroXpItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1);
+			PanelManager.Back();
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorSkillTreeContent>(true)[0].Click(1);
+			TestGame.Opened<HeroSkillDetailsPanel>().GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => counselor.Skills.ContainsKey(1));
+
+			// The counselors' armor of the storehouse goes on an open slot of his.
+			PanelManager.Back();
+			CounselorEquipmentBlock equipment = TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0];
+			System.Linq.Enumerable.First(equipment.ArmorSlots.Items).Click();
+			TestGame.Opened<CounselorInventoryPanel>().GetChilds<JewelryArmorItem>(true)[0].Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => counselor.ArmorInSlots.ContainsKey(1) && !CoreBase.Game.User.Armor.ContainsKey(4));
 		}
 
 		[Fact]
@@ -336,6 +363,15 @@ namespace Client.Tests
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Armors.List.Exists(a => a.Key == 1));
 
+			// The storehouse shows it worn, and taken off it is back there.
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			worn = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 1);
+			Assert.True(worn.IsDressed);
+			worn.Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.ContainsKey(1) && CoreBase.Game.User.CurrentCity.Hero.Armors.List.Count == 0);
+
 			PanelManager.CloseAll();
 			PanelManager.OpenCraft();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
@@ -371,9 +407,11 @@ namespace Client.Tests
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
 			details = TestGame.Opened<ArmorDetailsPanel>();
 
+			// Disassembled, it gives back part of its materials.
+			int materials = CoreBase.Game.User.Materials[1].Classes[MaterialClassType.Simple];
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
 			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
-			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2) && CoreBase.Game.User.Materials[1].Classes[MaterialClassType.Simple] == materials + 1);
 		}
 
 		[Fact]
@@ -383,6 +421,20 @@ namespace Client.Tests
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+
+			// The combination tab combines the jewels chosen there (eight or more, as many as the player sets), paid
+			// in what the workshop counts.
+			int usual = CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) ? CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] : 0;
+			panel.SetTab(1);
+			TestGame.RunFrames(2);
+			JewelryCombintionContent combination = Assert.IsType<JewelryCombintionContent>(panel.GetTabByIndex(1));
+			combination.GetChilds<JewelryElement>(true)[0].MaterialClick();
+			combination.GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
+			MassStoneCombinationBlock mass = TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0];
+			mass.Slider.SetSelectedCount(1);
+			mass.ResourceCombineClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] == usual + 1);
+
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
 			TestGame.RunFrames(2);
