@@ -12,6 +12,7 @@ public class VipItemsPanel : CaptionPanel
 
         _vipShopContent = IoCSetup.Resolve<VipItemsContent>();
         AddChild(_vipShopContent);
+        RebuildItems();
     }
     
     /// <summary>

@@ -1,4 +1,4 @@
-// Stands in for the game server: the bank's offers and store products, the VIP status, the rate-us request and the
+// Stands in for the game server: the bank's offers and store products, the VIP status (raised by the VIP items), the rate-us request and the
 // news, sent at login from the state file; a refresh of the offers (act.rfp) sends them anew. No purchase is ever
 // confirmed. The rate-us request (usr.rtu) goes out only when the state's rateUs flag (its reason) is set.
 using System;
@@ -21,7 +21,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "prd.add", ["bnk"] = _state["bankProducts"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "bnk.add", ["bnk"] = _state["bankOffers"].DeepClone () });
 			if (_state["vip"] is JsonObject vip) {
-				session.Send (new JsonObject { ["e"] = "vps.add", ["vps"] = vip.DeepClone () });
+				session.Send (new JsonObject { ["e"] = "vps.add", ["vps"] = Vip (vip) });
 			}
 
 			if (Int (_state["rateUs"]) > 0) {
@@ -37,6 +37,34 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "prd.add", ["bnk"] = _state["bankProducts"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "bnk.upd", ["bnk"] = _state["bankOffers"].DeepClone () });
 			Ack (session, "act.rfp");
+		}
+
+		/// <summary>The VIP status as it stands now: its time ("t", counted from "at", the moment it was set) runs down.</summary>
+		private JsonObject Vip (JsonObject vip)
+		{
+			vip["at"] ??= Now;
+			long left = Math.Max (0, Long (vip["t"]) - (Now - Long (vip["at"])));
+			return new JsonObject { ["id"] = Int (vip["id"]), ["p"] = Long (vip["p"]), ["sid"] = left > 0 ? 1 : 0, ["t"] = left, ["s"] = Long (vip["s"]) };
+		}
+
+		/// <summary>A VIP item of the state's "vipItems" adds its time (t) or points (p); the level is the highest of the
+		/// dictionary's levels ("vipLevels", the points each needs) that the points reach (vps.upd).</summary>
+		private void ApplyVipItem (Session session, JsonNode vipItem, long count)
+		{
+			JsonObject vip = _state["vip"].AsObject ();
+			long left = Long (Vip (vip)["t"]) + Long (vipItem["t"]) * count;
+			long points = Long (vip["p"]) + Long (vipItem["p"]) * count;
+			int level = 0;
+			foreach (JsonNode needed in _state["vipLevels"].AsArray ()) {
+				level += points >= Long (needed) ? 1 : 0;
+			}
+
+			vip["id"] = Math.Max (1, level);
+			vip["p"] = points;
+			vip["t"] = left;
+			vip["s"] = Math.Max (left, Long (vip["s"]));
+			vip["at"] = Now;
+			session.Send (new JsonObject { ["e"] = "vps.upd", ["vps"] = Vip (vip) });
 		}
 
 		/// <summary>usr.nws: the count of news (cnt), of unread ones (nop) and the news themselves (nws).</summary>

@@ -1,6 +1,7 @@
 // Stands in for the game server: what a used item gives. The state file's "resourceItems" name the resource (rid)
 // and amount (v) an item adds to the city, its "boostItems" the boost (bid), value (v) and seconds (t) an item
-// starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds; other items are only taken.
+// starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds, its "vipItems" the VIP time (t) or
+// points (p) an item adds (Bank.cs); other items are only taken.
 using System.Text.Json.Nodes;
 using static GameServer.LenientJson;
 
@@ -37,6 +38,11 @@ namespace GameServer
 				boost["t"] = seconds;
 				boost["s"] = seconds;
 				session.Send (Event (name, "bst", boost));
+			}
+
+			JsonNode vipItem = _state["vipItems"]?[id];
+			if (vipItem != null) {
+				ApplyVipItem (session, vipItem, count);
 			}
 
 			JsonNode slotItem = _state["armorSlotItems"]?[id];
