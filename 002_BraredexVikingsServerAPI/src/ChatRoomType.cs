@@ -10,8 +10,8 @@ namespace Braredex.Vikings.Server.API
 		Custom,
 		AllianceLeaders,
 		KingdomBattleChat,
-		// Names the client uses that the list lacked; added after the existing values.
-		Common = 6,
+		// Names the client uses that the list lacked; added after the existing values (Common is the kingdom's room, Public).
+		Common = Public,
 		Competition = 7,
 		CompetitionAlliance = 8,
 		EnemyKingdom = 9,

@@ -27,6 +27,12 @@ public class ChatInputFieldControl : DynamicControl
 
 	public void SendClick()
 	{
+		// Null or empty text is not sent.
+		if (string.IsNullOrEmpty(CurrentText))
+		{
+			return;
+		}
+
 		CoreBase.Server.Chat.SendMessage(RoomType, CurrentText);
 		CurrentText = string.Empty;
 	}

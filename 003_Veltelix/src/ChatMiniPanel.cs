@@ -248,8 +248,9 @@ public class ChatMiniPanel : MonoBehaviour
 		foreach (object value in Enum.GetValues(typeof(ChatRoomType)))
 		{
 			ChatRoomType chatRoomType = (ChatRoomType)value;
-			// ThroneBattleNotSubscribed gets no room, so ShowRoom or HideRoom with it would throw.
-			if (chatRoomType != ChatRoomType.ThroneBattleNotSubscribed)
+			// ThroneBattleNotSubscribed gets no room, so ShowRoom or HideRoom with it would throw; an
+			// alias (Common of Public) comes again and keeps its one room.
+			if (chatRoomType != ChatRoomType.ThroneBattleNotSubscribed && !_chatRooms.ContainsKey(chatRoomType))
 			{
 				_chatRooms.Add(chatRoomType, new ChatRoom(this, chatRoomType));
 			}
