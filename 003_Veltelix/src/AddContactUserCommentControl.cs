@@ -8,7 +8,7 @@ public class AddContactUserCommentControl : DialogControl
 {
 	private const int MaxCharacters = 255;
 
-	private readonly Property<string> _privateCommentTextProperty = new Property<string>();
+	private readonly Property<string> _privateCommentTextProperty = new Property<string>(string.Empty);
 	private readonly Property<string> _privateCharactersCountProperty = new Property<string>();
 	private readonly Property<string> _privateSaveButtonTextProperty = new Property<string>();
 	private readonly Property<string> _privateCancelButtonTextProperty = new Property<string>();

@@ -13,6 +13,16 @@ public class ContactsManager : BaseManager
 	{
 		CoreBase.Server.Contacts.ContactsChanged += ContactsChangedHandler;
 		CoreBase.Server.Contacts.ContactInfo += UserInfoHandler;
+		Server.BasePlugin.Waiting += WaitingHandler;
+	}
+
+	/// <summary>
+	/// A lookup the server refuses (an unknown id) is no longer pending, so the next one may go.
+	/// </summary>
+	private void WaitingHandler(string command, CommandWaitingType type, int errorCode)
+	{
+		if (command == Server.ContactPlugin.CONTACT_LOAD && type == CommandWaitingType.Exception)
+			_callbackAction = null;
 	}
 
 	public event UpdateHandler<List<int>> ContactsChanged;
