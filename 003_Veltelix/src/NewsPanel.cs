@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The news of the main menu, newest first (PanelData "news", a list of NewsData); with none it says
-/// there is no news.
+/// The news of the main menu, newest first (PanelData "news", a list of NewsData), the unread ones
+/// told to the server as read; with none it says there is no news.
 /// </summary>
 public class NewsPanel : CaptionPanel
 {
@@ -22,6 +22,12 @@ public class NewsPanel : CaptionPanel
 		foreach (NewsData item in sorted)
 		{
 			scroll.AddChild(new MessageBlock(item.Caption + "\n" + item.ShortDescription));
+			// A news shown is read: the server is told once.
+			if (!item.Readed)
+			{
+				item.Readed = true;
+				CoreBase.Server.News.ReadNews(item.Id);
+			}
 		}
 	}
 }

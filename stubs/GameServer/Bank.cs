@@ -1,5 +1,5 @@
 // Stands in for the game server: the bank's offers and store products, the VIP status (raised by the VIP items), the rate-us request and the
-// news, sent at login from the state file; a refresh of the offers (act.rfp) sends them anew. No purchase is ever
+// news (kept read once read, act.nws), sent at login from the state file; a refresh of the offers (act.rfp) sends them anew. No purchase is ever
 // confirmed. The rate-us request (usr.rtu) goes out only when the state's rateUs flag (its reason) is set.
 using System;
 using System.Collections.Generic;
@@ -13,6 +13,7 @@ namespace GameServer
 		private void AddBankHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.rfp"] = RefreshOffers;
+			handlers["act.nws"] = ReadNews;
 		}
 
 		/// <summary>What the player's account holds beside the city at login: bank, VIP, rate us and news.</summary>
@@ -65,6 +66,19 @@ namespace GameServer
 			vip["s"] = Math.Max (left, Long (vip["s"]));
 			vip["at"] = Now;
 			session.Send (new JsonObject { ["e"] = "vps.upd", ["vps"] = Vip (vip) });
+		}
+
+		/// <summary>A news read (act.nws, its id nid) stays read; the answer names it, and the client's unread count drops.</summary>
+		private void ReadNews (Session session, JsonObject request)
+		{
+			JsonObject news = Find (_state["news"].AsArray (), "nid", request["nid"]);
+			if (news == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			news["r"] = true;
+			session.Send (new JsonObject { ["e"] = "act.nws", ["nid"] = Int (news["nid"]) });
 		}
 
 		/// <summary>usr.nws: the count of news (cnt), of unread ones (nop) and the news themselves (nws).</summary>

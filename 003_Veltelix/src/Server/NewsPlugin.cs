@@ -28,6 +28,16 @@ namespace Server
 		#endregion
 
 
+		#region Methods
+		/// <summary>
+		/// Tells the server the news was read; its answer (act.nws with the id) lowers the unread count.
+		/// </summary>
+		public void ReadNews(int newsId)
+		{
+			SendAndWait(RequestBuilder.Build(GamePlugin.NEWS_READ).AddParam("nid", newsId));
+		}
+		#endregion
+
 		#region Handlers
 		private void NewsStatusHandler(SocketEventData data)
 		{
