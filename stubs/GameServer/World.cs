@@ -1,5 +1,6 @@
 // Stands in for the game server: the world map (kingdoms, sectors, location searches), other players (statistics,
-// blacklist) and tasks, answered from the state file's kingdoms, players and locations.
+// blacklist) and tasks, answered from the state file's kingdoms, players and locations (a player's hero with his armor, and
+// his counselor, csl).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -176,11 +177,17 @@ namespace GameServer
 
 			JsonObject player = Player (userId);
 			JsonNode hero = player == null ? _state["cities"][0]["hero"] : player["her"];
-			session.Send (new JsonObject {
+			var statistic = new JsonObject {
 				["e"] = "usr.stt", ["uid"] = userId, ["usr"] = profile.DeepClone (), ["her"] = hero?.DeepClone (),
 				["vl"] = Int (profile["vl"]), ["lv"] = player == null ? Now : Long (player["lv"]),
 				["stt"] = player != null ? (player["stt"] ?? new JsonArray ()).DeepClone () : OwnStatistics (), ["rtn"] = (player?["rtn"] ?? new JsonArray ()).DeepClone ()
-			});
+			};
+			// The player's active counselor, where he has one.
+			if (player?["csl"] != null) {
+				statistic["csl"] = player["csl"].DeepClone ();
+			}
+
+			session.Send (statistic);
 			Ack (session, "act.stt");
 		}
 
