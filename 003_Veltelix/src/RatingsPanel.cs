@@ -2,8 +2,9 @@ using Braredex.Vikings.Server.API;
 using EZData;
 
 /// <summary>
-/// The ratings: a tab of players and one of clans (PanelData "tabIndex" picks one), each listing
-/// the rows of the category and the period chosen in their dialogs, best first.
+/// The ratings: a tab of players and one of clans (PanelData "tabIndex" picks one), the players
+/// listing the rows of the category chosen in its dialog, the clans their power, both of the
+/// period chosen in its dialog, best first.
 /// </summary>
 public class RatingsPanel : CaptionPanel
 {
@@ -49,7 +50,6 @@ public class RatingsPanel : CaptionPanel
 		CoreBase.Server.Ratings.RatingsReceived += RatingsReceivedHandler;
 		Type = RatingType.PowerUser;
 		SetPeriod(RatingPeriodType.Current);
-		CoreBase.Server.Ratings.RequestRatings(RatingType.PowerAlliance, Period, 0, PageSize);
 	}
 
 	public override void Clean()
@@ -77,6 +77,7 @@ public class RatingsPanel : CaptionPanel
 		Period = period;
 		PeriodText = LanguageHelper.GetRatingPeriod(period);
 		SetType(Type);
+		CoreBase.Server.Ratings.RequestRatings(RatingType.PowerAlliance, Period, 0, PageSize);
 	}
 
 	/// <summary>
@@ -86,7 +87,7 @@ public class RatingsPanel : CaptionPanel
 	private void RatingsReceivedHandler(Data.RatingsEventData data)
 	{
 		bool clans = data.Type == RatingType.PowerAlliance;
-		if (!clans && (data.Type != Type || data.Period != Period))
+		if ((!clans && data.Type != Type) || data.Period != Period)
 			return;
 		Scroll list = clans ? _clans : _players;
 		list.CleanChilds();

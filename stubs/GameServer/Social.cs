@@ -84,20 +84,24 @@ namespace GameServer
 
 		/// <summary>
 		/// A page (f from, c count) of a rating type (rid) and period (pid), best first: the players by their power, or
-		/// by their rating of that type (rtn), the clans by their members' power.
+		/// by their rating of that type (rtn), the clans by their members' power; where a player's "pastRatings" hold
+		/// the type for the period asked (by its number), that rating.
 		/// </summary>
 		private void SendRatings (Session session, JsonObject request, string name)
 		{
 			int type = Int (request["rid"]);
 			var rows = new List<(JsonObject User, double Rating)> ();
-			var profiles = new List<(JsonObject User, JsonNode Ratings)> { (_state["user"].AsObject (), _state["ratings"]) };
+			var profiles = new List<(JsonObject User, JsonNode Ratings, JsonNode Past)> { (_state["user"].AsObject (), _state["ratings"], _state["pastRatings"]) };
 			foreach (JsonNode player in _state["players"].AsArray ()) {
-				profiles.Add ((player["usr"].AsObject (), player["rtn"]));
+				profiles.Add ((player["usr"].AsObject (), player["rtn"], player["pastRatings"]));
 			}
 
 			var clans = new Dictionary<int, int> ();
-			foreach ((JsonObject user, JsonNode ratings) in profiles) {
-				double rating = type == RatingPowerUser || type == RatingPowerAlliance ? Number (user["pwr"]) : Number (Find (ratings.AsArray (), "rid", request["rid"])?["r"]);
+			foreach ((JsonObject user, JsonNode ratings, JsonNode past) in profiles) {
+				// A clan's power is its members' power.
+				JsonNode ofPeriod = Find (past?[Text (request["pid"])]?.AsArray () ?? new JsonArray (), "rid", type == RatingPowerAlliance ? RatingPowerUser : type);
+				double rating = ofPeriod != null ? Number (ofPeriod["r"])
+					: type == RatingPowerUser || type == RatingPowerAlliance ? Number (user["pwr"]) : Number (Find (ratings.AsArray (), "rid", request["rid"])?["r"]);
 				int clan = Int (user["aln"]["aid"]);
 				if (type != RatingPowerAlliance) {
 					rows.Add ((user, rating));

@@ -4,7 +4,7 @@ using Braredex.Vikings.Server.API;
 namespace Gui.Ratings
 {
 	/// <summary>
-	/// Picks the category of the ratings.
+	/// Picks the category of the players' ratings (the clans' tab lists the clans' power).
 	/// </summary>
 	public class RatingTypeDialog : RatingSelectDialog<RatingType>
 	{
@@ -15,7 +15,7 @@ namespace Gui.Ratings
 
 		protected override IEnumerable<RatingType> Choices
 		{
-			get { return new[] { RatingType.PowerUser, RatingType.PowerAlliance, RatingType.Attack, RatingType.Defence, RatingType.Grab }; }
+			get { return new[] { RatingType.PowerUser, RatingType.Attack, RatingType.Defence, RatingType.Grab }; }
 		}
 
 		protected override string GetName(RatingType value)
