@@ -723,8 +723,9 @@ namespace Braredex.Vikings.Server.API
         ClanManagement,
         ClosedCompetitionEndTop,
         ClosedCompetitionNewTop,
-        Common,
-        Compensation,
+        // The mail screen's name of the general system mail, with its own title and text.
+        Common = General,
+        Compensation = 64,
         CompetitionAllianceMilitaryPowerResult,
         CompetitionAllianceResult,
         CompetitionAwards,

@@ -25,4 +25,12 @@ public class InfoCaptionSystemMailControl : InfoSystemMailControl
 		Caption = System.Title;
 		Info = System.Message;
 	}
+
+	/// <summary>
+	/// Its message is its plain text, with no comment in it.
+	/// </summary>
+	protected override string GetComment()
+	{
+		return null;
+	}
 }

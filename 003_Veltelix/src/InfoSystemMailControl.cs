@@ -33,6 +33,14 @@ public class InfoSystemMailControl : SystemCommonBlock
 	{
 		base.CreateControls();
 		Info = " [dca563]" + Language.Types_Of_System_Messages.Message[(int)System.SubType] + "[-] ";
-		Comment = System.MessageText;
+		Comment = GetComment();
+	}
+
+	/// <summary>
+	/// The sender's comment, the "m" of the mail's JSON message.
+	/// </summary>
+	protected virtual string GetComment()
+	{
+		return System.MessageText;
 	}
 }

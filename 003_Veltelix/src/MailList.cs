@@ -133,8 +133,7 @@ public class MailList : DynamicControl
     }
 
     /// <summary>
-    /// Marks read on the server only if the item was unread, always through LetterInbox whatever
-    /// this list's group is.
+    /// Marks read on the server, in this list's group, only if the item was unread.
     /// </summary>
     public void UpdateItem(MailData data)
     {
@@ -152,7 +151,7 @@ public class MailList : DynamicControl
             if (item.Mail.Unread)
             {
                 item.Mail.Unread = false;
-                CoreBase.Server.Mail.MarkRead(MailGroup.LetterInbox, item.Mail.Key);
+                CoreBase.Server.Mail.MarkRead(this.MailGroup, item.Mail.Key);
             }
             item.Unread = false;
             break;

@@ -2,7 +2,8 @@ using Braredex.Vikings.Server.API;
 using Data;
 
 /// <summary>
-/// The letters from the player whose mail tab holds this list, as they come while it is shown.
+/// The letters with the player whose mail tab holds this list: those so far when it opens, then
+/// each as it comes while it is shown.
 /// </summary>
 public class PrivateMailMessageList : DynamicControl
 {
@@ -27,6 +28,10 @@ public class PrivateMailMessageList : DynamicControl
 		IsFlexibleWidth = IsFlexibleHeight = true;
 		_scroll = AddChild(new Scroll());
 		CoreBase.Server.Mail.MailAdd += MailAddHandler;
+		// The letters so far come again, so the conversation loads when it opens.
+		MailCounterData counter;
+		if (CoreBase.Game.User.MailCounters.TryGetValue(MailGroup.LetterInbox, out counter) && counter.Count > 0)
+			CoreBase.Server.Mail.RequestDialogs(MailGroup.LetterInbox, 0, counter.Count);
 	}
 
 	public override void Clean()

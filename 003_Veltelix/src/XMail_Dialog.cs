@@ -168,6 +168,22 @@ public class XMail_Dialog
         }
     }
 
+    public string Tab_Letters
+    {
+        get
+        {
+            return (string)Language.listId["id21362"];
+        }
+    }
+
+    public string Tab_Reports
+    {
+        get
+        {
+            return (string)Language.listId["id21363"];
+        }
+    }
+
     public string YouHaveBeenLeftByReinforcements
     {
         get
