@@ -49,8 +49,9 @@ namespace Braredex.Vikings.Server.API
 		MonsterInvasion,
 		MonsterSacrifice,
 		Present,
-		PveAttack,
-		PveAttackForHonor,
+		// The report list's name of the hero's monster attack report.
+		PveAttack = HeroMissionMonster,
+		PveAttackForHonor = 44,
 		ReceiveUserResourcesFromEmperor,
 		REINFORCEMENT_DESTROYED,
 		Resources,

@@ -20,6 +20,9 @@ public class ReportMailDialog : MailDialog
 		if (mail == null)
 			return;
 		base.UpdateMail();
+		// A monster report names its monster, not the bare location its mail comes from.
+		if (mail.Monster != null)
+			PanelCaption = mail.Monster.DictionaryInfo.Names.ContainsKey(LanguageInitializer.currentLang) ? mail.Monster.DictionaryInfo.Names[LanguageInitializer.currentLang] : string.Empty;
 		if (mail.Unread)
 			CoreBase.Server.Mail.MarkRead(MailGroup.Reports, mail.Key);
 		if (_scroll == null)
