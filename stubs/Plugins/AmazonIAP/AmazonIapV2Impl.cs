@@ -1,5 +1,6 @@
 // Stand-in for Amazon in-app purchasing (com.amazon.device.iap.cpt): a store that knows no product and where
-// nothing is paid. Every purchase answers FAILED unless a test itself calls SetPurchase first.
+// nothing is paid. Every SKU asked for is unavailable, and a purchase of one answers INVALID_SKU, as the store
+// answers for an SKU it does not sell, unless a test itself calls SetPurchase first.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -203,7 +204,7 @@ namespace com.amazon.device.iap.cpt
 
 		public RequestOutput Purchase(SkuInput input)
 		{
-			var response = new PurchaseResponse { RequestId = NextRequestId(), Status = "FAILED", AmazonUserData = _user };
+			var response = new PurchaseResponse { RequestId = NextRequestId(), Status = "INVALID_SKU", AmazonUserData = _user };
 			PurchaseReceipt receipt;
 			if (input != null && input.Sku != null && _granted.TryGetValue(input.Sku, out receipt))
 			{
