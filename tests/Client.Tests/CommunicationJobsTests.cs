@@ -63,6 +63,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job48VipPointsItemsListedInTheirPanelRaiseTheLevel()
+		{
+			TestGame.Start();
+			Ngui.gui.UpPanel.OpenVipStatusPanel();
+			TestGame.Opened<VipAccountPanel>().GetChilds<VipLevelsBlockScrollable>(true).Single().OnPointsClick();
+			VipItem item = TestGame.Opened<VipItemsPanel>().GetChilds<VipItem>(true).Single();
+			Assert.Equal(Braredex.Vikings.Server.API.Dictionary.ItemType.VipPoints, item.ItemType);
+			int points = CoreBase.Game.User.VipPoints;
+			item.Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.VipPoints == points + 100);
+			// 100 points more reach the next of the dictionary's levels, as many as the points reach.
+			Assert.Equal(points + 100 >= 200 ? 2 : 1, CoreBase.Game.User.VipStatusData.Id);
+		}
+
+		[Fact]
 		public void Job49PromoCodeRewardListsItsGifts()
 		{
 			TestGame.Start();
@@ -141,6 +156,32 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job50ALetterOpenedInTheLettersTabLoadsTheConversationWithItsPlayer()
+		{
+			TestGame.Start();
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			panel.Tabs.SetSelectedIndex(2, false);
+			TestGame.RunFramesUntil(() => panel.GetChilds<LetterMailListItem>(true).Any(i => i.Nickname == "Ivar"));
+			panel.GetChilds<LetterMailListItem>(true).First(i => i.Nickname == "Ivar").Click();
+			TestGame.RunFramesUntil(() => panel.GetChilds<PrivateMailMessageList>(true).Any(l => l.GetChilds<MessageBlock>(true).Any(m => m.Text == "Join my raid on Paris.")));
+			Assert.Equal("Ivar", panel.Caption);
+		}
+
+		[Fact]
+		public void Job50ASystemLetterShowsItsTitleAndText()
+		{
+			TestGame.Start();
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			TestGame.RunFramesUntil(() => panel.GetChilds<SystemMailListItem>(true).Any(i => i.Mail.Key == "m0"));
+			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "m0").Click();
+			InfoCaptionSystemMailControl text = panel.GetChilds<InfoCaptionSystemMailControl>(true).Single();
+			Assert.Equal("Welcome", text.Caption);
+			Assert.Equal("Welcome to Midgard.", text.Info);
+		}
+
+		[Fact]
 		public void Job51AMarchThatEndsBringsItsReportWhichOpensFromTheReportsTab()
 		{
 			TestGame.Start();
@@ -164,6 +205,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job51AMonsterReportIsListedAndCaptionedByItsMonster()
+		{
+			TestGame.Start();
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			panel.Tabs.SetSelectedIndex(1, false);
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"t1\",\"gid\":6,\"u\":true,\"tm\":1893456003,\"tid\":29,\"usr\":{\"lcn\":{\"lid\":72,\"lx\":119,\"ly\":86,\"kid\":1,\"ll\":1,\"mid\":1,\"eid\":4301,\"h\":1000}},\"th\":1,\"ch\":0,\"d\":100,\"mh\":1000,\"p\":false,\"sp\":3,\"msp\":10,\"hsp\":2,\"prs\":[],\"mns\":{\"id\":1,\"knd\":1,\"l\":1,\"mh\":1000,\"nms\":{\"en\":\"Troll\"}},\"atc\":{\"usr\":{\"uid\":1,\"fn\":\"Viking\",\"lcn\":{\"lid\":3,\"lx\":120,\"ly\":80,\"kid\":1}},\"her\":{\"n\":\"Ragnar\",\"hid\":1,\"sid\":1,\"l\":1,\"skl\":[],\"arm\":[]}}}]}");
+			ReportMailListItem item = panel.GetChilds<ReportMailListItem>(true).Single(i => i.Mail.Key == "t1");
+			Assert.EndsWith("Troll", item.LastMessage);
+			item.Click();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
+			Assert.Equal("Troll", panel.Caption);
+		}
+
+		[Fact]
 		public void Job52TheMiniChatOpensTheChatWhereASentMessageShows()
 		{
 			TestGame.Start();
@@ -174,6 +230,20 @@ namespace Client.Tests
 			input.SendClick();
 			TestGame.RunFramesUntil(() => tab.GetChilds<BaseMessage>(true).Any(m => m.Message.EndsWith(" Skal!")));
 			Assert.Contains(CoreBase.Game.User.Name, tab.GetChilds<BaseMessage>(true).Last().Name);
+		}
+
+		[Fact]
+		public void Job52AKingdomMessageShowsInTheMiniChatAndAnEmptyOneIsNotSent()
+		{
+			TestGame.Start();
+			var miniChat = UnityEngine.GameObject.Find("ChatMiniPanel");
+			miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
+			ChatInputFieldControl input = TestGame.Opened<ChatPanel>().GetChilds<ChatInputFieldControl>(true).First();
+			input.SendClick();
+			Assert.False(Server.BasePlugin.IsWaitCommand);
+			input.CurrentText = "Ships at dawn";
+			input.SendClick();
+			TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Ships at dawn")));
 		}
 
 		[Fact]
@@ -216,6 +286,35 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job53ASearchAfterAnUnknownIdFindsThePlayer()
+		{
+			TestGame.Start();
+			PanelManager.OpenBlackList();
+			SearchContactControl search = TestGame.Opened<BlackListPanel>().GetChilds<SearchContactControl>(true).First();
+			search.SearchText = "99";
+			search.SearchClick();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			search.SearchText = "2";
+			search.SearchClick();
+			TestGame.Opened<AddContactDialog>();
+		}
+
+		[Fact]
+		public void Job54LagerthasPanelShowsHerCounselor()
+		{
+			TestGame.Start();
+			Data.UserStatistic statistic = null;
+			ParameterHandler<Data.UserStatistic> received = s => statistic = s;
+			CoreBase.Game.EnemyManager.StatisticReceived += received;
+			CoreBase.Game.EnemyManager.RequestStatistic(2);
+			TestGame.RunFramesUntil(() => statistic != null);
+			CoreBase.Game.EnemyManager.StatisticReceived -= received;
+			PanelManager.ShowEnemyPlayerPanel(statistic);
+			EnemyPlayerPanel panel = TestGame.Opened<EnemyPlayerPanel>();
+			Assert.Equal(2, panel.GetChilds<EnemyPlayerCounselorTabContent>(true).Single().Level);
+		}
+
+		[Fact]
 		public void Job54AnotherPlayersStatisticsOpenHisPanel()
 		{
 			TestGame.Start();
@@ -247,6 +346,30 @@ namespace Client.Tests
 			Assert.Equal("Storm\nShips stay in port.", urgent.Text);
 			urgent.OkClick();
 			Assert.True(urgent.News.Readed);
+		}
+
+		[Fact]
+		public void Job55NewsReadAreToldToTheServerAndTheUnreadCountDrops()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"usr.nws\",\"cnt\":1,\"nop\":1,\"nws\":[{\"nid\":1,\"d\":1767225600,\"r\":false,\"cap\":[{\"l\":\"en\",\"t\":\"The longships sail\"}],\"sds\":[],\"des\":[]}]}");
+			PanelManager.OpenNews();
+			TestGame.RunFramesUntil(() => CoreBase.Game.NewsStatusData.NotReadedCount == 0);
+		}
+
+		[Fact]
+		public void Job56BothRatingTabsFollowThePeriodAndThePlayersTypesAreThePlayersOnly()
+		{
+			TestGame.Start();
+			PanelManager.ShowRatings(0);
+			RatingsPanel panel = TestGame.Opened<RatingsPanel>();
+			panel.TypeClick();
+			Assert.DoesNotContain(LanguageHelper.GetRatingType(Braredex.Vikings.Server.API.RatingType.PowerAlliance), TestGame.Opened<Gui.Ratings.RatingTypeDialog>().GetChilds<Gui.Ratings.RatingSelectDialog<Braredex.Vikings.Server.API.RatingType>.Item>(true).Select(i => i.Text));
+			PanelManager.Back();
+			panel.PeriodClick();
+			TestGame.Opened<Gui.Ratings.RatingPeriodDialog>().Select(Braredex.Vikings.Server.API.RatingPeriodType.Previous);
+			// The previous period's power, the clans by their members'.
+			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Select(m => m.Text).SequenceEqual(new[] { "1. Ivar 800", "2. Lagertha 700", "3. Viking 120", "1. Varangians 800", "2. Jomsvikings 700" }));
 		}
 
 		[Fact]
