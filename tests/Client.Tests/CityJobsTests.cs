@@ -36,8 +36,7 @@ namespace Client.Tests
 			PanelManager.ShowRestoreOnStartDialog(answer => restored = answer);
 
 			var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
-			Assert.Equal(Social.SocialServices.All.Select(CoreBase.Game.SocialManager.GetSocialName),
-				restore.GetChilds<CommonButton>(true).Select(button => button.Text));
+			Assert.Equal(new[] { "Facebook", "Google Play Games", "Game Center" }, restore.GetChilds<CommonButton>(true).Select(button => button.Text));
 			restore.CloseClick();
 			Assert.False(restored);
 		}
@@ -56,13 +55,34 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job02LinkingWithoutASignInOpensTheErrorDialog()
+		public void Job02FacebookLinkRestoresTheLinkedPlayerInANewGame()
 		{
 			TestGame.Start();
-			PanelManager.OpenSaveSocialPanel();
+			try
+			{
+				TestGame.LogInTo();
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				TestGame.RunFrames(10);
+				CoreBase.Server.User.ChangeName("Ragnar", true);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Name == "Ragnar");
+				PanelManager.OpenSocialPanel();
+				TestGame.Opened<Social.SocialPanel>().LinkClick();
+				TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.Facebook);
+				TestGame.RunFramesUntil(() => CoreBase.Game.SocialManager.IsFacebookLinked);
 
-			TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
-			TestGame.Opened<Social.ErrorDialog>();
+				// The profile deleted, the new game restores the linked player from the first-game screen.
+				CoreBase.Server.User.DeleteProfile();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.IsStarted && Ngui.gui.FirstGamePanel.Visible);
+				Ngui.gui.FirstGamePanel.RestoreClick();
+				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.Facebook);
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && CoreBase.Game.SocialManager.State != null);
+				Assert.Equal("Ragnar", CoreBase.Game.User.Name);
+				Assert.True(CoreBase.Game.SocialManager.IsFacebookLinked);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
 		}
 
 		[Fact]
@@ -78,13 +98,23 @@ namespace Client.Tests
 			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
 			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
 
-			// The server's answers to a rename and an avatar change reach the profile.
-			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Harald\"}");
-			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_3\"}");
-			Assert.Equal("Harald", info.UserName);
-			Assert.Equal("GUI/Avatars/avatar_3", CoreBase.Game.User.Avatar);
-			TestGame.Receive("{\"e\":\"act.unm\",\"fn\":\"Viking\"}");
-			TestGame.Receive("{\"e\":\"act.uph\",\"uph\":\"GUI/Avatars/avatar_1\"}");
+			// A rename and an avatar change bought with gold go to the server, whose answers reach the profile; then back.
+			foreach (string name in new[] { "Harald", "Viking" })
+			{
+				info.ClickChangeName();
+				var rename = TestGame.Opened<ChangePlayerNamePanel>();
+				rename.Name = name;
+				rename.ApplyClick();
+				TestGame.RunFramesUntil(() => info.UserName == name);
+			}
+			foreach (int avatar in new[] { 3, 1 })
+			{
+				info.ClickChangeAvatar();
+				var block = TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single();
+				block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { avatar });
+				block.BuyAndUseClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Avatar == "GUI/Avatars/avatar_" + avatar);
+			}
 		}
 
 		[Fact]
@@ -247,7 +277,7 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
-			// Menu, Research, the Economy class, then the research in its tree.
+			// Menu, Research, the Economy class, then a research not learnt yet in its tree.
 			PanelManager.ShowMainMenu();
 			TestGame.Opened<MainMenuPanel>().GetChilds<MainMenuBlockItem>(true)
 				.Single(item => item.Label == Language.Menu_Dialog.Research).ClickHandler();
@@ -255,12 +285,12 @@ namespace Client.Tests
 			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
 				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
 			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
-				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)1);
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)2);
 			var improve = panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single();
 			var progress = panel.GetTabByIndex(1).GetChilds<ResearchProgressBlock>(true).Single();
 			Assert.True(improve.Visible);
 			Assert.False(progress.Visible);
-			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 2), improve.ImproveText);
+			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 1), improve.ImproveText);
 			// A click while an earlier request waits for its answer is ignored.
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			improve.ImproveClick();

@@ -32,10 +32,12 @@ namespace Client.Tests
 			if (_streamingAssets == null)
 			{
 				_serverPort = FreePort();
-				// The tests' player has done the tutorial, so that its stages point at nothing the tests open.
+				// The tests' player has done the tutorial, so that its stages point at nothing the tests open,
 				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
-					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]"));
+					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					// and gold for the purchases of every test.
+					.Replace("\"money\": 500", "\"money\": 2000"));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;
@@ -50,9 +52,9 @@ namespace Client.Tests
 				// CoreBase begins the game when the scene starts.
 				BuildScene();
 			}
-			else if (!CoreBase.Game.IsStarted || !CoreBase.Socket.IsGameConnected)
+			else if (!CoreBase.Game.IsStarted || !CoreBase.Socket.IsGameConnected || CoreBase.Params.Port != _serverPort)
 			{
-				// A test that built a game of its own may have closed the shared connections.
+				// A test that built a game of its own may have closed the shared connections or logged in to a server of its own.
 				CloseAll();
 				PointAt(_serverPort);
 				CoreBase.Instance.BeginGame();
@@ -115,6 +117,21 @@ namespace Client.Tests
 		public static void PointAt(int port)
 		{
 			File.WriteAllText(MainJson, Regex.Replace(File.ReadAllText(MainJson), "\"port\": *[0-9]+", "\"port\": " + port));
+		}
+
+		/// <summary>Starts the game anew against a server stand-in of its own whose state file has this value (or the shipped state), as a new player.</summary>
+		public static void LogInTo(string value = null)
+		{
+			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
+			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
+			File.WriteAllText(state, value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+			int port = FreePort();
+			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
+			Thread.Sleep(200);
+			PointAt(port);
+			CoreBase.Instance.BeginGame();
+			RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
+			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 
 		/// <summary>Hands a server message to the game's controller as the socket layer does.</summary>
