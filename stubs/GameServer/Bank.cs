@@ -1,13 +1,7 @@
-<<<<<<< HEAD
 // Stands in for the game server: the bank's offers and store products, the VIP status (raised by the VIP items), the rate-us request and the
 // news (kept read once read, act.nws), sent at login from the state file; a refresh of the offers (act.rfp) sends them anew. No purchase is ever
-// confirmed. The rate-us request (usr.rtu) goes out only when the state's rateUs flag (its reason) is set.
-=======
-// Stands in for the game server: the bank's offers and store products, the VIP status, the rate-us request and the
-// news, sent at login from the state file; a refresh of the offers (act.rfp) sends them anew. No purchase is ever
 // confirmed. The rate-us request (usr.rtu) goes out only when the state's rateUs flag (its reason) is set. A promo
 // code (act.prm) of the state's promoCodes gives its presents once (prm.suc); another is refused.
->>>>>>> main
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -20,11 +14,8 @@ namespace GameServer
 		private void AddBankHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.rfp"] = RefreshOffers;
-<<<<<<< HEAD
 			handlers["act.nws"] = ReadNews;
-=======
 			handlers["act.prm"] = ActivatePromoCode;
->>>>>>> main
 		}
 
 		/// <summary>What the player's account holds beside the city at login: bank, VIP, rate us and news.</summary>
@@ -51,7 +42,6 @@ namespace GameServer
 			Ack (session, "act.rfp");
 		}
 
-<<<<<<< HEAD
 		/// <summary>The VIP status as it stands now: its time ("t", counted from "at", the moment it was set) runs down.</summary>
 		private JsonObject Vip (JsonObject vip)
 		{
@@ -85,26 +75,27 @@ namespace GameServer
 		{
 			JsonObject news = Find (_state["news"].AsArray (), "nid", request["nid"]);
 			if (news == null) {
-=======
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			news["r"] = true;
+			session.Send (new JsonObject { ["e"] = "act.nws", ["nid"] = Int (news["nid"]) });
+		}
+
 		/// <summary>The code's presents are given, and told with prm.suc; the code is then used up.</summary>
 		private void ActivatePromoCode (Session session, JsonObject request)
 		{
 			string code = Text (request["p"]);
 			if (!(_state["promoCodes"]?[code] is JsonArray presents)) {
->>>>>>> main
 				Error (session, ErrorParameters);
 				return;
 			}
 
-<<<<<<< HEAD
-			news["r"] = true;
-			session.Send (new JsonObject { ["e"] = "act.nws", ["nid"] = Int (news["nid"]) });
-=======
 			_state["promoCodes"].AsObject ().Remove (code);
 			Award (session, presents);
 			session.Send (new JsonObject { ["e"] = "prm.suc", ["prs"] = presents });
 			Ack (session, "act.prm");
->>>>>>> main
 		}
 
 		/// <summary>usr.nws: the count of news (cnt), of unread ones (nop) and the news themselves (nws).</summary>
