@@ -1,7 +1,8 @@
 // Stands in for the game server: what a used item gives. The state file's "resourceItems" name the resource (rid)
 // and amount (v) an item adds to the city, its "boostItems" the boost (bid), value (v) and seconds (t) an item
 // starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds, its "skinItems" the city skin (sid)
-// an item puts on the city for seconds (t); other items are only taken.
+// an item puts on the city for seconds (t), its "vipItems" the VIP time (t) or points (p) an item adds (Bank.cs);
+// other items are only taken.
 using System;
 using System.Text.Json.Nodes;
 using static GameServer.LenientJson;
@@ -47,6 +48,11 @@ namespace GameServer
 				long seconds = Long (skinItem["t"]) * count;
 				city["boostSkin"] = new JsonObject { ["sid"] = Int (skinItem["sid"]), ["t"] = seconds, ["s"] = seconds, ["at"] = Now };
 				session.Send (SkinEvent (cityId, city["boostSkin"].AsObject ()));
+			}
+
+			JsonNode vipItem = _state["vipItems"]?[id];
+			if (vipItem != null) {
+				ApplyVipItem (session, vipItem, count);
 			}
 
 			JsonNode slotItem = _state["armorSlotItems"]?[id];
