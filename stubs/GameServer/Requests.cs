@@ -706,6 +706,13 @@ namespace GameServer
 			var entry = (JsonObject)timer.Entry.DeepClone ();
 			entry["t"] = Math.Max (0, timer.End - Now);
 			entry["s"] = timer.Total;
+			if (timer.Prefix == "arq") {
+				// A clan research has one event, arq.upd, whose ut says what happened to it.
+				entry["e"] = "arq.upd";
+				entry["ut"] = change == "add" ? CityUpdateAdd : change == "upd" ? CityUpdateUpdate : CityUpdateCancel;
+				return entry;
+			}
+
 			var message = new JsonObject { ["e"] = (timer.Event ?? timer.Prefix) + "." + change };
 			if (timer.CityId != 0) {
 				message["cid"] = timer.CityId;
@@ -759,6 +766,10 @@ namespace GameServer
 
 			_timers.Remove (timer);
 			session.Send (QueueEvent (timer, "del"));
+			if (timer.Prefix == "arq") {
+				RefundAllianceResearch (session, timer.Entry);
+			}
+
 			if (timer.Prefix == "lrr") {
 				List<(JsonNode Id, long Count)> units = UnitList (timer.Entry["unt"]);
 				bool fallen = timer.Event == "rcq";
@@ -804,6 +815,7 @@ namespace GameServer
 				JsonObject unit = Entry (city["units"].AsArray (), "uid", entry, out _, "uid");
 				unit["c"] = Long (unit["c"]) + Long (entry["c"]);
 				session.Send (Event ("unt.upd", "unt", unit).With (timer.CityId));
+				CompleteQuests (session, goal => goal["uid"] != null && Int (goal["uid"]) == Int (entry["uid"]) && Long (entry["c"]) >= Long (goal["c"]));
 				break;
 			case "lrr":
 			case "mrq":
@@ -816,16 +828,19 @@ namespace GameServer
 				JsonObject research = Entry (_state["researches"].AsArray (), "rid", entry, out bool newResearch, "rid");
 				research["l"] = Int (entry["l"]);
 				session.Send (Event (newResearch ? "rsc.add" : "rsc.upd", "rsc", research));
-				CompleteQuests (session, "rid", research["rid"]);
+				CompleteQuests (session, goal => goal["rid"] != null && Int (goal["rid"]) == Int (research["rid"]));
 				break;
 			case "blq":
 				JsonObject building = Entry (city["buildings"].AsArray (), "bkk", entry, out bool newBuilding, "bid", "bkk", "pid", "r");
 				building["l"] = Int (entry["l"]);
 				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
-				CompleteQuests (session, "bid", building["bid"]);
+				CompleteQuests (session, goal => goal["bid"] != null && Int (goal["bid"]) == Int (building["bid"]) && Int (building["l"]) >= Int (goal["l"]));
 				break;
 			case "uiq":
 				CompleteImprove (session, entry);
+				break;
+			case "arq":
+				CompleteAllianceResearch (session, entry);
 				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);

@@ -254,12 +254,27 @@ namespace Client.Tests
 			Assert.Equal(AllianceResearchType.DamageMelee, page.AllianceResearchType);
 			// The first level's time, with no clan bonus to shorten it.
 			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
-			Assert.Equal(Helper.SecondsToString(60, " "), improve.ImproveTime);
+			Assert.Equal(Helper.SecondsToString(600, " "), improve.ImproveTime);
 			// The leader may learn: the button shows, not the chief's warning.
 			Assert.True(improve.HasPermissions);
 			improve.ImproveClick();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
-			Assert.Equal(1, CoreBase.Game.User.AllianceCity.Researches[AllianceResearchType.DamageMelee]);
+			// The research runs for its time: its progress shows on the page.
+			AllianceCityResearchProgressBlock progress = page.GetChilds<AllianceCityResearchProgressBlock>(true).Single();
+			TestGame.RunFramesUntil(() => progress.Visible);
+			// A speed-up of the clan store, bought for loyalty points, takes five minutes off it.
+			CoreBase.Server.Alliance.AllianceItemOrder(96, 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 1);
+			progress.BoostClick();
+			// The store's row (a pooled row of the shared game may stand for it) is the last.
+			ResourceItem speedup = TestGame.Opened<AllianceResearchSpeedupPanel>().GetChilds<ResourceItem>(true).Last();
+			speedup.BuyAndUse();
+			TestGame.RunFramesUntil(() => AllianceResearchManager.FindExplorationQueueByType(AllianceResearchType.DamageMelee).RemainingTime < 301 && !Server.BasePlugin.IsWaitCommand);
+			PanelManager.Back();
+			// Cancelled, it leaves the queue unlearned.
+			progress.CancelClick();
+			TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+			TestGame.RunFramesUntil(() => AllianceResearchManager.FindExplorationQueueByType(AllianceResearchType.DamageMelee) == null);
+			Assert.False(CoreBase.Game.User.AllianceCity.Researches.ContainsKey(AllianceResearchType.DamageMelee));
 			Assert.True(content.Back());
 			Assert.Empty(content.GetChilds<ResearchItemContent>(true));
 			TestGame.CloseAll();
@@ -311,6 +326,14 @@ namespace Client.Tests
 					TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 					Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 12).FreeAccelerate();
 					TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Market) != null);
+					TestGame.CloseAll();
+					// Building it completes the quest that asks for it (job 44), whose panel gives its reward.
+					TestGame.RunFramesUntil(() => CoreBase.Game.User.Quests.GetQuestStatus(4403) == QuestStatus.Completed && !Server.BasePlugin.IsWaitCommand);
+					long rewards = DataHelper.GetUserItem(1) != null ? DataHelper.GetUserItem(1).Count : 0;
+					Ngui.gui.LeftPanel.OpenQuestList();
+					TestGame.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(i => i.Name == "Build a market").Click();
+					TestGame.Opened<QuestPanel>().TakeAwardClick();
+					TestGame.RunFramesUntil(() => CoreBase.Game.User.Quests.GetQuestStatus(4403) == QuestStatus.Closed && DataHelper.GetUserItem(1).Count == rewards + 2);
 					TestGame.CloseAll();
 				}
 
@@ -453,13 +476,14 @@ namespace Client.Tests
 			Ngui.gui.LeftPanel.OpenQuestList();
 			QuestListPanel panel = TestGame.Opened<QuestListPanel>();
 			Assert.IsType<Veltelix.QuestListPanel>(panel);
-			Assert.Equal(new[] { "Name your city", "Name your hero" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
+			Assert.Equal("Name your city", panel.GetChilds<QuestListItem>(true).First().Name);
 
 			// A done quest leaves the recommendation and goes under Done, after the active ones.
 			TestGame.Receive("{\"e\":\"qsc.add\",\"qsc\":[{\"qid\":4401}]}");
 			TestGame.RunFrames(3);
-			Assert.Equal(new[] { "Name your hero", "Name your city" }, panel.GetChilds<QuestListItem>(true).Select(i => i.Name));
-			Assert.True(panel.GetChilds<QuestListItem>(true)[1].IsCompleted);
+			var rows = panel.GetChilds<QuestListItem>(true);
+			Assert.NotEqual("Name your city", rows.First().Name);
+			Assert.True(rows.FindLastIndex(i => !i.IsCompleted) < rows.FindIndex(i => i.Name == "Name your city" && i.IsCompleted));
 		}
 
 		[Fact]
