@@ -40,8 +40,8 @@ namespace Braredex.Vikings.Server.API
 		Reinitialize,
 		Return,
 		Returning,
-		ReturnTribute,
-		ReverseAttack,
+		ReturnTribute = Mining, // the march gathering on a field, as the cancel dialog's return and mining shield read it
+		ReverseAttack = 35,
 		ShelterAttack,
 		Stay,
 		THERE,

@@ -323,7 +323,7 @@ public abstract class CommandCenterGarrisonContent : MarchControl, ITabProgressC
         long result = 0;
         foreach (var pair in city.March)
         {
-            if (pair.Value.Direction == MarchDirection.Garrison)
+            if (DataHelper.IsGarrison(pair.Value))
                 result += pair.Value.SurvivedUnitCount;
         }
         foreach (var pair in city.ReinforceMarch)

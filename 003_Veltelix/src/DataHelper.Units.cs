@@ -470,11 +470,11 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
-	/// A garrison: a supporting march standing at its destination.
+	/// A garrison: a march standing at its destination, gathering on a field or reinforcing another player.
 	/// </summary>
 	public static bool IsGarrison(MarchBaseData march)
 	{
-		return march != null && IsSupportMarch(march.Type) && march.Direction == MarchDirection.Waiting;
+		return march != null && (march.Direction == MarchDirection.Mining || IsSupportMarch(march.Type) && march.Direction == MarchDirection.Waiting);
 	}
 
 	public static int CountGarissons(int cityId)

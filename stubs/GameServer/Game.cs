@@ -177,6 +177,9 @@ namespace GameServer
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
 				session.Send (CityEvent ("wll.upd", cityId, "unt", city["hidden"].AsArray ()));
 				session.Send (CityEvent ("lzr.add", cityId, "unt", city["wounded"].AsArray ()));
+				if (city["defence"] is JsonArray defence) {
+					session.Send (CityEvent ("def.add", cityId, "def", defence));
+				}
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 			}
 

@@ -2,7 +2,10 @@
 // the queue timers (mrq, keyed by mkk) for the state file's march duration; when it ends, or once it is turned
 // back (act.mrr; on its way out also for the state's march return item or its gold, act.mac), the troop is home
 // again and its units rejoin the city. The target is the location the state holds at the march's point, else an
-// empty cell there.
+// empty cell there. A capture that reaches a free field stays there gathering (Mining), a reinforcement that reaches a
+// clansman stays with him (Waiting), each for the state's "stay" duration or until called back; then the troop turns
+// home, a capture with what it gathered ("gatherPerSecond" of the field's resource). A clansman's troop in the city (the
+// city's "defence", def.add at login) stays until sent back (act.rnr) or the city moves.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -15,8 +18,14 @@ namespace GameServer
 		// MarchDirection of the server API.
 		private const int MarchForward = 1;
 		private const int MarchBackward = 4;
-		// LocationType of the server API.
+		private const int MarchWaiting = 2;
+		private const int MarchMining = 3;
+		// MarchType of the server API.
+		private const int MarchTypeReinforce = 3;
+		// LocationType of the server API: the fields run from wood to silver, as the resources do.
 		private const int LocationEmpty = 1;
+		private const int LocationWood = 4;
+		private const int LocationSilver = 8;
 
 		private void AddMarchHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -24,6 +33,7 @@ namespace GameServer
 			handlers["act.mrr"] = ReturnMarch;
 			handlers["act.mrs"] = SpeedUpQueue;
 			handlers["act.mac"] = CancelMarch;
+			handlers["act.rnr"] = ReturnDefence;
 		}
 
 		private void SendMarch (Session session, JsonObject request)
@@ -90,9 +100,69 @@ namespace GameServer
 			}
 		}
 
+		/// <summary>
+		/// A march that has reached a free field it captures, or a clansman it reinforces, stays there (mrq.upd); one that
+		/// has stayed its time turns home. False for any other march end.
+		/// </summary>
+		private bool Stays (Session session, QueueTimer timer)
+		{
+			JsonObject march = timer.Entry;
+			int direction = Int (march["did"]);
+			if (timer.Prefix != "mrq") {
+				return false;
+			}
+
+			if (direction == MarchMining || direction == MarchWaiting) {
+				TurnBack (session, timer);
+				return true;
+			}
+
+			JsonNode target = march["usr"];
+			int type = Int (march["mid"]);
+			int field = Int (target["lcn"]["lid"]);
+			int clan = Int (_state["user"]["aln"]?["aid"]);
+			bool capture = type == MarchTypeAttack && target["uid"] == null && field >= LocationWood && field <= LocationSilver;
+			bool reinforce = type == MarchTypeReinforce && clan != 0 && Int (target["aln"]?["aid"]) == clan;
+			if (direction != MarchForward || !(capture || reinforce)) {
+				return false;
+			}
+
+			march["did"] = capture ? MarchMining : MarchWaiting;
+			timer.Total = Long (_state["durations"]["stay"]);
+			timer.End = Now + timer.Total;
+			session.Send (QueueEvent (timer, "upd"));
+			return true;
+		}
+
+		/// <summary>act.rnr {cid, rkk}: the clansman's troop in the city goes home (def.del).</summary>
+		private void ReturnDefence (Session session, JsonObject request)
+		{
+			JsonObject city = City (Int (request["cid"]));
+			JsonObject defence = city?["defence"] is JsonArray list ? Find (list, "dkk", request["rkk"]) : null;
+			if (defence == null) {
+				Error (session, ErrorQueueKey);
+				return;
+			}
+
+			city["defence"].AsArray ().Remove (defence);
+			session.Send (Event ("def.del", "def", defence).With (Int (request["cid"])));
+			Ack (session, "act.rnr");
+		}
+
 		private void TurnBack (Session session, QueueTimer timer)
 		{
 			long elapsed = timer.Total - Math.Max (0, timer.End - Now);
+			int direction = Int (timer.Entry["did"]);
+			if (direction == MarchMining || direction == MarchWaiting) {
+				// From where it stayed the way home is a whole march; a capture brings what it gathered.
+				if (direction == MarchMining) {
+					int resource = Int (timer.Entry["usr"]["lcn"]["lid"]) - LocationWood + 1;
+					timer.Entry["rss"] = new JsonArray (new JsonObject { ["rid"] = resource, ["v"] = (long)(elapsed * Number (_state["gatherPerSecond"])) });
+				}
+
+				elapsed = Long (_state["durations"]["march"]);
+			}
+
 			timer.Entry["did"] = MarchBackward;
 			timer.Total = elapsed;
 			timer.End = Now + elapsed;

@@ -73,13 +73,13 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A caravan that arrives unloads in the clansman's state and turns back; one turned back on its way brings its
-		/// load home to the city. False for any other march end, and for a caravan home.
+		/// A caravan that arrives unloads in the clansman's state and turns back; one turned back on its way, or a
+		/// capture coming home from its field, brings its load home to the city. False for any other march end, and for a caravan home.
 		/// </summary>
 		private bool DeliverResources (Session session, QueueTimer timer)
 		{
 			JsonObject march = timer.Entry;
-			if (timer.Prefix != "mrq" || Int (march["mid"]) != MarchResourceTransport) {
+			if (timer.Prefix != "mrq" || (Int (march["mid"]) != MarchResourceTransport && march["rss"] == null)) {
 				return false;
 			}
 
