@@ -144,9 +144,9 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			var marches = CoreBase.Game.User.CurrentCity.March;
-			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
-			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(123, 78, 1))));
-			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(124, 79, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(124, 79, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(124, 79, 1))).Key;
 
 			// The HUD's marches button opens the command center on its marches tab.
 			Ngui.gui.UserMarchButton.Click();
@@ -192,6 +192,31 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job23CaptureGathersOnItsFieldInTheGarrisonsUntilCalledBackWithItsLoad()
+		{
+			TestGame.Start();
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(123, 78, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
+			CoreBase.Server.March.Speedup(1, key, 5, true);
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Mining);
+			System.Threading.Thread.Sleep(2000);
+
+			// The food field's captors stay there, listed in the garrisons; the cancel dialog's return calls them home.
+			Ngui.gui.UserCampButton.Click();
+			var garrisons = Assert.IsAssignableFrom<CommandCenterGarrisonContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(3));
+			garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true).Single(item => item.March.Key == key).CancelClick();
+			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
+			TestGame.CloseAll();
+			long load = ((MarchData)marches[key]).Resources.Resources[ResourceType.Food];
+			Assert.True(load > 0);
+			CoreBase.Server.March.Speedup(1, key, 5, true);
+			WaitUntilHome(key);
+		}
+
+		[Fact]
 		public void Job24WatchtowerFindsTheKingdomsLocationsOfTheChosenType()
 		{
 			TestGame.Start();
@@ -208,11 +233,11 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			AddBuilding(BuildingType.Embassy);
-			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w25", "Lagertha", null) + "]}");
+			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w25", "Ubbe", null) + "]}");
 			PanelManager.OpenEmbassyPanel();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Lagertha");
+			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Ubbe");
 			Assert.Equal("30", item.UnitsValue);
 			Assert.Equal("900", item.MightValue);
 		}
@@ -440,6 +465,23 @@ namespace Client.Tests
 				KingdomView_v2.ShowLocation(CoreBase.Game.User.CurrentCity.Point);
 				KingdomLocation meadow = null;
 				TestGame.RunFramesUntil(() => (meadow = UnityEngine.GameObject.Find("Location122_81")?.GetComponent<KingdomLocation>()) != null);
+				// Lagertha's troop reinforcing the city keeps it where it is: the move shows its conditions, until the embassy sends the troop back.
+				var defence = CoreBase.Game.User.CurrentCity.DefenceMarch;
+				meadow.OnClick();
+				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
+				TestGame.Opened<CityRelocationConditionsDialog>();
+				TestGame.CloseAll();
+				PanelManager.OpenEmbassyPanel();
+				TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Lagertha").Click();
+				Find<EmbassySendBackButton>(TestGame.Opened<EmbassyReinforceDetailPanel>()).Click();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => !defence.ContainsKey("l1"));
+				TestGame.CloseAll();
+				// The other tests' troops go too.
+				foreach (string other in defence.Keys.ToList())
+				{
+					Receive("{'e':'def.del','cid':1,'def':[{'dkk':'" + other + "'}]}");
+				}
 				meadow.OnClick();
 				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
