@@ -24,6 +24,7 @@ public static class PrefabPlaceholder
         { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },
         { "Monsters/NotEnoughEnergyControl", go => go.AddComponent<PreferableSizeController>() },
         { "World/KingdomsBattle/WorldKingdomsBattleAllianceBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "WorldThrone/Presents/ThroneEmperorSendGiftBlock", go => AddNodes(go, "UserIdInput", typeof(UILabel), typeof(UIInputEx)) },
         { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },
         { "BuildingsPanel/CommandCenter/MarchDetail/Info", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Embassy/EmbassyListItem", go => AddLabels(go, "Background/Building/TextContent/left/", "MigthText", "UnitText", "NameText") },
