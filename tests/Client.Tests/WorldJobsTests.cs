@@ -261,8 +261,10 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			AddBuilding(BuildingType.MilitaryBlock);
-			var assault = new AssaultData(SimpleJson.JSON.Parse(("{'asid':'a26','rmc':[],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "," +
-				"'crt':{'uid':2,'fn':'Bjorn','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}},'dst':{'uid':5,'fn':'Ivar','lcn':{'lid':3,'lx':140,'ly':90,'kid':1}}}").Replace('\'', '"')), System.DateTime.Now);
+			string rally = "{'asid':'a26','rmc':[],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "," +
+				"'crt':{'uid':2,'fn':'Bjorn','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}},'dst':{'uid':5,'fn':'Ivar','lcn':{'lid':3,'lx':140,'ly':90,'kid':1}}}";
+			Receive("{'e':'ass.add','ass':[" + rally + "]}");
+			var assault = new AssaultData(SimpleJson.JSON.Parse(rally.Replace('\'', '"')), System.DateTime.Now);
 			PanelManager.OpenAssaultInfo(assault);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is CaptionPanel panel && panel.GetType().Name == "AssaultDetailsPanel_v2");
 
@@ -271,6 +273,11 @@ namespace Client.Tests
 			DynamicPanel details = PanelManager.Instance.ActivePanel;
 			Assert.Equal(3, details.GetChilds<AssaultPartyListItemContainer>(true).Count);
 			Assert.Equal(new[] { "Viking", "Bjorn", "Floki" }, details.Data.Get<List<AssaultPartyData>>("partyList").Select(party => party.User.Name));
+
+			// Floki's party withdraws: the rally's update names it among the removed, and it leaves the list.
+			Receive("{'e':'ass.upd','asid':'a26','rmc':[{'mid':'p1'}],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "}");
+			TestGame.RunFrames(3);
+			Assert.Equal(new[] { "Viking", "Bjorn" }, details.Data.Get<List<AssaultPartyData>>("partyList").Select(party => party.User.Name));
 		}
 
 		[Fact]
@@ -460,6 +467,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job28SpyUnderThePlayersPeaceTreatyAsksToEndItFirst()
+		{
+			TestGame.Start();
+			Receive("{'e':'bst.add','bst':[{'bid':" + (int)BoostType.NonAggression + ",'t':3600,'s':3600}]}");
+			try
+			{
+				TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].RightClick();
+				SendAllUnits(TestGame.Opened<WorldSendUnitsPanelWithBonuses>());
+				DeactivateDefenceElements treaty = Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>());
+				Assert.Equal(Language.Message.TimeOfOperationOfPeaceTreaty, treaty.TimeToEndText);
+				Assert.False(string.IsNullOrEmpty(treaty.TimeText));
+			}
+			finally
+			{
+				Receive("{'e':'bst.del','bst':[{'bid':" + (int)BoostType.NonAggression + "}]}");
+				BackToTheCity();
+			}
+		}
+
+		[Fact]
 		public void Job29MovingTheCityWithAClanAsksFirstAndYesMoves()
 		{
 			TestGame.Start();
@@ -589,6 +616,8 @@ namespace Client.Tests
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				// The title given, the alert and the list close, back to her city's dialog.
 				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && PanelManager.Instance.ActivePanel is WorldLocationDialog);
+				// Her city on the map shows it.
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.WorldLocations[new Point(126, 84, 1)].Data.DignityLeftTime > 0);
 
 				// Berserker given, only Skald is left to give.
 				TestGame.CloseAll();
