@@ -184,6 +184,9 @@ namespace GameServer
 				if (city["fallen"] != null) {
 					session.Send (CityEvent ("rcv.add", cityId, "unt", city["fallen"].AsArray ()));
 				}
+				if (city["defence"] is JsonArray defence) {
+					session.Send (CityEvent ("def.add", cityId, "def", defence));
+				}
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 			}
 
