@@ -1,13 +1,20 @@
 // Stands in for the Unity engine: the Java bridge (AndroidJavaObject, AndroidJavaClass, AndroidJavaProxy).
 // There is no device: objects are made and disposed, calls do nothing and return the type's default value
-// (a blank AndroidJavaObject where one is asked for), so the code around them runs.
+// (a blank AndroidJavaObject where one is asked for), so the code around them runs. The Google services helper
+// tells the listener it is handed that the services are available, as the device's Java side would.
 using System;
+using System.Reflection;
 
 namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject (string className, params object[] args) { }
+		public AndroidJavaObject (string className, params object[] args)
+		{
+			foreach (var listener in args)
+				if (listener is AndroidJavaProxy proxy && proxy.javaInterface.EndsWith ("GoogleServicesHelper$AvailabilityListener"))
+					proxy.Invoke ("AvailabilityHandler", new object[] { true });
+		}
 
 		public void Call (string methodName, params object[] args) { }
 		public ReturnType Call<ReturnType> (string methodName, params object[] args) { return Blank<ReturnType> (); }
@@ -34,6 +41,14 @@ namespace UnityEngine
 
 	public class AndroidJavaProxy
 	{
-		public AndroidJavaProxy (string javaInterface) { }
+		public readonly string javaInterface;
+
+		public AndroidJavaProxy (string javaInterface) { this.javaInterface = javaInterface; }
+
+		// A call from the Java side: the C# method of the interface method's name.
+		public virtual object Invoke (string methodName, object[] args)
+		{
+			return GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke (this, args);
+		}
 	}
 }

@@ -98,6 +98,15 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void DevicesPushTokenIsSentOnceTheGameRuns()
+		{
+			TestGame.Start();
+			// Google services and Firebase answer available, the token comes, and act.pnt's answer keeps what was sent.
+			TestGame.RunFramesUntil(() => PlayerPrefs.GetString("prev-fcm-token") != string.Empty);
+			Assert.StartsWith(PlayerPrefs.GetString("fcm-token") + CoreBase.Game.User.Id, PlayerPrefs.GetString("prev-fcm-token"));
+		}
+
+		[Fact]
 		public void RefusedBalancerLoginStopsTheStartWithTheErrorDialog()
 		{
 			TestGame.Start();

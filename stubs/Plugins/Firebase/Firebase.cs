@@ -1,6 +1,7 @@
-// Stand-in for the Firebase SDK (app, messaging, analytics): the dependency check answers available, no token or
-// message ever arrives.
+// Stand-in for the Firebase SDK (app, messaging, analytics): the dependency check answers available, the messaging
+// gives a token of its own to whoever subscribes to it, a moment later, and no message ever arrives.
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Firebase
@@ -50,10 +51,25 @@ namespace Firebase.Messaging
 		}
 	}
 
-	/// <summary>No push service is reachable: the events are kept but never raised.</summary>
+	/// <summary>
+	/// The device's registration: one token for the run, handed to each handler a second after it subscribes, on
+	/// the subscriber's thread, as the registration's answer comes. No push service is reachable, so no message is
+	/// ever raised.
+	/// </summary>
 	public static class FirebaseMessaging
 	{
-		public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
+		private static readonly string Token = Guid.NewGuid().ToString("N");
+
+		public static event EventHandler<TokenReceivedEventArgs> TokenReceived
+		{
+			add
+			{
+				SynchronizationContext context = SynchronizationContext.Current ?? new SynchronizationContext();
+				Task.Delay(1000).ContinueWith(task => context.Post(state => value(null, new TokenReceivedEventArgs(Token)), null));
+			}
+			remove { }
+		}
+
 		public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
 	}
 }
