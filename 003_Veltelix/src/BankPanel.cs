@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Braredex.Vikings.Server.API.Dictionary;
 using EZData;
 
@@ -21,12 +22,48 @@ public class BankPanel : CaptionPanel
 		_scroll = AddChild(new Scroll());
 		FillOffers();
 		CoreBase.Game.BankManager.Changed += FillOffers;
+		// The bank's window is reported under the transaction id of its opening, with the top offer.
+		OfferItem top = _scroll.GetChilds<OfferItem>(false).FirstOrDefault();
+		CoreBase.Server.Bank.BankWindow(InAppBilling.TransactionId, top == null ? string.Empty : top.Proposal.ProposalId.ToString(), 0,
+			PlayerLocation, WindowOpenAction, Data.Get<int>("refreshClicksCount"), OffersJson());
 	}
 
 	public override void Clean()
 	{
 		CoreBase.Game.BankManager.Changed -= FillOffers;
+		if (_scroll != null)
+		{
+			CoreBase.Server.Bank.BankWindowClose(InAppBilling.TransactionId, PlayerLocation, WindowCloseAction,
+				Data.Get<int>("refreshClicksCount"), OffersJson());
+		}
 		base.Clean();
+	}
+
+	/// <summary>
+	/// bit.dbw's action: the window opened or closed.
+	/// </summary>
+	private const int WindowOpenAction = 1;
+	private const int WindowCloseAction = 2;
+
+	private static string PlayerLocation
+	{
+		get { return ViewSwitcher.Instance.CurrentViewType.ToString(); }
+	}
+
+	/// <summary>
+	/// The offers shown, with their places in the list, named as the transaction names them.
+	/// </summary>
+	private SimpleJson.JSONArray OffersJson()
+	{
+		var offers = new SimpleJson.JSONArray();
+		foreach (OfferItem item in _scroll.GetChilds<OfferItem>(false))
+		{
+			var offer = new SimpleJson.JSONClass();
+			offer.Add("oid", item.Proposal.ProposalId);
+			offer.Add("opn", item.Position);
+			offers.Add(offer);
+		}
+		return offers;
 	}
 
 	protected void FillOffers()

@@ -56,6 +56,8 @@ public class InAppBilling
 		LastOfferCurrency = string.Empty;
 		CoreBase.Server.Bank.SendTransaction(TransactionId, LastOfferID, position);
 		_billing.Buy(proposal.ProductId, proposal.ProposalId, TransactionId, LastOfferPrice, LastOfferCurrency);
+		// The next purchase is a transaction of its own.
+		GenerateNewTransactionId();
 		return true;
 	}
 

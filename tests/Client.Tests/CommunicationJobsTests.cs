@@ -34,11 +34,14 @@ namespace Client.Tests
 			Assert.Equal("600", offer.Money);
 			Assert.Equal(4.99f, offer.Proposal.Proposal);
 
+			string transaction = InAppBilling.TransactionId;
 			offer.BuyClick();
 			Assert.True(billing.IsProcessing);
 			TestGame.RunFramesUntil(() => !billing.IsProcessing);
 			TestGame.RunFrames(5);
 			Assert.Equal(money, CoreBase.Game.User.Money);
+			// The next purchase is a transaction of its own.
+			Assert.NotEqual(transaction, InAppBilling.TransactionId);
 		}
 
 		[Fact]

@@ -214,7 +214,7 @@ namespace Server
                 .AddParam("aid", actionId)
                 .AddParam("pln", playerLocation)
                 .AddParam("ucnt", refreshClicksCount)
-                .AddParam("ofs", (SimpleJson.JSONNode)jsonOffers)
+                .AddParam("ofs", jsonOffers)
                 .AddParam("cts", Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds).ToString()));
         }
 
@@ -225,7 +225,7 @@ namespace Server
                 .AddParam("aid", actionId)
                 .AddParam("pln", playerLocation)
                 .AddParam("ucnt", refreshClicksCount)
-                .AddParam("ofs", (SimpleJson.JSONNode)jsonOffers)
+                .AddParam("ofs", jsonOffers)
                 .AddParam("cts", Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalMilliseconds).ToString()));
         }
 
