@@ -105,6 +105,10 @@ namespace GameServer
 			}
 
 			int userId = Int (_state["user"]["uid"]);
+			// A login id the server has not seen is a new player, who registers now.
+			if (!_state["accounts"].AsObject ().ContainsKey (loginId)) {
+				_state["registered"] = Now;
+			}
 			_state["accounts"][loginId] = userId;
 
 			string token = Guid.NewGuid ().ToString ("N");
