@@ -59,6 +59,8 @@ namespace Client.Tests
 				// Pinched out past its farthest zoom, the world map gives way to the kingdoms map.
 				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 				TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+				// The map around the city has come (pinched out before, its sectors come to a map that is gone, and it stays empty).
+				TestGame.RunFramesUntil(() => UnityEngine.GameObject.Find("Location126_84")?.GetComponent<KingdomLocation>()?.LocationData != null);
 				var input = UnityEngine.Object.FindObjectOfType<InputController_v2>();
 				((System.Delegate)typeof(InputController_v2).GetField("ZoomEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.GetValue(input)).DynamicInvoke(2f);
