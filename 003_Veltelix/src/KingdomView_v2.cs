@@ -116,6 +116,8 @@ public class KingdomView_v2 : MapView
 			kingdoms.SectorReceived += SectorReceivedHandler;
 			kingdoms.LocationsReceived += LocationsReceivedHandler;
 			kingdoms.LocationReceived += LocationReceivedHandler;
+			// The blocks kept while hidden take what came for their sectors meanwhile.
+			kingdoms.RequestKingdomSectorsFromCache(new List<Point>(ActiveBlocks.Keys));
 			LookAt(TargetLocationPoint ?? CoreBase.Game.User.CurrentCity.Point, Vector2.zero);
 		}
 		else
