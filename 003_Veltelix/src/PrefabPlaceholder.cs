@@ -129,12 +129,15 @@ public static class PrefabPlaceholder
                 rootProperty.SetValue(AddPath(instance, root));
             }
         }
-        // An improve block's prefab binds its improve button, which the tutorial points at.
-        var improveButton = control.Resolve("ImproveButtonGameObject") as EZData.Property<GameObject>;
-        if (improveButton != null && improveButton.GetValue() == null)
+        // The widgets the prefab binds for the tutorial to point at: an improve block's button, a research class's rect.
+        foreach (string pointed in new[] { "ImproveButtonGameObject", "TutorialRectGameObject" })
         {
-            improveButton.SetValue(AddPath(instance, "ImproveButton"));
-            improveButton.GetValue().AddComponent<UIWidget>();
+            var pointedProperty = control.Resolve(pointed) as EZData.Property<GameObject>;
+            if (pointedProperty != null && pointedProperty.GetValue() == null)
+            {
+                pointedProperty.SetValue(AddPath(instance, pointed));
+                pointedProperty.GetValue().AddComponent<UIWidget>();
+            }
         }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))

@@ -137,9 +137,19 @@ public class TutorialManager : MonoBehaviour
 		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
+	/// <summary>
+	/// A game that stops drops the steps its stage waited for and hands the input back; the next
+	/// game's city starts its stage anew.
+	/// </summary>
 	void GameStoppedHandler()
 	{
 		_currentStage = null;
+		PanelOpened = null;
+		PanelClosed = null;
+		BuildQueueChanged = null;
+		ResearchQueueChanged = null;
+		MarchQueueChanged = null;
+		TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
 	}
 
 	void PanelOpenedHandler(DynamicControl panel)

@@ -330,16 +330,74 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job60TutorialDialogShowsItsTextAndContinues()
+		public void Job60TutorialLeadsANewPlayerThroughTheQuarrysConstructionToItsReward()
 		{
 			TestGame.Start();
-			int continued = 0;
-			PanelManager.ShowTutorialDialog("Build a farm", "Go", () => continued++);
-			TutorialContent content = TestGame.Opened<TutorialDialog>().GetChilds<TutorialContent>(true).Single();
-			Assert.Equal("Build a farm", content.DescriptionText);
-			Assert.Equal("Go", content.ContinueCaption);
-			content.ContinueClick();
-			Assert.Equal(1, continued);
+			try
+			{
+				TestGame.LogInTo();
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				InputBlockerPanel blocker = Ngui.gui.InputBlockerPanel;
+				Assert.True(TutorialManager.Instance.IsTutorialActive);
+				TakeRewardOfTheQuarry(blocker, true);
+
+				TestGame.RunFramesUntil(() => blocker.TargetObject != null && blocker.TargetObject.GetComponent<CellView>() != null);
+				Touch(blocker, blocker.TargetObject, blocker.TargetObject.GetComponent<CellView>().OnClick);
+				BuildingsStoreItem quarry = TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true)
+					.Single(item => item.Building.Type == DictionaryInfo.BuildingType.Stone);
+				TestGame.RunFrames(3);
+				Touch(blocker, quarry.Instance, quarry.Click);
+				BuildingImproveBlock build = TestGame.Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
+				Touch(blocker, build.Instance, build.ImproveClick);
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel panel
+					&& panel.GetChilds<BuildingProgressBlock>(true).Any(block => block.Visible && blocker.TargetObject != null && blocker.TargetObject.transform.IsChildOf(block.Instance.transform)));
+				BuildingProgressBlock progress = ((BuildingPanel)PanelManager.Instance.ActivePanel).GetChilds<BuildingProgressBlock>(true).Single(block => block.Visible);
+				Touch(blocker, progress.Instance, progress.FreeBoostClick);
+
+				TakeRewardOfTheQuarry(blocker, false);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Quests.GetQuestStatus(3) == Braredex.Vikings.Server.API.Dictionary.QuestStatus.Closed);
+				// The mine's stage follows, from the quest button again.
+				TestGame.RunFramesUntil(() => blocker.TargetObject == Ngui.gui.LeftPanel.QuestButtonGameObject);
+				Assert.True(TutorialManager.Instance.IsTutorialActive);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
+		}
+
+		/// <summary>
+		/// From the quest button the tutorial points at, the quarry's quest in the list and its panel: taken up (the
+		/// panel's tap leaves the panels for the task) or, done, its reward taken.
+		/// </summary>
+		private static void TakeRewardOfTheQuarry(InputBlockerPanel blocker, bool takeUp)
+		{
+			TestGame.RunFramesUntil(() => blocker.TargetObject == Ngui.gui.LeftPanel.QuestButtonGameObject
+				&& (takeUp || CoreBase.Game.User.Quests.GetQuestStatus(3) == Braredex.Vikings.Server.API.Dictionary.QuestStatus.Completed));
+			Touch(blocker, blocker.TargetObject, Ngui.gui.LeftPanel.OpenQuestList);
+			QuestListItem quest = TestGame.Opened<QuestListPanel>().GetChilds<QuestListItem>(true).Single(item => item.Quest.Id == 3);
+			TestGame.RunFrames(3);
+			Touch(blocker, quest.Instance, quest.Click);
+			QuestPanel panel = TestGame.Opened<QuestPanel>();
+			TestGame.RunFrames(3);
+			Touch(blocker, panel.Instance, takeUp ? (Action)panel.CaptionControl.CloseClick : panel.TakeAwardClick);
+		}
+
+		/// <summary>
+		/// A touch on the object, as the tutorial's blocker lets it through: only on what it points at, where its fake
+		/// action takes the tap's place and its additional action follows the tap.
+		/// </summary>
+		private static void Touch(InputBlockerPanel blocker, UnityEngine.GameObject touched, Action tap)
+		{
+			Assert.True(blocker.TargetObject.transform.IsChildOf(touched.transform));
+			if (blocker.FakeAction != null)
+				blocker.FakeAction();
+			else
+			{
+				tap();
+				blocker.AdditionalAction?.Invoke();
+			}
+			TestGame.RunFrames(3);
 		}
 
 		[Fact]
