@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 /// <summary>
@@ -60,6 +61,7 @@ public static class PrefabPlaceholder
         { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Research/ResearchRace", go => AddResearchTile(go, ResearchType.Race) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
         { "BuildingsPanel/AllianceCity/Improve/AllianceCityBuildingImproveBlock", go => AddPath(go, "Table") },
         { "Mail/Report/Block/ResourceGain", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "content"); } },
@@ -212,6 +214,20 @@ public static class PrefabPlaceholder
         GameObject button = AddPath(go, path);
         button.AddComponent<UIWidget>();
         button.AddComponent<NguiCommandBinding>().Path = command;
+    }
+
+    /// <summary>
+    /// A research tree's tile of the research, bound to its selection; its drawing (skin, icon, labels) is art
+    /// that isn't shipped, so it stays switched off.
+    /// </summary>
+    private static void AddResearchTile(GameObject go, ResearchType research)
+    {
+        GameObject tile = AddPath(go, "Tiles/" + research);
+        tile.AddComponent<UIWidget>();
+        var binding = tile.AddComponent<Veltelix.ResearchContextBinding>();
+        binding.enabled = false;
+        binding.ResearchType = research;
+        binding.Path = "Select";
     }
 
     private static void AddDialogNodes(GameObject go)
