@@ -59,6 +59,10 @@ namespace Host
 			new[] { "FishkaScene/OfferScene/PackageOffer", null },
 			new[] { "EngineeringWorksButton", null },
 			new[] { "QuestButton", null, "UIWidget", "NguiCommandBinding" },
+			new[] { "CityWorldButton", null, "UIWidget", "NguiCommandBinding" },
+			new[] { "CityWorldButton/TutorialRect", null, "UIWidget" },
+			new[] { "CityWorldButton/TutorialRect/Wide", null, "UIWidget" },
+			new[] { "CityWorldButton/TutorialRect/Normal", null, "UIWidget" },
 			new[] { "TutorialArrow", null },
 			new[] { "TutorialSpot", null, "UITexture" },
 			new[] { "TutorialAnimationEffect", null },
@@ -121,7 +125,8 @@ namespace Host
 			new[] { "KingdomsView", "KingdomsView", "BackSprites", "13", "blank" },
 			new[] { "KingdomsView", "KingdomsView", "MinimumZoom", "0.5", "value" },
 			new[] { "KingdomsView", "KingdomsView", "MaximumZoom", "2", "value" },
-			new[] { "QuestButton", "NguiCommandBinding", "Path", "OpenQuestList", "value" }
+			new[] { "QuestButton", "NguiCommandBinding", "Path", "OpenQuestList", "value" },
+			new[] { "CityWorldButton", "NguiCommandBinding", "Path", "CityWorldClick", "value" }
 		};
 
 		// What the scene's bindings give the Ui once Ngui has built it: the path in the Ui, and the object and
@@ -131,6 +136,8 @@ namespace Host
 			new[] { "FirstGamePanel.Widget", "FirstGameWidget", "FirstGameWidget" },
 			new[] { "Common.EngineeringWorksButtonGameObject", "EngineeringWorksButton", null },
 			new[] { "LeftPanel.QuestButtonGameObject", "QuestButton", null },
+			new[] { "BottomPanel.CityWorldBtnGameObject", "CityWorldButton", null },
+			new[] { "BottomPanel.TutorialRectMapButtonGameObject", "CityWorldButton/TutorialRect", null },
 			new[] { "InputBlockerPanel.Arrow", "TutorialArrow", null },
 			new[] { "InputBlockerPanel.Spot", "TutorialSpot", null },
 			new[] { "InputBlockerPanel.AnimationEffect", "TutorialAnimationEffect", null },
@@ -539,8 +546,8 @@ namespace Host
 		/// <summary>
 		/// The tutorial's input blocker takes the touches outside its spot, as on the screen: a tap reaches only the object
 		/// it points at (or the control holding it), where its fake action takes the tap's place and its additional action
-		/// follows the tap. Its own buttons (the tutorial dialog's) take their taps, and a scene button bound to the command
-		/// tapped is that object.
+		/// follows the tap. Its own buttons (the tutorial dialog's) take their taps, a scene button bound to the command
+		/// tapped is that object, and a spot with no object takes the touch for its fake action.
 		/// </summary>
 		private static void ThroughBlocker(GameObject touched, bool own, string command, Action tap)
 		{
@@ -551,7 +558,8 @@ namespace Host
 				return;
 			}
 			GameObject target = blocker.TargetObject;
-			bool bound = target != null && command != null && target.GetComponents<NguiCommandBinding>().Any(binding => binding.Path == command);
+			bool bound = target != null && command != null && target.GetComponents<NguiCommandBinding>().Any(binding => binding.Path == command)
+				|| target == null && blocker.FakeAction != null;
 			if (!bound && (target == null || touched == null || !(target.transform.IsChildOf(touched.transform) || touched.transform.IsChildOf(target.transform))))
 			{
 				throw new InvalidOperationException("the tutorial's blocker is on top" + (target == null ? string.Empty : ", pointing at " + target.name));

@@ -131,8 +131,9 @@ public static class PrefabPlaceholder
                 rootProperty.SetValue(AddPath(instance, root));
             }
         }
-        // The widgets the prefab binds for the tutorial to point at: an improve block's button, a research class's rect.
-        foreach (string pointed in new[] { "ImproveButtonGameObject", "TutorialRectGameObject" })
+        // The widgets the prefab binds for the tutorial to point at: an improve block's button, a research class's rect,
+        // a world dialog's attack button, a send block's send button.
+        foreach (string pointed in new[] { "ImproveButtonGameObject", "TutorialRectGameObject", "ButtonGameObject", "SendButtonGameObject" })
         {
             var pointedProperty = control.Resolve(pointed) as EZData.Property<GameObject>;
             if (pointedProperty != null && pointedProperty.GetValue() == null)

@@ -152,6 +152,7 @@ namespace GameServer
 			session.Send (new JsonObject { ["e"] = "usr.sid", ["sid"] = Guid.NewGuid ().ToString ("N") });
 			session.Send (new JsonObject { ["e"] = "usr.prf", ["usr"] = _state["user"].DeepClone () });
 			session.Send (new JsonObject { ["e"] = "usr.rnd", ["r"] = Long (_state["registered"]) });
+			session.Send (new JsonObject { ["e"] = "std.pnt", ["x"] = Int (_state["studyLocation"]["x"]), ["y"] = Int (_state["studyLocation"]["y"]) });
 			session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = Long (_state["money"]) });
 			session.Send (new JsonObject { ["e"] = "usr.lpn", ["lpn"] = Long (_state["loyaltyPoints"]) });
 			session.Send (new JsonObject { ["e"] = "usr.upd", ["xp"] = Long (_state["xp"]), ["lvl"] = Int (_state["level"]) });
