@@ -15,7 +15,6 @@ namespace Braredex.Vikings.Server.API
 		// Names the client uses that the list lacked; added after the existing values.
 		Arrive,
 		AtTarget,
-		Backing,
 		BackToSource,
 		CITY,
 		Collect,
@@ -34,7 +33,6 @@ namespace Braredex.Vikings.Server.API
 		Monster,
 		NORMAL,
 		OneWay,
-		OnWay,
 		Outgoing,
 		Reinforcement,
 		Reinitialize,
@@ -51,6 +49,8 @@ namespace Braredex.Vikings.Server.API
 		Transfer,
 		Wave,
 		// A march on its way to its target, and one on its way home.
+		OnWay = Forward,
+		Backing = Backward,
 		Move = Forward,
 		Attack = Forward,
 		Forth = Forward,

@@ -117,6 +117,8 @@ public class TutorialManager : MonoBehaviour
 			return;
 		}
 
+		// The last stage done, the input goes back to the player.
+		TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
 		if (TutorialFinished != null)
 			TutorialFinished();
 	}

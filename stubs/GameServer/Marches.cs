@@ -15,6 +15,8 @@ namespace GameServer
 		// MarchDirection of the server API.
 		private const int MarchForward = 1;
 		private const int MarchBackward = 4;
+		// MarchType of the server API: a march that comes back from its target (the tutorial's first).
+		private const int MarchReturn = 44;
 		// LocationType of the server API.
 		private const int LocationEmpty = 1;
 
@@ -54,6 +56,20 @@ namespace GameServer
 				["usr"] = Target (Int (request["x"]), Int (request["y"]), Int (request["kid"]))
 			};
 			StartTimer (session, "mrq", "mkk", cityId, entry, Long (_state["durations"]["march"]));
+			CompleteQuests (session, "mt", request["mid"]);
+		}
+
+		/// <summary>A march that returns (the tutorial's first) turns back at its target and comes home as long again.</summary>
+		private bool TurnAtTarget (Session session, QueueTimer timer)
+		{
+			if (timer.Prefix != "mrq" || Int (timer.Entry["mid"]) != MarchReturn || Int (timer.Entry["did"]) != MarchForward) {
+				return false;
+			}
+
+			timer.Entry["did"] = MarchBackward;
+			timer.End = Now + timer.Total;
+			session.Send (QueueEvent (timer, "upd"));
+			return true;
 		}
 
 		/// <summary>The march turns back and takes as long to come home as it has been out.</summary>

@@ -671,7 +671,7 @@ namespace GameServer
 		/// <summary>Ends a queue entry and applies it: units join the city, a research or building gains its level.</summary>
 		private void Complete (Session session, QueueTimer timer)
 		{
-			if (DeliverResources (session, timer)) {
+			if (DeliverResources (session, timer) || TurnAtTarget (session, timer)) {
 				return;
 			}
 
