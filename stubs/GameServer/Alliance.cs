@@ -17,7 +17,7 @@ namespace GameServer
 		private const int RoleRang1 = 5;
 		private const int StatusOpened = 1;
 		private const int MessageAllianceApply = 10;
-		private const int MessageAllianceInvite = 24;
+		private const int MessageAllianceInvite = 23;
 		private const int HelpConstruct = 1;
 		private const int HelpExplore = 2;
 		private const int HelpUnitImprove = 7;
@@ -56,7 +56,12 @@ namespace GameServer
 			handlers["act.ald"] = ChangeLeader;
 			handlers["act.acs"] = (session, request) => ChangeAlliance (session, request, "sid", "s");
 			handlers["act.ads"] = (session, request) => ChangeAlliance (session, request, "d", "d");
-			handlers["act.agb"] = (session, request) => ChangeAlliance (session, request, "g", "g");
+			handlers["act.agb"] = (session, request) => {
+				// The new crest costs the crest item (the state's allianceCrestItem), or its price in gold.
+				if (MyAlliance () != null && PayForItem (session, request, Int (_state["allianceCrestItem"]))) {
+					ChangeAlliance (session, request, "g", "g");
+				}
+			};
 			handlers["act.ara"] = RenameAlliance;
 			handlers["act.wll"] = WallList;
 			handlers["act.wad"] = WallAdd;
@@ -94,7 +99,10 @@ namespace GameServer
 			var helps = new List<JsonNode> ();
 			foreach (JsonNode help in alliance["helps"].AsArray ()) {
 				if (Int (help["uid"]) != Int (_state["user"]["uid"]) && !HasHelped (help)) {
-					helps.Add (help);
+					// With the clansman who asks (usr).
+					JsonObject entry = help.DeepClone ().AsObject ();
+					entry["usr"] = Profile (Int (help["uid"]))?.DeepClone ();
+					helps.Add (entry);
 				}
 			}
 
@@ -575,6 +583,11 @@ namespace GameServer
 				return;
 			}
 
+			// The clan's new name costs the rename item (the state's allianceRenameItem), or its price in gold.
+			if (!PayForItem (session, request, Int (_state["allianceRenameItem"]))) {
+				return;
+			}
+
 			alliance["n"] = name;
 			alliance["t"] = tag;
 			session.Send (new JsonObject { ["e"] = "aln.upd", ["aln"] = AllianceEntry (alliance) });
@@ -767,7 +780,8 @@ namespace GameServer
 
 			var help = new JsonObject {
 				["htp"] = helpType, ["pkk"] = Text (request[keyField]), ["cid"] = timer.CityId, ["uid"] = Int (_state["user"]["uid"]), ["hc"] = 0,
-				["t"] = Math.Max (0, timer.End - Now), ["s"] = timer.Total
+				["t"] = Math.Max (0, timer.End - Now), ["s"] = timer.Total,
+				["bid"] = timer.Entry["bid"]?.DeepClone (), ["l"] = timer.Entry["l"]?.DeepClone ()
 			};
 			alliance["helps"].AsArray ().Add (help);
 			session.Send (Event ("hrq.add", "hrq", help));
@@ -816,17 +830,23 @@ namespace GameServer
 			return false;
 		}
 
-		/// <summary>The player buys items of the clan store: they go to the inventory and leave the store (sit.upd).</summary>
+		/// <summary>
+		/// The player buys items of the clan store for his loyalty points (the state's storeLoyaltyPrices each): they go
+		/// to the inventory and leave the store (sit.upd, usr.lpn).
+		/// </summary>
 		private void BuyFromStore (Session session, JsonObject request)
 		{
 			JsonObject alliance = MyAlliance ();
 			JsonObject item = alliance == null ? null : Find (alliance["store"].AsArray (), "iid", request["iid"]);
 			long count = Long (request["c"]);
-			if (item == null || count <= 0 || count > Long (item["c"])) {
+			long price = Long (_state["storeLoyaltyPrices"]?[Text (request["iid"])]) * count;
+			if (item == null || count <= 0 || count > Long (item["c"]) || price > Long (_state["loyaltyPoints"])) {
 				Error (session, ErrorItemNotEnough);
 				return;
 			}
 
+			_state["loyaltyPoints"] = Long (_state["loyaltyPoints"]) - price;
+			session.Send (new JsonObject { ["e"] = "usr.lpn", ["lpn"] = Long (_state["loyaltyPoints"]) });
 			item["c"] = Long (item["c"]) - count;
 			session.Send (Event ("sit.upd", "itm", item));
 			GiveItems (session, Int (item["iid"]), count);
