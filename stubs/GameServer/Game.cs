@@ -105,6 +105,10 @@ namespace GameServer
 			}
 
 			int userId = Int (_state["user"]["uid"]);
+			// A login id the server has not seen is a new player, who registers now.
+			if (!_state["accounts"].AsObject ().ContainsKey (loginId)) {
+				_state["registered"] = Now;
+			}
 			_state["accounts"][loginId] = userId;
 
 			string token = Guid.NewGuid ().ToString ("N");
@@ -178,6 +182,16 @@ namespace GameServer
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));
 				session.Send (CityEvent ("wll.upd", cityId, "unt", city["hidden"].AsArray ()));
 				session.Send (CityEvent ("lzr.add", cityId, "unt", city["wounded"].AsArray ()));
+				if (city["boostSkin"] != null) {
+					session.Send (SkinEvent (cityId, city["boostSkin"].AsObject ()));
+				}
+
+				if (city["fallen"] != null) {
+					session.Send (CityEvent ("rcv.add", cityId, "unt", city["fallen"].AsArray ()));
+				}
+				if (city["defence"] is JsonArray defence) {
+					session.Send (CityEvent ("def.add", cityId, "def", defence));
+				}
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 			}
 

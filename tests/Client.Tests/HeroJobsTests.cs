@@ -45,6 +45,19 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job11GymListsEachTroopClassOnce()
+		{
+			Build(BuildingType.UnitsImprover);
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover).OnClick();
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
+
+			Assert.Equal(new[] { UnitType.Melee, UnitType.Cavalry, UnitType.Range, UnitType.Killer, UnitType.Siege, UnitType.Scout },
+				panel.GetTabByIndex(1).GetChilds<GymUnitTypeListItem>(true).ConvertAll(i => i.UnitType));
+		}
+
+		[Fact]
 		public void Job12WallUpgradeIsSpedUpByTheItemThatCoversItsTime()
 		{
 			TestGame.Start();
@@ -70,6 +83,38 @@ namespace Client.Tests
 			// The upgrade ends and the speed-up closes itself.
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(BuildingType.Wall, 1).Level == level + 1);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
+		}
+
+		[Fact]
+		public void Job12MassSpeedupAppliesTheChosenCountOfAnItemToATraining()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":15,\"bkk\":\"k6\",\"l\":1,\"pid\":6,\"r\":0}]}");
+			PanelManager.OpenUnitDetails(1, (UnitId)1, true, false, false, true);
+			UnitPanel unit = TestGame.Opened<UnitPanel>();
+			BarrackTrainBlock train = Assert.Single(unit.GetChilds<BarrackTrainBlock>(true));
+			train.Slider.SetSelectedCount(100);
+			Assert.Equal(100, train.Slider.SelectedCount);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			train.ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.UnitsQueue.Count == 1);
+			BarrackTrainingProgressBlock progress = Assert.Single(unit.GetChilds<BarrackTrainingProgressBlock>(true));
+			TestGame.RunFramesUntil(() => progress.Visible && !Server.BasePlugin.IsWaitCommand);
+			progress.BoostClick();
+
+			// A long tap on the five minutes item opens the panel's own block, whose count is used at once.
+			UnitTrainingSpeedupPanel panel = TestGame.Opened<UnitTrainingSpeedupPanel>();
+			Assert.False(Assert.Single(panel.GetChilds<UnitTrainingSpeedupBlock>(true)).CancelEnabled);
+			ResourceItem five = panel.GetChilds<ResourceItem>(true).Find(i => i.Item.Id == 1);
+			Assert.True(five.MassiveActionAvailable);
+			five.MassiveUse(five.Instance);
+			MassiveSpeedupBlock block = Assert.Single(panel.GetChilds<MassiveSpeedupBlock>(true));
+			Assert.True(block.MassiveSpeedupBlockVisible);
+			block.Slider.SetMaxSliderValue();
+			long count = block.Slider.SelectedCount;
+			long owned = DataHelper.GetUserItem(1).Count;
+			Assert.Single(panel.GetChilds<MassiveSpeedupButtonsBlock>(true)).UseButtonClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetUserItem(1).Count == owned - count && CoreBase.Game.User.CurrentCity.UnitsQueue.Count == 0);
 		}
 
 		[Fact]
@@ -119,6 +164,25 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job14ACitySkinBoughtFromTheBoostPanelIsTheCitysSkin()
+		{
+			TestGame.Start();
+			// The boost panel's development tab holds the city skin, whose shop sells the skin.
+			GameObject.Find("BoostButton").GetComponent<BoostPanelHelper>().OpenBoostPanel();
+			BoostPanel boosts = TestGame.Opened<BoostPanel>();
+			boosts.GetChilds<TabButton>(true).Find(t => t.Text == Language.Boosts.Development_Tab).Click();
+			Assert.Single(boosts.GetChilds<CityBoostItem>(true)).OpenItemShop();
+			CityBoostShopPanel shop = TestGame.Opened<CityBoostShopPanel>();
+			ResourceItem skin = Assert.Single(shop.GetChilds<ResourceItem>(true));
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			skin.BuyAndUse();
+
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.BoostSkin != null && !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(skin.Item.Value, CoreBase.Game.User.CurrentCity.BoostSkin.Skin.Id);
+			TestGame.RunFramesUntil(() => shop.GetChilds<ActiveBoostItem>(true).Count == 1);
+		}
+
+		[Fact]
 		public void Job15HeroIsRenamedGainsExperienceAndLearnsASkill()
 		{
 			Build(BuildingType.PalaceWarrior);
@@ -148,12 +212,12 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SkinId == 2);
 
 			// The energy is the server's (5 at the start, less what hits on monsters spent), and an energy item adds
-			// to it.
+			// to it, up to the hero's maximum.
 			int energy = CoreBase.Game.User.CurrentCity.Hero.SpellPower;
 			Assert.StartsWith(energy + "/", hero.Energy);
 			hero.EnergyItemsClick();
 			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == energy + 10);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == System.Math.Min(energy + 10, CoreBase.Game.User.CurrentCity.Hero.SpellPowerMax));
 			PanelManager.Back();
 
 			// An experience item raises the level, which brings a skill point.
@@ -171,6 +235,13 @@ namespace Client.Tests
 			HeroSkillDetailsPanel details = TestGame.Opened<HeroSkillDetailsPanel>();
 			details.GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.ContainsKey(1));
+
+			// The reset item takes the skills back and gives their points again.
+			int points = CoreBase.Game.User.CurrentCity.Hero.FreePoints;
+			skills.GetChilds<HeroSkillTreePointsBlock>(true)[0].ResetSkillsClick();
+			TestGame.Opened<HeroSkillsResetDialog>().GetChilds<HeroSkillsResetContent>(true)[0].Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Skills.Count == 0);
+			Assert.Equal(points + 1, CoreBase.Game.User.CurrentCity.Hero.FreePoints);
 
 			// The hero tab's first set slot saves the hero's set under the name given; the second waits for the first.
 			PanelManager.CloseAll();
@@ -210,6 +281,26 @@ namespace Client.Tests
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Fragments.Click();
 			TestGame.Opened<CounselorUpgradedDialog>();
 			Assert.Equal(Braredex.Vikings.Server.API.Counselor.CounselorQuality.Uncommon, CoreBase.Game.User.CurrentCity.ActiveCounselor.Quality);
+
+			// An experience item raises the counselor a level, whose skill point learns a skill.
+			PanelManager.CloseAll();
+			Data.CounselorData counselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
+			PanelManager.OpenCounselorInfoPanel(1, counselor);
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Exp.Click();
+			TestGame.Opened<HeroXpItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1);
+			PanelManager.Back();
+			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorSkillTreeContent>(true)[0].Click(1);
+			TestGame.Opened<HeroSkillDetailsPanel>().GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
+			TestGame.RunFramesUntil(() => counselor.Skills.ContainsKey(1));
+
+			// The counselors' armor of the storehouse goes on an open slot of his.
+			PanelManager.Back();
+			CounselorEquipmentBlock equipment = TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0];
+			System.Linq.Enumerable.First(equipment.ArmorSlots.Items).Click();
+			TestGame.Opened<CounselorInventoryPanel>().GetChilds<JewelryArmorItem>(true)[0].Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => counselor.ArmorInSlots.ContainsKey(1) && !CoreBase.Game.User.Armor.ContainsKey(4));
 		}
 
 		[Fact]
@@ -272,6 +363,15 @@ namespace Client.Tests
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Armors.List.Exists(a => a.Key == 1));
 
+			// The storehouse shows it worn, and taken off it is back there.
+			PanelManager.CloseAll();
+			PanelManager.OpenCraft();
+			worn = TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 1);
+			Assert.True(worn.IsDressed);
+			worn.Click();
+			TestGame.Opened<ArmorDetailsPanel>().GetChilds<StorehouseArmorButtonsBlock>(true)[0].EquipClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.ContainsKey(1) && CoreBase.Game.User.CurrentCity.Hero.Armors.List.Count == 0);
+
 			PanelManager.CloseAll();
 			PanelManager.OpenCraft();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
@@ -307,9 +407,11 @@ namespace Client.Tests
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<JewelryArmorItem>(true).Find(i => i.ArmorData.Key == 2).Click();
 			details = TestGame.Opened<ArmorDetailsPanel>();
 
+			// Disassembled, it gives back part of its materials.
+			int materials = CoreBase.Game.User.Materials[1].Classes[MaterialClassType.Simple];
 			details.GetChilds<StorehouseArmorButtonsBlock>(true)[0].DestroyClick();
 			TestGame.Opened<DisassembleItemDialog>().GetChilds<DisassembleitemControl>(true)[0].YesClick();
-			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2));
+			TestGame.RunFramesUntil(() => !CoreBase.Game.User.Armor.ContainsKey(2) && CoreBase.Game.User.Materials[1].Classes[MaterialClassType.Simple] == materials + 1);
 		}
 
 		[Fact]
@@ -319,6 +421,20 @@ namespace Client.Tests
 			Build(BuildingType.Jewelry);
 			PanelManager.OpenJewelry();
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+
+			// The combination tab combines the jewels chosen there (eight or more, as many as the player sets), paid
+			// in what the workshop counts.
+			int usual = CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) ? CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] : 0;
+			panel.SetTab(1);
+			TestGame.RunFrames(2);
+			JewelryCombintionContent combination = Assert.IsType<JewelryCombintionContent>(panel.GetTabByIndex(1));
+			combination.GetChilds<JewelryElement>(true)[0].MaterialClick();
+			combination.GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
+			MassStoneCombinationBlock mass = TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0];
+			mass.Slider.SetSelectedCount(1);
+			mass.ResourceCombineClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] == usual + 1);
+
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
 			TestGame.RunFrames(2);

@@ -59,6 +59,8 @@ namespace Client.Tests
 				// Pinched out past its farthest zoom, the world map gives way to the kingdoms map.
 				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 				TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+				// The map around the city has come (pinched out before, its sectors come to a map that is gone, and it stays empty).
+				TestGame.RunFramesUntil(() => UnityEngine.GameObject.Find("Location126_84")?.GetComponent<KingdomLocation>()?.LocationData != null);
 				var input = UnityEngine.Object.FindObjectOfType<InputController_v2>();
 				((System.Delegate)typeof(InputController_v2).GetField("ZoomEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
 					.GetValue(input)).DynamicInvoke(2f);
@@ -144,9 +146,9 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			var marches = CoreBase.Game.User.CurrentCity.March;
-			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
-			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(123, 78, 1))));
-			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(124, 79, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(124, 79, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(124, 79, 1))).Key;
 
 			// The HUD's marches button opens the command center on its marches tab.
 			Ngui.gui.UserMarchButton.Click();
@@ -192,6 +194,31 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job23CaptureGathersOnItsFieldInTheGarrisonsUntilCalledBackWithItsLoad()
+		{
+			TestGame.Start();
+			var marches = CoreBase.Game.User.CurrentCity.March;
+			CoreBase.Server.March.Send(1, MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+			TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(123, 78, 1))));
+			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
+			CoreBase.Server.March.Speedup(1, key, 5, true);
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Mining);
+			System.Threading.Thread.Sleep(2000);
+
+			// The food field's captors stay there, listed in the garrisons; the cancel dialog's return calls them home.
+			Ngui.gui.UserCampButton.Click();
+			var garrisons = Assert.IsAssignableFrom<CommandCenterGarrisonContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(3));
+			garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true).Single(item => item.March.Key == key).CancelClick();
+			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
+			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
+			TestGame.CloseAll();
+			long load = ((MarchData)marches[key]).Resources.Resources[ResourceType.Food];
+			Assert.True(load > 0);
+			CoreBase.Server.March.Speedup(1, key, 5, true);
+			WaitUntilHome(key);
+		}
+
+		[Fact]
 		public void Job24WatchtowerFindsTheKingdomsLocationsOfTheChosenType()
 		{
 			TestGame.Start();
@@ -208,11 +235,11 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			AddBuilding(BuildingType.Embassy);
-			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w25", "Lagertha", null) + "]}");
+			Receive("{'e':'def.add','cid':1,'def':[" + Defence("w25", "Ubbe", null) + "]}");
 			PanelManager.OpenEmbassyPanel();
 
 			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
-			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Lagertha");
+			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Ubbe");
 			Assert.Equal("30", item.UnitsValue);
 			Assert.Equal("900", item.MightValue);
 		}
@@ -236,8 +263,10 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			AddBuilding(BuildingType.MilitaryBlock);
-			var assault = new AssaultData(SimpleJson.JSON.Parse(("{'asid':'a26','rmc':[],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "," +
-				"'crt':{'uid':2,'fn':'Bjorn','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}},'dst':{'uid':5,'fn':'Ivar','lcn':{'lid':3,'lx':140,'ly':90,'kid':1}}}").Replace('\'', '"')), System.DateTime.Now);
+			string rally = "{'asid':'a26','rmc':[],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "," +
+				"'crt':{'uid':2,'fn':'Bjorn','lcn':{'lid':3,'lx':126,'ly':84,'kid':1}},'dst':{'uid':5,'fn':'Ivar','lcn':{'lid':3,'lx':140,'ly':90,'kid':1}}}";
+			Receive("{'e':'ass.add','ass':[" + rally + "]}");
+			var assault = new AssaultData(SimpleJson.JSON.Parse(rally.Replace('\'', '"')), System.DateTime.Now);
 			PanelManager.OpenAssaultInfo(assault);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is CaptionPanel panel && panel.GetType().Name == "AssaultDetailsPanel_v2");
 
@@ -246,6 +275,11 @@ namespace Client.Tests
 			DynamicPanel details = PanelManager.Instance.ActivePanel;
 			Assert.Equal(3, details.GetChilds<AssaultPartyListItemContainer>(true).Count);
 			Assert.Equal(new[] { "Viking", "Bjorn", "Floki" }, details.Data.Get<List<AssaultPartyData>>("partyList").Select(party => party.User.Name));
+
+			// Floki's party withdraws: the rally's update names it among the removed, and it leaves the list.
+			Receive("{'e':'ass.upd','asid':'a26','rmc':[{'mid':'p1'}],'mu':1000,'mm':5,'sid':" + (int)AssaultStatus.Joining + "}");
+			TestGame.RunFrames(3);
+			Assert.Equal(new[] { "Viking", "Bjorn" }, details.Data.Get<List<AssaultPartyData>>("partyList").Select(party => party.User.Name));
 		}
 
 		[Fact]
@@ -435,6 +469,26 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job28SpyUnderThePlayersPeaceTreatyAsksToEndItFirst()
+		{
+			TestGame.Start();
+			Receive("{'e':'bst.add','bst':[{'bid':" + (int)BoostType.NonAggression + ",'t':3600,'s':3600}]}");
+			try
+			{
+				TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].RightClick();
+				SendAllUnits(TestGame.Opened<WorldSendUnitsPanelWithBonuses>());
+				DeactivateDefenceElements treaty = Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>());
+				Assert.Equal(Language.Message.TimeOfOperationOfPeaceTreaty, treaty.TimeToEndText);
+				Assert.False(string.IsNullOrEmpty(treaty.TimeText));
+			}
+			finally
+			{
+				Receive("{'e':'bst.del','bst':[{'bid':" + (int)BoostType.NonAggression + "}]}");
+				BackToTheCity();
+			}
+		}
+
+		[Fact]
 		public void Job29MovingTheCityWithAClanAsksFirstAndYesMoves()
 		{
 			TestGame.Start();
@@ -448,6 +502,23 @@ namespace Client.Tests
 				KingdomView_v2.ShowLocation(CoreBase.Game.User.CurrentCity.Point);
 				KingdomLocation meadow = null;
 				TestGame.RunFramesUntil(() => (meadow = UnityEngine.GameObject.Find("Location122_81")?.GetComponent<KingdomLocation>()) != null);
+				// Lagertha's troop reinforcing the city keeps it where it is: the move shows its conditions, until the embassy sends the troop back.
+				var defence = CoreBase.Game.User.CurrentCity.DefenceMarch;
+				meadow.OnClick();
+				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
+				TestGame.Opened<CityRelocationConditionsDialog>();
+				TestGame.CloseAll();
+				PanelManager.OpenEmbassyPanel();
+				TestGame.Opened<BuildingPanel>().GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Lagertha").Click();
+				Find<EmbassySendBackButton>(TestGame.Opened<EmbassyReinforceDetailPanel>()).Click();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => !defence.ContainsKey("l1"));
+				TestGame.CloseAll();
+				// The other tests' troops go too.
+				foreach (string other in defence.Keys.ToList())
+				{
+					Receive("{'e':'def.del','cid':1,'def':[{'dkk':'" + other + "'}]}");
+				}
 				meadow.OnClick();
 				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
@@ -547,6 +618,8 @@ namespace Client.Tests
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				// The title given, the alert and the list close, back to her city's dialog.
 				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && PanelManager.Instance.ActivePanel is WorldLocationDialog);
+				// Her city on the map shows it.
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.WorldLocations[new Point(126, 84, 1)].Data.DignityLeftTime > 0);
 
 				// Berserker given, only Skald is left to give.
 				TestGame.CloseAll();
