@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Braredex.Vikings.Server.API.Dictionary;
 using UnityEngine;
 
 /// <summary>
@@ -63,6 +64,7 @@ public static class PrefabPlaceholder
         { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },
         { "RenameHeroControl", go => AddNodes(go, "TopContent/HeroNameInput", typeof(UILabel), typeof(UIInputEx)) },
         { "Hero/HeroSets/CreateChangeHeroSetDialogContent", go => AddNodes(go, "SetNameInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "Research/ResearchRace", go => AddResearchTile(go, ResearchType.Race) },
         { "Research/ClassListItem", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "childs"); } },
         { "BuildingsPanel/AllianceCity/Improve/AllianceCityBuildingImproveBlock", go => AddPath(go, "Table") },
         { "Mail/Report/Block/ResourceGain", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "content"); } },
@@ -133,12 +135,16 @@ public static class PrefabPlaceholder
                 rootProperty.SetValue(AddPath(instance, root));
             }
         }
-        // An improve block's prefab binds its improve button, which the tutorial points at.
-        var improveButton = control.Resolve("ImproveButtonGameObject") as EZData.Property<GameObject>;
-        if (improveButton != null && improveButton.GetValue() == null)
+        // The widgets the prefab binds for the tutorial to point at: an improve block's button, a research class's rect,
+        // a world dialog's attack button, a send block's send button.
+        foreach (string pointed in new[] { "ImproveButtonGameObject", "TutorialRectGameObject", "ButtonGameObject", "SendButtonGameObject" })
         {
-            improveButton.SetValue(AddPath(instance, "ImproveButton"));
-            improveButton.GetValue().AddComponent<UIWidget>();
+            var pointedProperty = control.Resolve(pointed) as EZData.Property<GameObject>;
+            if (pointedProperty != null && pointedProperty.GetValue() == null)
+            {
+                pointedProperty.SetValue(AddPath(instance, pointed));
+                pointedProperty.GetValue().AddComponent<UIWidget>();
+            }
         }
         Action<GameObject> build;
         if (prefabName != null && Prefabs.TryGetValue(prefabName, out build))
@@ -213,6 +219,20 @@ public static class PrefabPlaceholder
         GameObject button = AddPath(go, path);
         button.AddComponent<UIWidget>();
         button.AddComponent<NguiCommandBinding>().Path = command;
+    }
+
+    /// <summary>
+    /// A research tree's tile of the research, bound to its selection; its drawing (skin, icon, labels) is art
+    /// that isn't shipped, so it stays switched off.
+    /// </summary>
+    private static void AddResearchTile(GameObject go, ResearchType research)
+    {
+        GameObject tile = AddPath(go, "Tiles/" + research);
+        tile.AddComponent<UIWidget>();
+        var binding = tile.AddComponent<Veltelix.ResearchContextBinding>();
+        binding.enabled = false;
+        binding.ResearchType = research;
+        binding.Path = "Select";
     }
 
     private static void AddDialogNodes(GameObject go)

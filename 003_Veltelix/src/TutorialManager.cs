@@ -117,6 +117,8 @@ public class TutorialManager : MonoBehaviour
 			return;
 		}
 
+		// The last stage done, the input goes back to the player.
+		TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
 		if (TutorialFinished != null)
 			TutorialFinished();
 	}
@@ -137,9 +139,19 @@ public class TutorialManager : MonoBehaviour
 		CoreBase.Game.GameStopped += GameStoppedHandler;
 	}
 
+	/// <summary>
+	/// A game that stops drops the steps its stage waited for and hands the input back; the next
+	/// game's city starts its stage anew.
+	/// </summary>
 	void GameStoppedHandler()
 	{
 		_currentStage = null;
+		PanelOpened = null;
+		PanelClosed = null;
+		BuildQueueChanged = null;
+		ResearchQueueChanged = null;
+		MarchQueueChanged = null;
+		TutorialScreenManager.Show(TutorialScreenManager.EmptyTutorialScreen);
 	}
 
 	void PanelOpenedHandler(DynamicControl panel)

@@ -22,6 +22,8 @@ namespace GameServer
 		private const int MarchMining = 3;
 		// MarchType of the server API.
 		private const int MarchTypeReinforce = 3;
+		// MarchType of the server API: a march that comes back from its target (the first of the tutorial).
+		private const int MarchReturn = 44;
 		// LocationType of the server API: the fields run from wood to silver, as the resources do.
 		private const int LocationEmpty = 1;
 		private const int LocationWood = 4;
@@ -70,6 +72,20 @@ namespace GameServer
 				["usr"] = target
 			};
 			StartTimer (session, "mrq", "mkk", cityId, entry, Long (_state["durations"]["march"]));
+			CompleteQuests (session, goal => goal["mt"] != null && Int (goal["mt"]) == Int (request["mid"]));
+		}
+
+		/// <summary>A march that returns (the tutorial's first) turns back at its target and comes home as long again.</summary>
+		private bool TurnAtTarget (Session session, QueueTimer timer)
+		{
+			if (timer.Prefix != "mrq" || Int (timer.Entry["mid"]) != MarchReturn || Int (timer.Entry["did"]) != MarchForward) {
+				return false;
+			}
+
+			timer.Entry["did"] = MarchBackward;
+			timer.End = Now + timer.Total;
+			session.Send (QueueEvent (timer, "upd"));
+			return true;
 		}
 
 		/// <summary>The march turns back and takes as long to come home as it has been out.</summary>
