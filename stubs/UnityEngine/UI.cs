@@ -90,8 +90,3 @@ namespace UnityEngine.Assertions
 {
 	public static class Assert { }
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ILocalUser { }
-}

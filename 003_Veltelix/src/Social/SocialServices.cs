@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
+using UnityEngine.SocialPlatforms;
 
 namespace Social
 {
 	/// <summary>
 	/// The sign-in services an account links to, and the sign-in that gives the service's token:
-	/// Facebook through FacebookManager; the others have no sign-in on this device, so they fail.
+	/// Facebook through FacebookManager, Google Play Games and Game Center through their social platforms.
 	/// </summary>
 	public static class SocialServices
 	{
@@ -31,6 +32,20 @@ namespace Social
 		/// </summary>
 		public static void SignIn(BindingService service, ParameterHandler<Dictionary<string, string>> success)
 		{
+			if (service == BindingService.GooglePlayGames || service == BindingService.GameCenter)
+			{
+				ISocialPlatform platform = service == BindingService.GameCenter
+					? new UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform()
+					: (ISocialPlatform)GooglePlayGames.PlayGamesPlatform.Instance;
+				platform.localUser.Authenticate(signedIn =>
+				{
+					if (signedIn)
+						success(new Dictionary<string, string> { { "token", platform.localUser.id } });
+					else
+						PanelManager.OpenSocialErrorDialog();
+				});
+				return;
+			}
 			if (service != BindingService.Facebook)
 			{
 				PanelManager.OpenSocialErrorDialog();
@@ -54,6 +69,43 @@ namespace Social
 			manager.FbLoggedIn += loggedIn;
 			manager.FbNotLoggedIn += failed;
 			manager.Login();
+		}
+
+		/// <summary>
+		/// Sends the restore (to the game server or the balancer) and waits for its answer: found gets the account
+		/// the service's player is linked to; the server's unknown-user warning (nothing is linked) opens the warning
+		/// dialog, and the game goes on as it was.
+		/// </summary>
+		public static void Restore(BindingService service, Dictionary<string, string> data, bool toGameServer,
+			ParameterHandler<global::Data.Social.UserData> found)
+		{
+			const int notFound = Vikings.Framework.Constants.WarningUserNotFound;
+			ParameterHandler<global::Data.Social.UserData> user = null;
+			ParameterHandler<int> error = null;
+			EmptyHandler stop = () =>
+			{
+				CoreBase.Game.WarningsToIgnore.Remove(notFound);
+				CoreBase.Server.Social.UserEvent -= user;
+				CoreBase.Server.Error.Error -= error;
+			};
+			user = account =>
+			{
+				stop();
+				if (found != null)
+					found(account);
+			};
+			error = code =>
+			{
+				if (code != notFound)
+					return;
+				stop();
+				PanelManager.OpenWarningDialog((string)Language.Message.Warnings[notFound - 1000]);
+			};
+			// While the restore waits, the warning is its own, not a failed login.
+			CoreBase.Game.WarningsToIgnore.Add(notFound);
+			CoreBase.Server.Social.UserEvent += user;
+			CoreBase.Server.Error.Error += error;
+			CoreBase.Server.Social.Restore(service, data, toGameServer);
 		}
 	}
 }
