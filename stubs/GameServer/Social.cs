@@ -14,6 +14,9 @@ namespace GameServer
 		private const int RatingPowerUser = 1;
 		private const int RatingPowerAlliance = 2;
 
+		// The client's warning for a user it cannot find (Constants.WarningUserNotFound): nothing is linked to the token.
+		private const int WarningUserNotFound = 1029;
+
 		private int _chatId;
 
 		private void AddSocialHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
@@ -82,7 +85,7 @@ namespace GameServer
 		private void RestoreAccount (Session session, JsonObject request)
 		{
 			if (!_links.TryGetValue (LinkKey (request), out JsonObject found)) {
-				Error (session, ErrorUserNotFound);
+				Error (session, WarningUserNotFound);
 				return;
 			}
 

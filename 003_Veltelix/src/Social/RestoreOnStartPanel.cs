@@ -25,14 +25,7 @@ namespace Social
 			{
 				PanelManager.Back();
 				// The login follows once the server has found the account (and stopped waiting).
-				ParameterHandler<global::Data.Social.UserData> found = null;
-				found = user =>
-				{
-					CoreBase.Server.Social.UserEvent -= found;
-					Answer(true);
-				};
-				CoreBase.Server.Social.UserEvent += found;
-				CoreBase.Server.Social.Restore(service, data, false);
+				SocialServices.Restore(service, data, false, user => Answer(true));
 			});
 		}
 

@@ -24,7 +24,7 @@ namespace Social
 			{
 				PanelManager.Back();
 				CoreBase.Game.SocialManager.RestoreService = service;
-				CoreBase.Server.Social.Restore(service, data);
+				SocialServices.Restore(service, data, true, null);
 			});
 		}
 	}
