@@ -14,6 +14,11 @@ public class BankPanel : CaptionPanel
 
 	public int RequiredMoney { get; private set; }
 
+	/// <summary>
+	/// The transaction id of the window's opening, which its close reports too (a purchase renews InAppBilling's).
+	/// </summary>
+	private string _windowTransactionId;
+
 	protected override void CreateControls()
 	{
 		base.CreateControls();
@@ -24,7 +29,8 @@ public class BankPanel : CaptionPanel
 		CoreBase.Game.BankManager.Changed += FillOffers;
 		// The bank's window is reported under the transaction id of its opening, with the top offer.
 		OfferItem top = _scroll.GetChilds<OfferItem>(false).FirstOrDefault();
-		CoreBase.Server.Bank.BankWindow(InAppBilling.TransactionId, top == null ? string.Empty : top.Proposal.ProposalId.ToString(), 0,
+		_windowTransactionId = InAppBilling.TransactionId;
+		CoreBase.Server.Bank.BankWindow(_windowTransactionId, top == null ? string.Empty : top.Proposal.ProposalId.ToString(), 0,
 			PlayerLocation, WindowOpenAction, Data.Get<int>("refreshClicksCount"), OffersJson());
 	}
 
@@ -33,7 +39,7 @@ public class BankPanel : CaptionPanel
 		CoreBase.Game.BankManager.Changed -= FillOffers;
 		if (_scroll != null)
 		{
-			CoreBase.Server.Bank.BankWindowClose(InAppBilling.TransactionId, PlayerLocation, WindowCloseAction,
+			CoreBase.Server.Bank.BankWindowClose(_windowTransactionId, PlayerLocation, WindowCloseAction,
 				Data.Get<int>("refreshClicksCount"), OffersJson());
 		}
 		base.Clean();
