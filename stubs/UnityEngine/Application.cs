@@ -1,7 +1,7 @@
 // Stands in for the Unity engine: Application, Screen, Input, PlayerPrefs, Debug, SystemInfo, Random.
 // The stand-in plays the Android player the game is built for, with no touch and no device behind the Java
-// bridge stand-in (the soft keyboard, screen cutouts and the Google services check get blank answers and no Java
-// callback); PlayerPrefs live in memory for the run;
+// bridge stand-in (the soft keyboard and screen cutouts get blank answers and no Java callback, the Google services
+// check is told that the services are available); PlayerPrefs live in memory for the run;
 // Debug writes to the console; persistentDataPath is a folder of this run under the temp directory.
 using System;
 using System.Collections.Generic;

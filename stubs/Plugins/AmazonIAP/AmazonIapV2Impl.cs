@@ -159,7 +159,7 @@ namespace com.amazon.device.iap.cpt
 
 	/// <summary>
 	/// Answers each request on the next frame, as the store's callbacks come later than the call. Nothing is
-	/// paid: a purchase answers FAILED, the catalogue knows no product, and the purchase updates list only what
+	/// paid: a purchase answers INVALID_SKU, the catalogue knows no product, and the purchase updates list only what
 	/// a test's own SetPurchase call granted and nothing has fulfilled yet.
 	/// </summary>
 	public class AmazonIapV2Impl
