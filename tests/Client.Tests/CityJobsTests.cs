@@ -55,7 +55,7 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job02FacebookLinkRestoresTheLinkedPlayerInANewGame()
+		public void Job02LinksRestoreTheLinkedPlayerInANewGameAndAnUnlinkedServiceWarns()
 		{
 			TestGame.Start();
 			try
@@ -69,15 +69,24 @@ namespace Client.Tests
 				TestGame.Opened<Social.SocialPanel>().LinkClick();
 				TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.Facebook);
 				TestGame.RunFramesUntil(() => CoreBase.Game.SocialManager.IsFacebookLinked);
+				PanelManager.OpenSocialPanel();
+				TestGame.Opened<Social.SocialPanel>().LinkClick();
+				TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
+				TestGame.RunFramesUntil(() => CoreBase.Game.SocialManager.State.IsPlayGames);
 
-				// The profile deleted, the new game restores the linked player from the first-game screen.
+				// The profile deleted, the new game restores the linked player from the first-game screen; a service
+				// linked to nobody gets the unknown-user warning, and the screen stays.
 				CoreBase.Server.User.DeleteProfile();
 				TestGame.RunFramesUntil(() => !CoreBase.Game.IsStarted && Ngui.gui.FirstGamePanel.Visible);
 				Ngui.gui.FirstGamePanel.RestoreClick();
-				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.Facebook);
+				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.GameCenter);
+				Assert.Equal((string)Language.Message.Warnings[29], TestGame.Opened<AlertDialog>().Data.Get<string>("text"));
+				PanelManager.Back();
+				Ngui.gui.FirstGamePanel.RestoreClick();
+				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && CoreBase.Game.SocialManager.State != null);
 				Assert.Equal("Ragnar", CoreBase.Game.User.Name);
-				Assert.True(CoreBase.Game.SocialManager.IsFacebookLinked);
+				Assert.True(CoreBase.Game.SocialManager.IsFacebookLinked && CoreBase.Game.SocialManager.State.IsPlayGames);
 			}
 			finally
 			{

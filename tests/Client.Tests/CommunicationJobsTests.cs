@@ -40,8 +40,11 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => !billing.IsProcessing);
 			TestGame.RunFrames(5);
 			Assert.Equal(money, CoreBase.Game.User.Money);
-			// The next purchase is a transaction of its own.
+			// The next purchase is a transaction of its own, and the window's close reports the transaction of its opening.
 			Assert.NotEqual(transaction, InAppBilling.TransactionId);
+			PanelManager.Close(panel);
+			TestGame.RunFramesUntil(() => Server.BasePlugin.WaitingCommand == "bit.dbw");
+			Assert.Contains("\"iti\":\"" + transaction + "\"", Server.BasePlugin.WaitingCommandData);
 		}
 
 		[Fact]
