@@ -1,6 +1,7 @@
 // Stands in for the game server: adding and removing contacts, the chat (a message goes back to its room as cht.add
 // from the sender), the ratings, ranked from the state file's player and the other players, and the links of the
-// player to a sign-in service's token (abc.bfb…), by which another game restores him (abc.rfb, abc.cra).
+// player to a sign-in service's token (abc.bfb…), by which another game restores him (abc.rfb, abc.cra); a token linked
+// to nobody gets the client's unknown-user warning.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
