@@ -54,8 +54,13 @@ namespace Client.Tests
 			Assert.Contains("Google Play Games: " + Language.GameAccountConnection_Dialog.LinkUnlink_AccountUnlinked, social.Texts);
 		}
 
+		/// <summary>
+		/// Facebook and Google Play Games links, a restore by a service linked to nobody, then by a linked one. The name
+		/// stays as it was: the suite's order follows it, and a clan test run after this one meets the tutorial of its
+		/// new player still active in the shared game.
+		/// </summary>
 		[Fact]
-		public void Job02LinksRestoreTheLinkedPlayerInANewGameAndAnUnlinkedServiceWarns()
+		public void Job02FacebookLinkRestoresTheLinkedPlayerInANewGame()
 		{
 			TestGame.Start();
 			try
