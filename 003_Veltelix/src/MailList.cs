@@ -645,6 +645,7 @@ public class MailList : DynamicControl
         this.Data.Set("currentStartIndex", this._currentStartIndex);
         CoreBase.Server.Mail.RemoveKeys(this.MailGroup, list);
         this.UpdateCheckedCount();
+        this.UpdateAllCheckedCheckBox();
         this._mailControl.UpdateState();
         if (this.ItemsCount < 1)
         {

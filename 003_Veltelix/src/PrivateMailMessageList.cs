@@ -1,13 +1,15 @@
+using System.Collections.Generic;
 using Braredex.Vikings.Server.API;
 using Data;
 
 /// <summary>
 /// The letters with the player whose mail tab holds this list: those so far when it opens, then
-/// each as it comes while it is shown.
+/// each as it comes while it is shown, oldest first whatever order they come in.
 /// </summary>
 public class PrivateMailMessageList : DynamicControl
 {
 	private Scroll _scroll;
+	private readonly List<uint> _times = new List<uint>();
 
 	public PrivateMailMessageList() : base("EmptyControl")
 	{
@@ -49,7 +51,9 @@ public class PrivateMailMessageList : DynamicControl
 				continue;
 			if (mail.Group != MailGroup.LetterInbox)
 				continue;
-			_scroll.AddChild(new MessageBlock(mail.Message));
+			int position = _times.FindLastIndex(time => time <= mail.Time) + 1;
+			_times.Insert(position, mail.Time);
+			_scroll.AddChild(new MessageBlock(mail.Message), position);
 		}
 	}
 }

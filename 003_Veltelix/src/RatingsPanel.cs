@@ -2,9 +2,9 @@ using Braredex.Vikings.Server.API;
 using EZData;
 
 /// <summary>
-/// The ratings: a tab of players and one of clans (PanelData "tabIndex" picks one), the players
-/// listing the rows of the category chosen in its dialog, the clans their power, both of the
-/// period chosen in its dialog, best first.
+/// The ratings: a tab of players and one of clans (PanelData "tabIndex" picks one), each listing
+/// the rows of the category chosen in its tab's dialog (the clans' power is their own), both of
+/// the period chosen in its dialog, best first.
 /// </summary>
 public class RatingsPanel : CaptionPanel
 {
@@ -19,7 +19,20 @@ public class RatingsPanel : CaptionPanel
 	private readonly Property<string> _privateTypeTextProperty = new Property<string>();
 	private readonly Property<string> _privatePeriodTextProperty = new Property<string>();
 
+	/// <summary>
+	/// The players' category.
+	/// </summary>
 	public RatingType Type { get; private set; }
+
+	/// <summary>
+	/// The clans' category.
+	/// </summary>
+	public RatingType ClansType { get; private set; }
+
+	private bool ClansShown
+	{
+		get { return _tabs.SelectedIndex == 1; }
+	}
 
 	public RatingPeriodType Period { get; private set; }
 
@@ -47,14 +60,18 @@ public class RatingsPanel : CaptionPanel
 		_players = AddList(TabButtonIcons.Rating, Language.Ranking_Dialog.Tab_Jarls);
 		_clans = AddList(TabButtonIcons.ClanRating, Language.Ranking_Dialog.Tab_Clans);
 		_tabs.SetSelectedIndex(Data.Get<int>("tabIndex"), false);
+		_tabs.Changed += UpdateTypeText;
 		CoreBase.Server.Ratings.RatingsReceived += RatingsReceivedHandler;
+		CoreBase.Server.Ratings.AllianceRatingsReceived += AllianceRatingsReceivedHandler;
 		Type = RatingType.PowerUser;
+		ClansType = RatingType.PowerAlliance;
 		SetPeriod(RatingPeriodType.Current);
 	}
 
 	public override void Clean()
 	{
 		CoreBase.Server.Ratings.RatingsReceived -= RatingsReceivedHandler;
+		CoreBase.Server.Ratings.AllianceRatingsReceived -= AllianceRatingsReceivedHandler;
 		base.Clean();
 	}
 
@@ -68,8 +85,23 @@ public class RatingsPanel : CaptionPanel
 	private void SetType(RatingType type)
 	{
 		Type = type;
-		TypeText = LanguageHelper.GetRatingType(type);
-		CoreBase.Server.Ratings.RequestRatings(type, Period, 0, PageSize);
+		UpdateTypeText();
+		CoreBase.Server.Ratings.RequestRatings(type, Period, 0, PageSize, false);
+	}
+
+	/// <summary>
+	/// The clans' dialog lists the players' categories: their power is the clans' power.
+	/// </summary>
+	private void SetClansType(RatingType type)
+	{
+		ClansType = type == RatingType.PowerUser ? RatingType.PowerAlliance : type;
+		UpdateTypeText();
+		CoreBase.Server.Ratings.RequestRatings(ClansType, Period, 0, PageSize, true);
+	}
+
+	private void UpdateTypeText()
+	{
+		TypeText = LanguageHelper.GetRatingType(ClansShown ? ClansType : Type);
 	}
 
 	private void SetPeriod(RatingPeriodType period)
@@ -77,19 +109,26 @@ public class RatingsPanel : CaptionPanel
 		Period = period;
 		PeriodText = LanguageHelper.GetRatingPeriod(period);
 		SetType(Type);
-		CoreBase.Server.Ratings.RequestRatings(RatingType.PowerAlliance, Period, 0, PageSize);
+		SetClansType(ClansType);
+	}
+
+	private void RatingsReceivedHandler(Data.RatingsEventData data)
+	{
+		if (data.Type == Type && data.Period == Period)
+			Fill(_players, data, false);
+	}
+
+	private void AllianceRatingsReceivedHandler(Data.RatingsEventData data)
+	{
+		if (data.Type == ClansType && data.Period == Period)
+			Fill(_clans, data, true);
 	}
 
 	/// <summary>
-	/// The clans' power fills the clans' tab, the other types the players' tab: a row a player or
-	/// clan, with its place and rating.
+	/// A row a player or clan, with its place and rating.
 	/// </summary>
-	private void RatingsReceivedHandler(Data.RatingsEventData data)
+	private void Fill(Scroll list, Data.RatingsEventData data, bool clans)
 	{
-		bool clans = data.Type == RatingType.PowerAlliance;
-		if ((!clans && data.Type != Type) || data.Period != Period)
-			return;
-		Scroll list = clans ? _clans : _players;
 		list.CleanChilds();
 		foreach (Data.RatingsData row in data.List)
 		{
@@ -100,7 +139,10 @@ public class RatingsPanel : CaptionPanel
 
 	public void TypeClick()
 	{
-		PanelManager.ShowRatingTypeDialog(Type, SetType);
+		if (ClansShown)
+			PanelManager.ShowRatingTypeDialog(ClansType == RatingType.PowerAlliance ? RatingType.PowerUser : ClansType, SetClansType);
+		else
+			PanelManager.ShowRatingTypeDialog(Type, SetType);
 	}
 
 	public void PeriodClick()

@@ -184,12 +184,13 @@ namespace GameServer
 
 		/// <summary>
 		/// A page (f from, c count) of a rating type (rid) and period (pid), best first: the players by their power, or
-		/// by their rating of that type (rtn), the clans by their members' power; where a player's "pastRatings" hold
-		/// the type for the period asked (by its number), that rating.
+		/// by their rating of that type (rtn), the clans (rtn.alt) by their members' ratings of it; where a player's
+		/// "pastRatings" hold the type for the period asked (by its number), that rating.
 		/// </summary>
 		private void SendRatings (Session session, JsonObject request, string name)
 		{
 			int type = Int (request["rid"]);
+			bool ofClans = name == "rtn.alt";
 			var rows = new List<(JsonObject User, double Rating)> ();
 			var profiles = new List<(JsonObject User, JsonNode Ratings, JsonNode Past)> { (_state["user"].AsObject (), _state["ratings"], _state["pastRatings"]) };
 			foreach (JsonNode player in _state["players"].AsArray ()) {
@@ -198,12 +199,12 @@ namespace GameServer
 
 			var clans = new Dictionary<int, int> ();
 			foreach ((JsonObject user, JsonNode ratings, JsonNode past) in profiles) {
-				// A clan's power is its members' power.
+				// A clan's rating is its members' ratings.
 				JsonNode ofPeriod = Find (past?[Text (request["pid"])]?.AsArray () ?? new JsonArray (), "rid", type == RatingPowerAlliance ? RatingPowerUser : type);
 				double rating = ofPeriod != null ? Number (ofPeriod["r"])
 					: type == RatingPowerUser || type == RatingPowerAlliance ? Number (user["pwr"]) : Number (Find (ratings.AsArray (), "rid", request["rid"])?["r"]);
 				int clan = Int (user["aln"]["aid"]);
-				if (type != RatingPowerAlliance) {
+				if (!ofClans) {
 					rows.Add ((user, rating));
 				} else if (clan != 0 && clans.TryGetValue (clan, out int row)) {
 					rows[row] = (rows[row].User, rows[row].Rating + rating);

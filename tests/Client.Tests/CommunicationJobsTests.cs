@@ -184,6 +184,10 @@ namespace Client.Tests
 			panel.GetChilds<LetterMailListItem>(true).First(i => i.Nickname == "Ivar").Click();
 			TestGame.RunFramesUntil(() => panel.GetChilds<PrivateMailMessageList>(true).Any(l => l.GetChilds<MessageBlock>(true).Any(m => m.Text == "Join my raid on Paris.")));
 			Assert.Equal("Ivar", panel.Caption);
+			// Letters that come newest first, as a reopened conversation's do, stand oldest first.
+			string ivar = "\"usr\":{\"uid\":3,\"fn\":\"Ivar\"}";
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n2\",\"gid\":4,\"tid\":2,\"tm\":1893456002,\"ms\":\"Bring the axes\"," + ivar + "},{\"mkk\":\"n1\",\"gid\":4,\"tid\":2,\"tm\":1893456001,\"ms\":\"Sail at dawn\"," + ivar + "}]}");
+			Assert.Equal(new[] { "Join my raid on Paris.", "Sail at dawn", "Bring the axes" }, panel.GetChilds<PrivateMailMessageList>(true).Single().GetChilds<MessageBlock>(true).Select(m => m.Text));
 		}
 
 		[Fact]
@@ -399,30 +403,41 @@ namespace Client.Tests
 			TestGame.Start();
 			// The rows of each rating type as the server sent them.
 			var sent = new System.Collections.Generic.Dictionary<RatingType, SimpleJson.JSONArray>();
+			var sentClans = new System.Collections.Generic.Dictionary<RatingType, SimpleJson.JSONArray>();
 			Server.ServerController.ServerEventHandler listener = data => sent[(RatingType)data.Data["rid"].AsInt] = data.Data["rtn"].AsArray;
+			Server.ServerController.ServerEventHandler clansListener = data => sentClans[(RatingType)data.Data["rid"].AsInt] = data.Data["rtn"].AsArray;
 			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_TOTAL, listener);
-			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, listener);
+			CoreBase.Server.AddServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, clansListener);
 			try
 			{
 				PanelManager.ShowRatings(0);
 				RatingsPanel panel = TestGame.Opened<RatingsPanel>();
 				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerUser), panel.TypeText);
 				// The players' tab shows a row a player, the clans' tab a row a clan, in the server's order with their place and rating.
-				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.PowerUser) && sent.ContainsKey(RatingType.PowerAlliance));
+				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.PowerUser) && sentClans.ContainsKey(RatingType.PowerAlliance));
 				Assert.NotEmpty(Shown(panel, 0));
 				Assert.Equal(Rows(sent[RatingType.PowerUser], false), Shown(panel, 0));
-				Assert.Equal(Rows(sent[RatingType.PowerAlliance], true), Shown(panel, 1));
+				Assert.Equal(Rows(sentClans[RatingType.PowerAlliance], true), Shown(panel, 1));
 				panel.TypeClick();
 				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
 				Assert.Same(panel, TestGame.Opened<RatingsPanel>());
 				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
 				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.Attack) && Shown(panel, 0).SequenceEqual(Rows(sent[RatingType.Attack], false)));
-				Assert.Equal(Rows(sent[RatingType.PowerAlliance], true), Shown(panel, 1));
+				Assert.Equal(Rows(sentClans[RatingType.PowerAlliance], true), Shown(panel, 1));
+				// The clans' tab has a type of its own: its dialog changes the clans' rating and the caption, not the players'.
+				panel.GetChilds<TabButton>(true)[1].Click();
+				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerAlliance), panel.TypeText);
+				panel.TypeClick();
+				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
+				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
+				TestGame.RunFramesUntil(() => sentClans.ContainsKey(RatingType.Attack) && Shown(panel, 1).SequenceEqual(Rows(sentClans[RatingType.Attack], true)));
+				Assert.NotEqual(Rows(sentClans[RatingType.PowerAlliance], true), Shown(panel, 1));
+				Assert.Equal(Rows(sent[RatingType.Attack], false), Shown(panel, 0));
 			}
 			finally
 			{
 				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_TOTAL, listener);
-				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, listener);
+				CoreBase.Server.RemoveServerEventListener(Server.GamePlugin.RATING_LIST_ALLIANCE, clansListener);
 			}
 
 			string[] Rows(SimpleJson.JSONArray rows, bool clans)

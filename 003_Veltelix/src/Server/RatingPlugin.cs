@@ -14,23 +14,25 @@ namespace Server
 		public RatingPlugin(ServerController server)
 		{
 			server.AddServerEventListener(GamePlugin.RATING_LIST_TOTAL, RatingListHandler);
-			server.AddServerEventListener(GamePlugin.RATING_LIST_ALLIANCE, RatingListHandler);
+			server.AddServerEventListener(GamePlugin.RATING_LIST_ALLIANCE, AllianceRatingListHandler);
 		}
 		#endregion
 
 
 		#region Events
 		public event ParameterHandler<RatingsEventData> RatingsReceived;
+
+		public event ParameterHandler<RatingsEventData> AllianceRatingsReceived;
 		#endregion
 
 
 		#region Methods
 		/// <summary>
-		/// Asks for count rows from the row from of the rating; the clans' power is the clans' rating.
+		/// Asks for count rows from the row from of the players' or the clans' rating.
 		/// </summary>
-		public void RequestRatings(RatingType type, RatingPeriodType period, int from, int count)
+		public void RequestRatings(RatingType type, RatingPeriodType period, int from, int count, bool alliance)
 		{
-			string command = type == RatingType.PowerAlliance ? GamePlugin.RATING_GET_LIST_ALLIANCE : GamePlugin.RATING_GET_LIST_TOTAL;
+			string command = alliance ? GamePlugin.RATING_GET_LIST_ALLIANCE : GamePlugin.RATING_GET_LIST_TOTAL;
 			SendAndWait(RequestBuilder.Build(command).AddParam("rid", (int)type).AddParam("pid", (int)period).AddParam("f", from).AddParam("c", count));
 		}
 		#endregion
@@ -41,6 +43,12 @@ namespace Server
 		{
 			if (RatingsReceived != null)
 				RatingsReceived(new RatingsEventData(data));
+		}
+
+		private void AllianceRatingListHandler(SocketEventData data)
+		{
+			if (AllianceRatingsReceived != null)
+				AllianceRatingsReceived(new RatingsEventData(data));
 		}
 		#endregion
 	}

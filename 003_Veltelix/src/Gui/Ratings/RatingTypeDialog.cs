@@ -4,7 +4,7 @@ using Braredex.Vikings.Server.API;
 namespace Gui.Ratings
 {
 	/// <summary>
-	/// Picks the category of the players' ratings (the clans' tab lists the clans' power).
+	/// Picks the category of a tab's ratings (on the clans' tab, the power is the clans').
 	/// </summary>
 	public class RatingTypeDialog : RatingSelectDialog<RatingType>
 	{
