@@ -92,13 +92,17 @@ public class BuildingImproveBlock : ImproveBlock
 	}
 
 	/// <summary>
-	/// The building (Data "buildingData") is in the construction or the demolition queue.
+	/// The building (Data "buildingData") is in the construction or the demolition queue; a building the
+	/// store's panel orders (no "buildingData") once its placement is queued or built on.
 	/// </summary>
 	protected bool IsInProgress()
 	{
 		BuildingData data = Data.Get<BuildingData>("buildingData");
-		return data != null && (DataHelper.GetQueueBuilding(data.Key, Data.CityId, data.IsAllianceBuilding) != null
-			|| DataHelper.GetDestroyBuilding(data.Key, Data.CityId, data.IsAllianceBuilding) != null);
+		if (data == null)
+			return !Building.IsAllianceBuilding && DataHelper.GetQueueBuildingByPlacementId(Data.PlacementId, Data.CityId) != null
+				|| DataHelper.GetBuildingByPlacementId(Data.PlacementId, Data.CityId) != null;
+		return DataHelper.GetQueueBuilding(data.Key, Data.CityId, data.IsAllianceBuilding) != null
+			|| DataHelper.GetDestroyBuilding(data.Key, Data.CityId, data.IsAllianceBuilding) != null;
 	}
 
 	public override void ImproveClick()

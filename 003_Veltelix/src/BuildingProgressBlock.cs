@@ -26,7 +26,9 @@ public class BuildingProgressBlock : ProgressBlock
 		if (Data == null)
 			return;
 		BuildingData building = Data.Get<BuildingData>("buildingData");
-		QueueData = building != null ? DataHelper.GetQueueBuilding(building.Key, Data.CityId, building.IsAllianceBuilding) : null;
+		// The store's panel has no building yet: a city building's construction is found by the placement.
+		QueueData = building != null ? DataHelper.GetQueueBuilding(building.Key, Data.CityId, building.IsAllianceBuilding)
+			: Data.Get<DictionaryInfo.Building>("building").IsAllianceBuilding ? null : DataHelper.GetQueueBuildingByPlacementId(Data.PlacementId, Data.CityId);
 		IsDestroy = QueueData == null && building != null && (QueueData = DataHelper.GetDestroyBuilding(building.Key, Data.CityId, building.IsAllianceBuilding)) != null;
 		Visible = QueueData != null;
 		if (QueueData != null)

@@ -149,6 +149,24 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
+	/// The construction or upgrade queued on the placement, or null.
+	/// </summary>
+	public static BuildingData GetQueueBuildingByPlacementId(int placementId, int cityId = 0)
+	{
+		foreach (var city in GetCities(cityId))
+		{
+			foreach (var building in city.BuildingsQueue.Values)
+			{
+				if (building.PlacementId == placementId)
+				{
+					return building;
+				}
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
 	/// True when the current city has the building with the dictionary id, standing or being built.
 	/// </summary>
 	public static bool IsBuildingIdExists(int buildingId)
