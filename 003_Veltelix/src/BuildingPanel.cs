@@ -75,7 +75,16 @@ public class BuildingPanel : CaptionPanel
 		{
 			SetTab(Data.Get<int>("tabIndex"));
 		}
+		_content.TabControl.Changed += TabChangedHandler;
 		CoreBase.Game.BuildingManager.Changed += BuildingsChangedHandler;
+	}
+
+	/// <summary>
+	/// The tab chosen is kept in the panel data, so a rebuild of the panel (back from a shop) opens it again.
+	/// </summary>
+	private void TabChangedHandler()
+	{
+		Data.Set("tabIndex", _content.TabControl.SelectedIndex);
 	}
 
 	/// <summary>
@@ -122,6 +131,8 @@ public class BuildingPanel : CaptionPanel
 	public override void Clean()
 	{
 		CoreBase.Game.BuildingManager.Changed -= BuildingsChangedHandler;
+		if (_content != null)
+			_content.TabControl.Changed -= TabChangedHandler;
 		_content = null;
 		BuildingData = null;
 		Building = null;
