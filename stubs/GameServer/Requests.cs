@@ -15,6 +15,9 @@ namespace GameServer
 	public partial class Game
 	{
 		private const int ErrorItemNotFound = 106;
+		// CityError: a city short of a price, a plot already built on.
+		private const int ErrorResourceNotEnough = 205;
+		private const int ErrorBuildingConstructing = 215;
 
 		// The items a player's rename and avatar change take (or buy, when the request says "m").
 		private const int RenameItemId = 10;
@@ -459,8 +462,21 @@ namespace GameServer
 				return;
 			}
 
+			// A plot is built or upgraded once at a time.
+			foreach (QueueTimer timer in _timers) {
+				if (timer.Prefix == "blq" && timer.CityId == cityId && Int (timer.Entry["pid"]) == Int (request["pid"])) {
+					Error (session, ErrorBuildingConstructing);
+					return;
+				}
+			}
+
 			JsonObject building = Find (city["buildings"].AsArray (), "pid", request["pid"]);
 			int level = building == null ? Math.Max (1, Int (request["l"])) : Int (building["l"]) + 1;
+			JsonObject levelInfo = Level ("buildings", "id", building == null ? Int (request["bid"]) : Int (building["bid"]), level);
+			if (!PayResources (session, cityId, levelInfo)) {
+				return;
+			}
+
 			var entry = new JsonObject {
 				["bid"] = building == null ? Int (request["bid"]) : Int (building["bid"]),
 				["bkk"] = building == null ? "b" + NextKey () : Text (building["bkk"]),
@@ -475,9 +491,51 @@ namespace GameServer
 				city["buildings"].AsArray ().Add (placed);
 				session.Send (Event ("bld.add", "bld", placed).With (cityId));
 			}
-			JsonObject levelInfo = Level ("buildings", "id", Int (entry["bid"]), level);
 			StartTimer (session, "blq", "ckk", cityId, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
 			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>
+		/// Takes the level's resource prices (type 3, Resource, of its Virtual obtain, 19) from the city (rss.upd);
+		/// false (with the error sent) when the city has too little of one.
+		/// </summary>
+		private bool PayResources (Session session, int cityId, JsonObject level)
+		{
+			JsonObject city = City (cityId);
+			var prices = new List<(JsonObject Resource, long Value)> ();
+			foreach (JsonNode obtain in level == null ? new JsonArray () : level["obtains"].AsArray ()) {
+				if (Int (obtain["obtainType"]) != 19) {
+					continue;
+				}
+
+				foreach (JsonNode price in obtain["prices"]?.AsArray () ?? new JsonArray ()) {
+					if (Int (price["type"]) != 3) {
+						continue;
+					}
+
+					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceType"]);
+					if (resource == null || ResourceValue (resource) < Long (price["value"])) {
+						Error (session, ErrorResourceNotEnough);
+						return false;
+					}
+
+					prices.Add ((resource, Long (price["value"])));
+				}
+			}
+
+			if (prices.Count == 0) {
+				return true;
+			}
+
+			var changed = new List<JsonNode> ();
+			foreach ((JsonObject resource, long value) in prices) {
+				resource["v"] = ResourceValue (resource) - value;
+				resource["at"] = Now;
+				changed.Add (resource);
+			}
+
+			session.Send (Event ("rss.upd", "rss", changed.ToArray ()).With (cityId));
+			return true;
 		}
 
 		private void DeleteBuilding (Session session, JsonObject request)

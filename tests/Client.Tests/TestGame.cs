@@ -36,8 +36,8 @@ namespace Client.Tests
 				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
 					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
-					// and gold for the purchases of every test.
-					.Replace("\"money\": 500", "\"money\": 2000"));
+					// gold for the purchases of every test and resources for its constructions.
+					.Replace("\"money\": 500", "\"money\": 2000").Replace("\"v\": 1000, \"g\"", "\"v\": 10000, \"g\"").Replace("\"v\": 2000, \"g\"", "\"v\": 10000, \"g\""));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;
