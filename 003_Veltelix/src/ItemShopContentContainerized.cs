@@ -666,7 +666,8 @@ public class ItemShopContentContainerized : VerticalDynamicContent
             }
 
             pool.Enqueue(item);
-            item.SetItem(null);
+            // The tile's pool hook drops its item and the listeners of its last container.
+            item.Pooled();
             item.Parent.RemoveChild(item);
             item.Instance.SetActive(false);
         }
