@@ -223,10 +223,15 @@ namespace Client.Tests
 			var panel = TestGame.Opened<BuildingPanel>();
 			Assert.Equal(DictionaryInfo.BuildingType.Food, panel.GetBuildingType());
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
-			panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+			var improve = panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single();
+			double wood = DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood);
+			improve.ImproveClick();
 			var city = CoreBase.Game.User.GetCity(1);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
 			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
+			// The level's 100 wood is taken; the store's panel offers the building no more and shows its construction.
+			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood) < wood - 90);
+			TestGame.RunFramesUntil(() => !improve.Visible && panel.GetTabByIndex(0).GetChilds<BuildingProgressBlock>(true).Single().Visible);
 
 			// A minute is left, less than the free speed-up's five: the HUD's free speed-up completes the construction.
 			var progress = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 5);
@@ -275,6 +280,10 @@ namespace Client.Tests
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
 			Assert.IsType<BuildingPanel>(PanelManager.Instance.ActivePanel);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Count == 2);
+			// Both builders busy: the dialog offers no second builder again.
+			Assert.False(CoreBase.Game.BuildingManager.CheckBuildingTask(1));
+			Assert.False(TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single().HireVisible);
+			PanelManager.Back();
 
 			// The castle's upgrade ends, the free speed-up completes the wall's, and the second builder goes.
 			TestGame.Receive("{\"e\":\"blq.del\",\"cid\":1,\"blq\":[{\"ckk\":\"busy\"}]}");
@@ -300,6 +309,14 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => info.GetChilds<BuildingProgressBlock>(true).Single().Visible);
 			Assert.False(info.GetChilds<BuildingImproveBlock>(true).Single().Visible);
 			Assert.False(info.GetChilds<BuildingRemoveBlock>(true).Single().Visible);
+			// The only builder pulls it down: the busy dialog names the demolition, and its speed-up is the demolition's.
+			Assert.False(CoreBase.Game.BuildingManager.CheckBuildingTask(1));
+			var busy = TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single();
+			Assert.Equal(string.Format(Language.City_Dialog.DemolishingBuilding, DataHelper.GetBuildingName(3)), busy.Text);
+			busy.SpeedUpClick();
+			Assert.True(TestGame.Opened<BuildingSpeedupPanel>().Data.Get<bool>("isDestroy"));
+			PanelManager.Back();
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == panel);
 			TestGame.Receive("{\"e\":\"drq.del\",\"cid\":1,\"drq\":[{\"bid\":3,\"bkk\":\"w6\",\"dkk\":\"d7\"}]}");
 			TestGame.Receive("{\"e\":\"bld.del\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"pid\":4}]}");
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
@@ -355,6 +372,28 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => progress.Visible);
 			Assert.False(improve.Visible);
 			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
+		}
+
+		[Fact]
+		public void Job08TheResearchTabComesBackAfterTheResourceShop()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"rss.upd\",\"cid\":1,\"rss\":[{\"rid\":4,\"v\":10,\"g\":0,\"t\":0,\"c\":10000}]}");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Academy) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Academy).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Researches_Dialog.Tab_Research).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
+				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)2);
+			// Too little food: the shop opens over the panel, which is built again once the food is bought.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single().ImproveClick();
+			TestGame.Opened<ResourcesShopPanel>().GetChilds<ResourceItem>(true)[0].BuyAndUse();
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel && !Server.BasePlugin.IsWaitCommand);
+			Assert.True(TestGame.Opened<BuildingPanel>().GetTabByIndex(1).Visible);
 		}
 
 		[Fact]

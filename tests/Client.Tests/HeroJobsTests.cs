@@ -138,6 +138,12 @@ namespace Client.Tests
 			owned.Use();
 			// The thousand food the item gives reaches the city (less the little the client's clock ran ahead of the server's).
 			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 900);
+			// The store's military tab sells the march return, its treasure tab the hero's experience.
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Store).Click();
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Military).Click();
+			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 92);
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Treasure).Click();
+			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 60);
 		}
 
 		[Fact]
