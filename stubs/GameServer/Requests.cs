@@ -16,7 +16,7 @@ namespace GameServer
 	{
 		private const int ErrorItemNotFound = 106;
 		// CityError: a city short of a price, a plot already built on.
-		private const int ErrorResourceNotEnough = 205;
+		private const int ErrorCityResourceNotEnough = 205;
 		private const int ErrorBuildingConstructing = 215;
 
 		// The items a player's rename and avatar change take (or buy, when the request says "m").
@@ -515,7 +515,7 @@ namespace GameServer
 
 					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceType"]);
 					if (resource == null || ResourceValue (resource) < Long (price["value"])) {
-						Error (session, ErrorResourceNotEnough);
+						Error (session, ErrorCityResourceNotEnough);
 						return false;
 					}
 
