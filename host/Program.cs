@@ -146,6 +146,15 @@ namespace Host
 			new[] { "ProgressWidget.PanelMovable", "ProgressWidgetMovable", null }
 		};
 
+		// What the prefabs' buttons bind their state to where the command's name does not tell it: the control type, the
+		// command, and the control's bool that enables the button (or the node of the prefab whose button it enables).
+		private static readonly string[][] ButtonStates =
+		{
+			new[] { "AllianceCityImproveButtonsBlock", "ImproveClick", "HasPermissions" },
+			new[] { "AllianceCityRecipeImproveBlock", "ImproveClick", "HasPermissions" },
+			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" }
+		};
+
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
 		private static Assembly _client;
 		private static bool _isBound;
@@ -493,17 +502,26 @@ namespace Host
 		/// </summary>
 		private static object Resolve(string path)
 		{
+			Context on;
+			return Resolve(path, out on);
+		}
+
+		/// <summary>
+		/// What PATH names, and the panel or entry of show it was found on.
+		/// </summary>
+		private static object Resolve(string path, out Context on)
+		{
 			int dot = path.IndexOf('.');
 			string head = dot < 0 ? path : path.Substring(0, dot);
 			string rest = dot < 0 ? string.Empty : path.Substring(dot + 1);
-			object found = head.IndexOf('#') >= 0 ? null : OpenPanels().AsEnumerable().Reverse().Select(panel => ResolveOn(panel, path))
-				.FirstOrDefault(value => value != null);
+			on = head.IndexOf('#') >= 0 ? null : OpenPanels().AsEnumerable().Reverse().FirstOrDefault(panel => ResolveOn(panel, path) != null);
+			object found = on == null ? null : ResolveOn(on, path);
 			if (found == null)
 			{
 				List<int> depths;
 				string name = head.IndexOf('#') >= 0 ? head : head + "#0";
-				Context entry = Shown(out depths).Where(item => item.Key == name).Select(item => item.Value).FirstOrDefault();
-				found = entry == null ? null : ResolveOn(entry, rest);
+				on = Shown(out depths).Where(item => item.Key == name).Select(item => item.Value).FirstOrDefault();
+				found = on == null ? null : ResolveOn(on, rest);
 			}
 			return found;
 		}
@@ -511,11 +529,17 @@ namespace Host
 		private static void Tap(string path, string[] args)
 		{
 			// The top panel first; a tap on what it doesn't hold reaches the visible panels below it, as on the screen.
-			object found = Resolve(path);
+			Context on;
+			object found = Resolve(path, out on);
 			if (found is KeyValuePair<Collection, int>)
 			{
 				// A row of a list without a command of its own: the tap selects it, as the list does.
 				var row = (KeyValuePair<Collection, int>)found;
+				string hidden = Untouchable(null, on as DynamicControl, null);
+				if (hidden != null)
+				{
+					throw new InvalidOperationException("nothing taps: " + hidden);
+				}
 				row.Key.GetType().GetMethod("SelectItem", new[] { typeof(int) }).Invoke(row.Key, new object[] { row.Value });
 				Console.WriteLine("tapped {0}", path);
 				return;
@@ -537,12 +561,69 @@ namespace Host
 			{
 				throw new InvalidOperationException(dialog.GetType().Name + " is on top");
 			}
+			// What the screen does not show, or shows disabled, takes no touch.
+			string untouchable = Untouchable(command.Target as Context, control ?? on as DynamicControl, command.Method.Name);
+			if (untouchable != null)
+			{
+				throw new InvalidOperationException("nothing taps: " + untouchable);
+			}
 			ParameterInfo[] parameters = command.Method.GetParameters();
 			// A sender that no word gives is the control's object, as a button hands its own to the command.
-			ThroughBlocker(control == null ? null : control.Instance, control is InputBlockerPanel, command.Method.Name,
+			ThroughBlocker(control == null ? null : control.Instance, command.Target is InputBlockerPanel, command.Method.Name,
 				() => command.DynamicInvoke(parameters.Select((parameter, i) => i < args.Length ? Parse(args[i], parameter.ParameterType)
 					: parameter.ParameterType == typeof(object) && control != null ? control.Instance : null).ToArray()));
 			Console.WriteLine("tapped {0}", path);
+		}
+
+		/// <summary>
+		/// Why a player cannot touch the command on the context, or null: the control it lies on, or one holding that, is
+		/// hidden, or its button is hidden or disabled by the bool the prefab binds to it. For a command N, NClick or
+		/// OnNClicked (N's Btn or Button left out) that is NVisible or NButtonVisible (shown), NEnabled, NButtonEnabled,
+		/// CanN or IsNEnabled (enabled), or the one ButtonStates names; or the button on the prefab's node N that the
+		/// control disables.
+		/// </summary>
+		private static string Untouchable(Context context, DynamicControl control, string command)
+		{
+			for (DynamicControl shown = context as DynamicControl ?? control; shown != null; shown = shown.Parent)
+			{
+				if (!shown.Visible)
+				{
+					return shown.GetType().Name + " is hidden";
+				}
+			}
+			if (context == null || command == null)
+			{
+				return null;
+			}
+			string name = System.Text.RegularExpressions.Regex.Replace(command, "^On(?=[A-Z])|(Btn|Button)?Click(ed)?$", string.Empty);
+			string[] named = ButtonStates.Where(state => state[1] == command && FindType(state[0]) != null && FindType(state[0]).IsInstanceOfType(context))
+				.Select(state => state[2]).ToArray();
+			IDictionary<string, Property> properties = context.GetProperties();
+			Property property;
+			foreach (string state in new[] { name + "Visible", name + "ButtonVisible" })
+			{
+				if (properties.TryGetValue(state, out property) && false.Equals(property.GetOjectValue()))
+				{
+					return "its button is hidden (" + state + "=False)";
+				}
+			}
+			foreach (string state in named.Concat(new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" }))
+			{
+				if (properties.TryGetValue(state, out property) && false.Equals(property.GetOjectValue()))
+				{
+					return "its button is disabled (" + state + "=False)";
+				}
+			}
+			var holder = context as DynamicControl;
+			foreach (string node in named.Concat(new[] { name }))
+			{
+				Transform button = holder == null || holder.Instance == null || node.Length == 0 ? null : holder.Instance.transform.Find(node);
+				if (button != null && button.GetComponent<UIButton>() != null && !button.GetComponent<UIButton>().isEnabled)
+				{
+					return "its button " + node + " is disabled";
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
@@ -554,14 +635,18 @@ namespace Host
 		private static void ThroughBlocker(GameObject touched, bool own, string command, Action tap)
 		{
 			InputBlockerPanel blocker = Ngui.gui.InputBlockerPanel;
-			if (own || !blocker.BlockerVisible)
+			if (own || !blocker.IsActive || !blocker.BlockerVisible && !blocker.DialogShadingVisible)
 			{
 				tap();
 				return;
 			}
+			if (!blocker.BlockerVisible)
+			{
+				throw new InvalidOperationException(blocker.TutorialDialogVisible ? "the tutorial's dialog is on top" : "the tutorial's shading is on top");
+			}
 			GameObject target = blocker.TargetObject;
 			bool bound = target != null && command != null && target.GetComponents<NguiCommandBinding>().Any(binding => binding.Path == command)
-				|| target == null && blocker.FakeAction != null;
+				|| target == null && blocker.FakeAction != null && InSpot(blocker, touched);
 			if (!bound && (target == null || touched == null || !(target.transform.IsChildOf(touched.transform) || touched.transform.IsChildOf(target.transform))))
 			{
 				throw new InvalidOperationException("the tutorial's blocker is on top" + (target == null ? string.Empty : ", pointing at " + target.name));
@@ -576,6 +661,24 @@ namespace Host
 			{
 				blocker.AdditionalAction();
 			}
+		}
+
+		/// <summary>
+		/// Whether the touched object is what the blocker's spot (its centre and sizes in the viewport) stands on: a widget
+		/// whose place on the UI camera the spot was set to, or the map's location the map looks at (at the screen's centre)
+		/// where the spot holds the centre.
+		/// </summary>
+		private static bool InSpot(InputBlockerPanel blocker, GameObject touched)
+		{
+			Func<string, float> spot = name => (float)typeof(InputBlockerPanel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(blocker);
+			var widget = touched == null ? null : touched.GetComponent<UIWidget>();
+			var location = touched == null ? null : touched.GetComponentInParent<KingdomLocation>();
+			if (widget != null)
+			{
+				return TutorialHelper.GetViewportPosFromWidget(widget) == new Vector4(spot("X"), spot("Y"), 2f * spot("Width"), 2f * spot("Height"));
+			}
+			return location != null && KingdomView_v2.Instance != null && location.Point == KingdomView_v2.Instance.TargetLocationPoint
+				&& Math.Abs(0.5f - spot("X")) <= spot("Width") && Math.Abs(0.5f - spot("Y")) <= spot("Height");
 		}
 
 		/// <summary>
