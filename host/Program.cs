@@ -8,7 +8,8 @@
 //   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
 //                     one; a dialog on top takes the taps below it), as a button binding would, with the
 //                     arguments converted to its parameter types; PATH
-//                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on
+//                     may begin with Type#k (or Type, meaning #0), the entry of show the rest of PATH is bound on;
+//                     a hidden control, and a button its prefab hides or disables by a bound value, take no tap
 //   tap NAME[.Method] where no command is at PATH: touch the scene object NAME as a touch on the map does, or call
 //                     Method on its component as a button's On Click list does
 //   set PATH VALUE    set the property bound at PATH, as an input field binding would
