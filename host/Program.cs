@@ -153,7 +153,10 @@ namespace Host
 		{
 			new[] { "AllianceCityImproveButtonsBlock", "ImproveClick", "HasPermissions" },
 			new[] { "AllianceCityRecipeImproveBlock", "ImproveClick", "HasPermissions" },
-			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" }
+			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" },
+			new[] { "ProgressItem", "FreeAccelerate", "FreeBoostEnabled" },
+			new[] { "ProgressItem", "HelpProcess", "HelpEnabled" },
+			new[] { "AllianceMyHelpTab", "FreeAccelerate", "FreeBoostEnabled" }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
@@ -600,20 +603,18 @@ namespace Host
 			string[] named = ButtonStates.Where(state => state[1] == command && FindType(state[0]) != null && FindType(state[0]).IsInstanceOfType(context))
 				.Select(state => state[2]).ToArray();
 			IDictionary<string, Property> properties = context.GetProperties();
-			Property property;
-			foreach (string state in new[] { name + "Visible", name + "ButtonVisible" })
+			Func<string, string> off = state => properties.Where(property => string.Equals(property.Key, state, StringComparison.OrdinalIgnoreCase)
+				&& false.Equals(property.Value.GetOjectValue())).Select(property => property.Key + "=False").FirstOrDefault();
+			string hidden = new[] { name + "Visible", name + "ButtonVisible" }.Select(off).FirstOrDefault(state => state != null);
+			if (hidden != null)
 			{
-				if (properties.TryGetValue(state, out property) && false.Equals(property.GetOjectValue()))
-				{
-					return "its button is hidden (" + state + "=False)";
-				}
+				return "its button is hidden (" + hidden + ")";
 			}
-			foreach (string state in named.Concat(new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" }))
+			string disabled = named.Concat(new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" }).Select(off)
+				.FirstOrDefault(state => state != null);
+			if (disabled != null)
 			{
-				if (properties.TryGetValue(state, out property) && false.Equals(property.GetOjectValue()))
-				{
-					return "its button is disabled (" + state + "=False)";
-				}
+				return "its button is disabled (" + disabled + ")";
 			}
 			var holder = context as DynamicControl;
 			foreach (string node in named.Concat(new[] { name }))
