@@ -15,7 +15,7 @@ namespace GameServer
 	public partial class Game
 	{
 		private const int ErrorItemNotFound = 106;
-		// CityError: a city short of a price, a plot already built on.
+		// CityError: a city short of a price, a plot whose construction runs.
 		private const int ErrorCityResourceNotEnough = 205;
 		private const int ErrorBuildingConstructing = 215;
 
