@@ -31,7 +31,11 @@ public class AceImproveBlock : ImproveBlock
 		if (Data == null)
 			return;
 		int level = DataHelper.GetAceLevel(Ace.Id, Data.CityId);
-		Visible = level < Ace.Levels.Count && DataHelper.GetAceUpgradeQueueData(Ace.Id, Data.CityId) == null;
+		bool canUpgrade = level < Ace.Levels.Count && DataHelper.GetAceUpgradeQueueData(Ace.Id, Data.CityId) == null;
+		Visible = canUpgrade;
+		// As the other improve blocks: the next level's requirements must be met (its price, as ImproveClick, may be bought).
+		DictionaryInfo.Condition problems = canUpgrade ? DataHelper.GetUpgradeProblems(Data.CityId, level + 1, Ace) : null;
+		CanImprove = canUpgrade && (problems == null || problems.Requirements.Count == 0);
 		ImproveText = string.Format(Language.PantheonAes.CostEnhanceToLevel, level + 1);
 	}
 

@@ -62,7 +62,7 @@ public class HeroContent : BuildingContentControl
 			return;
 		Name = hero.Name;
 		Level = hero.Level.ToString();
-		Xp = string.Format("{0}/{1}", Helper.FormatNumberWithSeparator(hero.Xp), Helper.FormatNumberWithSeparator(hero.MaxXp));
+		Xp = hero.IsMaxLevel ? Language.Common.Maximum : string.Format("{0}/{1}", Helper.FormatNumberWithSeparator(hero.Xp), Helper.FormatNumberWithSeparator(hero.MaxXp));
 		Energy = string.Format("{0}/{1}", Helper.FormatNumberWithSeparator(hero.SpellPower), Helper.FormatNumberWithSeparator(hero.SpellPowerMax));
 	}
 

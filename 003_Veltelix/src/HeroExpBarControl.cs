@@ -44,6 +44,13 @@ public class HeroExpBarControl : DynamicControl
 	protected virtual void UpdateData()
 	{
 		Title = string.Format("{0} {1}", Language.Stronghold_Statistics_AnyResourse_Screen.Level, HumanProvider.Level);
+		// The top level has no next level to read MaxXp from.
+		if (HumanProvider.IsMaxLevel)
+		{
+			ScrollValue = 1f;
+			ProgressValue = Language.Common.Maximum;
+			return;
+		}
 		ScrollValue = HumanProvider.MaxXp > 0 ? (float)HumanProvider.Xp / HumanProvider.MaxXp : 1f;
 		ProgressValue = string.Format("{0}/{1}", Helper.FormatNumberWithSeparator(HumanProvider.Xp), Helper.FormatNumberWithSeparator(HumanProvider.MaxXp));
 	}

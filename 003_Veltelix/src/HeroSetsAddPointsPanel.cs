@@ -16,8 +16,17 @@ public class HeroSetsAddPointsPanel : TextButtonsDialog
 
 	public void SaveClick()
 	{
+		int setId = Data.Get<int>("setId");
 		PanelManager.Back();
-		CoreBase.Server.Hero.ResaveSet(CoreBase.Game.User.CurrentCityId, Data.Get<int>("setId"));
+		// A set the hero does not have yet is created, under the name its dialog asks for.
+		if (!CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(setId))
+		{
+			PanelData panelData = new PanelData();
+			panelData.Set("setId", setId);
+			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<CreateChangeHeroSetDialog>(), panelData, -1f);
+			return;
+		}
+		CoreBase.Server.Hero.ResaveSet(CoreBase.Game.User.CurrentCityId, setId);
 	}
 
 	public void ResetClick()

@@ -44,7 +44,7 @@ public abstract class HumanUpPanelContext : Context
 		if (provider == null || CoreBase.Game.User == null || provider.HumanData == null)
 			return;
 		Level = provider.Level;
-		XpProgress = provider.MaxXp > 0 ? (float)provider.Xp / provider.MaxXp : 1f;
+		XpProgress = !provider.IsMaxLevel && provider.MaxXp > 0 ? (float)provider.Xp / provider.MaxXp : 1f;
 		SpellPower = Helper.FormatNumberWithSeparator(provider.SpellPower);
 		if (OnUpdate != null)
 			OnUpdate();

@@ -173,17 +173,27 @@ namespace GameServer
 			return true;
 		}
 
-		/// <summary>A jewel or rune craft of the class: a stone of a higher class takes stones of the class below.</summary>
+		/// <summary>A jewel or rune craft of the class: a stone of a higher class takes stones of the class below, and the class's price.</summary>
 		private void CraftStone (Session session, JsonObject request, string prefix, string keyField, string typeField)
 		{
 			int quality = Int (request["clid"]);
 			long count = Math.Max (1, Long (request["c"]));
 			string list = prefix == "jct" ? "jewels" : "runes";
 			string key = prefix == "jct" ? "jwr" : "run";
+			JsonObject city = City (Int (request["cid"]));
+			JsonArray prices = StonePrices (prefix == "jct" ? "jewelries" : "runes", request[typeField], quality, Int (request["oid"]));
+			int shortage = city == null ? ErrorCityNotFound : PriceShortage (city, prices, count);
+			if (shortage != 0) {
+				Error (session, shortage);
+				return;
+			}
+
 			if (quality > 1 && !TakeStone (session, list, key, typeField, request[typeField], quality - 1, count * Long (_state["stoneCombineCount"]))) {
 				Error (session, ErrorParameters);
 				return;
 			}
+
+			PayPrices (session, city, prices, count);
 
 			var craft = new JsonObject { ["tid"] = Int (request[typeField]), ["qid"] = quality, ["c"] = count };
 			StartTimer (session, prefix, keyField, Int (request["cid"]), craft, Long (_state["craftTime"]));
@@ -307,6 +317,59 @@ namespace GameServer
 			session.Send (Event ("rft.upd", "rft", fragment));
 			AddStone (session, "runes", "run", "rid", request["rid"], 1, count);
 			Ack (session, "act.cbr");
+		}
+
+		// CityError.ResourceNotEnough of the server API.
+		private const int ErrorResourceNotEnough = 205;
+		// ObtainType: the dictionary's Virtual obtain holds the resource price, its Real one the gold price.
+		private const int ObtainResources = 1;
+		private const int ObtainVirtual = 19;
+		private const int ObtainReal = 12;
+
+		/// <summary>The prices of the dictionary's stone (jewelries or runes, by "_id") for its class, of the obtain the request pays with: resources (oid 1) or gold (oid 2); none for any other.</summary>
+		private static JsonArray StonePrices (string section, JsonNode type, int quality, int obtainType)
+		{
+			int wanted = obtainType == ObtainResources ? ObtainVirtual : obtainType == ObtainMoney ? ObtainReal : 0;
+			JsonObject stone = Find (GameDictionary.Value[section].AsArray (), "_id", type);
+			JsonObject level = stone == null ? null : Find (stone["levels"].AsArray (), "materialClass", JsonValue.Create (quality));
+			JsonNode obtains = level?["materialQuality"]?["obtainsContainer"]?["obtains"];
+			JsonObject obtain = obtains == null ? null : Find (obtains.AsArray (), "obtainType", JsonValue.Create (wanted));
+			return obtain?["prices"]?.AsArray () ?? new JsonArray ();
+		}
+
+		/// <summary>0 when the city's resources (price type 3) and the player's gold (type 2) cover count times the prices, else the error code.</summary>
+		private int PriceShortage (JsonObject city, JsonArray prices, long count)
+		{
+			long gold = 0;
+			foreach (JsonNode price in prices) {
+				if (Int (price["type"]) == 2) {
+					gold += Long (price["value"]) * count;
+				} else if (Int (price["type"]) == 3) {
+					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceId"]);
+					if (resource == null || ResourceValue (resource) < Long (price["value"]) * count) {
+						return ErrorResourceNotEnough;
+					}
+				}
+			}
+
+			return gold > Long (_state["money"]) ? ErrorMoneyNotEnough : 0;
+		}
+
+		/// <summary>Takes count times the prices: the city's resources (rss.upd) and the gold (usr.mny).</summary>
+		private void PayPrices (Session session, JsonObject city, JsonArray prices, long count)
+		{
+			foreach (JsonNode price in prices) {
+				long value = Long (price["value"]) * count;
+				if (Int (price["type"]) == 2) {
+					_state["money"] = Long (_state["money"]) - value;
+					session.Send (new JsonObject { ["e"] = "usr.mny", ["mny"] = Long (_state["money"]) });
+				} else if (Int (price["type"]) == 3) {
+					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceId"]);
+					resource["v"] = ResourceValue (resource) - value;
+					resource["at"] = Now;
+					session.Send (Event ("rss.upd", "rss", resource).With (Int (city["cid"])));
+				}
+			}
 		}
 
 		private bool TakeStone (Session session, string list, string key, string typeField, JsonNode type, int quality, long count)
