@@ -112,8 +112,9 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("AcesUpdate"))
         {
-            if (subscribe) game.AcesManager.Changed += AcesChangedHandler;
-            else game.AcesManager.Changed -= AcesChangedHandler;
+            // The upgrade queue too, for the blocks that show or offer an ace's upgrade.
+            if (subscribe) { game.AcesManager.Changed += AcesChangedHandler; game.AcesManager.UpgradeQueueChanged += AcesQueueChangedHandler; }
+            else { game.AcesManager.Changed -= AcesChangedHandler; game.AcesManager.UpgradeQueueChanged -= AcesQueueChangedHandler; }
         }
         if (IsOverridden("HeroSkillUpdated"))
         {
@@ -179,6 +180,11 @@ public class BaseBlock : DynamicControl
     }
 
     private void AcesChangedHandler(UpdateTypes type, List<int> aceIds)
+    {
+        AcesUpdate();
+    }
+
+    private void AcesQueueChangedHandler(UpdateTypes type, string key)
     {
         AcesUpdate();
     }
