@@ -224,10 +224,15 @@ namespace Client.Tests
 			hero.XpItemsClick();
 			HeroXpItemsPanel items = TestGame.Opened<HeroXpItemsPanel>();
 			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2 && !Server.BasePlugin.IsWaitCommand);
+			// The next takes him to his top level, where the screens show no next level's experience.
+			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 3 && !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(Language.Common.Maximum, items.GetChilds<HeroExpBarControl>(true)[0].ProgressValue);
 			PanelManager.Back();
 			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
-			Assert.Equal("2", hero.Level);
+			Assert.Equal("3", hero.Level);
+			Assert.Equal(Language.Common.Maximum, hero.Xp);
 
 			hero.SkillsClick();
 			HeroSkillsCategoryPanel skills = TestGame.Opened<HeroSkillsCategoryPanel>();
@@ -249,7 +254,10 @@ namespace Client.Tests
 			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
 			List<HeroCreateUnblockSetBlock> slots = hero.GetChilds<HeroCreateUnblockSetBlock>(true);
 			Assert.Equal(Language.SetHero.InaccessibleSlot, slots[1].Title);
-			slots[0].CreateSetBtnClick();
+			// The first offers its unblocking, whose save names the new set.
+			Assert.False(slots[0].CanCreateSave);
+			slots[0].UnblockBtnClick();
+			TestGame.Opened<HeroSetsAddPointsPanel>().SaveClick();
 			CreateChangeHeroSetDialogContent create = TestGame.Opened<CreateChangeHeroSetDialog>().GetChilds<CreateChangeHeroSetDialogContent>(true)[0];
 			create.SetNameInput = "Raid";
 			create.CreateBtnClick();
@@ -287,8 +295,16 @@ namespace Client.Tests
 			Data.CounselorData counselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
 			PanelManager.OpenCounselorInfoPanel(1, counselor);
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Exp.Click();
-			TestGame.Opened<HeroXpItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
-			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1);
+			HeroXpItemsPanel xpItems = TestGame.Opened<HeroXpItemsPanel>();
+			xpItems.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1 && !Server.BasePlugin.IsWaitCommand);
+			// The next takes her to the top level of her top quality, where a further one is refused.
+			xpItems.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 3 && !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(Language.Common.Maximum, xpItems.GetChilds<HeroExpBarControl>(true)[0].ProgressValue);
+			xpItems.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.Opened<CounselorAddExpAlertDialog>();
+			PanelManager.Back();
 			PanelManager.Back();
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorSkillTreeContent>(true)[0].Click(1);
 			TestGame.Opened<HeroSkillDetailsPanel>().GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
@@ -314,10 +330,15 @@ namespace Client.Tests
 			ace.ActivateClick();
 			TestGame.RunFramesUntil(() => DataHelper.GetActiveAce(1) != null && DataHelper.GetActiveAce(1).Id == 1);
 
-			// The upgrade is queued, and the next level comes when it ends.
+			// The upgrade is queued, its button off while it runs, and the next level, the top one, comes when it ends.
 			ace.Clicked();
-			TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0].ImproveClick();
+			AceImproveBlock improve = TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0];
+			Assert.True(improve.CanImprove);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetAceUpgradeQueueData(1, 1) != null);
+			Assert.False(improve.CanImprove);
 			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);
+			Assert.False(improve.CanImprove);
 		}
 
 		[Fact]
@@ -432,8 +453,10 @@ namespace Client.Tests
 			combination.GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
 			MassStoneCombinationBlock mass = TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0];
 			mass.Slider.SetSelectedCount(1);
+			long material = DataHelper.GetResourceCount(ResourceType.Material);
 			mass.ResourceCombineClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] == usual + 1);
+			Assert.Equal(material - CoreBase.Game.Dictionary.Jewels[1].Levels[MaterialClassType.Usual].ResourcePrice.Value, DataHelper.GetResourceCount(ResourceType.Material));
 
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);
