@@ -20,6 +20,7 @@ public static class PrefabPlaceholder
         { "BackgroundControl", go => AddNode(go, "content", false) },
         { "World/WorldBackground", go => AddNode(go, "content", false) },
         { "AlliancePanel/AllianceSearchControl", go => AddInput(go, "AllyName") },
+        { "AlliancePanel/AllianceListBox", go => go.AddComponent<AllianceUIListBox>() },
         { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
