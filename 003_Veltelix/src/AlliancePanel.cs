@@ -1,9 +1,9 @@
 using Data;
 
 /// <summary>
-/// The clan screen. A clan member sees the clan's menu, the clan list and the requests; a player
-/// without a clan sees the clan list, founding a clan and the requests. Joining or leaving a clan
-/// builds the screen again.
+/// The clan screen. A clan member sees the clan's menu, the clan list, the requests (its leaders)
+/// and the members; a player without a clan sees the clan list, founding a clan and the requests.
+/// Joining or leaving a clan builds the screen again.
 /// </summary>
 public class AlliancePanel : CaptionPanel
 {
@@ -35,6 +35,8 @@ public class AlliancePanel : CaptionPanel
 				button = _tabs.AddTab(IoCSetup.Resolve<RequestsTabControl>(), TabButtonIcons.Request);
 				button.Text = Language.Alliance_PlayerIn_Dialog.ApplicationsForMembership;
 			}
+			button = _tabs.AddTab(IoCSetup.Resolve<AllianceMembersTabControl>(), TabButtonIcons.StructureAlliances);
+			button.Text = Language.Alliance_PlayerIn_Dialog.Tab_ClanMembers;
 		}
 		else
 		{

@@ -3,7 +3,7 @@ using Data;
 
 /// <summary>
 /// The requests of one kind (to join the clan, or invitations): who sent them, and the buttons to
-/// accept or decline. Asks the server for the requests when shown.
+/// accept or decline. Asks the server for the requests when shown, and again when one is gone.
 /// </summary>
 public class AllianceUserRequestsControl : DynamicControl
 {
@@ -21,6 +21,24 @@ public class AllianceUserRequestsControl : DynamicControl
 		base.CreateControls();
 		_scroll = AddChild(new Scroll());
 		CoreBase.Server.Alliance.RequestsInfo += RequestsInfoHandler;
+		CoreBase.Server.Alliance.RequestsRemove += RequestsRemovedHandler;
+		CoreBase.Server.Alliance.RequestsByRemove += RequestsRemovedHandler;
+		RequestsRemovedHandler(null);
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Server.Alliance.RequestsInfo -= RequestsInfoHandler;
+		CoreBase.Server.Alliance.RequestsRemove -= RequestsRemovedHandler;
+		CoreBase.Server.Alliance.RequestsByRemove -= RequestsRemovedHandler;
+		base.Clean();
+	}
+
+	/// <summary>
+	/// Asks for the requests again once one is gone.
+	/// </summary>
+	private void RequestsRemovedHandler(AllianceRequestEventData removed)
+	{
 		if (CoreBase.Game.User.HasAlliance())
 		{
 			CoreBase.Server.Alliance.GetAllianceRequests();
@@ -29,12 +47,6 @@ public class AllianceUserRequestsControl : DynamicControl
 		{
 			CoreBase.Server.Alliance.GetUserRequests();
 		}
-	}
-
-	public override void Clean()
-	{
-		CoreBase.Server.Alliance.RequestsInfo -= RequestsInfoHandler;
-		base.Clean();
 	}
 
 	private void RequestsInfoHandler(AllianceRequestEventData requests)
@@ -56,14 +68,27 @@ public class AllianceUserRequestsControl : DynamicControl
 	}
 
 	/// <summary>
-	/// A request to the clan is accepted by its leaders; an invitation by the invited player.
+	/// A request to the clan is accepted by its leaders; an invitation by the invited player. One's
+	/// own row (the player's request, the clan's invitation) is cancelled.
 	/// </summary>
 	private void Accept(string key)
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
+		bool own = (_type == MessageType.RequestToAlliance) != CoreBase.Game.User.HasAlliance();
 		if (_type == MessageType.RequestToAlliance)
 		{
-			CoreBase.Server.Alliance.AcceptMemberRequest(key);
+			if (own)
+			{
+				CoreBase.Server.Alliance.CancelRequestToAlliance(key);
+			}
+			else
+			{
+				CoreBase.Server.Alliance.AcceptMemberRequest(key);
+			}
+		}
+		else if (own)
+		{
+			CoreBase.Server.Alliance.CancelRequestToUser(key);
 		}
 		else
 		{

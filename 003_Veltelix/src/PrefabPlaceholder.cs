@@ -21,6 +21,7 @@ public static class PrefabPlaceholder
         { "World/WorldBackground", go => AddNode(go, "content", false) },
         { "AlliancePanel/AllianceSearchControl", go => AddInput(go, "AllyName") },
         { "AlliancePanel/AllianceListBox", go => go.AddComponent<AllianceUIListBox>() },
+        { "AlliancePanel/AllianceExpelUserDialogContent", go => AddInput(go, "MessageInput") },
         { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "AlertBackground", go => AddNode(go, "content", false) },
@@ -259,12 +260,12 @@ public static class PrefabPlaceholder
     }
 
     /// <summary>
-    /// An input field whose text binds the control's property at the path.
+    /// An input field, with its label, whose text binds the control's property at the path.
     /// </summary>
     private static void AddInput(GameObject go, string path)
     {
         GameObject input = NGUITools.AddChild(go);
-        input.AddComponent<UIInputEx>();
+        input.AddComponent<UIInputEx>().label = input.AddComponent<UILabel>();
         input.AddComponent<NguiTextBinding>().Path = path;
     }
 

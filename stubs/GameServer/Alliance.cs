@@ -424,12 +424,15 @@ namespace GameServer
 			Ack (session, Text (request["e"]));
 		}
 
-		/// <summary>The leader accepts a player's application, or the player an invitation: the player joins the clan.</summary>
+		/// <summary>The clan's leader or rank 4 accepts a player's application (act.arc), or the player an invitation (act.rac): the player joins the clan.</summary>
 		private void AcceptRequest (Session session, JsonObject request)
 		{
 			(JsonObject alliance, JsonObject found) = FindRequest (request["mkk"]);
 			JsonObject profile = found == null ? null : Profile (Int (found["uid"]));
-			if (profile == null || Int (profile["aln"]?["aid"]) != 0) {
+			int role = Int (_state["user"]["aln"]?["rid"]);
+			bool mayAccept = Text (request["e"]) == "act.rac" ? profile == _state["user"]
+				: alliance == MyAlliance () && (role == RoleLeader || role == RoleRang4);
+			if (profile == null || Int (profile["aln"]?["aid"]) != 0 || !mayAccept) {
 				Error (session, ErrorParameters);
 				return;
 			}
@@ -500,14 +503,14 @@ namespace GameServer
 
 		#region Members and leadership
 
-		/// <summary>The member of the player's clan the request names, when the player leads the clan or is its rank 4.</summary>
+		/// <summary>The member of the player's clan the request names, when the player leads the clan or is its rank 4 and the member ranks below him.</summary>
 		private JsonObject ManagedMember (Session session, JsonObject request)
 		{
 			JsonObject alliance = MyAlliance ();
 			JsonObject profile = Profile (Int (request["uid"]));
 			int role = Int (_state["user"]["aln"]?["rid"]);
 			if (alliance == null || profile == null || profile == _state["user"] || Int (profile["aln"]?["aid"]) != Int (alliance["aid"])
-				|| (role != RoleLeader && role != RoleRang4)) {
+				|| (role != RoleLeader && role != RoleRang4) || Int (profile["aln"]["rid"]) <= role) {
 				Error (session, ErrorParameters);
 				return null;
 			}
@@ -532,7 +535,7 @@ namespace GameServer
 		{
 			JsonObject profile = ManagedMember (session, request);
 			int role = Int (request["rid"]);
-			if (profile == null || role <= RoleLeader || role > RoleRang1) {
+			if (profile == null || role <= Int (_state["user"]["aln"]["rid"]) || role > RoleRang1) {
 				Error (session, ErrorParameters);
 				return;
 			}
