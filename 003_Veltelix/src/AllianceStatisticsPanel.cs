@@ -1,7 +1,10 @@
+using System.Collections.Generic;
+using Braredex.Vikings.Server.API;
 using Data;
 
 /// <summary>
-/// The statistics of the clan of "allianceId", asked of the server when the panel opens.
+/// The statistics of the clan of "allianceId", asked of the server when the panel opens: the
+/// clan's entry, then each of its counters.
 /// </summary>
 public class AllianceStatisticsPanel : CaptionPanel
 {
@@ -28,7 +31,12 @@ public class AllianceStatisticsPanel : CaptionPanel
 	private void StatisticsHandler(AllianceStatisticsData statistics)
 	{
 		_scroll.CleanChilds();
-		_scroll.AddChild(IoCSetup.Resolve<EnemyAllianceInfoBlockControl>(CoreBase.Game.User.Alliance));
+		_scroll.AddChild(IoCSetup.Resolve<EnemyAllianceInfoBlockControl>(statistics.Alliance));
+		foreach (KeyValuePair<AllianceStatisticsType, double> statistic in statistics.Statistics)
+		{
+			_scroll.AddChild(new StatsMainBlockItem((string)Language.Alliance_PlayerIn_Statistics_Screen.AllianceStatistics[(int)statistic.Key],
+				Helper.ConvertDoubleNumberToString(statistic.Value)));
+		}
 		Update();
 	}
 }

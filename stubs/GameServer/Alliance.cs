@@ -347,8 +347,10 @@ namespace GameServer
 				return;
 			}
 
+			// The clan's entry with its counters (the state's "stt" of the clan: {sid, c}).
 			JsonObject entry = AllianceEntry (alliance);
 			entry["e"] = "aln.sts";
+			entry["stt"] = (alliance["stt"] ?? new JsonArray ()).DeepClone ();
 			session.Send (entry);
 			Ack (session, "act.ast");
 		}
