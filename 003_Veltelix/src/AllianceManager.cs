@@ -251,6 +251,7 @@ public class AllianceManager : BaseManager
 	void ValourPointsHandler(long points)
 	{
 		User.ValourPoints = points;
+		FireAllianceChanged(UpdateTypes.Update);
 	}
 
 	void AllianceMarketHistoryCountHandler(int count)
