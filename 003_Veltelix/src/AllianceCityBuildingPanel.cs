@@ -9,7 +9,7 @@ public class AllianceCityBuildingPanel : BuildingPanel
 {
 	/// <summary>
 	/// The college gives its research tab, the storehouse the history of what was sent to it and the
-	/// centre the city's profile, where the city is renamed or destroyed; the other alliance buildings
+	/// centre the city's profile, where the leader and rank 4 rename or destroy the city; the other alliance buildings
 	/// have only their information tab.
 	/// </summary>
 	protected override void AddBuildingTabs(BuildingType type)
@@ -19,6 +19,11 @@ public class AllianceCityBuildingPanel : BuildingPanel
 			case AllianceBuildingType.Center:
 				var profile = IoCSetup.Resolve<AllianceCityProfileContainer>();
 				AddTab(profile, TabButtonIcons.AllianceCityProfile, null);
+				// As the clan city's other blocks, for the leader and rank 4 only.
+				if (!CoreBase.Game.User.IsAllianceLeaderOrRang4)
+				{
+					break;
+				}
 				profile.AddChild(new WorldLocationTextBlock(Language.ClanCity.ChangeCityName_Caption, "AlliancePanel/AllianceUserRequestItem")).Clicked +=
 					() => PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<ChangeAllianceCityNamePanel>());
 				profile.AddChild(new WorldLocationTextBlock(Language.ClanCity.DestroyCity_btn, "AlliancePanel/AllianceUserRequestItem")).Clicked +=

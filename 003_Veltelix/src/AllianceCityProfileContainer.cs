@@ -4,6 +4,8 @@
 /// </summary>
 public class AllianceCityProfileContainer : DynamicControl
 {
+	private SimpleTextBlock _name;
+
 	public AllianceCityProfileContainer() : base("BuildingsPanel/Castle/ProfileContainer")
 	{
 	}
@@ -12,11 +14,26 @@ public class AllianceCityProfileContainer : DynamicControl
 	{
 		base.CreateControls();
 		TopSpacing();
-		AddChild(new SimpleTextBlock(CoreBase.Game.User.AllianceCity.CityNameOrDefault));
+		_name = AddChild(new SimpleTextBlock(CoreBase.Game.User.AllianceCity.CityNameOrDefault));
+		CoreBase.Game.AllianceCityManager.AllianceCityChanged += AllianceCityChangedHandler;
 		AddChild(new SimpleTextBlock(Language.ClanCity.DescriptionClanCity, 5));
 		ProfileInfoBlockSpacing();
 		AddChild(IoCSetup.Resolve<MyAllianceInfoBlockControl>());
 		ProfileAllianceBlockSpacing();
+	}
+
+	public override void Clean()
+	{
+		CoreBase.Game.AllianceCityManager.AllianceCityChanged -= AllianceCityChangedHandler;
+		base.Clean();
+	}
+
+	/// <summary>
+	/// A new name of the city shows at once.
+	/// </summary>
+	private void AllianceCityChangedHandler(UpdateTypes type)
+	{
+		_name.Text = CoreBase.Game.User.AllianceCity.CityNameOrDefault;
 	}
 
 	protected virtual void TopSpacing()

@@ -88,11 +88,12 @@ namespace GameServer
 			};
 		}
 
-		/// <summary>The player's clan and its city, when the player leads the clan; else null (with the error sent).</summary>
+		/// <summary>The player's clan and its city, when the player leads the clan or is its rank 4; else null (with the error sent).</summary>
 		private (JsonObject Alliance, JsonObject City) LedCity (Session session, bool mustExist = true)
 		{
 			JsonObject alliance = MyAlliance ();
-			if (alliance == null || Int (_state["user"]["aln"]["rid"]) != RoleLeader || (alliance["city"] is JsonObject) != mustExist) {
+			int role = Int (_state["user"]["aln"]?["rid"]);
+			if (alliance == null || (role != RoleLeader && role != RoleRang4) || (alliance["city"] is JsonObject) != mustExist) {
 				Error (session, ErrorParameters);
 				return (null, null);
 			}
