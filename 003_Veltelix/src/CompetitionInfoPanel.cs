@@ -107,9 +107,10 @@ public class CompetitionInfoPanel : CaptionPanel
         _tabs.Changed += TabChangedHandler;
 
         // Child tabs read these keys from the panel data, so they must be set before any tab is
-        // added.
+        // added. The details are this competition's once its open info came (another's before).
         Data.Set("competitionData", _competitionData);
-        Data.Set("competitionDataDetails", CoreBase.Game.User.CompetitionOpened);
+        CompetitionData opened = CoreBase.Game.User.CompetitionOpened;
+        Data.Set("competitionDataDetails", opened != null && opened.TimerId == _competitionData.TimerId ? opened : null);
 
         // Throne battles use their own tab set and skip every regular tab below.
         if (IsThroneBattle)

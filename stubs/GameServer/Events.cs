@@ -48,11 +48,16 @@ namespace GameServer
 			return competition;
 		}
 
-		/// <summary>The competition as sent: its fields, without the players' points the stand-in keeps.</summary>
+		/// <summary>
+		/// The competition as sent: its fields, without the players' points the stand-in keeps, and its start and finish
+		/// as server times (stt, fnt: {t}), the finish its seconds left (t) from now.
+		/// </summary>
 		private static JsonObject CompetitionEntry (JsonObject competition)
 		{
 			var entry = (JsonObject)competition.DeepClone ();
 			entry.Remove ("points");
+			entry["stt"] = new JsonObject { ["t"] = Now };
+			entry["fnt"] = new JsonObject { ["t"] = Now + Long (competition["t"]) };
 			return entry;
 		}
 
@@ -108,11 +113,13 @@ namespace GameServer
 				return;
 			}
 
-			List<JsonNode> members = CompetitionMembers (competition, profile => true);
+			// The clans' competitions and wars rank the clans (alns), by their players' points; the others the players (mmb).
+			bool clans = Array.IndexOf (ClanRatedKinds, Int (competition["ctp"])) >= 0;
+			List<JsonNode> members = clans ? CompetitionAlliances (competition) : CompetitionMembers (competition, profile => true);
 			int from = Math.Clamp (Int (request["f"]), 0, members.Count);
 			int count = Math.Clamp (Int (request["c"]), 0, members.Count - from);
 			var rating = new JsonObject {
-				["e"] = "cmp.rtn", ["tid"] = Int (competition["tid"]), ["ttl"] = members.Count, ["mmb"] = new JsonArray (members.GetRange (from, count).ToArray ())
+				["e"] = "cmp.rtn", ["tid"] = Int (competition["tid"]), ["ttl"] = members.Count, [clans ? "alns" : "mmb"] = new JsonArray (members.GetRange (from, count).ToArray ())
 			};
 			// A war's two sides, one entry each (okp: kid1/k1p, then kid2/k2p; oap: aid1/a1p, then aid2/a2p),
 			// with the points of their players, for the war's own tabs (not the league's rating, lg); no other war
@@ -129,6 +136,23 @@ namespace GameServer
 
 			session.Send (rating);
 			Ack (session, "act.cmr");
+		}
+
+		// CompetitionsType's Alliance, KingdomsBattle, KingdomAllianceBattle and Kingdom, whose rating lists clans.
+		private static readonly int[] ClanRatedKinds = { 2, 6, 10, 54 };
+
+		/// <summary>The clans ranked by the points of their players: {pl, p, aln}.</summary>
+		private List<JsonNode> CompetitionAlliances (JsonObject competition)
+		{
+			var alliances = new List<(double Points, JsonObject Alliance)> ();
+			foreach (JsonNode alliance in _state["alliances"].AsArray ()) {
+				alliances.Add ((Number (Side (competition, "aid", "p", Int (alliance["aid"]), profile => Int (profile["aln"]?["aid"]))["p"]), alliance.AsObject ()));
+			}
+
+			alliances.Sort ((a, b) => b.Points.CompareTo (a.Points));
+			return alliances.ConvertAll<JsonNode> (alliance => new JsonObject {
+				["pl"] = alliances.IndexOf (alliance) + 1, ["p"] = alliance.Points, ["aln"] = AllianceEntry (alliance.Alliance)
+			});
 		}
 
 		private JsonArray AllianceSides (JsonObject competition)
