@@ -91,8 +91,9 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("BuildingsUpdated"))
         {
-            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; game.BuildingManager.DestroyChanged += BuildingsChangedHandler; }
-            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; game.BuildingManager.DestroyChanged -= BuildingsChangedHandler; }
+            // The clan city's buildings and their queue too, for the blocks of a clan building.
+            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; game.BuildingManager.DestroyChanged += BuildingsChangedHandler; game.AllianceCityBuildingManager.ConstructionsChanged += AllianceConstructionsChangedHandler; game.AllianceCityBuildingManager.BuildingChanged += AllianceBuildingChangedHandler; }
+            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; game.BuildingManager.DestroyChanged -= BuildingsChangedHandler; game.AllianceCityBuildingManager.ConstructionsChanged -= AllianceConstructionsChangedHandler; game.AllianceCityBuildingManager.BuildingChanged -= AllianceBuildingChangedHandler; }
         }
         if (IsOverridden("ResearchUpdated"))
         {
@@ -139,6 +140,16 @@ public class BaseBlock : DynamicControl
     }
 
     private void BuildingsChangedHandler(UpdateTypes type, int cityId, List<string> keys)
+    {
+        BuildingsUpdated();
+    }
+
+    private void AllianceConstructionsChangedHandler(List<Data.AllianceCityBuildingData> buildings)
+    {
+        BuildingsUpdated();
+    }
+
+    private void AllianceBuildingChangedHandler(Data.AllianceCityBuildingData building, UpdateTypes type)
     {
         BuildingsUpdated();
     }

@@ -1,5 +1,6 @@
 // Stands in for the game server: the clan city of the player's clan (founding, renaming, removing), its buildings and
-// the clan researches learned in its college (each runs for its time and can be sped up or cancelled), following the
+// the clan researches learned in its college (the city, a building's level and a research each run for the dictionary's
+// time and can be sped up or cancelled), following the
 // client's AllianceCityPlugin, AllianceCityBuildingPlugin
 // and AllianceResearchPlugin. The city is the clan's "city" in the state file; what requests change is kept for the run.
 using System;
@@ -12,6 +13,7 @@ namespace GameServer
 	public partial class Game
 	{
 		// AllianceCityStatus and AllianceCityUpdateType of the server API.
+		private const int CityBuilding = 1;
 		private const int CityConstructed = 2;
 		private const int CityUpdateAdd = 1;
 		private const int CityUpdateUpdate = 2;
@@ -32,6 +34,9 @@ namespace GameServer
 					SpeedUpQueue (session, request);
 				}
 			};
+			// A clan building's next level is sped up and cancelled as a research is.
+			handlers["act.abp"] = handlers["act.sep"];
+			handlers["act.cab"] = CancelQueue;
 			handlers["act.eac"] = CancelQueue;
 			handlers["act.ahl"] = StoreHistory;
 		}
@@ -39,7 +44,8 @@ namespace GameServer
 		/// <summary>The clan city as it joins the player: the city with its resources (aci.add), its buildings (acb.upd) and its researches (arq.upd).</summary>
 		private void SendAllianceCity (Session session, JsonObject alliance)
 		{
-			if (alliance["city"] is not JsonObject city) {
+			// A city under construction comes with its timer (aci).
+			if (alliance["city"] is not JsonObject city || Int (city["st"]) != CityConstructed) {
 				return;
 			}
 
@@ -102,9 +108,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The leader founds the clan city at the place chosen; it stands at once, named after the clan, with the buildings
-		/// a new clan city has (the state's allianceCityBuildings: its college and storehouse) and its first stores
-		/// (allianceCityResources).
+		/// The leader founds the clan city at the place chosen; it is built for the dictionary's time (initAllianceCities)
+		/// and then stands, named after the clan, with the buildings a new clan city has (the state's allianceCityBuildings:
+		/// its college and storehouse) and its first stores (allianceCityResources).
 		/// </summary>
 		private void BuildAllianceCity (Session session, JsonObject request)
 		{
@@ -114,12 +120,12 @@ namespace GameServer
 			}
 
 			var city = new JsonObject {
-				["st"] = CityConstructed, ["n"] = Text (alliance["n"]), ["kid"] = Int (_state["user"]["lcn"]["kid"]),
+				["st"] = CityBuilding, ["n"] = Text (alliance["n"]), ["kid"] = Int (_state["user"]["lcn"]["kid"]),
 				["x"] = Int (request["lx"]), ["y"] = Int (request["ly"]), ["buildings"] = _state["allianceCityBuildings"].DeepClone (), ["researches"] = new JsonArray (),
 				["rss"] = _state["allianceCityResources"].DeepClone ()
 			};
 			alliance["city"] = city;
-			SendAllianceCity (session, alliance);
+			StartTimer (session, "aci", "ckk", 0, city, LevelTime (GameDictionary.Value["initAllianceCities"]?[0]?["obtainsContainer"] as JsonObject, 0));
 			Ack (session, "act.abd");
 		}
 
@@ -190,11 +196,54 @@ namespace GameServer
 				return;
 			}
 
-			building["l"] = Int (building["l"]) + 1;
-			JsonObject entry = (JsonObject)building.DeepClone ();
-			entry["ut"] = CityUpdateUpdate;
-			session.Send (Event ("acb.upd", "acb", entry));
+			// The next level takes the dictionary's time (acb: the building in the city's construction queue).
+			int level = Int (building["l"]) + 1;
+			var entry = new JsonObject { ["bid"] = Int (building["bid"]), ["bkk"] = Text (building["bkk"]), ["l"] = level, ["pid"] = Int (building["pid"]) };
+			StartTimer (session, "acb", "ckk", 0, entry, LevelTime (Level ("alliance buildings", "id", Int (building["bid"]), level), Long (_state["durations"]["building"]) * level));
 			Ack (session, "act.abu");
+		}
+
+		/// <summary>
+		/// The clan city's queue events: the city under construction (aci.add as it starts, aci.upd as it is sped up) and a
+		/// clan building's next level (acb.upd, its ut what happened to it).
+		/// </summary>
+		private static JsonObject AllianceCityQueueEvent (JsonObject entry, string change)
+		{
+			if (entry["st"] == null) {
+				entry["ut"] = change == "add" ? CityUpdateAdd : change == "upd" ? CityUpdateUpdate : CityUpdateCancel;
+				return Event ("acb.upd", "acb", entry);
+			}
+
+			JsonObject city = CityEntry (change == "add" ? "aci.add" : "aci.upd", entry);
+			foreach (string field in new[] { "ckk", "t", "s" }) {
+				city[field] = entry[field].DeepClone ();
+			}
+
+			return city;
+		}
+
+		/// <summary>The clan city stands once built; a clan building has its new level once its time is up.</summary>
+		private void CompleteAllianceCityQueue (Session session, JsonObject entry)
+		{
+			JsonObject alliance = MyAlliance ();
+			if (entry["st"] != null) {
+				entry["st"] = CityConstructed;
+				entry.Remove ("ckk");
+				if (alliance?["city"] == entry) {
+					SendAllianceCity (session, alliance);
+				}
+
+				return;
+			}
+
+			JsonObject building = alliance?["city"] is JsonObject city ? Find (city["buildings"].AsArray (), "bkk", entry["bkk"]) : null;
+			if (building != null) {
+				building["l"] = Int (entry["l"]);
+				JsonObject upgraded = (JsonObject)building.DeepClone ();
+				upgraded["ckk"] = entry["ckk"].DeepClone ();
+				upgraded["ut"] = CityUpdateComplete;
+				session.Send (Event ("acb.upd", "acb", upgraded));
+			}
 		}
 
 		/// <summary>

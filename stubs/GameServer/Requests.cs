@@ -706,6 +706,10 @@ namespace GameServer
 			var entry = (JsonObject)timer.Entry.DeepClone ();
 			entry["t"] = Math.Max (0, timer.End - Now);
 			entry["s"] = timer.Total;
+			if (timer.Prefix == "aci" || timer.Prefix == "acb") {
+				return AllianceCityQueueEvent (entry, change);
+			}
+
 			if (timer.Prefix == "arq") {
 				// A clan research has one event, arq.upd, whose ut says what happened to it.
 				entry["e"] = "arq.upd";
@@ -806,7 +810,10 @@ namespace GameServer
 				return;
 			}
 
-			session.Send (QueueEvent (timer, "del"));
+			// The clan city that stands is told by its own event.
+			if (timer.Prefix != "aci") {
+				session.Send (QueueEvent (timer, "del"));
+			}
 
 			JsonObject city = City (timer.CityId);
 			JsonObject entry = timer.Entry;
@@ -841,6 +848,10 @@ namespace GameServer
 				break;
 			case "arq":
 				CompleteAllianceResearch (session, entry);
+				break;
+			case "aci":
+			case "acb":
+				CompleteAllianceCityQueue (session, entry);
 				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);
