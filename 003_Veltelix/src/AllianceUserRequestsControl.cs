@@ -3,7 +3,7 @@ using Data;
 
 /// <summary>
 /// The requests of one kind (to join the clan, or invitations): who sent them, and the buttons to
-/// accept or decline. Asks the server for the requests when shown, and again when one is gone.
+/// accept or decline. Asks the server for the requests when shown, and again when one is sent or gone.
 /// </summary>
 public class AllianceUserRequestsControl : DynamicControl
 {
@@ -23,7 +23,8 @@ public class AllianceUserRequestsControl : DynamicControl
 		CoreBase.Server.Alliance.RequestsInfo += RequestsInfoHandler;
 		CoreBase.Server.Alliance.RequestsRemove += RequestsRemovedHandler;
 		CoreBase.Server.Alliance.RequestsByRemove += RequestsRemovedHandler;
-		RequestsRemovedHandler(null);
+		CoreBase.Game.AllianceManager.RequestsChanged += RequestsChangedHandler;
+		RequestsChangedHandler();
 	}
 
 	public override void Clean()
@@ -31,13 +32,19 @@ public class AllianceUserRequestsControl : DynamicControl
 		CoreBase.Server.Alliance.RequestsInfo -= RequestsInfoHandler;
 		CoreBase.Server.Alliance.RequestsRemove -= RequestsRemovedHandler;
 		CoreBase.Server.Alliance.RequestsByRemove -= RequestsRemovedHandler;
+		CoreBase.Game.AllianceManager.RequestsChanged -= RequestsChangedHandler;
 		base.Clean();
 	}
 
-	/// <summary>
-	/// Asks for the requests again once one is gone.
-	/// </summary>
 	private void RequestsRemovedHandler(AllianceRequestEventData removed)
+	{
+		RequestsChangedHandler();
+	}
+
+	/// <summary>
+	/// Asks for the requests again once one is sent or gone.
+	/// </summary>
+	private void RequestsChangedHandler()
 	{
 		if (CoreBase.Game.User.HasAlliance())
 		{

@@ -45,8 +45,32 @@ namespace Client.Tests
 			confirm.CreateClick();
 			TestGame.RunFramesUntil(() => panel.Caption == "[DAN] Danes");
 			Assert.Equal(AllianceMemberRoleType.Leader, CoreBase.Game.User.AllianceRole);
-			// The leader sees the requests tab.
-			Assert.Equal(3, panel.GetChild<TabControl>().TabsCount);
+			// The leader sees the requests tab and the members: himself, of the leader's rank, who may pass the leadership.
+			Assert.Equal(4, panel.GetChild<TabControl>().TabsCount);
+			AllianceMemberItem own = panel.GetChilds<AllianceMemberItem>(true).Single();
+			Assert.Equal(AllianceMemberItem.RankText(AllianceMemberRoleType.Leader), own.Rank);
+			Assert.True(own.TransferPowerVisible && !own.ExpelVisible);
+
+			// The crest item lists the dictionary's icons and coloured forms; the crest chosen is the clan's, and screens open after it.
+			Ngui.gui.BottomPanel.ItemsClick();
+			ItemShopPanel shop = TestGame.Opened<ItemShopPanel>();
+			shop.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Use).Click();
+			shop.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Bonus).Click();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && shop.GetChilds<InventoryItem>(true).Exists(i => i.Item.Id == 39));
+			shop.GetChilds<InventoryItem>(true).Find(i => i.Item.Id == 39).Use();
+			AllianceCrestEditDialog crest = TestGame.Opened<AllianceCrestEditDialog>();
+			AllianceCrestItem[] parts = crest.GetChilds<AllianceCrestItem>(true).ToArray();
+			Assert.Equal(11, parts.Length);
+			TestGame.RunFrames(2);
+			parts[3].Click();
+			TestGame.RunFrames(2);
+			parts[7].Click();
+			TestGame.RunFrames(2);
+			crest.SaveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Alliance.Gerb == "4_1_3");
+			TestGame.Opened<ItemShopPanel>();
+			PanelManager.Back();
+			TestGame.Opened<AlliancePanel>();
 
 			// The only member leaves, and the clan is gone.
 			CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
@@ -59,6 +83,17 @@ namespace Client.Tests
 			Type(search, "varan");
 			search.SearchClick();
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Varangians");
+			// A request to the closed clan: the player's own row in the requests cancels it, and he joins no clan.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetChilds<AllianceSearchItemControl>(true).Single().SendRequestClick();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetChild<TabControl>().SetSelectedIndex(2, false);
+			AllianceUserRequestsControl inbox = panel.GetChilds<AllianceUserRequestsControl>(true)[0];
+			TestGame.RunFramesUntil(() => inbox.GetChilds<WorldLocationTextBlock>(true).Count == 1);
+			inbox.GetChilds<WorldLocationTextBlock>(true).Single().Click();
+			TestGame.RunFramesUntil(() => inbox.GetChilds<WorldLocationTextBlock>(true).Count == 0 && !Server.BasePlugin.IsWaitCommand);
+			Assert.False(CoreBase.Game.User.HasAlliance());
+			panel.GetChild<TabControl>().SetSelectedIndex(0, false);
 			Type(search, "joms");
 			search.SearchClick();
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Jomsvikings");
@@ -71,6 +106,59 @@ namespace Client.Tests
 			Assert.Equal(new[] { "Lagertha", CoreBase.Game.User.Name }.OrderBy(n => n), CoreBase.Game.User.AllianceMembers.List.Select(m => m.User.Name).OrderBy(n => n));
 			Assert.Equal("Lagertha", DataHelper.GetUserName(CoreBase.Game.User.Alliance.Leader));
 			LeaveAlliance();
+		}
+
+		[Fact]
+		public void Job34TheLeaderRanksExpelsAndPassesTheLeadershipAndSeesTheClansStatistics()
+		{
+			TestGame.Start();
+			try
+			{
+				// The player, past the tutorial, leads the Jomsvikings; Lagertha and Ivar are of its rank 1.
+				TestGame.LogInTo(state => state
+					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					.Replace("\"t\": \"JOM\", \"rid\": 1", "\"t\": \"JOM\", \"rid\": 5")
+					.Replace("\"aid\": 8, \"n\": \"Varangians\", \"t\": \"VAR\", \"rid\": 1", "\"aid\": 7, \"n\": \"Jomsvikings\", \"t\": \"JOM\", \"rid\": 5")
+					.Replace("\"aln\": { \"aid\": 0 }", "\"aln\": { \"aid\": 7, \"n\": \"Jomsvikings\", \"t\": \"JOM\", \"rid\": 1 }"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3 && CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader);
+				PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+				AlliancePanel panel = TestGame.Opened<AlliancePanel>();
+				panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Alliance_PlayerIn_Dialog.Tab_ClanMembers).Click();
+				AllianceMemberItem Row(string name) => panel.GetChilds<AllianceMemberItem>(true).SingleOrDefault(r => r.Name == name);
+				Assert.Equal(CoreBase.Game.User.Name, panel.GetChilds<AllianceMemberItem>(true)[0].Name);
+				Assert.True(Row("Lagertha").ChangeRankVisible && Row("Lagertha").ExpelVisible && !Row("Lagertha").TransferPowerVisible);
+
+				// Lagertha becomes rank 4.
+				Row("Lagertha").ChangeRankClick();
+				AllianceChangeRankDialog ranks = TestGame.Opened<AllianceChangeRankDialog>();
+				ranks.GetChilds<CommonButton>(true).Single(b => b.Text == AllianceMemberItem.RankText(AllianceMemberRoleType.Rang4)).Click();
+				TestGame.RunFramesUntil(() => Row("Lagertha")?.Rank == AllianceMemberItem.RankText(AllianceMemberRoleType.Rang4));
+
+				// Ivar is expelled through the expel dialog.
+				Row("Ivar").ExpelClick();
+				TestGame.Opened<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialog>()
+					.GetChilds<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialogContent>(true).Single().YesClick();
+				TestGame.RunFramesUntil(() => Row("Ivar") == null && CoreBase.Game.User.AllianceMembers.List.Count == 2);
+
+				// The leader's own row passes the leadership to Lagertha; he is her rank 4 and manages her no more.
+				Row(CoreBase.Game.User.Name).TransferPowerClick();
+				TestGame.Opened<AllianceGiveLeadershipPanel>().GetChilds<AllianceGiveLeadershipItem>(true).Single().Select();
+				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Rang4 && Row("Lagertha")?.Rank == AllianceMemberItem.RankText(AllianceMemberRoleType.Leader));
+				Assert.False(Row("Lagertha").ExpelVisible || Row(CoreBase.Game.User.Name).TransferPowerVisible);
+
+				// The clan's statistics show its counters.
+				panel.GetChilds<TabButton>(true)[0].Click();
+				panel.GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 3).Select();
+				AllianceStatisticsPanel statistics = TestGame.Opened<AllianceStatisticsPanel>();
+				TestGame.RunFramesUntil(() => statistics.GetChilds<StatsMainBlockItem>(true).Count == 4);
+				Assert.Equal("12", statistics.GetChilds<StatsMainBlockItem>(true).Single(i => i.Name == (string)Language.Alliance_PlayerIn_Statistics_Screen.AllianceStatistics[(int)AllianceStatisticsType.Battles]).Value);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
 		}
 
 		[Fact]
@@ -162,6 +250,10 @@ namespace Client.Tests
 			order.Order();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == 5);
 			Assert.Equal(valour - 20, CoreBase.Game.User.ValourPoints);
+			// The catalogue's valour bar follows.
+			string Bound(DynamicControl control, string path) => ((EZData.Property<string>)control.Resolve(path)).GetValue();
+			DynamicControl valourBar = panel.GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "AllianceMarketTopBarBlock" && Bound(c, "LoyaltyLabel") == Language.Common.PointsOfValour);
+			Assert.Equal((valour - 20).ToString(), Bound(valourBar, "LoyaltyCount"));
 			LeaveAlliance();
 		}
 
@@ -196,6 +288,10 @@ namespace Client.Tests
 			Assert.Same(AllianceCityView.Instance, ViewSwitcher.Instance.CurrentView);
 			Assert.NotNull(AllianceCityView.Instance.GetBuildingViewByKey("center"));
 			Assert.NotNull(AllianceCityView.Instance.GetBuildingViewByKey("college"));
+			// A member is not offered the city's rename or destruction in its centre's profile.
+			AllianceCityView.Instance.GetBuildingViewByKey("center").OnClick();
+			Assert.Empty(TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1).GetChilds<WorldLocationTextBlock>(true));
+			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 			TestGame.CloseAll();
@@ -224,6 +320,26 @@ namespace Client.Tests
 			Assert.Equal(new Point(122, 76, 1), CoreBase.Game.User.AllianceCity.Data.Point);
 			// The founding closes the place's dialog.
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			TestGame.CloseAll();
+			// It is built for the dictionary's time, then stands with its buildings.
+			Assert.Equal(AllianceCityStatus.Building, CoreBase.Game.User.AllianceCity.Status);
+			Assert.True(CoreBase.Game.User.AllianceCity.Data.RemainingTime > 0);
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Center) != null);
+			Assert.Equal(AllianceCityStatus.Constructed, CoreBase.Game.User.AllianceCity.Status);
+			// The leader renames it in the centre's profile, which shows the new name.
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Center), 1);
+			AllianceCityBuildingPanel center = TestGame.Opened<AllianceCityBuildingPanel>();
+			DynamicControl profile = center.GetTabByIndex(1);
+			profile.GetChilds<WorldLocationTextBlock>(true)[0].Click();
+			ChangeAllianceCityNamePanel rename = TestGame.Opened<ChangeAllianceCityNamePanel>();
+			rename.Name = "Uppsala";
+			rename.ApplyClick();
+			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
+			// The centre's next level runs for its ten minutes.
+			center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1);
+			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
+			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
 			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
@@ -429,8 +545,19 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceBattlePointsBlock>(true).Count == 1);
 			Assert.Equal("80", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints1);
+			// Its rating ranks the clans.
+			tabs.SetSelectedIndex(2);
+			TestGame.RunFramesUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true).Count == 2);
 			TestGame.CloseAll();
 			LeaveAlliance();
+
+			// The throne battle, opened after another competition, shows its own state: Ivar holds the throne.
+			Ngui.gui.LeftPanel.OpenThroneBattle();
+			panel = TestGame.Opened<CompetitionInfoPanel>();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleStateControl>(true).SingleOrDefault()?.OwnerText?.Contains("Ivar") == true);
+			TestGame.RunFrames(2);
+			Assert.True(panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerVisible);
+			TestGame.CloseAll();
 		}
 
 		[Fact]

@@ -122,9 +122,14 @@ namespace Client.Tests
 		/// <summary>Starts the game anew against a server stand-in of its own whose state file has this value (or the shipped state), as a new player.</summary>
 		public static void LogInTo(string value = null)
 		{
+			LogInTo(shipped => value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+		}
+
+		/// <summary>As LogInTo, with the shipped state file as the edit makes it.</summary>
+		public static void LogInTo(Func<string, string> edit)
+		{
 			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
-			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
-			File.WriteAllText(state, value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+			File.WriteAllText(state, edit(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))));
 			int port = FreePort();
 			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
 			Thread.Sleep(200);
