@@ -1,6 +1,6 @@
 // Stands in for the game server: the clan city of the player's clan (founding, renaming, removing), its buildings and
 // the clan researches learned in its college (the city, a building's level and a research each run for the dictionary's
-// time and can be sped up or cancelled), following the
+// time; a level and a research can be sped up or cancelled), following the
 // client's AllianceCityPlugin, AllianceCityBuildingPlugin
 // and AllianceResearchPlugin. The city is the clan's "city" in the state file; what requests change is kept for the run.
 using System;
