@@ -91,8 +91,9 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("BuildingsUpdated"))
         {
-            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; game.BuildingManager.DestroyChanged += BuildingsChangedHandler; }
-            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; game.BuildingManager.DestroyChanged -= BuildingsChangedHandler; }
+            // The clan city's buildings and their queue too, for the blocks of a clan building.
+            if (subscribe) { game.BuildingManager.Changed += BuildingsChangedHandler; game.BuildingManager.QueueChanged += BuildingsChangedHandler; game.BuildingManager.DestroyChanged += BuildingsChangedHandler; game.AllianceCityBuildingManager.ConstructionsChanged += AllianceConstructionsChangedHandler; game.AllianceCityBuildingManager.BuildingChanged += AllianceBuildingChangedHandler; }
+            else { game.BuildingManager.Changed -= BuildingsChangedHandler; game.BuildingManager.QueueChanged -= BuildingsChangedHandler; game.BuildingManager.DestroyChanged -= BuildingsChangedHandler; game.AllianceCityBuildingManager.ConstructionsChanged -= AllianceConstructionsChangedHandler; game.AllianceCityBuildingManager.BuildingChanged -= AllianceBuildingChangedHandler; }
         }
         if (IsOverridden("ResearchUpdated"))
         {
@@ -112,8 +113,9 @@ public class BaseBlock : DynamicControl
         }
         if (IsOverridden("AcesUpdate"))
         {
-            if (subscribe) game.AcesManager.Changed += AcesChangedHandler;
-            else game.AcesManager.Changed -= AcesChangedHandler;
+            // The upgrade queue too, for the blocks that show or offer an ace's upgrade.
+            if (subscribe) { game.AcesManager.Changed += AcesChangedHandler; game.AcesManager.UpgradeQueueChanged += AcesQueueChangedHandler; }
+            else { game.AcesManager.Changed -= AcesChangedHandler; game.AcesManager.UpgradeQueueChanged -= AcesQueueChangedHandler; }
         }
         if (IsOverridden("HeroSkillUpdated"))
         {
@@ -139,6 +141,16 @@ public class BaseBlock : DynamicControl
     }
 
     private void BuildingsChangedHandler(UpdateTypes type, int cityId, List<string> keys)
+    {
+        BuildingsUpdated();
+    }
+
+    private void AllianceConstructionsChangedHandler(List<Data.AllianceCityBuildingData> buildings)
+    {
+        BuildingsUpdated();
+    }
+
+    private void AllianceBuildingChangedHandler(Data.AllianceCityBuildingData building, UpdateTypes type)
     {
         BuildingsUpdated();
     }
@@ -179,6 +191,11 @@ public class BaseBlock : DynamicControl
     }
 
     private void AcesChangedHandler(UpdateTypes type, List<int> aceIds)
+    {
+        AcesUpdate();
+    }
+
+    private void AcesQueueChangedHandler(UpdateTypes type, string key)
     {
         AcesUpdate();
     }
