@@ -135,6 +135,15 @@ public static partial class DataHelper
 	}
 
 	/// <summary>
+	/// The city's running resurrection when its key is queueKey, else its running healing, or null.
+	/// </summary>
+	public static RecoveryData GetHospitalQueueData(int cityId, string queueKey)
+	{
+		RecoveryData resurrection = GetResurrectionQueueData(cityId);
+		return resurrection != null && resurrection.QueueKey == queueKey ? resurrection : GetRecoveryQueueData(cityId);
+	}
+
+	/// <summary>
 	/// Units and counts as the server takes them: [{"uid": unit id, "c": count}, …], zero counts left
 	/// out.
 	/// </summary>

@@ -5,7 +5,7 @@ using EZData;
 /// <summary>
 /// The resurrection order: how many fallen are chosen against what may be raised, the buttons that
 /// choose all or none (SelectAllUnitsChanged, RemoveAllUnitsChanged), and the one that raises them
-/// for gold.
+/// for gold, at the price shown (DonatePrice: the gold price of each unit's hospital costs).
 /// </summary>
 public class HospitalResurrectBlock : DynamicControl
 {
@@ -14,6 +14,7 @@ public class HospitalResurrectBlock : DynamicControl
 	private readonly Property<string> _privateSelectedUnitsTextProperty = new Property<string>();
 	private readonly Property<string> _privateTotalUnitsTextProperty = new Property<string>();
 	private readonly Property<bool> _privateResurrectEnabledProperty = new Property<bool>();
+	private readonly Property<string> _privateDonatePriceProperty = new Property<string>();
 
 	public HospitalResurrectBlock()
 		: base("BuildingsPanel/Hospital/HospitalResurrectBlock")
@@ -33,17 +34,23 @@ public class HospitalResurrectBlock : DynamicControl
 	public Property<bool> ResurrectEnabledProperty { get { return _privateResurrectEnabledProperty; } }
 	public bool ResurrectEnabled { get { return ResurrectEnabledProperty.GetValue(); } set { ResurrectEnabledProperty.SetValue(value); } }
 
+	public Property<string> DonatePriceProperty { get { return _privateDonatePriceProperty; } }
+	public string DonatePrice { get { return DonatePriceProperty.GetValue(); } set { DonatePriceProperty.SetValue(value); } }
+
 	public virtual void UpdateBlock(Dictionary<UnitId, long> units, long capacity)
 	{
 		_selected.Clear();
 		_selectedUnitsNumber = 0;
+		long price = 0;
 		foreach (KeyValuePair<UnitId, long> pair in units)
 		{
 			if (pair.Value <= 0)
 				continue;
 			_selected[pair.Key] = pair.Value;
 			_selectedUnitsNumber += pair.Value;
+			price += System.Math.Max(0, DataHelper.GetUpgradeMoney(CoreBase.Game.Dictionary.Units[pair.Key].LazaretCosts)) * pair.Value;
 		}
+		DonatePrice = Helper.FormatNumberWithSeparator(price);
 		SelectedUnitsText = _selectedUnitsNumber.ToString();
 		TotalUnitsText = capacity.ToString();
 		ResurrectEnabled = _selectedUnitsNumber > 0;

@@ -1,10 +1,10 @@
 /// <summary>
-/// The healing running in the current city's hospital.
+/// The healing or resurrection running in the current city's hospital (the panel's queue key).
 /// </summary>
 public class HospitalSpeedupBlock : QueueSpeedupBlock
 {
 	protected override Data.TimerData GetQueueData()
 	{
-		return DataHelper.GetRecoveryQueueData(CoreBase.Game.User.CurrentCityId);
+		return DataHelper.GetHospitalQueueData(CoreBase.Game.User.CurrentCityId, Data.QueueKey);
 	}
 }

@@ -8,7 +8,7 @@ public class HospitalSpeedupPanel : SpeedupPanel
 		{
 			// The queue comes from the user's current city, not Data.CityId, which is still sent
 			// with the speedup request.
-			var item = DataHelper.GetRecoveryQueueData(CoreBase.Game.User.CurrentCityId);
+			var item = DataHelper.GetHospitalQueueData(CoreBase.Game.User.CurrentCityId, Data.QueueKey);
 
 			return item != null ? item.RemainingTime : 0;
 		}

@@ -1,6 +1,7 @@
 /// <summary>
-/// The running healing of the hospital: how many warriors recover, the time left, speed-up and
-/// cancel. The colours of its two counts come from the game's version.
+/// The running healing of the hospital, or in the resurrection tab its resurrection: how many
+/// warriors recover, the time left, speed-up and cancel. The colours of its two counts come from
+/// the game's version.
 /// </summary>
 public class HospitalUnderProgressBlock : ProgressBlock
 {
@@ -13,7 +14,7 @@ public class HospitalUnderProgressBlock : ProgressBlock
 	{
 		if (Data == null)
 			return;
-		Data.RecoveryData queue = DataHelper.GetRecoveryQueueData(Data.CityId);
+		Data.RecoveryData queue = GetQueue();
 		if (queue == null)
 			return;
 
@@ -32,7 +33,7 @@ public class HospitalUnderProgressBlock : ProgressBlock
 	public override void BoostClick()
 	{
 		base.BoostClick();
-		Data.RecoveryData queue = DataHelper.GetRecoveryQueueData(Data.CityId);
+		Data.RecoveryData queue = GetQueue();
 		if (queue != null)
 			PanelManager.ShowHospitalSpeedup(Data.CityId, queue.QueueKey);
 	}
@@ -40,9 +41,19 @@ public class HospitalUnderProgressBlock : ProgressBlock
 	public override void CancelClick()
 	{
 		base.CancelClick();
-		Data.RecoveryData queue = DataHelper.GetRecoveryQueueData(Data.CityId);
+		Data.RecoveryData queue = GetQueue();
 		if (queue != null)
 			CoreBase.Server.Recovery.CancelRecover(Data.CityId, queue.QueueKey);
+	}
+
+	/// <summary>
+	/// The queue of the tab the block stands in: the resurrection tab's resurrection, else the healing.
+	/// </summary>
+	private Data.RecoveryData GetQueue()
+	{
+		return FindParent<HospitalContentResurrection>() != null
+			? DataHelper.GetResurrectionQueueData(Data.CityId)
+			: DataHelper.GetRecoveryQueueData(Data.CityId);
 	}
 
 	protected virtual string GetRecoveringWarriorsColor()

@@ -1,6 +1,7 @@
 // Stands in for the game server: the gym's troop improvements. The state's "unitsImproves" hold the levels learned
 // of each troop type (tid, rid, lvl: [iid, lid]), sent at login; "improveTypes" give an improvement's troop type.
-// An improvement queues (uiq) for durations.improve seconds a level and raises its level when it ends (uim).
+// An improvement queues (uiq) for durations.improve seconds a level and raises its level when it ends (uim); bought for gold
+// it costs its level's gold price and is learned at once.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -10,6 +11,9 @@ namespace GameServer
 {
 	public partial class Game
 	{
+		// The gym's improve button sends ObtainType.Money (2) and its gold button SilverMoney (14, GymImproveImproveBlock).
+		private const int ObtainGymGold = 14;
+
 		private void AddGymHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.uis"] = ImproveUnits;
@@ -35,6 +39,16 @@ namespace GameServer
 			JsonObject learned = Find (improves["lvl"].AsArray (), "iid", request["iid"]);
 			int level = (learned == null ? 0 : Int (learned["lid"])) + 1;
 			var entry = new JsonObject { ["iid"] = improveId, ["lid"] = level, ["rid"] = Int (improves["rid"]) };
+			// Bought for gold, the level's gold price (the dictionary's unitsImproves) is paid and the level learned at once.
+			if (Int (request["oid"]) == ObtainGymGold) {
+				if (PayGold (session, LevelPrice (Level ("unitsImproves", "_id", improveId, level)))) {
+					CompleteImprove (session, entry);
+					Ack (session, "act.uis");
+				}
+
+				return;
+			}
+
 			StartTimer (session, "uiq", "ikk", 0, entry, Long (_state["durations"]["improve"]) * level);
 			Ack (session, "act.uis");
 		}

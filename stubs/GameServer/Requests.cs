@@ -20,8 +20,12 @@ namespace GameServer
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
-		// ObtainType.Money: a research learnt for gold.
+		// ObtainType.Money: a research learnt, or units healed or resurrected, for gold; ObtainType.Resources: for the price in resources.
 		private const int ObtainMoney = 2;
+		private const int ObtainResources = 1;
+
+		// UserWarning.ResourceNotEnough: the city holds less than the price.
+		private const int ErrorResourceNotEnough = 1006;
 
 		// The game dictionary the client reads (a copy beside the stand-in): the times and gold prices of its levels.
 		private static readonly Lazy<JsonObject> GameDictionary = new Lazy<JsonObject> (
@@ -72,8 +76,8 @@ namespace GameServer
 				["act.lzn"] = CancelQueue,
 				["act.rcv"] = ResurrectUnits,
 				// Research
-				["act.rsa"] = LearnResearch,
-				["act.rsu"] = LearnResearch,
+				["act.rsa"] = (session, request) => LearnResearch (session, request, false),
+				["act.rsu"] = (session, request) => LearnResearch (session, request, true),
 				["act.rss"] = SpeedUpQueue,
 				["act.rsc"] = CancelQueue,
 				["act.rsm"] = CompleteQueue,
@@ -237,9 +241,58 @@ namespace GameServer
 				return;
 			}
 
+			// Trained for resources, the units' price is taken from the city.
+			JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", request["uid"]);
+			if (Int (request["oid"]) == ObtainResources && !TakeResources (session, cityId, unit?["obtainsContainer"]["obtains"].AsArray (), count)) {
+				return;
+			}
+
 			var entry = new JsonObject { ["uid"] = Int (request["uid"]), ["c"] = count };
 			StartTimer (session, "utq", "tkk", cityId, entry, Long (_state["durations"]["unit"]) * count);
 			Ack (session, "act.uta");
+		}
+
+		/// <summary>
+		/// Takes the resource prices (type 3) of the dictionary's obtains, count times, from the city (rss.upd); false (with
+		/// the error sent) when it holds too little of one.
+		/// </summary>
+		private bool TakeResources (Session session, int cityId, JsonArray obtains, long count)
+		{
+			JsonObject city = City (cityId);
+			var prices = new Dictionary<JsonObject, double> ();
+			foreach (JsonNode obtain in obtains ?? new JsonArray ()) {
+				foreach (JsonNode price in obtain["prices"]?.AsArray () ?? new JsonArray ()) {
+					if (Int (price["type"]) != 3) {
+						continue;
+					}
+
+					JsonObject resource = city == null ? null : Find (city["resources"].AsArray (), "rid", price["resourceType"]);
+					if (resource == null) {
+						Error (session, ErrorResourceNotEnough);
+						return false;
+					}
+
+					prices[resource] = (prices.TryGetValue (resource, out double sum) ? sum : 0) + Number (price["value"]) * count;
+				}
+			}
+
+			foreach (KeyValuePair<JsonObject, double> price in prices) {
+				if (ResourceValue (price.Key) < price.Value) {
+					Error (session, ErrorResourceNotEnough);
+					return false;
+				}
+			}
+
+			foreach (KeyValuePair<JsonObject, double> price in prices) {
+				price.Key["v"] = ResourceValue (price.Key) - price.Value;
+				price.Key["at"] = Now;
+			}
+
+			if (prices.Count > 0) {
+				session.Send (Event ("rss.upd", "rss", new List<JsonNode> (prices.Keys).ToArray ()).With (cityId));
+			}
+
+			return true;
 		}
 
 		private void RemoveUnits (Session session, JsonObject request)
@@ -358,9 +411,17 @@ namespace GameServer
 
 			var queued = new JsonArray ();
 			long total = 0;
+			long price = 0;
 			foreach ((JsonNode id, long count) in units) {
 				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
 				total += count;
+				// For gold each unit costs the gold price of its hospital costs (the dictionary's lazaretCosts).
+				JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", id);
+				price += LevelPrice (unit?["lazaretCosts"].AsObject ()) * count;
+			}
+
+			if (Int (request["oid"]) == ObtainMoney && !PayGold (session, price)) {
+				return;
 			}
 
 			JsonNode[] left = Move (city[list].AsArray (), units, -1);
@@ -420,16 +481,17 @@ namespace GameServer
 
 		#region Research and buildings
 
-		private void LearnResearch (Session session, JsonObject request)
+		/// <summary>Learns a research not learnt yet (act.rsa) or upgrades one learnt (act.rsu) by a level.</summary>
+		private void LearnResearch (Session session, JsonObject request, bool upgrade)
 		{
 			int researchId = Int (request["rid"]);
-			if (researchId <= 0) {
+			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
+			int level = (research == null ? 0 : Int (research["l"])) + 1;
+			if (researchId <= 0 || (level > 1) != upgrade) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
-			int level = (research == null ? 0 : Int (research["l"])) + 1;
 			var entry = new JsonObject { ["rid"] = researchId, ["l"] = level };
 			JsonObject levelInfo = Level ("researches", "researchType", researchId, level);
 			// For gold the level's price is paid and the research is learnt at once.
@@ -442,6 +504,11 @@ namespace GameServer
 				learnt["l"] = level;
 				session.Send (Event (created ? "rsc.add" : "rsc.upd", "rsc", learnt));
 				Ack (session, Text (request["e"]));
+				return;
+			}
+
+			// For resources the level's price is taken from the player's city.
+			if (!TakeResources (session, Int (_state["cities"][0]["cid"]), levelInfo?["obtains"].AsArray (), 1)) {
 				return;
 			}
 
