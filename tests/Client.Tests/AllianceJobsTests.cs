@@ -122,7 +122,7 @@ namespace Client.Tests
 
 			// The player asks the clan to speed up a research under way.
 			string[] running = CoreBase.Game.User.ResearchQueue.Keys.ToArray();
-			CoreBase.Server.Research.Learn((ResearchType)1, ObtainType.ByRes);
+			CoreBase.Server.Research.Upgrade((ResearchType)1, ObtainType.ByRes);
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.ResearchQueue.Count > running.Length && !Server.BasePlugin.IsWaitCommand);
 			string research = CoreBase.Game.User.ResearchQueue.Keys.Except(running).Single();
 			MyAllianceMenu(6);

@@ -349,12 +349,18 @@ namespace Client.Tests
 			Assert.True(improve.Visible);
 			Assert.False(progress.Visible);
 			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 1), improve.ImproveText);
+			var food = Braredex.Vikings.Server.API.Dictionary.ResourceType.Food;
+			long price = DictionaryInfo.RecoveryUnitObtainsData.GetResources(
+				DataHelper.GetUpgradeObtains((Braredex.Vikings.Server.API.Dictionary.ResearchType)2, 1).Virtual.Prices, 1)[food];
 			// A click while an earlier request waits for its answer is ignored.
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			double before = DataHelper.GetResourceCountInDouble(food);
 			improve.ImproveClick();
 			TestGame.RunFramesUntil(() => progress.Visible);
 			Assert.False(improve.Visible);
 			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
+			// Its price is taken from the city's food (give or take what it grows meanwhile).
+			Assert.InRange(DataHelper.GetResourceCountInDouble(food), before - price - 10, before - price + 10);
 		}
 
 		[Fact]
@@ -424,8 +430,19 @@ namespace Client.Tests
 			var wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
 			Assert.Equal(1, (int)wounded.UnitId);
 			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
+			// The row's kill action dismisses 5 of them.
+			wounded.KillClick();
+			var kill = TestGame.Opened<HospitalKillDialog>().GetChilds<HospitalKillControl>(true).Single();
+			Assert.Equal(20L, kill.Slider.SelectedCount);
+			kill.Slider.SetSelectedCount(5);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			kill.KillClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.RecoveryUnits[(Braredex.Vikings.Server.API.Dictionary.UnitId)1] == 15
+				&& PanelManager.Instance.ActivePanel == panel);
+			wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
+			Assert.Equal(15L, wounded.MaxRecoverUnitsNumber);
 			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
-			Assert.Equal(20L, wounded.Slider.SelectedCount);
+			Assert.Equal(15L, wounded.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
 			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
@@ -442,15 +459,28 @@ namespace Client.Tests
 			var panel = TestGame.Opened<BuildingPanel>();
 			panel.SetTab(2);
 
-			// The fallen the server sent at login; all chosen, and they rise in the resurrection queue.
+			// The fallen the server sent at login; all chosen, and they rise in the resurrection queue for their gold price.
 			var resurrection = (HospitalContentResurrection)panel.GetTabByIndex(2);
 			Assert.Equal(10L, resurrection.GetChilds<HospitalUnitResurrectionItem>(true).Single().MaxRecoverUnitsNumber);
 			var resurrect = resurrection.GetChilds<HospitalResurrectBlock>(true).Single();
 			resurrect.SelectAllClick();
+			long price = 10 * DataHelper.GetUpgradeMoney(CoreBase.Game.Dictionary.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)3].LazaretCosts);
+			Assert.True(price > 0);
+			Assert.Equal(price.ToString(), resurrect.DonatePrice);
+			long money = CoreBase.Game.User.Money;
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			resurrect.ResurrectClick();
-			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) != null);
+			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) != null && CoreBase.Game.User.Money == money - price);
 			Assert.Empty(CoreBase.Game.User.ResurrectionUnits);
+
+			// The tab's progress shows the resurrection, and its speed-up takes the hour's item off it.
+			var progress = resurrection.GetChilds<HospitalUnderProgressBlock>(true).Single();
+			TestGame.RunFramesUntil(() => progress.Title != null && progress.Title.Contains("10") && !Server.BasePlugin.IsWaitCommand);
+			long units = CoreBase.Game.User.CurrentCity.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)3].Count;
+			progress.BoostClick();
+			TestGame.Opened<HospitalSpeedupPanel>().GetChilds<ResourceItem>(true).Find(item => item.Item.Id == 2).Use();
+			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) == null
+				&& CoreBase.Game.User.CurrentCity.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)3].Count == units + 10);
 		}
 
 		private static Data.BuildingData Castle()

@@ -45,6 +45,34 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job11AnImprovementBoughtForGoldCostsItsPriceAndIsLearntAtOnce()
+		{
+			Build(BuildingType.UnitsImprover);
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover).OnClick();
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
+			// The cavalry's first improvement, which the other gym tests leave alone.
+			panel.GetTabByIndex(1).GetChilds<GymUnitTypeListItem>(true).Find(i => i.UnitType == UnitType.Cavalry).Click();
+			TestGame.RunFrames(5);
+			Assert.Single(panel.GetTabByIndex(1).GetChilds<GymTreeItem>(true)).Click(2);
+			TestGame.RunFrames(5);
+			GymImproveImproveBlock improve = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveImproveBlock>(true));
+			long price = DataHelper.GetUpgradeMoney(2, 1);
+			Assert.Equal(price.ToString(), improve.DonatePrice);
+			long money = CoreBase.Game.User.Money;
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			// The troop type's first improvement is asked after twice.
+			improve.DonateImproveClick();
+			Assert.Single(TestGame.Opened<GymImproveAlertDialog>().GetChilds<GymImproveAlertContent>(true)).YesClick();
+			Assert.Single(TestGame.Opened<GymImproveConfirmDialog>().GetChilds<GymImproveConfirmContent>(true)).YesClick();
+
+			TestGame.RunFramesUntil(() => DataHelper.GetUserUnitImproveLevel(CoreBase.Game.Dictionary.UnitImproves[2]) == 1);
+			Assert.Equal(money - price, CoreBase.Game.User.Money);
+			Assert.Empty(CoreBase.Game.User.UnitsImproveQueue);
+		}
+
+		[Fact]
 		public void Job11GymListsEachTroopClassOnce()
 		{
 			Build(BuildingType.UnitsImprover);
@@ -96,8 +124,12 @@ namespace Client.Tests
 			train.Slider.SetSelectedCount(100);
 			Assert.Equal(100, train.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			double food = DataHelper.GetResourceCountInDouble(ResourceType.Food);
+			long price = 100 * RecoveryUnitObtainsData.GetResources(CoreBase.Game.Dictionary.Units[(UnitId)1].Obtains.Virtual.Prices, 1)[ResourceType.Food];
 			train.ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.UnitsQueue.Count == 1);
+			// The training's price is taken from the city's food (give or take what it grows meanwhile).
+			Assert.InRange(DataHelper.GetResourceCountInDouble(ResourceType.Food), food - price - 10, food - price + 10);
 			BarrackTrainingProgressBlock progress = Assert.Single(unit.GetChilds<BarrackTrainingProgressBlock>(true));
 			TestGame.RunFramesUntil(() => progress.Visible && !Server.BasePlugin.IsWaitCommand);
 			progress.BoostClick();
