@@ -12,13 +12,17 @@ public class HospitalUnitItem : HospitalUnitItemBase
 	}
 
 	/// <summary>
-	/// Opens the kill dialog with the row's unit and the count of its wounded.
+	/// Opens the kill dialog with the row's unit and the count of its wounded (the row's maximum
+	/// also holds those a running heal has taken).
 	/// </summary>
 	public void KillClick()
 	{
+		long count;
+		if (!CoreBase.Game.User.RecoveryUnits.TryGetValue(UnitId, out count))
+			return;
 		var data = new PanelData { CityId = Data.CityId };
 		data.Set("unitId", UnitId);
-		data.Set("count", MaxRecoverUnitsNumber);
+		data.Set("count", count);
 		PanelManager.Instance.OpenPanel(typeof(HospitalKillDialog), data);
 	}
 }
