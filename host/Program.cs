@@ -148,9 +148,11 @@ namespace Host
 		};
 
 		// What the prefabs' buttons bind their state to where the command's name does not tell it: the control type, the
-		// command, and the control's bool that enables the button (or the node of the prefab whose button it enables).
+		// command, and the control's bool that enables the button (or the node of the prefab whose button it enables), null
+		// where it binds none (the barracks' train button, whose click itself refuses no warrior chosen or too few resources).
 		private static readonly string[][] ButtonStates =
 		{
+			new[] { "BarrackTrainBlock", "ImproveClick", null },
 			new[] { "AllianceCityImproveButtonsBlock", "ImproveClick", "HasPermissions" },
 			new[] { "AllianceCityRecipeImproveBlock", "ImproveClick", "HasPermissions" },
 			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" },
@@ -609,6 +611,10 @@ namespace Host
 			if (hidden != null)
 			{
 				return "its button is hidden (" + hidden + ")";
+			}
+			if (named.Contains(null))
+			{
+				return null;
 			}
 			string disabled = named.Concat(new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" }).Select(off)
 				.FirstOrDefault(state => state != null);
