@@ -15,17 +15,16 @@ namespace GameServer
 	public partial class Game
 	{
 		private const int ErrorItemNotFound = 106;
+		// CityError: a city short of a price, a plot whose construction runs.
+		private const int ErrorCityResourceNotEnough = 205;
+		private const int ErrorBuildingConstructing = 215;
 
 		// The items a player's rename and avatar change take (or buy, when the request says "m").
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
-		// ObtainType.Money: a research learnt, or units healed or resurrected, for gold; ObtainType.Resources: for the price in resources.
+		// ObtainType.Money: a research learnt, or units healed or resurrected, for gold.
 		private const int ObtainMoney = 2;
-		private const int ObtainResources = 1;
-
-		// UserWarning.ResourceNotEnough: the city holds less than the price.
-		private const int ErrorResourceNotEnough = 1006;
 
 		// The game dictionary the client reads (a copy beside the stand-in): the times and gold prices of its levels.
 		private static readonly Lazy<JsonObject> GameDictionary = new Lazy<JsonObject> (
@@ -243,56 +242,13 @@ namespace GameServer
 
 			// Trained for resources, the units' price is taken from the city.
 			JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", request["uid"]);
-			if (Int (request["oid"]) == ObtainResources && !TakeResources (session, cityId, unit?["obtainsContainer"]["obtains"].AsArray (), count)) {
+			if (Int (request["oid"]) == ObtainResources && !PayResources (session, cityId, unit?["obtainsContainer"].AsObject (), count)) {
 				return;
 			}
 
 			var entry = new JsonObject { ["uid"] = Int (request["uid"]), ["c"] = count };
 			StartTimer (session, "utq", "tkk", cityId, entry, Long (_state["durations"]["unit"]) * count);
 			Ack (session, "act.uta");
-		}
-
-		/// <summary>
-		/// Takes the resource prices (type 3) of the dictionary's obtains, count times, from the city (rss.upd); false (with
-		/// the error sent) when it holds too little of one.
-		/// </summary>
-		private bool TakeResources (Session session, int cityId, JsonArray obtains, long count)
-		{
-			JsonObject city = City (cityId);
-			var prices = new Dictionary<JsonObject, double> ();
-			foreach (JsonNode obtain in obtains ?? new JsonArray ()) {
-				foreach (JsonNode price in obtain["prices"]?.AsArray () ?? new JsonArray ()) {
-					if (Int (price["type"]) != 3) {
-						continue;
-					}
-
-					JsonObject resource = city == null ? null : Find (city["resources"].AsArray (), "rid", price["resourceType"]);
-					if (resource == null) {
-						Error (session, ErrorResourceNotEnough);
-						return false;
-					}
-
-					prices[resource] = (prices.TryGetValue (resource, out double sum) ? sum : 0) + Number (price["value"]) * count;
-				}
-			}
-
-			foreach (KeyValuePair<JsonObject, double> price in prices) {
-				if (ResourceValue (price.Key) < price.Value) {
-					Error (session, ErrorResourceNotEnough);
-					return false;
-				}
-			}
-
-			foreach (KeyValuePair<JsonObject, double> price in prices) {
-				price.Key["v"] = ResourceValue (price.Key) - price.Value;
-				price.Key["at"] = Now;
-			}
-
-			if (prices.Count > 0) {
-				session.Send (Event ("rss.upd", "rss", new List<JsonNode> (prices.Keys).ToArray ()).With (cityId));
-			}
-
-			return true;
 		}
 
 		private void RemoveUnits (Session session, JsonObject request)
@@ -508,7 +464,7 @@ namespace GameServer
 			}
 
 			// For resources the level's price is taken from the player's city.
-			if (!TakeResources (session, Int (_state["cities"][0]["cid"]), levelInfo?["obtains"].AsArray (), 1)) {
+			if (!PayResources (session, Int (_state["cities"][0]["cid"]), levelInfo)) {
 				return;
 			}
 
@@ -526,8 +482,21 @@ namespace GameServer
 				return;
 			}
 
+			// A plot is built or upgraded once at a time.
+			foreach (QueueTimer timer in _timers) {
+				if (timer.Prefix == "blq" && timer.CityId == cityId && Int (timer.Entry["pid"]) == Int (request["pid"])) {
+					Error (session, ErrorBuildingConstructing);
+					return;
+				}
+			}
+
 			JsonObject building = Find (city["buildings"].AsArray (), "pid", request["pid"]);
 			int level = building == null ? Math.Max (1, Int (request["l"])) : Int (building["l"]) + 1;
+			JsonObject levelInfo = Level ("buildings", "id", building == null ? Int (request["bid"]) : Int (building["bid"]), level);
+			if (!PayResources (session, cityId, levelInfo)) {
+				return;
+			}
+
 			var entry = new JsonObject {
 				["bid"] = building == null ? Int (request["bid"]) : Int (building["bid"]),
 				["bkk"] = building == null ? "b" + NextKey () : Text (building["bkk"]),
@@ -542,9 +511,51 @@ namespace GameServer
 				city["buildings"].AsArray ().Add (placed);
 				session.Send (Event ("bld.add", "bld", placed).With (cityId));
 			}
-			JsonObject levelInfo = Level ("buildings", "id", Int (entry["bid"]), level);
 			StartTimer (session, "blq", "ckk", cityId, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
 			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>
+		/// Takes the level's resource prices (type 3, Resource, of its Virtual obtain, 19), count times, from the city
+		/// (rss.upd); false (with the error sent) when the city has too little of one.
+		/// </summary>
+		private bool PayResources (Session session, int cityId, JsonObject level, long count = 1)
+		{
+			JsonObject city = City (cityId);
+			var prices = new List<(JsonObject Resource, long Value)> ();
+			foreach (JsonNode obtain in level == null ? new JsonArray () : level["obtains"].AsArray ()) {
+				if (Int (obtain["obtainType"]) != 19) {
+					continue;
+				}
+
+				foreach (JsonNode price in obtain["prices"]?.AsArray () ?? new JsonArray ()) {
+					if (Int (price["type"]) != 3) {
+						continue;
+					}
+
+					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceType"]);
+					if (resource == null || ResourceValue (resource) < Long (price["value"]) * count) {
+						Error (session, ErrorCityResourceNotEnough);
+						return false;
+					}
+
+					prices.Add ((resource, Long (price["value"]) * count));
+				}
+			}
+
+			if (prices.Count == 0) {
+				return true;
+			}
+
+			var changed = new List<JsonNode> ();
+			foreach ((JsonObject resource, long value) in prices) {
+				resource["v"] = ResourceValue (resource) - value;
+				resource["at"] = Now;
+				changed.Add (resource);
+			}
+
+			session.Send (Event ("rss.upd", "rss", changed.ToArray ()).With (cityId));
+			return true;
 		}
 
 		private void DeleteBuilding (Session session, JsonObject request)
@@ -773,6 +784,10 @@ namespace GameServer
 			var entry = (JsonObject)timer.Entry.DeepClone ();
 			entry["t"] = Math.Max (0, timer.End - Now);
 			entry["s"] = timer.Total;
+			if (timer.Prefix == "aci" || timer.Prefix == "acb") {
+				return AllianceCityQueueEvent (entry, change);
+			}
+
 			if (timer.Prefix == "arq") {
 				// A clan research has one event, arq.upd, whose ut says what happened to it.
 				entry["e"] = "arq.upd";
@@ -873,7 +888,10 @@ namespace GameServer
 				return;
 			}
 
-			session.Send (QueueEvent (timer, "del"));
+			// The clan city that stands is told by its own event.
+			if (timer.Prefix != "aci") {
+				session.Send (QueueEvent (timer, "del"));
+			}
 
 			JsonObject city = City (timer.CityId);
 			JsonObject entry = timer.Entry;
@@ -908,6 +926,10 @@ namespace GameServer
 				break;
 			case "arq":
 				CompleteAllianceResearch (session, entry);
+				break;
+			case "aci":
+			case "acb":
+				CompleteAllianceCityQueue (session, entry);
 				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);
