@@ -26,8 +26,8 @@ namespace Braredex.Vikings.Server.API
 		FromDestination,
 		Garrison,
 		Go,
-		Harvest,
-		HERE,
+		Harvest = Mining, // the march gathering on a field, as the march descriptions read it
+		HERE = 21,
 		Home,
 		Incoming,
 		Monster,
@@ -39,8 +39,8 @@ namespace Braredex.Vikings.Server.API
 		Return,
 		Returning,
 		ReturnTribute = Mining, // the march gathering on a field, as the cancel dialog's return and mining shield read it
-		ReverseAttack = 35,
-		ShelterAttack,
+		ReverseAttack = Mining, // the gathering march, as the march details describe it
+		ShelterAttack = 36,
 		Stay,
 		THERE,
 		ToMonster,

@@ -36,7 +36,8 @@ public class WorldLocationMarchBlock : DialogControl
 		{
 			return;
 		}
-		Mined = Helper.FormatNumberWithSeparator((long)_march.MinedGold);
+		// What the stay has gathered so far, as the garrison's row counts it.
+		Mined = Helper.FormatNumberWithSeparator((long)System.Math.Floor((1f - _march.RemainingTime / _march.TotalTime) * _march.MiningCapacity));
 		Time = _march.RemainingTime > 0 ? _march.RemainingTime.SecondsToString() : string.Empty;
 	}
 }

@@ -146,8 +146,44 @@ namespace GameServer
 			march["did"] = capture ? MarchMining : MarchWaiting;
 			timer.Total = Long (_state["durations"]["stay"]);
 			timer.End = Now + timer.Total;
+			if (reinforce) {
+				// With the clansman the troop is a reinforcement of the city (rnf), no longer a march.
+				session.Send (QueueEvent (timer, "del"));
+				session.Send (Event ("rnf.add", "rnf", Reinforcement (march)).With (timer.CityId));
+				return true;
+			}
+
+			// The field holds the player's gatherer (lcn.upd) and what the stay gathers (c).
+			march["c"] = (long)(timer.Total * Number (_state["gatherPerSecond"]));
+			SetGatherer (session, march, _state["user"]);
 			session.Send (QueueEvent (timer, "upd"));
 			return true;
+		}
+
+		/// <summary>The reinforcement a troop with a clansman is, keyed (rkk) as its march so that act.mrr calls it back.</summary>
+		private static JsonObject Reinforcement (JsonObject march)
+		{
+			return new JsonObject { ["rkk"] = march["mkk"]?.DeepClone (), ["usr"] = march["usr"].DeepClone (), ["unt"] = march["unt"].DeepClone (), ["h"] = Bool (march["h"]) };
+		}
+
+		/// <summary>The state's field of the march gets the gatherer (with the march's key) or, with none, is free again (lcn.upd).</summary>
+		private void SetGatherer (Session session, JsonObject march, JsonNode user)
+		{
+			JsonNode target = march["usr"]["lcn"];
+			foreach (JsonNode location in _state["locations"].AsArray ()) {
+				if (Int (location["lx"]) == Int (target["lx"]) && Int (location["ly"]) == Int (target["ly"]) && Int (location["kid"]) == Int (target["kid"])) {
+					location.AsObject ().Remove ("usr");
+					location.AsObject ().Remove ("mkk");
+					if (user != null) {
+						var owner = (JsonObject)user.DeepClone ();
+						owner.Remove ("lcn");
+						location["usr"] = owner;
+						location["mkk"] = march["mkk"]?.DeepClone ();
+					}
+
+					session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
+				}
+			}
 		}
 
 		/// <summary>act.rnr {cid, rkk}: the clansman's troop in the city goes home (def.del).</summary>
@@ -170,10 +206,13 @@ namespace GameServer
 			long elapsed = timer.Total - Math.Max (0, timer.End - Now);
 			int direction = Int (timer.Entry["did"]);
 			if (direction == MarchMining || direction == MarchWaiting) {
-				// From where it stayed the way home is a whole march; a capture brings what it gathered.
+				// From where it stayed the way home is a whole march; a capture brings what it gathered and frees the field.
 				if (direction == MarchMining) {
 					int resource = Int (timer.Entry["usr"]["lcn"]["lid"]) - LocationWood + 1;
 					timer.Entry["rss"] = new JsonArray (new JsonObject { ["rid"] = resource, ["v"] = (long)(elapsed * Number (_state["gatherPerSecond"])) });
+					SetGatherer (session, timer.Entry, null);
+				} else if (Int (timer.Entry["mid"]) == MarchTypeReinforce) {
+					session.Send (Event ("rnf.del", "rnf", Reinforcement (timer.Entry)).With (timer.CityId));
 				}
 
 				elapsed = Long (_state["durations"]["march"]);
