@@ -33,6 +33,7 @@ public class UserMarchButton : OutdoorMapControl
 		CoreBase.Game.GameStarted += UpdateStateHandler;
 		ViewSwitcher.Instance.Changed += UpdateStateHandler;
 		CoreBase.Game.MarchManager.QueueChanged += QueueChangedHandler;
+		CoreBase.Game.MarchManager.ReinforceChanged += QueueChangedHandler;
 	}
 
 	/// <summary>
@@ -41,6 +42,14 @@ public class UserMarchButton : OutdoorMapControl
 	protected virtual bool IsCounted(MarchDirection direction)
 	{
 		return direction == MarchDirection.Forward || direction == MarchDirection.Backward;
+	}
+
+	/// <summary>
+	/// The city's troops counted besides its marches.
+	/// </summary>
+	protected virtual int CountOthers(CityData city)
+	{
+		return 0;
 	}
 
 	private void QueueChangedHandler(UpdateTypes type, int cityId, List<string> keys)
@@ -55,7 +64,7 @@ public class UserMarchButton : OutdoorMapControl
 			Visible = false;
 			return;
 		}
-		int count = 0;
+		int count = CountOthers(CoreBase.Game.User.CurrentCity);
 		foreach (var march in CoreBase.Game.User.CurrentCity.March.Values)
 		{
 			if (IsCounted(march.Direction))

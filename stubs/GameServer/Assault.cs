@@ -6,7 +6,8 @@
 // that a full rally (ass.osr) opens for the state's "assaultSlotItem" or its price in gold (with ex, or act.aex);
 // a party that leaves (act.apc) brings its units home. The creator cancels the rally (act.asc: every party home)
 // or sets it off (act.aas): each of the player's parties marches on the target (mrq), and the rally ends with
-// the march (ass.del).
+// the march (ass.del). A clansman's "rallyTroop" joins each rally the player calls and waits in his city (def.add
+// with the rally's asid) until the rally is set off or called off (def.del).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -90,7 +91,51 @@ namespace GameServer
 
 			Ack (session, "act.aad");
 			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), units, -1)).With (cityId));
+			JoinClansmen (session, assault, city);
 			SendAssaults (session, new[] { assault });
+		}
+
+		/// <summary>The clansmen with a "rallyTroop" join the player's rally: each troop is a party of it and waits in his
+		/// city (the city's defence with the rally's asid, def.add) until the rally is set off or called off.</summary>
+		private void JoinClansmen (Session session, JsonObject assault, JsonObject city)
+		{
+			int clan = Int (_state["user"]["aln"]?["aid"]);
+			foreach (JsonNode player in _state["players"].AsArray ()) {
+				if (player["rallyTroop"] is not JsonArray troop || Int (player["usr"]["aln"]?["aid"]) != clan) {
+					continue;
+				}
+
+				JsonArray parties = assault["pas"].AsArray ();
+				string key = Text (assault["asid"]) + "p" + (parties.Count + 1);
+				parties.Add (new JsonObject {
+					["mid"] = key, ["usr"] = player["usr"].DeepClone (), ["unt"] = troop.DeepClone (), ["h"] = false,
+					["did"] = MarchForward, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
+				});
+				foreach ((JsonNode _, long count) in UnitList (troop)) {
+					assault["cu"] = Long (assault["cu"]) + count;
+				}
+
+				var defence = new JsonObject { ["dkk"] = key, ["asid"] = assault["asid"]?.DeepClone (), ["usr"] = player["usr"].DeepClone (), ["unt"] = troop.DeepClone () };
+				(city["defence"] ??= new JsonArray ()).AsArray ().Add (defence);
+				session.Send (Event ("def.add", "def", defence.DeepClone ()).With (Int (city["cid"])));
+			}
+		}
+
+		/// <summary>The clansmen's troops that waited in the city for the rally leave it (def.del).</summary>
+		private void ReleaseClansmen (Session session, JsonObject assault)
+		{
+			foreach (JsonNode city in _state["cities"].AsArray ()) {
+				if (city["defence"] is not JsonArray list) {
+					continue;
+				}
+
+				foreach (JsonNode defence in new List<JsonNode> (list)) {
+					if (defence["asid"] != null && Text (defence["asid"]) == Text (assault["asid"])) {
+						list.Remove (defence);
+						session.Send (Event ("def.del", "def", defence.DeepClone ()).With (Int (city["cid"])));
+					}
+				}
+			}
 		}
 
 		private void ListAssaults (Session session, JsonObject request)
@@ -198,6 +243,7 @@ namespace GameServer
 			}
 
 			assault["sid"] = AssaultAttack;
+			ReleaseClansmen (session, assault);
 			assault["cts"] = Now;
 			assault["fts"] = Now + Long (_state["durations"]["march"]);
 			Ack (session, "act.aas");
@@ -238,6 +284,7 @@ namespace GameServer
 
 			_state["assaults"].AsArray ().Remove (assault);
 			Ack (session, "act.asc");
+			ReleaseClansmen (session, assault);
 			foreach (JsonNode party in assault["pas"].AsArray ()) {
 				int cityId = Int (party["cid"] ?? request["cid"]);
 				if (Int (party["usr"]["uid"]) == Int (_state["user"]["uid"]) && City (cityId) is JsonObject city) {

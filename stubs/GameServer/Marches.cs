@@ -2,8 +2,9 @@
 // the queue timers (mrq, keyed by mkk) for the state file's march duration; when it ends, or once it is turned
 // back (act.mrr; on its way out also for the state's march return item or its gold, act.mac), the troop is home
 // again and its units rejoin the city. The target is the location the state holds at the march's point, else an
-// empty cell there. A capture that reaches a free field stays there gathering (Mining), a reinforcement that reaches a
-// clansman stays with him (Waiting), each for the state's "stay" duration or until called back; then the troop turns
+// empty cell there. A capture that reaches a free field stays there gathering (Mining: the field shows its gatherer,
+// lcn.upd), a reinforcement that reaches a clansman stays with him (Waiting: no longer a march, mrq.del, but a
+// reinforcement, rnf.add), each for the state's "stay" duration or until called back; then the troop turns
 // home, a capture with what it gathered ("gatherPerSecond" of the field's resource). A clansman's troop in the city (the
 // city's "defence", def.add at login) stays until sent back (act.rnr) or the city moves.
 using System;
