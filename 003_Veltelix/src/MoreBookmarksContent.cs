@@ -6,8 +6,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Dialog for the additional-bookmark item. Use and BuyAndUse send an assault-extend request for
-/// the AssaultData stored under "assaultData".
+/// Dialog for the additional-bookmark item. Use uses an owned one, BuyAndUse buys one and uses it.
 /// </summary>
 public class MoreBookmarksContent : DynamicControl
 {
@@ -178,7 +177,7 @@ public class MoreBookmarksContent : DynamicControl
 
 	public virtual void Use()
 	{
-		CoreBase.Server.Assault.AssaultExtend(Data.Get<AssaultData>("assaultData").Id, false);
+		CoreBase.Server.Item.UseItem(Data.CityId, item.Id);
 		SoundManager.Instance.PlaySoundByName("window_close");
 		PanelManager.Back();
 	}
@@ -197,8 +196,7 @@ public class MoreBookmarksContent : DynamicControl
 			return;
 		}
 		SoundManager.Instance.PlaySoundByName("purchase", string.Empty, null);
-		// The true flag marks a paid extend, while Use sends false for an owned item.
-		CoreBase.Server.Assault.AssaultExtend(Data.Get<AssaultData>("assaultData").Id, true);
+		CoreBase.Server.Item.BuyAndUseItem(item.Id, Data.CityId);
 		SoundManager.Instance.PlaySoundByName("window_close");
 		PanelManager.Back();
 	}

@@ -1,7 +1,8 @@
 // Stands in for the game server: what a used item gives. The state file's "resourceItems" name the resource (rid)
 // and amount (v) an item adds to the city, its "boostItems" the boost (bid), value (v) and seconds (t) an item
 // starts, its "armorSlotItems" the storehouse places (maxArmors) an item adds, its "skinItems" the city skin (sid)
-// an item puts on the city for seconds (t), its "vipItems" the VIP time (t) or points (p) an item adds (Bank.cs);
+// an item puts on the city for seconds (t), its "vipItems" the VIP time (t) or points (p) an item adds (Bank.cs),
+// its "bookmarkItems" the bookmarks (bookmarkQuantity) an item adds (bkq.upd);
 // other items are only taken.
 using System;
 using System.Text.Json.Nodes;
@@ -59,6 +60,12 @@ namespace GameServer
 			if (slotItem != null) {
 				_state["maxArmors"] = Long (_state["maxArmors"]) + Long (slotItem) * count;
 				session.Send (new JsonObject { ["e"] = "inv.upd", ["i"] = Long (_state["maxArmors"]) });
+			}
+
+			JsonNode bookmarkItem = _state["bookmarkItems"]?[id];
+			if (bookmarkItem != null) {
+				_state["bookmarkQuantity"] = Long (_state["bookmarkQuantity"]) + Long (bookmarkItem) * count;
+				session.Send (new JsonObject { ["e"] = "bkq.upd", ["bq"] = Long (_state["bookmarkQuantity"]) });
 			}
 		}
 
