@@ -28,6 +28,7 @@ public static class PrefabPlaceholder
         { "Monsters/NotEnoughEnergyControl", go => go.AddComponent<PreferableSizeController>() },
         { "World/KingdomsBattle/WorldKingdomsBattleAllianceBlock", go => go.AddComponent<PreferableSizeController>() },
         { "WorldThrone/Presents/ThroneEmperorSendGiftBlock", go => AddNodes(go, "UserIdInput", typeof(UILabel), typeof(UIInputEx)) },
+        { "WorldThrone/Presents/ArmorInfo/ThroneEmperorArmorInformationBonuses", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "Table"); } },
         { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },
         { "BuildingsPanel/CommandCenter/MarchDetail/Info", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Embassy/EmbassyListItem", go => AddLabels(go, "Background/Building/TextContent/left/", "MigthText", "UnitText", "NameText") },

@@ -77,28 +77,34 @@ namespace GameServer
 		{
 			JsonObject entry = timer.Entry;
 			if (timer.Prefix == "cft") {
-				int key = 1;
-				foreach (JsonNode armor in _state["armors"].AsArray ()) {
-					key = Math.Max (key, Int (armor["akk"]) + 1);
-				}
-
-				foreach (JsonNode city in _state["cities"].AsArray ()) {
-					foreach (JsonNode armor in city["hero"]["arm"]?.AsArray () ?? new JsonArray ()) {
-						key = Math.Max (key, Int (armor["akk"]) + 1);
-					}
-				}
-
-				var made = new JsonObject {
-					["akk"] = key, ["aid"] = Int (entry["aid"]), ["uid"] = "a" + key, ["qid"] = Int (entry["qid"]),
-					["jwr"] = new JsonArray (), ["run"] = new JsonArray ()
-				};
-				_state["armors"].AsArray ().Add (made);
-				session.Send (Event ("arm.add", "arm", made));
+				GiveArmor (session, Int (entry["aid"]), Int (entry["qid"]));
 			} else if (timer.Prefix == "jct") {
 				AddStone (session, "jewels", "jwr", "jid", entry["tid"], Int (entry["qid"]), Long (entry["c"]));
 			} else if (timer.Prefix == "rct") {
 				AddStone (session, "runes", "run", "rid", entry["tid"], Int (entry["qid"]), Long (entry["c"]));
 			}
+		}
+
+		/// <summary>A new armor of the dictionary's id and the quality, in the storehouse (arm.add).</summary>
+		private void GiveArmor (Session session, int armorId, int quality)
+		{
+			int key = 1;
+			foreach (JsonNode armor in _state["armors"].AsArray ()) {
+				key = Math.Max (key, Int (armor["akk"]) + 1);
+			}
+
+			foreach (JsonNode city in _state["cities"].AsArray ()) {
+				foreach (JsonNode armor in city["hero"]["arm"]?.AsArray () ?? new JsonArray ()) {
+					key = Math.Max (key, Int (armor["akk"]) + 1);
+				}
+			}
+
+			var made = new JsonObject {
+				["akk"] = key, ["aid"] = armorId, ["uid"] = "a" + key, ["qid"] = quality,
+				["jwr"] = new JsonArray (), ["run"] = new JsonArray ()
+			};
+			_state["armors"].AsArray ().Add (made);
+			session.Send (Event ("arm.add", "arm", made));
 		}
 
 		private void DestroyArmor (Session session, JsonObject request)

@@ -3,10 +3,12 @@
 // held it (cd) and whether his reign is over (ie). They are sent at login (cap.awl) and listed page by page on
 // act.cwl (cap.cwl, with the total ttl). The emperor (the current winner, ie false) hands the throne to a clansman
 // (act.tcl: the throne's location and the winner are his), sends the gifts of the state's "emperorGifts" (act.cwpl ->
-// cap.cwpl; act.cwps uses one up, u of c) and gives the decrees of the state's "decrees" (act.lnd -> ndg.lst, those
+// cap.cwpl; act.cwps uses one up, u of c, and tells it, pop.add), lets the emperor take one armor of the state's
+// "emperorArmors" (act.cwa -> cap.cwa, aid of the dictionary's armors, c its class, t taken; act.cwt) and gives the decrees of the state's "decrees" (act.lnd -> ndg.lst, those
 // nobody holds with u; act.snd -> ndgn.add).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
 using static GameServer.LenientJson;
 
@@ -16,6 +18,8 @@ namespace GameServer
 	{
 		// LocationType of the server API.
 		private const int LocationThrone = 47;
+		// PopupMessageType of the server API.
+		private const int PopupEmperorGiftSent = 93;
 
 		private void AddThroneHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -26,6 +30,11 @@ namespace GameServer
 				Ack (session, "act.cwpl");
 			};
 			handlers["act.cwps"] = SendEmperorGift;
+			handlers["act.cwa"] = (session, request) => {
+				session.Send (new JsonObject { ["e"] = "cap.cwa", ["arm"] = EmperorArmors ().DeepClone () });
+				Ack (session, "act.cwa");
+			};
+			handlers["act.cwt"] = TakeEmperorArmor;
 			handlers["act.lnd"] = RequestDecrees;
 			handlers["act.snd"] = GiveDecree;
 		}
@@ -85,8 +94,29 @@ namespace GameServer
 			}
 
 			gift["u"] = Int (gift["u"]) + 1;
+			// The send panel waits for the popup until the answer ends its request.
+			session.Send (new JsonObject { ["e"] = "pop.add", ["t"] = PopupEmperorGiftSent, ["iid"] = Int (request["iid"]), ["uid"] = Int (request["uid"]) });
 			Ack (session, "act.cwps");
 			session.Send (new JsonObject { ["e"] = "cap.cwpl", ["prs"] = EmperorGifts ().DeepClone () });
+		}
+
+		private JsonArray EmperorArmors ()
+		{
+			return (_state["emperorArmors"] ??= new JsonArray ()).AsArray ();
+		}
+
+		/// <summary>act.cwt {aid}: the emperor takes one armor of the state's "emperorArmors", once a reign (t).</summary>
+		private void TakeEmperorArmor (Session session, JsonObject request)
+		{
+			JsonObject armor = Find (EmperorArmors (), "aid", request["aid"]);
+			if (!IsEmperor () || armor == null || EmperorArmors ().Any (listed => Bool (listed["t"]))) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			armor["t"] = true;
+			GiveArmor (session, Int (armor["aid"]), 1);
+			Ack (session, "act.cwt");
 		}
 
 		/// <summary>act.lnd {u}: the decrees with their holders, or (u) those nobody holds.</summary>

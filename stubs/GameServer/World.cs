@@ -58,7 +58,13 @@ namespace GameServer
 
 			foreach (JsonNode location in _state["locations"].AsArray ()) {
 				if (Int (location["kid"]) == kingdomId) {
-					result.Add ((JsonObject)location.DeepClone ());
+					var listed = (JsonObject)location.DeepClone ();
+					// The throne tells since when it is held (sts): the reign of the current emperor.
+					if (Int (listed["lid"]) == LocationThrone && Emperor () is JsonObject emperor) {
+						listed["sts"] = Long (emperor["t"]);
+					}
+
+					result.Add (listed);
 				}
 			}
 
