@@ -33,6 +33,8 @@ public class UserManager : BaseManager
         CoreBase.Server.User.RouletteChanged += RouletteChangedHandler;
         CoreBase.Server.User.NameUpdate += NameUpdateHandler;
         CoreBase.Server.User.AvatarUpdate += AvatarUpdateHandler;
+        CoreBase.Server.Dignity.DignitiesAdded += DignitiesAddedHandler;
+        CoreBase.Server.Dignity.DignitiesRemoved += DignitiesRemovedHandler;
     }
 
     public event EmptyHandler UserChanged;
@@ -64,6 +66,30 @@ public class UserManager : BaseManager
         User.Power = data.PowerTotal;
         User.Avatar = AvatarServerToLocal(data.Photo);
 
+        FireUserChanged();
+    }
+
+    /// <summary>
+    /// The decrees the player was given ("did"), whose effects count among his bonuses.
+    /// </summary>
+    private void DignitiesAddedHandler(Server.SocketEventData data)
+    {
+        foreach (SimpleJson.JSONNode id in data.GetArray("did"))
+        {
+            if (!User.DignityIds.Contains(id.AsInt))
+            {
+                User.DignityIds.Add(id.AsInt);
+            }
+        }
+        FireUserChanged();
+    }
+
+    private void DignitiesRemovedHandler(Server.SocketEventData data)
+    {
+        foreach (SimpleJson.JSONNode id in data.GetArray("did"))
+        {
+            User.DignityIds.Remove(id.AsInt);
+        }
         FireUserChanged();
     }
 

@@ -5,7 +5,7 @@
 // (act.tcl: the throne's location and the winner are his), sends the gifts of the state's "emperorGifts" (act.cwpl ->
 // cap.cwpl; act.cwps uses one up, u of c, and tells it, pop.add), lets the emperor take one armor of the state's
 // "emperorArmors" (act.cwa -> cap.cwa, aid of the dictionary's armors, c its class, t taken; act.cwt) and gives the decrees of the state's "decrees" (act.lnd -> ndg.lst, those
-// nobody holds with u; act.snd -> ndgn.add).
+// nobody holds with u; act.snd: a kingdom holds it, wld.knd, and the player of that kingdom is told, ndgn.add).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -137,19 +137,25 @@ namespace GameServer
 			Ack (session, "act.lnd");
 		}
 
-		/// <summary>act.snd {tid, did}: the emperor gives a decree nobody holds to a player.</summary>
+		/// <summary>act.snd {tid, did}: the emperor gives a decree nobody holds to a kingdom (tid): the kingdom holds it (wld.knd),
+		/// and the player is told of one his kingdom is given (ndgn.add).</summary>
 		private void GiveDecree (Session session, JsonObject request)
 		{
 			JsonArray given = (_state["decreesGiven"] ??= new JsonArray ()).AsArray ();
-			JsonObject target = Profile (Int (request["tid"]));
-			if (!IsEmperor () || target == null || Find (given, "id", request["did"]) != null) {
+			JsonObject kingdom = Find (_state["kingdoms"].AsArray (), "kid", request["tid"]);
+			if (!IsEmperor () || kingdom == null || Find (given, "id", request["did"]) != null) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			given.Add (new JsonObject { ["id"] = Int (request["did"]), ["st"] = Now, ["kid"] = ThroneKingdomId (), ["usr"] = target.DeepClone () });
+			var decree = new JsonObject { ["id"] = Int (request["did"]), ["st"] = Now, ["kid"] = Int (request["tid"]) };
+			given.Add (decree);
+			kingdom["dgn"] = decree.DeepClone ();
 			Ack (session, "act.snd");
-			session.Send (new JsonObject { ["e"] = "ndgn.add", ["did"] = new JsonArray (Int (request["did"])) });
+			session.Send (new JsonObject { ["e"] = "wld.knd", ["knd"] = _state["kingdoms"].DeepClone () });
+			if (Int (request["tid"]) == Int (_state["user"]["lcn"]?["kid"])) {
+				session.Send (new JsonObject { ["e"] = "ndgn.add", ["did"] = new JsonArray (Int (request["did"])) });
+			}
 		}
 
 		/// <summary>cap.awl: the emperors, of the throne kingdom.</summary>
