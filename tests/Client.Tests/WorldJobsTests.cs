@@ -320,9 +320,12 @@ namespace Client.Tests
 				Assert.Equal("Ivar", assault.UserDestination.Name);
 				Assert.Equal(CoreBase.Game.User.Id, assault.UserCreator.Id);
 				Assert.Equal(120, assault.MaxUnits);
+				// Lagertha joins it: her troop waits in his city, among the military block's teams.
+				Assert.Contains(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id && team.User.Name == "Lagertha");
 				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
+				Assert.DoesNotContain(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id);
 
 				// Another one, set off: its troop marches on Ivar, and when the march is over, so is the rally.
 				assault = CreateRallyOnIvar();
@@ -686,7 +689,7 @@ namespace Client.Tests
 			time.GetType().GetMethod("AssaultClick").Invoke(time, null);
 			SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
-				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1);
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 2);
 			// The send screen closes the panels below the new one some frames later.
 			TestGame.RunFrames(10);
 			return PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
