@@ -205,10 +205,20 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Mining);
 			System.Threading.Thread.Sleep(2000);
 
-			// The food field's captors stay there, listed in the garrisons; the cancel dialog's return calls them home.
+			// The field shows its gatherer, the player, with his shield's and his march's blocks.
+			WorldLocationDialog field = TapOnTheMap("Location123_78");
+			TestGame.RunFramesUntil(() => DataHelper.IsMyResourceLocation(field.Data.WorldLocation));
+			Assert.True(Find<WorldLocationShieldBlock>(field).Visible);
+			Assert.True(Find<WorldLocationMarchBlock>(field).Visible);
+			BackToTheCity();
+
+			// The food field's captors stay there, listed in the garrisons, described as gathering; the cancel dialog's return calls them home.
 			Ngui.gui.UserCampButton.Click();
 			var garrisons = Assert.IsAssignableFrom<CommandCenterGarrisonContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(3));
-			garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true).Single(item => item.March.Key == key).CancelClick();
+			CommandCenterGarrisonMarchItem row = garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true).Single(item => item.March.Key == key);
+			Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.ResourceProductionInLocationNInProgress.ToString(), row.Description);
+			Assert.DoesNotMatch("^0/0", row.ProgressString);
+			row.CancelClick();
 			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
 			TestGame.CloseAll();
@@ -216,6 +226,40 @@ namespace Client.Tests
 			Assert.True(load > 0);
 			CoreBase.Server.March.Speedup(1, key, 5, true);
 			WaitUntilHome(key);
+		}
+
+		[Fact]
+		public void Job23ReinforcementOfAClansmanIsListedAmongTheGarrisonsReinforcements()
+		{
+			TestGame.Start();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+			try
+			{
+				// Lagertha's city: the troop stays with her as a reinforcement, no longer a march.
+				var marches = CoreBase.Game.User.CurrentCity.March;
+				var reinforcements = CoreBase.Game.User.CurrentCity.ReinforceMarch;
+				CoreBase.Server.March.Send(1, MarchType.Reinforcement, new Point(126, 84, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+				TestGame.RunFramesUntil(() => marches.Values.Any(sent => sent.Location.Point.Equals(new Point(126, 84, 1))));
+				string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(126, 84, 1))).Key;
+				CoreBase.Server.March.Speedup(1, key, 5, true);
+				TestGame.RunFramesUntil(() => reinforcements.ContainsKey(key) && !marches.ContainsKey(key));
+
+				Ngui.gui.UserCampButton.Click();
+				var garrisons = Assert.IsAssignableFrom<CommandCenterGarrisonContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(3));
+				Assert.Empty(garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true));
+				garrisons.GetChilds<CommandCenterGarrisonReinforceItem>(true).Single().DetailsClick();
+				Find<ReinforceSendBackButton>(TestGame.Opened<CommandCenterReinforceDetailPanel>()).Click();
+				TestGame.RunFramesUntil(() => !reinforcements.ContainsKey(key) && marches.ContainsKey(key) && marches[key].Direction == MarchDirection.Backward);
+				TestGame.CloseAll();
+				CoreBase.Server.March.Speedup(1, key, 5, true);
+				WaitUntilHome(key);
+			}
+			finally
+			{
+				LeaveTheClan();
+			}
 		}
 
 		[Fact]
@@ -242,6 +286,8 @@ namespace Client.Tests
 			EmbassyClassListItem item = panel.GetTabByIndex(1).GetChilds<EmbassyClassListItem>(true).Single(listed => listed.NameValue == "Ubbe");
 			Assert.Equal("30", item.UnitsValue);
 			Assert.Equal("900", item.MightValue);
+			// The embassy's level gives its capacity.
+			Assert.Equal(" 1,000", Find<ReinforcementUnitsContent>(panel.GetTabByIndex(1)).TotalUnitsText);
 		}
 
 		[Fact]
@@ -551,6 +597,37 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job29EmptyCellOfAnotherKingdomNamesItsTeleporters()
+		{
+			TestGame.Start();
+			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1},{'kid':2,'x':0,'y':1,'n':'Asgard','wid':1}]}");
+			try
+			{
+				// Out of a clan the kingdom teleporter is for clan members; in one, the kingdoms battle teleporter is offered.
+				Assert.NotEmpty(AsgardCell().GetChilds<WorldKingdomsBattleAllianceBlock>(true));
+				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+				Assert.Equal("item_19", AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single().Image.name);
+			}
+			finally
+			{
+				LeaveTheClan();
+			}
+		}
+
+		private static WorldLocationDialog AsgardCell()
+		{
+			TestGame.CloseAll();
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			KingdomView_v2.ShowLocation(new Point(257, 514, 2));
+			KingdomLocation cell = null;
+			// The empty cell hides itself; a touch on the terrain there reaches it.
+			TestGame.RunFramesUntil(() => (cell = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == "Location257_514")) != null);
+			cell.OnClick();
+			return TestGame.Opened<WorldLocationDialog>();
+		}
+
+		[Fact]
 		public void Job30BookmarkSavedOnTheMapIsListedInTheBookmarksAndRemoved()
 		{
 			TestGame.Start();
@@ -568,6 +645,22 @@ namespace Client.Tests
 				Ngui.gui.UpPanel.ShowBookmarksPanel();
 				BookmarksPanel panel = TestGame.Opened<BookmarksPanel>();
 				Assert.Contains(panel.GetChilds<WorldLocationTextBlock>(true), item => item.Text == "Fafnir (1: 125, 90)");
+				TestGame.CloseAll();
+
+				// Past the limit, the additional bookmark bought and used makes room for the wood field's.
+				var wood = new Point(118, 82, 1);
+				Receive("{'e':'bkq.upd','bq':" + CoreBase.Game.User.Bookmarks.Count + "}");
+				long money = CoreBase.Game.User.Money;
+				Find<LocationCaptionControl>(TapOnTheMap("Location118_82")).BookmarkClick();
+				Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>()).SaveClick();
+				Find<MoreBookmarksContent>(TestGame.Opened<MoreBookmarksDialog>()).BuyAndUse();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.BookmarkQuantity > CoreBase.Game.User.Bookmarks.Count && !Server.BasePlugin.IsWaitCommand);
+				Assert.True(CoreBase.Game.User.Money < money);
+				Find<LocationCaptionControl>(TestGame.Opened<WorldLocationDialog>()).BookmarkClick();
+				Find<LocationEditBookmarkBlock>(TestGame.Opened<WorldLocationEditBookmarkDialog>()).SaveClick();
+				TestGame.RunFramesUntil(() => DataHelper.GetBookmark(wood) != null);
+				CoreBase.Server.User.RemoveBookmark(DataHelper.GetBookmark(wood).Key);
+				TestGame.RunFramesUntil(() => DataHelper.GetBookmark(wood) == null);
 				TestGame.CloseAll();
 
 				// The bookmarked lair's caption opens the bookmark again, now with its removal.
