@@ -692,6 +692,42 @@ namespace Client.Tests
 			// The emperors of the past, from the server.
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Count(winner => winner.Nickname != null) == 2);
 			Assert.Equal(new[] { "[VAR] Ivar", "[JOM] Lagertha" }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Nickname));
+			TestGame.CloseAll();
+
+			// The emperor's presents (his dignity's presents button): the armors of his reign are listed.
+			string reign = "{'e':'cap.awl','kid':-5,'win':[{'x':256,'y':512,'lid':47,'t':1767225600,'cd':172800,'ie':IE,'usr':{'uid':1,'fn':'Viking'}}]}";
+			Receive(reign.Replace("IE", "false"));
+			try
+			{
+				PanelManager.OpenThroneBattleWinners(2);
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				Receive(reign.Replace("IE", "true"));
+			}
+		}
+
+		[Fact]
+		public void Job32DecreeGivenToAKingdomClosesItsDialogsAndCountsForItsPlayers()
+		{
+			TestGame.Start();
+			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1}]}");
+			// The kingdom dialog's decree button: the decree chosen and confirmed, its confirmation and list close.
+			PanelManager.ShowThroneDignitySelectPanel(new EffectDignityTarget(1));
+			DynamicPanel decrees = TestGame.Opened<ThroneDignitySelectPanel>();
+			TestGame.RunFramesUntil(() => decrees.GetChilds<ThroneDignityItem>(true).Count == 2);
+			decrees.GetChilds<ThroneDignityItem>(true)[0].DetailsClick();
+			Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+			TestGame.RunFramesUntil(() => !PanelManager.Instance.IsPanelOpening);
+			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+
+			// The player's kingdom given the Blessing of Odin: its production counts among his bonuses.
+			Receive("{'e':'ndgn.add','did':[1]}");
+			Assert.Equal(10f, DataHelper.GetDignityBonusValue(EffectBonusType.Production));
+			Receive("{'e':'ndgn.del','did':[1]}");
+			Assert.Equal(0f, DataHelper.GetDignityBonusValue(EffectBonusType.Production));
 		}
 
 		[Fact]
