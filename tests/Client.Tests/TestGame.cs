@@ -36,8 +36,8 @@ namespace Client.Tests
 				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
 					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
-					// and gold for the purchases of every test.
-					.Replace("\"money\": 500", "\"money\": 2000"));
+					// gold for the purchases of every test and resources for its constructions.
+					.Replace("\"money\": 500", "\"money\": 2000").Replace("\"v\": 1000, \"g\"", "\"v\": 10000, \"g\"").Replace("\"v\": 2000, \"g\"", "\"v\": 10000, \"g\""));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;
@@ -122,9 +122,14 @@ namespace Client.Tests
 		/// <summary>Starts the game anew against a server stand-in of its own whose state file has this value (or the shipped state), as a new player.</summary>
 		public static void LogInTo(string value = null)
 		{
+			LogInTo(shipped => value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+		}
+
+		/// <summary>As LogInTo, with the shipped state file as the edit makes it.</summary>
+		public static void LogInTo(Func<string, string> edit)
+		{
 			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
-			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
-			File.WriteAllText(state, value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+			File.WriteAllText(state, edit(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))));
 			int port = FreePort();
 			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
 			Thread.Sleep(200);
