@@ -23,7 +23,7 @@ namespace GameServer
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
-		// ObtainType.Money: a research learnt for gold.
+		// ObtainType.Money: a research learnt, or units healed or resurrected, for gold.
 		private const int ObtainMoney = 2;
 
 		// The game dictionary the client reads (a copy beside the stand-in): the times and gold prices of its levels.
@@ -75,8 +75,8 @@ namespace GameServer
 				["act.lzn"] = CancelQueue,
 				["act.rcv"] = ResurrectUnits,
 				// Research
-				["act.rsa"] = LearnResearch,
-				["act.rsu"] = LearnResearch,
+				["act.rsa"] = (session, request) => LearnResearch (session, request, false),
+				["act.rsu"] = (session, request) => LearnResearch (session, request, true),
 				["act.rss"] = SpeedUpQueue,
 				["act.rsc"] = CancelQueue,
 				["act.rsm"] = CompleteQueue,
@@ -240,6 +240,12 @@ namespace GameServer
 				return;
 			}
 
+			// Trained for resources, the units' price is taken from the city.
+			JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", request["uid"]);
+			if (Int (request["oid"]) == ObtainResources && !PayResources (session, cityId, unit?["obtainsContainer"].AsObject (), count)) {
+				return;
+			}
+
 			var entry = new JsonObject { ["uid"] = Int (request["uid"]), ["c"] = count };
 			StartTimer (session, "utq", "tkk", cityId, entry, Long (_state["durations"]["unit"]) * count);
 			Ack (session, "act.uta");
@@ -361,9 +367,17 @@ namespace GameServer
 
 			var queued = new JsonArray ();
 			long total = 0;
+			long price = 0;
 			foreach ((JsonNode id, long count) in units) {
 				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
 				total += count;
+				// For gold each unit costs the gold price of its hospital costs (the dictionary's lazaretCosts).
+				JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", id);
+				price += LevelPrice (unit?["lazaretCosts"].AsObject ()) * count;
+			}
+
+			if (Int (request["oid"]) == ObtainMoney && !PayGold (session, price)) {
+				return;
 			}
 
 			JsonNode[] left = Move (city[list].AsArray (), units, -1);
@@ -423,16 +437,17 @@ namespace GameServer
 
 		#region Research and buildings
 
-		private void LearnResearch (Session session, JsonObject request)
+		/// <summary>Learns a research not learnt yet (act.rsa) or upgrades one learnt (act.rsu) by a level.</summary>
+		private void LearnResearch (Session session, JsonObject request, bool upgrade)
 		{
 			int researchId = Int (request["rid"]);
-			if (researchId <= 0) {
+			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
+			int level = (research == null ? 0 : Int (research["l"])) + 1;
+			if (researchId <= 0 || (level > 1) != upgrade) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
-			int level = (research == null ? 0 : Int (research["l"])) + 1;
 			var entry = new JsonObject { ["rid"] = researchId, ["l"] = level };
 			JsonObject levelInfo = Level ("researches", "researchType", researchId, level);
 			// For gold the level's price is paid and the research is learnt at once.
@@ -445,6 +460,11 @@ namespace GameServer
 				learnt["l"] = level;
 				session.Send (Event (created ? "rsc.add" : "rsc.upd", "rsc", learnt));
 				Ack (session, Text (request["e"]));
+				return;
+			}
+
+			// For resources the level's price is taken from the player's city.
+			if (!PayResources (session, Int (_state["cities"][0]["cid"]), levelInfo)) {
 				return;
 			}
 
@@ -496,10 +516,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Takes the level's resource prices (type 3, Resource, of its Virtual obtain, 19) from the city (rss.upd);
-		/// false (with the error sent) when the city has too little of one.
+		/// Takes the level's resource prices (type 3, Resource, of its Virtual obtain, 19), count times, from the city
+		/// (rss.upd); false (with the error sent) when the city has too little of one.
 		/// </summary>
-		private bool PayResources (Session session, int cityId, JsonObject level)
+		private bool PayResources (Session session, int cityId, JsonObject level, long count = 1)
 		{
 			JsonObject city = City (cityId);
 			var prices = new List<(JsonObject Resource, long Value)> ();
@@ -514,12 +534,12 @@ namespace GameServer
 					}
 
 					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceType"]);
-					if (resource == null || ResourceValue (resource) < Long (price["value"])) {
+					if (resource == null || ResourceValue (resource) < Long (price["value"]) * count) {
 						Error (session, ErrorCityResourceNotEnough);
 						return false;
 					}
 
-					prices.Add ((resource, Long (price["value"])));
+					prices.Add ((resource, Long (price["value"]) * count));
 				}
 			}
 
