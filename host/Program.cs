@@ -148,7 +148,9 @@ namespace Host
 		};
 
 		// What the prefabs' buttons bind their state to where the command's name does not tell it: the control type, the
-		// command, and the control's bool that enables the button (or the node of the prefab whose button it enables).
+		// command, and the control's bool that enables the button (! where false enables it, none where the button binds
+		// none: the barracks' blocks never set CanImprove, they hide themselves), or the node of the prefab whose button
+		// the control enables.
 		private static readonly string[][] ButtonStates =
 		{
 			new[] { "AllianceCityImproveButtonsBlock", "ImproveClick", "HasPermissions" },
@@ -156,7 +158,10 @@ namespace Host
 			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" },
 			new[] { "ProgressItem", "FreeAccelerate", "FreeBoostEnabled" },
 			new[] { "ProgressItem", "HelpProcess", "HelpEnabled" },
-			new[] { "AllianceMyHelpTab", "FreeAccelerate", "FreeBoostEnabled" }
+			new[] { "MyHelpRequestItem", "FreeAccelerate", "FreeBoostEnabled" },
+			new[] { "MyHelpRequestItem", "HelpClick", "!HelpEnabled" },
+			new[] { "BarrackTrainBlock", "ImproveClick", string.Empty },
+			new[] { "BarrackRemoveUnitBlock", "ImproveClick", string.Empty }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
@@ -582,8 +587,8 @@ namespace Host
 		/// <summary>
 		/// Why a player cannot touch the command on the context, or null: the control it lies on, or one holding that, is
 		/// hidden, or its button is hidden or disabled by the bool the prefab binds to it. For a command N, NClick or
-		/// OnNClicked (N's Btn or Button left out) that is NVisible or NButtonVisible (shown), NEnabled, NButtonEnabled,
-		/// CanN or IsNEnabled (enabled), or the one ButtonStates names; or the button on the prefab's node N that the
+		/// OnNClicked (N's Btn or Button left out) that is NVisible or NButtonVisible (shown), and NEnabled, NButtonEnabled,
+		/// CanN or IsNEnabled (enabled), or else the one ButtonStates names; or the button on the prefab's node N that the
 		/// control disables.
 		/// </summary>
 		private static string Untouchable(Context context, DynamicControl control, string command)
@@ -603,15 +608,16 @@ namespace Host
 			string[] named = ButtonStates.Where(state => state[1] == command && FindType(state[0]) != null && FindType(state[0]).IsInstanceOfType(context))
 				.Select(state => state[2]).ToArray();
 			IDictionary<string, Property> properties = context.GetProperties();
-			Func<string, string> off = state => properties.Where(property => string.Equals(property.Key, state, StringComparison.OrdinalIgnoreCase)
-				&& false.Equals(property.Value.GetOjectValue())).Select(property => property.Key + "=False").FirstOrDefault();
+			Func<string, string> off = state => properties.Where(property => string.Equals(property.Key, state.TrimStart('!'), StringComparison.OrdinalIgnoreCase)
+				&& state.StartsWith("!", StringComparison.Ordinal).Equals(property.Value.GetOjectValue()))
+				.Select(property => property.Key + "=" + property.Value.GetOjectValue()).FirstOrDefault();
 			string hidden = new[] { name + "Visible", name + "ButtonVisible" }.Select(off).FirstOrDefault(state => state != null);
 			if (hidden != null)
 			{
 				return "its button is hidden (" + hidden + ")";
 			}
-			string disabled = named.Concat(new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" }).Select(off)
-				.FirstOrDefault(state => state != null);
+			string disabled = (named.Length > 0 ? named : new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" })
+				.Select(off).FirstOrDefault(state => state != null);
 			if (disabled != null)
 			{
 				return "its button is disabled (" + disabled + ")";
