@@ -148,11 +148,12 @@ namespace Host
 		};
 
 		// What the prefabs' buttons bind their state to where the command's name does not tell it: the control type, the
-		// command, and the control's bool that enables the button (! where false enables it, none where the button binds
-		// none: the barracks' blocks never set CanImprove, they hide themselves), or the node of the prefab whose button
-		// the control enables.
+		// command, and the control's bool that enables the button (! where false enables it), or the node of the prefab
+		// whose button the control enables; null where it binds none (the barracks' train button, whose click itself refuses
+		// no warrior chosen or too few resources, and the dismissal's: neither block sets CanImprove, they hide themselves).
 		private static readonly string[][] ButtonStates =
 		{
+			new[] { "BarrackTrainBlock", "ImproveClick", null },
 			new[] { "AllianceCityImproveButtonsBlock", "ImproveClick", "HasPermissions" },
 			new[] { "AllianceCityRecipeImproveBlock", "ImproveClick", "HasPermissions" },
 			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" },
@@ -160,8 +161,7 @@ namespace Host
 			new[] { "ProgressItem", "HelpProcess", "HelpEnabled" },
 			new[] { "MyHelpRequestItem", "FreeAccelerate", "FreeBoostEnabled" },
 			new[] { "MyHelpRequestItem", "HelpClick", "!HelpEnabled" },
-			new[] { "BarrackTrainBlock", "ImproveClick", string.Empty },
-			new[] { "BarrackRemoveUnitBlock", "ImproveClick", string.Empty }
+			new[] { "BarrackRemoveUnitBlock", "ImproveClick", null }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
@@ -615,6 +615,10 @@ namespace Host
 			if (hidden != null)
 			{
 				return "its button is hidden (" + hidden + ")";
+			}
+			if (named.Contains(null))
+			{
+				return null;
 			}
 			string disabled = (named.Length > 0 ? named : new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" })
 				.Select(off).FirstOrDefault(state => state != null);

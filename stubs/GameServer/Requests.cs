@@ -15,12 +15,15 @@ namespace GameServer
 	public partial class Game
 	{
 		private const int ErrorItemNotFound = 106;
+		// CityError: a city short of a price, a plot whose construction runs.
+		private const int ErrorCityResourceNotEnough = 205;
+		private const int ErrorBuildingConstructing = 215;
 
 		// The items a player's rename and avatar change take (or buy, when the request says "m").
 		private const int RenameItemId = 10;
 		private const int AvatarItemId = 99;
 
-		// ObtainType.Money: a research learnt for gold.
+		// ObtainType.Money: a research learnt, or units healed or resurrected, for gold.
 		private const int ObtainMoney = 2;
 
 		// The game dictionary the client reads (a copy beside the stand-in): the times and gold prices of its levels.
@@ -72,8 +75,8 @@ namespace GameServer
 				["act.lzn"] = CancelQueue,
 				["act.rcv"] = ResurrectUnits,
 				// Research
-				["act.rsa"] = LearnResearch,
-				["act.rsu"] = LearnResearch,
+				["act.rsa"] = (session, request) => LearnResearch (session, request, false),
+				["act.rsu"] = (session, request) => LearnResearch (session, request, true),
 				["act.rss"] = SpeedUpQueue,
 				["act.rsc"] = CancelQueue,
 				["act.rsm"] = CompleteQueue,
@@ -237,6 +240,12 @@ namespace GameServer
 				return;
 			}
 
+			// Trained for resources, the units' price is taken from the city.
+			JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", request["uid"]);
+			if (Int (request["oid"]) == ObtainResources && !PayResources (session, cityId, unit?["obtainsContainer"].AsObject (), count)) {
+				return;
+			}
+
 			var entry = new JsonObject { ["uid"] = Int (request["uid"]), ["c"] = count };
 			StartTimer (session, "utq", "tkk", cityId, entry, Long (_state["durations"]["unit"]) * count);
 			Ack (session, "act.uta");
@@ -358,9 +367,17 @@ namespace GameServer
 
 			var queued = new JsonArray ();
 			long total = 0;
+			long price = 0;
 			foreach ((JsonNode id, long count) in units) {
 				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
 				total += count;
+				// For gold each unit costs the gold price of its hospital costs (the dictionary's lazaretCosts).
+				JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", id);
+				price += LevelPrice (unit?["lazaretCosts"].AsObject ()) * count;
+			}
+
+			if (Int (request["oid"]) == ObtainMoney && !PayGold (session, price)) {
+				return;
 			}
 
 			JsonNode[] left = Move (city[list].AsArray (), units, -1);
@@ -420,16 +437,17 @@ namespace GameServer
 
 		#region Research and buildings
 
-		private void LearnResearch (Session session, JsonObject request)
+		/// <summary>Learns a research not learnt yet (act.rsa) or upgrades one learnt (act.rsu) by a level.</summary>
+		private void LearnResearch (Session session, JsonObject request, bool upgrade)
 		{
 			int researchId = Int (request["rid"]);
-			if (researchId <= 0) {
+			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
+			int level = (research == null ? 0 : Int (research["l"])) + 1;
+			if (researchId <= 0 || (level > 1) != upgrade) {
 				Error (session, ErrorParameters);
 				return;
 			}
 
-			JsonObject research = Find (_state["researches"].AsArray (), "rid", request["rid"]);
-			int level = (research == null ? 0 : Int (research["l"])) + 1;
 			var entry = new JsonObject { ["rid"] = researchId, ["l"] = level };
 			JsonObject levelInfo = Level ("researches", "researchType", researchId, level);
 			// For gold the level's price is paid and the research is learnt at once.
@@ -442,6 +460,11 @@ namespace GameServer
 				learnt["l"] = level;
 				session.Send (Event (created ? "rsc.add" : "rsc.upd", "rsc", learnt));
 				Ack (session, Text (request["e"]));
+				return;
+			}
+
+			// For resources the level's price is taken from the player's city.
+			if (!PayResources (session, Int (_state["cities"][0]["cid"]), levelInfo)) {
 				return;
 			}
 
@@ -459,8 +482,21 @@ namespace GameServer
 				return;
 			}
 
+			// A plot is built or upgraded once at a time.
+			foreach (QueueTimer timer in _timers) {
+				if (timer.Prefix == "blq" && timer.CityId == cityId && Int (timer.Entry["pid"]) == Int (request["pid"])) {
+					Error (session, ErrorBuildingConstructing);
+					return;
+				}
+			}
+
 			JsonObject building = Find (city["buildings"].AsArray (), "pid", request["pid"]);
 			int level = building == null ? Math.Max (1, Int (request["l"])) : Int (building["l"]) + 1;
+			JsonObject levelInfo = Level ("buildings", "id", building == null ? Int (request["bid"]) : Int (building["bid"]), level);
+			if (!PayResources (session, cityId, levelInfo)) {
+				return;
+			}
+
 			var entry = new JsonObject {
 				["bid"] = building == null ? Int (request["bid"]) : Int (building["bid"]),
 				["bkk"] = building == null ? "b" + NextKey () : Text (building["bkk"]),
@@ -475,9 +511,51 @@ namespace GameServer
 				city["buildings"].AsArray ().Add (placed);
 				session.Send (Event ("bld.add", "bld", placed).With (cityId));
 			}
-			JsonObject levelInfo = Level ("buildings", "id", Int (entry["bid"]), level);
 			StartTimer (session, "blq", "ckk", cityId, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
 			Ack (session, Text (request["e"]));
+		}
+
+		/// <summary>
+		/// Takes the level's resource prices (type 3, Resource, of its Virtual obtain, 19), count times, from the city
+		/// (rss.upd); false (with the error sent) when the city has too little of one.
+		/// </summary>
+		private bool PayResources (Session session, int cityId, JsonObject level, long count = 1)
+		{
+			JsonObject city = City (cityId);
+			var prices = new List<(JsonObject Resource, long Value)> ();
+			foreach (JsonNode obtain in level == null ? new JsonArray () : level["obtains"].AsArray ()) {
+				if (Int (obtain["obtainType"]) != 19) {
+					continue;
+				}
+
+				foreach (JsonNode price in obtain["prices"]?.AsArray () ?? new JsonArray ()) {
+					if (Int (price["type"]) != 3) {
+						continue;
+					}
+
+					JsonObject resource = Find (city["resources"].AsArray (), "rid", price["resourceType"]);
+					if (resource == null || ResourceValue (resource) < Long (price["value"]) * count) {
+						Error (session, ErrorCityResourceNotEnough);
+						return false;
+					}
+
+					prices.Add ((resource, Long (price["value"]) * count));
+				}
+			}
+
+			if (prices.Count == 0) {
+				return true;
+			}
+
+			var changed = new List<JsonNode> ();
+			foreach ((JsonObject resource, long value) in prices) {
+				resource["v"] = ResourceValue (resource) - value;
+				resource["at"] = Now;
+				changed.Add (resource);
+			}
+
+			session.Send (Event ("rss.upd", "rss", changed.ToArray ()).With (cityId));
+			return true;
 		}
 
 		private void DeleteBuilding (Session session, JsonObject request)
@@ -706,6 +784,10 @@ namespace GameServer
 			var entry = (JsonObject)timer.Entry.DeepClone ();
 			entry["t"] = Math.Max (0, timer.End - Now);
 			entry["s"] = timer.Total;
+			if (timer.Prefix == "aci" || timer.Prefix == "acb") {
+				return AllianceCityQueueEvent (entry, change);
+			}
+
 			if (timer.Prefix == "arq") {
 				// A clan research has one event, arq.upd, whose ut says what happened to it.
 				entry["e"] = "arq.upd";
@@ -806,7 +888,10 @@ namespace GameServer
 				return;
 			}
 
-			session.Send (QueueEvent (timer, "del"));
+			// The clan city that stands is told by its own event.
+			if (timer.Prefix != "aci") {
+				session.Send (QueueEvent (timer, "del"));
+			}
 
 			JsonObject city = City (timer.CityId);
 			JsonObject entry = timer.Entry;
@@ -841,6 +926,10 @@ namespace GameServer
 				break;
 			case "arq":
 				CompleteAllianceResearch (session, entry);
+				break;
+			case "aci":
+			case "acb":
+				CompleteAllianceCityQueue (session, entry);
 				break;
 			case "drq":
 				JsonObject destroyed = Find (city["buildings"].AsArray (), "bkk", entry["bkk"]);

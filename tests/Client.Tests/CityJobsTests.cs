@@ -223,10 +223,15 @@ namespace Client.Tests
 			var panel = TestGame.Opened<BuildingPanel>();
 			Assert.Equal(DictionaryInfo.BuildingType.Food, panel.GetBuildingType());
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
-			panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+			var improve = panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single();
+			double wood = DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood);
+			improve.ImproveClick();
 			var city = CoreBase.Game.User.GetCity(1);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
 			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
+			// The level's 100 wood is taken; the store's panel offers the building no more and shows its construction.
+			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood) < wood - 90);
+			TestGame.RunFramesUntil(() => !improve.Visible && panel.GetTabByIndex(0).GetChilds<BuildingProgressBlock>(true).Single().Visible);
 
 			// A minute is left, less than the free speed-up's five: the HUD's free speed-up completes the construction.
 			var progress = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 5);
@@ -275,6 +280,10 @@ namespace Client.Tests
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
 			Assert.IsType<BuildingPanel>(PanelManager.Instance.ActivePanel);
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Count == 2);
+			// Both builders busy: the dialog offers no second builder again.
+			Assert.False(CoreBase.Game.BuildingManager.CheckBuildingTask(1));
+			Assert.False(TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single().HireVisible);
+			PanelManager.Back();
 
 			// The castle's upgrade ends, the free speed-up completes the wall's, and the second builder goes.
 			TestGame.Receive("{\"e\":\"blq.del\",\"cid\":1,\"blq\":[{\"ckk\":\"busy\"}]}");
@@ -300,6 +309,14 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => info.GetChilds<BuildingProgressBlock>(true).Single().Visible);
 			Assert.False(info.GetChilds<BuildingImproveBlock>(true).Single().Visible);
 			Assert.False(info.GetChilds<BuildingRemoveBlock>(true).Single().Visible);
+			// The only builder pulls it down: the busy dialog names the demolition, and its speed-up is the demolition's.
+			Assert.False(CoreBase.Game.BuildingManager.CheckBuildingTask(1));
+			var busy = TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single();
+			Assert.Equal(string.Format(Language.City_Dialog.DemolishingBuilding, DataHelper.GetBuildingName(3)), busy.Text);
+			busy.SpeedUpClick();
+			Assert.True(TestGame.Opened<BuildingSpeedupPanel>().Data.Get<bool>("isDestroy"));
+			PanelManager.Back();
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == panel);
 			TestGame.Receive("{\"e\":\"drq.del\",\"cid\":1,\"drq\":[{\"bid\":3,\"bkk\":\"w6\",\"dkk\":\"d7\"}]}");
 			TestGame.Receive("{\"e\":\"bld.del\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"pid\":4}]}");
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel != panel);
@@ -349,12 +366,40 @@ namespace Client.Tests
 			Assert.True(improve.Visible);
 			Assert.False(progress.Visible);
 			Assert.Equal(string.Format(Language.Researches_Dialog.CostOfResearch, 1), improve.ImproveText);
+			var food = Braredex.Vikings.Server.API.Dictionary.ResourceType.Food;
+			long price = DictionaryInfo.RecoveryUnitObtainsData.GetResources(
+				DataHelper.GetUpgradeObtains((Braredex.Vikings.Server.API.Dictionary.ResearchType)2, 1).Virtual.Prices, 1)[food];
 			// A click while an earlier request waits for its answer is ignored.
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			double before = DataHelper.GetResourceCountInDouble(food);
 			improve.ImproveClick();
 			TestGame.RunFramesUntil(() => progress.Visible);
 			Assert.False(improve.Visible);
 			Assert.Equal(Language.Researches_Dialog.ResearchInProgress, progress.Title);
+			// Its price is taken from the city's food (give or take what it grows meanwhile).
+			Assert.InRange(DataHelper.GetResourceCountInDouble(food), before - price - 10, before - price + 10);
+		}
+
+		[Fact]
+		public void Job08TheResearchTabComesBackAfterTheResourceShop()
+		{
+			TestGame.Start();
+			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":2,\"bkk\":\"a8\",\"l\":1,\"pid\":8,\"r\":0}]}");
+			TestGame.Receive("{\"e\":\"rss.upd\",\"cid\":1,\"rss\":[{\"rid\":4,\"v\":10,\"g\":0,\"t\":0,\"c\":10000}]}");
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Academy) != null);
+			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Academy).OnClick();
+			var panel = TestGame.Opened<BuildingPanel>();
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Researches_Dialog.Tab_Research).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true)
+				.Single(item => item.Class == Braredex.Vikings.Server.API.Dictionary.ResearchClass.Economy).Click();
+			panel.GetTabByIndex(1).GetChilds<ResearchTreeItem<Braredex.Vikings.Server.API.Dictionary.ResearchType>>(true).Single()
+				.Select((Braredex.Vikings.Server.API.Dictionary.ResearchType)2);
+			// Too little food: the shop opens over the panel, which is built again once the food is bought.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			panel.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true).Single().ImproveClick();
+			TestGame.Opened<ResourcesShopPanel>().GetChilds<ResourceItem>(true)[0].BuyAndUse();
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel && !Server.BasePlugin.IsWaitCommand);
+			Assert.True(TestGame.Opened<BuildingPanel>().GetTabByIndex(1).Visible);
 		}
 
 		[Fact]
@@ -424,8 +469,19 @@ namespace Client.Tests
 			var wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
 			Assert.Equal(1, (int)wounded.UnitId);
 			Assert.Equal(20L, wounded.MaxRecoverUnitsNumber);
+			// The row's kill action dismisses 5 of them.
+			wounded.KillClick();
+			var kill = TestGame.Opened<HospitalKillDialog>().GetChilds<HospitalKillControl>(true).Single();
+			Assert.Equal(20L, kill.Slider.SelectedCount);
+			kill.Slider.SetSelectedCount(5);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			kill.KillClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.RecoveryUnits[(Braredex.Vikings.Server.API.Dictionary.UnitId)1] == 15
+				&& PanelManager.Instance.ActivePanel == panel);
+			wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
+			Assert.Equal(15L, wounded.MaxRecoverUnitsNumber);
 			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
-			Assert.Equal(20L, wounded.Slider.SelectedCount);
+			Assert.Equal(15L, wounded.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
 			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
@@ -442,15 +498,28 @@ namespace Client.Tests
 			var panel = TestGame.Opened<BuildingPanel>();
 			panel.SetTab(2);
 
-			// The fallen the server sent at login; all chosen, and they rise in the resurrection queue.
+			// The fallen the server sent at login; all chosen, and they rise in the resurrection queue for their gold price.
 			var resurrection = (HospitalContentResurrection)panel.GetTabByIndex(2);
 			Assert.Equal(10L, resurrection.GetChilds<HospitalUnitResurrectionItem>(true).Single().MaxRecoverUnitsNumber);
 			var resurrect = resurrection.GetChilds<HospitalResurrectBlock>(true).Single();
 			resurrect.SelectAllClick();
+			long price = 10 * DataHelper.GetUpgradeMoney(CoreBase.Game.Dictionary.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)3].LazaretCosts);
+			Assert.True(price > 0);
+			Assert.Equal(price.ToString(), resurrect.DonatePrice);
+			long money = CoreBase.Game.User.Money;
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			resurrect.ResurrectClick();
-			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) != null);
+			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) != null && CoreBase.Game.User.Money == money - price);
 			Assert.Empty(CoreBase.Game.User.ResurrectionUnits);
+
+			// The tab's progress shows the resurrection, and its speed-up takes the hour's item off it.
+			var progress = resurrection.GetChilds<HospitalUnderProgressBlock>(true).Single();
+			TestGame.RunFramesUntil(() => progress.Title != null && progress.Title.Contains("10") && !Server.BasePlugin.IsWaitCommand);
+			long units = CoreBase.Game.User.CurrentCity.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)3].Count;
+			progress.BoostClick();
+			TestGame.Opened<HospitalSpeedupPanel>().GetChilds<ResourceItem>(true).Find(item => item.Item.Id == 2).Use();
+			TestGame.RunFramesUntil(() => DataHelper.GetResurrectionQueueData(1) == null
+				&& CoreBase.Game.User.CurrentCity.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)3].Count == units + 10);
 		}
 
 		private static Data.BuildingData Castle()
