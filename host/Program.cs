@@ -148,8 +148,9 @@ namespace Host
 		};
 
 		// What the prefabs' buttons bind their state to where the command's name does not tell it: the control type, the
-		// command, and the control's bool that enables the button (or the node of the prefab whose button it enables), null
-		// where it binds none (the barracks' train button, whose click itself refuses no warrior chosen or too few resources).
+		// command, and the control's bool that enables the button (! where false enables it), or the node of the prefab
+		// whose button the control enables; null where it binds none (the barracks' train button, whose click itself refuses
+		// no warrior chosen or too few resources, and the dismissal's: neither block sets CanImprove, they hide themselves).
 		private static readonly string[][] ButtonStates =
 		{
 			new[] { "BarrackTrainBlock", "ImproveClick", null },
@@ -158,7 +159,9 @@ namespace Host
 			new[] { "JewelryCombinationBlock", "FreeVipClick", "Free" },
 			new[] { "ProgressItem", "FreeAccelerate", "FreeBoostEnabled" },
 			new[] { "ProgressItem", "HelpProcess", "HelpEnabled" },
-			new[] { "AllianceMyHelpTab", "FreeAccelerate", "FreeBoostEnabled" }
+			new[] { "MyHelpRequestItem", "FreeAccelerate", "FreeBoostEnabled" },
+			new[] { "MyHelpRequestItem", "HelpClick", "!HelpEnabled" },
+			new[] { "BarrackRemoveUnitBlock", "ImproveClick", null }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
@@ -584,8 +587,8 @@ namespace Host
 		/// <summary>
 		/// Why a player cannot touch the command on the context, or null: the control it lies on, or one holding that, is
 		/// hidden, or its button is hidden or disabled by the bool the prefab binds to it. For a command N, NClick or
-		/// OnNClicked (N's Btn or Button left out) that is NVisible or NButtonVisible (shown), NEnabled, NButtonEnabled,
-		/// CanN or IsNEnabled (enabled), or the one ButtonStates names; or the button on the prefab's node N that the
+		/// OnNClicked (N's Btn or Button left out) that is NVisible or NButtonVisible (shown), and NEnabled, NButtonEnabled,
+		/// CanN or IsNEnabled (enabled), or else the one ButtonStates names; or the button on the prefab's node N that the
 		/// control disables.
 		/// </summary>
 		private static string Untouchable(Context context, DynamicControl control, string command)
@@ -605,8 +608,9 @@ namespace Host
 			string[] named = ButtonStates.Where(state => state[1] == command && FindType(state[0]) != null && FindType(state[0]).IsInstanceOfType(context))
 				.Select(state => state[2]).ToArray();
 			IDictionary<string, Property> properties = context.GetProperties();
-			Func<string, string> off = state => properties.Where(property => string.Equals(property.Key, state, StringComparison.OrdinalIgnoreCase)
-				&& false.Equals(property.Value.GetOjectValue())).Select(property => property.Key + "=False").FirstOrDefault();
+			Func<string, string> off = state => properties.Where(property => string.Equals(property.Key, state.TrimStart('!'), StringComparison.OrdinalIgnoreCase)
+				&& state.StartsWith("!", StringComparison.Ordinal).Equals(property.Value.GetOjectValue()))
+				.Select(property => property.Key + "=" + property.Value.GetOjectValue()).FirstOrDefault();
 			string hidden = new[] { name + "Visible", name + "ButtonVisible" }.Select(off).FirstOrDefault(state => state != null);
 			if (hidden != null)
 			{
@@ -616,8 +620,8 @@ namespace Host
 			{
 				return null;
 			}
-			string disabled = named.Concat(new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" }).Select(off)
-				.FirstOrDefault(state => state != null);
+			string disabled = (named.Length > 0 ? named : new[] { name + "Enabled", name + "ButtonEnabled", "Can" + name, "Is" + name + "Enabled" })
+				.Select(off).FirstOrDefault(state => state != null);
 			if (disabled != null)
 			{
 				return "its button is disabled (" + disabled + ")";
