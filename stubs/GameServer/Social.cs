@@ -1,6 +1,7 @@
 // Stands in for the game server: adding and removing contacts, the chat (a message goes back to its room as cht.add
 // from the sender), the ratings, ranked from the state file's player and the other players, and the links of the
-// player to a sign-in service's token (abc.bfb…), by which another game restores him (abc.rfb, abc.cra).
+// player to a sign-in service's token (abc.bfb…), by which another game restores him (abc.rfb, abc.cra); a token linked
+// to nobody gets the client's unknown-user warning.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -13,6 +14,9 @@ namespace GameServer
 		// RatingType of the server API.
 		private const int RatingPowerUser = 1;
 		private const int RatingPowerAlliance = 2;
+
+		// The client's warning for a user it cannot find (Constants.WarningUserNotFound): nothing is linked to the token.
+		private const int WarningUserNotFound = 1029;
 
 		private int _chatId;
 
@@ -82,7 +86,7 @@ namespace GameServer
 		private void RestoreAccount (Session session, JsonObject request)
 		{
 			if (!_links.TryGetValue (LinkKey (request), out JsonObject found)) {
-				Error (session, ErrorUserNotFound);
+				Error (session, WarningUserNotFound);
 				return;
 			}
 

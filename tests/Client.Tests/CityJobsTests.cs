@@ -54,6 +54,11 @@ namespace Client.Tests
 			Assert.Contains("Google Play Games: " + Language.GameAccountConnection_Dialog.LinkUnlink_AccountUnlinked, social.Texts);
 		}
 
+		/// <summary>
+		/// Facebook and Google Play Games links, a restore by a service linked to nobody, then by a linked one. The name
+		/// stays as it was: the suite's order follows it, and a clan test run after this one meets the tutorial of its
+		/// new player still active in the shared game.
+		/// </summary>
 		[Fact]
 		public void Job02FacebookLinkRestoresTheLinkedPlayerInANewGame()
 		{
@@ -69,15 +74,24 @@ namespace Client.Tests
 				TestGame.Opened<Social.SocialPanel>().LinkClick();
 				TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.Facebook);
 				TestGame.RunFramesUntil(() => CoreBase.Game.SocialManager.IsFacebookLinked);
+				PanelManager.OpenSocialPanel();
+				TestGame.Opened<Social.SocialPanel>().LinkClick();
+				TestGame.Opened<Social.LinkPanel>().LinkClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
+				TestGame.RunFramesUntil(() => CoreBase.Game.SocialManager.State.IsPlayGames);
 
-				// The profile deleted, the new game restores the linked player from the first-game screen.
+				// The profile deleted, the new game restores the linked player from the first-game screen; a service
+				// linked to nobody gets the unknown-user warning, and the screen stays.
 				CoreBase.Server.User.DeleteProfile();
 				TestGame.RunFramesUntil(() => !CoreBase.Game.IsStarted && Ngui.gui.FirstGamePanel.Visible);
 				Ngui.gui.FirstGamePanel.RestoreClick();
-				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.Facebook);
+				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.GameCenter);
+				Assert.Equal((string)Language.Message.Warnings[29], TestGame.Opened<AlertDialog>().Data.Get<string>("text"));
+				PanelManager.Back();
+				Ngui.gui.FirstGamePanel.RestoreClick();
+				TestGame.Opened<Social.RestoreOnStartPanel>().RestoreClick(Braredex.Vikings.Server.API.BindingService.GooglePlayGames);
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && CoreBase.Game.SocialManager.State != null);
 				Assert.Equal("Ragnar", CoreBase.Game.User.Name);
-				Assert.True(CoreBase.Game.SocialManager.IsFacebookLinked);
+				Assert.True(CoreBase.Game.SocialManager.IsFacebookLinked && CoreBase.Game.SocialManager.State.IsPlayGames);
 			}
 			finally
 			{
