@@ -11,34 +11,44 @@ namespace Client.Tests
 	public class CityJobsTests
 	{
 		[Fact]
-		public void Job01TermsOfUseStayUntilAcceptedThenRunTheAcceptance()
+		public void Job01NewPlayerStartsFromTheFirstGameScreenAndIsAskedTheTermsOnce()
 		{
 			TestGame.Start();
-			bool accepted = false;
-			PanelManager.OpenTermsOfUseDialog(() => accepted = true);
+			try
+			{
+				// A new login id is offered a new game or a restore; a restore closed unused logs in nowhere.
+				TestGame.ToFirstGame();
+				Ngui.gui.FirstGamePanel.RestoreClick();
+				var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
+				Assert.Equal(new[] { "Facebook", "Google Play Games", "Game Center" }, restore.GetChilds<CommonButton>(true).Select(button => button.Text));
+				restore.CloseClick();
+				TestGame.RunFrames(20);
+				Assert.False(CoreBase.Game.IsStarted);
+				Assert.True(Ngui.gui.FirstGamePanel.Visible);
 
-			var terms = TestGame.Opened<TermsOfUseDialog>();
-			Assert.Equal(Language.Common.TermsOfUse, terms.CaptionText);
-			terms.CloseClick();
-			TestGame.RunFrames(3);
-			Assert.Same(terms, PanelManager.Instance.ActivePanel);
-			terms.AcceptClick();
-			TestGame.RunFrames(3);
-			Assert.True(accepted);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
-		}
+				// The new game logs in, and the terms stay until accepted.
+				Ngui.gui.FirstGamePanel.NewGameClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
+				var terms = TestGame.Opened<TermsOfUseDialog>();
+				terms.CloseClick();
+				TestGame.RunFrames(3);
+				Assert.Same(terms, PanelManager.Instance.ActivePanel);
+				terms.AcceptClick();
+				TestGame.RunFrames(3);
+				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
-		[Fact]
-		public void Job01RestoreOnStartOffersEveryServiceAndAnswersNoWhenClosed()
-		{
-			TestGame.Start();
-			bool? restored = null;
-			PanelManager.ShowRestoreOnStartDialog(answer => restored = answer);
-
-			var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
-			Assert.Equal(new[] { "Facebook", "Google Play Games", "Game Center" }, restore.GetChilds<CommonButton>(true).Select(button => button.Text));
-			restore.CloseClick();
-			Assert.False(restored);
+				// The next start knows the player: it logs in without the first-game screen, and the server kept the accepted terms.
+				bool offered = false;
+				CoreBase.Instance.BeginGame();
+				TestGame.RunFramesUntil(() => (offered |= Ngui.gui.FirstGamePanel.Visible) || CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
+				Assert.False(offered);
+				TestGame.RunFrames(10);
+				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+			}
+			finally
+			{
+				TestGame.Start();
+			}
 		}
 
 		[Fact]

@@ -32,10 +32,11 @@ namespace Client.Tests
 			if (_streamingAssets == null)
 			{
 				_serverPort = FreePort();
-				// The tests' player has done the tutorial, so that its stages point at nothing the tests open,
+				// The tests' player has done the tutorial, so that its stages point at nothing the tests open, has accepted the terms,
 				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
 					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					.Replace("\"termsOfUseVersion\": 0", "\"termsOfUseVersion\": 1")
 					// and gold for the purchases of every test.
 					.Replace("\"money\": 500", "\"money\": 2000"));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
@@ -74,13 +75,9 @@ namespace Client.Tests
 			RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Ngui.gui.LoadScreenPanel.Visible);
 			if (FirstLoginMoney < 0)
 				FirstLoginMoney = CoreBase.Game.User.Money;
-			// The player accepts the terms of use that main.json asks after the first start.
-			var terms = PanelManager.Instance.ActivePanel as TermsOfUseDialog;
-			if (terms != null)
-			{
-				terms.AcceptClick();
-				RunFramesUntil(() => !PanelManager.Instance.IsPanelOpening);
-			}
+			// The player accepted the terms before: a start that asks them again is a fault.
+			RunFrames(3);
+			Assert.False(PanelManager.Instance.ActivePanel is TermsOfUseDialog, "the terms, accepted before, were asked again");
 			CloseAll();
 		}
 
@@ -122,6 +119,13 @@ namespace Client.Tests
 		/// <summary>Starts the game anew against a server stand-in of its own whose state file has this value (or the shipped state), as a new player.</summary>
 		public static void LogInTo(string value = null)
 		{
+			ToFirstGame(value);
+			Ngui.gui.FirstGamePanel.NewGameClick();
+		}
+
+		/// <summary>Starts the game anew against a server stand-in of its own, up to the first-game screen its new login id is offered.</summary>
+		public static void ToFirstGame(string value = null)
+		{
 			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
 			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
 			File.WriteAllText(state, value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
@@ -131,7 +135,6 @@ namespace Client.Tests
 			PointAt(port);
 			CoreBase.Instance.BeginGame();
 			RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
-			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 
 		/// <summary>Hands a server message to the game's controller as the socket layer does.</summary>
