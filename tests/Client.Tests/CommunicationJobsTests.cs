@@ -125,9 +125,11 @@ namespace Client.Tests
 				// The server's request comes while the terms dialog opens, and waits for it.
 				TestGame.LogInTo("\"rateUs\": 1");
 				RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
-				rateUs.Star4Click();
-				Assert.Equal("https://store.example/app", RateUsContent.GetUrl(rateUs.Stars));
-				rateUs.SendClick();
+				rateUs.Star5Click();
+				// The stars and the server's reason go to the server, and five stars open the store's page.
+				string log = TestGame.Logged(rateUs.SendClick, "> [{\"e\":\"act.rtu\"");
+				Assert.Contains("> [{\"e\":\"act.rtu\",\"r\":5,\"t\":1}]", log);
+				Assert.Contains("Application.OpenURL: https://store.example/app", log);
 				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
 			}
 			finally

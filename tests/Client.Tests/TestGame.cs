@@ -143,6 +143,28 @@ namespace Client.Tests
 			ServerPluginTests.Receive(CoreBase.Server, json);
 		}
 
+		/// <summary>
+		/// Runs the action, then frames until the console shows the text, and returns what it showed: the client's log
+		/// (the pages it opens) and the server stand-in's (each request it received).
+		/// </summary>
+		public static string Logged(Action action, string until)
+		{
+			TextWriter console = Console.Out;
+			var log = new StringWriter();
+			TextWriter shared = TextWriter.Synchronized(log);
+			Console.SetOut(shared);
+			try
+			{
+				action();
+				RunFramesUntil(() => { lock (shared) return log.ToString().Contains(until); });
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			lock (shared) return log.ToString();
+		}
+
 		/// <summary>Runs frames until PanelManager's top panel is of the type, and returns it.</summary>
 		public static T Opened<T>() where T : DynamicPanel
 		{
