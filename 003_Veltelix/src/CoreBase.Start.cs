@@ -54,7 +54,9 @@ public partial class CoreBase
 		{
 			// A restart closes what the start before it had open: its panels, the error dialog whose
 			// restart this may be, the first-game screen, which the balancer's answer shows again, and
-			// the HUD's frame, which the city brings back once it loads.
+			// the HUD's frame, which the city brings back once it loads. The terms, which close-all
+			// leaves, close first; the new start asks them again if they are still not accepted.
+			PanelManager.Close(PanelManager.Instance.GetPanel<TermsOfUseDialog>());
 			PanelManager.CloseAll(false);
 			Ngui.gui.FirstGamePanel.Hide(true);
 			IntroManager.ShowGui(false);

@@ -199,7 +199,7 @@ public partial class Game
 		}
 		else if (!IsStarted)
 		{
-			ConnectionError("Login failed", string.Format("Server error {0}", errorCode));
+			ConnectionError("Login failed", "Server error", errorCode.ToString());
 		}
 	}
 
@@ -244,13 +244,14 @@ public partial class Game
 	}
 
 	/// <summary>
-	/// Stops the game and shows the error dialog, whose restart begins the game again.
+	/// Stops the game and shows the error dialog, with the server's error code if any, whose restart
+	/// begins the game again.
 	/// </summary>
-	public void ConnectionError(string caption, string text)
+	public void ConnectionError(string caption, string text, string errorCode = null)
 	{
-		CoreBase.LogWarning("Connection error: {0}. {1}", caption, text);
+		CoreBase.LogWarning("Connection error: {0}. {1} {2}", caption, text, errorCode);
 		StopGame(false);
-		PanelManager.ShowError(caption, text);
+		PanelManager.ShowError(caption, text, errorCode);
 	}
 
 	public void FreeSpaceError(ulong megabytes)

@@ -572,39 +572,38 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job61ConnectionErrorShowsItsCodeAndRestartsTheGame()
-		{
-			TestGame.Start();
-			PanelManager.ShowError("Connection lost", "The server is away", "17");
-			ConnectionErrorContent content = TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single();
-			Assert.Equal("The server is away", content.ErrorDescriptionText);
-			Assert.Equal(string.Format(Language.Message.CodeOfError, "17"), content.ErrorCodeText);
-			Assert.Equal(Language.Common.Restart, content.RestartCaption);
-			content.RestartClick();
-			Assert.False(CoreBase.Game.IsStarted);
-			TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
-		}
-
-		[Fact]
-		public void Job61UpdateInMainJsonMayBePutOffAndMaintenanceStopsTheStart()
+		public void Job61RequiredUpdateCannotBePutOffAnotherCanAndMaintenanceStopsTheStartUntilItsRestart()
 		{
 			TestGame.Start();
 			string shipped = File.ReadAllText(TestGame.MainJson);
+			string update = shipped.Replace("\"enabled\": false,\n\t\t\"url\": \"\"", "\"enabled\": true,\n\t\t\"url\": \"market://update\"");
 			try
 			{
-				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"enabled\": false,\n\t\t\"url\": \"\"", "\"enabled\": true,\n\t\t\"url\": \"market://update\""));
+				// A required update offers no putting off: its button opens the store and the start goes no further.
+				File.WriteAllText(TestGame.MainJson, update.Replace("\"required\": false", "\"required\": true"));
 				CoreBase.Instance.BeginGame();
 				UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
+				Assert.True(content.IsRequired);
+				Assert.Contains("Application.OpenURL: market://update", TestGame.Logged(content.UpdateClick, "Application.Quit"));
+				Assert.False(CoreBase.Game.IsStarted);
+
+				File.WriteAllText(TestGame.MainJson, update);
+				CoreBase.Instance.BeginGame();
+				content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
 				Assert.False(content.IsRequired);
 				content.NoClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 
 				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"maintenance\": {\n\t\t\"enabled\": false", "\"maintenance\": {\n\t\t\"enabled\": true"));
 				CoreBase.Instance.BeginGame();
-				TestGame.Opened<MaintenanceDialog>();
+				MaintenanceDialog maintenance = TestGame.Opened<MaintenanceDialog>();
 				TestGame.RunFrames(20);
 				Assert.False(CoreBase.Game.IsStarted);
 				Assert.True(Ngui.gui.LoadScreenPanel.Visible);
+				// The maintenance over, its Restart starts the game.
+				File.WriteAllText(TestGame.MainJson, shipped);
+				maintenance.GetChilds<MaintenanceContent>(true).Single().RestartClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 			}
 			finally
 			{
@@ -614,21 +613,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job61TheServersRefusalsBanAndDropOpenTheirDialogs()
+		public void Job61TheServersRefusalsBanAndDropOpenTheirDialogsWhoseRestartLogsInAgain()
 		{
 			TestGame.Start();
 			try
 			{
 				TestGame.LogInTo("\"loginError\": 23");
-				TestGame.Opened<ServerNotReadyDialog>();
+				ServerNotReadyDialog notReady = TestGame.Opened<ServerNotReadyDialog>();
+				TestGame.Logged(notReady.GetChilds<ServerNotReadyContent>(true).Single().RestartClick, "> [{\"e\":\"usr.atn\"");
+				Assert.NotSame(notReady, TestGame.Opened<ServerNotReadyDialog>());
+				// A refused login shows the server's error code.
 				TestGame.LogInTo("\"loginError\": 3");
-				Assert.Equal("Server error 3", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
+				ConnectionErrorContent refused = TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single();
+				Assert.True(refused.ErrorCodeVisible);
+				Assert.Equal(string.Format(Language.Message.CodeOfError, "3"), refused.ErrorCodeText);
 				TestGame.LogInTo("\"ban\": 1");
 				TestGame.Opened<BannedAlertDialog>();
 				TestGame.LogInTo("\"dropAfter\": 1");
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
-				Assert.Equal("Connection closed by the server", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
+				ConnectionErrorContent dropped = TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single();
+				Assert.Equal("Connection closed by the server", dropped.ErrorDescriptionText);
 				Assert.False(CoreBase.Game.IsStarted);
+				Assert.Equal(Language.Common.Restart, dropped.RestartCaption);
+				dropped.RestartClick();
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
 			}
 			finally
 			{

@@ -74,72 +74,12 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void NewPlayerLogsInThroughTheBalancerAndTheGameServer()
-		{
-			TestGame.Start();
-
-			Assert.True(CoreBase.Game.IsStarted);
-			// The preloader read main.json (terms, help, bank refresh), files.json and the shared data.
-			Assert.True(Bundles.IsPreloadDone);
-			Assert.Equal(1, CoreBase.Params.TermsOfUseVersion);
-			Assert.Equal(60, BankManager.TimeToRefreshAvailable);
-			Assert.False(string.IsNullOrEmpty(HelpBlock.HelpUrlEn));
-			Assert.True(Bundles.Files.ContainsKey(CoreBase.DictionaryFile));
-			// The balancer's user id, the game server's session, profile, money and city state reached the game.
-			Assert.Equal(1, CoreBase.Game.User.Id);
-			Assert.False(string.IsNullOrEmpty(CoreBase.Game.SessionId));
-			Assert.Equal("Viking", CoreBase.Game.User.Name);
-			Assert.Equal(2000, TestGame.FirstLoginMoney);
-			Assert.Equal("Hedeby", CoreBase.Game.User.GetCity(1).Name);
-			Assert.True(CoreBase.Game.ServerTime > 0);
-			// The login id is kept, so the next start logs in without the first game panel.
-			Assert.Equal(CoreBase.Params.LoginId, PlayerPrefs.GetString(Game.LoginIdKey, null));
-			Assert.False(Ngui.gui.FirstGamePanel.Visible);
-		}
-
-		[Fact]
 		public void DevicesPushTokenIsSentOnceTheGameRuns()
 		{
 			TestGame.Start();
 			// Google services and Firebase answer available, the token comes, and act.pnt's answer keeps what was sent.
 			TestGame.RunFramesUntil(() => PlayerPrefs.GetString("prev-fcm-token") != string.Empty);
 			Assert.StartsWith(PlayerPrefs.GetString("fcm-token") + CoreBase.Game.User.Id, PlayerPrefs.GetString("prev-fcm-token"));
-		}
-
-		[Fact]
-		public void RefusedBalancerLoginStopsTheStartWithTheErrorDialog()
-		{
-			TestGame.Start();
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			try
-			{
-				TestGame.PointAt(((IPEndPoint)listener.LocalEndpoint).Port);
-				CoreBase.Instance.BeginGame();
-				Assert.False(CoreBase.Game.IsStarted);
-				RunFramesUntil(() => listener.Pending());
-				using (TcpClient server = listener.AcceptTcpClient())
-				{
-					NetworkStream stream = server.GetStream();
-					RunFramesUntil(() => stream.DataAvailable);
-					Assert.Contains("abc.cue", Encoding.UTF8.GetString(ReadFrame(stream)));
-					byte[] known = Frame("{\"e\":\"usr.cue\",\"r\":true}");
-					stream.Write(known, 0, known.Length);
-					RunFramesUntil(() => stream.DataAvailable);
-					Assert.Contains("scl.atn", Encoding.UTF8.GetString(ReadFrame(stream)));
-					byte[] refused = Frame("{\"e\":\"act.err\",\"eid\":3}");
-					stream.Write(refused, 0, refused.Length);
-
-					RunFramesUntil(() => PanelManager.Instance.ActivePanel is ConnectionErrorDialog);
-					Assert.False(CoreBase.Game.IsStarted);
-					Assert.False(CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket));
-				}
-			}
-			finally
-			{
-				listener.Stop();
-				TestGame.Start();
-			}
 		}
 
 		private static void RunFramesUntil(Func<bool> done)

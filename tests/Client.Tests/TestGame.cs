@@ -172,12 +172,14 @@ namespace Client.Tests
 			return (T)PanelManager.Instance.ActivePanel;
 		}
 
-		/// <summary>Closes every panel PanelManager holds.</summary>
+		/// <summary>Closes every panel PanelManager holds; one that does not close (the terms) fails the test.</summary>
 		public static void CloseAll()
 		{
-			while (PanelManager.Instance.GetPanelsCount() > 0)
+			for (int closed = 0; PanelManager.Instance.GetPanelsCount() > 0; closed++)
 			{
-				PanelManager.Close(PanelManager.Instance.GetPanel(PanelManager.Instance.GetPanelsCount() - 1));
+				DynamicPanel top = PanelManager.Instance.GetPanel(PanelManager.Instance.GetPanelsCount() - 1);
+				Assert.True(closed < 100, top.GetType().Name + " does not close");
+				PanelManager.Close(top);
 				RunFrames(3);
 			}
 		}
