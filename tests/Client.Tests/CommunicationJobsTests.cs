@@ -162,12 +162,16 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job50RemovingAnOpenedMailShowsTheMailAboveIt()
+		public void Job50CheckedMailsGoWithTheListsDeleteAndRemovingAnOpenedOneShowsTheMailAboveIt()
 		{
 			TestGame.Start();
 			PanelManager.OpenMails();
 			MailPanel panel = TestGame.Opened<MailPanel>();
-			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"}]}");
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"},{\"mkk\":\"n3\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456003,\"ms\":\"third\"}]}");
+			// A letter checked in the list goes with the list's Delete.
+			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n3").CheckClick();
+			panel.GetChilds<MailControlBlock>(true).Single(c => c.Visible).RemoveClick();
+			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n3");
 			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n1").Click();
 			ReportMailNavigationBlock navigation = panel.GetChilds<ReportMailNavigationBlock>(true).Single();
 			navigation.RemoveClick();
