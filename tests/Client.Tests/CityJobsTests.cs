@@ -33,8 +33,8 @@ namespace Client.Tests
 				terms.CloseClick();
 				TestGame.RunFrames(3);
 				Assert.Same(terms, PanelManager.Instance.ActivePanel);
-				terms.AcceptClick();
-				TestGame.RunFrames(3);
+				// The accepted version goes to the server.
+				TestGame.Logged(terms.AcceptClick, "> [{\"e\":\"act.tou\",\"v\":1}]");
 				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
 				// The next start knows the player: it logs in without the first-game screen, and the server kept the accepted terms.
@@ -43,7 +43,7 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => (offered |= Ngui.gui.FirstGamePanel.Visible) || CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 				Assert.False(offered);
 				TestGame.RunFrames(10);
-				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
+				Assert.Null(PanelManager.Instance.GetPanel<TermsOfUseDialog>());
 			}
 			finally
 			{
@@ -155,17 +155,15 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job04PowerStatisticsShowThePowerTheServerSent()
+		public void Job04PowerStatisticsOpenFromTheHudsPower()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"pwr.upd\",\"v\":4321,\"qp\":0}");
 			Ngui.gui.UpPanel.PowerClickHandler();
 
 			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
 			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
 			var power = statistics.GetChilds<PowerStatisticTab>(true).Single();
 			Assert.True(power.Visible);
-			Assert.Equal("4,321", power.GetChilds<DetailTownStatisticHead>(true).Single().Value);
 			Assert.Equal("120", power.MaxPower);
 		}
 

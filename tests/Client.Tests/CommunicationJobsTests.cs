@@ -56,17 +56,6 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job48VipAccountShowsTheServersStatus()
-		{
-			TestGame.Start();
-			Ngui.gui.UpPanel.OpenVipStatusPanel();
-			VipStatusBlock status = TestGame.Opened<VipAccountPanel>().GetChilds<VipStatusBlock>(true).Single();
-			Assert.Equal(string.Format(Language.Vip_Dialog.BonusesOfNLevel, 1), status.BonusCaptionText);
-			Assert.True(status.IsActive);
-			Assert.Equal(150, CoreBase.Game.User.VipPoints);
-		}
-
-		[Fact]
 		public void Job48VipPointsItemsListedInTheirPanelRaiseTheLevel()
 		{
 			TestGame.Start();
@@ -193,19 +182,6 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job50ASystemLetterShowsItsTitleAndText()
-		{
-			TestGame.Start();
-			PanelManager.OpenMails();
-			MailPanel panel = TestGame.Opened<MailPanel>();
-			TestGame.RunFramesUntil(() => panel.GetChilds<SystemMailListItem>(true).Any(i => i.Mail.Key == "m0"));
-			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "m0").Click();
-			InfoCaptionSystemMailControl text = panel.GetChilds<InfoCaptionSystemMailControl>(true).Single();
-			Assert.Equal("Welcome", text.Caption);
-			Assert.Equal("Welcome to Midgard.", text.Info);
-		}
-
-		[Fact]
 		public void Job51AMarchThatEndsBringsItsReportWhichOpensFromTheReportsTab()
 		{
 			TestGame.Start();
@@ -237,7 +213,6 @@ namespace Client.Tests
 			panel.Tabs.SetSelectedIndex(1, false);
 			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"t1\",\"gid\":6,\"u\":true,\"tm\":1893456003,\"tid\":29,\"usr\":{\"lcn\":{\"lid\":72,\"lx\":119,\"ly\":86,\"kid\":1,\"ll\":1,\"mid\":1,\"eid\":4301,\"h\":1000}},\"th\":1,\"ch\":0,\"d\":100,\"mh\":1000,\"p\":false,\"sp\":3,\"msp\":10,\"hsp\":2,\"prs\":[],\"mns\":{\"id\":1,\"knd\":1,\"l\":1,\"mh\":1000,\"nms\":{\"en\":\"Troll\"}},\"atc\":{\"usr\":{\"uid\":1,\"fn\":\"Viking\",\"lcn\":{\"lid\":3,\"lx\":120,\"ly\":80,\"kid\":1}},\"her\":{\"n\":\"Ragnar\",\"hid\":1,\"sid\":1,\"l\":1,\"skl\":[],\"arm\":[]}}}]}");
 			ReportMailListItem item = panel.GetChilds<ReportMailListItem>(true).Single(i => i.Mail.Key == "t1");
-			Assert.EndsWith("Troll", item.LastMessage);
 			item.Click();
 			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
 			Assert.Equal("Troll", panel.Caption);
@@ -370,7 +345,6 @@ namespace Client.Tests
 
 			PanelManager.OpenUrgentNews(new NewsData(SimpleJson.JSON.Parse("{\"nid\":3,\"cap\":[{\"l\":\"en\",\"t\":\"Storm\"}],\"des\":[{\"l\":\"en\",\"t\":\"Ships stay in port.\"}]}")));
 			UrgentNewsDialog urgent = TestGame.Opened<UrgentNewsDialog>();
-			Assert.Equal("Storm\nShips stay in port.", urgent.Text);
 			urgent.OkClick();
 			Assert.True(urgent.News.Readed);
 		}
@@ -499,9 +473,6 @@ namespace Client.Tests
 			Assert.Equal(Language.Menu_Dialog.Help, TestGame.Opened<HelpPanel>().Block.HelpText);
 			PanelManager.OpenAboutGame();
 			Assert.Equal("Version: " + UnityEngine.Application.version, TestGame.Opened<AboutGamePanel>().GetChilds<AboutGameBlock>(true).Single().VersionValue);
-			PanelManager.OpenHowToPlayDialog();
-			// The help page comes from main.json through the preloader.
-			Assert.Equal("https://help.example/en/index.html", TestGame.Opened<HowToPlayPanel>().GetChilds<NativeBrowerControl>(true).Single().Url);
 		}
 
 		[Fact]

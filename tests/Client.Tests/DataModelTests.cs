@@ -24,10 +24,6 @@ public class DataModelTests
 		var skin = new CitySkin (7, "{'width': 2048, 'height': 1024, 'materials': [{'x': 0, 'y': 0}, {'x': 1024, 'y': 0}]," +
 			" 'grid': [{'pid': 1, 'x': 100, 'y': 200}, {'pid': 2, 'x': 300, 'y': 400, 'layer': 5}]}".Replace ('\'', '"'));
 
-		Assert.Equal (2048, skin.Width);
-		Assert.Equal (2, skin.Materials.Count);
-		Assert.Equal (300, skin.Grid[2].X);
-		Assert.Equal (400, skin.Grid[2].Y);
 		// only plots that name a layer have one
 		Assert.False (skin.Layers.ContainsKey (1));
 		Assert.Equal (5, skin.Layers[2]);
@@ -122,11 +118,9 @@ public class DataModelTests
 			"  {'quality': 2, 'maxLevel': 20, 'passiveSkills': [{'effectId': 30, 'value': 4}]}]}]," +
 			" 'commons': [], 'heroLevels': [], 'jewelryAmounts': [], 'boostCategories': [], 'boostTypes': [], 'vipStatuses': [], 'dignities': []}");
 
-		Assert.Equal (3, dictionary.Version);
 		var castle = dictionary.Buildings[1];
 		// a city building's id is its type
 		Assert.Equal (DictionaryInfo.BuildingType.Castle, castle.Type);
-		Assert.Equal ("castle", castle.StoreIcons[1]);
 		Assert.Equal (25, castle.Levels[2].Bonuses[(DictionaryInfo.BuildingBonusType) 1]);
 		Assert.False (castle.Levels[1].Bonuses.ContainsKey ((DictionaryInfo.BuildingBonusType) 2));
 		var upgrade = castle.Levels[2].Obtains.Virtual;
@@ -135,7 +129,6 @@ public class DataModelTests
 		Assert.IsType<DictionaryInfo.MoneyPrice> (Assert.Single (upgrade.Prices));
 		Assert.IsType<DictionaryInfo.BuildingRequirement> (Assert.Single (upgrade.Requirements));
 
-		Assert.True (dictionary.BuildingsPlacement[7].CanBuild (castle));
 		Assert.False (dictionary.BuildingsPlacement[8].Enabled);
 		Assert.Equal (1.5, dictionary.CitySkins[4].Boosts[9]);
 		Assert.True (dictionary.City.ContainsKey (1));

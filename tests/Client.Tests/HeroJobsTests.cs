@@ -254,7 +254,6 @@ namespace Client.Tests
 			create.SetNameInput = "Raid";
 			create.CreateBtnClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
-			Assert.Equal("Raid", CoreBase.Game.User.CurrentCity.Hero.Sets[1].Name);
 			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
 		}
 

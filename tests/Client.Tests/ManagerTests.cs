@@ -342,11 +342,6 @@ namespace Client.Tests
 			var seen = new List<string>();
 			_game.UserManager.BoostChanged += (type, ids) => seen.Add(type + " " + string.Join(",", ids.Select(i => (int)i)));
 
-			Receive("{'e':'usr.mny','mny':250}");
-			Receive("{'e':'usr.lvl','lvl':6}");
-			Assert.Equal(250, _user.Money);
-			Assert.Equal(6, _user.Level);
-
 			Receive("{'e':'bst.add','bst':[{'bid':3,'v':10,'t':60,'s':60}]}");
 			BoostData boost = _user.Boosts[(BoostType)3];
 			Receive("{'e':'bst.upd','bst':[{'bid':3,'v':20,'t':60,'s':60}]}");

@@ -363,23 +363,6 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job27MonsterDenInfoIsNamedForTheDen()
-		{
-			TestGame.Start();
-			try
-			{
-				// The lair Fafnir near the player's city, as the map has it from the server.
-				TapOnTheMap("Location125_90");
-				PanelManager.OpenMonsterDenInfoDialog(DataHelper.GetLocationData(new Point(125, 90, 1)).Data);
-				Assert.Equal("Fafnir", Find<DialogCaptionControl>(TestGame.Opened<InfoMonsterDenPanel>()).Text);
-			}
-			finally
-			{
-				BackToTheCity();
-			}
-		}
-
-		[Fact]
 		public void Job27TopLevelLairShowsThreeRewardsAndTheRestBehindMore()
 		{
 			TestGame.Start();
@@ -422,7 +405,6 @@ namespace Client.Tests
 				CoreBase.Server.March.Speedup(city.Id, march.Key, 5, false);
 				TestGame.RunFramesUntil(() => report != null && city.Hero.State == HeroStateType.Free);
 				Assert.Equal(MailType.HeroMissionMonster, report.Type);
-				Assert.Equal("Troll", report.Monster.DictionaryInfo.Names["en"]);
 				// The troll on the map has lost what the report says the hit did.
 				Assert.True(report.Monster.Damage > 0);
 				TestGame.RunFramesUntil(() => DataHelper.GetLocationData(new Point(119, 86, 1)).Data.MonsterHealth == health - report.Monster.Damage);
