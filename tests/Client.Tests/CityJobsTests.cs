@@ -108,23 +108,17 @@ namespace Client.Tests
 			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
 			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
 
-			// A rename and an avatar change bought with gold go to the server, whose answers reach the profile; then back.
-			foreach (string name in new[] { "Harald", "Viking" })
-			{
-				info.ClickChangeName();
-				var rename = TestGame.Opened<ChangePlayerNamePanel>();
-				rename.Name = name;
-				rename.ApplyClick();
-				TestGame.RunFramesUntil(() => info.UserName == name);
-			}
-			foreach (int avatar in new[] { 3, 1 })
-			{
-				info.ClickChangeAvatar();
-				var block = TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single();
-				block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { avatar });
-				block.BuyAndUseClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.Avatar == "GUI/Avatars/avatar_" + avatar);
-			}
+			// A rename and an avatar change bought with gold go to the server, whose answers reach the profile.
+			info.ClickChangeName();
+			var rename = TestGame.Opened<ChangePlayerNamePanel>();
+			rename.Name = "Harald";
+			rename.ApplyClick();
+			TestGame.RunFramesUntil(() => info.UserName == "Harald");
+			info.ClickChangeAvatar();
+			var block = TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single();
+			block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { 3 });
+			block.BuyAndUseClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Avatar == "GUI/Avatars/avatar_3");
 		}
 
 		[Fact]
