@@ -45,6 +45,34 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job11AnImprovementBoughtForGoldCostsItsPriceAndIsLearntAtOnce()
+		{
+			Build(BuildingType.UnitsImprover);
+			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover) != null);
+			CityView_v2.Instance.GetBuildingViewByType(BuildingType.UnitsImprover).OnClick();
+			BuildingPanel panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(1);
+			// The cavalry's first improvement, which the other gym tests leave alone.
+			panel.GetTabByIndex(1).GetChilds<GymUnitTypeListItem>(true).Find(i => i.UnitType == UnitType.Cavalry).Click();
+			TestGame.RunFrames(5);
+			Assert.Single(panel.GetTabByIndex(1).GetChilds<GymTreeItem>(true)).Click(2);
+			TestGame.RunFrames(5);
+			GymImproveImproveBlock improve = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveImproveBlock>(true));
+			long price = DataHelper.GetUpgradeMoney(2, 1);
+			Assert.Equal(price.ToString(), improve.DonatePrice);
+			long money = CoreBase.Game.User.Money;
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			// The troop type's first improvement is asked after twice.
+			improve.DonateImproveClick();
+			Assert.Single(TestGame.Opened<GymImproveAlertDialog>().GetChilds<GymImproveAlertContent>(true)).YesClick();
+			Assert.Single(TestGame.Opened<GymImproveConfirmDialog>().GetChilds<GymImproveConfirmContent>(true)).YesClick();
+
+			TestGame.RunFramesUntil(() => DataHelper.GetUserUnitImproveLevel(CoreBase.Game.Dictionary.UnitImproves[2]) == 1);
+			Assert.Equal(money - price, CoreBase.Game.User.Money);
+			Assert.Empty(CoreBase.Game.User.UnitsImproveQueue);
+		}
+
+		[Fact]
 		public void Job11GymListsEachTroopClassOnce()
 		{
 			Build(BuildingType.UnitsImprover);
@@ -96,8 +124,12 @@ namespace Client.Tests
 			train.Slider.SetSelectedCount(100);
 			Assert.Equal(100, train.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			double food = DataHelper.GetResourceCountInDouble(ResourceType.Food);
+			long price = 100 * RecoveryUnitObtainsData.GetResources(CoreBase.Game.Dictionary.Units[(UnitId)1].Obtains.Virtual.Prices, 1)[ResourceType.Food];
 			train.ImproveClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.UnitsQueue.Count == 1);
+			// The training's price is taken from the city's food (give or take what it grows meanwhile).
+			Assert.InRange(DataHelper.GetResourceCountInDouble(ResourceType.Food), food - price - 10, food - price + 10);
 			BarrackTrainingProgressBlock progress = Assert.Single(unit.GetChilds<BarrackTrainingProgressBlock>(true));
 			TestGame.RunFramesUntil(() => progress.Visible && !Server.BasePlugin.IsWaitCommand);
 			progress.BoostClick();
@@ -138,6 +170,12 @@ namespace Client.Tests
 			owned.Use();
 			// The thousand food the item gives reaches the city (less the little the client's clock ran ahead of the server's).
 			TestGame.RunFramesUntil(() => DataHelper.GetResourceCountInDouble(ResourceType.Food) >= before + 900);
+			// The store's military tab sells the march return, its treasure tab the hero's experience.
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Store).Click();
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Military).Click();
+			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 92);
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Treasure).Click();
+			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 60);
 		}
 
 		[Fact]
@@ -224,10 +262,15 @@ namespace Client.Tests
 			hero.XpItemsClick();
 			HeroXpItemsPanel items = TestGame.Opened<HeroXpItemsPanel>();
 			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2 && !Server.BasePlugin.IsWaitCommand);
+			// The next takes him to his top level, where the screens show no next level's experience.
+			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 3 && !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(Language.Common.Maximum, items.GetChilds<HeroExpBarControl>(true)[0].ProgressValue);
 			PanelManager.Back();
 			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
-			Assert.Equal("2", hero.Level);
+			Assert.Equal("3", hero.Level);
+			Assert.Equal(Language.Common.Maximum, hero.Xp);
 
 			hero.SkillsClick();
 			HeroSkillsCategoryPanel skills = TestGame.Opened<HeroSkillsCategoryPanel>();
@@ -249,7 +292,10 @@ namespace Client.Tests
 			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
 			List<HeroCreateUnblockSetBlock> slots = hero.GetChilds<HeroCreateUnblockSetBlock>(true);
 			Assert.Equal(Language.SetHero.InaccessibleSlot, slots[1].Title);
-			slots[0].CreateSetBtnClick();
+			// The first offers its unblocking, whose save names the new set.
+			Assert.False(slots[0].CanCreateSave);
+			slots[0].UnblockBtnClick();
+			TestGame.Opened<HeroSetsAddPointsPanel>().SaveClick();
 			CreateChangeHeroSetDialogContent create = TestGame.Opened<CreateChangeHeroSetDialog>().GetChilds<CreateChangeHeroSetDialogContent>(true)[0];
 			create.SetNameInput = "Raid";
 			create.CreateBtnClick();
@@ -286,8 +332,16 @@ namespace Client.Tests
 			Data.CounselorData counselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
 			PanelManager.OpenCounselorInfoPanel(1, counselor);
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorEquipmentBlock>(true)[0].Exp.Click();
-			TestGame.Opened<HeroXpItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
-			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1);
+			HeroXpItemsPanel xpItems = TestGame.Opened<HeroXpItemsPanel>();
+			xpItems.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 2 && counselor.SkillPoints == 1 && !Server.BasePlugin.IsWaitCommand);
+			// The next takes her to the top level of her top quality, where a further one is refused.
+			xpItems.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.RunFramesUntil(() => counselor.Level == 3 && !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(Language.Common.Maximum, xpItems.GetChilds<HeroExpBarControl>(true)[0].ProgressValue);
+			xpItems.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 71).Use();
+			TestGame.Opened<CounselorAddExpAlertDialog>();
+			PanelManager.Back();
 			PanelManager.Back();
 			TestGame.Opened<CounselorInfoPanel>().GetChilds<CounselorSkillTreeContent>(true)[0].Click(1);
 			TestGame.Opened<HeroSkillDetailsPanel>().GetChilds<HeroSkillImproveBlock>(true)[0].ImproveClick();
@@ -313,10 +367,15 @@ namespace Client.Tests
 			ace.ActivateClick();
 			TestGame.RunFramesUntil(() => DataHelper.GetActiveAce(1) != null && DataHelper.GetActiveAce(1).Id == 1);
 
-			// The upgrade is queued, and the next level comes when it ends.
+			// The upgrade is queued, its button off while it runs, and the next level, the top one, comes when it ends.
 			ace.Clicked();
-			TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0].ImproveClick();
+			AceImproveBlock improve = TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0];
+			Assert.True(improve.CanImprove);
+			improve.ImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetAceUpgradeQueueData(1, 1) != null);
+			Assert.False(improve.CanImprove);
 			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);
+			Assert.False(improve.CanImprove);
 		}
 
 		[Fact]
@@ -431,8 +490,10 @@ namespace Client.Tests
 			combination.GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
 			MassStoneCombinationBlock mass = TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0];
 			mass.Slider.SetSelectedCount(1);
+			long material = DataHelper.GetResourceCount(ResourceType.Material);
 			mass.ResourceCombineClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual) && CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Usual] == usual + 1);
+			Assert.Equal(material - CoreBase.Game.Dictionary.Jewels[1].Levels[MaterialClassType.Usual].ResourcePrice.Value, DataHelper.GetResourceCount(ResourceType.Material));
 
 			JewelryStashContent stash = Assert.IsType<JewelryStashContent>(panel.GetTabByIndex(2));
 			panel.SetTab(2);

@@ -37,8 +37,8 @@ namespace Client.Tests
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
 					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
 					.Replace("\"termsOfUseVersion\": 0", "\"termsOfUseVersion\": 1")
-					// and gold for the purchases of every test.
-					.Replace("\"money\": 500", "\"money\": 2000"));
+					// and has gold for the purchases of every test and resources for its constructions.
+					.Replace("\"money\": 500", "\"money\": 2000").Replace("\"v\": 1000, \"g\"", "\"v\": 10000, \"g\"").Replace("\"v\": 2000, \"g\"", "\"v\": 10000, \"g\""));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;
@@ -119,16 +119,22 @@ namespace Client.Tests
 		/// <summary>Starts the game anew against a server stand-in of its own whose state file has this value (or the shipped state), as a new player.</summary>
 		public static void LogInTo(string value = null)
 		{
-			ToFirstGame(value);
+			LogInTo(shipped => value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+		}
+
+		/// <summary>As LogInTo, with the shipped state file as the edit makes it.</summary>
+		public static void LogInTo(Func<string, string> edit)
+		{
+			ToFirstGame(edit);
 			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 
-		/// <summary>Starts the game anew against a server stand-in of its own, up to the first-game screen its new login id is offered.</summary>
-		public static void ToFirstGame(string value = null)
+		/// <summary>Starts the game anew against a server stand-in of its own (the shipped state file, or as the edit makes it), up to the first-game screen its new login id is offered.</summary>
+		public static void ToFirstGame(Func<string, string> edit = null)
 		{
 			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
 			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
-			File.WriteAllText(state, value == null ? shipped : Regex.Replace(shipped, value.Substring(0, value.IndexOf(':')) + ": [a-z0-9]+", value));
+			File.WriteAllText(state, edit == null ? shipped : edit(shipped));
 			int port = FreePort();
 			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
 			Thread.Sleep(200);
