@@ -88,7 +88,7 @@ namespace Client.Tests
 			Assert.Equal(new[] { "d2" }, city.DefenceMarch.Keys);
 			Assert.Equal(new[] { "f1" }, city.ForeignMarch.Keys);
 		}
-			[Fact]
+		[Fact]
 		public void BuildingsConstructionAndDemolitionQueuesFollowTheServer()
 		{
 			foreach (int id in new[] { 4, 5 })
@@ -446,7 +446,7 @@ namespace Client.Tests
 			Assert.Equal(new[] { "x1" }, _user.CurrentCity.Assault.Keys);
 			Assert.Equal(new[] { "x2" }, deleted);
 		}
-			[Fact]
+		[Fact]
 		public void QuestsCompleteAndClose()
 		{
 			var seen = new List<QuestChangedType>();
@@ -497,7 +497,7 @@ namespace Client.Tests
 			Assert.Empty(_user.GetCity(2).AcesUpgradeQueue);
 			Assert.Equal(new[] { "Add u1", "Remove u1" }, queue);
 		}
-			[Fact]
+		[Fact]
 		public void WorldSectorKeepsTheLocationsItListsAndDropsTheRest()
 		{
 			var emptied = new List<string>();
@@ -517,7 +517,7 @@ namespace Client.Tests
 			Receive("{'e':'lcn.upd','cs':[{'lx':20,'ly':20,'kid':1,'lid':" + (int)LocationType.Empty + "}]}");
 			Assert.Equal(new[] { new Point(1, 2, 1) }, _user.WorldLocations.Keys);
 		}
-			[Fact]
+		[Fact]
 		public void CounselorsByIdTheActiveOneAndLevelUps()
 		{
 			var levels = new List<string>();
@@ -536,7 +536,7 @@ namespace Client.Tests
 
 			Assert.Equal(new[] { "6 2>3" }, levels);
 		}
-			[Fact]
+		[Fact]
 		public void BankOffersAreSortedAndAChangeReplacesThemAll()
 		{
 			var shown = new List<int>();
@@ -554,7 +554,7 @@ namespace Client.Tests
 			Receive("{'e':'bnk.shw','ppi':1}");
 			Assert.Equal(new[] { 4 }, shown);
 		}
-			[Fact]
+		[Fact]
 		public void UnitImprovementQueueIsFoundByImprovement()
 		{
 			Receive("{'e':'uiq.add','uiq':[{'ikk':'i1','iid':3,'t':60,'s':60}]}");

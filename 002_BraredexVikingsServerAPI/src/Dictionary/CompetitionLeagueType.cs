@@ -9,11 +9,11 @@ namespace Braredex.Vikings.Server.API.Dictionary {
 		League3 = 3,
 		League4 = 4,
 		League5 = 5,
-        League6 = 6,
-        // Names the client uses that the list lacked; added after the existing values.
-        clt_neophyte = 7,
-        clt_undefined = 8,
-        Default = Undefined,
-        None = Undefined
+		League6 = 6,
+		// Names the client uses that the list lacked; added after the existing values.
+		clt_neophyte = 7,
+		clt_undefined = 8,
+		Default = Undefined,
+		None = Undefined
 	}
 }
