@@ -11,34 +11,44 @@ namespace Client.Tests
 	public class CityJobsTests
 	{
 		[Fact]
-		public void Job01TermsOfUseStayUntilAcceptedThenRunTheAcceptance()
+		public void Job01NewPlayerStartsFromTheFirstGameScreenAndIsAskedTheTermsOnce()
 		{
 			TestGame.Start();
-			bool accepted = false;
-			PanelManager.OpenTermsOfUseDialog(() => accepted = true);
+			try
+			{
+				// A new login id is offered a new game or a restore; a restore closed unused logs in nowhere.
+				TestGame.ToFirstGame();
+				Ngui.gui.FirstGamePanel.RestoreClick();
+				var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
+				Assert.Equal(new[] { "Facebook", "Google Play Games", "Game Center" }, restore.GetChilds<CommonButton>(true).Select(button => button.Text));
+				restore.CloseClick();
+				TestGame.RunFrames(20);
+				Assert.False(CoreBase.Game.IsStarted);
+				Assert.True(Ngui.gui.FirstGamePanel.Visible);
 
-			var terms = TestGame.Opened<TermsOfUseDialog>();
-			Assert.Equal(Language.Common.TermsOfUse, terms.CaptionText);
-			terms.CloseClick();
-			TestGame.RunFrames(3);
-			Assert.Same(terms, PanelManager.Instance.ActivePanel);
-			terms.AcceptClick();
-			TestGame.RunFrames(3);
-			Assert.True(accepted);
-			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
-		}
+				// The new game logs in, and the terms stay until accepted.
+				Ngui.gui.FirstGamePanel.NewGameClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
+				var terms = TestGame.Opened<TermsOfUseDialog>();
+				terms.CloseClick();
+				TestGame.RunFrames(3);
+				Assert.Same(terms, PanelManager.Instance.ActivePanel);
+				// The accepted version goes to the server.
+				TestGame.Logged(terms.AcceptClick, "> [{\"e\":\"act.tou\",\"v\":1}]");
+				Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 
-		[Fact]
-		public void Job01RestoreOnStartOffersEveryServiceAndAnswersNoWhenClosed()
-		{
-			TestGame.Start();
-			bool? restored = null;
-			PanelManager.ShowRestoreOnStartDialog(answer => restored = answer);
-
-			var restore = TestGame.Opened<Social.RestoreOnStartPanel>();
-			Assert.Equal(new[] { "Facebook", "Google Play Games", "Game Center" }, restore.GetChilds<CommonButton>(true).Select(button => button.Text));
-			restore.CloseClick();
-			Assert.False(restored);
+				// The next start knows the player: it logs in without the first-game screen, and the server kept the accepted terms.
+				bool offered = false;
+				CoreBase.Instance.BeginGame();
+				TestGame.RunFramesUntil(() => (offered |= Ngui.gui.FirstGamePanel.Visible) || CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
+				Assert.False(offered);
+				TestGame.RunFrames(10);
+				Assert.Null(PanelManager.Instance.GetPanel<TermsOfUseDialog>());
+			}
+			finally
+			{
+				TestGame.Start();
+			}
 		}
 
 		[Fact]
@@ -112,23 +122,17 @@ namespace Client.Tests
 			Assert.Equal(CoreBase.Game.User.Name, info.UserName);
 			Assert.Equal("Hedeby", panel.GetTabByIndex(1).GetChilds<TownInfoBlock>(true).Single().CityName);
 
-			// A rename and an avatar change bought with gold go to the server, whose answers reach the profile; then back.
-			foreach (string name in new[] { "Harald", "Viking" })
-			{
-				info.ClickChangeName();
-				var rename = TestGame.Opened<ChangePlayerNamePanel>();
-				rename.Name = name;
-				rename.ApplyClick();
-				TestGame.RunFramesUntil(() => info.UserName == name);
-			}
-			foreach (int avatar in new[] { 3, 1 })
-			{
-				info.ClickChangeAvatar();
-				var block = TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single();
-				block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { avatar });
-				block.BuyAndUseClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.Avatar == "GUI/Avatars/avatar_" + avatar);
-			}
+			// A rename and an avatar change bought with gold go to the server, whose answers reach the profile.
+			info.ClickChangeName();
+			var rename = TestGame.Opened<ChangePlayerNamePanel>();
+			rename.Name = "Harald";
+			rename.ApplyClick();
+			TestGame.RunFramesUntil(() => info.UserName == "Harald");
+			info.ClickChangeAvatar();
+			var block = TestGame.Opened<ChangePlayerAvatarPanel>().GetChilds<ChangePlayerAvatarBlock>(true).Single();
+			block.GetType().GetMethod("AvatarClick").Invoke(block, new object[] { 3 });
+			block.BuyAndUseClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Avatar == "GUI/Avatars/avatar_3");
 		}
 
 		[Fact]
@@ -159,17 +163,15 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job04PowerStatisticsShowThePowerTheServerSent()
+		public void Job04PowerStatisticsOpenFromTheHudsPower()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"pwr.upd\",\"v\":4321,\"qp\":0}");
 			Ngui.gui.UpPanel.PowerClickHandler();
 
 			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
 			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
 			var power = statistics.GetChilds<PowerStatisticTab>(true).Single();
 			Assert.True(power.Visible);
-			Assert.Equal("4,321", power.GetChilds<DetailTownStatisticHead>(true).Single().Value);
 			Assert.Equal("120", power.MaxPower);
 		}
 

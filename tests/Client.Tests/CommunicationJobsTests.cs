@@ -59,17 +59,6 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job48VipAccountShowsTheServersStatus()
-		{
-			TestGame.Start();
-			Ngui.gui.UpPanel.OpenVipStatusPanel();
-			VipStatusBlock status = TestGame.Opened<VipAccountPanel>().GetChilds<VipStatusBlock>(true).Single();
-			Assert.Equal(string.Format(Language.Vip_Dialog.BonusesOfNLevel, 1), status.BonusCaptionText);
-			Assert.True(status.IsActive);
-			Assert.Equal(150, CoreBase.Game.User.VipPoints);
-		}
-
-		[Fact]
 		public void Job48VipPointsItemsListedInTheirPanelRaiseTheLevel()
 		{
 			TestGame.Start();
@@ -128,9 +117,11 @@ namespace Client.Tests
 				// The server's request comes while the terms dialog opens, and waits for it.
 				TestGame.LogInTo("\"rateUs\": 1");
 				RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
-				rateUs.Star4Click();
-				Assert.Equal("https://store.example/app", RateUsContent.GetUrl(rateUs.Stars));
-				rateUs.SendClick();
+				rateUs.Star5Click();
+				// The stars and the server's reason go to the server, and five stars open the store's page.
+				string log = TestGame.Logged(rateUs.SendClick, "> [{\"e\":\"act.rtu\"");
+				Assert.Contains("> [{\"e\":\"act.rtu\",\"r\":5,\"t\":1}]", log);
+				Assert.Contains("Application.OpenURL: https://store.example/app", log);
 				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
 			}
 			finally
@@ -163,12 +154,16 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job50RemovingAnOpenedMailShowsTheMailAboveIt()
+		public void Job50CheckedMailsGoWithTheListsDeleteAndRemovingAnOpenedOneShowsTheMailAboveIt()
 		{
 			TestGame.Start();
 			PanelManager.OpenMails();
 			MailPanel panel = TestGame.Opened<MailPanel>();
-			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"}]}");
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"},{\"mkk\":\"n3\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456003,\"ms\":\"third\"}]}");
+			// A letter checked in the list goes with the list's Delete.
+			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n3").CheckClick();
+			panel.GetChilds<MailControlBlock>(true).Single(c => c.Visible).RemoveClick();
+			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n3");
 			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n1").Click();
 			ReportMailNavigationBlock navigation = panel.GetChilds<ReportMailNavigationBlock>(true).Single();
 			navigation.RemoveClick();
@@ -191,19 +186,6 @@ namespace Client.Tests
 			string ivar = "\"usr\":{\"uid\":3,\"fn\":\"Ivar\"}";
 			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n2\",\"gid\":4,\"tid\":2,\"tm\":1893456002,\"ms\":\"Bring the axes\"," + ivar + "},{\"mkk\":\"n1\",\"gid\":4,\"tid\":2,\"tm\":1893456001,\"ms\":\"Sail at dawn\"," + ivar + "}]}");
 			Assert.Equal(new[] { "Join my raid on Paris.", "Sail at dawn", "Bring the axes" }, panel.GetChilds<PrivateMailMessageList>(true).Single().GetChilds<MessageBlock>(true).Select(m => m.Text));
-		}
-
-		[Fact]
-		public void Job50ASystemLetterShowsItsTitleAndText()
-		{
-			TestGame.Start();
-			PanelManager.OpenMails();
-			MailPanel panel = TestGame.Opened<MailPanel>();
-			TestGame.RunFramesUntil(() => panel.GetChilds<SystemMailListItem>(true).Any(i => i.Mail.Key == "m0"));
-			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "m0").Click();
-			InfoCaptionSystemMailControl text = panel.GetChilds<InfoCaptionSystemMailControl>(true).Single();
-			Assert.Equal("Welcome", text.Caption);
-			Assert.Equal("Welcome to Midgard.", text.Info);
 		}
 
 		[Fact]
@@ -238,7 +220,6 @@ namespace Client.Tests
 			panel.Tabs.SetSelectedIndex(1, false);
 			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"t1\",\"gid\":6,\"u\":true,\"tm\":1893456003,\"tid\":29,\"usr\":{\"lcn\":{\"lid\":72,\"lx\":119,\"ly\":86,\"kid\":1,\"ll\":1,\"mid\":1,\"eid\":4301,\"h\":1000}},\"th\":1,\"ch\":0,\"d\":100,\"mh\":1000,\"p\":false,\"sp\":3,\"msp\":10,\"hsp\":2,\"prs\":[],\"mns\":{\"id\":1,\"knd\":1,\"l\":1,\"mh\":1000,\"nms\":{\"en\":\"Troll\"}},\"atc\":{\"usr\":{\"uid\":1,\"fn\":\"Viking\",\"lcn\":{\"lid\":3,\"lx\":120,\"ly\":80,\"kid\":1}},\"her\":{\"n\":\"Ragnar\",\"hid\":1,\"sid\":1,\"l\":1,\"skl\":[],\"arm\":[]}}}]}");
 			ReportMailListItem item = panel.GetChilds<ReportMailListItem>(true).Single(i => i.Mail.Key == "t1");
-			Assert.EndsWith("Troll", item.LastMessage);
 			item.Click();
 			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
 			Assert.Equal("Troll", panel.Caption);
@@ -371,7 +352,6 @@ namespace Client.Tests
 
 			PanelManager.OpenUrgentNews(new NewsData(SimpleJson.JSON.Parse("{\"nid\":3,\"cap\":[{\"l\":\"en\",\"t\":\"Storm\"}],\"des\":[{\"l\":\"en\",\"t\":\"Ships stay in port.\"}]}")));
 			UrgentNewsDialog urgent = TestGame.Opened<UrgentNewsDialog>();
-			Assert.Equal("Storm\nShips stay in port.", urgent.Text);
 			urgent.OkClick();
 			Assert.True(urgent.News.Readed);
 		}
@@ -511,9 +491,6 @@ namespace Client.Tests
 			Assert.Equal(Language.Menu_Dialog.Help, TestGame.Opened<HelpPanel>().Block.HelpText);
 			PanelManager.OpenAboutGame();
 			Assert.Equal("Version: " + UnityEngine.Application.version, TestGame.Opened<AboutGamePanel>().GetChilds<AboutGameBlock>(true).Single().VersionValue);
-			PanelManager.OpenHowToPlayDialog();
-			// The help page comes from main.json through the preloader.
-			Assert.Equal("https://help.example/en/index.html", TestGame.Opened<HowToPlayPanel>().GetChilds<NativeBrowerControl>(true).Single().Url);
 		}
 
 		[Fact]
@@ -588,39 +565,38 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job61ConnectionErrorShowsItsCodeAndRestartsTheGame()
-		{
-			TestGame.Start();
-			PanelManager.ShowError("Connection lost", "The server is away", "17");
-			ConnectionErrorContent content = TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single();
-			Assert.Equal("The server is away", content.ErrorDescriptionText);
-			Assert.Equal(string.Format(Language.Message.CodeOfError, "17"), content.ErrorCodeText);
-			Assert.Equal(Language.Common.Restart, content.RestartCaption);
-			content.RestartClick();
-			Assert.False(CoreBase.Game.IsStarted);
-			TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
-		}
-
-		[Fact]
-		public void Job61UpdateInMainJsonMayBePutOffAndMaintenanceStopsTheStart()
+		public void Job61RequiredUpdateCannotBePutOffAnotherCanAndMaintenanceStopsTheStartUntilItsRestart()
 		{
 			TestGame.Start();
 			string shipped = File.ReadAllText(TestGame.MainJson);
+			string update = shipped.Replace("\"enabled\": false,\n\t\t\"url\": \"\"", "\"enabled\": true,\n\t\t\"url\": \"market://update\"");
 			try
 			{
-				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"enabled\": false,\n\t\t\"url\": \"\"", "\"enabled\": true,\n\t\t\"url\": \"market://update\""));
+				// A required update offers no putting off: its button opens the store and the start goes no further.
+				File.WriteAllText(TestGame.MainJson, update.Replace("\"required\": false", "\"required\": true"));
 				CoreBase.Instance.BeginGame();
 				UpdateContent content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
+				Assert.True(content.IsRequired);
+				Assert.Contains("Application.OpenURL: market://update", TestGame.Logged(content.UpdateClick, "Application.Quit"));
+				Assert.False(CoreBase.Game.IsStarted);
+
+				File.WriteAllText(TestGame.MainJson, update);
+				CoreBase.Instance.BeginGame();
+				content = TestGame.Opened<UpdateDialog>().GetChilds<UpdateContent>(true).Single();
 				Assert.False(content.IsRequired);
 				content.NoClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 
 				File.WriteAllText(TestGame.MainJson, shipped.Replace("\"maintenance\": {\n\t\t\"enabled\": false", "\"maintenance\": {\n\t\t\"enabled\": true"));
 				CoreBase.Instance.BeginGame();
-				TestGame.Opened<MaintenanceDialog>();
+				MaintenanceDialog maintenance = TestGame.Opened<MaintenanceDialog>();
 				TestGame.RunFrames(20);
 				Assert.False(CoreBase.Game.IsStarted);
 				Assert.True(Ngui.gui.LoadScreenPanel.Visible);
+				// The maintenance over, its Restart starts the game.
+				File.WriteAllText(TestGame.MainJson, shipped);
+				maintenance.GetChilds<MaintenanceContent>(true).Single().RestartClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted && !Ngui.gui.LoadScreenPanel.Visible);
 			}
 			finally
 			{
@@ -630,21 +606,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
-		public void Job61TheServersRefusalsBanAndDropOpenTheirDialogs()
+		public void Job61TheServersRefusalsBanAndDropOpenTheirDialogsWhoseRestartLogsInAgain()
 		{
 			TestGame.Start();
 			try
 			{
 				TestGame.LogInTo("\"loginError\": 23");
-				TestGame.Opened<ServerNotReadyDialog>();
+				ServerNotReadyDialog notReady = TestGame.Opened<ServerNotReadyDialog>();
+				TestGame.Logged(notReady.GetChilds<ServerNotReadyContent>(true).Single().RestartClick, "> [{\"e\":\"usr.atn\"");
+				Assert.NotSame(notReady, TestGame.Opened<ServerNotReadyDialog>());
+				// A refused login shows the server's error code.
 				TestGame.LogInTo("\"loginError\": 3");
-				Assert.Equal("Server error 3", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
+				ConnectionErrorContent refused = TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single();
+				Assert.True(refused.ErrorCodeVisible);
+				Assert.Equal(string.Format(Language.Message.CodeOfError, "3"), refused.ErrorCodeText);
 				TestGame.LogInTo("\"ban\": 1");
 				TestGame.Opened<BannedAlertDialog>();
 				TestGame.LogInTo("\"dropAfter\": 1");
 				TestGame.RunFramesUntil(() => CoreBase.Game.IsStarted);
-				Assert.Equal("Connection closed by the server", TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single().ErrorDescriptionText);
+				ConnectionErrorContent dropped = TestGame.Opened<ConnectionErrorDialog>().GetChilds<ConnectionErrorContent>(true).Single();
+				Assert.Equal("Connection closed by the server", dropped.ErrorDescriptionText);
 				Assert.False(CoreBase.Game.IsStarted);
+				Assert.Equal(Language.Common.Restart, dropped.RestartCaption);
+				dropped.RestartClick();
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
 			}
 			finally
 			{

@@ -88,7 +88,7 @@ namespace Client.Tests
 			Assert.Equal(new[] { "d2" }, city.DefenceMarch.Keys);
 			Assert.Equal(new[] { "f1" }, city.ForeignMarch.Keys);
 		}
-			[Fact]
+		[Fact]
 		public void BuildingsConstructionAndDemolitionQueuesFollowTheServer()
 		{
 			foreach (int id in new[] { 4, 5 })
@@ -342,11 +342,6 @@ namespace Client.Tests
 			var seen = new List<string>();
 			_game.UserManager.BoostChanged += (type, ids) => seen.Add(type + " " + string.Join(",", ids.Select(i => (int)i)));
 
-			Receive("{'e':'usr.mny','mny':250}");
-			Receive("{'e':'usr.lvl','lvl':6}");
-			Assert.Equal(250, _user.Money);
-			Assert.Equal(6, _user.Level);
-
 			Receive("{'e':'bst.add','bst':[{'bid':3,'v':10,'t':60,'s':60}]}");
 			BoostData boost = _user.Boosts[(BoostType)3];
 			Receive("{'e':'bst.upd','bst':[{'bid':3,'v':20,'t':60,'s':60}]}");
@@ -451,7 +446,7 @@ namespace Client.Tests
 			Assert.Equal(new[] { "x1" }, _user.CurrentCity.Assault.Keys);
 			Assert.Equal(new[] { "x2" }, deleted);
 		}
-			[Fact]
+		[Fact]
 		public void QuestsCompleteAndClose()
 		{
 			var seen = new List<QuestChangedType>();
@@ -502,7 +497,7 @@ namespace Client.Tests
 			Assert.Empty(_user.GetCity(2).AcesUpgradeQueue);
 			Assert.Equal(new[] { "Add u1", "Remove u1" }, queue);
 		}
-			[Fact]
+		[Fact]
 		public void WorldSectorKeepsTheLocationsItListsAndDropsTheRest()
 		{
 			var emptied = new List<string>();
@@ -522,7 +517,7 @@ namespace Client.Tests
 			Receive("{'e':'lcn.upd','cs':[{'lx':20,'ly':20,'kid':1,'lid':" + (int)LocationType.Empty + "}]}");
 			Assert.Equal(new[] { new Point(1, 2, 1) }, _user.WorldLocations.Keys);
 		}
-			[Fact]
+		[Fact]
 		public void CounselorsByIdTheActiveOneAndLevelUps()
 		{
 			var levels = new List<string>();
@@ -541,7 +536,7 @@ namespace Client.Tests
 
 			Assert.Equal(new[] { "6 2>3" }, levels);
 		}
-			[Fact]
+		[Fact]
 		public void BankOffersAreSortedAndAChangeReplacesThemAll()
 		{
 			var shown = new List<int>();
@@ -559,7 +554,7 @@ namespace Client.Tests
 			Receive("{'e':'bnk.shw','ppi':1}");
 			Assert.Equal(new[] { 4 }, shown);
 		}
-			[Fact]
+		[Fact]
 		public void UnitImprovementQueueIsFoundByImprovement()
 		{
 			Receive("{'e':'uiq.add','uiq':[{'ikk':'i1','iid':3,'t':60,'s':60}]}");

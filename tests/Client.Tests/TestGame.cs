@@ -32,11 +32,12 @@ namespace Client.Tests
 			if (_streamingAssets == null)
 			{
 				_serverPort = FreePort();
-				// The tests' player has done the tutorial, so that its stages point at nothing the tests open,
+				// The tests' player has done the tutorial, so that its stages point at nothing the tests open, has accepted the terms,
 				string state = Path.Combine(Path.GetTempPath(), "state-" + _serverPort + ".json");
 				File.WriteAllText(state, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))
 					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
-					// gold for the purchases of every test and resources for its constructions.
+					.Replace("\"termsOfUseVersion\": 0", "\"termsOfUseVersion\": 1")
+					// and has gold for the purchases of every test and resources for its constructions.
 					.Replace("\"money\": 500", "\"money\": 2000").Replace("\"v\": 1000, \"g\"", "\"v\": 10000, \"g\"").Replace("\"v\": 2000, \"g\"", "\"v\": 10000, \"g\""));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
@@ -74,13 +75,9 @@ namespace Client.Tests
 			RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Ngui.gui.LoadScreenPanel.Visible);
 			if (FirstLoginMoney < 0)
 				FirstLoginMoney = CoreBase.Game.User.Money;
-			// The player accepts the terms of use that main.json asks after the first start.
-			var terms = PanelManager.Instance.ActivePanel as TermsOfUseDialog;
-			if (terms != null)
-			{
-				terms.AcceptClick();
-				RunFramesUntil(() => !PanelManager.Instance.IsPanelOpening);
-			}
+			// The player accepted the terms before: a start that asks them again is a fault.
+			RunFrames(3);
+			Assert.False(PanelManager.Instance.ActivePanel is TermsOfUseDialog, "the terms, accepted before, were asked again");
 			CloseAll();
 		}
 
@@ -128,21 +125,50 @@ namespace Client.Tests
 		/// <summary>As LogInTo, with the shipped state file as the edit makes it.</summary>
 		public static void LogInTo(Func<string, string> edit)
 		{
+			ToFirstGame(edit);
+			Ngui.gui.FirstGamePanel.NewGameClick();
+		}
+
+		/// <summary>Starts the game anew against a server stand-in of its own (the shipped state file, or as the edit makes it), up to the first-game screen its new login id is offered.</summary>
+		public static void ToFirstGame(Func<string, string> edit = null)
+		{
 			string state = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(state, edit(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"))));
+			string shipped = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "state.json"));
+			File.WriteAllText(state, edit == null ? shipped : edit(shipped));
 			int port = FreePort();
 			new Thread(() => GameServer.Program.Main(new[] { port.ToString(), state })) { IsBackground = true }.Start();
 			Thread.Sleep(200);
 			PointAt(port);
 			CoreBase.Instance.BeginGame();
 			RunFramesUntil(() => CoreBase.Socket.IsConnected(CoreBase.Socket.BalancerSocket) && Ngui.gui.FirstGamePanel.Visible);
-			Ngui.gui.FirstGamePanel.NewGameClick();
 		}
 
 		/// <summary>Hands a server message to the game's controller as the socket layer does.</summary>
 		public static void Receive(string json)
 		{
 			ServerPluginTests.Receive(CoreBase.Server, json);
+		}
+
+		/// <summary>
+		/// Runs the action, then frames until the console shows the text, and returns what it showed: the client's log
+		/// (the pages it opens) and the server stand-in's (each request it received).
+		/// </summary>
+		public static string Logged(Action action, string until)
+		{
+			TextWriter console = Console.Out;
+			var log = new StringWriter();
+			TextWriter shared = TextWriter.Synchronized(log);
+			Console.SetOut(shared);
+			try
+			{
+				action();
+				RunFramesUntil(() => { lock (shared) return log.ToString().Contains(until); });
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			lock (shared) return log.ToString();
 		}
 
 		/// <summary>Runs frames until PanelManager's top panel is of the type, and returns it.</summary>
@@ -152,12 +178,14 @@ namespace Client.Tests
 			return (T)PanelManager.Instance.ActivePanel;
 		}
 
-		/// <summary>Closes every panel PanelManager holds.</summary>
+		/// <summary>Closes every panel PanelManager holds; one that does not close (the terms) fails the test.</summary>
 		public static void CloseAll()
 		{
-			while (PanelManager.Instance.GetPanelsCount() > 0)
+			for (int closed = 0; PanelManager.Instance.GetPanelsCount() > 0; closed++)
 			{
-				PanelManager.Close(PanelManager.Instance.GetPanel(PanelManager.Instance.GetPanelsCount() - 1));
+				DynamicPanel top = PanelManager.Instance.GetPanel(PanelManager.Instance.GetPanelsCount() - 1);
+				Assert.True(closed < 100, top.GetType().Name + " does not close");
+				PanelManager.Close(top);
 				RunFrames(3);
 			}
 		}
