@@ -159,16 +159,21 @@ namespace Client.Tests
 			TestGame.Start();
 			PanelManager.OpenMails();
 			MailPanel panel = TestGame.Opened<MailPanel>();
-			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"},{\"mkk\":\"n3\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456003,\"ms\":\"third\"}]}");
-			// A letter checked in the list goes with the list's Delete.
-			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n3").CheckClick();
-			panel.GetChilds<MailControlBlock>(true).Single(c => c.Visible).RemoveClick();
-			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n3");
-			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n1").Click();
+			TestGame.RunFramesUntil(() => panel.GetChilds<SystemMailListItem>(true).Any(i => i.Mail.Key == "m0"));
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"n1\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456001,\"ms\":\"first\"},{\"mkk\":\"n2\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456002,\"ms\":\"second\"},{\"mkk\":\"n3\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456003,\"ms\":\"third\"},{\"mkk\":\"n4\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456004,\"ms\":\"fourth\"},{\"mkk\":\"n5\",\"gid\":3,\"tid\":1,\"sid\":1,\"tm\":1893456005,\"ms\":\"fifth\"}]}");
+			// Letters checked in the list go with the list's Delete, and the all-checked box is clear after them.
+			string[] checkedKeys = { "n1", "n2", "n3" };
+			foreach (string key in checkedKeys)
+				panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == key).CheckClick();
+			MailControlBlock bar = panel.GetChilds<MailControlBlock>(true).Single(c => c.Visible);
+			bar.RemoveClick();
+			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => checkedKeys.Contains(i.Mail.Key));
+			Assert.False(bar.IsAllChecked);
+			panel.GetChilds<SystemMailListItem>(true).Single(i => i.Mail.Key == "n4").Click();
 			ReportMailNavigationBlock navigation = panel.GetChilds<ReportMailNavigationBlock>(true).Single();
 			navigation.RemoveClick();
-			Assert.Equal("n2", panel.Data.Get<Data.MailData>("mail").Key);
-			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n1");
+			Assert.Equal("n5", panel.Data.Get<Data.MailData>("mail").Key);
+			Assert.DoesNotContain(panel.GetChilds<SystemMailListItem>(true), i => i.Mail.Key == "n4");
 		}
 
 		[Fact]
