@@ -624,6 +624,8 @@ public abstract class CityView_v2 : MapView, ICityView
 
 	protected virtual void GameStoppedHandler()
 	{
+		// A city still waiting for its map sprites is not loaded for the stopped game.
+		Helper.StopWait("CityView.FireDelayedCityLoaded");
 		CoreBase.Game.BuildingManager.Changed -= BuildingManagerChangedHandler;
 		if (CoreBase.Game.IsFast)
 		{
@@ -729,6 +731,9 @@ public abstract class CityView_v2 : MapView, ICityView
 		CityData city = CoreBase.Game.User.GetCity(CurrentCityId);
 		city.GetSkinAndLevel(() =>
 		{
+			// A game stopped (CleanUp resets the id) or followed by another before the skin loaded
+			// leaves the view, and its tutorial, to the running game's city.
+			if (CurrentCityId != city.Id || city != CoreBase.Game.User.CurrentCity) return;
 			CitySkinLoadCallback(city);
 			Helper.Wait(0.6f, () => { Ngui.gui.LoadScreenPanel.IncrementStep(1f); });
 		});
@@ -857,7 +862,7 @@ public abstract class CityView_v2 : MapView, ICityView
 		}
 		else
 		{
-			Helper.Wait1Frame(FireDelayedCityLoaded);
+			Helper.Wait1Frame(FireDelayedCityLoaded, "CityView.FireDelayedCityLoaded");
 		}
 	}
 
