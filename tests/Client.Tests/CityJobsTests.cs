@@ -55,12 +55,10 @@ namespace Client.Tests
 		}
 
 		/// <summary>
-		/// Facebook and Google Play Games links, a restore by a service linked to nobody, then by a linked one. The name
-		/// stays as it was: the suite's order follows it, and a clan test run after this one meets the tutorial of its
-		/// new player still active in the shared game.
+		/// Facebook and Google Play Games links, a restore by a service linked to nobody, then by a linked one.
 		/// </summary>
 		[Fact]
-		public void Job02FacebookLinkRestoresTheLinkedPlayerInANewGame()
+		public void Job02LinksRestoreTheLinkedPlayerInANewGameAndAnUnlinkedServiceWarns()
 		{
 			TestGame.Start();
 			try
