@@ -92,6 +92,7 @@ public static class PrefabPlaceholder
         { "ViewPrefabs/GlobalMap/LocationUI/LocationUIWaiter", go => go.AddComponent<LocationUIWaiter>() },
         { "ViewPrefabs/GlobalMap/LocationUI/LocationUIEmperor", go => go.AddComponent<LocationUIEmperor>() },
         { "ViewPrefabs/GlobalMap/LocationUI/LocationUIAllianceCityName", go => go.AddComponent<LocationUIAllianceCityName>() },
+        { "ViewPrefabs/ViewLabel/ViewLabel_v2", go => go.AddComponent<ViewLabel_v2>() },
         { "ViewPrefabs/KingdomsMap/KingdomsInfo", AddKingdomsInfoNodes },
         { "ViewPrefabs/KingdomsMap/KingdomsBack", go => go.AddComponent<SpriteRenderer>() },
         { "ViewPrefabs/KingdomsMap/KingdomUILabel", go => { go.AddComponent<UIPanel>(); go.AddComponent<KingdomUILabel>(); } },
@@ -107,6 +108,16 @@ public static class PrefabPlaceholder
         go.AddComponent<KingdomsInfoView>().Texture = texture;
     }
 
+    /// <summary>
+    /// A city building's skin (a bundle the city loads as a native resource): the sprite the view sorts and the
+    /// effects node the academy's view looks up.
+    /// </summary>
+    private static void AddBuildingNodes(GameObject go)
+    {
+        go.AddComponent<SpriteRenderer>();
+        AddPath(go, "effects");
+    }
+
     [RuntimeInitializeOnLoadMethod]
     private static void CompleteViewPrefabs()
     {
@@ -116,6 +127,10 @@ public static class PrefabPlaceholder
             if (ViewPrefabs.TryGetValue(path, out build))
             {
                 build(prefab);
+            }
+            else if (path.StartsWith("resources/buildings/"))
+            {
+                AddBuildingNodes(prefab);
             }
         };
     }

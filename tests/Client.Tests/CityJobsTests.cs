@@ -261,7 +261,11 @@ namespace Client.Tests
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
 			// A tap on the field in the city, then its remove block.
 			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null);
-			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
+			var field = CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood);
+			// Its skin is listed in files.json: the blank placeholder loads with its sprite, no empty building stands in.
+			TestGame.RunFramesUntil(() => field.IsLoaded);
+			Assert.NotNull(field.SpriteRndr);
+			field.OnClick();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingRemoveBlock>(true).Single().RemoveClick();
 
 			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
