@@ -9,7 +9,6 @@ public class BuildingSpeedupBlock : QueueSpeedupBlock
 	public BuildingSpeedupBlock(string prefabName)
 		: base(prefabName)
 	{
-		_checkFreeSpeedup = true;
 	}
 
 	protected override FreeSpeedupProcessType FreeSpeedupProcessType
@@ -26,6 +25,16 @@ public class BuildingSpeedupBlock : QueueSpeedupBlock
 		if (_queueData == null || _queueData.FreeAccelerateDisabled() || AllianceCityBuilding || Data.Get<bool>("isDestroy"))
 			return;
 		CoreBase.Server.Building.Complete(Data.CityId, Data.QueueKey);
+	}
+
+	/// <summary>
+	/// Only a city construction is completed for free: a demolition (the building plugin has no free completion
+	/// of it) and a clan city construction are not offered the free speed-up.
+	/// </summary>
+	protected override void UpdateProgressTime()
+	{
+		_checkFreeSpeedup = Data != null && !AllianceCityBuilding && !Data.Get<bool>("isDestroy");
+		base.UpdateProgressTime();
 	}
 
 	protected override Data.TimerData GetQueueData()

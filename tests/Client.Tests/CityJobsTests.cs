@@ -332,7 +332,12 @@ namespace Client.Tests
 			var busy = TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single();
 			Assert.Equal(string.Format(Language.City_Dialog.DemolishingBuilding, DataHelper.GetBuildingName(3)), busy.Text);
 			busy.SpeedUpClick();
-			Assert.True(TestGame.Opened<BuildingSpeedupPanel>().Data.Get<bool>("isDestroy"));
+			var speedup = TestGame.Opened<BuildingSpeedupPanel>();
+			Assert.True(speedup.Data.Get<bool>("isDestroy"));
+			// A demolition has no free completion: its 30 seconds left offer no free speed-up.
+			var block = speedup.GetChilds<BuildingSpeedupBlock>(true).Single();
+			TestGame.RunFramesUntil(() => block.RemainingTime > 0);
+			Assert.False(block.FreeBoostEnabled);
 			PanelManager.Back();
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == panel);
 			TestGame.Receive("{\"e\":\"drq.del\",\"cid\":1,\"drq\":[{\"bid\":3,\"bkk\":\"w6\",\"dkk\":\"d7\"}]}");
