@@ -148,7 +148,7 @@ namespace Host
 		};
 
 		// What the prefabs' buttons bind their state to where the command's name does not tell it: the control type, the
-		// command, and the control's bool that enables the button (! where false enables it), or the node of the prefab
+		// command, and the control's bool that shows or enables the button (! where false does), or the node of the prefab
 		// whose button the control enables; null where it binds none (the barracks' train button, whose click itself refuses
 		// no warrior chosen or too few resources, and the dismissal's: neither block sets CanImprove, they hide themselves).
 		private static readonly string[][] ButtonStates =
@@ -161,7 +161,12 @@ namespace Host
 			new[] { "ProgressItem", "HelpProcess", "HelpEnabled" },
 			new[] { "MyHelpRequestItem", "FreeAccelerate", "FreeBoostEnabled" },
 			new[] { "MyHelpRequestItem", "HelpClick", "!HelpEnabled" },
-			new[] { "BarrackRemoveUnitBlock", "ImproveClick", null }
+			new[] { "BarrackRemoveUnitBlock", "ImproveClick", null },
+			new[] { "HeroSkillTreePointsBlock", "ResetSkillsClick", "IsResetButtonVisible" },
+			new[] { "CounselorSkillTreePointsBlock", "ResetSkillsClick", "IsResetButtonVisible" },
+			new[] { "MarchCancelCancelBlock", "Use", "HasItem" },
+			new[] { "WorldKingdomsBattleBlock", "Use", "HasItem" },
+			new[] { "UpdateContent", "NoClick", "!IsRequired" }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();
@@ -624,7 +629,7 @@ namespace Host
 				.Select(off).FirstOrDefault(state => state != null);
 			if (disabled != null)
 			{
-				return "its button is disabled (" + disabled + ")";
+				return "its button is " + (disabled.Contains("Visible=") ? "hidden" : "disabled") + " (" + disabled + ")";
 			}
 			var holder = context as DynamicControl;
 			foreach (string node in named.Concat(new[] { name }))
