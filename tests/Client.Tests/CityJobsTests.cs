@@ -261,7 +261,11 @@ namespace Client.Tests
 			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
 			// A tap on the field in the city, then its remove block.
 			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null);
-			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
+			var field = CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood);
+			// Its skin is listed in files.json: the blank placeholder loads with its sprite, no empty building stands in.
+			TestGame.RunFramesUntil(() => field.IsLoaded);
+			Assert.NotNull(field.SpriteRndr);
+			field.OnClick();
 			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingRemoveBlock>(true).Single().RemoveClick();
 
 			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
@@ -328,7 +332,12 @@ namespace Client.Tests
 			var busy = TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single();
 			Assert.Equal(string.Format(Language.City_Dialog.DemolishingBuilding, DataHelper.GetBuildingName(3)), busy.Text);
 			busy.SpeedUpClick();
-			Assert.True(TestGame.Opened<BuildingSpeedupPanel>().Data.Get<bool>("isDestroy"));
+			var speedup = TestGame.Opened<BuildingSpeedupPanel>();
+			Assert.True(speedup.Data.Get<bool>("isDestroy"));
+			// A demolition has no free completion: its 30 seconds left offer no free speed-up.
+			var block = speedup.GetChilds<BuildingSpeedupBlock>(true).Single();
+			TestGame.RunFramesUntil(() => block.RemainingTime > 0);
+			Assert.False(block.FreeBoostEnabled);
 			PanelManager.Back();
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == panel);
 			TestGame.Receive("{\"e\":\"drq.del\",\"cid\":1,\"drq\":[{\"bid\":3,\"bkk\":\"w6\",\"dkk\":\"d7\"}]}");
