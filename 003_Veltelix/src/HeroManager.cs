@@ -14,6 +14,7 @@ public class HeroManager : BaseManager
 		CoreBase.Server.Hero.HeroSpellPowerChanged += HeroSpellPowerChangedHandler;
 		CoreBase.Server.Hero.HeroFantomChanged += HeroFantomChangedHandler;
 		CoreBase.Server.Hero.HeroSetChanged += HeroSetChangedHandler;
+		CoreBase.Server.Hero.HeroSetUpdatePointsChanged += HeroSetPointsChangedHandler;
 	}
 
 	/// <summary>
@@ -123,6 +124,21 @@ public class HeroManager : BaseManager
 				hero.Sets[set.SetId] = set;
 		}
 
+		if (HeroChanged != null)
+			HeroChanged(data.CityId);
+	}
+
+	/// <summary>
+	/// The set points the server gives the event's hero (at login and when an item adds some); the set slots
+	/// reckon with them.
+	/// </summary>
+	void HeroSetPointsChangedHandler(HeroSetEventData data)
+	{
+		var hero = GetCity(data.CityId).Hero;
+		if (hero == null)
+			return;
+
+		hero.SetsPoints = data.SetsPoints;
 		if (HeroChanged != null)
 			HeroChanged(data.CityId);
 	}

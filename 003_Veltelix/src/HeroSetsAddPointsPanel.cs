@@ -18,9 +18,15 @@ public class HeroSetsAddPointsPanel : TextButtonsDialog
 	{
 		int setId = Data.Get<int>("setId");
 		PanelManager.Back();
-		// A set the hero does not have yet is created, under the name its dialog asks for.
+		// A set the hero does not have yet is created, under the name its dialog asks for, once the hero's set
+		// points reach its RequeredPoints (as its slot reckons them); short of them, the points items are offered.
 		if (!CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(setId))
 		{
+			if (CoreBase.Game.User.CurrentCity.Hero.SetsPoints < CoreBase.Game.Dictionary.HeroSets[setId].RequeredPoints)
+			{
+				PanelManager.ShowSimpleResourceShopPanel(Braredex.Vikings.Server.API.Dictionary.ItemType.PointsForSet);
+				return;
+			}
 			PanelData panelData = new PanelData();
 			panelData.Set("setId", setId);
 			PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<CreateChangeHeroSetDialog>(), panelData, -1f);

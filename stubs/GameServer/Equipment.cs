@@ -1,6 +1,7 @@
 // Stands in for the game server: the forge, the storehouse and the jewelry workshop as the client's CraftPlugin and
 // HeroPlugin ask for them (crafting an armor on a timer, equipping the hero and taking it off, disassembling, crafting and inserting
-// jewels and runes, taking them out, combining rune fragments, saving, renaming and deleting the hero's sets), and what the player owns of them at login, from the state file and
+// jewels and runes, taking them out, combining rune fragments, saving, renaming and deleting the hero's sets, a new one
+// only with its set points), and what the player owns of them at login, from the state file and
 // kept for the run. The state's "armors" are the storehouse's, "materials", "jewels", "runes" and "runeFragments"
 // what the player holds (per class "cls"), "craftTime" the seconds a craft takes, "runeFragmentsPerRune" how many
 // fragments make a rune and "armorMaterials" the materials (mid, count c) a disassembled armor gives back.
@@ -262,6 +263,13 @@ namespace GameServer
 			JsonObject hero = City (cityId)?["hero"]?.AsObject ();
 			JsonObject set = hero?["sets"] == null ? null : Find (hero["sets"].AsArray (), "sid", request["sid"]);
 			if (hero == null || (set == null) != create || (create && string.IsNullOrWhiteSpace (Text (request["n"])))) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			// A new set needs the hero's set points ("setPoints") to reach the dictionary's requeredPoints of its slot.
+			JsonObject slot = Find (GameDictionary.Value["heroSets"].AsArray (), "setId", request["sid"]);
+			if (create && (slot == null || Long (hero["setPoints"]) < Long (slot["requeredPoints"]))) {
 				Error (session, ErrorParameters);
 				return;
 			}

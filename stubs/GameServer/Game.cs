@@ -193,6 +193,7 @@ namespace GameServer
 					session.Send (CityEvent ("def.add", cityId, "def", defence));
 				}
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
+				session.Send (SetPointsEvent (cityId, city["hero"]));
 			}
 
 			foreach (QueueTimer timer in _timers) {

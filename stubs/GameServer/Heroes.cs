@@ -2,7 +2,8 @@
 // as the client's HeroPlugin and ItemPlugin ask for them, answered from the state file and kept for the run. The
 // state's "heroItems" tell what an item gives the hero ("x" experience, "sp" energy), "heroLevelXp" the experience
 // each hero level needs (from level 1 up), "heroRenameItem", "heroSkinItem" and "heroResetItem" the items a rename, a new
-// appearance and a reset of the skills take. Energy rises no higher than the hero's maximum ("spm").
+// appearance and a reset of the skills take. Energy rises no higher than the hero's maximum ("spm"). A set points item
+// adds its dictionary value to the hero's "setPoints", which a new set needs (Equipment.cs).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -95,6 +96,15 @@ namespace GameServer
 			return true;
 		}
 
+		// ItemType.PointsForSet.
+		private const int ItemPointsForSet = 63;
+
+		/// <summary>The hero's set points (set.upp), sent at login and when an item adds some.</summary>
+		private static JsonObject SetPointsEvent (int cityId, JsonNode hero)
+		{
+			return new JsonObject { ["e"] = "set.upp", ["cid"] = cityId, ["p"] = Long (hero["setPoints"]) };
+		}
+
 		/// <summary>Takes back the skills of the hero or counselor and gives their points again.</summary>
 		private static void ResetSkills (JsonObject human, string points)
 		{
@@ -112,12 +122,19 @@ namespace GameServer
 		{
 			JsonNode effect = _state["heroItems"]?[Text (request["iid"])];
 			JsonObject city = City (Int (request["cid"]));
+			long count = Math.Max (1, Long (request["c"]));
+			// A set points item (the dictionary's ItemType.PointsForSet) adds its value to the hero's set points (set.upp).
+			JsonObject item = Find (GameDictionary.Value["items"].AsArray (), "itemId", request["iid"]);
+			if (item != null && Int (item["itemType"]) == ItemPointsForSet && city != null) {
+				city["hero"]["setPoints"] = Long (city["hero"]["setPoints"]) + Long (item["value"]) * count;
+				session.Send (SetPointsEvent (Int (request["cid"]), city["hero"]));
+			}
+
 			if (effect == null || city == null) {
 				return;
 			}
 
 			JsonObject hero = city["hero"].AsObject ();
-			long count = Math.Max (1, Long (request["c"]));
 			if (effect["x"] != null) {
 				hero["x"] = Number (hero["x"]) + Number (effect["x"]) * count;
 				JsonArray levels = _state["heroLevelXp"].AsArray ();
