@@ -301,6 +301,21 @@ namespace Client.Tests
 			create.CreateBtnClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
 			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
+
+			// The second needs its 500 set points: short of them its save offers the set points items, and the one
+			// bought and used raises the points the server keeps; then the save creates it.
+			slots[1].UnblockBtnClick();
+			TestGame.Opened<HeroSetsAddPointsPanel>().SaveClick();
+			((BuyableItem)TestGame.Opened<SimpleResourcesShopPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Type == ItemType.PointsForSet)).BuyAndUse();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SetsPoints == 500);
+			Assert.False(CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(2));
+			PanelManager.Back();
+			slots[1].UnblockBtnClick();
+			TestGame.Opened<HeroSetsAddPointsPanel>().SaveClick();
+			create = TestGame.Opened<CreateChangeHeroSetDialog>().GetChilds<CreateChangeHeroSetDialogContent>(true)[0];
+			create.SetNameInput = "Siege";
+			create.CreateBtnClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(2));
 		}
 
 		[Fact]
@@ -534,6 +549,23 @@ namespace Client.Tests
 			fragments.GetChilds<FragmentElement>(true)[0].FragmentClick();
 			fragments.CombinationBlock.CombineClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Simple] == runes + 2);
+
+			// The academy's first rune combination research lets four runes combine into one of the next class.
+			TestGame.CloseAll();
+			PanelManager.OpenResearches(1);
+			BuildingPanel academy = TestGame.Opened<BuildingPanel>();
+			academy.GetTabByIndex(1).GetChilds<ResearchClassListItem>(true).Find(i => i.Class == ResearchClass.Economy).Click();
+			academy.GetTabByIndex(1).GetChilds<ResearchTreeItem<ResearchType>>(true)[0].Select(ResearchType.OrnamentRuneCombination1);
+			academy.GetTabByIndex(1).GetChilds<ResearchImproveBlock>(true)[0].DonateImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetUserResearchLevel(ResearchType.OrnamentRuneCombination1) == 1);
+			TestGame.CloseAll();
+			PanelManager.OpenRuneShop();
+			panel = TestGame.Opened<BuildingPanel>();
+			panel.SetTab(2);
+			TestGame.RunFrames(2);
+			panel.GetTabByIndex(2).GetChilds<JewelryElement>(true)[0].MaterialClick();
+			panel.GetTabByIndex(2).GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Runes[1].Classes.ContainsKey(MaterialClassType.Usual) && CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Usual] == 1);
 		}
 
 		/// <summary>Starts the game and has the server add a building of the type to city 1 unless it stands there, on its plot (key "b" and the type).</summary>
