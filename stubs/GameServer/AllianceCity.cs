@@ -196,10 +196,29 @@ namespace GameServer
 				return;
 			}
 
-			// The next level takes the dictionary's time (acb: the building in the city's construction queue).
+			// The next level takes the dictionary's time and price, paid from the clan city's resources (acb: the building in the city's construction queue).
 			int level = Int (building["l"]) + 1;
+			JsonObject levelInfo = Level ("alliance buildings", "id", Int (building["bid"]), level);
+			var cost = new JsonObject { ["rss"] = new JsonArray () };
+			foreach (JsonNode obtain in levelInfo?["obtains"]?.AsArray () ?? new JsonArray ()) {
+				foreach (JsonNode price in Int (obtain["obtainType"]) == 19 ? obtain["prices"].AsArray () : new JsonArray ()) {
+					if (Int (price["type"]) != 3) {
+						continue;
+					}
+
+					JsonObject resource = Find (city["rss"].AsArray (), "rid", price["resourceType"]);
+					if (resource == null || Number (resource["v"]) < Number (price["value"])) {
+						Error (session, ErrorCityResourceNotEnough);
+						return;
+					}
+
+					cost["rss"].AsArray ().Add (new JsonObject { ["rid"] = Int (price["resourceType"]), ["v"] = Number (price["value"]) });
+				}
+			}
+
+			ChangeCityResources (session, city, cost, -1);
 			var entry = new JsonObject { ["bid"] = Int (building["bid"]), ["bkk"] = Text (building["bkk"]), ["l"] = level, ["pid"] = Int (building["pid"]) };
-			StartTimer (session, "acb", "ckk", 0, entry, LevelTime (Level ("alliance buildings", "id", Int (building["bid"]), level), Long (_state["durations"]["building"]) * level));
+			StartTimer (session, "acb", "ckk", 0, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
 			Ack (session, "act.abu");
 		}
 

@@ -1,7 +1,7 @@
 // Stands in for the game server: the gym's troop improvements. The state's "unitsImproves" hold the levels learned
 // of each troop type (tid, rid, lvl: [iid, lid]), sent at login; "improveTypes" give an improvement's troop type.
-// An improvement queues (uiq) for durations.improve seconds a level and raises its level when it ends (uim); bought for gold
-// it costs its level's gold price and is learned at once.
+// An improvement queues (uiq) for durations.improve seconds a level, for its level's resources, and raises its level when it
+// ends (uim); bought for gold it costs its level's gold price and is learned at once.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -46,6 +46,11 @@ namespace GameServer
 					Ack (session, "act.uis");
 				}
 
+				return;
+			}
+
+			// For resources the level's price is taken from the player's city.
+			if (!PayResources (session, Int (_state["cities"][0]["cid"]), Level ("unitsImproves", "_id", improveId, level))) {
 				return;
 			}
 

@@ -368,15 +368,29 @@ namespace GameServer
 			var queued = new JsonArray ();
 			long total = 0;
 			long price = 0;
+			var costs = new Dictionary<int, long> ();
 			foreach ((JsonNode id, long count) in units) {
 				queued.Add (new JsonObject { ["uid"] = Int (id), ["c"] = count });
 				total += count;
-				// For gold each unit costs the gold price of its hospital costs (the dictionary's lazaretCosts).
+				// For gold each unit costs the gold price of its hospital costs (the dictionary's lazaretCosts), else their resources.
 				JsonObject unit = Find (GameDictionary.Value["units"].AsArray (), "unitId", id);
 				price += LevelPrice (unit?["lazaretCosts"].AsObject ()) * count;
+				foreach (JsonNode obtain in unit?["lazaretCosts"]?["obtains"]?.AsArray () ?? new JsonArray ()) {
+					foreach (JsonNode cost in Int (obtain["obtainType"]) == 19 ? obtain["prices"].AsArray () : new JsonArray ()) {
+						if (Int (cost["type"]) == 3) {
+							costs[Int (cost["resourceType"])] = costs.GetValueOrDefault (Int (cost["resourceType"])) + Long (cost["value"]) * count;
+						}
+					}
+				}
 			}
 
-			if (Int (request["oid"]) == ObtainMoney && !PayGold (session, price)) {
+			var prices = new JsonArray ();
+			foreach (KeyValuePair<int, long> cost in costs) {
+				prices.Add (new JsonObject { ["type"] = 3, ["value"] = cost.Value, ["resourceType"] = cost.Key });
+			}
+
+			var resources = new JsonObject { ["obtains"] = new JsonArray (new JsonObject { ["obtainType"] = 19, ["prices"] = prices }) };
+			if (Int (request["oid"]) == ObtainMoney ? !PayGold (session, price) : !PayResources (session, cityId, resources)) {
 				return;
 			}
 
@@ -558,6 +572,45 @@ namespace GameServer
 			return true;
 		}
 
+		/// <summary>
+		/// A building going from one level to another (0: none) changes the player's power by the levels' power (pwr.upd)
+		/// and the city's production by their production bonuses (WoodProductionHour … SilverProductionHour, 26-30, a
+		/// second's gain of resource 1-5; rss.upd).
+		/// </summary>
+		private void ChangeLevelGains (Session session, int cityId, int buildingId, int from, int to)
+		{
+			JsonObject before = Level ("buildings", "id", buildingId, from);
+			JsonObject after = Level ("buildings", "id", buildingId, to);
+			double power = Number (after?["power"]) - Number (before?["power"]);
+			if (power != 0) {
+				_state["user"]["pwr"] = Number (_state["user"]["pwr"]) + power;
+				session.Send (new JsonObject { ["e"] = "pwr.upd", ["v"] = Number (_state["user"]["pwr"]), ["qp"] = Number (_state["questPower"]) });
+			}
+
+			var changed = new List<JsonNode> ();
+			foreach (JsonObject resource in City (cityId)["resources"].AsArray ()) {
+				int rid = Int (resource["rid"]);
+				double gain = rid > 5 ? 0 : LevelBonus (after, rid + 25) - LevelBonus (before, rid + 25);
+				if (gain != 0) {
+					resource["v"] = ResourceValue (resource);
+					resource["at"] = Now;
+					resource["g"] = Number (resource["g"]) + gain;
+					resource["t"] = Number (resource["t"]) + gain;
+					changed.Add (resource);
+				}
+			}
+
+			if (changed.Count > 0) {
+				session.Send (Event ("rss.upd", "rss", changed.ToArray ()).With (cityId));
+			}
+		}
+
+		private static double LevelBonus (JsonObject level, int bonusType)
+		{
+			JsonObject bonus = level?["bonuses"] is JsonArray bonuses ? Find (bonuses, "bonusType", JsonValue.Create (bonusType)) : null;
+			return Number (bonus?["value"]);
+		}
+
 		private void DeleteBuilding (Session session, JsonObject request)
 		{
 			int cityId = Int (request["cid"]);
@@ -577,6 +630,7 @@ namespace GameServer
 
 				city["buildings"].AsArray ().Remove (building);
 				session.Send (Event ("bld.del", "bld", building).With (cityId));
+				ChangeLevelGains (session, cityId, Int (building["bid"]), Int (building["l"]), 0);
 				Ack (session, Text (request["e"]));
 				return;
 			}
@@ -917,8 +971,10 @@ namespace GameServer
 				break;
 			case "blq":
 				JsonObject building = Entry (city["buildings"].AsArray (), "bkk", entry, out bool newBuilding, "bid", "bkk", "pid", "r");
+				int before = newBuilding ? 0 : Int (building["l"]);
 				building["l"] = Int (entry["l"]);
 				session.Send (Event (newBuilding ? "bld.add" : "bld.upd", "bld", building).With (timer.CityId));
+				ChangeLevelGains (session, timer.CityId, Int (building["bid"]), before, Int (building["l"]));
 				CompleteQuests (session, goal => goal["bid"] != null && Int (goal["bid"]) == Int (building["bid"]) && Int (building["l"]) >= Int (goal["l"]));
 				break;
 			case "uiq":
@@ -936,6 +992,7 @@ namespace GameServer
 				if (destroyed != null) {
 					city["buildings"].AsArray ().Remove (destroyed);
 					session.Send (Event ("bld.del", "bld", destroyed).With (timer.CityId));
+					ChangeLevelGains (session, timer.CityId, Int (destroyed["bid"]), Int (destroyed["l"]), 0);
 				}
 
 				break;

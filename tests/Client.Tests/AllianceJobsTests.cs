@@ -335,9 +335,9 @@ namespace Client.Tests
 			rename.Name = "Uppsala";
 			rename.ApplyClick();
 			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
-			// The centre's next level runs for its ten minutes.
+			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores.
 			center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 500);
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
 			TestGame.CloseAll();

@@ -239,8 +239,10 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			var improve = panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single();
 			double wood = DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Wood);
-			improve.ImproveClick();
 			var city = CoreBase.Game.User.GetCity(1);
+			int food = city.Resources[Braredex.Vikings.Server.API.Dictionary.ResourceType.Food].GainHour;
+			double power = CoreBase.Game.User.Power;
+			improve.ImproveClick();
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Values.Any(queued => queued.PlacementId == 5));
 			Assert.Equal(DictionaryInfo.BuildingType.Food, city.BuildingsQueue.Values.Single(queued => queued.PlacementId == 5).Building.Type);
 			// The level's 100 wood is taken; the store's panel offers the building no more and shows its construction.
@@ -252,6 +254,11 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => progress.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
 			progress.FreeAccelerate();
 			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5));
+			// Built, the field raises the city's food an hour by its level's bonus (0.25 a second) and the player's power by its level's (job 4);
+			TestGame.RunFramesUntil(() => city.Resources[Braredex.Vikings.Server.API.Dictionary.ResourceType.Food].GainHour == food + 900 && CoreBase.Game.User.Power == power + 5);
+			// destroyed with a torch bought for gold, it takes them back.
+			CoreBase.Server.Building.Delete(1, city.Buildings.Values.Single(built => built.PlacementId == 5).Key, true, true);
+			TestGame.RunFramesUntil(() => city.Resources[Braredex.Vikings.Server.API.Dictionary.ResourceType.Food].GainHour == food && CoreBase.Game.User.Power == power);
 		}
 
 		[Fact]
@@ -359,6 +366,10 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => counters.Food != "[92907B]100[-]");
 			Assert.True(CoreBase.Game.User.Money < money);
 			Assert.True(DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Food) >= 1000);
+			// The HUD's wood counter opens the shop of the wood items.
+			TestGame.CloseAll();
+			Ngui.gui.UpPanel.OpenBuyWood();
+			Assert.Equal(new[] { 21, 22 }, TestGame.Opened<SimpleResourcesShopPanel>().GetChilds<ResourceItem>(true).Select(item => item.Item.Id));
 		}
 
 		[Fact]
@@ -497,8 +508,10 @@ namespace Client.Tests
 			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
 			Assert.Equal(15L, wounded.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			double food = DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Food);
 			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
-			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
+			// The healing takes its hospital costs, 2 food a unit.
+			TestGame.RunFramesUntil(() => hospital.IsProgressActive && DataHelper.GetResourceCountInDouble(Braredex.Vikings.Server.API.Dictionary.ResourceType.Food) < food - 25);
 			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);
 		}
 

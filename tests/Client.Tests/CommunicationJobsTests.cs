@@ -381,8 +381,8 @@ namespace Client.Tests
 			PanelManager.Back();
 			panel.PeriodClick();
 			TestGame.Opened<Gui.Ratings.RatingPeriodDialog>().Select(Braredex.Vikings.Server.API.RatingPeriodType.Previous);
-			// The previous period's power, the clans by their members'.
-			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Select(m => m.Text).SequenceEqual(new[] { "1. Ivar 800", "2. Lagertha 700", "3. Viking 120", "1. Varangians 800", "2. Jomsvikings 700" }));
+			// The previous period's power, the clans by their members' (the player's as the upgrades of other tests raised it).
+			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Select(m => m.Text).SequenceEqual(new[] { "1. Ivar 800", "2. Lagertha 700", "3. Viking " + CoreBase.Game.User.Power, "1. Varangians 800", "2. Jomsvikings 700" }));
 		}
 
 		[Fact]

@@ -33,9 +33,10 @@ namespace Client.Tests
 			TestGame.RunFrames(5);
 			GymImproveImproveBlock improve = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveImproveBlock>(true));
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
-			// The troop type has improvements already, so no first-improvement warning asks.
+			// The troop type has improvements already, so no first-improvement warning asks; the level's food is taken.
+			double food = DataHelper.GetResourceCountInDouble(ResourceType.Food);
 			improve.ImproveClick();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.UnitsImproveQueue.Count == 1);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.UnitsImproveQueue.Count == 1 && DataHelper.GetResourceCountInDouble(ResourceType.Food) < food - 90);
 
 			GymImproveProgressBlock progress = Assert.Single(panel.GetTabByIndex(1).GetChilds<GymImproveProgressBlock>(true));
 			TestGame.RunFramesUntil(() => progress.Visible && PanelManager.Instance.ActivePanel == panel);
