@@ -23,16 +23,16 @@ namespace Braredex.Vikings.Server.API
 		Deposit,
 		Destroyed,
 		ForthAttack,
-		FromDestination,
-		Garrison,
+		FromDestination = Mining, // the gathering march, as the march details' mining shield reads it
+		Garrison = 18,
 		Go,
 		Harvest = Mining, // the march gathering on a field, as the march descriptions read it
 		HERE = 21,
 		Home,
 		Incoming,
 		Monster,
-		NORMAL,
-		OneWay,
+		NORMAL = Mining, // the gathering march, as the field's shield block looks it up
+		OneWay = 26,
 		Outgoing,
 		Reinforcement,
 		Reinitialize,

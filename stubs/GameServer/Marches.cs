@@ -167,24 +167,37 @@ namespace GameServer
 			return new JsonObject { ["rkk"] = march["mkk"]?.DeepClone (), ["usr"] = march["usr"].DeepClone (), ["unt"] = march["unt"].DeepClone (), ["h"] = Bool (march["h"]) };
 		}
 
-		/// <summary>The state's field of the march gets the gatherer (with the march's key) or, with none, is free again (lcn.upd).</summary>
+		/// <summary>The state's field of the march gets the gatherer (with the march's key) or, with none, is free again, its guard gone (lcn.upd).</summary>
 		private void SetGatherer (Session session, JsonObject march, JsonNode user)
+		{
+			JsonObject location = Field (march);
+			if (location != null) {
+				location.Remove ("usr");
+				location.Remove ("mkk");
+				if (user != null) {
+					var owner = (JsonObject)user.DeepClone ();
+					owner.Remove ("lcn");
+					location["usr"] = owner;
+					location["mkk"] = march["mkk"]?.DeepClone ();
+				} else {
+					location.Remove ("bst");
+				}
+
+				session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
+			}
+		}
+
+		/// <summary>The state's location at the march's target; null where the state has none.</summary>
+		private JsonObject Field (JsonObject march)
 		{
 			JsonNode target = march["usr"]["lcn"];
 			foreach (JsonNode location in _state["locations"].AsArray ()) {
 				if (Int (location["lx"]) == Int (target["lx"]) && Int (location["ly"]) == Int (target["ly"]) && Int (location["kid"]) == Int (target["kid"])) {
-					location.AsObject ().Remove ("usr");
-					location.AsObject ().Remove ("mkk");
-					if (user != null) {
-						var owner = (JsonObject)user.DeepClone ();
-						owner.Remove ("lcn");
-						location["usr"] = owner;
-						location["mkk"] = march["mkk"]?.DeepClone ();
-					}
-
-					session.Send (new JsonObject { ["e"] = "lcn.upd", ["cs"] = new JsonArray (location.DeepClone ()) });
+					return location.AsObject ();
 				}
 			}
+
+			return null;
 		}
 
 		/// <summary>act.rnr {cid, rkk}: the clansman's troop in the city goes home (def.del).</summary>
@@ -209,6 +222,7 @@ namespace GameServer
 			if (direction == MarchMining || direction == MarchWaiting) {
 				// From where it stayed the way home is a whole march; a capture brings what it gathered and frees the field.
 				if (direction == MarchMining) {
+					timer.Entry.Remove ("bst");
 					int resource = Int (timer.Entry["usr"]["lcn"]["lid"]) - LocationWood + 1;
 					timer.Entry["rss"] = new JsonArray (new JsonObject { ["rid"] = resource, ["v"] = (long)(elapsed * Number (_state["gatherPerSecond"])) });
 					SetGatherer (session, timer.Entry, null);

@@ -3,6 +3,8 @@
 // the location's shield boost (a city's peace treaty, another location's guard; t: seconds left, s: its whole length).
 // The player's own peace treaty (the state's boosts) keeps him from spying on, attacking or rallying on another player:
 // the march is refused unless it is sent on all the same (f), which ends the treaty.
+// The player's gathering march is shielded with the dictionary's items (act.lsh): its shield (MiningShield) and its field's
+// guard (SHIELD, lcn.upd) last the items' time, added to what is left of the shield (t: the server time it ends).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -17,12 +19,14 @@ namespace GameServer
 		private const int BoostCityDefence = 130;
 		private const int BoostShield = 249;
 		private const int BoostPeaceTreaty = 6;
+		private const int BoostMiningShield = 204;
 		// UserWarning of the server API.
 		private const int ErrorPeaceTreaty = 1127;
 
 		private void AddShieldHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
 			handlers["act.ssb"] = ScanShield;
+			handlers["act.lsh"] = ShieldField;
 		}
 
 		/// <summary>Whether the player's peace treaty stops a hostile march on the target (act.err); sent on all the same (f) it ends the treaty (bst.del).</summary>
@@ -42,6 +46,33 @@ namespace GameServer
 			boosts.Remove (treaty);
 			session.Send (Event ("bst.del", "bst", treaty));
 			return false;
+		}
+
+		/// <summary>act.lsh {cid, mkk, iid, c}: c of the item shield the gathering march (mrq.upd) and its field (lcn.upd).</summary>
+		private void ShieldField (Session session, JsonObject request)
+		{
+			QueueTimer timer = FindTimer (request);
+			JsonObject item = Find (GameDictionary.Value["items"].AsArray (), "itemId", request["iid"]);
+			long count = Math.Max (1, Long (request["c"]));
+			if (timer == null || timer.Prefix != "mrq" || Int (timer.Entry["did"]) != MarchMining || item == null) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			if (!TakeItems (session, Int (request["iid"]), count)) {
+				return;
+			}
+
+			JsonObject old = timer.Entry["bst"]?[0]?.AsObject ();
+			long seconds = Long (item["time"]) * count + (old == null ? 0 : Math.Max (0, Long (old["t"]) - Now));
+			var shield = new JsonObject { ["bid"] = BoostMiningShield, ["t"] = Now + seconds, ["s"] = seconds };
+			timer.Entry["bst"] = new JsonArray (shield);
+			session.Send (QueueEvent (timer, "upd"));
+			var guard = (JsonObject)shield.DeepClone ();
+			guard["bid"] = BoostShield;
+			Field (timer.Entry)["bst"] = new JsonArray (guard);
+			SetGatherer (session, timer.Entry, _state["user"]);
+			Ack (session, "act.lsh");
 		}
 
 		private void ScanShield (Session session, JsonObject request)

@@ -210,6 +210,18 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => DataHelper.IsMyResourceLocation(field.Data.WorldLocation));
 			Assert.True(Find<WorldLocationShieldBlock>(field).Visible);
 			Assert.True(Find<WorldLocationMarchBlock>(field).Visible);
+			// Its shield block opens the shield panel for the gathering march; the item shields the field and the march (act.lsh).
+			Find<WorldLocationShieldBlock>(field).OnClick();
+			TestGame.Opened<LocationShieldPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 21).Use();
+			TestGame.RunFramesUntil(() => Find<WorldLocationShieldBlock>(TestGame.Opened<WorldLocationDialog>()).HasShield);
+			BackToTheCity();
+			Ngui.gui.UserCampButton.Click();
+			TestGame.Opened<BuildingPanel>().GetTabByIndex(2).GetChilds<CommandCenterMarchItem>(true).Single(item => item.March.Key == key).Click();
+			var shield = Find<Navigation.MarchDetailsMiningShieldBlock>(TestGame.Opened<CommandCenterMarchDetailPanel>());
+			TestGame.RunFrames(2);
+			Assert.True(shield.Visible && shield.HasShield);
+			shield.OnClick();
+			Assert.Equal(Language.ScannerSchild.LocationProtected, Find<LocationShieldBarControl>(TestGame.Opened<LocationShieldPanel>()).ShieldStatus);
 			BackToTheCity();
 
 			// The food field's captors stay there, listed in the garrisons, described as gathering; the cancel dialog's return calls them home.

@@ -254,7 +254,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         ParallelBuilding = 229,
         PeaceTreaty = NonAggression,
         PracticeInSwordsmenshipUseBoost = 231,
-        ProtectionShield = 232,
+        ProtectionShield = MiningShield, // the gathering march's shield, as the shield panel's bar reads it
         ProtectResources = 233,
         RangedTroopsOffenceBonus_CitySkin = 234,
         RecruiterGlobalDefenceDignityBonus = 235,

@@ -119,7 +119,7 @@ namespace Navigation
                 if (March == null
                     || March.Direction != Braredex.Vikings.Server.API.MarchDirection.FromDestination)
                 {
-                    // The block is shown only for a march returning from its destination; any
+                    // The block is shown only for the gathering march (FromDestination is Mining); any
                     // other direction, or no march, hides it and skips the boost checks.
                     Visible = false;
                     return;
