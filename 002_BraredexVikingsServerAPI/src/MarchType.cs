@@ -18,8 +18,8 @@ namespace Braredex.Vikings.Server.API
 		AllianceSupport,
 		// Names the client uses that the list lacked; added after the existing values.
 		AllianceMonsterAttack,
-		Assault,
-		AssaultReinforcement,
+		Assault = AssaultCreator, // the rally, as the map's rally buttons name it
+		AssaultReinforcement = 13,
 		Automatic,
 		AutomaticCallbackMarch,
 		CastleBattle,
@@ -44,8 +44,8 @@ namespace Braredex.Vikings.Server.API
 		MonsterOnslaught,
 		MonsterRaid,
 		MonsterStart,
-		Onslaught,
-		Onslaught_Counter,
+		Onslaught = AssaultCreator, // the rally, as the send panels name it
+		Onslaught_Counter = 39,
 		Outpost,
 		Raid,
 		ResourceTransport,
@@ -62,7 +62,7 @@ namespace Braredex.Vikings.Server.API
 		Observation = Spy,
 		Reinforcement = Reinforce,
 		// The rally send panel's names of the marches that create a rally and join one.
-		CreateAssaultAttack = Assault,
+		CreateAssaultAttack = AssaultCreator,
 		JoinToAssault = AssaultReinforcement
 	}
 }

@@ -97,6 +97,8 @@ public class AssaultStartChecker : IDisposable
   {
     foreach (AssaultPartyData assaultPartyData in partysList)
     {
+      if (assaultPartyData.AssauiltId != this.AssaultData.Id)
+        continue;
       string id = assaultPartyData.Id;
       if (this._partiesDic.ContainsKey(id))
       {

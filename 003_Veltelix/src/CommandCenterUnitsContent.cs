@@ -147,7 +147,7 @@ public abstract class CommandCenterUnitsContent : DynamicControl
         var city = DataHelper.GetCity(Data.CityId);
         foreach(var item in city.March)
         {
-            if(item.Value.Type == MarchType.Assault && item.Value.Direction == MarchDirection.Outgoing)
+            if(item.Value.Type == MarchType.AssaultCreator && item.Value.Direction == MarchDirection.Outgoing)
             {
                 foreach(var item2 in item.Value.UnitList)
                 {

@@ -2989,7 +2989,7 @@ public class PanelManager : MonoBehaviour
                 return;
             }
 
-            if (marchType == MarchType.Assault)
+            if (marchType == MarchType.AssaultCreator)
             {
                 data.CityId = CoreBase.Game.User.CurrentCityId;
                 Instance.OpenPanel(IoCSetup.ResolveType<SelectAssaultStartTimePanel>(), data);

@@ -171,7 +171,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 		}
 		// For alliance members, spy units also count as available forces; for others only assault
 		// units count.
-		bool flag = DataHelper.HasUnits(MarchType.Assault, 0);
+		bool flag = DataHelper.HasUnits(MarchType.AssaultCreator, 0);
 		if (this._isAllianceMember)
 		{
 			flag |= DataHelper.HasUnits(MarchType.Spy, 0);
@@ -219,7 +219,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 			PanelManager.ShowImposibleAction();
 			return;
 		}
-		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.Assault);
+		PanelManager.ShowWorldSendUnitsPanel(this.Data.WorldLocation, MarchType.AssaultCreator);
 	}
 
 	private void ReinforceAction()
@@ -270,7 +270,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 		{
 			return;
 		}
-		if (!DataHelper.HasUnits(MarchType.Assault, 0))
+		if (!DataHelper.HasUnits(MarchType.AssaultCreator, 0))
 		{
 			PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.NoAvailableForces, () => {
 				PanelManager.Back();
@@ -324,7 +324,7 @@ public class ThroneLocationButtonBlock : ThreeButtonBlock
 		PanelData panelDatum = new PanelData();
 		panelDatum.CityId = CoreBase.Game.User.CurrentCityId;
 		panelDatum.WorldLocation = this.Data.WorldLocation;
-		panelDatum.Set("marchType", Braredex.Vikings.Server.API.MarchType.CreateAssaultAttack);
+		panelDatum.Set("marchType", Braredex.Vikings.Server.API.MarchType.AssaultCreator);
 		PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<SelectAssaultStartTimePanel>(), panelDatum, -1f);
 	}
 

@@ -778,7 +778,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock {
         }
 
         if ( !showNoPointDialog ) {
-            if ( CheckPlayerLessThanLevelSix( MarchType.Assault ) ) {
+            if ( CheckPlayerLessThanLevelSix( MarchType.AssaultCreator ) ) {
                 return;
             }
         }
@@ -786,7 +786,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock {
         PanelData panelData = new PanelData();
         panelData.CityId = CoreBase.Game.User.CurrentCityId;
         panelData.WorldLocation = Data.WorldLocation;
-        panelData.Set( "marchType", MarchType.Assault );
+        panelData.Set( "marchType", MarchType.AssaultCreator );
         PanelManager.Instance.OpenPanel( IoCSetup.ResolveType<SelectAssaultStartTimePanel>(), panelData, -1 );
     }
 

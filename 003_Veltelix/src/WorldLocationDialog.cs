@@ -155,7 +155,7 @@ public class WorldLocationDialog : CompactDialog
 				if (flag6)
 				{
 					AddWorldThroneBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition);
-					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<ThroneEmptyLocationBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportFromKingdom })));
+					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<ThroneEmptyLocationBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport })));
 				}
 				else
 				{
@@ -730,7 +730,7 @@ public class WorldLocationDialog : CompactDialog
 					if (flag7)
 					{
 						AddCompactControl(_bg.AddChild(new WorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition)));
-						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportFromKingdom })));
+						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport })));
 					}
 					else
 					{
@@ -1412,7 +1412,7 @@ public class WorldLocationDialog : CompactDialog
 							AddWorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition);
 							AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[]
 							{
-								Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportFromKingdom
+								Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport
 							})));
 						}
 						else
@@ -1438,7 +1438,7 @@ public class WorldLocationDialog : CompactDialog
 						if (flag10)
 						{
 							AddWorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition);
-							AddWorldKingdomsBattleBlock(!HasNewbieTeleport, Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportFromKingdom);
+							AddWorldKingdomsBattleBlock(!HasNewbieTeleport, Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport);
 							AddNewbieTeleportBlock();
 						}
 						else

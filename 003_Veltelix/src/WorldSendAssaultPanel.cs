@@ -91,7 +91,7 @@ public class WorldSendAssaultPanel : WorldSendUnitsPanelWithBonuses
         bool sendFlag = false;
         sendFlag = ((WorldSendHeroesBlock)_hero).SendCounselor;
         var fantomId = CoreBase.Game.User.CurrentCity.Hero.FantomAvailable() ? CoreBase.Game.User.CurrentCity.Hero.FantomId : 0;
-        if(_marchType == MarchType.CreateAssaultAttack)
+        if(_marchType == MarchType.AssaultCreator)
             CoreBase.Server.Assault.CreateAssault(Data.CityId, Data.WorldLocationPoint, unitCount, _hero.SendHero, sendFlag, Data.Get<int>("startTime"), fantomId);
         else if (_marchType == MarchType.JoinToAssault)
             CoreBase.Server.Assault.AssaultJoin(_assaultData.Id, Data.CityId, unitCount, _hero.SendHero, sendFlag, fantomId, extendSlot, extendSlotWithMoney);
@@ -100,7 +100,7 @@ public class WorldSendAssaultPanel : WorldSendUnitsPanelWithBonuses
         // restores it.
         CoreBase.Game.UnitsManager.Changed -= UnitsChangedHandler;
         _hero.Changed -= SendHeroChanged;
-        if (_marchType == MarchType.CreateAssaultAttack)
+        if (_marchType == MarchType.AssaultCreator)
         {
             CoreBase.Game.AssaultManager.AssaultAdd += AssaultAddHandler;
         }

@@ -67,7 +67,7 @@ public class WorldSendUnitsPanel : CaptionPanel
         AddUnits();
         // Assault and defence marches get the assault info block; every other type resolves a
         // block for its own march type.
-        if (_marchType == MarchType.Onslaught ||
+        if (_marchType == MarchType.AssaultCreator ||
             _marchType == MarchType.Onslaught_Counter ||
             _marchType == MarchType.Defend)
             _info = IoCSetup.Resolve<WorldSendAssaultBlock>();
@@ -146,7 +146,7 @@ public class WorldSendUnitsPanel : CaptionPanel
             case MarchType.Reinforcement:
                 Caption = Language.Common.Reinforcement;
                 break;
-            case MarchType.Onslaught:
+            case MarchType.AssaultCreator:
             case MarchType.Onslaught_Counter:
             case MarchType.Defend:
                 Caption = Language.OnslaughtMoreDetailed_Dialog.Win_Name;
@@ -196,7 +196,7 @@ public class WorldSendUnitsPanel : CaptionPanel
             // its march type.
             if (!((_marchType == MarchType.Attack && unit.Unit.Class != UnitClass.Attack) ||
                   (_marchType == MarchType.Espionage && unit.Unit.Class != UnitClass.Recon) ||
-                  ((_marchType == MarchType.Onslaught || _marchType == MarchType.Onslaught_Counter || _marchType == MarchType.Defend || _marchType == MarchType.Raid)
+                  ((_marchType == MarchType.AssaultCreator || _marchType == MarchType.Onslaught_Counter || _marchType == MarchType.Defend || _marchType == MarchType.Raid)
                       && unit.Unit.Class != UnitClass.Attack)))
             {
                 var item = IoCSetup.Resolve<WorldSendUnitItem>(unit, true, _hero.SendHero);
@@ -423,7 +423,7 @@ public class WorldSendUnitsPanel : CaptionPanel
         {
             // This filter differs from the one in AddUnits: raid and counter assault units are
             // counted here, but only listed items are actually selected.
-            if ((((_marchType == MarchType.Attack) || (_marchType == MarchType.Defend) || (_marchType == MarchType.Onslaught)) &&
+            if ((((_marchType == MarchType.Attack) || (_marchType == MarchType.Defend) || (_marchType == MarchType.AssaultCreator)) &&
                 ((unit.Value.Unit.Class != UnitClass.Attack))) ||
                 ((_marchType == MarchType.Espionage) && (unit.Value.Unit.Class != UnitClass.Recon)))
             {
@@ -874,9 +874,9 @@ public class WorldSendUnitsPanel : CaptionPanel
     /// </summary>
     protected bool CheckMyNoAgression()
     {
-        if (Data.WorldLocation.Data.User == null && _marchType != MarchType.Onslaught)
+        if (Data.WorldLocation.Data.User == null && _marchType != MarchType.AssaultCreator)
             return true;
-        if (_marchType != MarchType.Attack && _marchType != MarchType.Espionage && _marchType != MarchType.Defend && _marchType != MarchType.Onslaught)
+        if (_marchType != MarchType.Attack && _marchType != MarchType.Espionage && _marchType != MarchType.Defend && _marchType != MarchType.AssaultCreator)
             return true;
         if (!CoreBase.Game.User.Boosts.ContainsKey(BoostType.PeaceTreaty))
             return true;

@@ -64,7 +64,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
 
         // Assault marches use their own info block type; every other march type resolves the block
         // by march type.
-        if (_marchType == MarchType.Onslaught || _marchType == MarchType.MonsterOnslaught || _marchType == MarchType.SalemOnslaught)
+        if (_marchType == MarchType.AssaultCreator || _marchType == MarchType.MonsterOnslaught || _marchType == MarchType.SalemOnslaught)
             _info = IoCSetup.Resolve<WorldSendAssaultBlock>();
         else
             _info = IoCSetup.Resolve<WorldSendBlock>(_marchType);
@@ -156,7 +156,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
             case MarchType.Reinforcement:
                 Caption = Language.Common.Reinforcement;
                 break;
-            case MarchType.Onslaught:
+            case MarchType.AssaultCreator:
 			case MarchType.MonsterOnslaught:
             case MarchType.SalemOnslaught:
 			    Caption = Language.OnslaughtMoreDetailed_Dialog.Win_Name;
@@ -347,7 +347,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
                 return ReportBonusFilterType.SpyAttacker;
             case MarchType.Reinforcement:
                 return ReportBonusFilterType.AnyBattleDefender;
-            case MarchType.Onslaught:
+            case MarchType.AssaultCreator:
                 return ReportBonusFilterType.AssaultAttacker;
 			case MarchType.MonsterOnslaught:
                 return ReportBonusFilterType.BattleAttacker;
@@ -379,7 +379,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
             if (_marchType == MarchType.Observation && unitData.Unit.Class != UnitClass.Spy)
                 continue;
 
-            if ((_marchType == MarchType.Onslaught || _marchType == MarchType.MonsterOnslaught || _marchType == MarchType.SalemOnslaught || _marchType == MarchType.GroupOnslaught) && unitData.Unit.Class != UnitClass.Military)
+            if ((_marchType == MarchType.AssaultCreator || _marchType == MarchType.MonsterOnslaught || _marchType == MarchType.SalemOnslaught || _marchType == MarchType.GroupOnslaught) && unitData.Unit.Class != UnitClass.Military)
                 continue;
 
             var unitItem = IoCSetup.Resolve<WorldSendUnitItem>(unitData, true, _hero.SendHero);
@@ -569,7 +569,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
 
         foreach (var pair in city.Units)
         {
-            if ((_marchType == MarchType.Attack || _marchType == MarchType.Onslaught || _marchType == MarchType.MonsterOnslaught) && pair.Value.Unit.Class != UnitClass.Military)
+            if ((_marchType == MarchType.Attack || _marchType == MarchType.AssaultCreator || _marchType == MarchType.MonsterOnslaught) && pair.Value.Unit.Class != UnitClass.Military)
                 continue;
 
 			if (_marchType == MarchType.Observation && pair.Value.Unit.Class != UnitClass.Spy)
@@ -1179,7 +1179,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
         if (unlootedLocation && _marchType != MarchType.MonsterOnslaught)
             return true;
 
-        if (_marchType != MarchType.Attack && _marchType != MarchType.Observation && _marchType != MarchType.Onslaught && _marchType != MarchType.MonsterOnslaught)
+        if (_marchType != MarchType.Attack && _marchType != MarchType.Observation && _marchType != MarchType.AssaultCreator && _marchType != MarchType.MonsterOnslaught)
             return true;
 
         if (!CoreBase.Game.User.Boosts.ContainsKey(BoostType.NoAggression))

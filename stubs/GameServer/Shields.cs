@@ -2,7 +2,8 @@
 // "scanShieldPrice" in gold, and the report mail tells when the shield of the location there began and ends, from
 // the location's shield boost (a city's peace treaty, another location's guard; t: seconds left, s: its whole length).
 // The player's own peace treaty (the state's boosts) keeps him from spying on, attacking or rallying on another player:
-// the march is refused unless it is sent on all the same (f), which ends the treaty.
+// the march is refused unless it is sent on all the same (f), which ends the treaty; a rally (act.aad, which the client
+// sends only once the player has agreed to end it) ends it as well.
 // The player's gathering march is shielded with the dictionary's items (act.lsh): its shield (MiningShield) and its field's
 // guard (SHIELD, lcn.upd) last the items' time, added to what is left of the shield (t: the server time it ends).
 using System;
@@ -29,7 +30,7 @@ namespace GameServer
 			handlers["act.lsh"] = ShieldField;
 		}
 
-		/// <summary>Whether the player's peace treaty stops a hostile march on the target (act.err); sent on all the same (f) it ends the treaty (bst.del).</summary>
+		/// <summary>Whether the player's peace treaty stops a hostile march on the target (act.err); sent on all the same (f), or a rally (act.aad), it ends the treaty (bst.del).</summary>
 		private bool StoppedByPeaceTreaty (Session session, JsonObject request, JsonObject target)
 		{
 			JsonArray boosts = _state["boosts"].AsArray ();
@@ -38,7 +39,7 @@ namespace GameServer
 				return false;
 			}
 
-			if (!Bool (request["f"])) {
+			if (!Bool (request["f"]) && Text (request["e"]) != "act.aad") {
 				Error (session, ErrorPeaceTreaty);
 				return true;
 			}

@@ -357,6 +357,12 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
 					PanelManager.Instance.ActivePanel.GetChilds<AssaultDetailsBottomBlock>(true).Any(join => join.CanJoin) &&
 					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1 && !PanelManager.Instance.IsPanelOpening);
+				// A party of hers that joins another rally counts nothing toward hers.
+				AssaultDetailsListTopItem hers = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				string need = hers.NeedUtintsToStart;
+				Receive("{'e':'ass.pas','aid':'x26','pas':[" + Party("x26p1", 2, "Lagertha", 100) + "]}");
+				TestGame.RunFrames(3);
+				Assert.Equal(need, hers.NeedUtintsToStart);
 				long money = CoreBase.Game.User.Money;
 				long home = CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count;
 				Find<AssaultDetailsBottomBlock>(PanelManager.Instance.ActivePanel).Click();
@@ -523,11 +529,21 @@ namespace Client.Tests
 				DeactivateDefenceElements treaty = Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>());
 				Assert.Equal(Language.Message.TimeOfOperationOfPeaceTreaty, treaty.TimeToEndText);
 				Assert.False(string.IsNullOrEmpty(treaty.TimeText));
+
+				// A rally asks first as well, and its Yes sends it on: the rally gathers (called off again).
+				treaty.NoClick();
+				BackToTheCity();
+				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+				CreateRallyOnIvar(underTreaty: true);
+				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Assault.Count == 0 && !Server.BasePlugin.IsWaitCommand);
 			}
 			finally
 			{
 				Receive("{'e':'bst.del','bst':[{'bid':" + (int)BoostType.NonAggression + "}]}");
-				BackToTheCity();
+				LeaveTheClan();
 			}
 		}
 
@@ -601,13 +617,25 @@ namespace Client.Tests
 				Assert.NotEmpty(AsgardCell().GetChilds<WorldKingdomsBattleAllianceBlock>(true));
 				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
-				Assert.Equal("item_19", AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single().Image.name);
+				WorldKingdomsBattleBlock battle = AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single();
+				Assert.Equal("item_19", battle.Image.name);
+				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb), once no troop stands in it.
+				Receive("{'e':'def.del','cid':1,'def':[" + Lagertha + "]}");
+				battle.BuyAndUse();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point.Equals(new Point(257, 514, 2)));
 			}
 			finally
 			{
+				CoreBase.Server.City.ReplaceKingdomCity(1, 120, 80, 1);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point.Equals(new Point(120, 80, 1)) && !Server.BasePlugin.IsWaitCommand);
+				Receive("{'e':'def.add','cid':1,'def':[" + Lagertha + "]}");
 				LeaveTheClan();
 			}
 		}
+
+		// Lagertha's troop in the player's city, as the state has it.
+		private const string Lagertha = "{'dkk':'l1','usr':{'uid':2,'fid':2,'fn':'Lagertha','ph':'2','pwr':900,'aln':{'aid':7,'n':'Jomsvikings','t':'JOM','rid':1}},'unt':[{'uid':1,'t':40,'s':40}]}";
 
 		private static WorldLocationDialog AsgardCell()
 		{
@@ -801,8 +829,8 @@ namespace Client.Tests
 			}
 		}
 
-		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop; its details are open.</summary>
-		private static AssaultData CreateRallyOnIvar()
+		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop (under his peace treaty, agreeing to end it); its details are open.</summary>
+		private static AssaultData CreateRallyOnIvar(bool underTreaty = false)
 		{
 			// Ivar's city: the rally asks for its start time, then its troop.
 			TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
@@ -811,6 +839,10 @@ namespace Client.Tests
 			DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
 			time.GetType().GetMethod("AssaultClick").Invoke(time, null);
 			SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+			if (underTreaty)
+			{
+				Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>()).YesClick();
+			}
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
 				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 2);
 			// The send screen closes the panels below the new one some frames later.

@@ -193,7 +193,7 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Supplies = 174,
         Teleport = 175,
         TeleportAreaArmy = 176,
-        TeleportFromKingdom = 177,
+        TeleportFromKingdom = KingdomTeleport, // the move into the clan war's kingdom, as the cell's block names it
         TeleportPrize = 178,
         TownJob = 179,
         TownKingdomTeleport = 180,

@@ -85,12 +85,12 @@ namespace World.Buttons
 			{
 				PanelManager.OpenAlertDialog(Language.Message.Attention, Language.Message.ImpossibleAction, PanelManager.Back, Language.Common.Close);
 			}
-			else if (showNoPointDialog || !CheckPlayerLessThanLevelSix(MarchType.Assault))
+			else if (showNoPointDialog || !CheckPlayerLessThanLevelSix(MarchType.AssaultCreator))
 			{
 				PanelData panelData = new PanelData();
 				panelData.CityId = CoreBase.Game.User.CurrentCityId;
 				panelData.WorldLocation = base.Data.WorldLocation;
-				panelData.Set("marchType", MarchType.Assault);
+				panelData.Set("marchType", MarchType.AssaultCreator);
 				PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<SelectAssaultStartTimePanel>(), panelData);
 			}
 		}

@@ -98,7 +98,7 @@ namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.
             // The march-type onslaught filter cannot be expressed through Effects, so EffectValues
             // is built directly. Only effects whose MarchTypes array contains Onslaught and whose
             // side is AttackerMarch are counted.
-            helper.FillGroup(CreateGroup(), Language.NewStrongholdStatistics.TroopOffenseInOnslaught, ValueInfo.PersentPositiveWithSign, false, HeroSkillsType.TroopOffenseInOnslaught_HeroSkill, new EffectValues<DictionaryInfo.BattleEffect>(EffectBonusType.Offense, Filter(BattlePartySide.AttackerMarch, marchType: MarchType.Onslaught), true, StatisicEffectCategories.All));
+            helper.FillGroup(CreateGroup(), Language.NewStrongholdStatistics.TroopOffenseInOnslaught, ValueInfo.PersentPositiveWithSign, false, HeroSkillsType.TroopOffenseInOnslaught_HeroSkill, new EffectValues<DictionaryInfo.BattleEffect>(EffectBonusType.Offense, Filter(BattlePartySide.AttackerMarch, marchType: MarchType.AssaultCreator), true, StatisicEffectCategories.All));
             CreateWonderAndAllianceCityDamageInDefenseStatistics(helper);
             CreateWonderAndAllianceCityDamageInAttackStatistics(helper);
 
@@ -195,7 +195,7 @@ namespace Assets.Core.Scripts.NGUIScripts.Dynamic.Controls.BuildingPanel.Castle.
 
             // Onslaught defence combines a dignity boost with effects restricted, as for offense,
             // to AttackerMarch and the Onslaught march type.
-            helper.FillGroup(CreateGroup(), Language.NewStrongholdStatistics.TroopDefenseOnslaught, ValueInfo.PersentPositiveWithSign, false, new DignityValue(BoostType.DefenceTroopOnslaughtDignitySkill, true), new EffectValues<DictionaryInfo.BattleEffect>(EffectBonusType.Defense, Filter(BattlePartySide.AttackerMarch, marchType: MarchType.Onslaught), true, StatisicEffectCategories.All));
+            helper.FillGroup(CreateGroup(), Language.NewStrongholdStatistics.TroopDefenseOnslaught, ValueInfo.PersentPositiveWithSign, false, new DignityValue(BoostType.DefenceTroopOnslaughtDignitySkill, true), new EffectValues<DictionaryInfo.BattleEffect>(EffectBonusType.Defense, Filter(BattlePartySide.AttackerMarch, marchType: MarchType.AssaultCreator), true, StatisicEffectCategories.All));
             // The defence rows for each unit type pass no city skin value, except scouts below.
             helper.FillGroup(CreateGroup(), _textsForDefence[0], ResearchType.MeleeDefense_Archetype, ResearchType.MeleeDefense_Archetype2, AllianceResearchType.DefenseLongSwordSubstituteMeleeTroops, HeroSkillsType.DefenseOfMelee_HeroSkill, CharacterType.DefenseMeleeTroopInMercenaryIron, Effects(EffectBonusType.Defense, unitType: UnitType.MeleeTroops), new DignityValue(BoostType.DefenceMeleeTroopDignitySkill, true), new DignityValue(BoostType.DefenceMeleeTroopDignitySkill_Increase, false));
             helper.FillGroup(CreateGroup(), Language.NewStrongholdStatistics.Defense_Melee_Tier1, Effects(EffectBonusType.Defense, unitTier: UnitTier.Tier1, unitType: UnitType.MeleeTroops));
