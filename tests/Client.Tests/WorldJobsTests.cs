@@ -212,7 +212,7 @@ namespace Client.Tests
 			Assert.True(Find<WorldLocationMarchBlock>(field).Visible);
 			// Its shield block opens the shield panel for the gathering march; the item shields the field and the march (act.lsh).
 			Find<WorldLocationShieldBlock>(field).OnClick();
-			TestGame.Opened<LocationShieldPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 21).Use();
+			TestGame.Opened<LocationShieldPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).Use();
 			TestGame.RunFramesUntil(() => Find<WorldLocationShieldBlock>(TestGame.Opened<WorldLocationDialog>()).HasShield);
 			BackToTheCity();
 			Ngui.gui.UserCampButton.Click();
