@@ -137,8 +137,11 @@ namespace Client.Tests
 
 				// Ivar is expelled through the expel dialog.
 				Row("Ivar").ExpelClick();
-				TestGame.Opened<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialog>()
-					.GetChilds<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialogContent>(true).Single().YesClick();
+				var expel = TestGame.Opened<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialog>()
+					.GetChilds<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialogContent>(true).Single();
+				// His comment goes with him.
+				expel.MessageInput = "Oathbreaker of {0}";
+				Assert.Contains("> [{\"e\":\"act.afa\",\"m\":\"Oathbreaker of Jomsvikings\",\"uid\":3}]", TestGame.Logged(expel.YesClick, "> [{\"e\":\"act.afa\""));
 				TestGame.RunFramesUntil(() => Row("Ivar") == null && CoreBase.Game.User.AllianceMembers.List.Count == 2);
 
 				// The leader's own row passes the leadership to Lagertha; he is her rank 4 and manages her no more.
@@ -333,10 +336,10 @@ namespace Client.Tests
 			profile.GetChilds<WorldLocationTextBlock>(true)[0].Click();
 			ChangeAllianceCityNamePanel rename = TestGame.Opened<ChangeAllianceCityNamePanel>();
 			rename.Name = "Uppsala";
-			rename.ApplyClick();
+			Assert.Contains("> [{\"e\":\"act.rnc\",\"n\":\"Uppsala\",\"m\":true}]", TestGame.Logged(rename.ApplyClick, "> [{\"e\":\"act.rnc\""));
 			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
 			// The centre's next level runs for its ten minutes.
-			center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick();
+			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1);
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);

@@ -497,7 +497,9 @@ namespace Client.Tests
 			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
 			Assert.Equal(15L, wounded.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
-			hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick();
+			// They are healed for resources.
+			Assert.Contains("\"oid\":" + (int)Braredex.Vikings.Server.API.Dictionary.ObtainType.Resources + "}]",
+				TestGame.Logged(hospital.GetChilds<HospitalHealBlock>(true).Single().HealClick, "> [{\"e\":\"act.lzr\""));
 			TestGame.RunFramesUntil(() => hospital.IsProgressActive);
 			Assert.True(hospital.GetChilds<HospitalProgressContent>(true).Single().Visible);
 		}

@@ -517,7 +517,8 @@ namespace Client.Tests
 				TestGame.RunFrames(3);
 				Touch(blocker, quarry.Instance, quarry.Click);
 				BuildingImproveBlock build = TestGame.Opened<BuildingPanel>().GetChilds<BuildingImproveBlock>(true).Single();
-				Touch(blocker, build.Instance, build.ImproveClick);
+				// The quarry is built for resources.
+				Assert.Contains(",\"l\":1,\"oid\":" + (int)Braredex.Vikings.Server.API.Dictionary.ObtainType.Resources + "}]", TestGame.Logged(() => Touch(blocker, build.Instance, build.ImproveClick), "> [{\"e\":\"act.bda\""));
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is BuildingPanel panel
 					&& panel.GetChilds<BuildingProgressBlock>(true).Any(block => block.Visible && blocker.TargetObject != null && blocker.TargetObject.transform.IsChildOf(block.Instance.transform)));
 				BuildingProgressBlock progress = ((BuildingPanel)PanelManager.Instance.ActivePanel).GetChilds<BuildingProgressBlock>(true).Single(block => block.Visible);

@@ -238,7 +238,7 @@ namespace Client.Tests
 			Assert.Equal(Language.Message.SuchHeroNameIsUnacceptable, TestGame.Opened<AlertDialog>().TextProperty.GetValue());
 			PanelManager.Back();
 			input.value = "Ivar";
-			rename.GetChilds<RenameHeroContent>(true)[0].Use();
+			Assert.Contains("> [{\"e\":\"act.hrn\",\"cid\":1,\"n\":\"Ivar\",\"m\":0}]", TestGame.Logged(rename.GetChilds<RenameHeroContent>(true)[0].Use, "> [{\"e\":\"act.hrn\""));
 			TestGame.RunFramesUntil(() => hero.Name == "Ivar");
 			Assert.NotEqual(name, hero.Name);
 
@@ -371,7 +371,7 @@ namespace Client.Tests
 			ace.Clicked();
 			AceImproveBlock improve = TestGame.Opened<AcePanel>().GetChilds<AceImproveBlock>(true)[0];
 			Assert.True(improve.CanImprove);
-			improve.ImproveClick();
+			Assert.Contains("> [{\"e\":\"act.aup\",\"cid\":1,\"id\":1,\"oid\":" + (int)ObtainType.Resources + "}]", TestGame.Logged(improve.ImproveClick, "> [{\"e\":\"act.aup\""));
 			TestGame.RunFramesUntil(() => DataHelper.GetAceUpgradeQueueData(1, 1) != null);
 			Assert.False(improve.CanImprove);
 			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);

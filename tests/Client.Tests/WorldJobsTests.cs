@@ -683,6 +683,12 @@ namespace Client.Tests
 			{
 				PanelManager.OpenThroneBattleWinners(2);
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
+				// The second one chosen is the one asked for.
+				DynamicPanel presents = PanelManager.Instance.ActivePanel;
+				presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ItemClick();
+				Find<ThroneEmperorArmorInformationButtons>(TestGame.Opened<ThroneEmperorArmorInformationDialog>()).RedBtnClick();
+				TestGame.RunFrames(3);
+				Assert.Contains("> [{\"e\":\"act.cwt\",\"aid\":2,", TestGame.Logged(Find<ThroneEmperorGetItemButton>(presents).Click, "> [{\"e\":\"act.cwt\""));
 			}
 			finally
 			{
