@@ -250,24 +250,42 @@ namespace Client.Tests
 			// A minute is left, less than the free speed-up's five: the HUD's free speed-up completes the construction.
 			var progress = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 5);
 			TestGame.RunFramesUntil(() => progress.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
+			// Its row counts the seconds down.
+			TestGame.RunFramesUntil(() => progress.RemainingTime == System.Math.Ceiling(progress.TimerData.RemainingTime) + Language.Common.Timer_Second);
 			progress.FreeAccelerate();
-			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5));
+			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5 && built.Level == 1));
 		}
 
 		[Fact]
 		public void Job06DestroyingAFieldAppliesATorchOnceThePlayerHasOne()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bld.add\",\"cid\":1,\"bld\":[{\"bid\":3,\"bkk\":\"w6\",\"l\":1,\"pid\":4,\"r\":0}]}");
-			// A tap on the field in the city, then its remove block.
-			TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null);
-			CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
-			TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingRemoveBlock>(true).Single().RemoveClick();
+			try
+			{
+				// A player past the tutorial whose city has a wood field.
+				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					.Replace("{ \"bid\": 2, \"bkk\": \"8\", \"l\": 1, \"pid\": 8, \"r\": 0 }", "{ \"bid\": 2, \"bkk\": \"8\", \"l\": 1, \"pid\": 8, \"r\": 0 }, { \"bid\": 3, \"bkk\": \"w6\", \"l\": 1, \"pid\": 4, \"r\": 0 }"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				// A tap on the field in the city, then its remove block.
+				TestGame.RunFramesUntil(() => CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood) != null && !ViewSwitcher.Instance.IsSwitching);
+				CityView_v2.Instance.GetBuildingViewByType(DictionaryInfo.BuildingType.Wood).OnClick();
+				TestGame.Opened<BuildingPanel>().GetTabByIndex(0).GetChilds<BuildingRemoveBlock>(true).Single().RemoveClick();
 
-			var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
-			Assert.False(destroy.IsTorches);
-			TestGame.Receive("{\"e\":\"itm.add\",\"itm\":[{\"iid\":40,\"c\":1}]}");
-			Assert.True(destroy.IsTorches);
+				var destroy = TestGame.Opened<DeleteBuildingDialog>().GetChilds<DeleteBuildingDestroyBlock>(true).Single();
+				Assert.False(destroy.IsTorches);
+				// A torch bought (30 gold), then applied: the field is gone at once and the torch used up.
+				long money = CoreBase.Game.User.Money;
+				CoreBase.Server.Item.BuyItem(40);
+				TestGame.RunFramesUntil(() => destroy.IsTorches && !Server.BasePlugin.IsWaitCommand);
+				destroy.ApplyClick();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.User.GetCity(1).Buildings.Values.Any(built => built.PlacementId == 4) && !(PanelManager.Instance.ActivePanel is DeleteBuildingDialog));
+				Assert.Equal(money - 30, CoreBase.Game.User.Money);
+				Assert.Equal(0, DataHelper.GetUserItem(Braredex.Vikings.Server.API.Dictionary.ItemType.Destruction)?.Count ?? 0);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
 		}
 
 		[Fact]
@@ -299,11 +317,10 @@ namespace Client.Tests
 			Assert.False(TestGame.Opened<BuildingIsInProcessDialog>().GetChilds<BuildingIsInProgressWithSecondBuilder>(true).Single().HireVisible);
 			PanelManager.Back();
 
-			// The castle's upgrade ends, the free speed-up completes the wall's, and the second builder goes.
+			// The castle's upgrade ends, the wall's is completed, and the second builder goes.
 			TestGame.Receive("{\"e\":\"blq.del\",\"cid\":1,\"blq\":[{\"ckk\":\"busy\"}]}");
-			var wall = Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 2);
-			TestGame.RunFramesUntil(() => wall.FreeBoostEnabled && !Server.BasePlugin.IsWaitCommand);
-			wall.FreeAccelerate();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Building.Complete(1, city.BuildingsQueue.Keys.Single());
 			TestGame.RunFramesUntil(() => city.BuildingsQueue.Count == 0);
 			TestGame.Receive("{\"e\":\"bst.del\",\"bst\":[{\"bid\":" + parallel + "}]}");
 		}
