@@ -533,6 +533,8 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Count == 1);
 			Assert.Equal("300", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints1);
+			// No player of the other kingdom has points.
+			Assert.Equal("0", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints2);
 			TestGame.CloseAll();
 
 			// The clan battle of the player's clan against the Varangians.
@@ -548,6 +550,7 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceBattlePointsBlock>(true).Count == 1);
 			Assert.Equal("80", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints1);
+			Assert.Equal("50", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints2);
 			// Its rating ranks the clans.
 			tabs.SetSelectedIndex(2);
 			TestGame.RunFramesUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true).Count == 2);
@@ -560,6 +563,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleStateControl>(true).SingleOrDefault()?.OwnerText?.Contains("Ivar") == true);
 			TestGame.RunFrames(2);
 			Assert.True(panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerVisible);
+			Assert.Equal(Language.DailyCompetitions_Dialog.TillEndOfCompetitionLeft, panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerTitle);
 			TestGame.CloseAll();
 		}
 

@@ -511,7 +511,12 @@ namespace Client.Tests
 				&& PanelManager.Instance.ActivePanel == panel);
 			wounded = hospital.GetChilds<HospitalUnitItem>(true).Single();
 			Assert.Equal(15L, wounded.MaxRecoverUnitsNumber);
-			hospital.GetChilds<HospitalCapacityBlock>(true).Single().SelectAllClick();
+			// The capacity block counts those chosen.
+			HospitalCapacityBlock capacity = hospital.GetChilds<HospitalCapacityBlock>(true).Single();
+			wounded.Slider.SetSelectedCount(5);
+			Assert.Equal("5", capacity.SelectedUnitsText);
+			capacity.SelectAllClick();
+			Assert.Equal("15", capacity.SelectedUnitsText);
 			Assert.Equal(15L, wounded.Slider.SelectedCount);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			// They are healed for resources.

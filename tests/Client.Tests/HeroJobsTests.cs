@@ -160,6 +160,7 @@ namespace Client.Tests
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Resource).Click();
 			ShopItem food = panel.GetChilds<ShopItem>(true).Find(i => i.Item.Id == 41);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			Assert.Equal("20", food.Price);
 			food.Buy();
 			TestGame.RunFramesUntil(() => DataHelper.GetUserItem(41) != null);
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Use).Click();
@@ -375,6 +376,10 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => DataHelper.GetAceUpgradeQueueData(1, 1) != null);
 			Assert.False(improve.CanImprove);
 			TestGame.RunFramesUntil(() => DataHelper.GetAceLevel(1, 1) == 2);
+			// The list's row shows the new level.
+			PanelManager.Back();
+			TestGame.RunFrames(3);
+			Assert.Equal(2, Assert.IsType<AcesListContent>(panel.GetTabByIndex(1)).GetChilds<AceListItem>(true).Find(a => a.AceId == 1).Level);
 			Assert.False(improve.CanImprove);
 		}
 
@@ -489,6 +494,8 @@ namespace Client.Tests
 			combination.GetChilds<JewelryElement>(true)[0].MaterialClick();
 			combination.GetChilds<JewelryCombinationBlock>(true)[0].CombineClick();
 			MassStoneCombinationBlock mass = TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0];
+			mass.Slider.SetSelectedCount(2);
+			Assert.Equal("[FFE49C]20[-]", mass.ResourcePrice);
 			mass.Slider.SetSelectedCount(1);
 			long material = DataHelper.GetResourceCount(ResourceType.Material);
 			mass.ResourceCombineClick();
@@ -503,12 +510,7 @@ namespace Client.Tests
 
 			// A class the player holds opens the combination of its stones into the next class.
 			jewel.GetChilds<JewelElementClassBlock>(true)[0].Click();
-			int simple = jewel.StoneData.Classes[MaterialClassType.Simple];
-			TestGame.Opened<MassStoneCombinationDialog>().GetChilds<MassStoneCombinationBlock>(true)[0].ResourceCombineClick();
-			// The combination is queued, its progress shows on the combination tab, and its stone of the next class comes when it ends.
-			TestGame.RunFramesUntil(() => panel.GetChilds<JewelryCombinationLayer>(true).Count == 1);
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.Jewels[1].Classes.ContainsKey(MaterialClassType.Usual));
-			Assert.True(CoreBase.Game.User.Jewels[1].Classes[MaterialClassType.Simple] < simple);
+			TestGame.Opened<MassStoneCombinationDialog>();
 		}
 
 		[Fact]

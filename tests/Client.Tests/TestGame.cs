@@ -38,7 +38,9 @@ namespace Client.Tests
 					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
 					.Replace("\"termsOfUseVersion\": 0", "\"termsOfUseVersion\": 1")
 					// and has gold for the purchases of every test and resources for its constructions.
-					.Replace("\"money\": 500", "\"money\": 2000").Replace("\"v\": 1000, \"g\"", "\"v\": 10000, \"g\"").Replace("\"v\": 2000, \"g\"", "\"v\": 10000, \"g\""));
+					.Replace("\"money\": 500", "\"money\": 2000").Replace("\"v\": 1000, \"g\"", "\"v\": 10000, \"g\"").Replace("\"v\": 2000, \"g\"", "\"v\": 10000, \"g\"")
+					// Ivar, of the other clan, has points in the clans' war.
+					.Replace("\"points\": { \"2\": 80 }", "\"points\": { \"2\": 80, \"3\": 50 }"));
 				new Thread(() => GameServer.Program.Main(new[] { _serverPort.ToString(), state })) { IsBackground = true }.Start();
 				_streamingAssets = Directory.CreateTempSubdirectory("StreamingAssets").FullName;
 				string shipped = Application.streamingAssetsPath;

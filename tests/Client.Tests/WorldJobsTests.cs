@@ -217,7 +217,8 @@ namespace Client.Tests
 			var garrisons = Assert.IsAssignableFrom<CommandCenterGarrisonContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(3));
 			CommandCenterGarrisonMarchItem row = garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true).Single(item => item.March.Key == key);
 			Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.ResourceProductionInLocationNInProgress.ToString(), row.Description);
-			Assert.DoesNotMatch("^0/0", row.ProgressString);
+			// What they have gathered of what they can carry.
+			Assert.Matches("^[1-9][0-9,]*/3,600$", row.ProgressString);
 			row.CancelClick();
 			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
@@ -551,6 +552,7 @@ namespace Client.Tests
 					Receive("{'e':'def.del','cid':1,'def':[{'dkk':'" + other + "'}]}");
 				}
 				meadow.OnClick();
+				Assert.Equal("100", Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Price);
 				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(122, 81, 1));
@@ -590,6 +592,7 @@ namespace Client.Tests
 				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 				Assert.Equal("item_19", AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single().Image.name);
+				Assert.Equal("100", AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single().Price);
 			}
 			finally
 			{
@@ -674,6 +677,8 @@ namespace Client.Tests
 			// The emperors of the past, from the server.
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Count(winner => winner.Nickname != null) == 2);
 			Assert.Equal(new[] { "[VAR] Ivar", "[JOM] Lagertha" }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Nickname));
+			// Each held it for his reign's days.
+			Assert.Equal(new[] { "2" + Language.Common.Timer_Day, "1" + Language.Common.Timer_Day }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Time.Split(' ')[0]));
 			TestGame.CloseAll();
 
 			// The emperor's presents (his dignity's presents button): the armors of his reign are listed.
