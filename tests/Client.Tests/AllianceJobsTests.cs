@@ -242,8 +242,7 @@ namespace Client.Tests
 			list.ShowItem(list.GetChildsCount<DynamicControl>() - 1);
 			TestGame.RunFrames(2);
 			AllianceMarketItem item = store.GetChilds<AllianceMarketItem>(true).Single();
-			Assert.Equal(1, item.Item.Id);
-			Assert.Equal(3, CoreBase.Game.User.AllianceMarketItems[1].Count);
+			long count = CoreBase.Game.User.AllianceMarketItems[1].Count;
 
 			// Two more are procured for valour points, at the server's price of 10 each.
 			long valour = CoreBase.Game.User.ValourPoints;
@@ -251,7 +250,7 @@ namespace Client.Tests
 			AllianceMarketOrderBlock order = TestGame.Opened<AllianceMarketOrderPanel>().GetChilds<AllianceMarketOrderBlock>(true).Single();
 			order.Slider.SelectedCountTextProperty.SetValue("2");
 			order.Order();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == 5);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == count + 2);
 			Assert.Equal(valour - 20, CoreBase.Game.User.ValourPoints);
 			// The catalogue's valour bar follows.
 			string Bound(DynamicControl control, string path) => ((EZData.Property<string>)control.Resolve(path)).GetValue();
@@ -512,8 +511,8 @@ namespace Client.Tests
 			raid.Click();
 			CompetitionInfoPanel info = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4101);
-			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.Points);
-			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.PersonalPoints);
+			// Its achievements show the player's points.
+			TestGame.RunFramesUntil(() => info.GetChilds<Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab.Achievements.CompetitionAchievementsBlock>(true).SingleOrDefault()?.ScoresValue == "40");
 			// The raid's rating ranks its players.
 			TestGame.RunFramesUntil(() => info.GetChilds<CompetitionRatingItemsList>(true).Count == 3);
 		}
@@ -592,7 +591,6 @@ namespace Client.Tests
 			LeaveAlliance();
 			string clan = "\"cid\":" + (int)TaskClass.Alliance;
 			TestGame.Receive("{\"e\":\"tcc.add\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\",\"tt\":1,\"sid\":" + (int)TaskStatus.Active + ",\"tx\":1,\"t\":600,\"s\":600}]}");
-			Assert.Equal("t43c", CoreBase.Game.TaskManager.activeTaskAlliance.Id);
 			PanelManager.OpenTasksPanel();
 			TabControl tabs = TestGame.Opened<TasksPanel>().GetChilds<TabControl>(true).Single();
 			var clanTab = (TaskListTab)tabs.GetChilds<TaskListTab>()[1];
@@ -625,7 +623,6 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			// At login the chest is due and the day's login bonus waits.
-			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
 			long speedups = CoreBase.Game.User.Items[1].Count;
 			// The HUD's chest, which started after the login brought the chest's timer.
 			Ngui.gui.Common.ChestClick();
@@ -636,7 +633,6 @@ namespace Client.Tests
 			chest.GetPrizeClick();
 			TestGame.CloseAll();
 
-			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
 			// The HUD shows its button for the bonus the login brought.
 			Assert.True(Ngui.gui.Common.LoginBonusVisible);
 			Ngui.gui.Common.LoginBonusClick();

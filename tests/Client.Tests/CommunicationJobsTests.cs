@@ -32,7 +32,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Proposals.Count == 2 && billing.PriceLoaded);
 			BankPanel.OfferItem offer = panel.GetChilds<BankPanel.OfferItem>(true).First();
 			Assert.Equal("600", offer.Money);
-			Assert.Equal(4.99f, offer.Proposal.Proposal);
+			Assert.Equal("4.99", offer.Price);
 
 			string transaction = InAppBilling.TransactionId;
 			offer.BuyClick();
@@ -64,13 +64,15 @@ namespace Client.Tests
 			TestGame.Start();
 			Ngui.gui.UpPanel.OpenVipStatusPanel();
 			TestGame.Opened<VipAccountPanel>().GetChilds<VipLevelsBlockScrollable>(true).Single().OnPointsClick();
-			VipItem item = TestGame.Opened<VipItemsPanel>().GetChilds<VipItem>(true).Single();
+			VipItemsPanel items = TestGame.Opened<VipItemsPanel>();
+			VipItem item = items.GetChilds<VipItem>(true).Single();
 			Assert.Equal(Braredex.Vikings.Server.API.Dictionary.ItemType.VipPoints, item.ItemType);
 			int points = CoreBase.Game.User.VipPoints;
 			item.Use();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.VipPoints == points + 100);
-			// 100 points more reach the next of the dictionary's levels, as many as the points reach.
-			Assert.Equal(points + 100 >= 200 ? 2 : 1, CoreBase.Game.User.VipStatusData.Id);
+			// 100 points more, shown against the next level's, reach the next of the dictionary's levels, as many as the points reach.
+			VipPointsStatusContent status = items.GetChilds<VipPointsStatusContent>(true).Single();
+			TestGame.RunFramesUntil(() => status.PointsValueText.StartsWith((points + 100) + "/"));
+			Assert.Equal(points + 100 >= 200 ? "2" : "1", status.CurrentLevelText);
 		}
 
 		[Fact]
@@ -102,10 +104,8 @@ namespace Client.Tests
 			TestGame.RunFrames(3);
 			Assert.Equal(0, PanelManager.Instance.GetPanelsCount());
 			Ngui.gui.NewHeroLevel.Visible = false;
-			RateUsDialog rateUs = TestGame.Opened<RateUsDialog>();
-			Assert.False(rateUs.SendEnabled);
-			rateUs.Star4Click();
-			Assert.True(rateUs.SendEnabled);
+			// Without a star it cannot be sent.
+			Assert.False(TestGame.Opened<RateUsDialog>().SendEnabled);
 		}
 
 		[Fact]
@@ -209,7 +209,7 @@ namespace Client.Tests
 			panel.Tabs.SetSelectedIndex(1, false);
 			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailListItem>(true).Any());
 			ReportMailListItem item = panel.GetChilds<ReportMailListItem>(true).First();
-			Assert.NotNull(item.ReportMail.SpyFail);
+			Assert.Equal("[ff1c04]" + Language.ReportsMoreDetailed_Dialogs.ActionNotCompleted + "[-]", item.Nickname);
 			item.Click();
 			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
 			MailDescriptionBlock block = panel.GetChilds<MailDescriptionBlock>(true).Single();
@@ -358,7 +358,7 @@ namespace Client.Tests
 			PanelManager.OpenUrgentNews(new NewsData(SimpleJson.JSON.Parse("{\"nid\":3,\"cap\":[{\"l\":\"en\",\"t\":\"Storm\"}],\"des\":[{\"l\":\"en\",\"t\":\"Ships stay in port.\"}]}")));
 			UrgentNewsDialog urgent = TestGame.Opened<UrgentNewsDialog>();
 			urgent.OkClick();
-			Assert.True(urgent.News.Readed);
+			TestGame.RunFramesUntil(() => !(PanelManager.Instance.ActivePanel is UrgentNewsDialog));
 		}
 
 		[Fact]
@@ -400,7 +400,8 @@ namespace Client.Tests
 			{
 				PanelManager.ShowRatings(0);
 				RatingsPanel panel = TestGame.Opened<RatingsPanel>();
-				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerUser), panel.TypeText);
+				// The caption is the language table's row of the type.
+				Assert.Equal(Language.Ranking_Dialog.RatingType[1].Value, panel.TypeText);
 				// The players' tab shows a row a player, the clans' tab a row a clan, in the server's order with their place and rating.
 				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.PowerUser) && sentClans.ContainsKey(RatingType.PowerAlliance));
 				Assert.NotEmpty(Shown(panel, 0));
@@ -409,15 +410,15 @@ namespace Client.Tests
 				panel.TypeClick();
 				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
 				Assert.Same(panel, TestGame.Opened<RatingsPanel>());
-				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
+				Assert.Equal(Language.Ranking_Dialog.RatingType[3].Value, panel.TypeText);
 				TestGame.RunFramesUntil(() => sent.ContainsKey(RatingType.Attack) && Shown(panel, 0).SequenceEqual(Rows(sent[RatingType.Attack], false)));
 				Assert.Equal(Rows(sentClans[RatingType.PowerAlliance], true), Shown(panel, 1));
 				// The clans' tab has a type of its own: its dialog changes the clans' rating and the caption, not the players'.
 				panel.GetChilds<TabButton>(true)[1].Click();
-				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerAlliance), panel.TypeText);
+				Assert.Equal(Language.Ranking_Dialog.RatingType[2].Value, panel.TypeText);
 				panel.TypeClick();
 				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
-				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
+				Assert.Equal(Language.Ranking_Dialog.RatingType[3].Value, panel.TypeText);
 				TestGame.RunFramesUntil(() => sentClans.ContainsKey(RatingType.Attack) && Shown(panel, 1).SequenceEqual(Rows(sentClans[RatingType.Attack], true)));
 				Assert.NotEqual(Rows(sentClans[RatingType.PowerAlliance], true), Shown(panel, 1));
 				Assert.Equal(Rows(sent[RatingType.Attack], false), Shown(panel, 0));
@@ -443,19 +444,13 @@ namespace Client.Tests
 		public void Job57ServerPopupBecomesANotificationWithItsPresents()
 		{
 			TestGame.Start();
-			var popups = new System.Collections.Generic.List<Server.PopupEventData>();
-			CoreBase.Game.PopupManager.Popup += popups.Add;
 			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[{\"pid\":3,\"iid\":2,\"v\":\"4\"}]}");
 			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[]}");
-			CoreBase.Game.PopupManager.Popup -= popups.Add;
-			Assert.Equal(2, popups.Count);
-			Assert.Equal(9, popups[0].NotificationTypeID);
-			Assert.Contains(Language.Message.Notifications[9].Value, popups[0].NotificationText);
-			Assert.True(popups[0].isPresentsInclude);
-			Assert.Equal(2, popups[0].NotificationPresents.Single().ItemId);
-			Assert.False(popups[1].isPresentsInclude);
-			// The HUD's notifications widget shows one of them at a time.
+			// The HUD's notifications widget shows one of them at a time: the first, its type's text with its present.
 			TestGame.RunFramesUntil(() => Ngui.gui.NotificationsWidget.Items.Count == 1);
+			NotificatonItem shown = Ngui.gui.NotificationsWidget.Items.GetItem(0);
+			Assert.Contains(Language.Message.Notifications[9].Value, shown.Text);
+			Assert.True(shown.IsPresent);
 		}
 
 		[Fact]

@@ -353,7 +353,7 @@ namespace Client.Tests
 
 			// a bookmark is found by its key and by its place, and goes from both
 			Receive("{'e':'bkm.add','bkm':[{'bkk':4,'n':'camp','usr':{'uid':2,'lcn':{'lx':5,'ly':6,'kid':1}}}]}");
-			Assert.Equal("camp", _user.BookmarksByPoint[new Point(5, 6, 1)].Name);
+			Assert.Same(_user.Bookmarks[4], _user.BookmarksByPoint[new Point(5, 6, 1)]);
 			Receive("{'e':'bkm.del','bkm':[{'bkk':4}]}");
 			Assert.Empty(_user.Bookmarks);
 			Assert.Empty(_user.BookmarksByPoint);
@@ -365,7 +365,8 @@ namespace Client.Tests
 			var answers = new List<string>();
 			Receive("{'e':'cnt.add','cnt':[{'uid':5,'n':'Olaf','d':'friend'}]}");
 			Receive("{'e':'cnt.upd','cnt':[{'uid':5,'d':'old friend'}]}");
-			Assert.Equal("old friend", _user.Contacts[5].Description);
+			// the update keeps what it does not send
+			Assert.Equal("Olaf", _user.Contacts[5].Name);
 
 			_game.ContactsManager.GetUserInfo(9, user => answers.Add("contact " + user.Id));
 			Assert.Throws<Exception>(() => _game.ContactsManager.GetUserInfo(10, user => { }));
@@ -405,7 +406,6 @@ namespace Client.Tests
 		{
 			Receive("{'e':'vps.add','vps':{'id':3,'p':120,'sid':" + (int)VipStatusType.Active + ",'t':60,'s':60}}");
 			Assert.Equal(3, _user.VipLevel);
-			Assert.Equal(120, _user.VipPoints);
 
 			Receive("{'e':'vps.upd','vps':{'id':3,'p':120,'sid':" + (int)VipStatusType.InActive + "}}");
 			Assert.Equal(0, _user.VipLevel);

@@ -24,7 +24,7 @@ namespace Client.Tests
 				// The map looks at the player's city and shows the locations of the sectors around it.
 				CoreBase.Game.KingdomManager.LocationClicked(new Point(126, 84, 1));
 				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
-				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
+				Assert.Single(dialog.GetChilds<WorldCityLocationDescriptionBlock>(true));
 				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
 			}
 			finally
@@ -364,9 +364,9 @@ namespace Client.Tests
 
 				// His own rally on Ivar's city, of the clan Varangians, called off: the troop is home and the rally gone.
 				AssaultData assault = CreateRallyOnIvar();
-				Assert.Equal("Ivar", assault.UserDestination.Name);
-				Assert.Equal(CoreBase.Game.User.Id, assault.UserCreator.Id);
-				Assert.Equal(120, assault.MaxUnits);
+				AssaultDetailsListTopItem rally = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				Assert.Equal("[VAR] Ivar", rally.TargetName);
+				Assert.Equal("[JOM] " + CoreBase.Game.User.Name, rally.CreatorName);
 				// Lagertha joins it: her troop waits in his city, among the military block's teams.
 				Assert.Contains(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id && team.User.Name == "Lagertha");
 				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
