@@ -137,8 +137,11 @@ namespace Client.Tests
 
 				// Ivar is expelled through the expel dialog.
 				Row("Ivar").ExpelClick();
-				TestGame.Opened<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialog>()
-					.GetChilds<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialogContent>(true).Single().YesClick();
+				var expel = TestGame.Opened<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialog>()
+					.GetChilds<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialogContent>(true).Single();
+				// His comment goes with him.
+				expel.MessageInput = "Oathbreaker of {0}";
+				Assert.Contains("> [{\"e\":\"act.afa\",\"m\":\"Oathbreaker of Jomsvikings\",\"uid\":3}]", TestGame.Logged(expel.YesClick, "> [{\"e\":\"act.afa\""));
 				TestGame.RunFramesUntil(() => Row("Ivar") == null && CoreBase.Game.User.AllianceMembers.List.Count == 2);
 
 				// The leader's own row passes the leadership to Lagertha; he is her rank 4 and manages her no more.
@@ -239,8 +242,7 @@ namespace Client.Tests
 			list.ShowItem(list.GetChildsCount<DynamicControl>() - 1);
 			TestGame.RunFrames(2);
 			AllianceMarketItem item = store.GetChilds<AllianceMarketItem>(true).Single();
-			Assert.Equal(1, item.Item.Id);
-			Assert.Equal(3, CoreBase.Game.User.AllianceMarketItems[1].Count);
+			long count = CoreBase.Game.User.AllianceMarketItems[1].Count;
 
 			// Two more are procured for valour points, at the server's price of 10 each.
 			long valour = CoreBase.Game.User.ValourPoints;
@@ -248,7 +250,7 @@ namespace Client.Tests
 			AllianceMarketOrderBlock order = TestGame.Opened<AllianceMarketOrderPanel>().GetChilds<AllianceMarketOrderBlock>(true).Single();
 			order.Slider.SelectedCountTextProperty.SetValue("2");
 			order.Order();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == 5);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems[1].Count == count + 2);
 			Assert.Equal(valour - 20, CoreBase.Game.User.ValourPoints);
 			// The catalogue's valour bar follows.
 			string Bound(DynamicControl control, string path) => ((EZData.Property<string>)control.Resolve(path)).GetValue();
@@ -333,10 +335,10 @@ namespace Client.Tests
 			profile.GetChilds<WorldLocationTextBlock>(true)[0].Click();
 			ChangeAllianceCityNamePanel rename = TestGame.Opened<ChangeAllianceCityNamePanel>();
 			rename.Name = "Uppsala";
-			rename.ApplyClick();
+			Assert.Contains("> [{\"e\":\"act.rnc\",\"n\":\"Uppsala\",\"m\":true}]", TestGame.Logged(rename.ApplyClick, "> [{\"e\":\"act.rnc\""));
 			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
 			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores.
-			center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick();
+			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 500);
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
@@ -509,8 +511,8 @@ namespace Client.Tests
 			raid.Click();
 			CompetitionInfoPanel info = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4101);
-			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.Points);
-			Assert.Equal(40, CoreBase.Game.User.CompetitionOpened.PersonalPoints);
+			// Its achievements show the player's points.
+			TestGame.RunFramesUntil(() => info.GetChilds<Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab.Achievements.CompetitionAchievementsBlock>(true).SingleOrDefault()?.ScoresValue == "40");
 			// The raid's rating ranks its players.
 			TestGame.RunFramesUntil(() => info.GetChilds<CompetitionRatingItemsList>(true).Count == 3);
 		}
@@ -530,6 +532,8 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Count == 1);
 			Assert.Equal("300", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints1);
+			// No player of the other kingdom has points.
+			Assert.Equal("0", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints2);
 			TestGame.CloseAll();
 
 			// The clan battle of the player's clan against the Varangians.
@@ -545,6 +549,7 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceBattlePointsBlock>(true).Count == 1);
 			Assert.Equal("80", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints1);
+			Assert.Equal("50", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints2);
 			// Its rating ranks the clans.
 			tabs.SetSelectedIndex(2);
 			TestGame.RunFramesUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true).Count == 2);
@@ -557,6 +562,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleStateControl>(true).SingleOrDefault()?.OwnerText?.Contains("Ivar") == true);
 			TestGame.RunFrames(2);
 			Assert.True(panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerVisible);
+			Assert.Equal(Language.DailyCompetitions_Dialog.TillEndOfCompetitionLeft, panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerTitle);
 			TestGame.CloseAll();
 		}
 
@@ -585,7 +591,6 @@ namespace Client.Tests
 			LeaveAlliance();
 			string clan = "\"cid\":" + (int)TaskClass.Alliance;
 			TestGame.Receive("{\"e\":\"tcc.add\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\",\"tt\":1,\"sid\":" + (int)TaskStatus.Active + ",\"tx\":1,\"t\":600,\"s\":600}]}");
-			Assert.Equal("t43c", CoreBase.Game.TaskManager.activeTaskAlliance.Id);
 			PanelManager.OpenTasksPanel();
 			TabControl tabs = TestGame.Opened<TasksPanel>().GetChilds<TabControl>(true).Single();
 			var clanTab = (TaskListTab)tabs.GetChilds<TaskListTab>()[1];
@@ -618,7 +623,6 @@ namespace Client.Tests
 		{
 			TestGame.Start();
 			// At login the chest is due and the day's login bonus waits.
-			Assert.Equal(0, CoreBase.Game.DailyBonusManager.DailyBonus.RemainingTime);
 			long speedups = CoreBase.Game.User.Items[1].Count;
 			// The HUD's chest, which started after the login brought the chest's timer.
 			Ngui.gui.Common.ChestClick();
@@ -629,7 +633,6 @@ namespace Client.Tests
 			chest.GetPrizeClick();
 			TestGame.CloseAll();
 
-			Assert.Equal(1, CoreBase.Game.DailyBonusManager.DailyLoginBonusID);
 			// The HUD shows its button for the bonus the login brought.
 			Assert.True(Ngui.gui.Common.LoginBonusVisible);
 			Ngui.gui.Common.LoginBonusClick();

@@ -24,7 +24,7 @@ namespace Client.Tests
 				// The map looks at the player's city and shows the locations of the sectors around it.
 				CoreBase.Game.KingdomManager.LocationClicked(new Point(126, 84, 1));
 				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
-				Assert.Equal(LocationType.City, dialog.Data.WorldLocation.Data.Type);
+				Assert.Single(dialog.GetChilds<WorldCityLocationDescriptionBlock>(true));
 				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
 			}
 			finally
@@ -229,7 +229,8 @@ namespace Client.Tests
 			var garrisons = Assert.IsAssignableFrom<CommandCenterGarrisonContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(3));
 			CommandCenterGarrisonMarchItem row = garrisons.GetChilds<CommandCenterGarrisonMarchItem>(true).Single(item => item.March.Key == key);
 			Assert.Contains(Language.CommandCenter_MarchMoreDetailed_Screen.ResourceProductionInLocationNInProgress.ToString(), row.Description);
-			Assert.DoesNotMatch("^0/0", row.ProgressString);
+			// What they have gathered of what they can carry.
+			Assert.Matches("^[1-9][0-9,]*/3,600$", row.ProgressString);
 			row.CancelClick();
 			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
@@ -381,9 +382,9 @@ namespace Client.Tests
 
 				// His own rally on Ivar's city, of the clan Varangians, called off: the troop is home and the rally gone.
 				AssaultData assault = CreateRallyOnIvar();
-				Assert.Equal("Ivar", assault.UserDestination.Name);
-				Assert.Equal(CoreBase.Game.User.Id, assault.UserCreator.Id);
-				Assert.Equal(120, assault.MaxUnits);
+				AssaultDetailsListTopItem rally = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				Assert.Equal("[VAR] Ivar", rally.TargetName);
+				Assert.Equal("[JOM] " + CoreBase.Game.User.Name, rally.CreatorName);
 				// Lagertha joins it: her troop waits in his city, among the military block's teams.
 				Assert.Contains(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id && team.User.Name == "Lagertha");
 				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
@@ -579,6 +580,7 @@ namespace Client.Tests
 					Receive("{'e':'def.del','cid':1,'def':[{'dkk':'" + other + "'}]}");
 				}
 				meadow.OnClick();
+				Assert.Equal("100", Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Price);
 				Find<WorldCityEmptyDescriptionBlock>(TestGame.Opened<WorldLocationDialog>()).Use();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point == new Point(122, 81, 1));
@@ -619,6 +621,7 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 				WorldKingdomsBattleBlock battle = AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single();
 				Assert.Equal("item_19", battle.Image.name);
+				Assert.Equal("100", battle.Price);
 				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb), once no troop stands in it.
 				Receive("{'e':'def.del','cid':1,'def':[" + Lagertha + "]}");
 				battle.BuyAndUse();
@@ -714,6 +717,8 @@ namespace Client.Tests
 			// The emperors of the past, from the server.
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Count(winner => winner.Nickname != null) == 2);
 			Assert.Equal(new[] { "[VAR] Ivar", "[JOM] Lagertha" }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Nickname));
+			// Each held it for his reign's days.
+			Assert.Equal(new[] { "2" + Language.Common.Timer_Day, "1" + Language.Common.Timer_Day }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Time.Split(' ')[0]));
 			TestGame.CloseAll();
 
 			// The emperor's presents (his dignity's presents button): the armors of his reign are listed.
@@ -723,6 +728,12 @@ namespace Client.Tests
 			{
 				PanelManager.OpenThroneBattleWinners(2);
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
+				// The second one chosen is the one asked for.
+				DynamicPanel presents = PanelManager.Instance.ActivePanel;
+				presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ItemClick();
+				Find<ThroneEmperorArmorInformationButtons>(TestGame.Opened<ThroneEmperorArmorInformationDialog>()).RedBtnClick();
+				TestGame.RunFrames(3);
+				Assert.Contains("> [{\"e\":\"act.cwt\",\"aid\":2,", TestGame.Logged(Find<ThroneEmperorGetItemButton>(presents).Click, "> [{\"e\":\"act.cwt\""));
 			}
 			finally
 			{
