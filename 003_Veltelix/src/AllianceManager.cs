@@ -57,7 +57,8 @@ public class AllianceManager : BaseManager
 	}
 
 	/// <summary>
-	/// Asks the player first; leaves on yes.
+	/// Asks the player first; leaves on yes. A leader with other members passes the leadership
+	/// first (the panel leaves afterwards).
 	/// </summary>
 	public void LeaveAlliance()
 	{
@@ -65,7 +66,10 @@ public class AllianceManager : BaseManager
 			() =>
 			{
 				PanelManager.Back();
-				LeaveAllianceWithoutDialog();
+				if (User.AllianceRole == AllianceMemberRoleType.Leader && User.AllianceMembersCount > 1)
+					PanelManager.OpenChangeLeaderPanel(true);
+				else
+					LeaveAllianceWithoutDialog();
 			},
 			Language.Common.Yes, PanelManager.Back, Language.Common.Noo);
 	}

@@ -2305,6 +2305,11 @@ public class PanelManager : MonoBehaviour
         {
             SoundManager.Instance.PlaySoundByName(SoundInGame.tasks, string.Empty, null);
         }
+        // The panel's tabs read the opened competition as they build: this one, until its open info comes.
+        if (CoreBase.Game.User.CompetitionOpened == null || CoreBase.Game.User.CompetitionOpened.TimerId != timerId)
+        {
+            CoreBase.Game.User.CompetitionOpened = competition;
+        }
         var data = new PanelData();
         data.Set("timerId", timerId);
         data.Set("tabIndex", tabIndex);

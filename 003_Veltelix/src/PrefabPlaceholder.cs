@@ -24,6 +24,7 @@ public static class PrefabPlaceholder
         { "AlliancePanel/AllianceExpelUserDialogContent", go => AddInput(go, "MessageInput") },
         { "Competitions/CompetitionDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
         { "Competitions/CompetitionAllianceDescriptionControl", go => go.AddComponent<PreferableSizeController>() },
+        { "Competitions/ThroneBattle/ThroneBattleMoveToKingdomControl", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "Text"); } },
         { "AlertBackground", go => AddNode(go, "content", false) },
         { "ModalBackground", go => AddNode(go, "content", false) },
         { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },

@@ -734,9 +734,12 @@ namespace Server
 			SendAndWait(RequestBuilder.Build(ARQ_ALLIANCE_REQUESTS));
 		}
 
+		/// <summary>
+		/// One list serves every control that asks while it is on its way.
+		/// </summary>
 		public void GetUserRequests()
 		{
-			SendAndWait(RequestBuilder.Build(ARQ_USER_REQUESTS));
+			SendAndWait(RequestBuilder.Build(ARQ_USER_REQUESTS).SetSingleInstance(true));
 		}
 
 		/// <summary>

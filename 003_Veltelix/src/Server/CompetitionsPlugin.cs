@@ -74,7 +74,8 @@ namespace Server
 
 		/// <summary>
 		/// Asks for count places starting at from; league narrows the rating to the given league,
-		/// kingdomBattle to the kingdoms' battle.
+		/// kingdomBattle to the kingdoms' battle. A page asked for again while it is on its way is not
+		/// sent twice (the panel's tabs are built, then built again on its open info).
 		/// </summary>
 		public void GetRatingInfo(int timerId, CompetitionLeagueType leagueType, int from, float count, bool league = false, bool kingdomBattle = false)
 		{
@@ -84,7 +85,8 @@ namespace Server
 				.AddParam("f", from)
 				.AddParam("c", (int) count)
 				.AddParam("lg", league)
-				.AddParam("kb", kingdomBattle));
+				.AddParam("kb", kingdomBattle)
+				.SetSingleInstance(true));
 		}
 
 		/// <summary>
@@ -104,7 +106,8 @@ namespace Server
 		public void GetAllianceMembers(int timerId)
 		{
 			SendAndWait(RequestBuilder.Build(COMPETITION_GET_ALLIANCE_MEMBERS)
-				.AddParam("tid", timerId));
+				.AddParam("tid", timerId)
+				.SetSingleInstance(true));
 		}
 
 		public void TakePresents(int timerId)
