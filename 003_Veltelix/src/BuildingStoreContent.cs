@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using DictionaryInfo;
 
 /// <summary>
-/// The buildings the plot (Data.PlacementId) takes that the city may still build, or only Data
-/// "building" when the shop was opened for one building.
+/// The buildings the plot (Data.PlacementId) takes that the city (or the alliance city) may still
+/// build, or only Data "building" when the shop was opened for one building.
 /// </summary>
 public class BuildingStoreContent : DynamicControl
 {
@@ -45,6 +45,16 @@ public class BuildingStoreContent : DynamicControl
 		if (only != null)
 		{
 			result.Add(only);
+			return result;
+		}
+		if (Data.IsAllianceCityPanel)
+		{
+			// A plot of the alliance city takes its alliance buildings, each standing once.
+			foreach (Building building in CoreBase.Game.AllianceCityBuildingManager.GetAvailableBuildings(Data.PlacementId))
+			{
+				if (DataHelper.GetBuildingByType(building.AllianceBuildingType) == null)
+					result.Add(building);
+			}
 			return result;
 		}
 		BuildingPlacement placement;

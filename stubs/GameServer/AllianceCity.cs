@@ -2,7 +2,8 @@
 // the clan researches learned in its college (the city, a building's level and a research each run for the dictionary's
 // time; a level and a research can be sped up or cancelled), following the
 // client's AllianceCityPlugin, AllianceCityBuildingPlugin
-// and AllianceResearchPlugin. The city is the clan's "city" in the state file; what requests change is kept for the run.
+// and AllianceResearchPlugin; its cannon fires at a city of another clan in range (act.chs). The city is the clan's "city"
+// in the state file; what requests change is kept for the run.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -39,6 +40,57 @@ namespace GameServer
 			handlers["act.cab"] = CancelQueue;
 			handlers["act.eac"] = CancelQueue;
 			handlers["act.ahl"] = StoreHistory;
+			handlers["act.chs"] = CannonShot;
+		}
+
+		// The cannon's building type, its radius bonus (BuildingBonusType.AllianceCityCannonRadius) and the popup of its shot.
+		private const int CannonBuildingType = 9;
+		private const int CannonRadiusBonus = 42;
+		private const int PopupCannonShotSuccess = 92;
+
+		/// <summary>
+		/// The clan city's cannon fires at the city of a player of another clan (uid, at x, y) within the radius of its
+		/// level, counted on the map's square grid as the client counts it: pop.add of the shot's success with the player hit.
+		/// </summary>
+		private void CannonShot (Session session, JsonObject request)
+		{
+			JsonObject alliance = MyAlliance ();
+			JsonObject city = alliance?["city"] as JsonObject;
+			JsonObject target = Profile (Int (request["uid"]));
+			JsonObject cannon = null;
+			foreach (JsonNode building in city == null || Int (city["st"]) != CityConstructed ? new JsonArray () : city["buildings"].AsArray ()) {
+				if (Int (Find (GameDictionary.Value["alliance buildings"].AsArray (), "id", building["bid"])?["buildingType"]) == CannonBuildingType) {
+					cannon = building.AsObject ();
+				}
+			}
+
+			double radius = 0;
+			foreach (JsonNode bonus in cannon == null ? new JsonArray () : Level ("alliance buildings", "id", Int (cannon["bid"]), Int (cannon["l"]))?["bonuses"]?.AsArray () ?? new JsonArray ()) {
+				radius = Int (bonus["bonusType"]) == CannonRadiusBonus ? Number (bonus["value"]) : radius;
+			}
+
+			if (cannon == null || target == null || Int (target["aln"]?["aid"]) == Int (alliance["aid"]) || Int (target["lcn"]?["lx"]) != Int (request["x"])
+				|| Int (target["lcn"]?["ly"]) != Int (request["y"]) || Int (target["lcn"]?["kid"]) != Int (city["kid"])
+				|| !InSquare (Int (city["x"]), Int (city["y"]), Int (request["x"]), Int (request["y"]), (int)radius)) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
+			session.Send (new JsonObject { ["e"] = "pop.add", ["t"] = PopupCannonShotSuccess, ["usr"] = target.DeepClone () });
+			Ack (session, "act.chs");
+		}
+
+		/// <summary>Whether the cell lies in the square of the radius around the centre, on the square grid of the map's cells (radius + 1 on the far sides).</summary>
+		private static bool InSquare (int centerX, int centerY, int x, int y, int radius)
+		{
+			int dx = x + FloorHalf (y + 1) - (centerX + FloorHalf (centerY + 1));
+			int dy = FloorHalf (y) - x - (FloorHalf (centerY) - centerX);
+			return (dx < 0 ? -dx <= radius : dx <= radius + 1) && (dy < 0 ? -dy <= radius : dy <= radius + 1);
+		}
+
+		private static int FloorHalf (int value)
+		{
+			return (int)Math.Floor (value / 2.0);
 		}
 
 		/// <summary>The clan city as it joins the player: the city with its resources (aci.add), its buildings (acb.upd) and its researches (arq.upd).</summary>

@@ -90,8 +90,14 @@ namespace Client.Tests
 			panel.GetChild<TabControl>().SetSelectedIndex(2, false);
 			AllianceUserRequestsControl inbox = panel.GetChilds<AllianceUserRequestsControl>(true)[0];
 			TestGame.RunFramesUntil(() => inbox.GetChilds<WorldLocationTextBlock>(true).Count == 1);
+			int lists = 0;
+			ParameterHandler<AllianceRequestEventData> counted = _ => lists++;
+			CoreBase.Server.Alliance.RequestsInfo += counted;
 			inbox.GetChilds<WorldLocationTextBlock>(true).Single().Click();
 			TestGame.RunFramesUntil(() => inbox.GetChilds<WorldLocationTextBlock>(true).Count == 0 && !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Alliance.RequestsInfo -= counted;
+			// The list is asked for once, whichever of the requests' tabs hear that the request went.
+			Assert.Equal(1, lists);
 			Assert.False(CoreBase.Game.User.HasAlliance());
 			panel.GetChild<TabControl>().SetSelectedIndex(0, false);
 			Type(search, "joms");
@@ -115,13 +121,17 @@ namespace Client.Tests
 			try
 			{
 				// The player, past the tutorial, leads the Jomsvikings; Lagertha and Ivar are of its rank 1.
-				TestGame.LogInTo(state => state
-					.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
-					.Replace("\"t\": \"JOM\", \"rid\": 1", "\"t\": \"JOM\", \"rid\": 5")
-					.Replace("\"aid\": 8, \"n\": \"Varangians\", \"t\": \"VAR\", \"rid\": 1", "\"aid\": 7, \"n\": \"Jomsvikings\", \"t\": \"JOM\", \"rid\": 5")
-					.Replace("\"aln\": { \"aid\": 0 }", "\"aln\": { \"aid\": 7, \"n\": \"Jomsvikings\", \"t\": \"JOM\", \"rid\": 1 }"));
-				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3 && CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader);
+				void LogInAsLeader()
+				{
+					TestGame.LogInTo(state => state
+						.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+						.Replace("\"t\": \"JOM\", \"rid\": 1", "\"t\": \"JOM\", \"rid\": 5")
+						.Replace("\"aid\": 8, \"n\": \"Varangians\", \"t\": \"VAR\", \"rid\": 1", "\"aid\": 7, \"n\": \"Jomsvikings\", \"t\": \"JOM\", \"rid\": 5")
+						.Replace("\"aln\": { \"aid\": 0 }", "\"aln\": { \"aid\": 7, \"n\": \"Jomsvikings\", \"t\": \"JOM\", \"rid\": 1 }"));
+					TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+					TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3 && CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader);
+				}
+				LogInAsLeader();
 				PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
 				AlliancePanel panel = TestGame.Opened<AlliancePanel>();
 				panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Alliance_PlayerIn_Dialog.Tab_ClanMembers).Click();
@@ -154,6 +164,15 @@ namespace Client.Tests
 				AllianceStatisticsPanel statistics = TestGame.Opened<AllianceStatisticsPanel>();
 				TestGame.RunFramesUntil(() => statistics.GetChilds<StatsMainBlockItem>(true).Count == 4);
 				Assert.Equal("12", statistics.GetChilds<StatsMainBlockItem>(true).Single(i => i.Name == (string)Language.Alliance_PlayerIn_Statistics_Screen.AllianceStatistics[(int)AllianceStatisticsType.Battles]).Value);
+
+				// Quitting, the leader of a clan with members passes the leadership (to Lagertha), then leaves.
+				LogInAsLeader();
+				PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
+				TestGame.Opened<AlliancePanel>().GetChilds<AllianceMenuBlockControl>(true).Single(b => b.Type == 10).Select();
+				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+				TestGame.Opened<AllianceGiveLeadershipPanel>().GetChilds<AllianceGiveLeadershipItem>(true).Single(i => i.Name == "Lagertha").Select();
+				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+				TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
 			}
 			finally
 			{
@@ -326,6 +345,34 @@ namespace Client.Tests
 			Assert.True(CoreBase.Game.User.AllianceCity.Data.RemainingTime > 0);
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Center) != null);
 			Assert.Equal(AllianceCityStatus.Constructed, CoreBase.Game.User.AllianceCity.Status);
+			// Its cannon is built on the free plot of the city, from the plot's shop.
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.AllianceCity);
+			TestGame.RunFramesUntil(() => AllianceCityView.Instance.Active && !ViewSwitcher.Instance.IsSwitching);
+			CellView plot = null;
+			TestGame.RunFramesUntil(() => (plot = AllianceCityView.Instance.GetComponentsInChildren<CellView>(true).SingleOrDefault(c => c.PlacementId == 4)) != null);
+			plot.OnClick();
+			TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single().Click();
+			TestGame.Opened<BuildingPanel>().GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick();
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Cannon)?.Level == 1);
+			TestGame.CloseAll();
+			// Ivar's city lies in its range: the city's dialog offers the shot, which the server tells.
+			var ivar = new Point(117, 75, 1);
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Game.KingdomManager.RequestKingdomSectorsFromServer(new System.Collections.Generic.List<Point> { new Point(ivar.X / 4, ivar.Y / 8, 1) });
+			TestGame.RunFramesUntil(() => DataHelper.GetLocationData(ivar)?.Data?.User != null);
+			CoreBase.Game.KingdomManager.LocationClicked(ivar);
+			WorldEnemyUserButtonBlock buttons = TestGame.Opened<WorldLocationDialog>().GetChilds<WorldEnemyUserButtonBlock>(true).Single();
+			Assert.True(buttons.MoveButtonVisible);
+			UserData shot = null;
+			ParameterHandler<UserData> told = user => shot = user;
+			CoreBase.Server.Kingdom.ClanShotSuccessEvent += told;
+			buttons.MoveClick();
+			TestGame.Opened<AllianceCityCannonDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+			TestGame.RunFramesUntil(() => shot != null);
+			CoreBase.Server.Kingdom.ClanShotSuccessEvent -= told;
+			Assert.Equal("Ivar", shot.Name);
+			TestGame.CloseAll();
 			// The leader renames it in the centre's profile, which shows the new name.
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Center), 1);
 			AllianceCityBuildingPanel center = TestGame.Opened<AllianceCityBuildingPanel>();
@@ -519,6 +566,9 @@ namespace Client.Tests
 		public void Job42KingdomAndClanBattlesOpenWithTheirTabs()
 		{
 			TestGame.Start();
+			int ratings = 0;
+			ParameterHandler<CompetitionData> rated = _ => ratings++;
+			CoreBase.Server.Competitions.EventRating += rated;
 			Ngui.gui.LeftPanel.OpenKingdomsBattle();
 			CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4201);
@@ -530,6 +580,10 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Count == 1);
 			Assert.Equal("300", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints1);
+			// One opening asks once for the kingdoms' rating and once for the clans' page.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			CoreBase.Server.Competitions.EventRating -= rated;
+			Assert.Equal(2, ratings);
 			TestGame.CloseAll();
 
 			// The clan battle of the player's clan against the Varangians.
@@ -545,19 +599,21 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceBattlePointsBlock>(true).Count == 1);
 			Assert.Equal("80", panel.GetChilds<AllianceBattlePointsBlock>(true).Single().AlliancePoints1);
-			// Its rating ranks the clans.
+			// Its rating ranks its own clans, not the kingdoms battle's opened before it.
 			tabs.SetSelectedIndex(2);
 			TestGame.RunFramesUntil(() => panel.GetChilds<CompetitionRatingItemsList>(true).Count == 2);
+			Assert.Equal("1. [JOM] Jomsvikings 80", panel.GetChilds<CompetitionRatingItemsList>(true)[0].GetChilds<SimpleTextBlock>(true).Single().Text);
 			TestGame.CloseAll();
-			LeaveAlliance();
 
-			// The throne battle, opened after another competition, shows its own state: Ivar holds the throne.
+			// The throne battle, opened after another competition, shows its own state: Ivar holds the throne; a clansman has its clansmen tab.
 			Ngui.gui.LeftPanel.OpenThroneBattle();
 			panel = TestGame.Opened<CompetitionInfoPanel>();
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleStateControl>(true).SingleOrDefault()?.OwnerText?.Contains("Ivar") == true);
 			TestGame.RunFrames(2);
 			Assert.True(panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerVisible);
+			Assert.Equal(Language.DailyCompetitions_Dialog.Tab_Clansmen, panel.GetChild<TabControl>().GetTabButton(1).Text);
 			TestGame.CloseAll();
+			LeaveAlliance();
 		}
 
 		[Fact]

@@ -21,10 +21,11 @@ namespace Braredex.Vikings.Server.API.Dictionary
         CityCouncil,
         Embassy,
         GeneralResourceSellBuilding,
-        Hall,
         MarketPlace,
         TribalTemple,
         None = Undefined,
+        // The clan city's hall, whose grace radius bounds the cannon's targets, is its center.
+        Hall = Center,
         AllianceCollege = College,
         ClanStorage = Store
     }

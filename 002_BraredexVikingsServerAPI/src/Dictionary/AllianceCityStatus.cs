@@ -18,9 +18,10 @@ namespace Braredex.Vikings.Server.API.Dictionary
         FullStrenth,
         InConstruction,
         NotBuild,
-        Valid,
         Work,
         // The built city the clan city view opens.
-        Approved = Constructed
+        Approved = Constructed,
+        // The built city whose cannon may fire.
+        Valid = Constructed
     }
 }
