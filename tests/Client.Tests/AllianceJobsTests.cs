@@ -580,7 +580,9 @@ namespace Client.Tests
 			tabs.SetSelectedIndex(1);
 			TestGame.RunFramesUntil(() => panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Count == 1);
 			Assert.Equal("300", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints1);
-			// One opening asks once for the kingdoms' rating and once for the clans' page.
+			// One opening asks once for the kingdoms' rating and once for the clans' page (a request queued behind another would go within frames).
+			TestGame.RunFramesUntil(() => ratings >= 2 && !Server.BasePlugin.IsWaitCommand);
+			TestGame.RunFrames(5);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			CoreBase.Server.Competitions.EventRating -= rated;
 			Assert.Equal(2, ratings);
