@@ -46,24 +46,25 @@ namespace Braredex.Vikings.Server.API
 		FirstFight,
 		Linked,
 		Onslaught,
-		ScoutingDetected,
-		Siege,
+		Siege = 41,
 		Spy,
 		SpyAttackerIntelligenceReport,
 		SpyDefenderIntelligenceReport,
 		SpyDefense,
 		StrongHoldSpyingDefence,
-		SuccessfulAttack,
-		SuccessfulBattleInCapital,
-		SuccessfulDefense,
-		SuccessfulDevastation,
-		SuccessfulScaut,
-		UpdateCityPriorityAttacker,
+		UpdateCityPriorityAttacker = 52,
 		WallFightHelp,
 		// The report list's names of the battle and spy reports the report screens read.
 		EspionageAttacker = AttackerSpying,
 		EspionageDefender = DefenderSpying,
 		SupremacyAttacker = AttackerBattleResults,
-		SupremacyDefender = DefenderBattleResults
+		SupremacyDefender = DefenderBattleResults,
+		// The shared report's names of the same reports.
+		SuccessfulAttack = AttackerBattleResults,
+		SuccessfulDefense = DefenderBattleResults,
+		SuccessfulScaut = AttackerSpying,
+		ScoutingDetected = DefenderSpying,
+		SuccessfulDevastation = AllianceAttacker,
+		SuccessfulBattleInCapital = AllianceDefender
 	}
 }

@@ -13,9 +13,9 @@ namespace Braredex.Vikings.Server.API
 		AttackerWin,
 		Defeat,
 		Defense,
-		Success,
-		// The report list's and report screens' names of the attacker's won battle.
+		// The report list's, report screens' and shared report's names of the attacker's won battle.
 		Victory = Won,
-		Win = Won
+		Win = Won,
+		Success = Won
 	}
 }

@@ -13,7 +13,8 @@ namespace Braredex.Vikings.Server.API
 		// Names the client uses that the list lacked; added after the existing values (Common is the kingdom's room, Public).
 		Common = Public,
 		Competition = 7,
-		CompetitionAlliance = 8,
+		// The chiefs' room of the kingdoms battle, as the mini chat names the chat panel's competition room.
+		CompetitionAlliance = Competition,
 		EnemyKingdom = 9,
 		ThroneBattle = 10,
 		ThroneBattleKingdom = 11,

@@ -29,9 +29,7 @@ namespace Braredex.Vikings.Server.API
 		AutoMonsterFail,
 		CantMonster,
 		CityShield,
-		Combat,
-		CombatUnion,
-		DEFENCE_SUMMARY_STATE_USED_FOR_REINFORCEMENT,
+		DEFENCE_SUMMARY_STATE_USED_FOR_REINFORCEMENT = 25,
 		DefenceSummary,
 		GatherResources,
 		HarvesterDead,
@@ -79,6 +77,9 @@ namespace Braredex.Vikings.Server.API
 		// The shield scan's report, as the mail list, the report screen and the mail's data name it.
 		CityShieldScan = CityShield,
 		CityShieldScanned = CityShield,
-		BATTLE_SHIELD_SUCCESS = CityShield
+		BATTLE_SHIELD_SUCCESS = CityShield,
+		// The report share's names of the battle report (a player's, and a clan's rally).
+		Combat = Battle,
+		CombatUnion = Battle
 	}
 }

@@ -38,8 +38,13 @@ public class AllianceChatTab : BaseChatTab
 		CreateMessages();
 	}
 
+	/// <summary>
+	/// A report shared with the clan is a line of its own, whose link opens the report.
+	/// </summary>
 	protected override BaseMessage CreateMessage(ChatData message)
 	{
+		if (message.MessageData.Type == ChatMessageDataType.ReportMailShared)
+			return IoCSetup.Resolve<SharedReportMessage>(message, _chatFieldControl);
 		return IoCSetup.Resolve<BaseMessage>(message, _chatFieldControl);
 	}
 

@@ -115,7 +115,7 @@ public class ChatPanel : CaptionPanel
 	private void TabChangedHandler()
 	{
 		UIChatInput.Current = null;
-		CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType)(_tabs.SelectedIndex + 1);
+		CoreBase.Game.ChatManager.SelectedChat = ((BaseChatTab)_tabs.SelectedContent).RoomType;
 		PlayerPrefs.SetInt("activeChat", (int)CoreBase.Game.ChatManager.SelectedChat);
 	}
 

@@ -16,7 +16,7 @@ public class CompetitionChatTab : BaseChatTab
 
 	private int _currentCompetitionId;
 
-	public CompetitionChatTab() : base(ChatRoomType.Competition)
+	public CompetitionChatTab() : base(ChatRoomType.CompetitionAlliance)
 	{
 	}
 
@@ -44,7 +44,7 @@ public class CompetitionChatTab : BaseChatTab
 			// The old controls go first, then the room's stored messages are cleared, and only
 			// then is the end header added. Chat controls are not re-added on this path.
 			RemoveChatControls();
-			CoreBase.Game.ChatManager.ClearRoom(ChatRoomType.Competition);
+			CoreBase.Game.ChatManager.ClearRoom(ChatRoomType.CompetitionAlliance);
 
 			AddCompetitionChatEndControls(data);
 			ParentPanel.Update();

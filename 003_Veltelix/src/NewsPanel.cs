@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// The news of the main menu, newest first (PanelData "news", a list of NewsData), the unread ones
-/// told to the server as read; with none it says there is no news.
+/// The news of the main menu, newest first (PanelData "news", a list of NewsData), each with its
+/// caption, short and full text, the unread ones told to the server as read; with none it says
+/// there is no news.
 /// </summary>
 public class NewsPanel : CaptionPanel
 {
@@ -21,7 +22,7 @@ public class NewsPanel : CaptionPanel
 		sorted.Sort();
 		foreach (NewsData item in sorted)
 		{
-			scroll.AddChild(new MessageBlock(item.Caption + "\n" + item.ShortDescription));
+			scroll.AddChild(new MessageBlock(item.Caption + "\n" + item.ShortDescription + "\n" + item.FullDescription));
 			// A news shown is read: the server is told once.
 			if (!item.Readed)
 			{

@@ -3588,10 +3588,11 @@ public class PanelManager : MonoBehaviour
         SoundManager.Instance.PlaySoundByName(SoundInGame.click_base, string.Empty, null);
         Instance.OpenPanel(typeof(RatingsPanel), data);
     }
-    public static void ShowRatingTypeDialog(RatingType active, Action<RatingType> selectAction)
+    public static void ShowRatingTypeDialog(RatingType active, Action<RatingType> selectAction, bool clans = false)
     {
         var data = new PanelData();
         data.Set("active", active);
+        data.Set("clans", clans);
         data.Set("action", selectAction);
         Instance.OpenPanel(IoCSetup.ResolveType<Gui.Ratings.RatingTypeDialog>(), data);
     }

@@ -62,6 +62,7 @@ public static class PrefabPlaceholder
         { "Settings/SettingsControl", go => go.AddComponent<PreferableSizeController>() },
         { "ChatPanel/InputChat", go => AddNodes(go, "Tiles/Background", typeof(UIWidget)) },
         { "ChatPanel/ChatMessage", AddChatMessageNodes },
+        { "ChatPanel/SystemChatMessage", AddChatMessageNodes },
         { "NotificationsWidget/NotificationContent", go => go.AddComponent<NotificationAnimation>().Animator = go.AddComponent<Animator>() },
         { "Mail/Common/MailDescriptionBlock", go => go.AddComponent<PreferableSizeController>() },
         { "BuildingsPanel/Blacksmith/Craft/CraftArmorPanel/SelectMaterialBlock", go => AddPath(go, "CraftCompleteFX") },

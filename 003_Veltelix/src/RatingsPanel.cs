@@ -89,12 +89,9 @@ public class RatingsPanel : CaptionPanel
 		CoreBase.Server.Ratings.RequestRatings(type, Period, 0, PageSize, false);
 	}
 
-	/// <summary>
-	/// The clans' dialog lists the players' categories: their power is the clans' power.
-	/// </summary>
 	private void SetClansType(RatingType type)
 	{
-		ClansType = type == RatingType.PowerUser ? RatingType.PowerAlliance : type;
+		ClansType = type;
 		UpdateTypeText();
 		CoreBase.Server.Ratings.RequestRatings(ClansType, Period, 0, PageSize, true);
 	}
@@ -140,7 +137,7 @@ public class RatingsPanel : CaptionPanel
 	public void TypeClick()
 	{
 		if (ClansShown)
-			PanelManager.ShowRatingTypeDialog(ClansType == RatingType.PowerAlliance ? RatingType.PowerUser : ClansType, SetClansType);
+			PanelManager.ShowRatingTypeDialog(ClansType, SetClansType, true);
 		else
 			PanelManager.ShowRatingTypeDialog(Type, SetType);
 	}

@@ -3,12 +3,14 @@ using Data;
 
 /// <summary>
 /// One report (PanelData "mail") built by PanelManager.ShowMailReport; its details switch opens
-/// and folds the details.
+/// and folds the details. A report the player may share (MailManager.CanShareReport) has a share
+/// button, the overlay's ShareReportButtonGameObject, that sends it to the clan's chat.
 /// </summary>
 public class ReportMailDialog : MailDialog
 {
 	private Scroll _scroll;
 	private PanelManager.MailReportResult _result;
+	private CommonButton _share;
 
 	public ReportMailDialog() : base("EmptyControl")
 	{
@@ -30,6 +32,25 @@ public class ReportMailDialog : MailDialog
 		_result = PanelManager.ShowMailReport(_scroll, mail);
 		if (_result != null)
 			_result.DetailsSwitcher.StateChanged += DetailsChangedHandler;
+		if (_share != null)
+			_share.Clean();
+		_share = null;
+		if (!mail.IsShared && CoreBase.Game.MailManager.CanShareReport(mail))
+		{
+			_share = AddChild(new CommonButton("Common/GreyBigButton", Language.ReportsMoreDetailed_Dialogs.ShareReportCaption));
+			_share.Clicked += () => PanelManager.OpenAlertDialog(Language.ReportsMoreDetailed_Dialogs.ShareReportCaption, Language.ReportsMoreDetailed_Dialogs.ShareReportCaption_Question, () =>
+			{
+				PanelManager.Back();
+				CoreBase.Server.Chat.SendMessage(ChatRoomType.Alliance, string.Empty, new ChatMessageData(mail));
+			});
+		}
+		Ngui.gui.Common.ShareReportButtonGameObject = _share != null ? _share.Instance : null;
+	}
+
+	public override void Clean()
+	{
+		Ngui.gui.Common.ShareReportButtonGameObject = null;
+		base.Clean();
 	}
 
 	private void DetailsChangedHandler(bool visible)

@@ -30,6 +30,14 @@ public class TabControl : DynamicControl
         get { return _tabs.SelectedTab; }
     }
 
+    /// <summary>
+    /// The selected tab's content, null without tabs.
+    /// </summary>
+    public DynamicControl SelectedContent
+    {
+        get { return SelectedIndex >= 0 ? _contents[SelectedIndex] : null; }
+    }
+
     public int TabsCount
     {
         get { return _tabs.Count; }

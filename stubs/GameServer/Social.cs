@@ -163,11 +163,15 @@ namespace GameServer
 
 		#region Chat
 
-		/// <summary>The message joins its room (rid) from the player who sent it, in his kingdom, at the server's time.</summary>
+		/// <summary>
+		/// The message joins its room (rid) from the player who sent it, in his kingdom, at the server's time, with its
+		/// text (m) and what it carries besides (md, a shared report).
+		/// </summary>
 		private void SendChatMessage (Session session, JsonObject request)
 		{
 			string text = Text (request["m"]);
-			if (string.IsNullOrWhiteSpace (text)) {
+			string data = Text (request["md"]);
+			if (string.IsNullOrWhiteSpace (text) && string.IsNullOrEmpty (data)) {
 				Error (session, ErrorParameters);
 				return;
 			}
@@ -176,7 +180,7 @@ namespace GameServer
 			var message = new JsonObject {
 				["uid"] = Int (user["uid"]), ["fn"] = Text (user["fn"]), ["ph"] = Text (user["ph"]), ["fid"] = Int (user["fid"]),
 				["vl"] = Int (user["vl"]), ["aid"] = Int (user["aln"]["aid"]), ["rid"] = Int (request["rid"]), ["id"] = ++_chatId,
-				["kid"] = Int (user["lcn"]["kid"]), ["m"] = text, ["t"] = Now
+				["kid"] = Int (user["lcn"]["kid"]), ["m"] = text, ["md"] = data, ["t"] = Now
 			};
 			session.Send (Event ("cht.add", "cht", message));
 			Ack (session, "act.cht");

@@ -6,7 +6,7 @@ namespace Server
 {
 	/// <summary>
 	/// Client connector for the chat rooms: the messages come as cht.add, a list of chat lines of
-	/// any room; a message is sent to its room with act.cht.
+	/// any room; a message is sent to its room with act.cht (text m, data md).
 	/// </summary>
 	public class ChatPlugin : BasePlugin
 	{
@@ -30,9 +30,13 @@ namespace Server
 
 
 		#region Methods
-		public void SendMessage(Braredex.Vikings.Server.API.ChatRoomType room, string message)
+		/// <summary>
+		/// What the message carries besides its text (a shared report) goes as its data, md.
+		/// </summary>
+		public void SendMessage(Braredex.Vikings.Server.API.ChatRoomType room, string message, ChatMessageData data = null)
 		{
-			SendAndWait(RequestBuilder.Build(CHAT_MESSAGE_SEND).AddParam("rid", (int)room).AddParam("m", message));
+			var request = RequestBuilder.Build(CHAT_MESSAGE_SEND).AddParam("rid", (int)room).AddParam("m", message);
+			SendAndWait(data == null ? request : request.AddParam("md", data.GetData()));
 		}
 		#endregion
 

@@ -4,7 +4,8 @@ using Braredex.Vikings.Server.API;
 namespace Gui.Ratings
 {
 	/// <summary>
-	/// Picks the category of a tab's ratings (on the clans' tab, the power is the clans').
+	/// Picks the category of a tab's ratings (PanelData "clans": on the clans' tab, the power is the
+	/// clans').
 	/// </summary>
 	public class RatingTypeDialog : RatingSelectDialog<RatingType>
 	{
@@ -15,7 +16,7 @@ namespace Gui.Ratings
 
 		protected override IEnumerable<RatingType> Choices
 		{
-			get { return new[] { RatingType.PowerUser, RatingType.Attack, RatingType.Defence, RatingType.Grab }; }
+			get { return new[] { Data.Get<bool>("clans") ? RatingType.PowerAlliance : RatingType.PowerUser, RatingType.Attack, RatingType.Defence, RatingType.Grab }; }
 		}
 
 		protected override string GetName(RatingType value)
