@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Braredex.Vikings.Server.API;
+using Data;
 using Xunit;
 
 namespace Client.Tests
@@ -194,6 +195,59 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job50ABattleReportSharedWithTheClanShowsInItsChatsAndItsLinkOpensIt()
+		{
+			TestGame.Start();
+			bool joined = !CoreBase.Game.User.HasAlliance();
+			if (joined)
+			{
+				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+			}
+			try
+			{
+				// An attack on Ivar's city brings the battle report.
+				CityData city = CoreBase.Game.User.CurrentCity;
+				int marches = city.March.Count;
+				CoreBase.Server.March.Send(city.Id, MarchType.Attack, new Point(117, 75, 1), new System.Collections.Generic.Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, long> { [(Braredex.Vikings.Server.API.Dictionary.UnitId)1] = 5 }, false);
+				TestGame.RunFramesUntil(() => city.March.Count > marches);
+				CoreBase.Server.March.Speedup(city.Id, city.March.Keys.Last(), 1, false);
+				TestGame.RunFramesUntil(() => city.March.Count == marches);
+				PanelManager.OpenMails();
+				MailPanel panel = TestGame.Opened<MailPanel>();
+				panel.Tabs.SetSelectedIndex(1, false);
+				TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailListItem>(true).Any(i => i.ReportMail.Type == MailType.Battle));
+				ReportMailListItem item = panel.GetChilds<ReportMailListItem>(true).First(i => i.ReportMail.Type == MailType.Battle);
+				item.Click();
+				TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
+				CommonButton share = panel.GetChilds<CommonButton>(true).Single(b => b.Text == Language.ReportsMoreDetailed_Dialogs.ShareReportCaption);
+				Assert.Same(share.Instance, Ngui.gui.Common.ShareReportButtonGameObject);
+				share.Click();
+				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+				var miniChat = UnityEngine.GameObject.Find("ChatMiniPanel");
+				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains(Language.ReportsMoreDetailed_Dialogs.YouSharedBattleReportClanChat)));
+				TestGame.CloseAll();
+
+				// The clan's tab shows it as a shared report, whose link loads it (act.msh) into the shared report's panel.
+				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
+				AllianceChatTab tab = TestGame.Opened<ChatPanel>().GetChilds<AllianceChatTab>(true).Single();
+				tab.GetChilds<SharedReportMessage>(true).Last().ElementClick("rpt");
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is MailSharedPanel);
+				Assert.Equal("Ivar", TestGame.Opened<MailSharedPanel>().Caption);
+				Assert.Empty(TestGame.Opened<MailSharedPanel>().GetChilds<CommonButton>(true));
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				if (joined)
+				{
+					CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+					TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+				}
+			}
+		}
+
+		[Fact]
 		public void Job51AMarchThatEndsBringsItsReportWhichOpensFromTheReportsTab()
 		{
 			TestGame.Start();
@@ -255,6 +309,41 @@ namespace Client.Tests
 			input.CurrentText = "Ships at dawn";
 			input.SendClick();
 			TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Ships at dawn")));
+		}
+
+		[Fact]
+		public void Job52TheChiefsTabIsTheMiniChatsChiefsRoom()
+		{
+			TestGame.Start();
+			bool founded = !CoreBase.Game.User.HasAlliance();
+			if (founded)
+			{
+				CoreBase.Server.Alliance.CreateAlliance("Rus", "RUS", string.Empty, string.Empty, "en");
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader && !Server.BasePlugin.IsWaitCommand);
+			}
+			var miniChat = UnityEngine.GameObject.Find("ChatMiniPanel");
+			miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
+			ChatPanel chat = TestGame.Opened<ChatPanel>();
+			try
+			{
+				// The kingdoms battle's clan leader has the chiefs' tab, whose room it selects.
+				chat.GetChilds<TabButton>(true).Last().Click();
+				Assert.Equal(ChatRoomType.CompetitionAlliance, CoreBase.Game.ChatManager.SelectedChat);
+				ChatInputFieldControl input = chat.GetChilds<CompetitionChatTab>(true).Single().GetChilds<ChatInputFieldControl>(true).Single();
+				input.CurrentText = "Hold the bridge";
+				input.SendClick();
+				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Hold the bridge")));
+			}
+			finally
+			{
+				chat.GetChilds<TabButton>(true)[0].Click();
+				TestGame.CloseAll();
+				if (founded)
+				{
+					CoreBase.Game.AllianceManager.LeaveAllianceWithoutDialog();
+					TestGame.RunFramesUntil(() => !CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+				}
+			}
 		}
 
 		[Fact]
@@ -349,7 +438,7 @@ namespace Client.Tests
 			TestGame.Start();
 			PanelManager.OpenNews();
 			NewsPanel news = TestGame.Opened<NewsPanel>();
-			Assert.Equal("The longships sail\nRaids open in spring.", news.GetChilds<MessageBlock>(true).Single().Text);
+			Assert.Equal("The longships sail\nRaids open in spring.\nRaids open in spring. Ready your crews.", news.GetChilds<MessageBlock>(true).Single().Text);
 			TestGame.CloseAll();
 			TestGame.Receive("{\"e\":\"usr.nws\",\"cnt\":0,\"nop\":0,\"nws\":[]}");
 			PanelManager.OpenNews();
@@ -416,6 +505,7 @@ namespace Client.Tests
 				panel.GetChilds<TabButton>(true)[1].Click();
 				Assert.Equal(LanguageHelper.GetRatingType(RatingType.PowerAlliance), panel.TypeText);
 				panel.TypeClick();
+				Assert.Equal(panel.TypeText, TestGame.Opened<Gui.Ratings.RatingTypeDialog>().GetChilds<Gui.Ratings.RatingSelectDialog<RatingType>.Item>(true).Single(i => i.Selected).Text);
 				TestGame.Opened<Gui.Ratings.RatingTypeDialog>().Select(RatingType.Attack);
 				Assert.Equal(LanguageHelper.GetRatingType(RatingType.Attack), panel.TypeText);
 				TestGame.RunFramesUntil(() => sentClans.ContainsKey(RatingType.Attack) && Shown(panel, 1).SequenceEqual(Rows(sentClans[RatingType.Attack], true)));
