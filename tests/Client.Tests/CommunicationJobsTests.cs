@@ -202,7 +202,7 @@ namespace Client.Tests
 			if (joined)
 			{
 				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance());
 			}
 			try
 			{
