@@ -79,6 +79,8 @@ namespace Client.Tests
 			RunFrames(3);
 			Assert.False(PanelManager.Instance.ActivePanel is TermsOfUseDialog, "the terms, accepted before, were asked again");
 			CloseAll();
+			// The last test's request is answered before this one sends its own.
+			RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 		}
 
 		/// <summary>
