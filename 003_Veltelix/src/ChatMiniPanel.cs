@@ -27,6 +27,11 @@ public class ChatMiniPanel : MonoBehaviour
 
 		private readonly ChatMiniPanel _chatPanel;
 
+		public UIWidget Widget
+		{
+			get { return _widget; }
+		}
+
 		public ChatRoom(ChatMiniPanel chatPanel, ChatRoomType roomType)
 		{
 			_roomType = roomType;
@@ -285,9 +290,14 @@ public class ChatMiniPanel : MonoBehaviour
 	private void SelectRoomHandler(int index)
 	{
 		UIChatInput.Current = null;
-		// List index to room type is offset by one: index 0 is room value 1.
-		// ChatManagerChatSelectedHandler applies the inverse.
-		CoreBase.Game.ChatManager.SelectedChat = (ChatRoomType)(index + 1);
+		// The room whose item stands at that index; ChatManagerChatSelectedHandler applies the inverse.
+		foreach (KeyValuePair<ChatRoomType, ChatRoom> chatRoom in _chatRooms)
+		{
+			if ((bool)chatRoom.Value.Widget && chatRoom.Value.Widget == MiniChatListBox.GetItem(index))
+			{
+				CoreBase.Game.ChatManager.SelectedChat = chatRoom.Key;
+			}
+		}
 		PlayerPrefs.SetInt("activeChat", (int)CoreBase.Game.ChatManager.SelectedChat);
 		if (_waitForListBox)
 		{
@@ -432,8 +442,8 @@ public class ChatMiniPanel : MonoBehaviour
 
 	private void ChatManagerChatSelectedHandler(ChatRoomType chatType)
 	{
-		// Inverse of the offset in SelectRoomHandler: room value 1 selects index 0.
-		MiniChatListBox.SelectItem((int)chatType - 1);
+		// Inverse of SelectRoomHandler: the room's item is selected.
+		MiniChatListBox.SelectItem(MiniChatListBox.IndexOf(_chatRooms[chatType].Widget));
 	}
 
 	private void ChatManagerUpdateAllianceMessagesHandler()

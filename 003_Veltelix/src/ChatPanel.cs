@@ -89,10 +89,9 @@ public class ChatPanel : CaptionPanel
 			tabButton = _tabs.AddTab(_competitionTab, TabButtonIcons.CompetitionChat, null);
 			tabButton.Text = Language.Chat_Dialog.Tab_Chief;
 		}
-		// The saved room type minus one is used as the tab index, so tab positions must line up
-		// with ChatRoomType values.
+		// The saved room's tab is selected.
 		int @int = PlayerPrefs.GetInt("activeChat");
-		_tabs.SetSelectedIndex(@int - 1, false);
+		_tabs.SetSelectedIndex(_tabs.GetChilds<BaseChatTab>().FindIndex(tab => tab.RoomType == (ChatRoomType)@int), false);
 		// Attached after restoring the selection, so the restore itself is not handed to
 		// TabChangedHandler.
 		_tabs.Changed += TabChangedHandler;

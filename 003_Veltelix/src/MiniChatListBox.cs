@@ -48,6 +48,19 @@ public class MiniChatListBox : MonoBehaviour
 			SelectItem(SelectedIndex);
 	}
 
+	/// <summary>
+	/// The widget at that index, null outside the list.
+	/// </summary>
+	public UIWidget GetItem(int index)
+	{
+		return index >= 0 && index < _items.Count ? _items[index].Value : null;
+	}
+
+	public int IndexOf(UIWidget widget)
+	{
+		return _items.FindIndex(item => item.Value == widget);
+	}
+
 	public void SelectItem(int index)
 	{
 		SelectedIndex = index;

@@ -333,6 +333,14 @@ namespace Client.Tests
 				input.CurrentText = "Hold the bridge";
 				input.SendClick();
 				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Hold the bridge")));
+				// Reopened, the chat opens on the saved room's tab; the mini chat's chiefs' item (after kingdom and clan) is that room.
+				TestGame.CloseAll();
+				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
+				chat = TestGame.Opened<ChatPanel>();
+				Assert.True(chat.GetChilds<TabButton>(true).Last().Selected);
+				chat.GetChilds<TabButton>(true)[0].Click();
+				UnityEngine.GameObject.Find("ChatMiniPanel/ListBox").GetComponent<MiniChatListBox>().SelectItem(2);
+				Assert.Equal(ChatRoomType.CompetitionAlliance, CoreBase.Game.ChatManager.SelectedChat);
 			}
 			finally
 			{
