@@ -42,10 +42,15 @@ public class AllianceUserRequestsControl : DynamicControl
 	}
 
 	/// <summary>
-	/// Asks for the requests again once one is sent or gone.
+	/// Asks for the requests again once one is sent or gone. One list holds both kinds: the inbox
+	/// asks for it, and each tab shows its own kind from the answer.
 	/// </summary>
 	private void RequestsChangedHandler()
 	{
+		if (_type != MessageType.RequestToAlliance)
+		{
+			return;
+		}
 		if (CoreBase.Game.User.HasAlliance())
 		{
 			CoreBase.Server.Alliance.GetAllianceRequests();

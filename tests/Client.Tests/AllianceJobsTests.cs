@@ -132,8 +132,15 @@ namespace Client.Tests
 					TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMembers.List.Count == 3 && CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader);
 				}
 				LogInAsLeader();
+				int lists = 0;
+				ParameterHandler<AllianceRequestEventData> counted = _ => lists++;
+				CoreBase.Server.Alliance.RequestsInfo += counted;
 				PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<AlliancePanel>());
 				AlliancePanel panel = TestGame.Opened<AlliancePanel>();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				CoreBase.Server.Alliance.RequestsInfo -= counted;
+				// The clan's requests are asked for once, for both of the requests' tabs.
+				Assert.Equal(1, lists);
 				panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Alliance_PlayerIn_Dialog.Tab_ClanMembers).Click();
 				AllianceMemberItem Row(string name) => panel.GetChilds<AllianceMemberItem>(true).SingleOrDefault(r => r.Name == name);
 				Assert.Equal(CoreBase.Game.User.Name, panel.GetChilds<AllianceMemberItem>(true)[0].Name);
