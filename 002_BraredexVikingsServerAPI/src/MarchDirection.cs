@@ -13,8 +13,8 @@ namespace Braredex.Vikings.Server.API
 		AssaultWait,
 		Fighting,
 		// Names the client uses that the list lacked; added after the existing values.
-		Arrive,
-		AtTarget,
+		Arrive = Mining, // the gathering march on its field, as the field's shield panel reads it
+		AtTarget = 8,
 		BackToSource,
 		CITY,
 		Collect,

@@ -39,8 +39,8 @@ namespace Braredex.Vikings.Server.API
 		Invasion,
 		KingsDaughter,
 		LocationAttack,
-		MARCH_TYPE_ASSAULT,
-		Massacre,
+		MARCH_TYPE_ASSAULT = AssaultCreator, // the rally, as its start time screen checks its forces
+		Massacre = 34,
 		MonsterOnslaught,
 		MonsterRaid,
 		MonsterStart,

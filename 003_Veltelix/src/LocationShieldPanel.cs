@@ -278,9 +278,9 @@ public class LocationShieldPanel : CaptionPanel
         if (March.CityId != cityId || !keys.Contains(March.Key))
             return;
 
-        // The panel closes once the march is removed or no longer arriving, since there is nothing
+        // The panel closes once the march is removed or no longer gathering, since there is nothing
         // left to shield.
-        if (updateTypes == UpdateTypes.Remove || March.Direction !=  MarchDirection.Arrive)
+        if (updateTypes == UpdateTypes.Remove || March.Direction !=  MarchDirection.Mining)
         {
             PanelManager.Close(this);
 

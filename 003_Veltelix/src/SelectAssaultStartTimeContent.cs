@@ -92,7 +92,7 @@ internal class SelectAssaultStartTimeContent : DynamicControl
   public void AssaultClick()
   {
     this.Data.Set("startTime", (object) this._currentTimeIndex);
-    if (!DataHelper.HasUnits(MarchType.MARCH_TYPE_ASSAULT, CoreBase.Game.User.CurrentCityId))
+    if (!DataHelper.HasUnits(MarchType.AssaultCreator, CoreBase.Game.User.CurrentCityId))
     {
       PanelManager.OpenAlertDialog(Language.Common.Capture, Language.Message.NoAvailableForces, (System.Action) (() => PanelManager.Back()), Language.Common.Close, (System.Action) null, (string) null, false);
     }

@@ -212,7 +212,12 @@ namespace Client.Tests
 			Assert.True(Find<WorldLocationMarchBlock>(field).Visible);
 			// Its shield block opens the shield panel for the gathering march; the item shields the field and the march (act.lsh).
 			Find<WorldLocationShieldBlock>(field).OnClick();
-			TestGame.Opened<LocationShieldPanel>().GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).Use();
+			LocationShieldPanel shieldPanel = TestGame.Opened<LocationShieldPanel>();
+			shieldPanel.GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).Use();
+			// The panel stays open over its gathering march's update (mrq.upd), the field protected.
+			TestGame.RunFramesUntil(() => Find<LocationShieldBarControl>(shieldPanel).ShieldStatus == Language.ScannerSchild.LocationProtected);
+			Assert.Same(shieldPanel, PanelManager.Instance.ActivePanel);
+			PanelManager.Close(shieldPanel);
 			TestGame.RunFramesUntil(() => Find<WorldLocationShieldBlock>(TestGame.Opened<WorldLocationDialog>()).HasShield);
 			BackToTheCity();
 			Ngui.gui.UserCampButton.Click();
