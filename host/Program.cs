@@ -166,7 +166,8 @@ namespace Host
 			new[] { "CounselorSkillTreePointsBlock", "ResetSkillsClick", "IsResetButtonVisible" },
 			new[] { "MarchCancelCancelBlock", "Use", "HasItem" },
 			new[] { "WorldKingdomsBattleBlock", "Use", "HasItem" },
-			new[] { "UpdateContent", "NoClick", "!IsRequired" }
+			new[] { "UpdateContent", "NoClick", "!IsRequired" },
+			new[] { "HeroCreateUnblockSetBlock", "UnblockBtnClick", "UnblockIsActive" }
 		};
 
 		private static readonly Dictionary<string, GameObject> _objects = new Dictionary<string, GameObject>();

@@ -294,6 +294,7 @@ namespace Client.Tests
 			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
 			List<HeroCreateUnblockSetBlock> slots = hero.GetChilds<HeroCreateUnblockSetBlock>(true);
 			Assert.Equal(Language.SetHero.InaccessibleSlot, slots[1].Title);
+			Assert.False(slots[1].UnblockIsActive);
 			// The first offers its unblocking, whose save names the new set.
 			Assert.False(slots[0].CanCreateSave);
 			slots[0].UnblockBtnClick();
@@ -303,6 +304,7 @@ namespace Client.Tests
 			create.CreateBtnClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
 			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
+			Assert.True(slots[1].UnblockIsActive);
 
 			// The second needs its 500 set points: short of them its save offers the set points items, and the one
 			// bought and used raises the points the server keeps; then the save creates it.
