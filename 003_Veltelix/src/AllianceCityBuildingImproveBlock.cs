@@ -111,7 +111,7 @@ public class AllianceCityBuildingImproveBlock : BuildingImproveBlock
         long csw = (long) (DataHelper.GetUpgradePrice(building, AllianceResourceType.Wood, level) * DataHelper.GetBuildingCostBonus(AllianceResourceType.Wood));
         long csst = (long) (DataHelper.GetUpgradePrice(building, AllianceResourceType.Stone, level) * DataHelper.GetBuildingCostBonus(AllianceResourceType.Stone));
 
-        ResourceHolder.SetPrices(s, g, b, w, st, GetAllianceCityPricePrefabName(),
+        ResourceHolder.SetPrices(g, w, b, st, s, GetAllianceCityPricePrefabName(),
             css, csg, csb, csw, csst);
     }
 

@@ -384,9 +384,12 @@ namespace Client.Tests
 			rename.Name = "Uppsala";
 			Assert.Contains("> [{\"e\":\"act.rnc\",\"n\":\"Uppsala\",\"m\":true}]", TestGame.Logged(rename.ApplyClick, "> [{\"e\":\"act.rnc\""));
 			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
-			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores.
+			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores, the wood it shows.
+			Assert.Equal("icon_resource_lumber", center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single().IconName);
 			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 500);
+			// The HUD's clan stores show what is left.
+			Assert.Equal(("[92907B]500[-]", "[92907B]1K[-]"), (Ngui.gui.AllianceResourcesPanel.Wood, Ngui.gui.AllianceResourcesPanel.Stone));
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
 			TestGame.CloseAll();

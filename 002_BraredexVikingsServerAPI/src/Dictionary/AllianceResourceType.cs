@@ -15,15 +15,16 @@ namespace Braredex.Vikings.Server.API.Dictionary
         FoodExt,
         SilverExt,
         // Names the client uses that the list lacked; added after the existing values.
-        AllianceGem,
-        Beer,
-        Food,
-        Grain,
-        Iron,
-        None,
-        Population,
-        Silver,
-        Stone,
-        Wood
+        // The clan's five resources (the clan city's titles of ResourcesHelper) are the Ext ones under their plain names.
+        AllianceGem = 6,
+        Beer = 7,
+        Food = FoodExt,
+        Grain = 9,
+        Iron = MetalExt,
+        None = 11,
+        Population = 12,
+        Silver = SilverExt,
+        Stone = StoneExt,
+        Wood = WoodExt
     }
 }

@@ -25,7 +25,10 @@ namespace Data
 		/// </summary>
 		public double CreationTime { get { return GetCachedDouble("ct"); } }
 		public ArrayData<CityResourceData> Resources { get { return GetCached<ArrayData<CityResourceData>>("rss"); } }
-		public ArrayData<CityResourceData> AllianceResources { get { return GetCached<ArrayData<CityResourceData>>("ars"); } }
+		/// <summary>
+		/// The same stock read by the clan's names: AllianceResourceType's ids are the resources' ids.
+		/// </summary>
+		public ArrayData<CityResourceData> AllianceResources { get { return GetCached<ArrayData<CityResourceData>>("rss"); } }
 		public ArrayData<ItemData> Items { get { return GetCached<ArrayData<ItemData>>("itm"); } }
 
 		/// <summary>
