@@ -16,8 +16,9 @@ namespace Braredex.Vikings.Server.API
 		// The chiefs' room of the kingdoms battle, as the mini chat names the chat panel's competition room.
 		CompetitionAlliance = Competition,
 		EnemyKingdom = 9,
-		ThroneBattle = 10,
 		ThroneBattleKingdom = 11,
-		ThroneBattleNotSubscribed = 12
+		ThroneBattleNotSubscribed = 12,
+		// The throne kingdom's room, as the mini chat names the chat panel's throne tab's room.
+		ThroneBattle = ThroneBattleKingdom
 	}
 }

@@ -185,7 +185,7 @@ public class ChatMiniPanel : MonoBehaviour
 			return CompetitionChatIcon;
 		case ChatRoomType.EnemyKingdom:
 			return EnemyChatIcon;
-		case ChatRoomType.ThroneBattle:
+		case ChatRoomType.ThroneBattleKingdom:
 			return ThroneBattleChatIcon;
 		default:
 			return string.Empty;
@@ -196,7 +196,7 @@ public class ChatMiniPanel : MonoBehaviour
 	{
 		switch (room)
 		{
-		case ChatRoomType.ThroneBattle:
+		case ChatRoomType.ThroneBattleKingdom:
 		case ChatRoomType.EnemyKingdom:
 			return 1;
 		default:
@@ -324,7 +324,7 @@ public class ChatMiniPanel : MonoBehaviour
 		// CityPhantomDelayedUpdate.
 		if (throneActivatorCompetition == null || throneActivatorCompetition.CompetitionStatus == CompetitionStatus.Finished)
 		{
-			HideRoom(ChatRoomType.ThroneBattle);
+			HideRoom(ChatRoomType.ThroneBattleKingdom);
 		}
 		CompetitionData value;
 		// Without a kingdom battle competition entry, the enemy and competition alliance rooms are
@@ -424,17 +424,17 @@ public class ChatMiniPanel : MonoBehaviour
 				if (flag)
 				{
 					HideRoom(ChatRoomType.EnemyKingdom);
-					ShowRoom(ChatRoomType.ThroneBattle);
+					ShowRoom(ChatRoomType.ThroneBattleKingdom);
 				}
 				else
 				{
-					HideRoom(ChatRoomType.ThroneBattle);
+					HideRoom(ChatRoomType.ThroneBattleKingdom);
 					ShowRoom(ChatRoomType.EnemyKingdom);
 				}
 			}
 			else
 			{
-				HideRoom(ChatRoomType.ThroneBattle);
+				HideRoom(ChatRoomType.ThroneBattleKingdom);
 				HideRoom(ChatRoomType.EnemyKingdom);
 			}
 		}

@@ -192,6 +192,10 @@ namespace GameServer
 				if (city["defence"] is JsonArray defence) {
 					session.Send (CityEvent ("def.add", cityId, "def", defence));
 				}
+				if (city["phn"] != null) {
+					// The city's phantom: where it stands for a battle's time in another kingdom (x, y, kid, ct the battle's type).
+					session.Send (new JsonObject { ["e"] = "phn.upd", ["phn"] = city["phn"].DeepClone () });
+				}
 				session.Send (new JsonObject { ["e"] = "her.add", ["cid"] = cityId, ["her"] = city["hero"].DeepClone () });
 				session.Send (SetPointsEvent (cityId, city["hero"]));
 			}

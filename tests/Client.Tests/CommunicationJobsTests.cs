@@ -309,6 +309,29 @@ namespace Client.Tests
 			input.CurrentText = "Ships at dawn";
 			input.SendClick();
 			TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Ships at dawn")));
+			// The city moved into the throne kingdom (its phantom at home): the throne tab's message shows in the mini chat's throne room.
+			TestGame.CloseAll();
+			CityData city = CoreBase.Game.User.CurrentCity;
+			string home = "\"cid\":" + city.Id + ",\"x\":" + city.Point.X + ",\"y\":" + city.Point.Y + ",\"kid\":" + city.KingdomId;
+			TestGame.Receive("{\"e\":\"cty.upd\",\"cid\":" + city.Id + ",\"x\":258,\"y\":515,\"kid\":-5}");
+			TestGame.Receive("{\"e\":\"phn.upd\",\"phn\":{" + home + "}}");
+			try
+			{
+				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
+				ChatPanel chat = TestGame.Opened<ChatPanel>();
+				chat.GetChilds<TabButton>(true)[1].Click();
+				input = chat.GetChilds<ThroneBattleKingdomChatTab>(true).Single().GetChilds<ChatInputFieldControl>(true).Single();
+				input.CurrentText = "Hold the throne";
+				input.SendClick();
+				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Hold the throne")));
+				chat.GetChilds<TabButton>(true)[0].Click();
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				TestGame.Receive("{\"e\":\"phn.del\"}");
+				TestGame.Receive("{\"e\":\"cty.upd\"," + home + "}");
+			}
 		}
 
 		[Fact]
