@@ -144,7 +144,7 @@ public class AllianceCityResearchImproveBlock : ResearchImproveBlock
         long csw = (long)(DataHelper.GetUpgradePrice(_allianceResearchType, level, AllianceResourceType.Wood) * DataHelper.GetResearchCostBonus(AllianceResourceType.Wood));
         long csst = (long)(DataHelper.GetUpgradePrice(_allianceResearchType, level, AllianceResourceType.Stone) * DataHelper.GetResearchCostBonus(AllianceResourceType.Stone));
 
-        PriceHolder.SetPrices(s, g, b, w, st, GetAllianceCityPricePrefabName(),
+        PriceHolder.SetPrices(g, w, b, st, s, GetAllianceCityPricePrefabName(),
             css, csg, csb, csw, csst);
     }
 

@@ -430,12 +430,15 @@ namespace Client.Tests
 			// The first level's time, with no clan bonus to shorten it.
 			AllianceCityImproveButtonsBlock improve = page.GetChilds<AllianceCityImproveButtonsBlock>(true).Single();
 			Assert.Equal(Helper.SecondsToString(600, " "), improve.ImproveTime);
+			// Its price is the dictionary's food, 100, which the stand-in takes from the clan city's stores.
+			PriceSlot price = page.GetChilds<PriceSlot>(true).Single();
+			Assert.Equal(("icon_resource_food", "100"), (price.IconName, price.Value));
 			// The leader may learn: the button shows, not the chief's warning.
 			Assert.True(improve.HasPermissions);
 			improve.ImproveClick();
 			// The research runs for its time: its progress shows on the page.
 			AllianceCityResearchProgressBlock progress = page.GetChilds<AllianceCityResearchProgressBlock>(true).Single();
-			TestGame.RunFramesUntil(() => progress.Visible);
+			TestGame.RunFramesUntil(() => progress.Visible && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Food].Value == 900);
 			// A speed-up of the clan store, bought for loyalty points, takes five minutes off it.
 			CoreBase.Server.Alliance.AllianceItemOrder(96, 1);
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 1);

@@ -14,9 +14,10 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Food = 4,
         Silver = 5,
         // Names the client uses that the list lacked; added after the existing values.
-        Beer = 6,
+        // The clan city's improve blocks price food and metal under these names.
+        Beer = Metal,
         Gold = 7,
-        Grain = 8,
+        Grain = Food,
         // The combination tab's name of the resource the workshop's stash calls Tax, the one jewels are priced in.
         Material = Tax,
         Money = 10,
