@@ -215,7 +215,10 @@ namespace GameServer
 			Ack (session, "act.dac");
 		}
 
-		/// <summary>A clan building of the request's kind rises on a free placement of the city.</summary>
+		/// <summary>
+		/// A clan building of the request's kind rises on a free placement of the city: it stands at level 0 while its
+		/// first level is built, as an upgrade is, for the level's time and price.
+		/// </summary>
 		private void BuildAllianceBuilding (Session session, JsonObject request)
 		{
 			(_, JsonObject city) = LedCity (session);
@@ -228,11 +231,18 @@ namespace GameServer
 				return;
 			}
 
-			var building = new JsonObject { ["bid"] = Int (request["bid"]), ["bkk"] = "a" + NextKey (), ["l"] = 1, ["pid"] = Int (request["pid"]) };
+			JsonObject levelInfo = Level ("alliance buildings", "id", Int (request["bid"]), 1);
+			if (!PayAllianceLevel (session, city, levelInfo)) {
+				return;
+			}
+
+			var building = new JsonObject { ["bid"] = Int (request["bid"]), ["bkk"] = "a" + NextKey (), ["l"] = 0, ["pid"] = Int (request["pid"]) };
 			city["buildings"].AsArray ().Add (building);
 			JsonObject entry = (JsonObject)building.DeepClone ();
 			entry["ut"] = CityUpdateAdd;
 			session.Send (Event ("acb.upd", "acb", entry));
+			var construction = new JsonObject { ["bid"] = Int (building["bid"]), ["bkk"] = Text (building["bkk"]), ["l"] = 1, ["pid"] = Int (building["pid"]) };
+			StartTimer (session, "acb", "ckk", 0, construction, LevelTime (levelInfo, Long (_state["durations"]["building"])));
 			Ack (session, "act.abb");
 		}
 
@@ -251,6 +261,21 @@ namespace GameServer
 			// The next level takes the dictionary's time and price, paid from the clan city's resources (acb: the building in the city's construction queue).
 			int level = Int (building["l"]) + 1;
 			JsonObject levelInfo = Level ("alliance buildings", "id", Int (building["bid"]), level);
+			if (!PayAllianceLevel (session, city, levelInfo)) {
+				return;
+			}
+
+			var entry = new JsonObject { ["bid"] = Int (building["bid"]), ["bkk"] = Text (building["bkk"]), ["l"] = level, ["pid"] = Int (building["pid"]) };
+			StartTimer (session, "acb", "ckk", 0, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
+			Ack (session, "act.abu");
+		}
+
+		/// <summary>
+		/// Takes a clan building level's resource prices (type 3 of its Virtual obtain, 19) from the clan city's
+		/// resources; false (with the error sent) when the city has too little of one.
+		/// </summary>
+		private bool PayAllianceLevel (Session session, JsonObject city, JsonObject levelInfo)
+		{
 			var cost = new JsonObject { ["rss"] = new JsonArray () };
 			foreach (JsonNode obtain in levelInfo?["obtains"]?.AsArray () ?? new JsonArray ()) {
 				foreach (JsonNode price in Int (obtain["obtainType"]) == 19 ? obtain["prices"].AsArray () : new JsonArray ()) {
@@ -261,7 +286,7 @@ namespace GameServer
 					JsonObject resource = Find (city["rss"].AsArray (), "rid", price["resourceType"]);
 					if (resource == null || Number (resource["v"]) < Number (price["value"])) {
 						Error (session, ErrorCityResourceNotEnough);
-						return;
+						return false;
 					}
 
 					cost["rss"].AsArray ().Add (new JsonObject { ["rid"] = Int (price["resourceType"]), ["v"] = Number (price["value"]) });
@@ -269,9 +294,7 @@ namespace GameServer
 			}
 
 			ChangeCityResources (session, city, cost, -1);
-			var entry = new JsonObject { ["bid"] = Int (building["bid"]), ["bkk"] = Text (building["bkk"]), ["l"] = level, ["pid"] = Int (building["pid"]) };
-			StartTimer (session, "acb", "ckk", 0, entry, LevelTime (levelInfo, Long (_state["durations"]["building"]) * level));
-			Ack (session, "act.abu");
+			return true;
 		}
 
 		/// <summary>

@@ -354,7 +354,10 @@ namespace Client.Tests
 			Assert.True(CoreBase.Game.User.AllianceCity.Data.RemainingTime > 0);
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Center) != null);
 			Assert.Equal(AllianceCityStatus.Constructed, CoreBase.Game.User.AllianceCity.Status);
-			// Its cannon is built on the free plot of the city, from the plot's shop.
+			// Its cannon is built on the free plot of the city, from the plot's shop, for its level's 300 wood from the
+			// clan city's stores and its ten minutes, which two speed-ups of the clan store take off.
+			CoreBase.Server.Alliance.AllianceItemOrder(96, 2);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 2);
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.AllianceCity);
 			TestGame.RunFramesUntil(() => AllianceCityView.Instance.Active && !ViewSwitcher.Instance.IsSwitching);
 			CellView plot = null;
@@ -362,6 +365,17 @@ namespace Client.Tests
 			plot.OnClick();
 			TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single().Click();
 			TestGame.Opened<BuildingPanel>().GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 700);
+			Assert.Equal(0, DataHelper.GetBuildingByType(AllianceBuildingType.Cannon).Level);
+			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
+			TestGame.CloseAll();
+			AllianceCityView.Instance.GetBuildingViewByKey(DataHelper.GetBuildingByType(AllianceBuildingType.Cannon).Key).OnClick();
+			TestGame.Opened<AllianceCityBuildingPanel>().GetChilds<AllianceCityBuildingProgressBlock>(true).Single().BoostClick();
+			for (int i = 0; i < 2; i++)
+			{
+				TestGame.Opened<AllianceCityBuildingSpeedupPanel>().GetChilds<ResourceItem>(true).Last().BuyAndUse();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			}
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Cannon)?.Level == 1);
 			TestGame.CloseAll();
 			// Ivar's city lies in its range: the city's dialog offers the shot, which the server tells.
@@ -394,9 +408,9 @@ namespace Client.Tests
 			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores, the wood it shows.
 			Assert.Equal("icon_resource_lumber", center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single().IconName);
 			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 500);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 200);
 			// The HUD's clan stores show what is left.
-			Assert.Equal(("[92907B]500[-]", "[92907B]1K[-]"), (Ngui.gui.AllianceResourcesPanel.Wood, Ngui.gui.AllianceResourcesPanel.Stone));
+			Assert.Equal(("[92907B]200[-]", "[92907B]1K[-]"), (Ngui.gui.AllianceResourcesPanel.Wood, Ngui.gui.AllianceResourcesPanel.Stone));
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
 			TestGame.CloseAll();
