@@ -143,10 +143,9 @@ public abstract class AllianceSpeedupPanel : SpeedupPanel
                 resourceItem.BuyAndUseButtonVisible = false;
                 resourceItem.PriceVisible = false;
             }
-            // Both suitable lookups must return an item here; an empty run would leave its result
-            // without an Id.
-            if (resourceItem.Item.Id == buyableSuitableItem.Id && !resourceItem.Item.IsBuyableOnlyForGold 
-                || resourceItem.Item.Id == buyableOnlyForGoldSuitableItem.Id && resourceItem.Item.IsBuyableOnlyForGold)
+            // A run left empty (no clan speed-up in the store) has no suitable item and marks none.
+            if (resourceItem.Item.Id == buyableSuitableItem?.Id && !resourceItem.Item.IsBuyableOnlyForGold 
+                || resourceItem.Item.Id == buyableOnlyForGoldSuitableItem?.Id && resourceItem.Item.IsBuyableOnlyForGold)
             {
                 resourceItem.Selected = true;
                 resourceItem.SuitableMarkVisible = true;

@@ -30,8 +30,8 @@ namespace GameServer
 			handlers["act.abu"] = UpgradeAllianceBuilding;
 			handlers["act.ras"] = LearnAllianceResearch;
 			handlers["act.sep"] = (session, request) => {
-				// Speed-ups bought from the clan store for loyalty points (p) are used at once.
-				if (!Bool (request["p"]) || TakeFromStore (session, request)) {
+				// Speed-ups bought from the clan store for loyalty points (p) are used at once; a gold-only one (p and m) is bought with gold.
+				if (!Bool (request["p"]) || Bool (request["m"]) || TakeFromStore (session, request)) {
 					SpeedUpQueue (session, request);
 				}
 			};

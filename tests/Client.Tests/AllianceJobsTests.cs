@@ -453,6 +453,11 @@ namespace Client.Tests
 			// The research runs for its time: its progress shows on the page.
 			AllianceCityResearchProgressBlock progress = page.GetChilds<AllianceCityResearchProgressBlock>(true).Single();
 			TestGame.RunFramesUntil(() => progress.Visible && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Food].Value == 900);
+			// With no clan speed-up in the store, its panel offers the gold purchase, marked suitable.
+			progress.BoostClick();
+			ResourceItem gold = TestGame.Opened<AllianceResearchSpeedupPanel>().GetChilds<ResourceItem>(true).Last();
+			Assert.True(gold.Item.IsBuyableOnlyForGold && gold.SuitableMarkVisible);
+			PanelManager.Back();
 			// A speed-up of the clan store, bought for loyalty points, takes five minutes off it.
 			CoreBase.Server.Alliance.AllianceItemOrder(96, 1);
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 1);
