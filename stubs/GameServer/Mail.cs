@@ -23,6 +23,7 @@ namespace GameServer
 		private const int BattleAttackerResults = 13;
 		private const int BattleAttackerSpying = 15;
 		private const int BattleVictory = 1;
+		private const int ThroneActivator = 67; // the competition that opens the throne kingdom (CompetitionsType.KingdomThroneActivator)
 
 		private int _mailKey;
 
@@ -320,12 +321,29 @@ namespace GameServer
 			if (Text (request["e"]) == "act.ctr" && !PayForItem (session, request, Int (_state[Bool (request["m"]) ? "teleportBuyItem" : "teleportItem"]))) {
 				return;
 			}
+			// A move into the throne kingdom takes the throne teleporter, or its price in gold, and leaves the city's phantom at
+			// home for the throne's time (ct the competition that opened it).
+			JsonObject phantom = null;
+			if (Text (request["e"]) == "act.ctb" && kingdomId == ThroneKingdomId ()) {
+				if (!PayForItem (session, request, Int (_state["throneTeleportItem"]))) {
+					return;
+				}
+				phantom = new JsonObject { ["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]), ["ct"] = ThroneActivator };
+			}
 
 			city["x"] = x;
 			city["y"] = y;
 			city["kid"] = kingdomId;
 			JsonNode own = _state["user"]["lcn"];
 			session.Send (new JsonObject { ["e"] = "cty.upd", ["cid"] = cityId, ["x"] = x, ["y"] = y, ["kid"] = kingdomId });
+			if (phantom != null) {
+				city["phn"] = phantom;
+				session.Send (new JsonObject { ["e"] = "phn.upd", ["phn"] = phantom.DeepClone () });
+			} else if (city["phn"] != null && Int (city["phn"]["kid"]) == kingdomId) {
+				// Back in its home kingdom, the city has no phantom.
+				city.Remove ("phn");
+				session.Send (new JsonObject { ["e"] = "phn.del" });
+			}
 			if (Int (own["cid"]) == cityId) {
 				// The map's cells: the place left is empty, the new one the player's city.
 				var left = new JsonObject { ["lid"] = LocationEmpty, ["lx"] = Int (own["lx"]), ["ly"] = Int (own["ly"]), ["kid"] = Int (own["kid"]) };

@@ -648,8 +648,55 @@ namespace Client.Tests
 			Assert.Equal(Language.DailyCompetitions_Dialog.TillEndOfCompetitionLeft, panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerTitle);
 			Assert.Equal(Language.DailyCompetitions_Dialog.Tab_Clansmen, panel.GetChild<TabControl>().GetTabButton(1).Text);
 			TestGame.CloseAll();
+
+			// The throne kingdom open, a clansman's city with no troop in it moves into an empty cell there with the throne
+			// teleporter, bought for its gold; its phantom stays at home, and the chat has the throne tab.
+			TestGame.Receive("{\"e\":\"cmp.add\",\"cmp\":[{\"tid\":4601,\"ctp\":" + (int)CompetitionsType.KingdomThroneActivator + ",\"st\":" + (int)CompetitionStatus.Started + ",\"t\":3600}]}");
+			CityData city = CoreBase.Game.User.CurrentCity;
+			Point home = city.Point;
+			long money = CoreBase.Game.User.Money;
+			var defence = city.DefenceMarch.Keys.ToList();
+			foreach (string troop in defence)
+			{
+				TestGame.Receive("{\"e\":\"def.del\",\"cid\":" + city.Id + ",\"def\":[{\"dkk\":\"" + troop + "\"}]}");
+			}
+			try
+			{
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+				TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+				KingdomView_v2.ShowLocation(new Point(257, 514, -5));
+				KingdomLocation cell = null;
+				TestGame.RunFramesUntil(() => (cell = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == "Location257_514")) != null
+					&& CoreBase.Game.User.WorldLocations.ContainsKey(new Point(256, 512, -5)) && !Server.BasePlugin.IsWaitCommand);
+				cell.OnClick();
+				ThroneEmptyLocationBattleBlock block = TestGame.Opened<Veltelix.WorldLocationDialog>().GetChilds<ThroneEmptyLocationBattleBlock>(true).Single();
+				Assert.Equal("100", block.Price);
+				block.BuyAndUse();
+				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+				TestGame.RunFramesUntil(() => city.Point.Equals(new Point(257, 514, -5)) && city.CityPhantom != null && !Server.BasePlugin.IsWaitCommand);
+				Assert.Equal(home, city.CityPhantom.Point);
+				Assert.Equal(money - 100, CoreBase.Game.User.Money);
+				UnityEngine.GameObject.Find("ChatMiniPanel").GetComponent<ChatMiniPanel>().OpenChatClicked();
+				Assert.Single(TestGame.Opened<ChatPanel>().GetChilds<ThroneBattleKingdomChatTab>(true));
+			}
+			finally
+			{
+				TestGame.CloseAll();
+				CoreBase.Server.City.ReplaceKingdomCity(city.Id, home.X, home.Y, home.Z);
+				TestGame.RunFramesUntil(() => city.Point.Equals(home) && city.CityPhantom == null && !Server.BasePlugin.IsWaitCommand);
+				// The map looks at the city's kingdom again.
+				KingdomView_v2.ShowLocation(home);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.WorldLocations.ContainsKey(home) && !Server.BasePlugin.IsWaitCommand);
+				TestGame.Receive("{\"e\":\"cmp.del\",\"tid\":4601}");
+				CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+				TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
+				TestGame.Receive("{\"e\":\"def.add\",\"cid\":" + city.Id + ",\"def\":[" + Lagertha + "]}");
+			}
 			LeaveAlliance();
 		}
+
+		// Lagertha's troop in the player's city, as the state has it.
+		private const string Lagertha = "{\"dkk\":\"l1\",\"usr\":{\"uid\":2,\"fid\":2,\"fn\":\"Lagertha\",\"ph\":\"2\",\"pwr\":900,\"aln\":{\"aid\":7,\"n\":\"Jomsvikings\",\"t\":\"JOM\",\"rid\":1}},\"unt\":[{\"uid\":1,\"t\":40,\"s\":40}]}";
 
 		[Fact]
 		public void Job43TasksNameTheirAwardsAndACompletedOneGivesItsReward()

@@ -26,7 +26,6 @@ namespace Braredex.Vikings.Server.API.Dictionary {
 		Finished = 18,
 		HistoryCompleated = 19,
 		In_Progress = 20,
-		InProgress = 21,
 		Invisible = 22,
 		Not_Available = 23,
 		Ongoing = 24,
@@ -43,6 +42,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
 		WaitingForMembers = 35,
 		WaitingForStart = 36,
 		WaitingForTheNextDay = 37,
-		WarFinished = 38
+		WarFinished = 38,
+		// A running competition, as the throne block reads its activator's state.
+		InProgress = Started
 	}
 }

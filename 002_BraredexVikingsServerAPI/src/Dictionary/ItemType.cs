@@ -173,10 +173,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         ProtectionShield = 154,
         RecruitmentEfficiencyBonus = 155,
         RecruitmentSpeedBonus = 156,
-        RelocateCityItem = 157,
         ResearchTime50 = 158,
         ResetHeroSkillsItem = HeroPointsClear,
-        ReturnHomeKingdomItem = 160,
         ReturnToKingdom = 161,
         Rubies = 162,
         Rv_ResetCouncilorSkills = 163,
@@ -196,7 +194,6 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         TeleportFromKingdom = KingdomTeleport, // the move into the clan war's kingdom, as the cell's block names it
         TeleportPrize = 178,
         TownJob = 179,
-        TownKingdomTeleport = 180,
         TownVip = 181,
         TravelBeginnerToKingdomItem = 182,
         TravelKingdomToKingdomItem = 183,
@@ -210,6 +207,10 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Wood = 191,
         Wood2Hours = 192,
         WrathOfCoba = 193,
-        None = Undefined
+        None = Undefined,
+        // The throne block's moves, as the cell's dialog names them: into the throne kingdom, within it, back home.
+        TownKingdomTeleport = KingdomTeleport,
+        RelocateCityItem = TeleportPrize,
+        ReturnHomeKingdomItem = PhantomCityMap
     }
 }
