@@ -3393,6 +3393,7 @@ public class PanelManager : MonoBehaviour
     {
         var data = new PanelData();
         data.HumanProvider = UserHeroDataProvider.Instance;
+        data.Set("customActionValidator", IoCSetup.Resolve<IItemActionValidator>());
         Instance.OpenPanel(IoCSetup.ResolveType<HeroXpItemsPanel>(), data);
     }
 
@@ -3401,6 +3402,7 @@ public class PanelManager : MonoBehaviour
         SoundManager.Instance.PlaySoundByName(SoundInGame.items, string.Empty, null);
         var data = new PanelData();
         data.HumanProvider = UserHeroDataProvider.Instance;
+        data.Set("customActionValidator", IoCSetup.Resolve<IItemActionValidator>());
         Instance.OpenPanel(IoCSetup.ResolveType<HeroSpellPowerItemsPanel>(), data);
     }
 

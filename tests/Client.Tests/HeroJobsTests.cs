@@ -176,6 +176,12 @@ namespace Client.Tests
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Store).Click();
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Military).Click();
 			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 92);
+			// It sells the teleport for its gold, too.
+			ShopItem teleport = panel.GetChilds<ShopItem>(true).Find(i => i.Item != null && i.Item.Id == 14);
+			long money = CoreBase.Game.User.Money;
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			teleport.Buy();
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Money == money - long.Parse(teleport.Price));
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Treasure).Click();
 			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 60);
 		}
@@ -258,6 +264,12 @@ namespace Client.Tests
 			hero.EnergyItemsClick();
 			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SpellPower == System.Math.Min(energy + 10, CoreBase.Game.User.CurrentCity.Hero.SpellPowerMax));
+			// At full energy one more is refused with its dialog, and nothing is sent.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
+			Assert.False(Server.BasePlugin.IsWaitCommand);
+			TestGame.Opened<HeroFillEnergyAlertDialog>();
+			PanelManager.Back();
 			PanelManager.Back();
 
 			// An experience item raises the level, which brings a skill point.
@@ -269,6 +281,11 @@ namespace Client.Tests
 			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 3 && !Server.BasePlugin.IsWaitCommand);
 			Assert.Equal(Language.Common.Maximum, items.GetChilds<HeroExpBarControl>(true)[0].ProgressValue);
+			// There one more is refused with its dialog, and nothing is sent.
+			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
+			Assert.False(Server.BasePlugin.IsWaitCommand);
+			TestGame.Opened<HeroAddExpAlertDialog>();
+			PanelManager.Back();
 			PanelManager.Back();
 			hero = Assert.IsType<HeroContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1));
 			Assert.Equal("3", hero.Level);
