@@ -42,7 +42,7 @@ public class ReportMailDialog : MailDialog
 			{
 				PanelManager.Back();
 				CoreBase.Server.Chat.SendMessage(ChatRoomType.Alliance, string.Empty, new ChatMessageData(mail));
-			});
+			}, null, () => PanelManager.Back(), null, true);
 		}
 		Ngui.gui.Common.ShareReportButtonGameObject = _share != null ? _share.Instance : null;
 	}

@@ -50,14 +50,29 @@ namespace GameServer
 
 		/// <summary>
 		/// The competition as sent: its fields, without the players' points the stand-in keeps, and its start and finish
-		/// as server times (stt, fnt: {t}), the finish its seconds left (t) from now.
+		/// as server times (stt, fnt: {t}), the finish its seconds left (t) from now. A throne battle (thb) lists the
+		/// player's clansmen where their cities stand: in the throne kingdom (mat) or at home (mah).
 		/// </summary>
-		private static JsonObject CompetitionEntry (JsonObject competition)
+		private JsonObject CompetitionEntry (JsonObject competition)
 		{
 			var entry = (JsonObject)competition.DeepClone ();
 			entry.Remove ("points");
 			entry["stt"] = new JsonObject { ["t"] = Now };
 			entry["fnt"] = new JsonObject { ["t"] = Now + Long (competition["t"]) };
+			if (entry["thb"] is JsonObject throne) {
+				int allianceId = Int (_state["user"]["aln"]?["aid"]);
+				var atThrone = new JsonArray ();
+				var atHome = new JsonArray ();
+				foreach (JsonObject profile in Profiles ()) {
+					if (allianceId != 0 && Int (profile["aln"]?["aid"]) == allianceId) {
+						(Int (profile["lcn"]?["kid"]) == ThroneKingdomId () ? atThrone : atHome).Add (profile.DeepClone ());
+					}
+				}
+
+				throne["mat"] = atThrone;
+				throne["mah"] = atHome;
+			}
+
 			return entry;
 		}
 

@@ -652,6 +652,11 @@ namespace Client.Tests
 			Assert.True(panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerVisible);
 			Assert.Equal(Language.DailyCompetitions_Dialog.TillEndOfCompetitionLeft, panel.GetChilds<ThroneBattleStateControl>(true).Single().TimerTitle);
 			Assert.Equal(Language.DailyCompetitions_Dialog.Tab_Clansmen, panel.GetChild<TabControl>().GetTabButton(1).Text);
+			// It lists the clan's members where their cities stand: all at home, by power.
+			panel.GetChild<TabControl>().SetSelectedIndex(1);
+			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Count == 2);
+			Assert.Equal(new[] { Language.EmperorKingdom.InHomeKingdomWithoutColonies }, panel.GetChilds<CompetitionTitleControl>(true).Select(title => title.Text));
+			Assert.Equal(new[] { "Lagertha", CoreBase.Game.User.Name }, panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Select(member => member.Nickname));
 			TestGame.CloseAll();
 
 			// The throne kingdom open, a clansman's city with no troop in it moves into an empty cell there with the throne
@@ -683,6 +688,17 @@ namespace Client.Tests
 				Assert.Equal(money - 100, CoreBase.Game.User.Money);
 				UnityEngine.GameObject.Find("ChatMiniPanel").GetComponent<ChatMiniPanel>().OpenChatClicked();
 				Assert.Single(TestGame.Opened<ChatPanel>().GetChilds<ThroneBattleKingdomChatTab>(true));
+				// The throne battle's clansmen tab lists the player in the throne kingdom, Lagertha at home.
+				TestGame.CloseAll();
+				CompetitionData before = CoreBase.Game.User.CompetitionOpened;
+				Ngui.gui.LeftPanel.OpenThroneBattle();
+				panel = TestGame.Opened<CompetitionInfoPanel>();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != before && !Server.BasePlugin.IsWaitCommand);
+				TestGame.RunFrames(2);
+				panel.GetChild<TabControl>().SetSelectedIndex(1);
+				TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Count == 2);
+				Assert.Equal(new[] { Language.EmperorKingdom.InJotunheim, Language.EmperorKingdom.InHomeKingdomWithoutColonies }, panel.GetChilds<CompetitionTitleControl>(true).Select(title => title.Text));
+				Assert.Equal(new[] { CoreBase.Game.User.Name, "Lagertha" }, panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Select(member => member.Nickname));
 			}
 			finally
 			{

@@ -222,6 +222,14 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
 				CommonButton share = panel.GetChilds<CommonButton>(true).Single(b => b.Text == Language.ReportsMoreDetailed_Dialogs.ShareReportCaption);
 				Assert.Same(share.Instance, Ngui.gui.Common.ShareReportButtonGameObject);
+				// The question can be declined (no, or its close): nothing is sent and the report stays.
+				share.Click();
+				AlertDialog question = TestGame.Opened<AlertDialog>();
+				Assert.True(question.CaptionControl.CloseButtonVisible);
+				Assert.True(question.Content.NoButtonVisible);
+				question.Content.NoClick();
+				Assert.False(Server.BasePlugin.IsWaitCommand);
+				Assert.Same(panel, TestGame.Opened<MailPanel>());
 				share.Click();
 				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
 				var miniChat = UnityEngine.GameObject.Find("ChatMiniPanel");
