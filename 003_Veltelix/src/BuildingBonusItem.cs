@@ -60,6 +60,9 @@ public class BuildingBonusItem : BonusBlockItem
 		double value;
 		if (level == 0 || !building.Levels.TryGetValue(level, out buildingLevel))
 			return 0;
+		// The hero xp and power of a level stand in the level itself, as a gym improvement's do.
+		if (_bonusType == BuildingBonusType.Xp || _bonusType == BuildingBonusType.Power)
+			return _bonusType == BuildingBonusType.Xp ? buildingLevel.Xp : buildingLevel.Power;
 		return buildingLevel.Bonuses.TryGetValue(_bonusType, out value) ? (float)value : 0;
 	}
 

@@ -177,6 +177,8 @@ namespace GameServer
 					resource["at"] = Now;
 				}
 
+				Upkeep (city.AsObject ());
+
 				session.Send (CityEvent ("rss.upd", cityId, "rss", city["resources"].AsArray ()));
 				session.Send (CityEvent ("bld.add", cityId, "bld", city["buildings"].AsArray ()));
 				session.Send (CityEvent ("unt.upd", cityId, "unt", city["units"].AsArray ()));

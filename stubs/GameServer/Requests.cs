@@ -507,7 +507,7 @@ namespace GameServer
 			JsonObject building = Find (city["buildings"].AsArray (), "pid", request["pid"]);
 			int level = building == null ? Math.Max (1, Int (request["l"])) : Int (building["l"]) + 1;
 			JsonObject levelInfo = Level ("buildings", "id", building == null ? Int (request["bid"]) : Int (building["bid"]), level);
-			if (!PayResources (session, cityId, levelInfo)) {
+			if (!PayResources (session, cityId, levelInfo, construction: true)) {
 				return;
 			}
 
@@ -531,9 +531,10 @@ namespace GameServer
 
 		/// <summary>
 		/// Takes the level's resource prices (type 3, Resource, of its Virtual obtain, 19), count times, from the city
-		/// (rss.upd); false (with the error sent) when the city has too little of one.
+		/// (rss.upd), counted for a construction in the statistics spent on construction and the resource's used counters;
+		/// false (with the error sent) when the city has too little of one.
 		/// </summary>
-		private bool PayResources (Session session, int cityId, JsonObject level, long count = 1)
+		private bool PayResources (Session session, int cityId, JsonObject level, long count = 1, bool construction = false)
 		{
 			JsonObject city = City (cityId);
 			var prices = new List<(JsonObject Resource, long Value)> ();
@@ -566,6 +567,12 @@ namespace GameServer
 				resource["v"] = ResourceValue (resource) - value;
 				resource["at"] = Now;
 				changed.Add (resource);
+				int rid = Int (resource["rid"]);
+				if (construction && rid >= 1 && rid <= 5) {
+					CountStatistic (StatisticSpentOnConstruction, value);
+					CountStatistic (StatisticsResourceBuildUsed[rid][0], value);
+					CountStatistic (StatisticsResourceBuildUsed[rid][1], value);
+				}
 			}
 
 			session.Send (Event ("rss.upd", "rss", changed.ToArray ()).With (cityId));
@@ -573,9 +580,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A building going from one level to another (0: none) changes the player's power by the levels' power (pwr.upd)
-		/// and the city's production by their production bonuses (WoodProductionHour … SilverProductionHour, 26-30, a
-		/// second's gain of resource 1-5; rss.upd).
+		/// A building going from one level to another (0: none) changes the player's power by the levels' power (pwr.upd;
+		/// the highest reached is his statistic MaxPower) and the city's production by their production bonuses
+		/// (WoodProductionHour … SilverProductionHour, 26-30, a second's gain of resource 1-5; rss.upd).
 		/// </summary>
 		private void ChangeLevelGains (Session session, int cityId, int buildingId, int from, int to)
 		{
@@ -584,6 +591,8 @@ namespace GameServer
 			double power = Number (after?["power"]) - Number (before?["power"]);
 			if (power != 0) {
 				_state["user"]["pwr"] = Number (_state["user"]["pwr"]) + power;
+				JsonObject maxPower = Statistic (StatisticMaxPower);
+				maxPower["c"] = Math.Max (Number (maxPower["c"]), Number (_state["user"]["pwr"]));
 				session.Send (new JsonObject { ["e"] = "pwr.upd", ["v"] = Number (_state["user"]["pwr"]), ["qp"] = Number (_state["questPower"]) });
 			}
 
@@ -603,6 +612,27 @@ namespace GameServer
 			if (changed.Count > 0) {
 				session.Send (Event ("rss.upd", "rss", changed.ToArray ()).With (cityId));
 			}
+		}
+
+		/// <summary>
+		/// Sets on each of the city's resources the upkeep per second of its units (u: their count times the dictionary's
+		/// upkeep, of the units whose upkeepResourceType it is); returns the resources.
+		/// </summary>
+		private static JsonNode[] Upkeep (JsonObject city)
+		{
+			foreach (JsonNode resource in city["resources"].AsArray ()) {
+				double upkeep = 0;
+				foreach (JsonNode unit in city["units"].AsArray ()) {
+					JsonObject info = Find (GameDictionary.Value["units"].AsArray (), "unitId", unit["uid"]);
+					if (info != null && Int (info["upkeepResourceType"]) == Int (resource["rid"])) {
+						upkeep += Long (unit["c"]) * Number (info["upkeep"]);
+					}
+				}
+
+				resource["u"] = upkeep;
+			}
+
+			return new List<JsonNode> (city["resources"].AsArray ()).ToArray ();
 		}
 
 		private static double LevelBonus (JsonObject level, int bonusType)
@@ -954,6 +984,7 @@ namespace GameServer
 				JsonObject unit = Entry (city["units"].AsArray (), "uid", entry, out _, "uid");
 				unit["c"] = Long (unit["c"]) + Long (entry["c"]);
 				session.Send (Event ("unt.upd", "unt", unit).With (timer.CityId));
+				session.Send (Event ("rss.upd", "rss", Upkeep (city)).With (timer.CityId));
 				CompleteQuests (session, goal => goal["uid"] != null && Int (goal["uid"]) == Int (entry["uid"]) && Long (entry["c"]) >= Long (goal["c"]));
 				break;
 			case "lrr":

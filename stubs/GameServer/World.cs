@@ -15,6 +15,11 @@ namespace GameServer
 		private const int TaskCompleted = 3;
 		// StatisticType.CommulativePlayTimeInSecs of the server API.
 		private const int StatisticPlayTime = 220;
+		// StatisticType.MaxPower and StatisticSpentOnConstruction of the server API, and of each resource (rid 1-5: wood,
+		// stone, metal, food, silver) its WoodBuildUsed … and WoodUsed … (spent on buildings, and spent in all).
+		private const int StatisticMaxPower = 31;
+		private const int StatisticSpentOnConstruction = 343;
+		private static readonly int[][] StatisticsResourceBuildUsed = { null, new[] { 418, 430 }, new[] { 360, 372 }, new[] { 287, 299 }, new[] { 226, 239 }, new[] { 314, 326 } };
 
 		private void AddWorldHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -203,6 +208,25 @@ namespace GameServer
 			var statistics = (JsonArray)(_state["statistics"] ?? new JsonArray ()).DeepClone ();
 			statistics.Add (new JsonObject { ["sid"] = StatisticPlayTime, ["c"] = Now - Long (_state["registered"]) });
 			return statistics;
+		}
+
+		/// <summary>The own player's counter of the statistic (the state's statistics), added at 0 when it has none.</summary>
+		private JsonObject Statistic (int statisticId)
+		{
+			_state["statistics"] ??= new JsonArray ();
+			JsonObject statistic = Find (_state["statistics"].AsArray (), "sid", statisticId);
+			if (statistic == null) {
+				statistic = new JsonObject { ["sid"] = statisticId, ["c"] = 0 };
+				_state["statistics"].AsArray ().Add (statistic);
+			}
+
+			return statistic;
+		}
+
+		private void CountStatistic (int statisticId, double value)
+		{
+			JsonObject statistic = Statistic (statisticId);
+			statistic["c"] = Number (statistic["c"]) + value;
 		}
 
 		private void AddBlacklistUser (Session session, JsonObject request)

@@ -164,13 +164,67 @@ namespace Client.Tests
 		public void Job04PowerStatisticsOpenFromTheHudsPower()
 		{
 			TestGame.Start();
-			Ngui.gui.UpPanel.PowerClickHandler();
+			try
+			{
+				// A player past the tutorial, on a stand-in of his own whose statistics no other test's buildings raise.
+				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				Assert.Equal("120", PowerTab().MaxPower);
 
+				// A wood field built and upgraded: its improve panel shows the next level's hero xp and power (10 and 5, then 20 and 10).
+				TestGame.CloseAll();
+				var city = CoreBase.Game.User.GetCity(1);
+				PanelManager.OpenPlacementPanel(1, 3);
+				TestGame.Opened<BuildingsStorePanel>().GetChilds<BuildingsStoreItem>(true).Single(item => item.Building.Type == DictionaryInfo.BuildingType.Wood).Click();
+				for (int level = 1; level <= 2; level++)
+				{
+					var panel = TestGame.Opened<BuildingPanel>();
+					TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+					var rewards = panel.GetTabByIndex(0).GetChilds<BuildingBonusItem>(true);
+					Assert.EndsWith("+" + 10 * level + "[-]", rewards.Single(item => item.BonusText == Language.RewardForBuildingsImprovement.HeroXp).CurrentBonusValue);
+					Assert.EndsWith("+" + 5 * level + "[-]", rewards.Single(item => item.BonusText == Language.RewardForBuildingsImprovement.Power).CurrentBonusValue);
+					panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
+					TestGame.RunFramesUntil(() => Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Any(item => item.QueueData.PlacementId == 3 && item.FreeBoostEnabled) && !Server.BasePlugin.IsWaitCommand);
+					Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 3).FreeAccelerate();
+					TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 3 && built.Level == level) && CoreBase.Game.User.Power == 120 + 5 * level);
+					TestGame.CloseAll();
+					PanelManager.OpenBuildingPanel(city.Buildings.Values.Single(built => built.PlacementId == 3));
+				}
+
+				// Destroyed with a torch bought for gold, the power falls back; the maximum stays at the highest reached.
+				TestGame.CloseAll();
+				CoreBase.Server.Building.Delete(1, city.Buildings.Values.Single(built => built.PlacementId == 3).Key, true, true);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Power == 120);
+				Assert.Equal("130", PowerTab().MaxPower);
+
+				// The 600 wood and 600 food the two levels took are counted as spent on construction, and in food's spending;
+				TestGame.CloseAll();
+				PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 0);
+				var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
+				TestGame.RunFramesUntil(() => statistics.GetChilds<EconomyDetailButtons>(true).Count > 0);
+				Assert.Equal("1,200", statistics.GetChilds<DetailTownStatisticValue>(true).Single(row => row.Caption == Language.NewStrongholdStatistics.spentOnConstruction).Value);
+				statistics.GetChilds<ResourceStatisticsTileBlock>(true)[0].Click();
+				TestGame.RunFramesUntil(() => statistics.GetChilds<ResourceDetailStatistics>(true).Any(detail => detail.Visible));
+				var food = statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticValue>(true);
+				Assert.Equal("600", food.Single(row => row.Caption == string.Format(Language.NewStrongholdStatistics.ResourcesStatList[4], Language.Stronghold_Statistics_Looted_Screen.Food)).Value);
+				// the army's 170 units eat the dictionary's upkeep, a food a second each.
+				Assert.Equal("[ff0000]-612,000[-]", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy).Value);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
+		}
+
+		private static PowerStatisticTab PowerTab()
+		{
+			TestGame.CloseAll();
+			Ngui.gui.UpPanel.PowerClickHandler();
 			var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
 			TestGame.RunFramesUntil(() => statistics.GetChilds<DetailTownStatisticHead>(true).Count > 0);
 			var power = statistics.GetChilds<PowerStatisticTab>(true).Single();
 			Assert.True(power.Visible);
-			Assert.Equal("120", power.MaxPower);
+			return power;
 		}
 
 		[Fact]
