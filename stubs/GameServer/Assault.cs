@@ -7,7 +7,8 @@
 // a party that leaves (act.apc) brings its units home. The creator cancels the rally (act.asc: every party home)
 // or sets it off (act.aas): each of the player's parties marches on the target (mrq), and the rally ends with
 // the march (ass.del). A clansman's "rallyTroop" joins each rally the player calls and waits in his city (def.add
-// with the rally's asid) until the rally is set off or called off (def.del).
+// with the rally's asid) until the rally is set off or called off (def.del), where the rally has room for it: a rally
+// holds the state's "assaultMaxUnits" units (mu) in its slots (mm), and no troop joins past them.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -74,13 +75,18 @@ namespace GameServer
 				count += c;
 			}
 
+			if (count > Long (_state["assaultMaxUnits"])) {
+				Error (session, ErrorParameters);
+				return;
+			}
+
 			JsonArray assaults = (_state["assaults"] ??= new JsonArray ()).AsArray ();
 			string assaultId = "as" + (assaults.Count + 1);
 			var creator = (JsonObject)_state["user"].DeepClone ();
 			int kingdomId = Int (creator["lcn"]?["kid"]);
 			var assault = new JsonObject {
 				["asid"] = assaultId, ["rmc"] = new JsonArray (), ["crt"] = creator, ["dst"] = target,
-				["mu"] = count, ["cu"] = count, ["mm"] = 5, ["cm"] = 1, ["tid"] = Int (request["tid"]), ["sid"] = AssaultJoining,
+				["mu"] = Long (_state["assaultMaxUnits"]), ["cu"] = count, ["mm"] = 5, ["cm"] = 1, ["tid"] = Int (request["tid"]), ["sid"] = AssaultJoining,
 				["cts"] = Now, ["fts"] = Now + Long (wait), ["cus"] = Now,
 				["pas"] = new JsonArray (new JsonObject {
 					["mid"] = assaultId + "p1", ["usr"] = creator.DeepClone (), ["unt"] = troop, ["h"] = Bool (request["h"]),
@@ -105,15 +111,23 @@ namespace GameServer
 					continue;
 				}
 
+				long count = 0;
+				foreach ((JsonNode _, long c) in UnitList (troop)) {
+					count += c;
+				}
+
+				if (Long (assault["cu"]) + count > Long (assault["mu"]) || Int (assault["cm"]) >= Int (assault["mm"])) {
+					continue;
+				}
+
 				JsonArray parties = assault["pas"].AsArray ();
 				string key = Text (assault["asid"]) + "p" + (parties.Count + 1);
 				parties.Add (new JsonObject {
 					["mid"] = key, ["usr"] = player["usr"].DeepClone (), ["unt"] = troop.DeepClone (), ["h"] = false,
 					["did"] = MarchForward, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
 				});
-				foreach ((JsonNode _, long count) in UnitList (troop)) {
-					assault["cu"] = Long (assault["cu"]) + count;
-				}
+				assault["cu"] = Long (assault["cu"]) + count;
+				assault["cm"] = Int (assault["cm"]) + 1;
 
 				var defence = new JsonObject { ["dkk"] = key, ["asid"] = assault["asid"]?.DeepClone (), ["usr"] = player["usr"].DeepClone (), ["unt"] = troop.DeepClone () };
 				(city["defence"] ??= new JsonArray ()).AsArray ().Add (defence);

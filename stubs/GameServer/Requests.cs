@@ -684,6 +684,10 @@ namespace GameServer
 
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
+			if (BuyFieldShield (session, request)) {
+				return;
+			}
+
 			if (Spend (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
 				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				ApplyHeroItem (session, request);

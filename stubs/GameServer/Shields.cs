@@ -6,6 +6,8 @@
 // sends only once the player has agreed to end it) ends it as well.
 // The player's gathering march is shielded with the dictionary's items (act.lsh): its shield (MiningShield) and its field's
 // guard (SHIELD, lcn.upd) last the items' time, added to what is left of the shield (t: the server time it ends).
+// A field shield bought and used (act.itbu, the shield panel's buy and use, which names the city alone) is paid at its
+// price and shields the city's first gathering march the same way.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -21,6 +23,8 @@ namespace GameServer
 		private const int BoostShield = 249;
 		private const int BoostPeaceTreaty = 6;
 		private const int BoostMiningShield = 204;
+		// ItemType of the server API.
+		private const int ItemGlobalProtection = 125;
 		// UserWarning of the server API.
 		private const int ErrorPeaceTreaty = 1127;
 
@@ -64,6 +68,34 @@ namespace GameServer
 				return;
 			}
 
+			ShieldMarch (session, timer, item, count);
+			Ack (session, "act.lsh");
+		}
+
+		/// <summary>act.itbu {iid, cid, c} of a field shield (GlobalProtection): bought, it shields the city's gathering march;
+		/// false for another item.</summary>
+		private bool BuyFieldShield (Session session, JsonObject request)
+		{
+			JsonObject item = Find (GameDictionary.Value["items"].AsArray (), "itemId", request["iid"]);
+			if (Int (item?["itemType"]) != ItemGlobalProtection) {
+				return false;
+			}
+
+			QueueTimer timer = _timers.Find (queued => queued.Prefix == "mrq" && queued.CityId == Int (request["cid"]) && Int (queued.Entry["did"]) == MarchMining);
+			long count = Math.Max (1, Long (request["c"]));
+			if (timer == null) {
+				Error (session, ErrorParameters);
+			} else if (Spend (session, Int (request["iid"]), count)) {
+				ShieldMarch (session, timer, item, count);
+				Ack (session, "act.itbu");
+			}
+
+			return true;
+		}
+
+		/// <summary>The march's shield (mrq.upd) and its field's guard (lcn.upd) last count times the item's time more.</summary>
+		private void ShieldMarch (Session session, QueueTimer timer, JsonObject item, long count)
+		{
 			JsonObject old = timer.Entry["bst"]?[0]?.AsObject ();
 			long seconds = Long (item["time"]) * count + (old == null ? 0 : Math.Max (0, Long (old["t"]) - Now));
 			var shield = new JsonObject { ["bid"] = BoostMiningShield, ["t"] = Now + seconds, ["s"] = seconds };
@@ -73,7 +105,6 @@ namespace GameServer
 			guard["bid"] = BoostShield;
 			Field (timer.Entry)["bst"] = new JsonArray (guard);
 			SetGatherer (session, timer.Entry, _state["user"]);
-			Ack (session, "act.lsh");
 		}
 
 		private void ScanShield (Session session, JsonObject request)

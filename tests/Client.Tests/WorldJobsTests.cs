@@ -217,6 +217,12 @@ namespace Client.Tests
 			// The panel stays open over its gathering march's update (mrq.upd), the field protected.
 			TestGame.RunFramesUntil(() => Find<LocationShieldBarControl>(shieldPanel).ShieldStatus == Language.ScannerSchild.LocationProtected);
 			Assert.Same(shieldPanel, PanelManager.Instance.ActivePanel);
+			// One bought there (act.itbu) takes its 100 gold and shields the field for its hour more.
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			long money = CoreBase.Game.User.Money;
+			shieldPanel.GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).BuyAndUse();
+			var gathering = (MarchData)marches[key];
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Money == money - 100 && gathering.Boosts[BoostType.ProtectionShield].RemainingTime > 3600);
 			PanelManager.Close(shieldPanel);
 			TestGame.RunFramesUntil(() => Find<WorldLocationShieldBlock>(TestGame.Opened<WorldLocationDialog>()).HasShield);
 			BackToTheCity();
@@ -390,8 +396,9 @@ namespace Client.Tests
 				AssaultDetailsListTopItem rally = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
 				Assert.Equal("[VAR] Ivar", rally.TargetName);
 				Assert.Equal("[JOM] " + CoreBase.Game.User.Name, rally.CreatorName);
-				// Lagertha joins it: her troop waits in his city, among the military block's teams.
+				// Lagertha joins it: her troop waits in his city, among the military block's teams, within the rally's maximum.
 				Assert.Contains(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id && team.User.Name == "Lagertha");
+				Assert.InRange(assault.CurrentUnits, 1, assault.MaxUnits);
 				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
@@ -400,7 +407,11 @@ namespace Client.Tests
 				// Another one, set off: its troop marches on Ivar, and when the march is over, so is the rally.
 				assault = CreateRallyOnIvar();
 				AssaultDetailsListTopItem top = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				// Short of its maximum, it is set off from the start dialog.
 				top.StartClick();
+				AssaultStartDialog start = TestGame.Opened<AssaultStartDialog>();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				Find<AssaultStartControl>(start).StartClick();
 				TestGame.RunFramesUntil(() => top.IsAttackStarted && CoreBase.Game.User.CurrentCity.March.ContainsKey(assault.Key ?? ""));
 				Assert.Equal(MarchType.AssaultCreatorAttack, CoreBase.Game.User.CurrentCity.March[assault.Key].Type);
 				top.SpeedClick();
