@@ -472,7 +472,7 @@ public static partial class DataHelper
 	/// <summary>
 	/// The alliance city's store of a player resource.
 	/// </summary>
-	private static double GetAllianceCityStoreCount(ResourceType type)
+	public static double GetAllianceCityStoreCount(ResourceType type)
 	{
 		CityResourceData resource;
 		return User.AllianceCity.Resources.TryGetValue(type, out resource) ? resource.Value : 0;

@@ -10,7 +10,7 @@ public class ImproveBlockPriceHolder : HorizontalLayout
 	public event EmptyHandler OpenResource;
 
 	/// <summary>
-	/// In an alliance city the prices are paid from the alliance stock, not the player's city.
+	/// In an alliance city the prices are paid from the alliance city's stores, not the player's city.
 	/// </summary>
 	public bool ForAllianceCity { get; set; }
 
@@ -45,6 +45,6 @@ public class ImproveBlockPriceHolder : HorizontalLayout
 	private void AddPrice(ResourceType type, long value)
 	{
 		if (value > 0)
-			AddChild(new PriceSlot(PriceSlot.IconOf(type), value, ForAllianceCity || PriceSlot.CityHas(type, value)));
+			AddChild(new PriceSlot(PriceSlot.IconOf(type), value, ForAllianceCity ? DataHelper.GetAllianceCityStoreCount(type) >= value : PriceSlot.CityHas(type, value)));
 	}
 }

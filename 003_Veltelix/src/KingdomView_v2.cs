@@ -7,7 +7,7 @@ using UnityEngine;
 /// The world map view: shows one kingdom around the point looked at, keeps the blocks of locations
 /// loaded there, the skins prepared for them and the marches, and tells the panels when the kingdom
 /// or the point changes. While active it asks KingdomManager for the sectors around the point and
-/// puts the locations it receives on their blocks; each location object is named by its cell
+/// puts the locations and the pieces of the clans' walls it receives on their blocks; each location object is named by its cell
 /// ("Location126_84"). The player's map settings (panel hiding, animated marches) are kept in
 /// PlayerPrefs.
 /// </summary>
@@ -87,7 +87,7 @@ public class KingdomView_v2 : MapView
 
 	/// <summary>
 	/// Shown, the map looks at the point last looked at (the player's city at first) and follows the
-	/// locations the server sends; hidden, it stops watching its sectors.
+	/// locations and the clans' walls the server sends; hidden, it stops watching its sectors.
 	/// </summary>
 	public override IEnumerator ChangeActiveState(bool activate)
 	{
@@ -112,10 +112,18 @@ public class KingdomView_v2 : MapView
 					config.Location.UpdateBookmark();
 				}
 			}
+			// The cells take the clans' walls as they stand now (a wall taken down meanwhile goes).
+			var cells = new List<Point>();
+			foreach (Point sector in ActiveBlocks.Keys)
+			{
+				KingdomManager.TraverseSectorPoints(sector, cells.Add);
+			}
+			AllianceCityWallLocationsReceivedHandler(cells);
 			Subscribe();
 			kingdoms.SectorReceived += SectorReceivedHandler;
 			kingdoms.LocationsReceived += LocationsReceivedHandler;
 			kingdoms.LocationReceived += LocationReceivedHandler;
+			kingdoms.AllianceCityWallLocationsReceived += AllianceCityWallLocationsReceivedHandler;
 			// The blocks kept while hidden take what came for their sectors meanwhile.
 			kingdoms.RequestKingdomSectorsFromCache(new List<Point>(ActiveBlocks.Keys));
 			LookAt(TargetLocationPoint ?? CoreBase.Game.User.CurrentCity.Point, Vector2.zero);
@@ -126,6 +134,7 @@ public class KingdomView_v2 : MapView
 			kingdoms.SectorReceived -= SectorReceivedHandler;
 			kingdoms.LocationsReceived -= LocationsReceivedHandler;
 			kingdoms.LocationReceived -= LocationReceivedHandler;
+			kingdoms.AllianceCityWallLocationsReceived -= AllianceCityWallLocationsReceivedHandler;
 			kingdoms.UnSubscribeSectors();
 		}
 	}
@@ -382,6 +391,23 @@ public class KingdomView_v2 : MapView
 			cell.Init(location.Point.X, location.Point.Y, location.Point.Z);
 		}
 		block.SetLocation(index, location);
+	}
+
+	/// <summary>
+	/// The cells whose clan walls changed show the pieces the walls' cache holds for them, none where no wall stands.
+	/// </summary>
+	private void AllianceCityWallLocationsReceivedHandler(IEnumerable<Point> points)
+	{
+		foreach (Point point in points)
+		{
+			KingdomBlock block;
+			if (FindBlock(point, out block))
+			{
+				Dictionary<int, WallFlags> walls;
+				CoreBase.Game.User.AllianceCityWallPoints.TryGetValue(point, out walls);
+				block.SetAllianceWall(IndexInBlock(point), walls);
+			}
+		}
 	}
 
 	private bool FindBlock(Point point, out KingdomBlock block)

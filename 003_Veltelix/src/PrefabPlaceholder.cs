@@ -134,6 +134,11 @@ public static class PrefabPlaceholder
             {
                 AddBuildingNodes(prefab);
             }
+            else if (path.StartsWith("ViewPrefabs/GlobalMap/AllianceCityWall/"))
+            {
+                // A piece of a clan city's wall, of each WallType: its script, with no renderer to colour.
+                prefab.AddComponent<AllianceCityWall>().Renderers = new MeshRenderer[0];
+            }
         };
     }
 

@@ -81,10 +81,11 @@ namespace GameServer
 			AddAllianceCityHandlers (handlers);
 		}
 
-		/// <summary>At login: the player's clan, its members, help requests and store, and the valour points.</summary>
+		/// <summary>At login: the player's clan, its members, help requests and store, the valour points and the walls of the clans' cities.</summary>
 		private void SendAlliance (Session session)
 		{
 			session.Send (new JsonObject { ["e"] = "aln.vpn", ["vpn"] = Long (_state["valourPoints"]) });
+			session.Send (AllianceCityWalls (_state["alliances"].AsArray ()));
 			JsonObject alliance = MyAlliance ();
 			if (alliance != null) {
 				SendMembership (session, alliance);

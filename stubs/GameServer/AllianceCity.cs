@@ -2,8 +2,9 @@
 // the clan researches learned in its college (the city, a building's level and a research each run for the dictionary's
 // time; a level and a research can be sped up or cancelled), following the
 // client's AllianceCityPlugin, AllianceCityBuildingPlugin
-// and AllianceResearchPlugin; its cannon fires at a city of another clan in range (act.chs). The city is the clan's "city"
-// in the state file; what requests change is kept for the run.
+// and AllianceResearchPlugin; its cannon fires at a city of another clan in range (act.chs). The walls of the clans' built
+// cities come to the map at login and as a city is built, and go as it is removed (lcw.upd, the client's KingdomPlugin).
+// The city is the clan's "city" in the state file; what requests change is kept for the run.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -46,6 +47,9 @@ namespace GameServer
 		// The cannon's building type, its radius bonus (BuildingBonusType.AllianceCityCannonRadius) and the popup of its shot.
 		private const int CannonBuildingType = 9;
 		private const int CannonRadiusBonus = 42;
+		// The center's building type and its grace radius (BuildingBonusType.AllianceCityGraceRadius), the clan's ground the wall rings.
+		private const int CenterBuildingType = 1;
+		private const int GraceRadiusBonus = 43;
 		private const int PopupCannonShotSuccess = 92;
 
 		/// <summary>
@@ -91,6 +95,50 @@ namespace GameServer
 		private static int FloorHalf (int value)
 		{
 			return (int)Math.Floor (value / 2.0);
+		}
+
+		/// <summary>
+		/// lcw.upd: the walls of the clans' built cities (wls), as the map's KingdomPlugin reads them. A wall rings the clan's
+		/// ground, the square of its center's grace radius around the city on the map's square grid, counted as the client
+		/// counts it (radius + 1 on the far sides); each cell of the ring on the map has the sides it closes (WallFlags Left 1,
+		/// Top 2, Right 4, Bottom 8; a corner two of them).
+		/// </summary>
+		private static JsonObject AllianceCityWalls (IEnumerable<JsonNode> alliances)
+		{
+			var walls = new JsonArray ();
+			foreach (JsonNode alliance in alliances) {
+				if (alliance["city"] is not JsonObject city || Int (city["st"]) != CityConstructed) {
+					continue;
+				}
+
+				int radius = 0;
+				foreach (JsonNode building in city["buildings"].AsArray ()) {
+					if (Int (Find (GameDictionary.Value["alliance buildings"].AsArray (), "id", building["bid"])?["buildingType"]) != CenterBuildingType) {
+						continue;
+					}
+
+					foreach (JsonNode bonus in Level ("alliance buildings", "id", Int (building["bid"]), Int (building["l"]))?["bonuses"]?.AsArray () ?? new JsonArray ()) {
+						radius = Int (bonus["bonusType"]) == GraceRadiusBonus ? (int)Number (bonus["value"]) : radius;
+					}
+				}
+
+				int centerX = Int (city["x"]) + FloorHalf (Int (city["y"]) + 1), centerY = FloorHalf (Int (city["y"])) - Int (city["x"]);
+				var cells = new JsonArray ();
+				for (int x = centerX - radius; x <= centerX + radius + 1; x++) {
+					for (int y = centerY - radius; y <= centerY + radius + 1; y++) {
+						int sides = (x == centerX - radius ? 1 : 0) | (y == centerY + radius + 1 ? 2 : 0) | (x == centerX + radius + 1 ? 4 : 0) | (y == centerY - radius ? 8 : 0);
+						// The cell on the map (the client's Point.ToMapCoordinate); the map is 512 cells by 1024.
+						int mapX = x - FloorHalf (x + y + 1), mapY = x + y;
+						if (sides != 0 && mapX >= 0 && mapX < 512 && mapY >= 0 && mapY < 1024) {
+							cells.Add (new JsonObject { ["x"] = mapX, ["y"] = mapY, ["f"] = sides });
+						}
+					}
+				}
+
+				walls.Add (new JsonObject { ["aid"] = Int (alliance["aid"]), ["kid"] = Int (city["kid"]), ["w"] = cells });
+			}
+
+			return new JsonObject { ["e"] = "lcw.upd", ["wls"] = walls };
 		}
 
 		/// <summary>The clan city as it joins the player: the city with its resources (aci.add), its buildings (acb.upd) and its researches (arq.upd).</summary>
@@ -212,6 +260,8 @@ namespace GameServer
 
 			alliance.Remove ("city");
 			session.Send (new JsonObject { ["e"] = "aci.del", ["ad"] = false });
+			// Its wall leaves the map (rm).
+			session.Send (new JsonObject { ["e"] = "lcw.upd", ["rm"] = new JsonObject { ["aid"] = Int (alliance["aid"]), ["kid"] = Int (city["kid"]) } });
 			Ack (session, "act.dac");
 		}
 
@@ -324,6 +374,7 @@ namespace GameServer
 				entry["st"] = CityConstructed;
 				entry.Remove ("ckk");
 				if (alliance?["city"] == entry) {
+					session.Send (AllianceCityWalls (new[] { alliance }));
 					SendAllianceCity (session, alliance);
 				}
 

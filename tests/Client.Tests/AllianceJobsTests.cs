@@ -354,6 +354,11 @@ namespace Client.Tests
 			Assert.True(CoreBase.Game.User.AllianceCity.Data.RemainingTime > 0);
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Center) != null);
 			Assert.Equal(AllianceCityStatus.Constructed, CoreBase.Game.User.AllianceCity.Status);
+			// Its wall comes to the map: the ring of its center's grace radius (ten cells) on the square grid, here its
+			// right side, beside the left side of the Jomsvikings' wall, sent at login.
+			KingdomView_v2.ShowLocation(new Point(126, 88, 1));
+			Assert.Equal(new[] { WallFlags.Right }, WallPieces(126, 90));
+			Assert.Equal(new[] { WallFlags.Left }, WallPieces(125, 80));
 			// Its cannon is built on the free plot of the city, from the plot's shop, for its level's 300 wood from the
 			// clan city's stores and its ten minutes, which two speed-ups of the clan store take off.
 			CoreBase.Server.Alliance.AllianceItemOrder(96, 2);
@@ -406,7 +411,8 @@ namespace Client.Tests
 			Assert.Contains("> [{\"e\":\"act.rnc\",\"n\":\"Uppsala\",\"m\":true}]", TestGame.Logged(rename.ApplyClick, "> [{\"e\":\"act.rnc\""));
 			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
 			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores, the wood it shows.
-			Assert.Equal("icon_resource_lumber", center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single().IconName);
+			PriceSlot price = center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single();
+			Assert.Equal(("icon_resource_lumber", true), (price.IconName, price.IsEnough));
 			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 200);
 			// The HUD's clan stores show what is left.
@@ -414,9 +420,33 @@ namespace Client.Tests
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
 			TestGame.CloseAll();
+			// The cannon's next level, 500 wood, reads short of the 200 left.
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Cannon), 0);
+			price = TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(0).GetChilds<PriceSlot>(true).Single();
+			Assert.Equal(("500", false), (price.Value, price.IsEnough));
+			TestGame.CloseAll();
+			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
+			// Destroyed from its centre's profile, its wall leaves the map; the Jomsvikings' stays.
+			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Center), 1);
+			TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(1).GetChilds<WorldLocationTextBlock>(true)[1].Click();
+			TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
+			TestGame.RunFramesUntil(() => !DataHelper.HasAllianceCity());
+			TestGame.CloseAll();
+			KingdomView_v2.ShowLocation(new Point(126, 88, 1));
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
+			Assert.Empty(WallPieces(126, 90));
+			Assert.Equal(new[] { WallFlags.Left }, WallPieces(125, 80));
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 			LeaveAlliance();
+		}
+
+		/// <summary>The pieces of the clans' walls the map's cell shows.</summary>
+		private static WallFlags[] WallPieces(int x, int y)
+		{
+			return KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).Single(l => l.name == "Location" + x + "_" + y)
+				.GetComponentsInChildren<AllianceCityWall>(true).Select(w => w.WallFlags).ToArray();
 		}
 
 		[Fact]
