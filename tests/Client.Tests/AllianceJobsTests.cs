@@ -382,7 +382,7 @@ namespace Client.Tests
 			var ivar = new Point(117, 75, 1);
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 			TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching && !Server.BasePlugin.IsWaitCommand);
-			CoreBase.Game.KingdomManager.RequestKingdomSectorsFromServer(new System.Collections.Generic.List<Point> { new Point(ivar.X / 4, ivar.Y / 8, 1) });
+			CoreBase.Game.KingdomManager.RequestKingdomSectorsFromServer(new System.Collections.Generic.List<Point> { new Point(ivar.X / 4, ivar.Y / 8, 1), new Point(126 / 4, 84 / 8, 1) });
 			TestGame.RunFramesUntil(() => DataHelper.GetLocationData(ivar)?.Data?.User != null);
 			CoreBase.Game.KingdomManager.LocationClicked(ivar);
 			WorldEnemyUserButtonBlock buttons = TestGame.Opened<WorldLocationDialog>().GetChilds<WorldEnemyUserButtonBlock>(true).Single();
@@ -396,17 +396,25 @@ namespace Client.Tests
 			CoreBase.Server.Kingdom.ClanShotSuccessEvent -= told;
 			Assert.Equal("Ivar", shot.Name);
 			TestGame.CloseAll();
-			// The leader renames it in the centre's profile, which shows the new name.
+			// Lagertha's city, within the centre's reach but out of the cannon's: the move is refused by a plain alert.
+			CoreBase.Game.KingdomManager.LocationClicked(new Point(126, 84, 1));
+			TestGame.Opened<WorldLocationDialog>().GetChilds<WorldEnemyUserButtonBlock>(true).Single().MoveClick();
+			Assert.IsType<AlertDialog>(TestGame.Opened<AlertDialog>());
+			TestGame.CloseAll();
+			// The leader renames it in the centre's profile, with the clan city's rename item bought, and the profile shows the new name.
+			CoreBase.Server.Item.BuyItem(68);
+			TestGame.RunFramesUntil(() => DataHelper.GetUserItemCount(68) == 1 && !Server.BasePlugin.IsWaitCommand);
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Center), 1);
 			AllianceCityBuildingPanel center = TestGame.Opened<AllianceCityBuildingPanel>();
 			DynamicControl profile = center.GetTabByIndex(1);
 			profile.GetChilds<WorldLocationTextBlock>(true)[0].Click();
 			ChangeAllianceCityNamePanel rename = TestGame.Opened<ChangeAllianceCityNamePanel>();
 			rename.Name = "Uppsala";
-			Assert.Contains("> [{\"e\":\"act.rnc\",\"n\":\"Uppsala\",\"m\":true}]", TestGame.Logged(rename.ApplyClick, "> [{\"e\":\"act.rnc\""));
+			Assert.Contains("> [{\"e\":\"act.rnc\",\"n\":\"Uppsala\",\"m\":false}]", TestGame.Logged(rename.ApplyClick, "> [{\"e\":\"act.rnc\""));
 			TestGame.RunFramesUntil(() => profile.GetChilds<SimpleTextBlock>(true)[0].Text == "Uppsala" && !Server.BasePlugin.IsWaitCommand);
 			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores, the wood it shows.
 			Assert.Equal("icon_resource_lumber", center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single().IconName);
+			Assert.Equal((string)Language.Common.Improve, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveButtonText);
 			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 200);
 			// The HUD's clan stores show what is left.
@@ -616,6 +624,7 @@ namespace Client.Tests
 			Assert.Equal("300", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints1);
 			// No player of the other kingdom has points.
 			Assert.Equal("0", panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().KingdomPoints2);
+			Assert.Equal(1, panel.GetChilds<KingdomsCompetitionRatingInfoBlock>(true).Single().ScrollValueFirst);
 			// One opening asks once for the kingdoms' rating and once for the clans' page (a request queued behind another would go within frames).
 			TestGame.RunFramesUntil(() => ratings >= 2 && !Server.BasePlugin.IsWaitCommand);
 			TestGame.RunFrames(5);

@@ -186,6 +186,9 @@ namespace Client.Tests
 			Assert.Equal("1,000", economy.GetChilds<DetailTownStatisticHead>(true)[0].Value);
 			// Above the rows, a tile for each of the five resources with the city's production an hour.
 			Assert.Equal(new[] { "3,600", "1,800", "1,800", "720", "360" }, economy.GetChilds<ResourceStatisticsTileBlock>(true).Select(tile => tile.Value));
+			// The wood tile opens the wood's details, headed by its icon.
+			economy.GetChilds<ResourceStatisticsTileBlock>(true)[1].Click();
+			Assert.Equal("icon_18_wood_production", statistics.GetChilds<DetailTownStatisticHeadResource>(true).First().Image);
 		}
 
 		[Fact]
@@ -396,6 +399,10 @@ namespace Client.Tests
 			TestGame.CloseAll();
 			Ngui.gui.UpPanel.OpenBuyWood();
 			Assert.Equal(new[] { 21, 22 }, TestGame.Opened<SimpleResourcesShopPanel>().GetChilds<ResourceItem>(true).Select(item => item.Item.Id));
+			// The stone counter's, the stone items.
+			TestGame.CloseAll();
+			Ngui.gui.UpPanel.OpenBuyStone();
+			Assert.Equal(new[] { 23, 24 }, TestGame.Opened<SimpleResourcesShopPanel>().GetChilds<ResourceItem>(true).Select(item => item.Item.Id));
 		}
 
 		[Fact]

@@ -225,7 +225,7 @@ namespace Client.Tests
 				share.Click();
 				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
 				var miniChat = UnityEngine.GameObject.Find("ChatMiniPanel");
-				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains(Language.ReportsMoreDetailed_Dialogs.YouSharedBattleReportClanChat)));
+				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains(Language.Mail_Dialog.SuccessfulAttack)));
 				TestGame.CloseAll();
 
 				// The clan's tab shows it as a shared report, whose link loads it (act.msh) into the shared report's panel.
@@ -364,6 +364,10 @@ namespace Client.Tests
 				chat.GetChilds<TabButton>(true)[0].Click();
 				UnityEngine.GameObject.Find("ChatMiniPanel/ListBox").GetComponent<MiniChatListBox>().SelectItem(2);
 				Assert.Equal(ChatRoomType.CompetitionAlliance, CoreBase.Game.ChatManager.SelectedChat);
+				// The room is saved as the chat's, which reopens on the chiefs' tab.
+				TestGame.CloseAll();
+				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
+				Assert.True((chat = TestGame.Opened<ChatPanel>()).GetChilds<TabButton>(true).Last().Selected);
 			}
 			finally
 			{
@@ -485,9 +489,11 @@ namespace Client.Tests
 		public void Job55NewsReadAreToldToTheServerAndTheUnreadCountDrops()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"usr.nws\",\"cnt\":1,\"nop\":1,\"nws\":[{\"nid\":1,\"d\":1767225600,\"r\":false,\"cap\":[{\"l\":\"en\",\"t\":\"The longships sail\"}],\"sds\":[],\"des\":[]}]}");
+			TestGame.Receive("{\"e\":\"usr.nws\",\"cnt\":2,\"nop\":1,\"nws\":[{\"nid\":1,\"d\":1767225600,\"r\":false,\"cap\":[{\"l\":\"en\",\"t\":\"The longships sail\"}],\"sds\":[],\"des\":[]},{\"nid\":2,\"d\":1767312000,\"r\":true,\"cap\":[{\"l\":\"en\",\"t\":\"The longships return\"}],\"sds\":[],\"des\":[]}]}");
 			PanelManager.OpenNews();
 			TestGame.RunFramesUntil(() => CoreBase.Game.NewsStatusData.NotReadedCount == 0);
+			// The newest first.
+			Assert.StartsWith("The longships return\n", TestGame.Opened<NewsPanel>().GetChilds<MessageBlock>(true)[0].Text);
 		}
 
 		[Fact]
@@ -503,6 +509,7 @@ namespace Client.Tests
 			TestGame.Opened<Gui.Ratings.RatingPeriodDialog>().Select(Braredex.Vikings.Server.API.RatingPeriodType.Previous);
 			// The previous period's power, the clans by their members' (the player's as the upgrades of other tests raised it).
 			TestGame.RunFramesUntil(() => panel.GetChilds<MessageBlock>(true).Select(m => m.Text).SequenceEqual(new[] { "1. Ivar 800", "2. Lagertha 700", "3. Viking " + CoreBase.Game.User.Power, "1. Varangians 800", "2. Jomsvikings 700" }));
+			Assert.Equal(Language.Ranking_Dialog.Periods[(int)RatingPeriodType.Previous].Value, panel.PeriodText);
 		}
 
 		[Fact]

@@ -303,6 +303,7 @@ namespace Client.Tests
 			create.SetNameInput = "Raid";
 			create.CreateBtnClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
+			Assert.Equal("Raid", CoreBase.Game.User.CurrentCity.Hero.Sets[1].Name);
 			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
 			Assert.True(slots[1].UnblockIsActive);
 
@@ -554,6 +555,11 @@ namespace Client.Tests
 			fragments.GetChilds<FragmentElement>(true)[0].FragmentClick();
 			fragments.CombinationBlock.CombineClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Runes[1].Classes[MaterialClassType.Simple] == runes + 2);
+			// Runes combine only after the academy's research: a rune chosen before it is refused for the research.
+			panel.SetTab(2);
+			TestGame.RunFrames(2);
+			panel.GetTabByIndex(2).GetChilds<JewelryElement>(true)[0].MaterialClick();
+			Assert.Equal(JewelryCombinationInfoBlock.InfoState.ResearchLevelError, panel.GetTabByIndex(2).GetChilds<JewelryCombinationInfoBlock>(true)[0].CurrentState);
 
 			// The academy's first rune combination research lets four runes combine into one of the next class.
 			TestGame.CloseAll();

@@ -204,6 +204,9 @@ namespace Client.Tests
 			CoreBase.Server.March.Speedup(1, key, 5, true);
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Mining);
 			System.Threading.Thread.Sleep(2000);
+			// The gathering sped up five minutes: it stays less than the hour its shield will last.
+			CoreBase.Server.March.Speedup(1, key, 5, true);
+			TestGame.RunFramesUntil(() => marches[key].RemainingTime < 3400 && !Server.BasePlugin.IsWaitCommand);
 
 			// The field shows its gatherer, the player, with his shield's and his march's blocks.
 			WorldLocationDialog field = TapOnTheMap("Location123_78");
@@ -216,6 +219,7 @@ namespace Client.Tests
 			shieldPanel.GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).Use();
 			// The panel stays open over its gathering march's update (mrq.upd), the field protected.
 			TestGame.RunFramesUntil(() => Find<LocationShieldBarControl>(shieldPanel).ShieldStatus == Language.ScannerSchild.LocationProtected);
+			Assert.Matches("^(1" + Language.Common.Timer_Hour + " 0|59)" + Language.Common.Timer_Minute, Find<LocationShieldBarControl>(shieldPanel).ShieldTime);
 			Assert.Same(shieldPanel, PanelManager.Instance.ActivePanel);
 			PanelManager.Close(shieldPanel);
 			TestGame.RunFramesUntil(() => Find<WorldLocationShieldBlock>(TestGame.Opened<WorldLocationDialog>()).HasShield);
@@ -535,6 +539,7 @@ namespace Client.Tests
 				DeactivateDefenceElements treaty = Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>());
 				Assert.Equal(Language.Message.TimeOfOperationOfPeaceTreaty, treaty.TimeToEndText);
 				Assert.False(string.IsNullOrEmpty(treaty.TimeText));
+				Assert.Equal((string)Language.Common.Yes, treaty.YesButtonText);
 
 				// A rally asks first as well, and its Yes sends it on: the rally gathers (called off again).
 				treaty.NoClick();
@@ -630,7 +635,8 @@ namespace Client.Tests
 				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb), once no troop stands in it.
 				Receive("{'e':'def.del','cid':1,'def':[" + Lagertha + "]}");
 				battle.BuyAndUse();
-				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				// The player holds no item 19: the move is paid for ("m":true).
+				Assert.Matches("act\\.ctb\"[^\\]]*\"m\":true", TestGame.Logged(Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick, "> [{\"e\":\"act.ctb\""));
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point.Equals(new Point(257, 514, 2)));
 			}
 			finally
