@@ -166,6 +166,8 @@ namespace Host
 			new[] { "CounselorSkillTreePointsBlock", "ResetSkillsClick", "IsResetButtonVisible" },
 			new[] { "MarchCancelCancelBlock", "Use", "HasItem" },
 			new[] { "WorldKingdomsBattleBlock", "Use", "HasItem" },
+			new[] { "ThroneEmptyLocationBattleBlock", "Use", "HasItem" },
+			new[] { "ThroneEmperorGetItemButton", "Click", "CanTakeItem" },
 			new[] { "UpdateContent", "NoClick", "!IsRequired" },
 			new[] { "HeroCreateUnblockSetBlock", "UnblockBtnClick", "UnblockIsActive" }
 		};

@@ -66,7 +66,7 @@ public class WorldItemInfoControl : DynamicControl
         // text unchanged.
         switch (itemType)
         {
-            case ItemType.TravelTownToKingdomItem:
+            case ItemType.KingdomTeleport:
                 switch (teleportCategory)
                 {
                     case TeleportCategory.Default:
@@ -85,7 +85,7 @@ public class WorldItemInfoControl : DynamicControl
                     case TeleportCategory.Default:
                         // This message names two items: the item used, and the town-to-kingdom
                         // item for the same category. The format needs {0} and {1}.
-                        var item2 = DataHelper.GetItemInfoForTeleportCategory(ItemType.TravelTownToKingdomItem,
+                        var item2 = DataHelper.GetItemInfoForTeleportCategory(ItemType.KingdomTeleport,
                             teleportCategory);
                         var secondName = ItemColor + (string) Language.Items.Name[item2.Id] + "[-]";
                         Text = string.Format(

@@ -75,7 +75,7 @@ public class WorldKingdomsBattleAllianceBlock : DynamicControl
     protected override void CreateControls()
     {
         base.CreateControls();
-        var item = DataHelper.GetItemInfoForTeleportCategory(ItemType.TravelTownToKingdomItem, _teleportCategory);
+        var item = DataHelper.GetItemInfoForTeleportCategory(ItemType.KingdomTeleport, _teleportCategory);
         // _localizationText must contain a {0} slot, which takes the bold, coloured item name.
         Text = string.Format(GetTextColor() + _localizationText + "[-]",
             GetItemColor() + "[b]" + (string) Language.Items.Name[item.Id] + "[/b][-]");

@@ -321,13 +321,14 @@ namespace GameServer
 			if (Text (request["e"]) == "act.ctr" && !PayForItem (session, request, Int (_state[Bool (request["m"]) ? "teleportBuyItem" : "teleportItem"]))) {
 				return;
 			}
-			// A move into the throne kingdom takes the throne teleporter, or its price in gold, and leaves the city's phantom at
-			// home for the throne's time (ct the competition that opened it).
+			// A move into another kingdom in its battle takes the kingdoms battle teleporter, into the throne kingdom the throne
+			// teleporter, or its price in gold; the throne's leaves the city's phantom at home for the throne's time (ct the
+			// competition that opened it).
 			JsonObject phantom = null;
+			if (Text (request["e"]) == "act.ctb" && !PayForItem (session, request, Int (_state[kingdomId == ThroneKingdomId () ? "throneTeleportItem" : "kingdomTeleportItem"]))) {
+				return;
+			}
 			if (Text (request["e"]) == "act.ctb" && kingdomId == ThroneKingdomId ()) {
-				if (!PayForItem (session, request, Int (_state["throneTeleportItem"]))) {
-					return;
-				}
 				phantom = new JsonObject { ["x"] = Int (city["x"]), ["y"] = Int (city["y"]), ["kid"] = Int (city["kid"]), ["ct"] = ThroneActivator };
 			}
 

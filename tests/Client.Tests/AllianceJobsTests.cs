@@ -676,6 +676,8 @@ namespace Client.Tests
 				cell.OnClick();
 				ThroneEmptyLocationBattleBlock block = TestGame.Opened<Veltelix.WorldLocationDialog>().GetChilds<ThroneEmptyLocationBattleBlock>(true).Single();
 				Assert.Equal("100", block.Price);
+				// With no throne teleporter the host refuses its Use.
+				Assert.Contains("nothing taps: its button is disabled (hasItem=False)", TestGame.Typed("tap ThroneEmptyLocationBattleBlock#0.Use"));
 				block.BuyAndUse();
 				TestGame.Opened<AlertDialog>().GetChilds<AlertContentElements>(true).Single().YesClick();
 				TestGame.RunFramesUntil(() => city.Point.Equals(new Point(257, 514, -5)) && city.CityPhantom != null && !Server.BasePlugin.IsWaitCommand);

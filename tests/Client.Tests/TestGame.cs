@@ -175,6 +175,13 @@ namespace Client.Tests
 			lock (shared) return log.ToString();
 		}
 
+		/// <summary>Types the line into the host, as its console does, and returns what the host answered.</summary>
+		public static string Typed(string line)
+		{
+			MethodInfo run = typeof(Host.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
+			return Logged(() => run.Invoke(null, new object[] { line }), line.Substring(line.IndexOf(' ') + 1));
+		}
+
 		/// <summary>Runs frames until PanelManager's top panel is of the type, and returns it.</summary>
 		public static T Opened<T>() where T : DynamicPanel
 		{

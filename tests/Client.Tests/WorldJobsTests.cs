@@ -620,18 +620,30 @@ namespace Client.Tests
 			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1},{'kid':2,'x':0,'y':1,'n':'Asgard','wid':1}]}");
 			try
 			{
-				// Out of a clan the kingdom teleporter is for clan members; in one, the kingdoms battle teleporter is offered.
-				Assert.NotEmpty(AsgardCell().GetChilds<WorldKingdomsBattleAllianceBlock>(true));
+				// Out of a clan the kingdoms battle teleporter is named as the clan members'; in one, it is offered.
+				Assert.Contains(Language.Items.Name[19].Value, Find<WorldKingdomsBattleAllianceBlock>(CellOf(2)).Text);
+				// The throne kingdom's cell, while its activator runs, names the throne teleporter, and its dialog closes.
+				Receive("{'e':'cmp.add','cmp':[{'tid':4601,'ctp':" + (int)CompetitionsType.KingdomThroneActivator + ",'st':" + (int)CompetitionStatus.Started + ",'t':3600}]}");
+				WorldLocationDialog throne = CellOf(-5);
+				Receive("{'e':'cmp.del','tid':4601}");
+				string teleporter = Language.Items.Name[417].Value;
+				Assert.NotEmpty(teleporter);
+				Assert.Contains(teleporter, Find<WorldKingdomsBattleAllianceBlock>(throne).Text);
+				Find<LocationCaptionControl>(throne).CloseClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.GetPanelsCount() == 0 && !PanelManager.Instance.IsPanelOpening);
 				CoreBase.Server.Alliance.SendRequestToAlliance(7, string.Empty);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.HasAlliance() && !Server.BasePlugin.IsWaitCommand);
-				WorldKingdomsBattleBlock battle = AsgardCell().GetChilds<WorldKingdomsBattleBlock>(true).Single();
+				WorldKingdomsBattleBlock battle = CellOf(2).GetChilds<WorldKingdomsBattleBlock>(true).Single();
 				Assert.Equal("item_19", battle.Image.name);
 				Assert.Equal("100", battle.Price);
-				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb), once no troop stands in it.
+				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb) for the teleporter's gold, once no
+				// troop stands in it.
 				Receive("{'e':'def.del','cid':1,'def':[" + Lagertha + "]}");
+				long money = CoreBase.Game.User.Money;
 				battle.BuyAndUse();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point.Equals(new Point(257, 514, 2)));
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Point.Equals(new Point(257, 514, 2)) && !Server.BasePlugin.IsWaitCommand);
+				Assert.Equal(money - 100, CoreBase.Game.User.Money);
 			}
 			finally
 			{
@@ -645,11 +657,11 @@ namespace Client.Tests
 		// Lagertha's troop in the player's city, as the state has it.
 		private const string Lagertha = "{'dkk':'l1','usr':{'uid':2,'fid':2,'fn':'Lagertha','ph':'2','pwr':900,'aln':{'aid':7,'n':'Jomsvikings','t':'JOM','rid':1}},'unt':[{'uid':1,'t':40,'s':40}]}";
 
-		private static WorldLocationDialog AsgardCell()
+		private static WorldLocationDialog CellOf(int kingdomId)
 		{
 			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
-			KingdomView_v2.ShowLocation(new Point(257, 514, 2));
+			KingdomView_v2.ShowLocation(new Point(257, 514, kingdomId));
 			KingdomLocation cell = null;
 			// The empty cell hides itself; a touch on the terrain there reaches it.
 			TestGame.RunFramesUntil(() => (cell = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == "Location257_514")) != null);
@@ -733,8 +745,11 @@ namespace Client.Tests
 			{
 				PanelManager.OpenThroneBattleWinners(2);
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
-				// The second one chosen is the one asked for.
 				DynamicPanel presents = PanelManager.Instance.ActivePanel;
+				// The host refuses the take before an armor is chosen, and the button stays.
+				Assert.Contains("nothing taps: its button is disabled (CanTakeItem=False)", TestGame.Typed("tap ThroneEmperorGetItemButton#0.Click"));
+				Assert.True(Find<ThroneEmperorGetItemButton>(presents).Visible);
+				// The second one chosen is the one asked for.
 				presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ItemClick();
 				Find<ThroneEmperorArmorInformationButtons>(TestGame.Opened<ThroneEmperorArmorInformationDialog>()).RedBtnClick();
 				TestGame.RunFrames(3);

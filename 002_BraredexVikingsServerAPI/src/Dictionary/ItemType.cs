@@ -197,7 +197,6 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         TownVip = 181,
         TravelBeginnerToKingdomItem = 182,
         TravelKingdomToKingdomItem = 183,
-        TravelTownToKingdomItem = 184,
         TravelUnknownToKingdomItem = 185,
         UnderAttackPeriod = 186,
         VipAccount = 187,
@@ -211,6 +210,8 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         // The throne block's moves, as the cell's dialog names them: into the throne kingdom, within it, back home.
         TownKingdomTeleport = KingdomTeleport,
         RelocateCityItem = TeleportPrize,
-        ReturnHomeKingdomItem = PhantomCityMap
+        ReturnHomeKingdomItem = PhantomCityMap,
+        // The item dialog's and the clanless block's name of the teleporter into another kingdom.
+        TravelTownToKingdomItem = KingdomTeleport
     }
 }
