@@ -45,7 +45,7 @@ public class EmptyLocationMoveKingdom : DynamicControl
         // including types that are not items, falls back to the generic level message.
         switch (_itemType)
         {
-            case ItemType.TravelUnknownToKingdomItem:
+            case ItemType.NewbieTeleport:
             case ItemType.TravelBeginnerToKingdomItem:
                 SetCannotUseItemText(Language.KingdomsWar.YouCannotUseItemWhileAnotherKingdom, DataHelper.GetItemInfo(_itemType));
                 break;

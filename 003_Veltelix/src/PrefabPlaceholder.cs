@@ -30,6 +30,7 @@ public static class PrefabPlaceholder
         { "World/SendHeroBlock", go => AddPath(go, "Image/Icon").AddComponent<UITexture>() },
         { "Monsters/NotEnoughEnergyControl", go => go.AddComponent<PreferableSizeController>() },
         { "World/KingdomsBattle/WorldKingdomsBattleAllianceBlock", go => go.AddComponent<PreferableSizeController>() },
+        { "World/WorldItemInfoControl", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "Text"); } },
         { "WorldThrone/Presents/ThroneEmperorSendGiftBlock", go => AddNodes(go, "UserIdInput", typeof(UILabel), typeof(UIInputEx)) },
         { "WorldThrone/Presents/ArmorInfo/ThroneEmperorArmorInformationBonuses", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "Table"); } },
         { "BuildingsPanel/CommandCenter/Units/Units", go => { go.AddComponent<PreferableSizeController>(); AddPath(go, "units/content"); } },

@@ -201,7 +201,7 @@ public class WorldCityEmptyDescriptionBlock : WorldLocationDescriptionBlock
 	}
 
 	/// <summary>
-	/// Defaults to FramingCertificate; passing NoviceTeleport switches on the info button, the "no
+	/// Defaults to FramingCertificate; passing NewbieTeleport switches on the info button, the "no
 	/// items" close path and the cross-kingdom alliance check.
 	/// </summary>
 	public WorldCityEmptyDescriptionBlock(ItemType selectedItemType = ItemType.FramingCertificate)
@@ -288,14 +288,14 @@ public class WorldCityEmptyDescriptionBlock : WorldLocationDescriptionBlock
 		base.CreateControls();
 		DictionaryInfo.Item itemInfoForTeleportCategory = DataHelper.GetItemInfoForTeleportCategory(_selectedItemType, TeleportCategory.Default);
 		Data.ItemData userItemForTeleportCategory = DataHelper.GetUserItemForTeleportCategory(_selectedItemType, TeleportCategory.Default);
-		// A NoviceTeleport with no stack, or a count of zero or less, shows the missing-item text
+		// A NewbieTeleport with no stack, or a count of zero or less, shows the missing-item text
 		// instead of the move text and makes Use close the panel.
-		if (_selectedItemType == ItemType.NoviceTeleport && (userItemForTeleportCategory == null || userItemForTeleportCategory.Count <= 0))
+		if (_selectedItemType == ItemType.NewbieTeleport && (userItemForTeleportCategory == null || userItemForTeleportCategory.Count <= 0))
 		{
 			SetMoveCityFailText((string)Language.Items.Name[itemInfoForTeleportCategory.Id]);
 			_noNoviceItems = true;
 		}
-		InfoBtnEnabled = _selectedItemType == ItemType.NoviceTeleport;
+		InfoBtnEnabled = _selectedItemType == ItemType.NewbieTeleport;
 		SetImage(ImageProperty, itemInfoForTeleportCategory.IconURL);
 		if (!_noNoviceItems)
 		{
@@ -323,7 +323,7 @@ public class WorldCityEmptyDescriptionBlock : WorldLocationDescriptionBlock
 
 	protected virtual void SetMoveCityText(string itemName)
 	{
-		string text = ((_selectedItemType == ItemType.NoviceTeleport) ? Language.KingdomsWar.UseItemMoveYourTownOnGlobalMapOrAnotherKingdom : Language.KingdomsWar.UseItemMoveYourTownOnGlobalMap);
+		string text = ((_selectedItemType == ItemType.NewbieTeleport) ? Language.KingdomsWar.UseItemMoveYourTownOnGlobalMapOrAnotherKingdom : Language.KingdomsWar.UseItemMoveYourTownOnGlobalMap);
 		// The item name is placed into the localized text's {0} slot in bold; every "[-]" closes
 		// the colour opened before it.
 		RenameTownItemDescription = "[dca563]" + string.Format(text + "[-]", "[ffe49c][b]" + itemName + "[/b][-]");
@@ -335,7 +335,7 @@ public class WorldCityEmptyDescriptionBlock : WorldLocationDescriptionBlock
 	}
 
 	/// <summary>
-	/// Used for NoviceTeleport moves, which may change kingdom, so it goes through
+	/// Used for NewbieTeleport moves, which may change kingdom, so it goes through
 	/// ReplaceKingdomWithNewbleTeleport instead of ReplaceCity.
 	/// </summary>
 	private void ReplaceKingdomCity()
@@ -364,7 +364,7 @@ public class WorldCityEmptyDescriptionBlock : WorldLocationDescriptionBlock
 			PanelManager.Back();
 			return;
 		}
-		if (_selectedItemType == ItemType.NoviceTeleport)
+		if (_selectedItemType == ItemType.NewbieTeleport)
 		{
 			Data.AllianceData alliance = CoreBase.Game.User.Alliance;
 			// Moving to another kingdom (Z) while in an alliance needs the alliance to be left

@@ -79,7 +79,7 @@ public class WorldItemInfoControl : DynamicControl
                         break;
                 }
                 break;
-            case ItemType.TravelKingdomToKingdomItem:
+            case ItemType.KingdomReturnTeleport:
                 switch (teleportCategory)
                 {
                     case TeleportCategory.Default:
@@ -98,7 +98,7 @@ public class WorldItemInfoControl : DynamicControl
                         break;
                 }
                 break;
-            case ItemType.TravelUnknownToKingdomItem:
+            case ItemType.NewbieTeleport:
                 Text = string.Format(TextColor + Language.KingdomsWar.ItemMovingBeginner_Text + "[-]", itemName);
                 break;
         }

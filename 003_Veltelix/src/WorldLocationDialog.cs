@@ -341,7 +341,7 @@ public class WorldLocationDialog : CompactDialog
 	{
 		get
 		{
-			Data.ItemData newbieTeleport = DataHelper.GetUserItem(Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack);
+			Data.ItemData newbieTeleport = DataHelper.GetUserItem(Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport);
 			return newbieTeleport != null && newbieTeleport.Count > 0L;
 		}
 	}
@@ -747,7 +747,7 @@ public class WorldLocationDialog : CompactDialog
 					bool flag9 = currentCity.Castle.Level < 6;
 					if (flag9)
 					{
-						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack })));
+						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport })));
 					}
 				}
 				bool flag10 = currentCity.Castle.Level >= 6 && DataHelper.GetKingdomRemainingSecondsToElderTeleport(location.Point.Z) <= 0.0;
@@ -1166,12 +1166,12 @@ public class WorldLocationDialog : CompactDialog
 				{
 					AddCompactControl(_bg.AddChild(CreateLocationTextBlock(false)));
 					AddEmptyLocationTextBlockSpacing();
-					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityEmptyDescriptionBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack })));
+					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityEmptyDescriptionBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport })));
 					AddAllianceCityBuildBlock();
 				}
 				else
 				{
-					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<EmptyLocationMoveKingdom>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack })));
+					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<EmptyLocationMoveKingdom>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport })));
 					AddKingdomBattleTimerInEmptyLocation();
 					AddAllianceBattleTimerInEmptyLocation();
 				}
@@ -1464,7 +1464,7 @@ public class WorldLocationDialog : CompactDialog
 					{
 						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[]
 						{
-							Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack
+							Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport
 						})));
 					}
 				}
@@ -1507,7 +1507,7 @@ public class WorldLocationDialog : CompactDialog
 				{
 					AddComboSpacing();
 				}
-				AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityEmptyDescriptionBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack })));
+				AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityEmptyDescriptionBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport })));
 			}
 		}
 		else
@@ -1546,7 +1546,7 @@ public class WorldLocationDialog : CompactDialog
 			{
 				AddWorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateToChangeKingdom);
 			}
-			AddWorldKingdomsBattleBlock(isBottomBlock, Braredex.Vikings.Server.API.Dictionary.ItemType.FreeAttack);
+			AddWorldKingdomsBattleBlock(isBottomBlock, Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport);
 		}
 	}
 

@@ -633,9 +633,14 @@ namespace Client.Tests
 		public void Job29EmptyCellOfAnotherKingdomNamesItsTeleporters()
 		{
 			TestGame.Start();
-			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1},{'kid':2,'x':0,'y':1,'n':'Asgard','wid':1}]}");
+			Receive("{'e':'wld.knd','knd':[{'kid':1,'x':0,'y':0,'n':'Midgard','sid':1,'cts':2,'wid':1},{'kid':-5,'x':1,'y':0,'n':'Jotunheim','wid':1},{'kid':2,'x':0,'y':1,'n':'Asgard','wid':1},{'kid':3,'x':1,'y':1,'n':'Alfheim','wid':1}]}");
 			try
 			{
+				// A newbie's cell of a kingdom out of the battle offers the newbie teleport, whose info names it.
+				Find<WorldKingdomsBattleBlock>(CellOf(3)).ImageClick();
+				WorldItemInfoControl info = Find<WorldItemInfoControl>(TestGame.Opened<WorldItemInfoDialog>());
+				Assert.Contains(Language.Items.Name[11].Value, info.Text);
+				info.CloseBtnClick();
 				// Out of a clan the kingdoms battle teleporter is named as the clan members'; in one, it is offered.
 				Assert.Contains(Language.Items.Name[19].Value, Find<WorldKingdomsBattleAllianceBlock>(CellOf(2)).Text);
 				// The throne kingdom's cell, while its activator runs, names the throne teleporter, and its dialog closes.
@@ -681,7 +686,7 @@ namespace Client.Tests
 			KingdomView_v2.ShowLocation(new Point(257, 514, kingdomId));
 			KingdomLocation cell = null;
 			// The empty cell hides itself; a touch on the terrain there reaches it.
-			TestGame.RunFramesUntil(() => (cell = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == "Location257_514")) != null);
+			TestGame.RunFramesUntil(() => (cell = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == "Location257_514" && location.Point.Z == kingdomId)) != null);
 			cell.OnClick();
 			return TestGame.Opened<WorldLocationDialog>();
 		}

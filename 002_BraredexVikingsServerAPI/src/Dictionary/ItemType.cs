@@ -139,7 +139,6 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         Food = 120,
         Food2Hours = 121,
         FramingCertificate = 122,
-        FreeAttack = 123,
         FusionRunePlusAchievement = 124,
         GlobalProtection = 125,
         Gold = 126,
@@ -165,7 +164,6 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         MarchSpeedup = SpeedUpMarch,
         MemoryPoint = PointsForSet,
         Minute = 148,
-        NoviceTeleport = 149,
         OldKingdomsTeleporter = 150,
         People2Hours = 151,
         PhantomCityMap = 152,
@@ -196,8 +194,6 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         TownJob = 179,
         TownVip = 181,
         TravelBeginnerToKingdomItem = 182,
-        TravelKingdomToKingdomItem = 183,
-        TravelUnknownToKingdomItem = 185,
         UnderAttackPeriod = 186,
         VipAccount = 187,
         VipBoost = 188,
@@ -212,6 +208,12 @@ namespace Braredex.Vikings.Server.API.Dictionary {
         RelocateCityItem = TeleportPrize,
         ReturnHomeKingdomItem = PhantomCityMap,
         // The item dialog's and the clanless block's name of the teleporter into another kingdom.
-        TravelTownToKingdomItem = KingdomTeleport
+        TravelTownToKingdomItem = KingdomTeleport,
+        // The newbie teleport, as the cell's dialog (FreeAttack), its empty cell's block (NoviceTeleport) and the item
+        // dialog (TravelUnknownToKingdomItem) name it, and the item dialog's name of the move back home.
+        FreeAttack = NewbieTeleport,
+        NoviceTeleport = NewbieTeleport,
+        TravelUnknownToKingdomItem = NewbieTeleport,
+        TravelKingdomToKingdomItem = KingdomReturnTeleport
     }
 }
