@@ -678,6 +678,8 @@ namespace Client.Tests
 		{
 			TestGame.CloseAll();
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
+			// A touch reaches the map once it is the view and its screen change has ended (the cells of an earlier visit stand before).
+			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching && Ngui.gui.Common.ChangeScreenState == 0);
 			KingdomView_v2.ShowLocation(new Point(257, 514, kingdomId));
 			KingdomLocation cell = null;
 			// The empty cell hides itself; a touch on the terrain there reaches it.
