@@ -762,11 +762,14 @@ namespace Client.Tests
 			Assert.Equal(new[] { "2" + Language.Common.Timer_Day, "1" + Language.Common.Timer_Day }, panel.GetChilds<ThroneBattleWinnersInfoAllWinnersItemControl>(true).Select(winner => winner.Time.Split(' ')[0]));
 			TestGame.CloseAll();
 
-			// The emperor's presents (his dignity's presents button): the armors of his reign are listed.
-			string reign = "{'e':'cap.awl','kid':-5,'win':[{'x':256,'y':512,'lid':47,'t':1767225600,'cd':172800,'ie':IE,'usr':{'uid':1,'fn':'Viking'}}]}";
-			Receive(reign.Replace("IE", "false"));
+			// The emperor's presents (his dignity's presents button), on a stand-in of his own whose current emperor he is: the
+			// armors of his reign are listed.
 			try
 			{
+				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					.Replace("\"throneWinners\": [", "\"throneWinners\": [ { \"x\": 256, \"y\": 512, \"lid\": 47, \"t\": 1767225600, \"cd\": 172800, \"ie\": false, \"usr\": { \"uid\": 1, \"fn\": \"Viking\" } },"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				TestGame.CloseAll();
 				PanelManager.OpenThroneBattleWinners(2);
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
 				DynamicPanel presents = PanelManager.Instance.ActivePanel;
@@ -777,12 +780,16 @@ namespace Client.Tests
 				presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ItemClick();
 				Find<ThroneEmperorArmorInformationButtons>(TestGame.Opened<ThroneEmperorArmorInformationDialog>()).RedBtnClick();
 				TestGame.RunFrames(3);
+				int armors = CoreBase.Game.User.Armor.Values.Count(armor => armor.Id == 2);
 				Assert.Contains("> [{\"e\":\"act.cwt\",\"aid\":2,", TestGame.Logged(Find<ThroneEmperorGetItemButton>(presents).Click, "> [{\"e\":\"act.cwt\""));
+				// The button is gone once tapped; the armor comes and the set is taken.
+				Assert.False(Find<ThroneEmperorGetItemButton>(presents).Visible);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Values.Count(armor => armor.Id == 2) == armors + 1 && !Server.BasePlugin.IsWaitCommand);
+				Assert.True(presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ArmorData.IsTaken);
 			}
 			finally
 			{
-				TestGame.CloseAll();
-				Receive(reign.Replace("IE", "true"));
+				TestGame.Start();
 			}
 		}
 
