@@ -203,7 +203,7 @@ public static partial class Helper
 
 	public static string ColorToHex(Color color)
 	{
-		return string.Format("{0:X2}{1:X2}{2:X2}", (int)Mathf.Round(Mathf.Clamp01(color.r) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.g) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.b) * 255f));
+		return string.Format("[{0:X2}{1:X2}{2:X2}]", (int)Mathf.Round(Mathf.Clamp01(color.r) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.g) * 255f), (int)Mathf.Round(Mathf.Clamp01(color.b) * 255f));
 	}
 
 	/// <summary>

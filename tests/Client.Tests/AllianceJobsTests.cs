@@ -696,6 +696,8 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Count == 2);
 			Assert.Equal(new[] { Language.EmperorKingdom.InHomeKingdomWithoutColonies }, panel.GetChilds<CompetitionTitleControl>(true).Select(title => title.Text));
 			Assert.Equal(new[] { "Lagertha", CoreBase.Game.User.Name }, panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Select(member => member.Nickname));
+			// Only the player's own row is highlighted.
+			Assert.Equal(new[] { false, true }, panel.GetChilds<ThroneBattleAllianceMemberControl>(true).Select(member => member.Selected));
 			TestGame.CloseAll();
 
 			// The throne kingdom open, a clansman's city with no troop in it moves into an empty cell there with the throne

@@ -227,6 +227,7 @@ namespace Client.Tests
 				AlertDialog question = TestGame.Opened<AlertDialog>();
 				Assert.True(question.CaptionControl.CloseButtonVisible);
 				Assert.True(question.Content.NoButtonVisible);
+				Assert.Equal(Language.Common.Noo, question.Content.NoText);
 				question.Content.NoClick();
 				Assert.False(Server.BasePlugin.IsWaitCommand);
 				Assert.Same(panel, TestGame.Opened<MailPanel>());
@@ -239,7 +240,10 @@ namespace Client.Tests
 				// The clan's tab shows it as a shared report, whose link loads it (act.msh) into the shared report's panel.
 				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
 				AllianceChatTab tab = TestGame.Opened<ChatPanel>().GetChilds<AllianceChatTab>(true).Single();
-				tab.GetChilds<SharedReportMessage>(true).Last().ElementClick("rpt");
+				SharedReportMessage row = tab.GetChilds<SharedReportMessage>(true).Last();
+				// The sender's name is in its colour's tag, not after its code as text.
+				Assert.Contains("[FF8543][url=usr]" + CoreBase.Game.User.Name + "[/url][-]", row.Message);
+				row.ElementClick("rpt");
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is MailSharedPanel);
 				Assert.Equal("Ivar", TestGame.Opened<MailSharedPanel>().Caption);
 				Assert.Empty(TestGame.Opened<MailSharedPanel>().GetChilds<CommonButton>(true));
