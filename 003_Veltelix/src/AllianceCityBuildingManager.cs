@@ -145,10 +145,17 @@ public class AllianceCityBuildingManager : BaseManager
 			ConstructionsChanged(list);
 	}
 
+	/// <summary>
+	/// A changed building takes the change in place, as the city's buildings do, so what holds it (an open panel) follows its level.
+	/// </summary>
 	void SetBuilding(AllianceCityBuildingData building, UpdateTypes type)
 	{
-		User.AllianceCity.Buildings[building.Key] = building;
+		var buildings = User.AllianceCity.Buildings;
+		if (type == UpdateTypes.Update && buildings.ContainsKey(building.Key))
+			buildings[building.Key].Update(building);
+		else
+			buildings[building.Key] = building;
 		if (BuildingChanged != null)
-			BuildingChanged(building, type);
+			BuildingChanged(buildings[building.Key], type);
 	}
 }

@@ -366,7 +366,7 @@ namespace GameServer
 			return city;
 		}
 
-		/// <summary>The clan city stands once built; a clan building has its new level once its time is up.</summary>
+		/// <summary>The clan city stands once built; a clan building has its new level once its time is up (the centre's with its wall).</summary>
 		private void CompleteAllianceCityQueue (Session session, JsonObject entry)
 		{
 			JsonObject alliance = MyAlliance ();
@@ -388,6 +388,10 @@ namespace GameServer
 				upgraded["ckk"] = entry["ckk"].DeepClone ();
 				upgraded["ut"] = CityUpdateComplete;
 				session.Send (Event ("acb.upd", "acb", upgraded));
+				// The centre's new level sets the reach of the city's wall, sent anew as at founding.
+				if (Int (Find (GameDictionary.Value["alliance buildings"].AsArray (), "id", building["bid"])?["buildingType"]) == CenterBuildingType) {
+					session.Send (AllianceCityWalls (new[] { alliance }));
+				}
 			}
 		}
 

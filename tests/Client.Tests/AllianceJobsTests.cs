@@ -360,9 +360,9 @@ namespace Client.Tests
 			Assert.Equal(new[] { WallFlags.Right }, WallPieces(126, 90));
 			Assert.Equal(new[] { WallFlags.Left }, WallPieces(125, 80));
 			// Its cannon is built on the free plot of the city, from the plot's shop, for its level's 300 wood from the
-			// clan city's stores and its ten minutes, which two speed-ups of the clan store take off.
-			CoreBase.Server.Alliance.AllianceItemOrder(96, 2);
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 2);
+			// clan city's stores and its ten minutes, which two speed-ups of the clan store take off (two more are for the centre).
+			CoreBase.Server.Alliance.AllianceItemOrder(96, 4);
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceMarketItems.ContainsKey(96) && CoreBase.Game.User.AllianceMarketItems[96].Count == 4);
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.AllianceCity);
 			TestGame.RunFramesUntil(() => AllianceCityView.Instance.Active && !ViewSwitcher.Instance.IsSwitching);
 			CellView plot = null;
@@ -375,13 +375,11 @@ namespace Client.Tests
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			TestGame.CloseAll();
 			AllianceCityView.Instance.GetBuildingViewByKey(DataHelper.GetBuildingByType(AllianceBuildingType.Cannon).Key).OnClick();
-			TestGame.Opened<AllianceCityBuildingPanel>().GetChilds<AllianceCityBuildingProgressBlock>(true).Single().BoostClick();
-			for (int i = 0; i < 2; i++)
-			{
-				TestGame.Opened<AllianceCityBuildingSpeedupPanel>().GetChilds<ResourceItem>(true).Last().BuyAndUse();
-				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
-			}
+			AllianceCityBuildingPanel cannon = TestGame.Opened<AllianceCityBuildingPanel>();
+			SpeedUp(cannon);
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Cannon)?.Level == 1);
+			// Its open panel follows: the next level's 500.
+			Assert.Equal("500", cannon.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single().Value);
 			TestGame.CloseAll();
 			// Ivar's city lies in its range: the city's dialog offers the shot, which the server tells.
 			var ivar = new Point(117, 75, 1);
@@ -427,7 +425,18 @@ namespace Client.Tests
 			Assert.Equal(("[92907B]200[-]", "[92907B]1K[-]"), (Ngui.gui.AllianceResourcesPanel.Wood, Ngui.gui.AllianceResourcesPanel.Stone));
 			Assert.InRange(CoreBase.Game.User.AllianceCity.ConstructionsQueue.Values.Single().RemainingTime, 590, 600);
 			Assert.Equal(1, DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level);
+			// Sped up, its level ends: the open panel offers no more (its top level) and shows that level's bonuses.
+			SpeedUp(center);
+			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level == 2);
+			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == center);
+			Assert.False(center.GetTabByIndex(0).GetChilds<AllianceCityBuildingImproveBlock>(true).Single().Visible);
+			Assert.Equal((string)Language.Common.Bonuses, center.GetTabByIndex(0).GetChilds<BuildingBonusBlock>(true).Single().Caption);
 			TestGame.CloseAll();
+			// Its wall grows to the grace radius of twelve: the old ring's cell is left empty.
+			KingdomView_v2.ShowLocation(new Point(126, 88, 1));
+			TestGame.RunFramesUntil(() => WallPieces(127, 91).Length == 1);
+			Assert.Equal(new[] { WallFlags.Right }, WallPieces(127, 91));
+			Assert.Empty(WallPieces(126, 90));
 			// The cannon's next level, 500 wood, reads short of the 200 left.
 			PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Cannon), 0);
 			price = TestGame.Opened<AllianceCityBuildingPanel>().GetTabByIndex(0).GetChilds<PriceSlot>(true).Single();
@@ -443,11 +452,22 @@ namespace Client.Tests
 			TestGame.CloseAll();
 			KingdomView_v2.ShowLocation(new Point(126, 88, 1));
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching);
-			Assert.Empty(WallPieces(126, 90));
+			Assert.Empty(WallPieces(127, 91));
 			Assert.Equal(new[] { WallFlags.Left }, WallPieces(125, 80));
 			CoreBase.GuiManager.ChangeLocation(GUILocationType.City);
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.City && !ViewSwitcher.Instance.IsSwitching);
 			LeaveAlliance();
+		}
+
+		/// <summary>A clan building's next level, sped up from its open panel by two speed-ups of the clan store.</summary>
+		private static void SpeedUp(AllianceCityBuildingPanel panel)
+		{
+			panel.GetTabByIndex(0).GetChilds<AllianceCityBuildingProgressBlock>(true).Single().BoostClick();
+			for (int i = 0; i < 2; i++)
+			{
+				TestGame.Opened<AllianceCityBuildingSpeedupPanel>().GetChilds<ResourceItem>(true).Last().BuyAndUse();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			}
 		}
 
 		/// <summary>The pieces of the clans' walls the map's cell shows.</summary>
