@@ -1,4 +1,5 @@
-// Stands in for the game server: the hero of a city (appearance, skills, the experience and energy its items give)
+// Stands in for the game server: the hero of a city (appearance, skills, the experience and energy its items give;
+// the experience of a city's building levels, Requests.cs)
 // as the client's HeroPlugin and ItemPlugin ask for them, answered from the state file and kept for the run. The
 // state's "heroItems" tell what an item gives the hero ("x" experience, "sp" energy), "heroLevelXp" the experience
 // each hero level needs (from level 1 up), "heroRenameItem", "heroSkinItem" and "heroResetItem" the items a rename, a new
@@ -115,6 +116,23 @@ namespace GameServer
 			human["skl"] = new JsonArray ();
 		}
 
+		/// <summary>Experience for the city's hero (her.lvl): levels follow, each bringing a skill point.</summary>
+		private void GiveHeroXp (Session session, int cityId, double xp)
+		{
+			if (xp == 0 || !(City (cityId)?["hero"] is JsonObject hero)) {
+				return;
+			}
+
+			hero["x"] = Number (hero["x"]) + xp;
+			JsonArray levels = _state["heroLevelXp"].AsArray ();
+			while (Int (hero["l"]) < levels.Count && Number (hero["x"]) >= Number (levels[Int (hero["l"])])) {
+				hero["l"] = Int (hero["l"]) + 1;
+				hero["p"] = Int (hero["p"]) + 1;
+			}
+
+			session.Send (new JsonObject { ["e"] = "her.lvl", ["cid"] = cityId, ["her"] = hero.DeepClone () });
+		}
+
 		/// <summary>
 		/// What a used item gives the city's hero: experience (levels follow, each bringing a skill point) or energy.
 		/// </summary>
@@ -136,14 +154,7 @@ namespace GameServer
 
 			JsonObject hero = city["hero"].AsObject ();
 			if (effect["x"] != null) {
-				hero["x"] = Number (hero["x"]) + Number (effect["x"]) * count;
-				JsonArray levels = _state["heroLevelXp"].AsArray ();
-				while (Int (hero["l"]) < levels.Count && Number (hero["x"]) >= Number (levels[Int (hero["l"])])) {
-					hero["l"] = Int (hero["l"]) + 1;
-					hero["p"] = Int (hero["p"]) + 1;
-				}
-
-				session.Send (new JsonObject { ["e"] = "her.lvl", ["cid"] = Int (request["cid"]), ["her"] = hero.DeepClone () });
+				GiveHeroXp (session, Int (request["cid"]), Number (effect["x"]) * count);
 			}
 
 			if (effect["sp"] != null) {

@@ -580,15 +580,24 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A building going from one level to another (0: none) changes the player's power by the levels' power (pwr.upd;
-		/// the highest reached is his statistic MaxPower) and the city's production by their production bonuses
-		/// (WoodProductionHour … SilverProductionHour, 26-30, a second's gain of resource 1-5; rss.upd).
+		/// A building going from one level to another (0: none) changes the player's power by the power of each level
+		/// reached, the reward of reaching it, or taken away with a level pulled down (pwr.upd; the highest reached is his
+		/// statistic MaxPower); each level reached gives its xp to the city's hero. The city's production changes by the
+		/// levels' production bonuses (WoodProductionHour … SilverProductionHour, 26-30, a second's gain of resource 1-5; rss.upd).
 		/// </summary>
 		private void ChangeLevelGains (Session session, int cityId, int buildingId, int from, int to)
 		{
 			JsonObject before = Level ("buildings", "id", buildingId, from);
 			JsonObject after = Level ("buildings", "id", buildingId, to);
-			double power = Number (after?["power"]) - Number (before?["power"]);
+			double power = 0;
+			for (int level = Math.Min (from, to) + 1; level <= Math.Max (from, to); level++) {
+				JsonObject levelInfo = Level ("buildings", "id", buildingId, level);
+				power += Math.Sign (to - from) * Number (levelInfo?["power"]);
+				if (to > from) {
+					GiveHeroXp (session, cityId, Number (levelInfo?["xp"]));
+				}
+			}
+
 			if (power != 0) {
 				_state["user"]["pwr"] = Number (_state["user"]["pwr"]) + power;
 				JsonObject maxPower = Statistic (StatisticMaxPower);
@@ -705,6 +714,10 @@ namespace GameServer
 
 		private void UseItem (Session session, JsonObject request)
 		{
+			if (UseFieldShield (session, request, TakeItems)) {
+				return;
+			}
+
 			if (TakeItems (session, Int (request["iid"]), Math.Max (1, Long (request["c"])))) {
 				ApplyItems (session, Int (request["cid"]), Int (request["iid"]), Math.Max (1, Long (request["c"])));
 				ApplyHeroItem (session, request);
@@ -714,7 +727,7 @@ namespace GameServer
 
 		private void BuyAndUseItem (Session session, JsonObject request)
 		{
-			if (BuyFieldShield (session, request)) {
+			if (UseFieldShield (session, request, Spend)) {
 				return;
 			}
 

@@ -7,7 +7,8 @@
 // The player's gathering march is shielded with the dictionary's items (act.lsh): its shield (MiningShield) and its field's
 // guard (SHIELD, lcn.upd) last the items' time, added to what is left of the shield (t: the server time it ends).
 // A field shield bought and used (act.itbu, the shield panel's buy and use, which names the city alone) is paid at its
-// price and shields the city's first gathering march the same way.
+// price, one used from the inventory (act.itu) is taken from the items; either shields the city's first gathering march
+// the same way, and with none is refused (parameters error) and neither paid nor taken.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -72,9 +73,9 @@ namespace GameServer
 			Ack (session, "act.lsh");
 		}
 
-		/// <summary>act.itbu {iid, cid, c} of a field shield (GlobalProtection): bought, it shields the city's gathering march;
-		/// false for another item.</summary>
-		private bool BuyFieldShield (Session session, JsonObject request)
+		/// <summary>act.itbu or act.itu {iid, cid, c} of a field shield (GlobalProtection): paid for (bought, or taken from
+		/// the items), it shields the city's gathering march; false for another item.</summary>
+		private bool UseFieldShield (Session session, JsonObject request, Func<Session, int, long, bool> pay)
 		{
 			JsonObject item = Find (GameDictionary.Value["items"].AsArray (), "itemId", request["iid"]);
 			if (Int (item?["itemType"]) != ItemGlobalProtection) {
@@ -85,9 +86,9 @@ namespace GameServer
 			long count = Math.Max (1, Long (request["c"]));
 			if (timer == null) {
 				Error (session, ErrorParameters);
-			} else if (Spend (session, Int (request["iid"]), count)) {
+			} else if (pay (session, Int (request["iid"]), count)) {
 				ShieldMarch (session, timer, item, count);
-				Ack (session, "act.itbu");
+				Ack (session, Text (request["e"]));
 			}
 
 			return true;

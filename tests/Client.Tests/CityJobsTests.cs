@@ -186,7 +186,9 @@ namespace Client.Tests
 					panel.GetTabByIndex(0).GetChilds<BuildingImproveBlock>(true).Single().ImproveClick();
 					TestGame.RunFramesUntil(() => Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Any(item => item.QueueData.PlacementId == 3 && item.FreeBoostEnabled) && !Server.BasePlugin.IsWaitCommand);
 					Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 3).FreeAccelerate();
-					TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 3 && built.Level == level) && CoreBase.Game.User.Power == 120 + 5 * level);
+					// The level's power and hero xp are given whole: 125 and 10, then 135 and 30.
+					TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 3 && built.Level == level) && CoreBase.Game.User.Power == 120 + 5 * level * (level + 1) / 2);
+					TestGame.RunFramesUntil(() => city.Hero.Xp == 10 * level * (level + 1) / 2);
 					TestGame.CloseAll();
 					PanelManager.OpenBuildingPanel(city.Buildings.Values.Single(built => built.PlacementId == 3));
 				}
@@ -195,7 +197,7 @@ namespace Client.Tests
 				TestGame.CloseAll();
 				CoreBase.Server.Building.Delete(1, city.Buildings.Values.Single(built => built.PlacementId == 3).Key, true, true);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.Power == 120);
-				Assert.Equal("130", PowerTab().MaxPower);
+				Assert.Equal("135", PowerTab().MaxPower);
 
 				// The 600 wood and 600 food the two levels took are counted as spent on construction, and in food's spending;
 				TestGame.CloseAll();

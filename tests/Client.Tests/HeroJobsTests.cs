@@ -187,6 +187,47 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job13AFieldShieldFromTheInventoryShieldsTheGatheringMarch()
+		{
+			TestGame.Start();
+			try
+			{
+				// A player past the tutorial whose marches take a second, on a stand-in of his own, with two field shields.
+				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]").Replace("\"march\": 60", "\"march\": 1"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				// With no gathering march the shield used from the inventory is refused and kept.
+				Shield().Use();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				Assert.Equal(2, DataHelper.GetUserItem(20).Count);
+
+				// Gathering on the food field, one used shields the march for its hour.
+				TestGame.CloseAll();
+				var marches = CoreBase.Game.User.CurrentCity.March;
+				CoreBase.Server.March.Send(1, Braredex.Vikings.Server.API.MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
+				TestGame.RunFramesUntil(() => System.Linq.Enumerable.Any(marches.Values, march => march.Direction == Braredex.Vikings.Server.API.MarchDirection.Mining));
+				var gathering = (Data.MarchData)System.Linq.Enumerable.Single(marches.Values);
+				Shield().Use();
+				TestGame.RunFramesUntil(() => DataHelper.GetUserItem(20).Count == 1 && gathering.Boosts.ContainsKey(BoostType.ProtectionShield) && gathering.Boosts[BoostType.ProtectionShield].RemainingTime > 3500);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
+
+			// The bottom bar's Items button, the inventory's military tab, the field shield.
+			InventoryItem Shield()
+			{
+				TestGame.CloseAll();
+				Ngui.gui.BottomPanel.ItemsClick();
+				ItemShopPanel panel = TestGame.Opened<ItemShopPanel>();
+				panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Use).Click();
+				panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Military).Click();
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+				return panel.GetChilds<InventoryItem>(true).Find(i => i.Item.Id == 20);
+			}
+		}
+
+		[Fact]
 		public void Job14BoostPanelActivatesTheBoostItsShopSells()
 		{
 			TestGame.Start();
