@@ -70,12 +70,27 @@ public class AssaultListItem : DynamicControl
 	protected override void CreateControls()
 	{
 		base.CreateControls();
+		CoreBase.Game.AssaultManager.AssaultUpdate += AssaultUpdateHandler;
 		CreatorName = _assaultData.UserCreator != null ? DataHelper.GetUserNameWithAllianceTag(_assaultData.UserCreator) : string.Empty;
 		TargetName = _assaultData.UserDestination != null ? DataHelper.GetUserNameWithAllianceTag(_assaultData.UserDestination) : string.Empty;
-		UnitsCount = FormatCount(_assaultData.CurrentUnits, _assaultData.MaxUnits);
-		MarchesCount = FormatCount(_assaultData.CurrentMarches, _assaultData.MaxMarches);
+		AssaultUpdateHandler(_assaultData);
 		InitIsAvailable();
 		PerSecondUpdate();
+	}
+
+	public override void Clean()
+	{
+		base.Clean();
+		CoreBase.Game.AssaultManager.AssaultUpdate -= AssaultUpdateHandler;
+	}
+
+	/// <summary>
+	/// The counts follow the onslaught's updates.
+	/// </summary>
+	private void AssaultUpdateHandler(AssaultData assault)
+	{
+		UnitsCount = FormatCount(_assaultData.CurrentUnits, _assaultData.MaxUnits);
+		MarchesCount = FormatCount(_assaultData.CurrentMarches, _assaultData.MaxMarches);
 	}
 
 	protected override void PerSecondUpdate()

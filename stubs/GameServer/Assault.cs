@@ -24,6 +24,8 @@ namespace GameServer
 		// MarchType of the server API.
 		private const int MarchAssaultMember = 7;
 		private const int MarchAssaultCreator = 8;
+		// MarchDirection.CITY of the server API: a party that waits in the rally's city.
+		private const int MarchInCity = 10;
 
 		private void AddAssaultHandlers (Dictionary<string, Action<Session, JsonObject>> handlers)
 		{
@@ -101,8 +103,9 @@ namespace GameServer
 			SendAssaults (session, new[] { assault });
 		}
 
-		/// <summary>The clansmen with a "rallyTroop" join the player's rally: each troop is a party of it and waits in his
-		/// city (the city's defence with the rally's asid, def.add) until the rally is set off or called off.</summary>
+		/// <summary>The clansmen with a "rallyTroop" join the player's rally: each troop is a party of it that waits in his
+		/// city (MarchInCity, so that it counts towards the rally's start; the city's defence with the rally's asid, def.add)
+		/// until the rally is set off or called off.</summary>
 		private void JoinClansmen (Session session, JsonObject assault, JsonObject city)
 		{
 			int clan = Int (_state["user"]["aln"]?["aid"]);
@@ -124,7 +127,7 @@ namespace GameServer
 				string key = Text (assault["asid"]) + "p" + (parties.Count + 1);
 				parties.Add (new JsonObject {
 					["mid"] = key, ["usr"] = player["usr"].DeepClone (), ["unt"] = troop.DeepClone (), ["h"] = false,
-					["did"] = MarchForward, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
+					["did"] = MarchInCity, ["cts"] = Now, ["fts"] = Now, ["cus"] = Now
 				});
 				assault["cu"] = Long (assault["cu"]) + count;
 				assault["cm"] = Int (assault["cm"]) + 1;

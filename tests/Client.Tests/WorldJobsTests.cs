@@ -387,6 +387,9 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
 					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name));
 				Assert.Equal(money - 50, CoreBase.Game.User.Money);
+				// Her rally's row follows its update: his troop and the slot he opened.
+				Assert.Equal("[EE1A04]2[-]/2", hers.MarchesCount);
+				Assert.Contains(hers.AssaultData.CurrentUnits + "[-]/", hers.UnitsCount);
 				Assert.True(CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count < home);
 
 				// The player withdraws his troop: the units are home.
@@ -396,13 +399,15 @@ namespace Client.Tests
 				TestGame.CloseAll();
 
 				// His own rally on Ivar's city, of the clan Varangians, called off: the troop is home and the rally gone.
-				AssaultData assault = CreateRallyOnIvar();
+				AssaultData assault = CreateRallyOnIvar(warriorsAlone: true);
 				AssaultDetailsListTopItem rally = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
 				Assert.Equal("[VAR] Ivar", rally.TargetName);
 				Assert.Equal("[JOM] " + CoreBase.Game.User.Name, rally.CreatorName);
 				// Lagertha joins it: her troop waits in his city, among the military block's teams, within the rally's maximum.
 				Assert.Contains(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id && team.User.Name == "Lagertha");
 				Assert.InRange(assault.CurrentUnits, 1, assault.MaxUnits);
+				// Her 30 count towards its start with his 70 warriors: 20 more make the 120 (60 % of 200).
+				Assert.Equal("[b][8E0802]20[-][/b]", rally.NeedUtintsToStart);
 				Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).CancelClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && !CoreBase.Game.User.CurrentCity.Assault.ContainsKey(assault.Id));
@@ -885,7 +890,7 @@ namespace Client.Tests
 		}
 
 		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop (under his peace treaty, agreeing to end it); its details are open.</summary>
-		private static AssaultData CreateRallyOnIvar(bool underTreaty = false)
+		private static AssaultData CreateRallyOnIvar(bool underTreaty = false, bool warriorsAlone = false)
 		{
 			// Ivar's city: the rally asks for its start time, then its troop.
 			TapOnTheMap("Location117_75").GetChilds<WorldEnemyUserButtonBlock>(true)[0].CenterClick();
@@ -893,7 +898,7 @@ namespace Client.Tests
 			// Its content is internal: tapped as the host taps a binding.
 			DynamicControl time = TestGame.Opened<SelectAssaultStartTimePanel>().GetChilds<DynamicControl>(true).Single(c => c.GetType().Name == "SelectAssaultStartTimeContent");
 			time.GetType().GetMethod("AssaultClick").Invoke(time, null);
-			SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+			SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>(), warriorsAlone);
 			if (underTreaty)
 			{
 				Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>()).YesClick();
@@ -905,10 +910,14 @@ namespace Client.Tests
 			return PanelManager.Instance.ActivePanel.Data.Get<AssaultData>("AssaultData");
 		}
 
-		private static void SendAllUnits(DynamicPanel panel)
+		private static void SendAllUnits(DynamicPanel panel, bool warriorsAlone = false)
 		{
 			WorldSendBlock send = Find<WorldSendBlock>(panel);
 			send.ChooseAllClick();
+			if (warriorsAlone)
+			{
+				panel.GetChilds<WorldSendUnitItem>(true).Single(item => item.Unit.Id == UnitId.Archer1).UnselectAll();
+			}
 			TestGame.RunFramesUntil(() => !send.SendButtonDisabled && !Server.BasePlugin.IsWaitCommand);
 			send.SendClick();
 		}
