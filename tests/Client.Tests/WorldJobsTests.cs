@@ -889,7 +889,7 @@ namespace Client.Tests
 			}
 		}
 
-		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop (under his peace treaty, agreeing to end it); its details are open.</summary>
+		/// <summary>A rally of the player on Ivar's city, from the map, with all his troop or its warriors alone (under his peace treaty, agreeing to end it); its details are open.</summary>
 		private static AssaultData CreateRallyOnIvar(bool underTreaty = false, bool warriorsAlone = false)
 		{
 			// Ivar's city: the rally asks for its start time, then its troop.
