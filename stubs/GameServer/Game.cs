@@ -280,16 +280,21 @@ namespace GameServer
 			return null;
 		}
 
-		/// <summary>A resource's value now: it grows by its gain per second since "at" up to its capacity.</summary>
+		/// <summary>
+		/// A resource's value now: it changes by its gain per second since "at" (net of the units' upkeep, so it may fall, to
+		/// 0 at the least), growing up to its capacity.
+		/// </summary>
 		private static double ResourceValue (JsonObject resource)
 		{
 			double value = Number (resource["v"]);
 			double capacity = Number (resource["c"]);
-			if (resource["at"] == null || value >= capacity) {
+			double gain = Number (resource["g"]);
+			if (resource["at"] == null || value >= capacity && gain >= 0) {
 				return value;
 			}
 
-			return Math.Min (capacity, value + Number (resource["g"]) * (Now - Long (resource["at"])));
+			value = Math.Max (0, value + gain * (Now - Long (resource["at"])));
+			return gain > 0 ? Math.Min (capacity, value) : value;
 		}
 
 		private string NextKey ()

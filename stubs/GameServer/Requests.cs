@@ -264,6 +264,7 @@ namespace GameServer
 
 			unit["c"] = Long (unit["c"]) - count;
 			session.Send (Event ("unt.upd", "unt", unit).With (cityId));
+			session.Send (Event ("rss.upd", "rss", Upkeep (city)).With (cityId));
 			Ack (session, "act.und");
 		}
 
@@ -616,7 +617,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Sets on each of the city's resources the upkeep per second of its units (u: their count times the dictionary's
-		/// upkeep, of the units whose upkeepResourceType it is); returns the resources.
+		/// upkeep, of the units whose upkeepResourceType it is) and its gain net of it (g, as the client reads it); returns
+		/// the resources.
 		/// </summary>
 		private static JsonNode[] Upkeep (JsonObject city)
 		{
@@ -629,6 +631,9 @@ namespace GameServer
 					}
 				}
 
+				resource["v"] = ResourceValue (resource.AsObject ());
+				resource["at"] = Now;
+				resource["g"] = Number (resource["g"]) + Number (resource["u"]) - upkeep;
 				resource["u"] = upkeep;
 			}
 

@@ -197,18 +197,25 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.Power == 120);
 				Assert.Equal("130", PowerTab().MaxPower);
 
-				// The 600 wood and 600 food the two levels took are counted as spent on construction, and in food's spending;
+				// Five warriors dismissed;
+				CoreBase.Server.Unit.Remove(1, (Braredex.Vikings.Server.API.Dictionary.UnitId)1, 5);
+				TestGame.RunFramesUntil(() => city.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)1].Count == 95 && !Server.BasePlugin.IsWaitCommand);
+
+				// the 600 wood and 600 food the two levels took are counted as spent on construction, in all spent, and in food's spending;
 				TestGame.CloseAll();
 				PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 0);
 				var statistics = (CastleStatisticsContent)TestGame.Opened<BuildingPanel>().GetTabByIndex(2);
 				TestGame.RunFramesUntil(() => statistics.GetChilds<EconomyDetailButtons>(true).Count > 0);
 				Assert.Equal("1,200", statistics.GetChilds<DetailTownStatisticValue>(true).Single(row => row.Caption == Language.NewStrongholdStatistics.spentOnConstruction).Value);
+				Assert.Equal("1,200", statistics.GetChilds<DetailTownStatisticHead>(true).Single(head => head.Caption == Language.Stronghold_Statistics_Looted_Screen.SpentResources).Value);
 				statistics.GetChilds<ResourceStatisticsTileBlock>(true)[0].Click();
 				TestGame.RunFramesUntil(() => statistics.GetChilds<ResourceDetailStatistics>(true).Any(detail => detail.Visible));
 				var food = statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticValue>(true);
 				Assert.Equal("600", food.Single(row => row.Caption == string.Format(Language.NewStrongholdStatistics.ResourcesStatList[4], Language.Stronghold_Statistics_Looted_Screen.Food)).Value);
-				// the army's 170 units eat the dictionary's upkeep, a food a second each.
-				Assert.Equal("[ff0000]-612,000[-]", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy).Value);
+				// the army's 165 units left eat the dictionary's upkeep, 3.6 food an hour each, of the city's 3,600: the head reads what is left.
+				Assert.Equal("[ff0000]-594[-]", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy).Value);
+				Assert.Equal("3,600", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour).Value);
+				Assert.Equal("[553615]3,006[-]", statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticHeadResource>(true).Single(head => head.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourStatistics).Value);
 			}
 			finally
 			{
@@ -238,8 +245,9 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => economy.GetChilds<DetailTownStatisticHead>(true).Count > 0);
 			// The server's total (900) is below what the city produced (1,000): the head shows the rows' sum.
 			Assert.Equal("1,000", economy.GetChilds<DetailTownStatisticHead>(true)[0].Value);
-			// Above the rows, a tile for each of the five resources with the city's production an hour.
-			Assert.Equal(new[] { "3,600", "1,800", "1,800", "720", "360" }, economy.GetChilds<ResourceStatisticsTileBlock>(true).Select(tile => tile.Value));
+			// Above the rows, a tile for each of the five resources with the city's gain an hour (food's less the army's upkeep).
+			int upkeep = CoreBase.Game.User.CurrentCity.Resources[Braredex.Vikings.Server.API.Dictionary.ResourceType.Food].UnitsGainHour;
+			Assert.Equal(new[] { (3600 - upkeep).ToString("N0", System.Globalization.CultureInfo.InvariantCulture), "1,800", "1,800", "720", "360" }, economy.GetChilds<ResourceStatisticsTileBlock>(true).Select(tile => tile.Value));
 			// The wood tile opens the wood's details, headed by its icon.
 			economy.GetChilds<ResourceStatisticsTileBlock>(true)[1].Click();
 			Assert.Equal("icon_18_wood_production", statistics.GetChilds<DetailTownStatisticHeadResource>(true).First().Image);
