@@ -181,7 +181,14 @@ namespace Client.Tests
 			long money = CoreBase.Game.User.Money;
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			teleport.Buy();
-			TestGame.RunFramesUntil(() => CoreBase.Game.User.Money == money - long.Parse(teleport.Price));
+			TestGame.RunFramesUntil(() => CoreBase.Game.User.Money == money - long.Parse(teleport.Price) && !Server.BasePlugin.IsWaitCommand);
+			// A gold short of its price, Buy sends nothing and sends the player to the bank.
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":" + (long.Parse(teleport.Price) - 1) + "}");
+			teleport.Buy();
+			Assert.False(Server.BasePlugin.IsWaitCommand);
+			Assert.Equal(Language.Message.ImpossibleToPerformActionNotEnoughGoldGoToBankToBuyGold, TestGame.Opened<AlertDialog>().Data.Get<string>("text"));
+			PanelManager.Back();
+			TestGame.Receive("{\"e\":\"usr.mny\",\"mny\":" + (money - long.Parse(teleport.Price)) + "}");
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Treasure).Click();
 			Assert.Contains(panel.GetChilds<ShopItem>(true), i => i.Item != null && i.Item.Id == 60);
 		}
@@ -267,6 +274,11 @@ namespace Client.Tests
 			// At full energy one more is refused with its dialog, and nothing is sent.
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Id == 61).Use();
+			Assert.False(Server.BasePlugin.IsWaitCommand);
+			TestGame.Opened<HeroFillEnergyAlertDialog>();
+			PanelManager.Back();
+			// So is the row's buy and use.
+			TestGame.Opened<HeroSpellPowerItemsPanel>().GetChilds<BuyableItem>(true).Find(i => i.Item.Id == 61).BuyAndUse();
 			Assert.False(Server.BasePlugin.IsWaitCommand);
 			TestGame.Opened<HeroFillEnergyAlertDialog>();
 			PanelManager.Back();

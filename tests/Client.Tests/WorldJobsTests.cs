@@ -219,6 +219,8 @@ namespace Client.Tests
 			shieldPanel.GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).Use();
 			// The panel stays open over its gathering march's update (mrq.upd), the field protected.
 			TestGame.RunFramesUntil(() => Find<LocationShieldBarControl>(shieldPanel).ShieldStatus == Language.ScannerSchild.LocationProtected);
+			// Its bar reaches past the gathering's progress by the shield's time.
+			Assert.True(Find<LocationShieldBarControl>(shieldPanel).ShieldValue > Find<LocationShieldBarControl>(shieldPanel).SliderValue);
 			Assert.Matches("^(1" + Language.Common.Timer_Hour + " 0|59)" + Language.Common.Timer_Minute, Find<LocationShieldBarControl>(shieldPanel).ShieldTime);
 			Assert.Same(shieldPanel, PanelManager.Instance.ActivePanel);
 			// One bought there (act.itbu) takes its 100 gold and shields the field for its hour more.
@@ -642,7 +644,11 @@ namespace Client.Tests
 				Assert.Contains(Language.Items.Name[11].Value, info.Text);
 				info.CloseBtnClick();
 				// Out of a clan the kingdoms battle teleporter is named as the clan members'; in one, it is offered.
-				Assert.Contains(Language.Items.Name[19].Value, Find<WorldKingdomsBattleAllianceBlock>(CellOf(2)).Text);
+				WorldKingdomsBattleAllianceBlock clans = Find<WorldKingdomsBattleAllianceBlock>(CellOf(2));
+				Assert.Contains(Language.Items.Name[19].Value, clans.Text);
+				// Its clans button opens the clan screen at its founding tab.
+				clans.AlliancesBtnClick();
+				Assert.Equal(1, TestGame.Opened<AlliancePanel>().GetChild<TabControl>().SelectedIndex);
 				// The throne kingdom's cell, while its activator runs, names the throne teleporter, and its dialog closes.
 				Receive("{'e':'cmp.add','cmp':[{'tid':4601,'ctp':" + (int)CompetitionsType.KingdomThroneActivator + ",'st':" + (int)CompetitionStatus.Started + ",'t':3600}]}");
 				WorldLocationDialog throne = CellOf(-5);
@@ -657,6 +663,7 @@ namespace Client.Tests
 				WorldKingdomsBattleBlock battle = CellOf(2).GetChilds<WorldKingdomsBattleBlock>(true).Single();
 				Assert.Equal("item_19", battle.Image.name);
 				Assert.Equal("100", battle.Price);
+				Assert.Equal(Language.ItemsOfResourseReplenishment_Dialog.PlayerHas + " x0", battle.Count);
 				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb) for the teleporter's gold, once no
 				// troop stands in it.
 				Receive("{'e':'def.del','cid':1,'def':[" + Lagertha + "]}");
