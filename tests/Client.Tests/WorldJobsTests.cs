@@ -219,6 +219,8 @@ namespace Client.Tests
 			shieldPanel.GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).Use();
 			// The panel stays open over its gathering march's update (mrq.upd), the field protected.
 			TestGame.RunFramesUntil(() => Find<LocationShieldBarControl>(shieldPanel).ShieldStatus == Language.ScannerSchild.LocationProtected);
+			// Its bar reaches past the gathering's progress by the shield's time.
+			Assert.True(Find<LocationShieldBarControl>(shieldPanel).ShieldValue > Find<LocationShieldBarControl>(shieldPanel).SliderValue);
 			Assert.Matches("^(1" + Language.Common.Timer_Hour + " 0|59)" + Language.Common.Timer_Minute, Find<LocationShieldBarControl>(shieldPanel).ShieldTime);
 			Assert.Same(shieldPanel, PanelManager.Instance.ActivePanel);
 			// One bought there (act.itbu) takes its 100 gold and shields the field for its hour more.
@@ -647,7 +649,11 @@ namespace Client.Tests
 				Assert.Contains(Language.Items.Name[11].Value, info.Text);
 				info.CloseBtnClick();
 				// Out of a clan the kingdoms battle teleporter is named as the clan members'; in one, it is offered.
-				Assert.Contains(Language.Items.Name[19].Value, Find<WorldKingdomsBattleAllianceBlock>(CellOf(2)).Text);
+				WorldKingdomsBattleAllianceBlock clans = Find<WorldKingdomsBattleAllianceBlock>(CellOf(2));
+				Assert.Contains(Language.Items.Name[19].Value, clans.Text);
+				// Its clans button opens the clan screen at its founding tab.
+				clans.AlliancesBtnClick();
+				Assert.Equal(1, TestGame.Opened<AlliancePanel>().GetChild<TabControl>().SelectedIndex);
 				// The throne kingdom's cell, while its activator runs, names the throne teleporter, and its dialog closes.
 				Receive("{'e':'cmp.add','cmp':[{'tid':4601,'ctp':" + (int)CompetitionsType.KingdomThroneActivator + ",'st':" + (int)CompetitionStatus.Started + ",'t':3600}]}");
 				WorldLocationDialog throne = CellOf(-5);
@@ -662,6 +668,7 @@ namespace Client.Tests
 				WorldKingdomsBattleBlock battle = CellOf(2).GetChilds<WorldKingdomsBattleBlock>(true).Single();
 				Assert.Equal("item_19", battle.Image.name);
 				Assert.Equal("100", battle.Price);
+				Assert.Equal(Language.ItemsOfResourseReplenishment_Dialog.PlayerHas + " x0", battle.Count);
 				// Its BuyAndUse asks first, and Yes moves the city into the kingdom (act.ctb) for the teleporter's gold, once no
 				// troop stands in it.
 				Receive("{'e':'def.del','cid':1,'def':[" + Lagertha + "]}");
@@ -691,6 +698,10 @@ namespace Client.Tests
 			// A touch reaches the map once it is the view and its screen change has ended (the cells of an earlier visit stand before).
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching && Ngui.gui.Common.ChangeScreenState == 0);
 			KingdomView_v2.ShowLocation(new Point(257, 514, kingdomId));
+			// The map asks for the sectors it lacks on its next second; a dialog opened before their answer is closed by it
+			// (WorldLocationDialog.WorldLocationUpdateHandler), so the tap waits for the map to have them, as a player's does.
+			TestGame.RunFrames(21);
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			KingdomLocation cell = null;
 			// The empty cell hides itself; a touch on the terrain there reaches it.
 			TestGame.RunFramesUntil(() => (cell = KingdomView_v2.Instance.GetComponentsInChildren<KingdomLocation>(true).FirstOrDefault(location => location.name == "Location257_514" && location.Point.Z == kingdomId)) != null);
