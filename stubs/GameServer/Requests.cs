@@ -625,15 +625,20 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Sets on each of the city's resources the upkeep per second of its units (u: their count times the dictionary's
-		/// upkeep, of the units whose upkeepResourceType it is) and its gain net of it (g, as the client reads it); returns
-		/// the resources.
+		/// Sets on each of the city's resources the upkeep per second of its units, in the city and out on its marches
+		/// (u: their count times the dictionary's upkeep, of the units whose upkeepResourceType it is, as the client's
+		/// rows count them) and its gain net of it (g, as the client reads it); returns the resources.
 		/// </summary>
-		private static JsonNode[] Upkeep (JsonObject city)
+		private JsonNode[] Upkeep (JsonObject city)
 		{
+			var units = new List<JsonNode> (city["units"].AsArray ());
+			foreach (QueueTimer march in _timers.FindAll (timer => timer.Prefix == "mrq" && timer.CityId == Int (city["cid"]))) {
+				units.AddRange (march.Entry["unt"].AsArray ());
+			}
+
 			foreach (JsonNode resource in city["resources"].AsArray ()) {
 				double upkeep = 0;
-				foreach (JsonNode unit in city["units"].AsArray ()) {
+				foreach (JsonNode unit in units) {
 					JsonObject info = Find (GameDictionary.Value["units"].AsArray (), "unitId", unit["uid"]);
 					if (info != null && Int (info["upkeepResourceType"]) == Int (resource["rid"])) {
 						upkeep += Long (unit["c"]) * Number (info["upkeep"]);
@@ -1013,6 +1018,7 @@ namespace GameServer
 			case "mrq":
 				JsonNode[] recovered = Move (city["units"].AsArray (), UnitList (entry["unt"]), 1);
 				session.Send (Event ("unt.upd", "unt", recovered).With (timer.CityId));
+				session.Send (Event ("rss.upd", "rss", Upkeep (city)).With (timer.CityId));
 				ReportMarch (session, timer);
 				EndMarch (session, timer);
 				break;

@@ -199,9 +199,14 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.Power == 120);
 				Assert.Equal("135", PowerTab().MaxPower);
 
-				// Five warriors dismissed;
-				CoreBase.Server.Unit.Remove(1, (Braredex.Vikings.Server.API.Dictionary.UnitId)1, 5);
-				TestGame.RunFramesUntil(() => city.Units[(Braredex.Vikings.Server.API.Dictionary.UnitId)1].Count == 95 && !Server.BasePlugin.IsWaitCommand);
+				// Ten warriors on a march, who eat as well, five dismissed and one wounded healed, who eats again;
+				var warrior = (Braredex.Vikings.Server.API.Dictionary.UnitId)1;
+				CoreBase.Server.March.Send(1, Braredex.Vikings.Server.API.MarchType.Attack, new Point(123, 78, 1), new System.Collections.Generic.Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, long> { [warrior] = 10 }, false);
+				TestGame.RunFramesUntil(() => city.Units[warrior].Count == 90 && !Server.BasePlugin.IsWaitCommand);
+				CoreBase.Server.Unit.Remove(1, warrior, 5);
+				TestGame.RunFramesUntil(() => city.Units[warrior].Count == 85 && !Server.BasePlugin.IsWaitCommand);
+				CoreBase.Server.Recovery.Recover(1, new System.Collections.Generic.Dictionary<Braredex.Vikings.Server.API.Dictionary.UnitId, long> { [warrior] = 1 }, Braredex.Vikings.Server.API.Dictionary.ObtainType.Resources);
+				TestGame.RunFramesUntil(() => city.Units[warrior].Count == 86 && !Server.BasePlugin.IsWaitCommand);
 
 				// the 600 wood and 600 food the two levels took are counted as spent on construction, in all spent, and in food's spending;
 				TestGame.CloseAll();
@@ -214,10 +219,10 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => statistics.GetChilds<ResourceDetailStatistics>(true).Any(detail => detail.Visible));
 				var food = statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticValue>(true);
 				Assert.Equal("600", food.Single(row => row.Caption == string.Format(Language.NewStrongholdStatistics.ResourcesStatList[4], Language.Stronghold_Statistics_Looted_Screen.Food)).Value);
-				// the army's 165 units left eat the dictionary's upkeep, 3.6 food an hour each, of the city's 3,600: the head reads what is left.
-				Assert.Equal("[ff0000]-594[-]", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy).Value);
+				// the army's 166 units eat the dictionary's upkeep, 3.6 food an hour each, of the city's 3,600: the head reads what is left.
+				Assert.Equal("[ff0000]-598[-]", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy).Value);
 				Assert.Equal("3,600", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour).Value);
-				Assert.Equal("[553615]3,006[-]", statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticHeadResource>(true).Single(head => head.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourStatistics).Value);
+				Assert.Equal("[553615]3,002[-]", statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticHeadResource>(true).Single(head => head.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourStatistics).Value);
 			}
 			finally
 			{
