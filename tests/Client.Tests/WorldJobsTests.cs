@@ -698,8 +698,9 @@ namespace Client.Tests
 			// A touch reaches the map once it is the view and its screen change has ended (the cells of an earlier visit stand before).
 			TestGame.RunFramesUntil(() => ViewSwitcher.Instance.CurrentViewType == GUILocationType.World && !ViewSwitcher.Instance.IsSwitching && Ngui.gui.Common.ChangeScreenState == 0);
 			KingdomView_v2.ShowLocation(new Point(257, 514, kingdomId));
-			// The map asks for the sectors it lacks on its next second; a dialog opened before their answer is closed by it
-			// (WorldLocationDialog.WorldLocationUpdateHandler), so the tap waits for the map to have them, as a player's does.
+			// The map asks for the sectors it lacks on its next second; their answer (wld.upd) names this cell empty, which nulls an
+			// open dialog's location (PanelData.SectorReceivedHandler) and so closes it (WorldLocationDialog.Initialize): the tap
+			// waits for the map to have them, as a player's does.
 			TestGame.RunFrames(21);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			KingdomLocation cell = null;
