@@ -4,7 +4,8 @@
 //   show              the open panels (the visible Ui controls and HUD widgets, then PanelManager's stack) and their
 //                     bound values, each with its controls below it as a tree: Type#k (the k-th control of that
 //                     type that show prints), (hidden) if hidden, and its bound values that are not empty, and the
-//                     items of its bound collections as Name[i], a step of PATH below (a tap ending at one selects it)
+//                     items of its bound collections as Name[i], a step of PATH below (a tap ending at one selects it);
+//                     a control with none below it also gives the texts its script sets on its labels (a chat row's)
 //   tap PATH [ARG...] invoke the command bound at PATH on the top panel (or the first panel below it that has
 //                     one; a dialog on top takes the taps below it), as a button binding would, with the
 //                     arguments converted to its parameter types; PATH
@@ -444,6 +445,11 @@ namespace Host
 					{
 						line.Append(' ').Append(property.Key).Append('=').Append(Describe(value));
 					}
+				}
+				// A row's labels that its script sets and no value binds (a chat row's text), by their names.
+				foreach (UILabelBase label in control != null && control.ChildCount == 0 && control.Instance ? control.Instance.GetComponentsInChildren<UILabelBase>() : new UILabelBase[0])
+				{
+					line.Append(label.text.Length > 0 ? " " + label.name + "=" + Describe(label.text) : "");
 				}
 				Console.WriteLine(line);
 				ShowItems(shown[i].Value, depths[i] + 1);

@@ -241,8 +241,8 @@ namespace Client.Tests
 				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
 				AllianceChatTab tab = TestGame.Opened<ChatPanel>().GetChilds<AllianceChatTab>(true).Single();
 				SharedReportMessage row = tab.GetChilds<SharedReportMessage>(true).Last();
-				// The sender's name is in its colour's tag, not after its code as text.
-				Assert.Contains("[FF8543][url=usr]" + CoreBase.Game.User.Name + "[/url][-]", row.Message);
+				// The sender's name is in its colour's tag, not after its code as text, as the typed show prints the row.
+				Assert.Contains("[FF8543][url=usr]" + CoreBase.Game.User.Name + "[/url][-]", TestGame.Typed("show"));
 				row.ElementClick("rpt");
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is MailSharedPanel);
 				Assert.Equal("Ivar", TestGame.Opened<MailSharedPanel>().Caption);

@@ -179,7 +179,7 @@ namespace Client.Tests
 		public static string Typed(string line)
 		{
 			MethodInfo run = typeof(Host.Program).GetMethod("Run", BindingFlags.NonPublic | BindingFlags.Static);
-			return Logged(() => run.Invoke(null, new object[] { line }), line.Substring(line.IndexOf(' ') + 1));
+			return Logged(() => run.Invoke(null, new object[] { line }), line == "show" ? "panels:" : line.Substring(line.IndexOf(' ') + 1));
 		}
 
 		/// <summary>Runs frames until PanelManager's top panel is of the type, and returns it.</summary>
