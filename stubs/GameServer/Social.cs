@@ -179,7 +179,7 @@ namespace GameServer
 			JsonNode user = _state["user"];
 			var message = new JsonObject {
 				["uid"] = Int (user["uid"]), ["fn"] = Text (user["fn"]), ["ph"] = Text (user["ph"]), ["fid"] = Int (user["fid"]),
-				["vl"] = Int (user["vl"]), ["aid"] = Int (user["aln"]["aid"]), ["rid"] = Int (request["rid"]), ["id"] = ++_chatId,
+				["vl"] = Int (user["vl"]), ["aid"] = Int (user["aln"]["aid"]), ["at"] = Text (user["aln"]["t"]), ["rid"] = Int (request["rid"]), ["id"] = ++_chatId,
 				["kid"] = Int (user["lcn"]["kid"]), ["m"] = text, ["md"] = data, ["t"] = Now
 			};
 			session.Send (Event ("cht.add", "cht", message));

@@ -243,6 +243,7 @@ namespace Client.Tests
 				SharedReportMessage row = tab.GetChilds<SharedReportMessage>(true).Last();
 				// The sender's name is in its colour's tag, not after its code as text, as the typed show prints the row.
 				Assert.Contains("[FF8543][url=usr]" + CoreBase.Game.User.Name + "[/url][-]", TestGame.Typed("show"));
+				Assert.Contains("[url=rpt]", row.Message);
 				row.ElementClick("rpt");
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel is MailSharedPanel);
 				Assert.Equal("Ivar", TestGame.Opened<MailSharedPanel>().Caption);
@@ -368,6 +369,8 @@ namespace Client.Tests
 				input.CurrentText = "Hold the bridge";
 				input.SendClick();
 				TestGame.RunFramesUntil(() => miniChat.GetComponentsInChildren<UILabelEx>(true).Any(l => l.text != null && l.text.Contains("Hold the bridge")));
+				// Its row carries the sender's clan tag.
+				Assert.Equal("[FFFFFF][" + CoreBase.Game.User.Alliance.Tag + "][-] " + CoreBase.Game.User.Name + ": ", chat.GetChilds<CompetitionChatTab>(true).Single().GetChilds<BaseMessage>(true).Last().Name);
 				// Reopened, the chat opens on the saved room's tab; the mini chat's chiefs' item (after kingdom and clan) is that room.
 				TestGame.CloseAll();
 				miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
