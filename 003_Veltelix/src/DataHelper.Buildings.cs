@@ -558,7 +558,10 @@ public static partial class DataHelper
 
 	public static List<BuildingBonusType> GetBuildingBonuses(AllianceBuildingType type, int level = -1, bool withNextLevel = false)
 	{
-		return GetBuildingBonuses(GetBuildingInfo(type), level, withNextLevel);
+		// Without the clan power, which the bonus block lists itself for every clan building.
+		List<BuildingBonusType> result = GetBuildingBonuses(GetBuildingInfo(type), level, withNextLevel);
+		result?.Remove(BuildingBonusType.AllianceCityClanPower);
+		return result;
 	}
 
 	private static List<BuildingBonusType> GetBuildingBonuses(Building building, int level, bool withNextLevel)

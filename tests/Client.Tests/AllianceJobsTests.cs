@@ -419,6 +419,7 @@ namespace Client.Tests
 			PriceSlot price = center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single();
 			Assert.Equal(("icon_resource_lumber", true), (price.IconName, price.IsEnough));
 			Assert.Equal((string)Language.Common.Improve, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveButtonText);
+			Assert.Equal((string)Language.ClanCity.UpgradeTime, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTimeDescription);
 			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 200);
 			// The HUD's clan stores show what is left.
@@ -431,6 +432,8 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == center);
 			Assert.False(center.GetTabByIndex(0).GetChilds<AllianceCityBuildingImproveBlock>(true).Single().Visible);
 			Assert.Equal((string)Language.Common.Bonuses, center.GetTabByIndex(0).GetChilds<BuildingBonusBlock>(true).Single().Caption);
+			// Its clan power is listed once, with that level's 5%.
+			Assert.Equal("[FFE49C]5%[-]", center.GetTabByIndex(0).GetChilds<BuildingBonusItem>(true).Single(b => b.BonusText == Language.ClanCity.ClanPower).CurrentBonusValue);
 			TestGame.CloseAll();
 			// Its wall grows to the grace radius of twelve: the old ring's cell is left empty.
 			KingdomView_v2.ShowLocation(new Point(126, 88, 1));
