@@ -169,6 +169,7 @@ namespace Host
 			new[] { "WorldKingdomsBattleBlock", "Use", "HasItem" },
 			new[] { "ThroneEmptyLocationBattleBlock", "Use", "HasItem" },
 			new[] { "ThroneEmperorGetItemButton", "Click", "CanTakeItem" },
+			new[] { "AssaultDetailsBottomBlock", "Click", "CanJoin" },
 			new[] { "UpdateContent", "NoClick", "!IsRequired" },
 			new[] { "HeroCreateUnblockSetBlock", "UnblockBtnClick", "UnblockIsActive" }
 		};

@@ -171,6 +171,9 @@ public class AssaultDetailsBottomBlock : DynamicControl
 
     private void AssaultUpdateHandler(AssaultData v)
     {
+        // The parties of the update's removed users have left the rally, as in the details' list.
+        if (v.Id == _assaultData.Id && v.RemoveUsersId != null)
+            _partysList.RemoveAll(party => v.RemoveUsersId.Contains(party.Id));
         UpdatedData();
     }
 

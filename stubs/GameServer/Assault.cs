@@ -322,7 +322,7 @@ namespace GameServer
 		}
 
 		/// <summary>act.apc {aid, cid, uid, mid}: the party leaves the rally and its units are home again; a rally left
-		/// with no party is gone (ass.del), else its removed parties are told (ass.upd, rmc).</summary>
+		/// with no party is gone (ass.del), else its removed parties and its lowered counts are told (ass.upd, rmc, cu, cm).</summary>
 		private void RemoveAssaultParty (Session session, JsonObject request)
 		{
 			JsonArray assaults = (_state["assaults"] ?? new JsonArray ()).AsArray ();
@@ -336,6 +336,10 @@ namespace GameServer
 
 			assault["pas"].AsArray ().Remove (party);
 			assault["rmc"].AsArray ().Add (new JsonObject { ["mid"] = party["mid"]?.DeepClone () });
+			foreach ((JsonNode _, long c) in UnitList (party["unt"])) {
+				assault["cu"] = Long (assault["cu"]) - c;
+			}
+			assault["cm"] = Int (assault["cm"]) - 1;
 			Ack (session, "act.apc");
 			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), UnitList (party["unt"]), 1)).With (Int (request["cid"])));
 			if (assault["pas"].AsArray ().Count == 0) {

@@ -371,6 +371,9 @@ namespace Client.Tests
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.AssaultCount?.JoinCount == 1);
 				CoreBase.GuiManager.ChangeLocation(GUILocationType.World);
 				TestGame.RunFramesUntil(() => !ViewSwitcher.Instance.IsSwitching);
+				// The map asks for the sectors it lacks on its next second (act.kns): the taps wait for its answer, as a player's do.
+				TestGame.RunFrames(21);
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 				Ngui.gui.AssaultButton.Click();
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
 					PanelManager.Instance.ActivePanel.GetChilds<AssaultDetailsBottomBlock>(true).Any(join => join.CanJoin) &&
@@ -394,7 +397,22 @@ namespace Client.Tests
 				Assert.Contains(hers.AssaultData.CurrentUnits + "[-]/", hers.UnitsCount);
 				Assert.True(CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count < home);
 
-				// The player withdraws his troop: the units are home.
+				// The player withdraws his troop: the units are home, and her row counts her party alone again.
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == CoreBase.Game.User.Name).RemoveMemberClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home);
+				Assert.Equal("[553615]1[-]/2", hers.MarchesCount);
+				Assert.Equal("[553615]100[-]/500", hers.UnitsCount);
+				// He joins again into the place he freed: no slot to open, no gold.
+				AssaultDetailsBottomBlock join = Find<AssaultDetailsBottomBlock>(PanelManager.Instance.ActivePanel);
+				TestGame.RunFramesUntil(() => join.CanJoin && !Server.BasePlugin.IsWaitCommand);
+				join.Click();
+				SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
+				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && (PanelManager.Instance.GetPanel<UnlockAssaultSlotDialog>() != null ||
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name)));
+				Assert.Null(PanelManager.Instance.GetPanel<UnlockAssaultSlotDialog>());
+				Assert.Equal(money - 50, CoreBase.Game.User.Money);
+				Assert.Equal("[EE1A04]2[-]/2", hers.MarchesCount);
 				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == CoreBase.Game.User.Name).RemoveMemberClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home);
@@ -418,7 +436,9 @@ namespace Client.Tests
 				// Another one, set off: its troop marches on Ivar, and when the march is over, so is the rally.
 				assault = CreateRallyOnIvar();
 				AssaultDetailsListTopItem top = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
-				// Short of its maximum, it is set off from the start dialog.
+				// Short of its maximum, it is set off from the start dialog, as its start info tells.
+				TestGame.RunFramesUntil(() => top.CanStart);
+				Assert.Equal(Language.OnslaughtMoreDetailed_Dialog.AvailableStormIncompleteStructure, top.StartInfo);
 				top.StartClick();
 				AssaultStartDialog start = TestGame.Opened<AssaultStartDialog>();
 				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
