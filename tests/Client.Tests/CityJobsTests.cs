@@ -221,8 +221,12 @@ namespace Client.Tests
 				Assert.Equal("600", food.Single(row => row.Caption == string.Format(Language.NewStrongholdStatistics.ResourcesStatList[4], Language.Stronghold_Statistics_Looted_Screen.Food)).Value);
 				// the army's 166 units eat the dictionary's upkeep, 3.6 food an hour each, of the city's 3,600: the head reads what is left.
 				Assert.Equal("[ff0000]-598[-]", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ConsumptionOfFoodByArmy).Value);
+				// The warriors' row: their 96, home and marching, at 3.6 an hour each.
+				Assert.Equal("[ff0000]-346[-]", food.Single(row => row.Caption == CoreBase.Game.Dictionary.Units[warrior].Name).Value);
 				Assert.Equal("3,600", food.Single(row => row.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHour).Value);
 				Assert.Equal("[553615]3,002[-]", statistics.GetChilds<ResourceDetailStatistics>(true).Single().GetChilds<DetailTownStatisticHeadResource>(true).Single(head => head.Caption == Language.Stronghold_Statistics_AnyResourse_Screen.ProductionPerHourStatistics).Value);
+				// The food grows: the top bar's food keeps its plain colour.
+				Assert.StartsWith("[92907B]", Ngui.gui.ResourcesPanel.Food);
 			}
 			finally
 			{

@@ -202,8 +202,10 @@ namespace Client.Tests
 				// A player past the tutorial whose marches take a second, on a stand-in of his own, with two field shields.
 				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]").Replace("\"march\": 60", "\"march\": 1"));
 				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
-				// With no gathering march the shield used from the inventory is refused and kept.
-				Shield().Use();
+				// With no gathering march the shield used from the inventory is refused and kept; the inventory offers its use.
+				InventoryItem shield = Shield();
+				Assert.True(shield.UseButtonVisible);
+				shield.Use();
 				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 				Assert.Equal(2, DataHelper.GetUserItem(20).Count);
 
@@ -330,6 +332,8 @@ namespace Client.Tests
 			HeroXpItemsPanel items = TestGame.Opened<HeroXpItemsPanel>();
 			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 2 && !Server.BasePlugin.IsWaitCommand);
+			// The bar shows the experience toward level 3's.
+			Assert.EndsWith("/" + CoreBase.Game.Dictionary.HeroLevels[3].Xp, items.GetChilds<HeroExpBarControl>(true)[0].ProgressValue);
 			// The next takes him to his top level, where the screens show no next level's experience.
 			items.GetChilds<BaseItem>(true).Find(i => i.Item.Id == 60).Use();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Level == 3 && !Server.BasePlugin.IsWaitCommand);
