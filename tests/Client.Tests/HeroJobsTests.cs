@@ -385,6 +385,7 @@ namespace Client.Tests
 			// bought and used raises the points the server keeps; then the save creates it.
 			slots[1].UnblockBtnClick();
 			TestGame.Opened<HeroSetsAddPointsPanel>().SaveClick();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			((BuyableItem)TestGame.Opened<SimpleResourcesShopPanel>().GetChilds<BaseItem>(true).Find(i => i.Item.Type == ItemType.PointsForSet)).BuyAndUse();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.SetsPoints == 500);
 			Assert.False(CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(2));
