@@ -795,6 +795,7 @@ namespace Client.Tests
 				Assert.True(Find<ThroneEmperorGetItemButton>(presents).Visible);
 				// The second one chosen is the one asked for.
 				presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ItemClick();
+				Assert.NotEmpty(TestGame.Opened<ThroneEmperorArmorInformationDialog>().GetChilds<ThroneEmperorArmorInformationHint>(true));
 				Find<ThroneEmperorArmorInformationButtons>(TestGame.Opened<ThroneEmperorArmorInformationDialog>()).RedBtnClick();
 				TestGame.RunFrames(3);
 				int armors = CoreBase.Game.User.Armor.Values.Count(armor => armor.Id == 2);
@@ -803,6 +804,10 @@ namespace Client.Tests
 				Assert.False(Find<ThroneEmperorGetItemButton>(presents).Visible);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Values.Count(armor => armor.Id == 2) == armors + 1 && !Server.BasePlugin.IsWaitCommand);
 				Assert.True(presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ArmorData.IsTaken);
+				// Taken, the presents read as view-only, and another armor's information offers no take.
+				Assert.Equal(Language.EmperorKingdom.InformationTabGifts_Text4, Find<ThroneEmperorArmorsBlock>(presents).Caption);
+				presents.GetChilds<ThroneEmperorArmorElement>(true)[0].ItemClick();
+				Assert.Empty(TestGame.Opened<ThroneEmperorArmorInformationDialog>().GetChilds<ThroneEmperorArmorInformationHint>(true));
 			}
 			finally
 			{
