@@ -787,6 +787,8 @@ namespace Client.Tests
 					.Replace("\"throneWinners\": [", "\"throneWinners\": [ { \"x\": 256, \"y\": 512, \"lid\": 47, \"t\": 1767225600, \"cd\": 172800, \"ie\": false, \"usr\": { \"uid\": 1, \"fn\": \"Viking\" } },"));
 				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
 				TestGame.CloseAll();
+				// The new game's kingdoms (act.knd, sent as it starts) are in before the presents show the throne kingdom's wonder.
+				TestGame.RunFramesUntil(() => DataHelper.ThroneKingdom != null && !Server.BasePlugin.IsWaitCommand);
 				PanelManager.OpenThroneBattleWinners(2);
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
 				DynamicPanel presents = PanelManager.Instance.ActivePanel;
