@@ -807,6 +807,8 @@ namespace Client.Tests
 					.Replace("\"throneWinners\": [", "\"throneWinners\": [ { \"x\": 256, \"y\": 512, \"lid\": 47, \"t\": 1767225600, \"cd\": 172800, \"ie\": false, \"usr\": { \"uid\": 1, \"fn\": \"Viking\" } },"));
 				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
 				TestGame.CloseAll();
+				// The new game's kingdoms (act.knd, sent as it starts) are in before the presents show the throne kingdom's wonder.
+				TestGame.RunFramesUntil(() => DataHelper.ThroneKingdom != null && !Server.BasePlugin.IsWaitCommand);
 				PanelManager.OpenThroneBattleWinners(2);
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetChilds<ThroneEmperorArmorElement>(true).Count == 2);
 				DynamicPanel presents = PanelManager.Instance.ActivePanel;
@@ -815,6 +817,7 @@ namespace Client.Tests
 				Assert.True(Find<ThroneEmperorGetItemButton>(presents).Visible);
 				// The second one chosen is the one asked for.
 				presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ItemClick();
+				Assert.NotEmpty(TestGame.Opened<ThroneEmperorArmorInformationDialog>().GetChilds<ThroneEmperorArmorInformationHint>(true));
 				Find<ThroneEmperorArmorInformationButtons>(TestGame.Opened<ThroneEmperorArmorInformationDialog>()).RedBtnClick();
 				TestGame.RunFrames(3);
 				int armors = CoreBase.Game.User.Armor.Values.Count(armor => armor.Id == 2);
@@ -823,6 +826,10 @@ namespace Client.Tests
 				Assert.False(Find<ThroneEmperorGetItemButton>(presents).Visible);
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.Armor.Values.Count(armor => armor.Id == 2) == armors + 1 && !Server.BasePlugin.IsWaitCommand);
 				Assert.True(presents.GetChilds<ThroneEmperorArmorElement>(true)[1].ArmorData.IsTaken);
+				// Taken, the presents read as view-only, and another armor's information offers no take.
+				Assert.Equal(Language.EmperorKingdom.InformationTabGifts_Text4, Find<ThroneEmperorArmorsBlock>(presents).Caption);
+				presents.GetChilds<ThroneEmperorArmorElement>(true)[0].ItemClick();
+				Assert.Empty(TestGame.Opened<ThroneEmperorArmorInformationDialog>().GetChilds<ThroneEmperorArmorInformationHint>(true));
 			}
 			finally
 			{
