@@ -164,8 +164,8 @@ namespace GameServer
 		#region Chat
 
 		/// <summary>
-		/// The message joins its room (rid) from the player who sent it, in his kingdom, at the server's time, with its
-		/// text (m) and what it carries besides (md, a shared report).
+		/// The message joins its room (rid) from the player who sent it, with his clan's tag as the clan has it (at), in his
+		/// kingdom, at the server's time, with its text (m) and what it carries besides (md, a shared report).
 		/// </summary>
 		private void SendChatMessage (Session session, JsonObject request)
 		{
@@ -179,7 +179,7 @@ namespace GameServer
 			JsonNode user = _state["user"];
 			var message = new JsonObject {
 				["uid"] = Int (user["uid"]), ["fn"] = Text (user["fn"]), ["ph"] = Text (user["ph"]), ["fid"] = Int (user["fid"]),
-				["vl"] = Int (user["vl"]), ["aid"] = Int (user["aln"]["aid"]), ["at"] = Text (user["aln"]["t"]), ["rid"] = Int (request["rid"]), ["id"] = ++_chatId,
+				["vl"] = Int (user["vl"]), ["aid"] = Int (user["aln"]["aid"]), ["at"] = Text (MyAlliance ()?["t"]), ["rid"] = Int (request["rid"]), ["id"] = ++_chatId,
 				["kid"] = Int (user["lcn"]["kid"]), ["m"] = text, ["md"] = data, ["t"] = Now
 			};
 			session.Send (Event ("cht.add", "cht", message));

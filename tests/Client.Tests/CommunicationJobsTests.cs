@@ -356,6 +356,9 @@ namespace Client.Tests
 			{
 				CoreBase.Server.Alliance.CreateAlliance("Rus", "RUS", string.Empty, string.Empty, "en");
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceRole == AllianceMemberRoleType.Leader && !Server.BasePlugin.IsWaitCommand);
+				// Its tag changed with the rename item, the rows carry the new one.
+				CoreBase.Server.Alliance.ChangeNameAndTag("Rus", "RUX", false);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.Alliance.Tag == "RUX" && !Server.BasePlugin.IsWaitCommand);
 			}
 			var miniChat = UnityEngine.GameObject.Find("ChatMiniPanel");
 			miniChat.GetComponent<ChatMiniPanel>().OpenChatClicked();
