@@ -138,8 +138,8 @@ namespace GameServer
 			}
 		}
 
-		/// <summary>The clansmen's troops that waited in the city for the rally leave it (def.del).</summary>
-		private void ReleaseClansmen (Session session, JsonObject assault)
+		/// <summary>The clansmen's troops that waited in the city for the rally (or the one of the party key) leave it (def.del).</summary>
+		private void ReleaseClansmen (Session session, JsonObject assault, string key = null)
 		{
 			foreach (JsonNode city in _state["cities"].AsArray ()) {
 				if (city["defence"] is not JsonArray list) {
@@ -147,7 +147,7 @@ namespace GameServer
 				}
 
 				foreach (JsonNode defence in new List<JsonNode> (list)) {
-					if (defence["asid"] != null && Text (defence["asid"]) == Text (assault["asid"])) {
+					if (defence["asid"] != null && Text (defence["asid"]) == Text (assault["asid"]) && (key == null || Text (defence["dkk"]) == key)) {
 						list.Remove (defence);
 						session.Send (Event ("def.del", "def", defence.DeepClone ()).With (Int (city["cid"])));
 					}
@@ -234,6 +234,8 @@ namespace GameServer
 			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), units, -1)).With (cityId));
 			session.Send (new JsonObject { ["e"] = "ass.pas", ["aid"] = assault["asid"]?.DeepClone (), ["pas"] = new JsonArray (party.DeepClone ()) });
 			session.Send (new JsonObject { ["e"] = "ass.pre", ["aid"] = assault["asid"]?.DeepClone (), ["uid"] = Int (_state["user"]["uid"]), ["mid"] = party["mid"]?.DeepClone () });
+			// Arrived, it waits in the rally's city, as the parties listed to a details panel opened later tell.
+			party["did"] = MarchInCity;
 			SendAssaultUpdate (session, assault);
 		}
 
@@ -321,7 +323,8 @@ namespace GameServer
 			session.Send (entry);
 		}
 
-		/// <summary>act.apc {aid, cid, uid, mid}: the party leaves the rally and its units are home again; a rally left
+		/// <summary>act.apc {aid, cid, uid, mid}: the party leaves the rally (the player's own, or any that its creator removes)
+		/// and its units are home again (a clansman's leave the creator's city); a rally left
 		/// with no party is gone (ass.del), else its removed parties and its lowered counts are told (ass.upd, rmc, cu, cm).</summary>
 		private void RemoveAssaultParty (Session session, JsonObject request)
 		{
@@ -329,7 +332,8 @@ namespace GameServer
 			JsonObject assault = Find (assaults, "asid", request["aid"]);
 			JsonObject party = assault == null ? null : Find (assault["pas"].AsArray (), "mid", request["mid"]);
 			JsonObject city = City (Int (request["cid"]));
-			if (party == null || city == null || Int (party["usr"]["uid"]) != Int (_state["user"]["uid"])) {
+			bool mine = party != null && Int (party["usr"]["uid"]) == Int (_state["user"]["uid"]);
+			if (party == null || city == null || !mine && Int (assault["crt"]["uid"]) != Int (_state["user"]["uid"])) {
 				Error (session, ErrorParameters);
 				return;
 			}
@@ -341,7 +345,12 @@ namespace GameServer
 			}
 			assault["cm"] = Int (assault["cm"]) - 1;
 			Ack (session, "act.apc");
-			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), UnitList (party["unt"]), 1)).With (Int (request["cid"])));
+			if (mine) {
+				session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), UnitList (party["unt"]), 1)).With (Int (request["cid"])));
+			} else {
+				ReleaseClansmen (session, assault, Text (party["mid"]));
+			}
+
 			if (assault["pas"].AsArray ().Count == 0) {
 				assaults.Remove (assault);
 				session.Send (new JsonObject { ["e"] = "ass.del", ["aid"] = assault["asid"]?.DeepClone () });

@@ -413,6 +413,13 @@ namespace Client.Tests
 				Assert.Null(PanelManager.Instance.GetPanel<UnlockAssaultSlotDialog>());
 				Assert.Equal(money - 50, CoreBase.Game.User.Money);
 				Assert.Equal("[EE1A04]2[-]/2", hers.MarchesCount);
+				// Reopened, the details count his troop waiting in her city towards the start, as before.
+				string needed = hers.NeedUtintsToStart;
+				TestGame.CloseAll();
+				Ngui.gui.AssaultButton.Click();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 2 && !Server.BasePlugin.IsWaitCommand);
+				Assert.Equal(needed, Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel).NeedUtintsToStart);
 				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == CoreBase.Game.User.Name).RemoveMemberClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
 				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home);
@@ -436,6 +443,11 @@ namespace Client.Tests
 				// Another one, set off: its troop marches on Ivar, and when the march is over, so is the rally.
 				assault = CreateRallyOnIvar();
 				AssaultDetailsListTopItem top = Find<AssaultDetailsListTopItem>(PanelManager.Instance.ActivePanel);
+				// He takes Lagertha's troop out of it: her team leaves his city, and the rally lists his party alone.
+				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == "Lagertha").RemoveMemberClick();
+				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
+				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Count == 1 && !Server.BasePlugin.IsWaitCommand);
+				Assert.DoesNotContain(CoreBase.Game.User.CurrentCity.DefenceMarch.Values, team => team.AssaultId == assault.Id);
 				// Short of its maximum, it is set off from the start dialog, as its start info tells.
 				TestGame.RunFramesUntil(() => top.CanStart);
 				Assert.Equal(Language.OnslaughtMoreDetailed_Dialog.AvailableStormIncompleteStructure, top.StartInfo);
