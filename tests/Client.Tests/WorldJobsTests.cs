@@ -390,7 +390,7 @@ namespace Client.Tests
 				SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
 				Find<UnlockAssaultSlotContent>(TestGame.Opened<UnlockAssaultSlotDialog>()).BuyAndUse();
 				TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel?.GetType().Name == "AssaultDetailsPanel_v2" &&
-					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name));
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name) && hers.AssaultData.CurrentMarches == 2);
 				Assert.Equal(money - 50, CoreBase.Game.User.Money);
 				// Her rally's row follows its update: his troop and the slot he opened.
 				Assert.Equal("[EE1A04]2[-]/2", hers.MarchesCount);
@@ -400,7 +400,7 @@ namespace Client.Tests
 				// The player withdraws his troop: the units are home, and her row counts her party alone again.
 				PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Single(party => party.UserName == CoreBase.Game.User.Name).RemoveMemberClick();
 				Find<AlertContentElements>(TestGame.Opened<AlertDialog>()).YesClick();
-				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home);
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Units[UnitId.Warrior1].Count == home && hers.AssaultData.CurrentMarches == 1);
 				Assert.Equal("[553615]1[-]/2", hers.MarchesCount);
 				Assert.Equal("[553615]100[-]/500", hers.UnitsCount);
 				// He joins again into the place he freed: no slot to open, no gold.
@@ -409,7 +409,7 @@ namespace Client.Tests
 				join.Click();
 				SendAllUnits(TestGame.Opened<WorldSendAssaultPanel>());
 				TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand && (PanelManager.Instance.GetPanel<UnlockAssaultSlotDialog>() != null ||
-					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name)));
+					PanelManager.Instance.ActivePanel.GetChilds<AssaultPartyListItem>(true).Any(party => party.UserName == CoreBase.Game.User.Name) && hers.AssaultData.CurrentMarches == 2));
 				Assert.Null(PanelManager.Instance.GetPanel<UnlockAssaultSlotDialog>());
 				Assert.Equal(money - 50, CoreBase.Game.User.Money);
 				Assert.Equal("[EE1A04]2[-]/2", hers.MarchesCount);
