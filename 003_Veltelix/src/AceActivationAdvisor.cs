@@ -106,6 +106,7 @@ public class AceActivationAdvisor : Advisor
 		CoreBase.Game.AcesManager.Changed -= AceImprovedHandler;
 		CoreBase.Game.AcesManager.Changed -= AceActivatedHandler;
 		if(_tabControl != null) _tabControl.Changed -= AcesListTabOpenedHandler;
+		if(_tabControl != null) _tabControl.Changed -= PantheonTabOpenedHandler;
 		Ngui.gui.NewHeroLevel.VisibleChanged -= NewHeroLevelVisibleChangedHandler;
 		_tabControl = null;
 		TargetWidget = null;
@@ -444,6 +445,10 @@ public class AceActivationAdvisor : Advisor
 
 	private void HighlightActivationBlockInAcePanel(AceActivationBlock activationBlock)
 	{
+		if(!IsStarted)
+		{
+			return;
+		}
 		GameObject activateButtonGo = activationBlock.TutorialActivateButton;
 		if(!activateButtonGo)
 		{
