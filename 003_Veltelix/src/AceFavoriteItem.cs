@@ -183,13 +183,13 @@ public class AceFavoriteItem : DynamicControl
             }
 
             // On this path the tile removes itself with Clean.
-            if (newState)
+            if (!newState)
             {
                 Clean();
             }
             else
             {   
-                InFavorites = !newState;
+                InFavorites = newState;
             }
         }
     }
@@ -244,9 +244,8 @@ public class AceFavoriteItem : DynamicControl
     private void ChangedHandler(UpdateTypes type, List<int> data)
     {
         UpdateAceData();
-        // _aceData is dereferenced here without a null check, and a Short tile falls back to
-        // Normal once its ace is no longer active.
-        if (_favoriteState == AceFavoriteItemType.Short && !_aceData.IsActive)
+        // A Short tile falls back to Normal once its ace is no longer active or not owned.
+        if (_favoriteState == AceFavoriteItemType.Short && (_aceData == null || !_aceData.IsActive))
         {
           _favoriteState = AceFavoriteItemType.Normal;
         }
