@@ -161,6 +161,8 @@ public class AllianceBattleContent : DynamicControl
 		// is emptied and the rating reloads from the first page.
 		if (UpdateTypes.Create != type && UpdateTypes.Remove != type) return;
 		Scroll.CleanChilds();
+		_loadMore = null;
+		_otherPairs = null;
 		RequestFirstRatingPage();
 	}
 
