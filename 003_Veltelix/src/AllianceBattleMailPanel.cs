@@ -25,7 +25,10 @@ public class AllianceBattleMailPanel : CaptionPanel
 	public override bool Back()
 	{
 		if (_details == null && _waitAnimation == null)
+		{
+			StopMailWaiter();
 			return base.Back();
+		}
 		if (_details != null)
 		{
 			_details.Clean();
