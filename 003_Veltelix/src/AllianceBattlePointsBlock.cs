@@ -277,6 +277,8 @@ public class AllianceBattlePointsBlock : DynamicControl
         // Code 1037 stays in WarningsToIgnore only while the request is pending. The reply
         // handler, ErrorHandler and Clean each remove it. The handlers are attached before the
         // request is sent.
+        CoreBase.Server.Error.Error -= ErrorHandler;
+        CoreBase.Server.Alliance.AllianceInfo -= AllianceGetInfoHandler;
         CoreBase.Game.WarningsToIgnore.Add(1037);
         CoreBase.Server.Error.Error += ErrorHandler;
         CoreBase.Server.Alliance.AllianceInfo += AllianceGetInfoHandler;
