@@ -135,7 +135,7 @@ public class AllianceCityRecipeImproveBlock : ImproveBlock
         _holderBack.AddChild(ResourceHolder);
 
         // The items holder is created only when the recipe has at least one item price; otherwise
-        // ItemsHolder stays null and AllianceCityChanged returns early.
+        // ItemsHolder stays null and AllianceCityChanged skips item prices.
         if (recipe.Obtains != null && recipe.Obtains.Virtual != null && recipe.Obtains.Virtual.Prices.Count > 0)
         {
             var prices = recipe.Obtains.Virtual.Prices;
@@ -185,13 +185,18 @@ public class AllianceCityRecipeImproveBlock : ImproveBlock
     {
         if (updateType == UpdateTypes.Remove) return;
 
-        // Without an items holder this skips SetPrices and SetImproveTime as well.
-        if (Data == null || ItemsHolder == null) return;
+        if (Data == null) return;
 
         var recipe = Data.Get<AllianceCityRecipe>("recipe");
 
         // A learned recipe no longer needs its costs refreshed.
         if (DataHelper.HasAllianceCityRecipe(recipe.Id)) return;
+
+        SetPrices(recipe);
+        SetImproveTime(recipe);
+
+        // Item prices are refreshed only when an items holder exists.
+        if (ItemsHolder == null) return;
 
         var prices = recipe.Obtains.Virtual.Prices;
         var dict = new Dictionary<int, long>();
@@ -208,9 +213,6 @@ public class AllianceCityRecipeImproveBlock : ImproveBlock
 
         if (dict.Count > 0)
             ItemsHolder.SetPrices(dict);
-
-        SetPrices(recipe);
-        SetImproveTime(recipe);
     }
 
     protected override void RecipeUpdated()
