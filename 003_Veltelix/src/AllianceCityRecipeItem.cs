@@ -254,11 +254,11 @@ public class AllianceCityRecipeItem : DynamicControl
 	public void ButtonClick()
 	{
 		SoundManager.Instance.PlaySoundByName("click_base");
-		// Opening the recipe panel does not return here: the forge check below still runs and
-		// opens a second panel for unlearned recipes too.
+		// Unlearned recipes open only the recipe panel; the forge check below is skipped.
 		if (!Learned)
 		{
 			PanelManager.OpenRecipePanel(Recipe.Id);
+			return;
 		}
 
 		if (DataHelper.GetBuildingByType(BuildingType.Forge) != null)
@@ -303,9 +303,6 @@ public class AllianceCityRecipeItem : DynamicControl
 		{
 			for (int i = 0; i < p.Value; ++i)
 			{
-				// The offset counts price entries, not units, so when a quantity is above 1 the
-				// index can run past slot 3; the break only checks the unit count against the slot
-				// total.
 				SetImage(_materialTexures[materialOffset + materialsCount], CoreBase.Game.Dictionary.Materials[p.MaterialId].Icon);
 				_conditions.Add(new Condition(true, p.MaterialId));
 				++materialsCount;
@@ -363,7 +360,12 @@ public class AllianceCityRecipeItem : DynamicControl
 	/// </summary>
 	protected virtual int GetMaterialOffset()
 	{
-		return MaxMaterialsCount - Recipe.Armor.MaterialSimplePrices.Count - Recipe.Armor.ArmorSimplePrices.Count;
+		long units = 0;
+		foreach (var p in Recipe.Armor.MaterialSimplePrices.Values)
+			units += p.Value;
+		foreach (var p in Recipe.Armor.ArmorSimplePrices.Values)
+			units += p.Value;
+		return (int)System.Math.Max(0, MaxMaterialsCount - units);
 	}
 
 	private void HeroLevelHintHandler()
