@@ -65,6 +65,7 @@ public class AllianceCityStoreHistoryContent : DynamicControl
         CoreBase.Game.AllianceCityManager.ResourceHistoryCountChanged -= ResourceHistoryCountChangedHandler;
         // Cleared after Clean so recreating the control starts with no entries and an offset of 0.
         _items.Clear();
+        _loadMore = null;
     }
 
     private void ShowLoadMore()
