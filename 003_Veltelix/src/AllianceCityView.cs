@@ -679,9 +679,10 @@ public class AllianceCityView : MapView, ICityView
             _requiredBuildings = city.Buildings.Count;
             foreach (var cityBuildings in city.Buildings)
             {
-                // In fast mode no load events are awaited, so the counter is not counted down on
-                // this path.
+                // In fast mode no load events are awaited, so the counter is counted down right
+                // away on this path.
                 BuildingChangedHandler(cityBuildings.Value, _buildingViews.ContainsKey(cityBuildings.Value.Key) ? UpdateTypes.Update : UpdateTypes.Add);
+                _requiredBuildings--;
             }
         }
         else
@@ -865,8 +866,8 @@ public class AllianceCityView : MapView, ICityView
 
         SoundManager.Instance.PlayMusicByName(SoundManager.Instance.GetAllianceCityMusicName());
 
-        CreateBuildings(city);
         _mapLoaded = true;
+        CreateBuildings(city);
     }
 
     private void CreateCityMap(AllianceCity city)
