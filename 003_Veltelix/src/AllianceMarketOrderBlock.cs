@@ -501,15 +501,17 @@ public class AllianceMarketOrderBlock : DynamicControl
 		// The slider is created once and reused. Later calls only re-Init it.
 		this.Slider = (this.Slider ?? new SliderContext());
 		long count;
+		Data.ItemData stock;
 		if (this.CatalogSubstate())
 		{
 			// Maximum = points / unit price, with the price clamped to at least 1 so a zero price
 			// cannot divide by zero. For example, 250 points at 60 each gives 4.
 			count = (long)((double)Math.Floor((float)CoreBase.Game.User.ValourPoints) / (double)Math.Max(this._item.ValourPoints, 1));
 		}
-		else if (CoreBase.Game.User.AllianceMarketItems[this._item.Id].Count >= 0L)
+		else if (!CoreBase.Game.User.AllianceMarketItems.TryGetValue(this._item.Id, out stock) || stock.Count >= 0L)
 		{
-			count = Math.Min((long)((double)Math.Floor((float)CoreBase.Game.User.LoyaltyPoints) / (double)Math.Max(this._item.LoyaltyPoints, 1)), CoreBase.Game.User.AllianceMarketItems[this._item.Id].Count);
+			// An item missing from the clan stock has none in stock.
+			count = Math.Min((long)((double)Math.Floor((float)CoreBase.Game.User.LoyaltyPoints) / (double)Math.Max(this._item.LoyaltyPoints, 1)), stock != null ? stock.Count : 0L);
 		}
 		else
 		{
