@@ -279,7 +279,7 @@ public class AllianceUIListBox : UIWidget
 			if (firstPosition.x > width)
 			{
 				firstPosition.x = firstPosition.x - width;
-				_scrollAbsolutePosition = Convert.ToInt32(firstPosition.x);
+				_scrollAbsolutePosition = -Convert.ToInt32(firstPosition.x);
 				_childs[0].transform.localPosition = firstPosition;
 			}
 		}
