@@ -256,7 +256,9 @@ public class AlliancesListControl : DynamicControl
 
         _allianceSearchControl.SetFindedAlliances(containersCount);
         
-        UpdateLoadMore();
+        if (!_searched) {
+            UpdateLoadMore();
+        }
         if (_loadMore != null) {
             _loadMore.IsWaiting = false;
         }
@@ -306,7 +308,7 @@ public class AlliancesListControl : DynamicControl
 
             // The same name reuses the cached response and filters it locally. A new name asks the
             // server.
-            bool nameExists = prevAllianceFilter != null && _allianceFilter.AllianceName == prevAllianceFilter.AllianceName;
+            bool nameExists = prevAllianceFilter != null && _listData != null && _allianceFilter.AllianceName == prevAllianceFilter.AllianceName;
             if (nameExists) {
                 RebuildAllianceList(true);
             } else {
@@ -329,6 +331,7 @@ public class AlliancesListControl : DynamicControl
             return;
         }
         
+        _allianceFilter = filter;
         RequestFullList();
     }
 
