@@ -664,7 +664,7 @@ public abstract class ArmyBaseBlock : DynamicControl
 
         var buildingData = buildingsByType[0];
         //Показываем портрет советника при нажатии на него
-        if (type == DictionaryInfo.BuildingType.Council)
+        if (type == DictionaryInfo.BuildingType.Council && Counselor != null)
         {
             PanelManager.OpenCounselorInfoPanel(Counselor.Id, Counselor, 0);
             return;
