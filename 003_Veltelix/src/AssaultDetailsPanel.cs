@@ -177,9 +177,17 @@ internal class AssaultDetailsPanel : CaptionPanel
 
     private void AssaultUpdateHandler(AssaultData v)
     {
-        UpdateDetails();
+        if (v.Id != _assaultData.Id)
+        {
+            return;
+        }
 
-        // The assault is opened again after every update.
+        if (_partysList != null)
+        {
+            UpdateDetails();
+        }
+
+        // The assault is opened again after every update of this assault.
         CoreBase.Server.Assault.AssaultOpen(_assaultData.Id);
     }
 
