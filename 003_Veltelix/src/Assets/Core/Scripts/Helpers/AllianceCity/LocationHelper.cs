@@ -74,7 +74,7 @@ namespace Assets.Core.Scripts.Helpers.AllianceCity
 
                     locationData = DataHelper.GetLocationData(tmpPointMap);
 
-                    if (locationData == null)
+                    if (locationData == null || locationData.Data == null)
                     {
                         continue;
                     }
