@@ -32,7 +32,7 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems.Keys
       return comparison == 0 ? BonusType.CompareTo( ( (BonusReportBonusItemKey)other ).BonusType ) : comparison;
     }
     
-    public override bool Equals(object obj) => base.Equals(obj as ReportBonusItemKey);
+    public override bool Equals(object obj) => Equals(obj as ReportBonusItemKey);
 
     /// <summary>
     /// Puts BonusType in the bits above the low byte, which holds the Type. Example: Type 3 and
