@@ -46,7 +46,7 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems.Keys
       return comparison == 0 ? BuildingType.CompareTo( ( (BuildingReportBonusItemKey)other ).BuildingType ) : comparison;
     }
 
-    public override bool Equals(object obj) => base.Equals(obj as ReportBonusItemKey);
+    public override bool Equals(object obj) => Equals(obj as ReportBonusItemKey);
 
     /// <summary>
     /// Example: Type 2 and BuildingType 5 give 2 | (5 &lt;&lt; 8) = 1282.
