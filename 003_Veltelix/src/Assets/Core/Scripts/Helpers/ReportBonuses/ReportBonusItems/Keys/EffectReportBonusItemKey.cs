@@ -26,7 +26,7 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems.Keys
       return comparison == 0 ? EffectId.CompareTo( ( (EffectReportBonusItemKey)other ).EffectId ) : comparison;
     }
 
-    public override bool Equals(object obj) => base.Equals(obj as ReportBonusItemKey);
+    public override bool Equals(object obj) => Equals(obj as ReportBonusItemKey);
 
     /// <summary>
     /// EffectId is shifted past the low byte. A large id loses its high bits in the shift, so
