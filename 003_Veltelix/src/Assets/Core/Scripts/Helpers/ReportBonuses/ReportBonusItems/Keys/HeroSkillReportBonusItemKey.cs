@@ -26,7 +26,7 @@ namespace Assets.Core.Scripts.Helpers.ReportBonuses.ReportBonusItems.Keys
       return comparison == 0 ? SkillId.CompareTo( ( (HeroSkillReportBonusItemKey)other ).SkillId ) : comparison;
     }
 
-    public override bool Equals(object obj) => base.Equals(obj as ReportBonusItemKey);
+    public override bool Equals(object obj) => Equals(obj as ReportBonusItemKey);
 
     /// <summary>
     /// Example: Type 1 and SkillId 4 give 1 | 1024 = 1025.
