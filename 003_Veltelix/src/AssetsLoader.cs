@@ -212,7 +212,10 @@ public class AssetsLoader<T> : MonoBehaviour {
         _waiters[bundlePath] = new List<LoadWaiter<T>> { waiter };
 
         yield return null;
-        if (!Bundles.AllowLoad || !Bundles.Files.ContainsKey(bundlePath)) yield break;
+        if (!Bundles.AllowLoad || !Bundles.Files.ContainsKey(bundlePath)) {
+            ExecuteWaiters(bundlePath, default(T));
+            yield break;
+        }
         string bundleUrl = Bundles.Files[bundlePath].Url;
 
         var bundle = BundleCaching.BundleCache.Instance.Get(bundleUrl);
@@ -228,6 +231,7 @@ public class AssetsLoader<T> : MonoBehaviour {
                 while (!bundle.IsCreated) {
                     if (!Bundles.AllowLoad) {
                         bundle.Unload(false);
+                        ExecuteWaiters(bundlePath, default(T));
                         yield break;
                     }
                     yield return null;
@@ -281,7 +285,14 @@ public class AssetsLoader<T> : MonoBehaviour {
         }
         else if (bundle.IsNativeResource) {
             var resPath = bundle.GetNaticeResourcePath();
-            abRef.Asset = ((T)Convert.ChangeType(Resources.Load(resPath), typeof(T)));
+            if (typeof(Array).IsAssignableFrom(typeof(T))) {
+                var nativeObjs = Resources.LoadAll(resPath, typeof(T).GetElementType());
+                Array nativeTyped = Array.CreateInstance(typeof(T).GetElementType(), nativeObjs.Length);
+                Array.Copy(nativeObjs, nativeTyped, nativeObjs.Length);
+                abRef.Asset = ((T) Convert.ChangeType(nativeTyped, typeof(T)));
+            } else {
+                abRef.Asset = ((T)Convert.ChangeType(Resources.Load(resPath), typeof(T)));
+            }
         }
         else if (bundle.Asset != null && bundle.Asset.mainAsset != null && bundle.Asset.mainAsset.GetType() == typeof(T)) {
             abRef.Asset = ((T) Convert.ChangeType(bundle.Asset.mainAsset, typeof(T)));
@@ -293,7 +304,7 @@ public class AssetsLoader<T> : MonoBehaviour {
         bundle.Unload(false);
         // The counter is raised before the callbacks run, so an UnloadAsset called from a callback
         // sees the reference.
-        abRef.Counter += 1;
+        abRef.Counter += _waiters.ContainsKey(bundlePath) ? _waiters[bundlePath].Count : 1;
         ExecuteWaiters(bundlePath, abRef.Asset);
     }
 
