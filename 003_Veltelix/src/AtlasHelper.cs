@@ -137,11 +137,14 @@ public class AtlasHelper
         }
 
         int offset = TEXTURE_INFO_SIZE * index;
-        // Out-of-range indices, including negatives, are cached as null so later calls return
-        // quickly. For example, index 3 reads bytes 60..79.
+        // Out-of-range indices, including negatives, are cached as null once a config is loaded,
+        // so later calls return quickly. For example, index 3 reads bytes 60..79.
         if (atlasConfig.Length - offset < TEXTURE_INFO_SIZE || offset < 0)
         {
-            cache.Add(index, null);
+            if (atlasConfig.Length > 0)
+            {
+                cache.Add(index, null);
+            }
             return null;
         }
 
