@@ -108,7 +108,7 @@ public class BankPanelHelper : Control
         
 
         // Regular proposals are never shown in the bundle dialog.
-        if (_prefered != null && _prefered.Type == ProposalType.Regular)
+        if (_prefered == null || _prefered.Type == ProposalType.Regular)
             return;
 
         
@@ -310,6 +310,10 @@ public class BankPanelHelper : Control
                                     break;
                                 }
                             }
+                        }
+                        else
+                        {
+                            _prevTriggerOfferId = _prefered.ProductId;
                         }
                         
                         _isAutoOpen = true;
