@@ -112,6 +112,7 @@ namespace BuildingsPanel
         private BackgroundControl _background;
         private SelectMaterialDialog _selectMaterial;
         private CraftProgressLayer _progressLayer;
+        private string _progressKey;
 
         /// <summary>
         /// Order matters: the blocks must exist before the selections are computed and shown.
@@ -336,7 +337,8 @@ namespace BuildingsPanel
                 // When the craft leaves the queue, materials are re-picked and armor choices kept.
                 // Choices whose piece was used up are reset by SelectMaxMaterials.
                 case UpdateTypes.Remove:
-                    this.RemoveProgress();
+                    if (key == this._progressKey)
+                        this.RemoveProgress();
                     this.SelectMaxMaterials(false);
                     this.UpdateItem();
                     this._armorSelect.UpdatePercentage(this._selectedMaterials, this._enabledMaterials);
@@ -359,6 +361,7 @@ namespace BuildingsPanel
                 PreferableSize
             });
             this._background.AddChild<CraftProgressLayer>(this._progressLayer, -1);
+            this._progressKey = key;
             this.Update();
         }
 
