@@ -533,6 +533,9 @@ public class BundlesPreloader : MonoBehaviour {
     /// value is only logged. The new value is saved so this runs once per version change.
     /// </summary>
     private void CheckVersion() {
+		if (CoreBase.Params.Version == null) {
+			return;
+		}
 		string currentVersion = String.Format($"{ CoreBase.Params.Version.Major }.{ CoreBase.Params.Version.Minor }.{ CoreBase.Params.Version.Build }");
 		string lastVersion = PlayerPrefs.GetString("BuildVersion", string.Empty);
 		if (currentVersion != lastVersion) {
