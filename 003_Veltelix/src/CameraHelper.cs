@@ -69,7 +69,7 @@ public class CameraHelper : MonoBehaviour
         else
         {
             TargetCamera.nearClipPlane = 0.2f;
-            TargetCamera.farClipPlane = 4.4f;
+            TargetCamera.farClipPlane = farClip;
         }
     }
 
