@@ -21,8 +21,8 @@ public class CaravanDetailStatistics : StatisticDetails<UserCityStatisticHelper>
 		CreateCaravanMarchSpeedup(helper);
 		CreateMaxSizeOfResourcesHelpStatistic(helper);
 
-        // The clan city capacity group is added only when the alliance city status is Destroyed.
-        if (CoreBase.Game.User.AllianceCity.Status == AllianceCityStatus.Destroyed)
+        // The clan city capacity group is added only when the clan has a city that is not Destroyed.
+        if (DataHelper.HasAllianceCity() && CoreBase.Game.User.AllianceCity.Status != AllianceCityStatus.Destroyed)
             AllianceCityStoreSendResourcesStatistic(helper);
 
         Scroll.AddChild(new VBorderSpacingControl(3));
