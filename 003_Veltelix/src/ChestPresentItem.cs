@@ -503,7 +503,7 @@ public class ChestPresentItem : DynamicControl
 		case PresentType.Rune:
 			return StonePresentName(CoreBase.Game.Dictionary.Runes[present.RuneType], present.MaterialClassType, isHint);
 		case PresentType.RuneFragment:
-			return CoreBase.Game.Dictionary.RuneFragments[present.RuneType].Name;
+			return CoreBase.Game.Dictionary.RuneFragments[present.RuneFragmentType].Name;
 		default:
 			return present.Type.ToString();
 		}
