@@ -544,6 +544,7 @@ public abstract class CityView_v2 : MapView, ICityView
 			{
 				case UpdateTypes.Add:
 					var view = AddBuildingView(building);
+					if (view == null) break;
 					view.Init(CoreBase.Game.User.GetCity(CurrentCityId), building);
 					break;
 				case UpdateTypes.Update:
@@ -1276,6 +1277,7 @@ public abstract class CityView_v2 : MapView, ICityView
 		if (_tutorialShowPlacementCoroutine != null)
 		{
 			StopCoroutine(_tutorialShowPlacementCoroutine);
+			_tutorialShowPlacementCoroutine = null;
 		}
 		if (!_inputController) return false;
 		CityData city = CoreBase.Game.User.GetCity(CurrentCityId);
