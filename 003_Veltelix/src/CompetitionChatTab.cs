@@ -114,7 +114,18 @@ public class CompetitionChatTab : BaseChatTab
 		{
 			if (competition.CompetitionStatus != CompetitionStatus.Ended)
 			{
-				_chatHeader.UpdateCompetitionData(competition);
+				if (_chatHeader != null)
+				{
+					_chatHeader.UpdateCompetitionData(competition);
+				}
+				else
+				{
+					RemoveChatControls();
+					_chatHeader = new CompetitionChatHeader(competition);
+					AddChild(_chatHeader);
+					AddChatControls();
+					ParentPanel.Update();
+				}
 			}
 			else
 			{
