@@ -179,6 +179,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
     this._loadMore.LoadingText = Language.Mail_Dialog.LoadingMessages;
     this._loadMore.IsWaiting = true;
     Helper.Wait1Frame(new Action(this.Update), (Action) null, false);
+    CoreBase.Server.Competitions.EventRating -= new ParameterHandler<CompetitionData>(this.EventRatingHandler);
     CoreBase.Server.Competitions.EventRating += new ParameterHandler<CompetitionData>(this.EventRatingHandler);
     CoreBase.Server.Competitions.GetRatingInfo(this._competitionData.TimerId, this._leagueType, this._from, this._membersPerPage, true, this.IsKb);
   }
