@@ -111,9 +111,13 @@ public class CompetitionLeagueInfoControl : DynamicControl
         }
 
         AddMembers(true);
-        // Load more is offered based on the members count even for clan competitions, which list
-        // alliances instead.
-        if (_competitionData.Members.Count > TOP_MEMBERS_COUNT)
+        // Load more is offered based on the count of the listed entries: alliances for clan
+        // competitions, members otherwise.
+        var data = CoreBase.Game.User.Competitions[_competitionData.TimerId];
+        var listedCount = data != null && data.CompetitionsType == CompetitionsType.ClanVersusClan
+            ? _competitionData.Alliances.Count
+            : _competitionData.Members.Count;
+        if (listedCount > TOP_MEMBERS_COUNT)
         {
             _loadMore = _scroll.AddChild<CompetitionLoadMoreControl>();
             _loadMore.Clicked += LoadMoreHandler;
