@@ -142,9 +142,9 @@ public class CompetitionsListPanel : CaptionPanel, ICompetitionsPanel
             {
                 _events.Clear();
             }
-            if (_messageBlock != null)
+            if (_messageBlock != null && _background == null)
             {
-                // The message is already shown, so it is not added a second time.
+                // Without a background nothing was cleared, so the message still shows.
                 return;
             }
             if (_background != null)
