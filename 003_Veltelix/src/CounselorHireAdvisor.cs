@@ -104,6 +104,9 @@ public class CounselorHireAdvisor : Advisor
         ViewChanged -= ViewChangedHandler;
         PanelOpened -= CouncilBuildingPanelOpenedHandler;
         PanelOpened -= OtherPanelOpenedHandler;
+        PanelOpened -= NewCounselorPanelOpened;
+        PanelOpened -= ActiveCounselorInfoPanelOpenedHandler;
+        PanelClosed -= CounselorNewObtainedDialogCloseHandler;
 
         if (_tabControl != null)
         {
@@ -362,7 +365,7 @@ public class CounselorHireAdvisor : Advisor
             {
                 // The dialog may already be closed by then; Unity's overloaded null check catches
                 // destroyed objects.
-                if (!targetWidget || !targetWidget.gameObject)
+                if (!IsStarted || !targetWidget || !targetWidget.gameObject)
                 {
                     return;
                 }
