@@ -195,8 +195,12 @@ public class CounselorManager : BaseManager
 		// The old level is read before the merge because AddOrUpdateUserCounselor updates the
 		// stored object in place; reading afterwards would give the new level. A counselor not yet
 		// stored counts as level 0.
-		int oldLevel = city.Counselors.ContainsKey(data.Counselor.Id) ? city.Counselors[data.Counselor.Id].Level : 0;
+		int oldLevel = data.Counselor.Id == 0
+			? (city.ActiveCounselor != null ? city.ActiveCounselor.Level : 0)
+			: (city.Counselors.ContainsKey(data.Counselor.Id) ? city.Counselors[data.Counselor.Id].Level : 0);
 		var counselor = AddOrUpdateUserCounselor(data);
+		if (counselor == null)
+			return;
 
 		if (CounselorXpChanged != null)
 			CounselorXpChanged(counselor);
@@ -210,8 +214,12 @@ public class CounselorManager : BaseManager
 	private void CounselorQualityChangedHandler(CounselorEventData data)
 	{
 		var city = CoreBase.Game.User.GetCity(data.CityId);
-		var oldQuality = city.Counselors.ContainsKey(data.Counselor.Id) ? city.Counselors[data.Counselor.Id].Quality : Braredex.Vikings.Server.API.Counselor.CounselorQuality.None;
+		var oldQuality = data.Counselor.Id == 0
+			? (city.ActiveCounselor != null ? city.ActiveCounselor.Quality : Braredex.Vikings.Server.API.Counselor.CounselorQuality.None)
+			: (city.Counselors.ContainsKey(data.Counselor.Id) ? city.Counselors[data.Counselor.Id].Quality : Braredex.Vikings.Server.API.Counselor.CounselorQuality.None);
 		var counselor = AddOrUpdateUserCounselor(data);
+		if (counselor == null)
+			return;
 		// The dialog, marker and event happen only when quality rises; equal or lower quality is
 		// merged silently.
 		if (counselor.Quality > oldQuality)
@@ -231,6 +239,8 @@ public class CounselorManager : BaseManager
 	private void CounselorSpellPowerChangedHandler(CounselorEventData data)
 	{
 		var counselor = AddOrUpdateUserCounselor(data);
+		if (counselor == null)
+			return;
 		if (CounselorChanged != null)
 			CounselorChanged(UpdateTypes.Update, counselor);
 
@@ -240,6 +250,8 @@ public class CounselorManager : BaseManager
 	private void CounselorArmorChangedHandler(CounselorEventData data)
 	{
 		var counselor = AddOrUpdateUserCounselor(data);
+		if (counselor == null)
+			return;
 
 		if (CounselorArmorChanged != null)
 			CounselorArmorChanged(counselor);
@@ -496,6 +508,7 @@ public class CounselorManager : BaseManager
 			return;
 
 		// council level up -> update info about counselors & then send obtaining information
+        CoreBase.Game.ItemManager.ItemsChanged -= ItemsChangedHandler;
         CoreBase.Game.ItemManager.ItemsChanged += ItemsChangedHandler;
 		CoreBase.Server.Counselor.GetCounselorsList(CoreBase.Game.User.CurrentCityId);
 		UpdateCouncilPinn();
