@@ -17,8 +17,8 @@ public class CounselorOtherBonusesGroup : CounselorBonusesGroup
     : base(counselor, counselorData, prefabName)
 	{
     DictionaryInfo.CounselorSkillTree skillTree = null;
-    // If the counselor has no skill tree, skillTree stays null, and the loops below dereference
-    // it.
+    // If the counselor has no skill tree, skillTree stays null, and the skill loops below are
+    // skipped.
     CoreBase.Game.Dictionary.CounselorSkills.TryGetValue(_counselor.Id, out skillTree);
 
     // Суммарные значения максимальных/выбранных умений шамана.
@@ -33,7 +33,7 @@ public class CounselorOtherBonusesGroup : CounselorBonusesGroup
             int counselorSkillLevel = counselorSkill.Value;
 
             DictionaryInfo.CounselorSkill skill = null;
-            if (skillTree.Skills.TryGetValue(counselorSkillId, out skill))
+            if (skillTree != null && skillTree.Skills.TryGetValue(counselorSkillId, out skill))
             {
                 AggregateEffectValue(skill.EffectId, skill.Levels[counselorSkillLevel].Value, aggregatedEffectValues);
             }
@@ -49,7 +49,7 @@ public class CounselorOtherBonusesGroup : CounselorBonusesGroup
                 AggregateEffectValue(pair.Key, pair.Value, aggregatedEffectValues);
         }
     }
-    else
+    else if (skillTree != null)
     {
         // Unowned counselor: shows the maximum by summing each skill at MaxLevel. Skills without
         // that level are skipped.
