@@ -250,10 +250,18 @@ public class CraftManager : BaseManager
 					}
 
 				case UpdateTypes.Update:
+					if (!col.ContainsKey(item.Type))
+					{
+						foreach (KeyValuePair<MaterialClassType, int> classAmount in item.Classes)
+							if (added != null && classAmount.Value > 0)
+								added(item, classAmount.Key, classAmount.Value);
+						col[item.Type] = item;
+						break;
+					}
 					foreach (KeyValuePair<MaterialClassType, int> classAmount in item.Classes)
 					{
 						var col_item = col[item.Type];
-						int databaseAmount = col_item.Classes[classAmount.Key];
+						int databaseAmount = col_item.Classes.ContainsKey(classAmount.Key) ? col_item.Classes[classAmount.Key] : 0;
 						int classItemAmount = classAmount.Value;
 
 						// On Update only increases raise the added event, with the difference:
