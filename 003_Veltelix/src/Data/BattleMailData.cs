@@ -129,8 +129,8 @@ namespace Data
         {
             get
             {
-                // The main attacker is always yielded first with index -1, even when it is null.
-                yield return new KeyValuePair<BattlePartyData, int>(Attacker, -1);
+                // The main attacker is yielded first with index -1 and is skipped when absent.
+                if (Attacker != null) yield return new KeyValuePair<BattlePartyData, int>(Attacker, -1);
                 foreach (var kv in AttackersFiltered) yield return kv;
             }
         }
@@ -149,7 +149,7 @@ namespace Data
         {
             foreach (var attacker in AllAttackers)
             {
-                // A null attacker or user throws here.
+                // A null user throws here.
                 if (attacker.Key.User.Id == userId) yield return attacker;
             }
         }
