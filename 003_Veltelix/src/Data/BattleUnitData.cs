@@ -98,7 +98,7 @@ namespace Data
             bool forSiege = type == BattleMailType.Siege || type == BattleMailType.Assault;
             // Siege and Assault battles match only siege units, and every other battle type
             // matches only non-siege units.
-            bool unitToSiege = Unit.Type == UnitType.Siege;
+            bool unitToSiege = Unit != null && Unit.Type == UnitType.Siege;
             return forSiege == unitToSiege;
         }
     }
