@@ -28,8 +28,8 @@ namespace Data {
         }
 
         public bool IsMyLocation {
-            // Reads Data without a null check, unlike IsMyKingdom.
-            get { return Data.Point == CoreBase.Game.User.CurrentCity.Point; }
+            // Reads Data with a null check, like IsMyKingdom.
+            get { return Data != null && Data.Point == CoreBase.Game.User.CurrentCity.Point; }
         }
 
         /// <summary>
