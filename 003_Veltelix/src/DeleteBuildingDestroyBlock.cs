@@ -159,15 +159,20 @@ public class DeleteBuildingDestroyBlock : DynamicControl
 
     private void WaitBuyCommandHandler(string message, CommandWaitingType command, int error)
     {
-        // Unsubscribes on the first event of any kind, so later events never reach this handler.
+        // Queue notices keep the handler subscribed; any other event ends the wait.
+        if(command == CommandWaitingType.InQueue)
+        {
+            return;
+        }
+
         Server.BasePlugin.Waiting -= WaitBuyCommandHandler;
+        _waitingForUse = false;
 
         if(command != CommandWaitingType.End)
         {
             return;
         }
 
-        _waitingForUse = false;
         // Clears the flag first, because ApplyClick returns early while it is set.
         ApplyClick();
     }
