@@ -13,7 +13,10 @@ namespace DictionaryInfo {
             Probability = data["probability"].AsInt;
             var arr = data["presents"].AsArray;
             foreach (var json in arr) {
-                List.Add(AwardBase.Create(json));
+                var award = AwardBase.Create(json);
+                if (award != null) {
+                    List.Add(award);
+                }
             }
         }
         public int Id { get; private set; }
