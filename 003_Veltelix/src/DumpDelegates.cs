@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 /// <summary>
 /// Debug component that, on button press, walks Target's object graph by reflection. It lists every
@@ -35,7 +36,20 @@ public class DumpDelegates : MonoBehaviour
 	/// This static visited set stops cycles. It is cleared before and after each dump, so calls
 	/// must not overlap.
 	/// </summary>
-	static HashSet<object> processed = new HashSet<object>();
+	static HashSet<object> processed = new HashSet<object>(new ReferenceComparer());
+
+	private sealed class ReferenceComparer : IEqualityComparer<object>
+	{
+		public new bool Equals(object x, object y)
+		{
+			return ReferenceEquals(x, y);
+		}
+
+		public int GetHashCode(object obj)
+		{
+			return RuntimeHelpers.GetHashCode(obj);
+		}
+	}
 
 	public static string Dump(object Target)
 	{
