@@ -302,11 +302,12 @@ public class DynamicControl : Context
         {
             if (this is DynamicPanel)
                 return null;
-            // The lookup is cached. GetComponentInParent also checks Instance itself, so a control
-            // whose root has a UIPanel returns its own panel.
+            // The lookup is cached. The search starts above Instance, so a control whose root has
+            // a UIPanel does not return its own panel.
             if (!_parentUIPanel && Instance)
             {
-                _parentUIPanel = Instance.GetComponentInParent<UIPanel>();
+                Transform parentTransform = Instance.transform.parent;
+                _parentUIPanel = parentTransform ? parentTransform.GetComponentInParent<UIPanel>() : null;
             }
             return _parentUIPanel;
         }
