@@ -43,7 +43,7 @@ public class DynamicDialog : DynamicPanel
 
         UIPanel.clipping = UIDrawCall.Clipping.ConstrainButDontClip;
 
-        Point panelSize = PreferableSize;
+        Point panelSize = new Point { X = PreferableSize.X, Y = PreferableSize.Y };
 
         // A zero width or height means fill the chosen rectangle, e.g. a (570, 0) size gets the
         // full rect height.
@@ -68,7 +68,7 @@ public class DynamicDialog : DynamicPanel
         {
             // Centres the dialog in the space above the keyboard, e.g. height 1000 and keyboard
             // 400 give -300.
-            offset = -(realRect.height - KeyboardWrapper.Instance.KeyboardHeight) / 2;
+            offset = -(realRect.height - (float)KeyboardWrapper.Instance.KeyboardHeight / PanelManager.Instance.Scale) / 2;
         }
         else
         {
