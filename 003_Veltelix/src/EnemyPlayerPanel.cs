@@ -42,7 +42,7 @@ public class EnemyPlayerPanel : CaptionPanel
 		// The viewed user is compared with the logged-in user. Viewing yourself shows your own
 		// hero and your city's active advisor instead of the other player's hero, advisor and mail
 		// tabs.
-		if (user.Id != CoreBase.Game.User.Id)
+		if (user == null || user.Id != CoreBase.Game.User.Id)
 		{
 			// Tabs for enemy players
 			var heroTab = _tabs.AddTab(IoCSetup.Resolve<EnemyHeroTabControl>(userStatistics), TabButtonIcons.Hero);
@@ -94,7 +94,7 @@ public class EnemyPlayerPanel : CaptionPanel
 				}
 				break;
 			case EnemyPlayerPanelTab.Mail:
-				if (user.Id != CoreBase.Game.User.Id)
+				if (user == null || user.Id != CoreBase.Game.User.Id)
 				{
 					// The mail tab follows the advisor tab when there is one, so its index is 3
 					// with an advisor and 2 without.
