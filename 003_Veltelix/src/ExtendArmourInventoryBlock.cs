@@ -328,12 +328,11 @@ public class ExtendArmourInventoryBlock : DialogControl
 		if (_waitingForUse)
 			return;
 		
-		// Assumes the user item record exists; CreateControls allows for it being null but this
-		// line does not.
+		// The user item record may be null, as CreateControls allows for.
 		ItemData itemData = DataHelper.GetUserItem(ItemType.AdditionalTownFreeSlots);
 		
 		// Does nothing without an item; the buy button covers that case.
-		if (itemData.Count < 1)
+		if (itemData == null || itemData.Count < 1)
 			return;
 		
 		SoundManager.Instance.PlaySoundByName("apply_subject");
