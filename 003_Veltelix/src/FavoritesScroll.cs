@@ -183,10 +183,9 @@ public class FavoritesScroll : ContainerizedItemsScroll
 
 	protected void ToggleAceFavoritesHandler(bool isFavorites)
 	{
-		// Unlike the item toggle, this refresh runs right away and does not recreate the
+		// Like the item toggle, this refresh is deferred to the next frame and recreates the
 		// containers.
-		UpdateScrollItems();
-		UpdateMessage();
+		UpdateFavoritesScroll();
 	}
 
 	// ContainerizedItemsScroll
