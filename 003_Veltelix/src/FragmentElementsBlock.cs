@@ -140,12 +140,17 @@ public class FragmentElementsBlock : DynamicControl
 
 		
 		// Surplus tiles are removed from the tail. Each removal also drops one spacing from
-		// currentLine, which assumes the removed tiles sit on the last line.
+		// the line holding the tile, and a line left without tiles is cleaned on the way.
 		if (fragmentTiles.Count > newFragments.Count)
 		{
 			var overflow = fragmentTiles.Count - newFragments.Count;
 			for (int i = 0; i < overflow; i++)
 			{
+				if (currentLine.GetChildsCount<FragmentElementContent>() == 0)
+				{
+					currentLine.Clean();
+					currentLine = _scroll.GetChild(_scroll.ChildCount - 1) as HorizontalLayout;
+				}
 				fragmentTiles[fragmentTiles.Count - 1].Clean();
 				fragmentTiles.RemoveAt(fragmentTiles.Count - 1);
 				RemoveLastSpacing(currentLine);
