@@ -38,8 +38,8 @@ public class GymTreeItem : DynamicControl
 
         // Slots fill in child order: slot i takes the i-th improve of its category, and slots
         // beyond the category's count keep their ImproveId.
-        var attackSlots = FindAndGetComponentsInChildren<UnitImproveContextBinding>("ResearchesPanel/UnitTypeDeffence", false);
-        var deffenceSlots = FindAndGetComponentsInChildren<UnitImproveContextBinding>("ResearchesPanel/UnitTypeAttack", false);
+        var attackSlots = FindAndGetComponentsInChildren<UnitImproveContextBinding>("ResearchesPanel/UnitTypeAttack", false);
+        var deffenceSlots = FindAndGetComponentsInChildren<UnitImproveContextBinding>("ResearchesPanel/UnitTypeDeffence", false);
 
         UnitImproveCategoryGroup unitImproveList;
         // A troop type with no improve group leaves every slot without an id.
