@@ -73,9 +73,9 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 	{
 		get
 		{
-			// This is the threshold for the next level, so it looks up Level + 1 in HeroLevels and
-			// throws if that key is missing, as at the top level.
-			return (!(HeroData == null)) ? CoreBase.Game.Dictionary.HeroLevels[Level + 1].Xp : 0;
+			// This is the threshold for the next level, so it looks up Level + 1 through
+			// GetXpForLevel, which gives the final threshold at the top level.
+			return (!(HeroData == null)) ? GetXpForLevel(Level + 1) : 0;
 		}
 	}
 	public override ItemType XpItemType => (ItemType)2;
