@@ -441,8 +441,8 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 				base.Data.Set("queueKey", DataHelper.GetRecoveryQueueData(base.Data.CityId).QueueKey);
 			}
 		}
-		// Stop is handled outside the city check, so removing any queue ends the progress state.
-		if (type == UpdateTypes.Remove)
+		// Only removing this city's queue ends the progress state.
+		if (type == UpdateTypes.Remove && base.Data != null && cityId == base.Data.CityId)
 		{
 			this.StopProgress();
 		}
