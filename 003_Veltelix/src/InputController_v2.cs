@@ -267,10 +267,23 @@ public class InputController_v2 : MonoBehaviour
         }
     }
 
+    private void EndFling()
+    {
+        if (DragEndEvent != null)
+            DragEndEvent();
+        Application.targetFrameRate = CoreBase.Params.CityMapStaticFramerate;
+        if (CoreBase.Params.FreezeAnimationOnScroll)
+            AnimationHelper.AllowSampling = true;
+        if (CoreBase.Params.FreezeOffectsOnScroll)
+            ParticleSystemHelper.Toggle(true);
+    }
+
     void UpdateMobile()
     {
         if (PanelManager.Instance == null || PanelManager.Instance.PanelCount > 0)
         {
+            if (_mapDragged)
+                EndFling();
             _mapDragging = false;
             _mapDragged = false;
             _previousMousePosition = Input.mousePosition;
@@ -284,6 +297,8 @@ public class InputController_v2 : MonoBehaviour
             // not jump.
             if (Input.touchCount == 1)
             {
+                if (_mapDragged)
+                    EndFling();
                 _mapDragged = false;
                 _previousTouchPosition = _previousMousePosition = Input.GetTouch(0).position;
             }
