@@ -78,11 +78,11 @@ public class ItemShopContentContainerized : VerticalDynamicContent
     protected virtual void CreateEmptyMessage()
     {
         _messageSpacing = new SpacingControl(1, 1);
-        _list.AddChild(_messageSpacing);
+        this.AddChild(_messageSpacing);
 
         _message = new MessageBlock(Language.Items_Store_Dialog.YouDontHaveItemsOfThisCategory);
         _message.IsFlexibleHeight = true;
-        _list.AddChild(_message);
+        this.AddChild(_message);
         ShowEmptyMessage(false);
 
     }
