@@ -105,12 +105,12 @@ public class JewelryElementsBlock : DynamicControl
     /// </summary>
     private void UpdateStone()
     {
-        if (_scroll == null)
+        List<JewelryElementModel> stones = CreateStonesWithFirstChosenElement();
+        if (_scroll == null || stones.Count == 0)
         {
             ResetStones();
             return;
         }
-        List<JewelryElementModel> stones = CreateStonesWithFirstChosenElement();
         int lineCapacity = GetLineCapacity();
 
         stones.Sort(MaterialsCompare);
@@ -165,13 +165,18 @@ public class JewelryElementsBlock : DynamicControl
             _highlightLastStone = false;
         }
 
-        // Extra tiles are dropped from the end along with one spacing each, which assumes they sit
-        // on the current line.
+        // Extra tiles are dropped from the end along with one spacing each, moving back a line
+        // whenever the current one has no tiles left.
         if (stoneTiles.Count > stones.Count)
         {
             int tilesCount = stoneTiles.Count - stones.Count;
             for (int i = 0; i < tilesCount; i++)
             {
+                if (currentLine.GetChildsCount<JewelryElementContent>() == 0)
+                {
+                    currentLine.Clean();
+                    currentLine = _scroll.GetChild(_scroll.ChildCount - 1) as HorizontalLayout;
+                }
                 stoneTiles[stoneTiles.Count - 1].Clean();
                 stoneTiles.RemoveAt(stoneTiles.Count - 1);
                 RemoveLastSpacing(currentLine);
@@ -382,6 +387,7 @@ public class JewelryElementsBlock : DynamicControl
             _scroll.CleanChilds();
             _scroll.Clean();
             _scroll = null;
+            currentLine = null;
         }
         _container.CleanChilds();
     }
