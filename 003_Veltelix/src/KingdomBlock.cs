@@ -219,11 +219,11 @@ public class KingdomBlock : MonoBehaviour
     {
         int cacheKey = tileType;
 
-        // The throne kingdom shifts the cache key by one, so its background materials are cached
-        // apart from others of the same tile type.
+        // The throne kingdom shifts the cache key past the short range, so its background materials
+        // are cached apart from others of the same tile type.
         if (KingdomId == DataHelper.ThroneKingdomId)
         {
-            cacheKey -= 1;
+            cacheKey += 1 << 16;
         }
 
         Material ret;
