@@ -223,6 +223,7 @@ public class KingdomLocation : MonoBehaviour
 		// continues.
 		if (_clickAnimationCoroutine != null && lastPoint != _point) 
 		{
+			StopCoroutine(_clickAnimationCoroutine);
 			StopPlaying();
 		}
 		
