@@ -42,6 +42,8 @@ public class KingdomTile : MonoBehaviour
 		}
 
 		// The Vector2 converts with z as 0, so z is reset to 1 next.
+		oldSizeX = int.MinValue;
+		oldSizeY = int.MinValue;
 		t = scale;
 		t.z = 1;
 		tr.localScale = t;
