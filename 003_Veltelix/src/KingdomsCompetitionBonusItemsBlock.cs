@@ -105,24 +105,26 @@ public class KingdomsCompetitionBonusItemsBlock : DynamicControl
             return;
         }
 
-        // Assumes at least two presents when the list is not empty; index 1 is read
-        // unconditionally.
+        // A second present is read only when the list holds one; the text names two presents.
         if (_competition.Presents.Count > 0)
         {
             PresentData present0 = _competition.Presents[0];
-            PresentData present1 = _competition.Presents[1];
+            PresentData present1 = _competition.Presents.Count > 1 ? _competition.Presents[1] : null;
 
             DictionaryInfo.Item item;
             if (CoreBase.Game.Dictionary.Items.TryGetValue(present0.ItemId, out item) && item != null)
             {
                 SetImage(ItemIcon1Property, item.IconURL);
             }
-            if (CoreBase.Game.Dictionary.Items.TryGetValue(present1.ItemId, out item) && item != null)
+            if (present1 != null && CoreBase.Game.Dictionary.Items.TryGetValue(present1.ItemId, out item) && item != null)
             {
                 SetImage(ItemIcon2Property, item.IconURL);
             }
 
-            SetText(present0, present1);
+            if (present1 != null)
+            {
+                SetText(present0, present1);
+            }
 
             TakeBtnClickText = Language.Common.Take;
 
