@@ -254,8 +254,12 @@ public class KingdomsCompetitionPointsBlock : DynamicControl
         {
             return;
         }
-        // The enemy id is not checked here as it is in CreateControls, so a kingdom missing from
-        // KingdomsById throws on click.
+        // The enemy id is checked here as it is in CreateControls, so a kingdom missing from
+        // KingdomsById does nothing on click.
+        if (!CoreBase.Game.KingdomManager.KingdomsById.ContainsKey(_enemyKingdom.Id))
+        {
+            return;
+        }
         var kingdom = CoreBase.Game.KingdomManager.KingdomsById[_enemyKingdom.Id];
         PanelManager.ShowKingdomLocationDialog(kingdom);
     }
