@@ -210,6 +210,16 @@ public class KingdomsInfoView : InteractiveMapObject
         }, iconURL);
     }
 
+    private void OnDisable()
+    {
+        // A disabled object stops its coroutines, so the opening flag is released here.
+        if (_clickAnimationCoroutine != null)
+        {
+            _clickAnimationCoroutine = null;
+            PanelManager.Instance.IsPanelOpening = false;
+        }
+    }
+
     private void OnDestroy()
     {
         CoreBase.Game.CityManager.CityPhantomChanged -= CityPhantomChangedHandler;
