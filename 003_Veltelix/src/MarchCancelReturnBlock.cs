@@ -14,11 +14,6 @@ public class MarchCancelReturnBlock : MarchControl
 
     public virtual void Click()
     {
-        // Collect marches are shown this block, but the click on them sends nothing and the dialog
-        // stays open.
-        if(MarchBase.Direction == MarchDirection.Collect)
-            return;
-
         CoreBase.Server.March.Return(Data.CityId, MarchBase.TimerKey);
         PanelManager.Back();
     }
