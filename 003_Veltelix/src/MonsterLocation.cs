@@ -166,9 +166,9 @@ public class MonsterLocation : SentinelLocation
         else
         {
             InLocation = false;
-            // Expects _monsterCompetitionData to be set; if no competition matched the timer id,
-            // this dereferences null.
-            SetMonsterTime();
+            // Only shown when a competition matched the timer id.
+            if (_monsterCompetitionData != null)
+                SetMonsterTime();
             Buttons.AddButton(InfoButtonText, Info, true);
         }
     }
