@@ -171,6 +171,7 @@ public class NguiImageEffectBinding : NguiBinding
         if (_effect)
         {
             Destroy(_effect);
+            _effect = null;
         }
     }
 }
