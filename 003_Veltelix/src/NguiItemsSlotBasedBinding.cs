@@ -104,6 +104,7 @@ public class NguiItemsSlotBasedBinding : NguiBinding
         itemGameObject.transform.parent = gameObject.transform;
 
         var itemInfo = new ItemInfo(item, itemGameObject);
+        ShiftItems(position, 1);
         _items[position] = itemInfo;
 
         // Drag objects without a target are pointed at this binding's transform; both the children
@@ -159,10 +160,10 @@ public class NguiItemsSlotBasedBinding : NguiBinding
             return;
         }
 
-        // Throws if no item is at position; removal does not rekey the remaining items, so
-        // positions after it keep their old keys.
+        // Throws if no item is at position; items after it are rekeyed down by one.
         var go = _items[position].GameObject;
         _items.Remove(position);
+        ShiftItems(position, -1);
         DestroyImmediate(go);
 
         ReorderChilds();
@@ -186,6 +187,16 @@ public class NguiItemsSlotBasedBinding : NguiBinding
     protected virtual void ItemsReorderChangeHandler()
     {
         ReorderChilds();
+    }
+
+    private void ShiftItems(int position, int delta)
+    {
+        var shifted = new Dictionary<int, ItemInfo>();
+        foreach (var pair in _items)
+        {
+            shifted[pair.Key >= position ? pair.Key + delta : pair.Key] = pair.Value;
+        }
+        _items = shifted;
     }
 
     private void ReorderChilds()
