@@ -176,9 +176,8 @@ public class NotificationPanel : MonoBehaviour
         PresentsTrimPanel.clipping = UIDrawCall.Clipping.None;
 
         // Each pass removes one column, which wraps the presents onto more rows, until the
-        // measured bounds fit; this relies on the narrower layout eventually fitting inside the
-        // width.
-        while (clipPresents)
+        // measured bounds fit or one column is left.
+        while (clipPresents && PresentsTable.columns > 1)
         {
             PresentsTable.columns -= 1;
             PresentsTable.repositionNow = true;
