@@ -11,6 +11,7 @@ public class NotificationsWidget : WidgetControl
     public int CurrentNotificationId { get; private set; }
     public NotificationPanel_v2.NotificationPanel NotificationPanel { get; private set; }
     private readonly Dictionary<int, List<Server.PopupEventData>> _queue = new Dictionary<int, List<Server.PopupEventData>>();
+    private Server.PopupEventData _shownData;
     public override void Init()
     {
         base.Init();
@@ -70,6 +71,7 @@ public class NotificationsWidget : WidgetControl
         // RemoveItem unsubscribes this handler before removing the item, so each shown item is
         // hooked exactly once.
         Items.GetItem(0).Expired += RemoveItem;
+        _shownData = data;
     }
 
     private void RemoveItem()
@@ -77,7 +79,10 @@ public class NotificationsWidget : WidgetControl
         if (Items.Count > 0)
         {
             Items.GetItem(0).Expired -= RemoveItem;
-            RemoveItemFromQueue(Items.GetItem(0).Id);
+            var shownId = Items.GetItem(0).Id;
+            var shownIndex = _queue.ContainsKey(shownId) ? _queue[shownId].IndexOf(_shownData) : -1;
+            if (shownIndex >= 0)
+                RemoveItemFromQueue(shownId, shownIndex);
             Items.RemoveAt(0);
         }
         // Runs even when nothing was removed, so a call with an empty panel just tries to show the
