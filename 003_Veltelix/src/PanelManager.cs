@@ -1962,7 +1962,10 @@ public class PanelManager : MonoBehaviour
                 if (CoreBase.Game.User.AllianceRole != AllianceMemberRoleType.Administrator
                     && CoreBase.Game.User.AllianceRole != AllianceMemberRoleType.DeputyLeader)
                 {
+                    Back();
+                    Back();
                     OpenWarningDialog(UserWarning.YouCannotPerformThisAction);
+                    return;
                 }
                 else
                 {
