@@ -615,12 +615,19 @@ public class ProgressWidget : WidgetControl
         {
             RemoveItem(Items.GetItem(0));
         }
+        for(int i = 0; i < _hiddenMarches.Count; i++)
+        {
+            _hiddenMarches[i].Finished -= ItemOnFinished;
+            _hiddenMarches[i].Clean();
+        }
+        _hiddenMarches.Clear();
     }
 
     private void ItemOnFinished(ProgressItem item)
     {
         item.Finished -= ItemOnFinished;
         Items.Remove(item);
+        AllianceItems.Remove(item);
     }
 
     /// <summary>
@@ -898,8 +905,8 @@ public class ProgressWidget : WidgetControl
     }
 
     /// <summary>
-    /// A march with no duration and no AssaultId is not shown. Transfer marches are created but
-    /// kept hidden.
+    /// A march with no duration and no AssaultId is not shown. Transfer and wave marches are created
+    /// but kept hidden.
     /// </summary>
     private void AddMarchToQueue(int cityId, string queueKey)
     {
@@ -910,7 +917,7 @@ public class ProgressWidget : WidgetControl
 
         var marchItem = new MarchProgressItem(marchData);
         marchItem.Finished += ItemOnFinished;
-        if(marchItem.QueueData.Direction == MarchDirection.Transfer)
+        if(marchItem.QueueData.Direction == MarchDirection.Transfer || marchItem.QueueData.Direction == MarchDirection.Wave)
         {
             _hiddenMarches.Add(marchItem);
         }
