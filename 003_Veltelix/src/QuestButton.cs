@@ -175,9 +175,11 @@ public class QuestButton : DynamicControl
             break;
         }
         
-        // With only experience boosts present, the display is left as it was.
+        // With only experience boosts present, the default icon is shown.
         if (latestBoostData == null)
         {
+            DisplayActiveBoost = false;
+            DisplayDefaultIcon = true;
             return;
         }
 
