@@ -44,7 +44,7 @@ public class ReportMailUserAce : ReportMailBattlePartyBlock
   {
     base.CreateControls();
 
-    Visible = Party.Ace != null || EnemyParty.Ace != null;
+    Visible = Party != null && (Party.Ace != null || (EnemyParty != null && EnemyParty.Ace != null));
     if (!Visible)
     {
       return;
