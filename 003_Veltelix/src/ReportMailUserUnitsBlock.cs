@@ -37,7 +37,7 @@ public class ReportMailUserUnitsBlock : ReportMailUserBonusesBlock
   {
     const int unitsPerLine = 3;
 
-    var units = Mail.Battle.Attacker.Units.List;
+    var units = _attacker ? Mail.Battle.Attacker.Units.List : Mail.Battle.Defender.Units.List;
     // Sorts the shared list in place by ascending losses, so whoever else reads this list sees the
     // new order.
     units.Sort((it1, it2) => it1.Lost.CompareTo(it2.Lost));
