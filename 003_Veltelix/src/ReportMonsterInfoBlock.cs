@@ -275,11 +275,16 @@ public class ReportMonsterInfoBlock : ReportMailBattlePartyBlock
     }
 
     /// <summary>
-    /// Handles every kingdom location update while this block is subscribed, not only replies to
-    /// its own request, and always hides the waiting overlay.
+    /// Handles kingdom location updates only while this block has a pending info request, and then
+    /// hides the waiting overlay.
     /// </summary>
     private void MonsterLocationDataRecieved(Data.KingdomsLocationData data)
     {
+        if (!_isInfoClicked)
+        {
+            return;
+        }
+
         Ngui.gui.Waiting.IsVisibleLocked = false;
         Ngui.gui.Waiting.Visible = false;
 
