@@ -13,6 +13,7 @@ public class ResearchAdvisor : Advisor
     public DictionaryInfo.Research Research;
     private TabControl tabControl;
     private DynamicControl _cleanableItem;
+    private ResearchContent _researchContent;
 
     public override void Start()
     {
@@ -62,6 +63,13 @@ public class ResearchAdvisor : Advisor
         {
             tabControl.Changed -= ResearchClassesTabOpenedHanlder;
             tabControl = null;
+        }
+
+        if (_researchContent != null)
+        {
+            _researchContent.ClassSelected -= FocusOnResearchItemInTree;
+            _researchContent.ResearchSelected -= FocusOnStartBtnInResearchItemPanel;
+            _researchContent = null;
         }
 
         if (_cleanableItem != null)
@@ -161,6 +169,7 @@ public class ResearchAdvisor : Advisor
         }
 
         ResearchContent rc = tabControl.FindChild<ResearchContent>();
+        _researchContent = rc;
         // Removed before it may be added again, so switching tabs back and forth never subscribes
         // it twice.
         rc.ClassSelected -= FocusOnResearchItemInTree;
