@@ -400,9 +400,9 @@ public abstract class ResourceLocation : SentinelLocation
         switch (ConverLocationType(WorldLocationData.Data.Type))
         {
             case LocationType.Farm: return "icon_17_food_production_color";
-            case LocationType.StoneQuarry: return "icon_20_metal_production_color";
+            case LocationType.StoneQuarry: return "icon_19_stone_production_color";
             case LocationType.SilverMine: return "icon_21_silver_production_color";
-            case LocationType.CopperSmelter: return "icon_19_stone_production_color";
+            case LocationType.CopperSmelter: return "icon_20_metal_production_color";
             case LocationType.Sawmill: return "icon_18_wood_production_color";
             case LocationType.OreMine:
             case LocationType.MineGoldEvent: return "resource_gold";
