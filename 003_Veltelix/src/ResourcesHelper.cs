@@ -46,17 +46,17 @@ public class ResourcesHelper
     ItemData it2Data;
     CoreBase.Game.User.Items.TryGetValue( it2.Id, out it2Data );
 
-    // Gives 1 even when both items are unowned, so the result is not symmetric. The order of
-    // unowned items is therefore not fixed.
+    // Two unowned items compare equal, so the order of unowned items is not fixed.
     if( it1Data == null && it2Data == null )
-      return 1;
+      return 0;
     if( it1Data != null && it2Data == null )
       return -1;
-    // An owned competitive it1 comes first, even when it2 is also owned.
+    if( it1Data == null && it2Data != null )
+      return 1;
+    // An owned competitive it1 comes first, unless it2 is competitive too.
     if( it1Data != null && it1.AccessType == ItemAccessTypes.Competitive )
-      return -1;
-    // Reached when it1 is unowned and it2 owned, or when both are owned and it1 is not
-    // competitive. A competitive it2 then comes first.
+      return it2.AccessType == ItemAccessTypes.Competitive ? 0 : -1;
+    // Reached when both are owned and it1 is not competitive. A competitive it2 then comes first.
     if( it2.AccessType == ItemAccessTypes.Competitive )
       return 1;
 
