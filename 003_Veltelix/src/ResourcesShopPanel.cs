@@ -430,6 +430,9 @@ public abstract class ResourcesShopPanel : CaptionPanel
         {
             foreach (var res in d.Value.Resources)
             {
+                if (ConvertToItemType(res.Key) == ItemType.Undefined)
+                    continue;
+
                 if (resources.ContainsKey(ConvertToItemType(res.Key)))
                 {
                     resources[ConvertToItemType(res.Key)] += res.Value;
