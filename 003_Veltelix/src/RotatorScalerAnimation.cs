@@ -17,7 +17,7 @@ public class RotatorScalerAnimation : MonoBehaviour
 	void OnEnable ()
 	{
 		// Any later edit to _defscale changes the midpoint of the cosine pulse in Update.
-		_scaleDelta = MaxScale - MinScale;
+		_scaleDelta = (MaxScale - MinScale) * 0.5f;
 		_defscale = MinScale + _scaleDelta;
 		_scaleTime = 0;
 		_currentRotation = Vector3.zero;
