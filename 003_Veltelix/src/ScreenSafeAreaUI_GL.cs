@@ -45,7 +45,7 @@ public class ScreenSafeAreaUI_GL : ScreenSafeAreaUI {
 			return;
 		}
 
-		var rect = camera.rect;
+		var rect = camera.pixelRect;
 
 		var fullWidth = Screen.nativeWidth;
 		var fullHeight = Screen.nativeHeight;

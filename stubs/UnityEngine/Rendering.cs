@@ -224,7 +224,7 @@ namespace UnityEngine
 		public Rect rect { get; set; } = new Rect (0f, 0f, 1f, 1f);
 		public TransparencySortMode transparencySortMode { get; set; }
 
-		Rect pixelRect { get { return new Rect (rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
+		public Rect pixelRect { get { return new Rect (rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
 		float aspect { get { var r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; } }
 
 		// Half extents of the view at a distance z in front of the camera.
