@@ -232,11 +232,6 @@ public abstract class SentinelContent : DynamicControl
                 if (locationItem.SentinelItem != null)
                 {
                     locationItem.SentinelItem.UpdateData(locations[locCount]);
-                    if (!locationItem.IsCreated)
-                    {
-                        // A row whose item is not yet created is visited again at the same index.
-                        i--;
-                    }
                 }
 
                 locCount++;
