@@ -488,9 +488,8 @@ public class SentinelItem : DynamicControl
         UpdateDistanceText(_worldLocationData);
         IsUnderShield = Helper.HasBoost(_worldLocationData.Data.Boosts, BoostType.BoostShield);
 
-        // Cities show the owner's city level rather than the location level, so a city with a null
-        // User would fail here.
-        if (_worldLocationData.Data.Type == LocationType.City)
+        // Cities with an owner show the owner's city level rather than the location level.
+        if (_worldLocationData.Data.Type == LocationType.City && _worldLocationData.Data.User != null)
         {
             LevelText = _worldLocationData.Data.User.CityLevel.ToString(CultureInfo.InvariantCulture);
         }
@@ -521,8 +520,11 @@ public class SentinelItem : DynamicControl
 
         IsUnderShield = Helper.HasBoost(_worldLocationData.Data.Boosts, BoostType.BoostShield);
         // Reads the State of the content built in CreateLocationContent; a location type with no
-        // content case leaves it null here.
-        LocationOwnerState = (int)_locationContent.State;
+        // content case leaves it null, and the state is then not set.
+        if (_locationContent != null)
+        {
+            LocationOwnerState = (int)_locationContent.State;
+        }
     }
 
     public void GoToPoint()
