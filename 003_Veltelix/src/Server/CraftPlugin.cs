@@ -337,14 +337,14 @@ namespace Server
 		}
 
 		/// <summary>
-		/// Bound to the CRAFT_SPEED_UP reply, yet it raises JewelSuccessSpeedUp with the payload
-		/// parsed as JewelCraftEventData.
+		/// Bound to the CRAFT_SPEED_UP reply. It raises SuccessSpeedUp with the payload
+		/// parsed as CraftEventData.
 		/// </summary>
 		private void CraftSuccessSpeedUpHandler(SocketEventData data)
 		{
-			if (JewelSuccessSpeedUp != null)
+			if (SuccessSpeedUp != null)
 			{
-				JewelSuccessSpeedUp(UpdateTypes.Update, new JewelCraftEventData(data));
+				SuccessSpeedUp(UpdateTypes.Update, new CraftEventData(data));
 			}
 		}
 		
