@@ -289,17 +289,20 @@ namespace Server
         public void Authenticate()
         {
             string useragent = string.Empty;
-            AndroidJavaObject systemObject = new AndroidJavaObject("java.lang.System");
-            useragent = systemObject.CallStatic<string>("getProperty", "http.agent");
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                AndroidJavaObject systemObject = new AndroidJavaObject("java.lang.System");
+                useragent = systemObject.CallStatic<string>("getProperty", "http.agent");
+            }
 
             JSONClass data = new JSONClass();
             data["e"] = USER_AUTHENTICATE;
             data["ua"] = useragent;
 
             string referrer = string.Empty;
-            // The activity lookup runs only outside the editor, so in the editor the referrer
-            // stays empty and "r" is left out.
-            AndroidJavaClass jc = Application.isEditor ? null : new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            // The activity lookup runs only on Android, so in the editor and other players the
+            // referrer stays empty and "r" is left out.
+            AndroidJavaClass jc = Application.platform != RuntimePlatform.Android ? null : new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             if (jc != null)
             {
                 AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity");
