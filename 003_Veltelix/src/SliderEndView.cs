@@ -41,6 +41,7 @@ public class SliderEndView : MonoBehaviour
             widget.drawRegion = new Vector4(0, 0, 1, 1);
         }
 
+        _lastValue = -1f;
         Update();
     }
 
@@ -51,7 +52,7 @@ public class SliderEndView : MonoBehaviour
             return;
         }
 
-        // Work is skipped unless the value changed, so the first Start call has no effect.
+        // Work is skipped unless the value changed; Start resets the last value so its call runs.
         if (Mathf.Approximately(_lastValue, ProgressBar.value))
         {
             return;
@@ -79,6 +80,10 @@ public class SliderEndView : MonoBehaviour
             {
                 widget.drawRegion = new Vector4(1 - (ProgressBarFiller.width - value2) / widget.width, 0, 1, 1);
             }
+            else
+            {
+                widget.drawRegion = new Vector4(0, 0, 1, 1);
+            }
             // The cap is placed at the fill edge plus a 2-unit offset in the fill direction, cast
             // to int for pixel alignment.
             transform.localPosition = new Vector3(
@@ -93,6 +98,10 @@ public class SliderEndView : MonoBehaviour
             if (value2 < widget.width)
             {
                 widget.drawRegion = new Vector4(1 - value2 / widget.width, 0, 1, 1);
+            }
+            else
+            {
+                widget.drawRegion = new Vector4(0, 0, 1, 1);
             }
             transform.localPosition = new Vector3(
                 (int)(ProgressBarFiller.transform.localPosition.x + value2 + _xoffset * xdirection), 
