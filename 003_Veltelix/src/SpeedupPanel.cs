@@ -240,6 +240,8 @@ public abstract class SpeedupPanel: CaptionPanel
 		if (!_useNativeBack && _cancelAction != null)
 		{
 			_cancelAction();
+			_massiveSpeedupButtonsBlock.OnCancel -= _cancelAction;
+			_massiveSpeedupBlock.OnCancel -= _cancelAction;
 			_cancelAction = null;
 			return true;
 		}
