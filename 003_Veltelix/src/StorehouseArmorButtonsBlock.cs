@@ -64,7 +64,9 @@ public class StorehouseArmorButtonsBlock : DynamicControl
 
     private void HumanChangedHandler()
     {
+        _isEquiped = IsEquiped();
         UpdateArmor();
+        UpdateView();
     }
 
     private void HumanArmorChangedHandler()
