@@ -18,6 +18,7 @@ public class SystemMailDialog : MailDialog
 
 	private int _currentStartIndex;
 	private bool _nexIsEnabled;
+	private bool _nextRequestPending;
 	
 	private readonly EZData.Property<bool> _privateFullBorderVisibleProperty = new EZData.Property<bool>();
 	
@@ -95,6 +96,7 @@ public class SystemMailDialog : MailDialog
     public override void Clean()
     {
 		CoreBase.Server.Mail.MailAdd -= this.MailAddHandler;
+		this._nextRequestPending = false;
 
 		// The hint is stored in Data, not in a field, and it must be cleaned here. Setting it to
 		// null stops a later rebuild from cleaning it a second time.
@@ -757,6 +759,9 @@ public class SystemMailDialog : MailDialog
 		{
 			// The handler is attached only for this one request. MailAddHandler detaches it on the
 			// first MailAdd, and Clean detaches it if the dialog closes first.
+			if (this._nextRequestPending)
+				return;
+			this._nextRequestPending = true;
 			CoreBase.Server.Mail.MailAdd += this.MailAddHandler;
 			// The request offset counts back from the total system mail count. For example, with
 			// 20 system mails and a start index of 3, this asks for 1 mail at offset 20 - 3 - 1 =
@@ -782,6 +787,7 @@ public class SystemMailDialog : MailDialog
 		// The handler is removed before moving on, so a later MailAdd does not trigger another
 		// navigation step.
 		CoreBase.Server.Mail.MailAdd -= this.MailAddHandler;
+		this._nextRequestPending = false;
 		this.FireNextClicked();
 	}
 }
