@@ -170,7 +170,7 @@ public class SystemMailListItem : MailListItem
 			jsonnode = string.Format(jsonnode, new object[]
 			{
 				global::DataHelper.GetUserName(system.User),
-				"[" + allianceData.Tag + "] " + allianceData.Name
+				(allianceData != null) ? ("[" + allianceData.Tag + "] " + allianceData.Name) : string.Empty
 			});
 			break;
 		}
@@ -189,7 +189,7 @@ public class SystemMailListItem : MailListItem
 			global::Data.AllianceData allianceData = (system.Alliance != null && system.Alliance.Id > 0) ? system.Alliance : ((system.User != null) ? system.User.Alliance : null);
 			jsonnode = string.Format(jsonnode, new object[]
 			{
-				"[" + allianceData.Tag + "] " + allianceData.Name
+				(allianceData != null) ? ("[" + allianceData.Tag + "] " + allianceData.Name) : string.Empty
 			});
 			break;
 		}
@@ -219,7 +219,7 @@ public class SystemMailListItem : MailListItem
 			global::Data.AllianceData allianceData = (system.Alliance != null && system.Alliance.Id > 0) ? system.Alliance : ((system.User != null) ? system.User.Alliance : null);
 			jsonnode = string.Format(jsonnode, new object[]
 			{
-				"[" + allianceData.Tag + "] " + allianceData.Name
+				(allianceData != null) ? ("[" + allianceData.Tag + "] " + allianceData.Name) : string.Empty
 			});
 			break;
 		}
