@@ -385,7 +385,8 @@ public class TabsUIListBox : UIWidget
             _needScrollRelative = false;
             _needScrollToItem = false;
             // Adds the widths plus spacing of the items in front of _scrollItemIndex to the
-            // current position; it does not reset the position first.
+            // position, which is reset to zero first.
+            _scrollAbsolutePosition = 0;
             int i = _scrollItemIndex - 1, count = _childs.Count - 1, idx;
             for (idx = 0; idx < i && idx < count; idx ++)
             {
