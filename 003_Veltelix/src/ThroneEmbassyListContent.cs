@@ -162,7 +162,7 @@ public class ThroneEmbassyListContent : DynamicControl
     this.AddStartBlocksToScroll();
     List<ReinforceData> list = this.Data.Get<ReinforceEventData>("reinforce").List;
     // Entries without a user sort first; the rest go by total power, highest first. Equal powers
-    // return -1 both ways, so their order is not stable.
+    // compare as equal, though List.Sort does not keep their order.
     list.Sort((Comparison<ReinforceData>) ((a, b) =>
     {
       if (a.User == null && b.User == null)
@@ -171,7 +171,7 @@ public class ThroneEmbassyListContent : DynamicControl
         return -1;
       if (b.User == null)
         return 1;
-      return b.User.PowerTotal - a.User.PowerTotal <= 0.0 ? -1 : 1;
+      return b.User.PowerTotal.CompareTo(a.User.PowerTotal);
     }));
     for (int index = 0; index < list.Count; ++index)
       this.AddDefence(list[index]);
