@@ -56,9 +56,8 @@ public class ThroneEmperorSendGiftBlock : DynamicControl
         SendButtonText = Language.Common.Send;
 
         SendBtnTransform = Find("Border/Send");
-        // The input is looked up scene-wide, so the first UIInputEx found is used, not necessarily
-        // the one in this block.
-        _input = GameObject.FindObjectOfType<UIInputEx>();
+        // The input is looked up under this block's root, so the block's own field is used.
+        _input = Instance.GetComponentInChildren<UIInputEx>();
         // Without an input, no change handler is attached and the send state is never updated.
         if (_input == null)
         {
