@@ -119,9 +119,12 @@ public class UnitsImproveManager : BaseManager
 				}
 				break;
 			case UpdateTypes.Remove:
-				// Throws KeyNotFoundException if the queue key was never added.
-				RemoveTimer(User.UnitsImproveQueue[improve.QueueKey]);
-				User.UnitsImproveQueue.Remove(improve.QueueKey);
+				// Queue keys that were never added are skipped.
+				if (User.UnitsImproveQueue.ContainsKey(improve.QueueKey))
+				{
+					RemoveTimer(User.UnitsImproveQueue[improve.QueueKey]);
+					User.UnitsImproveQueue.Remove(improve.QueueKey);
+				}
 				break;
 			}
 			list.Add(improve.QueueKey);
