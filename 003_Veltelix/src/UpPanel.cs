@@ -587,6 +587,8 @@ public abstract class UpPanel : OutdoorMapControl
         }
         else
         {
+            KingdomView_v2.Instance.KingdomChanged -= Instance_KingdomChanged;
+            KingdomView_v2.Instance.PositionChanged -= Instance_PositionChanged;
             KingdomView_v2.Instance.KingdomChanged += Instance_KingdomChanged;
             KingdomView_v2.Instance.PositionChanged += Instance_PositionChanged;
 
