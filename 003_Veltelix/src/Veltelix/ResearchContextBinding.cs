@@ -158,7 +158,8 @@ namespace Veltelix
                 IsLearnedSmall.SetActive(false);
                 IsLearnedBig.SetActive(true);
 
-                CanBeResearched.SetActive(false);
+                if (CanBeResearched != null)
+                    CanBeResearched.SetActive(false);
                 TimerContainer.SetActive(true);
                 TimerValue.text = Helper.SecondsToString(RQData.RemainingTime);
             }
