@@ -73,7 +73,7 @@ namespace Veltelix
             {
                 IsLearnedSmall.SetActive(false);
                 IsLearnedBig.SetActive(true);
-                CanBeResearched.SetActive(false);
+                if (CanBeResearched != null) CanBeResearched.SetActive(false);
                 TimerContainer.SetActive(true);
                 TimerValue.text = Helper.SecondsToString(UnitImproveQueueData.RemainingTime, " ");
             }
