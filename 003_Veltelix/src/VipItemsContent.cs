@@ -25,6 +25,7 @@ public class VipItemsContent : VerticalDynamicContent
       // Layout updates are locked while items are hidden and refilled to avoid relayout per item.
       LockUpdate(true);
       HideAll();
+      SaveItemsToPool();
       FillItems();
       LockUpdate(false);
       _list.ScrollToPosition(0);
