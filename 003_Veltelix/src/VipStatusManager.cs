@@ -29,7 +29,7 @@ public class VipStatusManager : BaseManager
 
     private void VipStatusChangedHandler(UpdateTypes type, VipStatusEventData data)
     {
-        if (User == null || data == null)
+        if (User == null || data == null || data.VipStatusData == null)
         {
             return;
         }
