@@ -127,9 +127,8 @@ public class WidgetHorizontalLayout : MonoBehaviour
                 // widget does not leave a gap.
                 int sp = GetSpacing(i - 1, isFirstActiveWidget);
                 totalWidth += sp;
-                // Only the last counted gap is kept, and the spacing reduction below assumes every
-                // gap has this size.
-                spacing = sp;
+                // All counted gaps are summed so the spacing reduction below scales them together.
+                spacing += sp;
             }
 
             if (isLimited && Flexible[i])
