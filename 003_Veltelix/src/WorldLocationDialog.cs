@@ -29,6 +29,13 @@ public class WorldLocationDialog : CompactDialog
 		{
 			LockUpdate(true);
 			CleanChilds();
+			CoreBase.Game.MarchManager.QueueChanged -= MarchChangedHandler;
+			bool flag = Data != null;
+			if (flag)
+			{
+				Data.WorldLocationChanged -= WorldLocationChangedHandler;
+			}
+			CoreBase.Server.Kingdom.WorldLocationsUpdateEvent -= WorldLocationUpdateHandler;
 			CreateControls();
 			LockUpdate(false);
 		}
@@ -43,6 +50,13 @@ public class WorldLocationDialog : CompactDialog
 		RemoveThroneEmptyLocationListeners();
 		LockUpdate(true);
 		CleanChilds();
+		CoreBase.Game.MarchManager.QueueChanged -= MarchChangedHandler;
+		bool flag = Data != null;
+		if (flag)
+		{
+			Data.WorldLocationChanged -= WorldLocationChangedHandler;
+		}
+		CoreBase.Server.Kingdom.WorldLocationsUpdateEvent -= WorldLocationUpdateHandler;
 		CreateControls();
 		LockUpdate(false);
 	}
