@@ -115,8 +115,13 @@ public class WorldSendAssaultPanel : WorldSendUnitsPanelWithBonuses
     private void HandleError(int error)
     {
         blockSendClick = false;
+        CoreBase.Game.UnitsManager.Changed -= UnitsChangedHandler;
+        _hero.Changed -= SendHeroChanged;
         CoreBase.Game.UnitsManager.Changed += UnitsChangedHandler;
         _hero.Changed += SendHeroChanged;
+        CoreBase.Game.AssaultManager.AssaultAdd -= AssaultAddHandler;
+        CoreBase.Game.AssaultManager.AssaultPartyAdd -= AssaultPartyAddHandler;
+        CoreBase.Game.AssaultManager.AssaultNeedBuySlot -= AssaultNeedBuySlotHandler;
         // Only these three warning codes get a dialog showing the free unit capacity left in the
         // attack. Any other error just re-enables sending.
         if (!Enum.IsDefined(typeof (UserWarning), error)) return;
@@ -124,8 +129,6 @@ public class WorldSendAssaultPanel : WorldSendUnitsPanelWithBonuses
         show |= error == 1075;
         show |= error == 1074;
         if (!show) return;
-        CoreBase.Game.AssaultManager.AssaultPartyAdd -= AssaultPartyAddHandler;
-        CoreBase.Game.AssaultManager.AssaultNeedBuySlot -= AssaultNeedBuySlotHandler;
         try
         {
             // Warning texts are indexed by code minus 1000, for example 1073 maps to 73. A missing
