@@ -92,6 +92,7 @@ public class WorldSendHeroesBlock : HorizontalLayout, IWorldSendHeroBlock
 
         // Subscribes to a game-wide event, so Clean must remove it, or a cleaned panel would keep
         // receiving boost updates.
+        CoreBase.Game.UserManager.BoostChanged -= BoostChangedHandler;
         CoreBase.Game.UserManager.BoostChanged += BoostChangedHandler;
 
         AddSpacing();
