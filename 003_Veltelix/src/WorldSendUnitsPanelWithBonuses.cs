@@ -358,9 +358,10 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
 
     private void AddUnits()
     {
-        // AddUnits recreates the hero block each time, cleaning the old one, so the rows below use
-        // the current hero choice.
-        AddHeroBlock();
+        // AddUnits creates the hero block only when none exists, so a rebuild keeps the player's
+        // leader and counselor choice and the rows below use it.
+        if (_hero == null)
+            AddHeroBlock();
 
         AddScrollSpacing();
 
