@@ -256,6 +256,9 @@ public class WorldUserInfoBlock : DialogControl
     // IsEmperor is reset first, so a previous location's flag cannot linger when the early returns
     // below skip the update.
     IsEmperor = false;
+    MarkerIsEnabled = false;
+    IsEnemy = false;
+    IsAlliance = false;
 
     if (Data == null || Data.WorldLocation == null)
       return;
@@ -281,7 +284,7 @@ public class WorldUserInfoBlock : DialogControl
     else if (user != null && user.Id != CoreBase.Game.User.Id)
     {
       // Outside a battle, markers are set only for other users who have a phantom city; in every
-      // other case the flags keep their previous values.
+      // other case the flags stay cleared.
       if (user.CityPhantom != null)
       {
         // A player without a phantom sees other users' phantoms in their own kingdom as enemies.
@@ -348,9 +351,10 @@ public class WorldUserInfoBlock : DialogControl
   protected virtual string SetAllianceName()
   {
     // An empty alliance name shows the missing text. GetLocationAlliance returns null when there
-    // is no user or alliance, so the .Name access expects both to be present.
-    return string.Format(AllianceStringPattern, GetLocationAlliance().Name != string.Empty
-      ? GetLocationAlliance().Name
+    // is no user or alliance, which also shows the missing text.
+    Data.AllianceData alliance = GetLocationAlliance();
+    return string.Format(AllianceStringPattern, alliance != null && alliance.Name != string.Empty
+      ? alliance.Name
       : Language.Locations_Dialog.IsMissing);
   }
 
