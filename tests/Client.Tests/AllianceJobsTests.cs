@@ -83,6 +83,12 @@ namespace Client.Tests
 			Type(search, "varan");
 			search.SearchClick();
 			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Single().Alliance.Name == "Varangians");
+			// Cleared, the input brings back the full list; the same name searched again asks the server anew.
+			Type(search, "");
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Count == 2);
+			Type(search, "varan");
+			search.SearchClick();
+			TestGame.RunFramesUntil(() => panel.GetChilds<AllianceSearchItemControlContainer>(true).Select(c => c.Alliance.Name).SequenceEqual(new[] { "Varangians" }));
 			// A request to the closed clan: the player's own row in the requests cancels it, and he joins no clan.
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			panel.GetChilds<AllianceSearchItemControl>(true).Single().SendRequestClick();
