@@ -661,6 +661,13 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => info.GetChilds<Assets.Core.Scripts.NGUIScripts.Dynamic.Panels.CompetitionsPanel.CompetitionInfoTab.Achievements.CompetitionAchievementsBlock>(true).SingleOrDefault()?.ScoresValue == "40");
 			// The raid's rating ranks its players.
 			TestGame.RunFramesUntil(() => info.GetChilds<CompetitionRatingItemsList>(true).Count == 3);
+			// Two leagues chosen before the first one's page comes list one page.
+			CompetitionLeaguesListControl leagues = info.GetChilds<CompetitionLeaguesListControl>(true).Single();
+			leagues.SelectLeague(2);
+			leagues.SelectLeague(3);
+			TestGame.RunFramesUntil(() => info.GetChilds<CompetitionRatingItemsList>(true).Count == 3);
+			TestGame.RunFrames(30);
+			Assert.Equal(3, info.GetChilds<CompetitionRatingItemsList>(true).Count);
 		}
 
 		[Fact]
