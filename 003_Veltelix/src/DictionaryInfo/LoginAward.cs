@@ -15,8 +15,10 @@ namespace DictionaryInfo
 			SimpleJson.JSONArray awardList = data["presents"]["presents"].AsArray;
 			foreach (SimpleJson.JSONNode award in awardList)
 			{
-				// Create returns null for unknown award types, so the list can hold nulls.
-				List.Add(AwardBase.Create(award));
+				// Create returns null for unknown award types, which are skipped.
+				AwardBase created = AwardBase.Create(award);
+				if (created != null)
+					List.Add(created);
 			}
 		}
 
