@@ -18,7 +18,9 @@ namespace DictionaryInfo
       JSONArray dataArray = data["presents"].AsArray;
       foreach (JSONNode item in dataArray)
       {
-        List.Add(AwardBase.Create(item));
+        AwardBase award = AwardBase.Create(item);
+        if (award != null)
+          List.Add(award);
       }
     } 
     public int Id { get; private set; }
