@@ -108,9 +108,9 @@ public abstract class CounselorDataProviderBase : HumanDataProvider
 
     public override int MaxXp
     {
-        // Reads the entry for the next level, so at the top level Levels must contain Level + 1 or
-        // the indexer throws.
-        get { return CounselorData == null ? 0 : Counselor.Levels[Level + 1].Xp; }
+        // Reads the entry for the next level through GetXpForLevel, which gives the final
+        // threshold at the top level.
+        get { return CounselorData == null ? 0 : GetXpForLevel(Level + 1); }
     }
 
     public override ItemType XpItemType
