@@ -158,7 +158,11 @@ namespace Client.Tests
 			Ngui.gui.BottomPanel.ItemsClick();
 			ItemShopPanel panel = TestGame.Opened<ItemShopPanel>();
 			Assert.Equal(Language.Items_Store_Dialog.WindowName, panel.Caption);
+			// The inventory holds none of the resource tab's items, and says so.
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Use).Click();
 			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Items_Store_Dialog.Tab_Resource).Click();
+			Assert.True(Assert.Single(panel.GetChilds<MessageBlock>(true)).Visible);
+			panel.GetChilds<TabButton>(true).Find(t => t.Text == Language.Common.Store).Click();
 			ShopItem food = panel.GetChilds<ShopItem>(true).Find(i => i.Item.Id == 41);
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			Assert.Equal("20", food.Price);
