@@ -795,6 +795,30 @@ namespace Client.Tests
 			LeaveAlliance();
 		}
 
+		[Fact]
+		public void Job42AKingdomsBattleWithOnePresentOpensItsInfo()
+		{
+			TestGame.Start();
+			try
+			{
+				// The kingdoms battle gives one present.
+				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 }, { \"qid\": 974 } ]")
+					.Replace("\"ip\": { \"kid1\": 1, \"kid2\": 2 },", "\"ip\": { \"kid1\": 1, \"kid2\": 2 }, \"prs\": [ { \"pid\": 3, \"iid\": 2, \"v\": 1 } ],"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				// A clansman's info tab offers it.
+				JoinAlliance();
+				Ngui.gui.LeftPanel.OpenKingdomsBattle();
+				CompetitionInfoPanel panel = TestGame.Opened<CompetitionInfoPanel>();
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CompetitionOpened != null && CoreBase.Game.User.CompetitionOpened.TimerId == 4201);
+				TestGame.RunFrames(2);
+				Assert.True(Assert.Single(panel.GetChilds<KingdomsCompetitionBonusItemsBlock>(true)).IsCreated);
+			}
+			finally
+			{
+				TestGame.Start();
+			}
+		}
+
 		// Lagertha's troop in the player's city, as the state has it.
 		private const string Lagertha = "{\"dkk\":\"l1\",\"usr\":{\"uid\":2,\"fid\":2,\"fn\":\"Lagertha\",\"ph\":\"2\",\"pwr\":900,\"aln\":{\"aid\":7,\"n\":\"Jomsvikings\",\"t\":\"JOM\",\"rid\":1}},\"unt\":[{\"uid\":1,\"t\":40,\"s\":40}]}";
 
