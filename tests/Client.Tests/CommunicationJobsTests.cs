@@ -295,6 +295,14 @@ namespace Client.Tests
 			item.Click();
 			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailDialog>(true).Any());
 			Assert.Equal("Troll", panel.Caption);
+			// A location update that its monster's button did not ask for (the player's own cell) opens nothing over it.
+			bool updated = false;
+			ParameterHandler<KingdomsLocationData> told = data => updated = true;
+			CoreBase.Server.Kingdom.KingdomLocationsUpdateEvent += told;
+			CoreBase.Game.KingdomManager.GetLocationData(CoreBase.Game.User.CurrentCity.Point.X, CoreBase.Game.User.CurrentCity.Point.Y);
+			TestGame.RunFramesUntil(() => updated);
+			CoreBase.Server.Kingdom.KingdomLocationsUpdateEvent -= told;
+			Assert.Same(panel, PanelManager.Instance.ActivePanel);
 		}
 
 		[Fact]
