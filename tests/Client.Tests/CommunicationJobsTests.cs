@@ -605,6 +605,11 @@ namespace Client.Tests
 			NotificatonItem shown = Ngui.gui.NotificationsWidget.Items.GetItem(0);
 			Assert.Contains(Language.Message.Notifications[9].Value, shown.Text);
 			Assert.True(shown.IsPresent);
+			// A popup of another type, then one more of the shown one's: as the shown one expires, that one shows.
+			TestGame.Receive("{\"e\":\"pop.add\",\"t\":6}");
+			TestGame.Receive("{\"e\":\"pop.add\",\"t\":9,\"prs\":[]}");
+			shown.DoExpired();
+			TestGame.RunFramesUntil(() => Ngui.gui.NotificationsWidget.Items.Count == 1 && !Ngui.gui.NotificationsWidget.Items.GetItem(0).IsPresent);
 		}
 
 		[Fact]
