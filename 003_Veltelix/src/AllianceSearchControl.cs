@@ -302,7 +302,7 @@ public class AllianceSearchControl : DynamicControl {
 
         // The models are built only when an input is found. Everything reading the model lists or
         // the selected models assumes this step ran.
-        _input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+        _input = Instance.GetComponentInChildren<UIInputEx>();
         if (_input == null) {
             return;
         }
