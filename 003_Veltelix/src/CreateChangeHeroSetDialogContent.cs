@@ -166,7 +166,7 @@ public class CreateChangeHeroSetDialogContent : DynamicControl
 		Title = Language.SetHero.NewSetHeroCaption_EnterTitle;
 		MaxLabel = Language.SetHero.NewSetHeroCaption_MaxSymbols;
 		YesBtnCaption = ((!_edit) ? Language.SetHero.SaveSetBtn : Language.Common.Apply);
-		_input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+		_input = Instance.GetComponentInChildren<UIInputEx>();
 		_input.InputSelected += InputSelectedHandler;
 		_input.InputDeselected += InputDeselectedHandler;
 	}
