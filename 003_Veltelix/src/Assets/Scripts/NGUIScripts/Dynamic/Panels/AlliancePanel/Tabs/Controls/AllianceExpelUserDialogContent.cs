@@ -122,9 +122,8 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls
             NoCaption = Language.Common.Noo;
             MessageInput = Language.Message.CommentsLengthNoMoreLimits;
 
-            // Takes the first UIInputEx found anywhere in the scene, not necessarily the one in
-            // this dialog.
-            _input = UnityEngine.Object.FindObjectOfType<UIInputEx>();
+            // Takes the UIInputEx of this dialog.
+            _input = Instance.GetComponentInChildren<UIInputEx>();
 
             if (_input != null)
             {
