@@ -26,6 +26,10 @@ namespace Client.Tests
 				WorldLocationDialog dialog = TestGame.Opened<WorldLocationDialog>();
 				Assert.Single(dialog.GetChilds<WorldCityLocationDescriptionBlock>(true));
 				Assert.Equal("[JOM] Lagertha", Find<LocationCaptionControl>(dialog).Text);
+				// A player of no clan: his city's dialog shows his clan missing.
+				Receive("{'e':'lcn.upd','cs':[{'lid':3,'lx':141,'ly':91,'kid':1,'ll':2,'cid':8,'usr':{'uid':6,'fn':'Ubbe'}}]}");
+				CoreBase.Game.KingdomManager.LocationClicked(new Point(141, 91, 1));
+				Assert.Contains(Language.Locations_Dialog.IsMissing, Find<WorldUserInfoBlock>(TestGame.Opened<WorldLocationDialog>()).Alliance);
 			}
 			finally
 			{
