@@ -143,6 +143,12 @@ namespace Client.Tests
 			send.ChooseAllClick();
 			Assert.Equal(new long[] { 50, 50, 20 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
 			Assert.Equal("120 / 120", send.Count);
+			// The leader left at home stays so when the city's units change.
+			WorldSendHumanBlock leader = panel.GetChilds<WorldSendHumanBlock>(true)[0];
+			leader.SendClick();
+			Receive("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':90}]}");
+			TestGame.RunFrames(3);
+			Assert.False(panel.GetChilds<WorldSendHumanBlock>(true)[0].SendHero);
 		}
 
 		[Fact]
