@@ -585,7 +585,7 @@ namespace Client.Tests
 					Ngui.gui.ProgressWidget.Items.OfType<BuildingProgressItem>().Single(item => item.QueueData.PlacementId == 12).FreeAccelerate();
 					TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(DictionaryInfo.BuildingType.Market) != null);
 					TestGame.CloseAll();
-					// Building it completes the quest that asks for it (job 44), whose panel gives its reward.
+					// Building it completes the quest that asks for it, whose panel gives its reward.
 					TestGame.RunFramesUntil(() => CoreBase.Game.User.Quests.GetQuestStatus(4403) == QuestStatus.Completed && !Server.BasePlugin.IsWaitCommand);
 					long rewards = DataHelper.GetUserItem(1) != null ? DataHelper.GetUserItem(1).Count : 0;
 					Ngui.gui.LeftPanel.OpenQuestList();

@@ -332,7 +332,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => progress.RemainingTime == System.Math.Ceiling(progress.TimerData.RemainingTime) + Language.Common.Timer_Second);
 			progress.FreeAccelerate();
 			TestGame.RunFramesUntil(() => city.Buildings.Values.Any(built => built.PlacementId == 5 && built.Level == 1));
-			// Built, the field raises the city's food an hour by its level's bonus (0.25 a second) and the player's power by its level's (job 4);
+			// Built, the field raises the city's food an hour by its level's bonus (0.25 a second) and the player's power by its level's;
 			TestGame.RunFramesUntil(() => city.Resources[Braredex.Vikings.Server.API.Dictionary.ResourceType.Food].GainHour == food + 900 && CoreBase.Game.User.Power == power + 5);
 			// destroyed with a torch bought for gold, it takes them back.
 			CoreBase.Server.Building.Delete(1, city.Buildings.Values.Single(built => built.PlacementId == 5).Key, true, true);
