@@ -222,7 +222,7 @@ public class AllianceCatalogContent : VerticalDynamicContent
         }
 
         var preferableSize = _allianceMarketEmptyBlock.PreferableSize;
-        var height = (int)UIWidget.height - _excludeHeight;
+        var height = UIWidget.height - _excludeHeight;
 
         // Centres the empty message in the space left after the border spacings. For example,
         // height 800, _excludeHeight 40 and a block 200 high give 760 / 2 - 100 = 280. Integer

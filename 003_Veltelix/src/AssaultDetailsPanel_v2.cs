@@ -361,7 +361,7 @@ internal class AssaultDetailsPanel_v2 : CaptionPanel
         item.SetContentVisible(visible);
     }
 
-    private static Comparison<AssaultPartyData> adv = (a, b) => ((int)(b.MarchStartUnxTime - a.MarchStartUnxTime) != 0) ? (int)(b.MarchStartUnxTime - a.MarchStartUnxTime) : (int)(b.CreateTimeUnx - a.CreateTimeUnx);
+    private static Comparison<AssaultPartyData> adv = (a, b) => (b.MarchStartUnxTime - a.MarchStartUnxTime != 0) ? b.MarchStartUnxTime - a.MarchStartUnxTime : b.CreateTimeUnx - a.CreateTimeUnx;
 }
 
 public class AssaultInfoBlock : DynamicControl

@@ -36,7 +36,7 @@ public class AssaultPartyUnitInfo : DynamicControl
     AssaultPartyUnitInfo.PanelType type = PanelType.Warrior,
     HumanDataProvider provider = null,
     string prefabName = "Assault/AssaultMemberInfoTroops")
-    : base(provider != null ? prefabName : string.Format("{0}Tier", (object) prefabName))
+    : base(provider != null ? prefabName : string.Format("{0}Tier", prefabName))
   {
     this._unitData = unitData;
     this._humanProvider = provider;
@@ -275,7 +275,7 @@ public class AssaultPartyUnitInfo : DynamicControl
     {
       this.TroopsName = DataHelper.GetUnitName(this._unitData.Unit, this._fractionId);
       this.TroopsCount = this.FormatTroopsCount();
-      this.SetImage(this.ImageProperty, DataHelper.GetUnitIcon((Data.IUnitData) this._unitData, this._fractionId), false);
+      this.SetImage(this.ImageProperty, DataHelper.GetUnitIcon(this._unitData, this._fractionId), false);
       this.TierIcon = this.FormatTierIcon();
     }
     else
@@ -283,7 +283,7 @@ public class AssaultPartyUnitInfo : DynamicControl
       if (this._humanProvider == null)
         return;
       this.TroopsName = this.GetHeroName();
-      this.TroopsCount = Language.ReportsMoreDetailed_Dialogs.Level + " " + (object) this._humanProvider.Level;
+      this.TroopsCount = Language.ReportsMoreDetailed_Dialogs.Level + " " + this._humanProvider.Level;
       this.SetImage(this.ImageProperty, this._humanProvider.GetIcon(this._fractionId), false);
       // The COMMON quality hides the quality badge. The label is found by the enum's numeric
       // value, so AdvisorQuality needs an entry for every quality.
@@ -298,7 +298,7 @@ public class AssaultPartyUnitInfo : DynamicControl
   /// </summary>
   protected virtual string FormatTierIcon()
   {
-    return string.Format("tier_{0}", (object) (int) this._unitData.Unit.Tier);
+    return string.Format("tier_{0}", (int)this._unitData.Unit.Tier);
   }
 
   protected virtual string GetHeroName()

@@ -10,7 +10,7 @@ public class AssaultRequirementsDialog : DynamicDialog
 	}
 
 	public AssaultRequirementsDialog()
-		: this("EmptyDialogWithShading", (Point)null)
+		: this("EmptyDialogWithShading", null)
 	{
 	}
 

@@ -57,7 +57,7 @@ public class AssaultStartChecker : IDisposable
   {
     if (this._disposed)
       return;
-    this._onChanged = (EmptyHandler) null;
+    this._onChanged = null;
     CoreBase.Game.AssaultManager.AssaultUpdate -= new ParameterHandler<AssaultData>(this.AssaultUpdateHandler);
     CoreBase.Game.AssaultManager.AssaultPartyAdd -= new ParameterHandler<List<AssaultPartyData>>(this.AssaultPartyAddHandler);
     CoreBase.Game.AssaultManager.AssaultPartyUpdate -= new ParameterHandler<AssaultPartyData>(this.AssaultPartyUpdateHandler);
@@ -192,9 +192,9 @@ public class AssaultStartChecker : IDisposable
         if (assaultPartyData.Reached && assaultPartyData.PartyData != null)
           this.CurrentUnitsInCity += assaultPartyData.PartyData.UnitCount;
       }
-      float num = (float) this.AssaultData.MaxUnits * AssaultStartChecker.AsaultStartInstantlyMinPercent;
+      float num = this.AssaultData.MaxUnits * AssaultStartChecker.AsaultStartInstantlyMinPercent;
       // The cast truncates toward zero, so 600.4 - 600 gives 0, and starting is allowed.
-      this.NeedUtintsToStart = (int) (num - (float) this.CurrentUnitsInCity);
+      this.NeedUtintsToStart = (int) (num - this.CurrentUnitsInCity);
       this.CanStart = this.NeedUtintsToStart <= 0;
     }
     if (this._onChanged == null)

@@ -39,7 +39,7 @@ public class AssaultStartControl : DynamicControl
     base.CreateControls();
     // The first text uses the counts stored in AssaultData. The checker's callbacks replace it
     // with live counts.
-    this.Text = string.Format(Language.OnslaughtMoreDetailed_Dialog.YouSureWantStartAssaultIncompleteDetachmentSoldiers, (object) AssaultStartControl.ForamtNumber((double) this._assaultData.CurrentUnits), (object) AssaultStartControl.ForamtNumber((double) this._assaultData.MaxUnits));
+    this.Text = string.Format(Language.OnslaughtMoreDetailed_Dialog.YouSureWantStartAssaultIncompleteDetachmentSoldiers, AssaultStartControl.ForamtNumber(this._assaultData.CurrentUnits), AssaultStartControl.ForamtNumber(this._assaultData.MaxUnits));
     this._checker = new AssaultStartChecker(this._assaultData, new EmptyHandler(this.CheckerChangeHandler));
   }
 
@@ -57,7 +57,7 @@ public class AssaultStartControl : DynamicControl
   {
     if (this._checker.IsAttackStarted || !this._checker.CanStart || this._checker.AssaultDeleted)
       this.CancelClick();
-    else if (this._checker.CurrentUnitsInCity == (long) this._checker.AssaultData.MaxUnits)
+    else if (this._checker.CurrentUnitsInCity == this._checker.AssaultData.MaxUnits)
       this.StartClick();
     else
       this.UpdateText(this._checker);
@@ -65,7 +65,7 @@ public class AssaultStartControl : DynamicControl
 
   protected virtual void UpdateText(AssaultStartChecker checker)
   {
-    this.Text = string.Format(Language.OnslaughtMoreDetailed_Dialog.YouSureWantStartAssaultIncompleteDetachmentSoldiers, (object) AssaultStartControl.ForamtNumber((double) checker.CurrentUnitsInCity), (object) AssaultStartControl.ForamtNumber((double) checker.AssaultData.MaxUnits));
+    this.Text = string.Format(Language.OnslaughtMoreDetailed_Dialog.YouSureWantStartAssaultIncompleteDetachmentSoldiers, AssaultStartControl.ForamtNumber(checker.CurrentUnitsInCity), AssaultStartControl.ForamtNumber(checker.AssaultData.MaxUnits));
   }
 
   private static string ForamtNumber(double number)
@@ -81,7 +81,7 @@ public class AssaultStartControl : DynamicControl
 
   public void CancelClick()
   {
-    SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty, (System.Action) null);
+    SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty, null);
     PanelManager.Close(this.ParentPanel);
   }
 }

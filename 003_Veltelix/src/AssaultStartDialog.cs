@@ -9,7 +9,7 @@ public class AssaultStartDialog : DynamicDialog
   }
 
   public AssaultStartDialog()
-    : this("EmptyDialogWithShading", (Point) null)
+    : this("EmptyDialogWithShading", null)
   {
   }
 
@@ -19,8 +19,8 @@ public class AssaultStartDialog : DynamicDialog
     // The opener must put the AssaultData into Data under "assaultData", the same value as
     // ASSAULT_DATA_KEY.
     this._assaultData = this.Data.Get<AssaultData>("assaultData");
-    this.AddChild<DialogCaptionControl>(new DialogCaptionControl(Language.Message.Attention, (string) null, 570), -1);
+    this.AddChild<DialogCaptionControl>(new DialogCaptionControl(Language.Message.Attention, null, 570), -1);
     // The assault data is passed to the resolved control as its only constructor argument.
-    this.AddChild<AssaultStartControl>(IoCSetup.Resolve<AssaultStartControl>(new object[1]{ (object) this._assaultData }), -1);
+    this.AddChild<AssaultStartControl>(IoCSetup.Resolve<AssaultStartControl>(new object[1]{ this._assaultData }), -1);
   }
 }

@@ -517,7 +517,7 @@ public class BarrackCharacteristicsBlock : BaseBlock
         // The food reduction is passed as a negative multiplier and capped at 100%, so the shown
         // upkeep never drops below zero. For example, a 30% bonus gives value * (1 - 0.3), and a
         // 150% bonus is clamped to 1, which shows 0.
-        MaintenanceCostValue = $"{GetAdditionalCharacteristicValueFloat(suBase, -Math.Min(usageBonus / (float)percentDivider, 1f))} {Language.Units_Dialog.FoodPerHour}";
+        MaintenanceCostValue = $"{GetAdditionalCharacteristicValueFloat(suBase, -Math.Min(usageBonus / percentDivider, 1f))} {Language.Units_Dialog.FoodPerHour}";
 
         var speedBonus = 0f
             + DataHelper.GetBoostBonus(BoostType.BoostInstantMarchUnitSpeedFactor)

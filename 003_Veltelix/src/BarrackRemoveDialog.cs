@@ -234,7 +234,7 @@ public class BarrackRemoveControl : BaseBlock
 		{
 			PanelManager.Back();
 		}
-		else if ((long)CoreBase.Game.User.CurrentCity.Units[_unit.Id].Count < _count)
+		else if (CoreBase.Game.User.CurrentCity.Units[_unit.Id].Count < _count)
 		{
 			PanelManager.Back();
 		}

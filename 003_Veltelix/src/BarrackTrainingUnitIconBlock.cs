@@ -70,7 +70,7 @@ public class BarrackTrainingUnitIconBlock : BaseBlock
 
 	protected virtual void SetView()
 	{
-		this.SetImage(this.UnitSpriteProperty, DataHelper.GetUnitSkin((Data.IUnitData) this._queueData, 0), false);
+		this.SetImage(this.UnitSpriteProperty, DataHelper.GetUnitSkin(this._queueData, 0), false);
 	}
 
 	public virtual void ResetImage()

@@ -464,7 +464,7 @@ public class BaseMessage : DynamicControl
 			int num4 = num3 / 2 + 15;
 			int num5 = num3 + 15 + 35;
 			EmperorPosition = new Vector3(num + num4, -10f);
-			num2 += (float)num5;
+			num2 += num5;
 			num += num5;
 		}
 		if (VipEnabled)
@@ -480,10 +480,10 @@ public class BaseMessage : DynamicControl
 			num2 += 32f;
 		}
 		NamePosition = new Vector3(num, 0f);
-		num2 += (float)_helper.Name.localSize.x;
+		num2 += _helper.Name.localSize.x;
 		num2 /= 6f;
 		_spaceBuilder.Remove(0, _spaceBuilder.Length);
-		for (int i = 0; (double)i < Math.Round(num2); i++)
+		for (int i = 0; i < Math.Round(num2); i++)
 		{
 			_spaceBuilder.Append(" ");
 		}

@@ -4,7 +4,7 @@
 public class BossLairInfoDialog : CompactDialog
 {
 	public BossLairInfoDialog()
-		: base((string)null)
+		: base(null)
 	{
 	}
 

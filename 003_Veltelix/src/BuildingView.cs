@@ -468,7 +468,7 @@ public class BuildingView : InteractiveMapObject
 			{
 				Shader shader = Shader.Find("Custom/Diffuse");
 				value = new Material(shader);
-				value.mainTexture = ((Component)model).GetComponent<Renderer>().sharedMaterial.mainTexture;
+				value.mainTexture = model.GetComponent<Renderer>().sharedMaterial.mainTexture;
 				materialsCache.Add(key, value);
 			}
 			model.sharedMaterial = value;

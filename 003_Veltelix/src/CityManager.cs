@@ -417,7 +417,7 @@ public class CityManager : BaseManager
         {
             // When there is no user, no cities or nothing to tick, the loop waits one second and
             // fires no event.
-            if (BaseManager.User == null || (object)BaseManager.User.Cities == null || _resources.Count == 0)
+            if (BaseManager.User == null || BaseManager.User.Cities == null || _resources.Count == 0)
             {
                 yield return new UnityEngine.WaitForSeconds(1f);
                 continue;

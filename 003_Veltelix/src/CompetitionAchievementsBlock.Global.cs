@@ -351,9 +351,9 @@ public class CompetitionAchievementsBlock : DynamicControl
             int barMaxSize = PointsBarMaxSize;
             
             // With 708: the markers sit at 236-43=193, 472-43=429 and 708-43=665.
-            CheckPoint1Position = new Vector3((float)(barMaxSize / 3 + CheckPointOffset), 0, 0);
-            CheckPoint2Position = new Vector3((float)(barMaxSize * 2 / 3 + CheckPointOffset), 0, 0);
-            CheckPoint3Position = new Vector3((float)(barMaxSize + CheckPointOffset), 0, 0);
+            CheckPoint1Position = new Vector3(barMaxSize / 3 + CheckPointOffset, 0, 0);
+            CheckPoint2Position = new Vector3(barMaxSize * 2 / 3 + CheckPointOffset, 0, 0);
+            CheckPoint3Position = new Vector3(barMaxSize + CheckPointOffset, 0, 0);
             
             // Points are clamped to the last checkpoint so the fill never runs past the bar.
             if (points > point3)

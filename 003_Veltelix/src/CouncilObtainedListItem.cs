@@ -82,7 +82,7 @@ public class CouncilObtainedListItem : CouncilBaseListItem
     private void CounselorSpellPowerChangedHandler(Data.CounselorData data)
     {
         // The event fires for every counselor, so reference equality filters out the others.
-        if((object)data != (object)_counselorData)
+        if(data != _counselorData)
         {
             return;
         }

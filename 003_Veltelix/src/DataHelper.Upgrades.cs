@@ -146,7 +146,7 @@ public static partial class DataHelper
 	/// </summary>
 	private static int GetUpgradeTime(Obtains obtains)
 	{
-		return obtains == null || obtains.Virtual == null ? 0 : (int)obtains.Virtual.Time;
+		return obtains == null || obtains.Virtual == null ? 0 : obtains.Virtual.Time;
 	}
 
 	public static int GetUpgradeTime(int unitImproveId, int level)

@@ -40,7 +40,7 @@ class EnemyPlayerHeroControl : DynamicControl
 			// Both values are cast to float so the division keeps its fraction; an integer
 			// division would show 0 until the level is reached. Example: 1500 of 3000 experience
 			// gives a slider value of 0.5.
-			ExpSliderValue = (float)hero.Xp / (float)heroLevel.Xp;
+			ExpSliderValue = (float)hero.Xp / heroLevel.Xp;
 			ExpText = string.Format("{0}/{1}", Helper.FormatNumberWithSeparator(hero.Xp), Helper.FormatNumberWithSeparator(heroLevel.Xp));
 			CurrentExpText = Helper.FormatNumberWithSeparator(hero.Xp);
 			ExpMaxText = Helper.FormatNumberWithSeparator(heroLevel.Xp);

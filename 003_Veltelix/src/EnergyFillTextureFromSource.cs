@@ -27,7 +27,7 @@ public class EnergyFillTextureFromSource : MonoBehaviour {
         _lastValue = Progress.value;
         // The width is the progress times BaseWidth. With progress 0.5 and BaseWidth 200 it is
         // 100.
-        Target.width = Mathf.RoundToInt((float)_lastValue * (float)BaseWidth);
+        Target.width = Mathf.RoundToInt(_lastValue * BaseWidth);
 
         Rect uv = Target.uvRect;
         // The UV width scales with the drawn width so the texture is cropped, not stretched. With

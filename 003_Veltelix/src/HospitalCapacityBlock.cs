@@ -223,8 +223,8 @@ public class HospitalCapacityBlock : DynamicControl
 		base.CreateControls();
 		// Capacity must be known before the first UpdateBlock, which divides by it.
 		this.UpdateCapacity();
-		this.AddAllButtonText = (string)Language.Common.AddAll;
-		string[] array = ((string)Language.Lazaret_Dialog.WoundedAndCapacity).Split(new char[1]
+		this.AddAllButtonText = Language.Common.AddAll;
+		string[] array = Language.Lazaret_Dialog.WoundedAndCapacity.Split(new char[1]
 		{
 			'/'
 		});
@@ -259,12 +259,12 @@ public class HospitalCapacityBlock : DynamicControl
 		bonusPercent += (double)DataHelper.GetHeroArmorBonus(Braredex.Vikings.Server.API.Dictionary.CharacterType.Jarl);
 		// Flat capacity before the competition bonus; the hint toggle compares it with the final
 		// Capacity. Example: base 1000 with 25% gives ceil(1000 * 1.25) = 1250.
-		this.CapacityWithoutCompetitionBonus = (int)Math.Ceiling((double)this.Capacity * (1.0 + bonusPercent * 0.01));
+		this.CapacityWithoutCompetitionBonus = (int)Math.Ceiling(this.Capacity * (1.0 + bonusPercent * 0.01));
 		this.CapacityCompetitionBonusValue = CoreBase.Game.CompetitionsManager.GetCurrentAndEqualBonusesValue(Braredex.Vikings.Server.API.BonusType.HospitalCapacity);
-		bonusPercent += (double)this.CapacityCompetitionBonusValue;
+		bonusPercent += this.CapacityCompetitionBonusValue;
 		// The competition percent is added to the other percents, not applied on top of the
 		// rounded value. Example: base 1000, 25% plus 10% gives ceil(1000 * 1.35) = 1350.
-		this.Capacity = (int)Math.Ceiling((double)this.Capacity * (1.0 + bonusPercent * 0.01));
+		this.Capacity = (int)Math.Ceiling(this.Capacity * (1.0 + bonusPercent * 0.01));
 	}
 
 	public virtual void UpdateBlock(long selectedUnits, long totalUnits)
@@ -277,11 +277,11 @@ public class HospitalCapacityBlock : DynamicControl
 		this.SelectedUnits = selectedUnits;
 		// Fractions are clamped to 1 once the count exceeds capacity. With Capacity 0 and zero
 		// units the division gives NaN.
-		this.TotalScrollValue = ((totalUnits <= this.Capacity) ? ((float)totalUnits / (float)this.Capacity) : 1f);
-		this.SelectedScrollValue = ((selectedUnits <= this.Capacity) ? ((float)selectedUnits / (float)this.Capacity) : 1f);
+		this.TotalScrollValue = ((totalUnits <= this.Capacity) ? (totalUnits / (float)this.Capacity) : 1f);
+		this.SelectedScrollValue = ((selectedUnits <= this.Capacity) ? (selectedUnits / (float)this.Capacity) : 1f);
 		// "Remove" shows only when every available unit is selected and there is at least one
 		// unit; with zero units the label stays "Add all".
-		this.AddAllButtonText = ((totalUnits != selectedUnits) ? ((string)Language.Common.AddAll) : ((totalUnits <= 0) ? ((string)Language.Common.AddAll) : ((string)Language.Common.RemoveSelected)));
+		this.AddAllButtonText = ((totalUnits != selectedUnits) ? Language.Common.AddAll : ((totalUnits <= 0) ? Language.Common.AddAll : Language.Common.RemoveSelected));
 		this.SelectedUnitsText = Helper.FormatNumberWithSeparator(selectedUnits, ",") + " ";
 		this.TotalUnitsText = " " + Helper.FormatNumberWithSeparator(this.Capacity, ",");
 		this.SelectedUnitsProgressEnabled = (selectedUnits > 0);

@@ -21,7 +21,7 @@ public class InputFieldControl : DynamicControl
 	/// <summary>
 	/// Scrolling is needed once the text is taller than LineCount lines.
 	/// </summary>
-	private bool IsScrollRequired => _label.height > _label.lineHeight * (float)LineCount;
+	private bool IsScrollRequired => _label.height > _label.lineHeight * LineCount;
 
 	protected int LabelHeight
 	{
@@ -36,7 +36,7 @@ public class InputFieldControl : DynamicControl
 			}
 			// The height is capped at LineCount lines. For example, a line height of 20 with 5
 			// lines caps it at 100.
-			return (int)Mathf.Min(height, _label.lineHeight * (float)LineCount);
+			return (int)Mathf.Min(height, _label.lineHeight * LineCount);
 		}
 	}
 
@@ -48,7 +48,7 @@ public class InputFieldControl : DynamicControl
 		{
 			// The on-screen keyboard height is divided by the panel scale to convert it to UI
 			// units.
-			int num = (_background ? _background.height : 0) + (int)((float)KeyboardWrapper.Instance.KeyboardHeight / PanelManager.Instance.Scale);
+			int num = (_background ? _background.height : 0) + (int)(KeyboardWrapper.Instance.KeyboardHeight / PanelManager.Instance.Scale);
 			return new Point(0, num, 0);
 		}
 	}

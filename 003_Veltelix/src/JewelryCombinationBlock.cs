@@ -390,10 +390,10 @@ public class JewelryCombinationBlock : DynamicControl
         // The price is multiplied by the count before it is compared, so a mass combine needs the
         // whole sum in stock. The buy panel also gets the count, so it can offer enough for all of
         // them.
-        long value = stone.Levels[classType + 1].ResourcePrice.Value * (long)count;
+        long value = stone.Levels[classType + 1].ResourcePrice.Value * count;
         if (value > resourceCount)
         {
-            PanelManager.OpenResourceBuyPanel(CoreBase.Game.User.CurrentCityId, stone.GetObtainsByLevel(classType + 1), (double)count, 1.0);
+            PanelManager.OpenResourceBuyPanel(CoreBase.Game.User.CurrentCityId, stone.GetObtainsByLevel(classType + 1), count, 1.0);
             return;
         }
         // Removing before adding keeps OnStoneAdded subscribed once, however many times the player
@@ -414,7 +414,7 @@ public class JewelryCombinationBlock : DynamicControl
             return;
         }
         long money = CoreBase.Game.User.Money;
-        long value = stone.Levels[classType + 1].MoneyPrice.Value * (long) count;
+        long value = stone.Levels[classType + 1].MoneyPrice.Value * count;
         if (value > money)
         {
             PanelManager.OpenNotEnoughtMoneyDialog();

@@ -180,7 +180,7 @@ public partial class KingdomsView : MapView
         var width = Screen.nativeWidth;
         var height = Screen.nativeHeight;
 
-        var cameraWidth = this.currentCameraZoom * ((float)width / (float)height);
+        var cameraWidth = this.currentCameraZoom * (width / (float)height);
 
         var cameraSize = new Vector3(cameraWidth, this.currentCameraZoom);
 

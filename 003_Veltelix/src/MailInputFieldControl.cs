@@ -11,7 +11,7 @@ public class MailInputFieldControl : InputFieldControl
 			// plus the field's growth plus the keyboard height.
 			int num = ((_helper != null) ? _helper.BackgroundBaseHeight() : 107);
 			int num2 = ((_helper != null) ? _helper.InputFieldBaseHeight() : 62);
-			int value = num + (_background.height - num2) + (int)((float)KeyboardWrapper.Instance.KeyboardHeight / PanelManager.Instance.Scale);
+			int value = num + (_background.height - num2) + (int)(KeyboardWrapper.Instance.KeyboardHeight / PanelManager.Instance.Scale);
 			return new Point(0, value, 0);
 		}
 	}

@@ -679,7 +679,7 @@ public class MailList : DynamicControl
 
     private void MailSelectedHandler(MailListItem item)
     {
-        this.FireMailSelected(item.Mail as MailData);
+        this.FireMailSelected(item.Mail);
         item.Mail.Unread = false;
         item.Unread = false;
         if (item.IsChecked)

@@ -156,7 +156,7 @@ public abstract class MainMenuBlock : DynamicControl
 			PanelManager.OpenMarchPanel();
 			break;
 		case MainMenuElements.RESEARCH:
-			PanelManager.OpenResearches(CoreBase.Game.User.CurrentCityId, (global::Braredex.Vikings.Server.API.Dictionary.ResearchType)0, -1, false, false, 1);
+			PanelManager.OpenResearches(CoreBase.Game.User.CurrentCityId, 0, -1, false, false, 1);
 			break;
 		case MainMenuElements.CRAFT:
 			PanelManager.OpenCraft();

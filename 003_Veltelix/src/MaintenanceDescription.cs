@@ -37,7 +37,7 @@ public class MaintenanceDescription : DynamicControl
 			Bounds bounds = NGUIMath.CalculateRelativeWidgetBounds(base.Find("text"));
 			// Height is the rendered text height plus padding, rounded up to even; for example
 			// 30.4 + 47 gives 77, reported as 78.
-			int num = Mathf.RoundToInt(bounds.size.y + (float)this._textPadding);
+			int num = Mathf.RoundToInt(bounds.size.y + this._textPadding);
 			if (num % 2 == 1)
 			{
 				num++;

@@ -136,7 +136,7 @@ public class MarchProgressItem : ProgressItem
 
         AssaultData assaultData = GetAssaultData();
         // Falls back to the march timer once the assault is gone from the city.
-        return (assaultData != null) ? assaultData : QueueData as TimerData;
+        return (assaultData != null) ? assaultData : QueueData;
     }
 
     private AssaultData GetAssaultData()

@@ -43,7 +43,7 @@ public class MassStoneCombinationBlock : DynamicControl
         _provider = StoneProvider.GetProviderByStone(stone);
 
         // Integer division: 11 stones allow 2 combines; fewer than 4 gives 0.
-        _maxStonesCount = (int)(count / 4);
+        _maxStonesCount = count / 4;
         _currentStotesCount = count;
 	}
 
@@ -432,7 +432,7 @@ public class MassStoneCombinationBlock : DynamicControl
         // Recount from the provider, then rebuild the slider, which keeps the saved selected
         // count.
         _currentStotesCount = data.Classes[_materialClassType];
-        _maxStonesCount = (int)(_currentStotesCount / 4);
+        _maxStonesCount = _currentStotesCount / 4;
         Data.Set("count", _currentStotesCount);
         InitData();
     }

@@ -28,7 +28,7 @@ public class MassiveSpeedupBlock : DynamicControl
 	private readonly EZData.Property<bool> _privateCostVisibleProperty = new EZData.Property<bool>();
 
 
-	public readonly EZData.VariableContext<SliderContext> SliderEzVariableContext = new EZData.VariableContext<SliderContext>((SliderContext) null);
+	public readonly EZData.VariableContext<SliderContext> SliderEzVariableContext = new EZData.VariableContext<SliderContext>(null);
 
 
 	private readonly EZData.Property<int> _privatePriceModeProperty = new EZData.Property<int>();
@@ -306,9 +306,9 @@ public class MassiveSpeedupBlock : DynamicControl
 		{ 
 			case MassiveActionConst.PriceMode.Money: 
 			default: 
-				return (int) Item.RealMoney;
+				return Item.RealMoney;
 			case MassiveActionConst.PriceMode.LoyaltyPoints: 
-				return (int) Item.LoyaltyPoints; 
+				return Item.LoyaltyPoints; 
 		} 
 	} 
 	

@@ -48,7 +48,7 @@ public class MultiTemplateContainer : MonoBehaviour
             Destroy(gameObject);
             return;
         }
-        var instance = Instantiate(template) as GameObject;
+        var instance = Instantiate(template);
         instance.transform.parent = transform;
         instance.transform.localScale = Vector3.one;
         instance.transform.localPosition = Vector3.one;

@@ -80,7 +80,7 @@ class NotStudiedResearchBlock : DynamicControl
         // Opens the Disease ritual research until it reaches its max level, and the Fog ritual
         // research after that.
         PanelManager.OpenResearches(Data.CityId,
-            (ResearchType)(DataHelper.GetUserResearchLevel(ResearchType.DarkWizardRitualOfDisease) < DataHelper.GetResearch(ResearchType.DarkWizardRitualOfDisease).MaxLevel ? ResearchType.DarkWizardRitualOfDisease : ResearchType.DarkWizardRitualOfFog));
+            DataHelper.GetUserResearchLevel(ResearchType.DarkWizardRitualOfDisease) < DataHelper.GetResearch(ResearchType.DarkWizardRitualOfDisease).MaxLevel ? ResearchType.DarkWizardRitualOfDisease : ResearchType.DarkWizardRitualOfFog);
     }
     public void SkillsClick()
     {

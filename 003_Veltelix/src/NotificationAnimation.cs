@@ -60,7 +60,7 @@ public class NotificationAnimation : MonoBehaviour
         AnimatorStateInfo currentAnimatorStateInfo = Animator.GetCurrentAnimatorStateInfo(0);
         // If the Animator is in Show while the state says otherwise, the two have drifted apart,
         // so the notification is pushed into Hide to resync.
-        if (currentAnimatorStateInfo.shortNameHash == (int) STATE_SHOW && this._state != NotificationPanel_v2.NotificationContent.State.Showing)
+        if (currentAnimatorStateInfo.shortNameHash == STATE_SHOW && this._state != NotificationPanel_v2.NotificationContent.State.Showing)
         {
             this.PlayHide();
             CoreBase.LogError("NotificationAnimation: force hide notification because 'Show' animation is active but _state is not 'Showing'");
@@ -68,7 +68,7 @@ public class NotificationAnimation : MonoBehaviour
 
         // A Hide state that never reported its enter is ended at once through ForceStop, which
         // reports Done so the queue can move on.
-        if (currentAnimatorStateInfo.shortNameHash != (int) STATE_HIDE || this._state == NotificationPanel_v2.NotificationContent.State.Hiding)
+        if (currentAnimatorStateInfo.shortNameHash != STATE_HIDE || this._state == NotificationPanel_v2.NotificationContent.State.Hiding)
             return;
         this.ForceStop();
         CoreBase.LogError("NotificationAnimation: force stop notification because 'Hide' animation is active but _state is not 'Hiding'");
@@ -133,16 +133,16 @@ public class NotificationAnimation : MonoBehaviour
     {
         if (animator != this.Animator)
             return;
-        if (stateInfo.shortNameHash == (int) STATE_SHOW)
+        if (stateInfo.shortNameHash == STATE_SHOW)
             this.ChangeState(NotificationPanel_v2.NotificationContent.State.Showing);
-        if (stateInfo.shortNameHash != (int) STATE_HIDE)
+        if (stateInfo.shortNameHash != STATE_HIDE)
             return;
         this.ChangeState(NotificationPanel_v2.NotificationContent.State.Hiding);
     }
 
     private void AnimatorStateExitHandler(Animator animator, AnimatorStateInfo stateInfo)
     {
-        if (animator != this.Animator || stateInfo.shortNameHash != (int)STATE_HIDE)
+        if (animator != this.Animator || stateInfo.shortNameHash != STATE_HIDE)
             return;
         this.ChangeState(NotificationPanel_v2.NotificationContent.State.Done);
     }

@@ -86,7 +86,7 @@ public class ReportMailUser : ReportMailBattlePartyBlock
 			PowerDelta = string.Empty;
 			return;
 		}
-		string value = Helper.FormatNumberWithSeparator((long)delta);
+		string value = Helper.FormatNumberWithSeparator(delta);
 		PowerDelta = delta > 0 ? "[81c422]+" + value + "[-]" : "[FF0000]" + value + "[-]";
 	}
 }

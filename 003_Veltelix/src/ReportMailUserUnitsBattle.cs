@@ -174,7 +174,7 @@ public class ReportMailUserUnitsBattle : ReportMailUserUnitsBase{
 				// Guards against dividing by zero; ScrollValue is the lost share of the total,
 				// from 0 to 1.
 				if(total > 0L){
-					ScrollValue =(float)lost /(float)total;
+					ScrollValue = lost / (float)total;
 				}
 			}
 		}
@@ -198,7 +198,7 @@ public class ReportMailUserUnitsBattle : ReportMailUserUnitsBase{
 			else{
 				LostText = string.Format(GetLostTextFormat(), Helper.FormatNumberWithSeparator(lost, ",", false), Helper.FormatNumberWithSeparator(total, ",", false));
 				if(total > 0L){
-					ScrollValue =(float)lost /(float)total;
+					ScrollValue = lost / (float)total;
 				}
 			}
 		}

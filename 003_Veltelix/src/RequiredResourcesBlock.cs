@@ -42,7 +42,7 @@ public class RequiredResourcesBlock : HorizontalLayout
 		{
 			var resourcePrice = price as DictionaryInfo.ResourcePrice;
 			if (resourcePrice != null)
-				required[resourcePrice.ResourceType] = (long)resourcePrice.Value;
+				required[resourcePrice.ResourceType] = resourcePrice.Value;
 		}
 		return required;
 	}

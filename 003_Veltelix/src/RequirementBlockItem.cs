@@ -198,7 +198,7 @@ public class RequirementBlockItem : BaseBlock
                     text = abSB.ToString();
                     SetImage(IconImageProperty,
                         DataHelper.GetBuildingStoreIcon(
-                            (Building) CoreBase.Game.Dictionary.AllianceCityBuildings[abRequirement.BuildingId], 0), false);
+                            CoreBase.Game.Dictionary.AllianceCityBuildings[abRequirement.BuildingId], 0), false);
                     BuildingData ab = DataHelper.GetAllianceCityBuildingById(abRequirement.BuildingId);
                     ButtonText = ab == null ? Language.Common.Build : Language.Common.GoTo;
                     break;

@@ -308,7 +308,7 @@ public class ResearchClassListItem : DynamicControl
 		List<DictionaryInfo.Research> researches = GetResearchesByClass(Class);
 		foreach (DictionaryInfo.Research res in researches)
 		{
-			ResearchData data = ResearchManager.FindResearchQueueByType((ResearchType)res.Type);
+			ResearchData data = ResearchManager.FindResearchQueueByType(res.Type);
 			// Children are added only once the control has an instance to attach them to.
 			if (data != null && Instance != null)
 			{

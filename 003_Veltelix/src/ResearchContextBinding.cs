@@ -145,7 +145,7 @@ public abstract class ResearchContextBinding : NguiCommandBinding
 			{
 				_researchBlockSkin = Resources.Load<GameObject>(ResearchBlockSkinPath);
 			}
-			ResearchBlock = (Instantiate(_researchBlockSkin) as GameObject).transform;
+			ResearchBlock = Instantiate(_researchBlockSkin).transform;
 
 			ResearchBlock.name = ResearchBlockName;
 			ResearchBlock.parent = transform;
@@ -338,7 +338,7 @@ public abstract class ResearchContextBinding : NguiCommandBinding
 			return;
 		}
 		// Example: level 3 of max 10 gives 0.3.
-		Progress.value = ((float)ResearchLevel / (float)DictionaryResearch.MaxLevel);
+		Progress.value = (ResearchLevel / (float)DictionaryResearch.MaxLevel);
 	}
 
 	private float _lastScrollParameter = float.MinValue;

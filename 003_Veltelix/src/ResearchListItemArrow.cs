@@ -30,7 +30,7 @@ public class ResearchListItemArrow : CustomBindingTemplate<Dictionary<int, int>>
 		{
 			foreach (Vector2 id in this.ids)
 			{
-				flag = flag && newValue.ContainsKey((int)id.x) && (float)newValue[(int)id.x] > id.y;
+				flag = flag && newValue.ContainsKey((int)id.x) && newValue[(int)id.x] > id.y;
 			}
 		}
 		base.gameObject.SetActive(this.Revert && flag);

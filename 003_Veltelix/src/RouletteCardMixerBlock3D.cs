@@ -337,7 +337,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		}
 
 		// Placed at x = -10000 so the 3D scene stays out of view of the main cameras.
-		_rouletteView = UnityEngine.Object.Instantiate(sceneTemplate, new Vector3(-10000, 0, 0), Quaternion.identity) as GameObject;
+		_rouletteView = UnityEngine.Object.Instantiate(sceneTemplate, new Vector3(-10000, 0, 0), Quaternion.identity);
 		if (_rouletteView == null)
 		{
 			CoreBase.LogError("Failed to instantiate roulette scene: {0}", path);
@@ -372,7 +372,7 @@ public class RouletteCardMixerBlock3D : DynamicControl
 		{
 			var r = i / 4;
 			var c = i % 4;
-			var card = UnityEngine.Object.Instantiate(cardTemplate) as GameObject;
+			var card = UnityEngine.Object.Instantiate(cardTemplate);
 			if (!card)
 			{
 				CoreBase.LogError("Failed to create {1} roulette card: {0}", path, i + 1);

@@ -35,7 +35,7 @@ public abstract class ScreenSafeAreaUI : MonoBehaviour {
 		}
 
 		// If the prefab failed to load, this still instantiates null after logging.
-		return (ScreenSafeAreaUI)Instantiate(screenSafeAreaUiPrefab);
+		return Instantiate(screenSafeAreaUiPrefab);
 	}
 
 	public virtual void InitWithScreenSafeAreaManager(IScreenSafeAreaManager screenSafeAreaManager) { }

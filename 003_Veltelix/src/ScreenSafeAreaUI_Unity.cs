@@ -183,7 +183,7 @@ public class ScreenSafeAreaUI_Unity : ScreenSafeAreaUI {
 
 		// Converts native pixels to canvas reference units; e.g. reference 750 on a 1125 px screen
 		// turns 132 px into 88.
-		var scaleFactor = ((float)_canvasScaler.referenceResolution.x) / Screen.nativeWidth;
+		var scaleFactor = _canvasScaler.referenceResolution.x / Screen.nativeWidth;
 		TopPanel.sizeDelta = new Vector2(TopPanel.sizeDelta.x, topOffset * scaleFactor);
 	}
 

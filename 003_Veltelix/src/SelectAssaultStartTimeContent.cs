@@ -91,14 +91,14 @@ internal class SelectAssaultStartTimeContent : DynamicControl
   /// </summary>
   public void AssaultClick()
   {
-    this.Data.Set("startTime", (object) this._currentTimeIndex);
+    this.Data.Set("startTime", this._currentTimeIndex);
     if (!DataHelper.HasUnits(MarchType.AssaultCreator, CoreBase.Game.User.CurrentCityId))
     {
-      PanelManager.OpenAlertDialog(Language.Common.Capture, Language.Message.NoAvailableForces, (System.Action) (() => PanelManager.Back()), Language.Common.Close, (System.Action) null, (string) null, false);
+      PanelManager.OpenAlertDialog(Language.Common.Capture, Language.Message.NoAvailableForces, () => PanelManager.Back(), Language.Common.Close, null, null, false);
     }
     else
     {
-      SoundManager.Instance.PlaySoundByName("storming_begin", false, string.Empty, (System.Action) null);
+      SoundManager.Instance.PlaySoundByName("storming_begin", false, string.Empty, null);
       PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<WorldSendAssaultPanel>(), this.Data, -1f);
     }
   }
@@ -106,13 +106,13 @@ internal class SelectAssaultStartTimeContent : DynamicControl
   public void CancelClick()
   {
     PanelManager.Back();
-    SoundManager.Instance.PlaySoundByName("click_base", false, string.Empty, (System.Action) null);
+    SoundManager.Instance.PlaySoundByName("click_base", false, string.Empty, null);
   }
 
   protected override void CreateControls()
   {
     base.CreateControls();
-    SoundManager.Instance.PlaySoundByName("storming_start", string.Empty, (System.Action) null);
+    SoundManager.Instance.PlaySoundByName("storming_start", string.Empty, null);
     this.description = Language.Locations_Dialog.ChooseTimeTillBeginningOfJointOnslaughtOfTargetWithinAllForcesUnitedUnderYourBanners;
     this.StartText = Language.Common.Select;
     this.CancelText = Language.Common.Cancel;
@@ -127,7 +127,7 @@ internal class SelectAssaultStartTimeContent : DynamicControl
       while (enumerator.MoveNext())
       {
         KeyValuePair<int, int> current = enumerator.Current;
-        AssaultStartTimeItem control = IoCSetup.Resolve<AssaultStartTimeItem>(new object[2]{ (object) current.Key, (object) (current.Key == this._currentTimeIndex) });
+        AssaultStartTimeItem control = IoCSetup.Resolve<AssaultStartTimeItem>(new object[2]{ current.Key, current.Key == this._currentTimeIndex });
         control.OnClickEvent += new AssaultStartTimeItem.OnClick(this.OnItemClickHandler);
         this.AddChild<AssaultStartTimeItem>(control, -1);
         this._tiles.Add(control);
@@ -144,6 +144,6 @@ internal class SelectAssaultStartTimeContent : DynamicControl
     foreach (AssaultStartTimeItem tile in this._tiles)
       tile.SetIsActive(tile.TimeIndex == timeindex);
     this._currentTimeIndex = timeindex;
-    this.Data.Set("tabIndex", (object) this._currentTimeIndex);
+    this.Data.Set("tabIndex", this._currentTimeIndex);
   }
 }

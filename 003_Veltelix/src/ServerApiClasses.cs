@@ -17,7 +17,7 @@ public class ReportMailUserReinforceUnitsItem : ReportMailUserUnitsItem
 {
     public ReportMailUserReinforceUnitsItem(Data.BattleUnitData unit, bool attacker, bool unitViewIsSimple,int unitTotal = -1, int unitLost = -1,
         bool isMyUnit = false, string prefabName = null) 
-        : base((Data.BattleUnitData)unit, attacker, unitViewIsSimple, unitTotal, unitLost, isMyUnit, prefabName)
+        : base(unit, attacker, unitViewIsSimple, unitTotal, unitLost, isMyUnit, prefabName)
     {
     }
 }

@@ -49,7 +49,7 @@ public class SharedReportMessage : BaseMessage
 			int num4 = num3 / 2 + 15;
 			int num5 = num3 + 15 + 35;
 			EmperorPosition = new UnityEngine.Vector3(num + num4, -10f);
-			num2 += (float)num5;
+			num2 += num5;
 			num += num5;
 		}
 		if (VipEnabled)
@@ -70,7 +70,7 @@ public class SharedReportMessage : BaseMessage
 		spaceBuilder.Remove(0, length);
 		float num6 = num2;
 		num6 /= 6f;
-		for (int i = 0; (double)i < System.Math.Round(num6); i++)
+		for (int i = 0; i < System.Math.Round(num6); i++)
 		{
 			spaceBuilder.Append(" ");
 		}

@@ -154,7 +154,7 @@ public class SkillContextBinding : NguiCommandBinding
 		// Top and bottom are in scroll-content space: node y plus half the collider height plus
 		// the container offset. For example, node y -200, collider 100 and offset 30 give top -120
 		// and bottom -220.
-		_researchBlockTop = (int)(base.transform.localPosition.y + (float)num / 2f + num2);
+		_researchBlockTop = (int)(base.transform.localPosition.y + num / 2f + num2);
 		_researchBlockBottom = _researchBlockTop - num;
 	}
 
@@ -463,7 +463,7 @@ public class SkillContextBinding : NguiCommandBinding
 		if ((bool)Progress)
 		{
 			// For example, level 3 of 5 gives a progress value of 0.6.
-			Progress.value = (float)_humanSkillLevel / (float)_dictionarySkill.MaxLevel;
+			Progress.value = _humanSkillLevel / (float)_dictionarySkill.MaxLevel;
 		}
 	}
 

@@ -86,7 +86,7 @@ public abstract class SkillTreeItemBase<T> : DynamicControl where T : SkillConte
 	{
 		foreach (T val in contexts)
 		{
-			((SkillContextBinding)val).HumanProvider = HumanProvider;
+			val.HumanProvider = HumanProvider;
 		}
 	}
 

@@ -14,9 +14,9 @@ public class StaticHintBinding : StaticLanguageBinding
         if (string.IsNullOrEmpty(Category) || string.IsNullOrEmpty(Word))
             return;
 
-        if ((UnityEngine.Object) this.TargetHint == (UnityEngine.Object) null)
+        if (this.TargetHint == null)
             this.TargetHint = this.GetComponent<Hint>();
 
-        this.TargetHint.Text = (string) this.GetText();
+        this.TargetHint.Text = this.GetText();
     }
 }

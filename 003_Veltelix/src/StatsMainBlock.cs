@@ -563,7 +563,7 @@ public class StatsMainBlock : DynamicControl
         {
             // A title counts only when both the id is non-zero and time is left. An expired title
             // hides the icon and the row.
-            locationHasDignity = location.Data.DignityId != (DignityId)0 && location.Data.DignityLeftTime > 0;
+            locationHasDignity = location.Data.DignityId != 0 && location.Data.DignityLeftTime > 0;
         }
         DignityIconVisible = locationHasDignity;
         if (locationHasDignity)

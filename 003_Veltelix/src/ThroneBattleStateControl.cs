@@ -251,7 +251,7 @@ public class ThroneBattleStateControl : DynamicControl
       timerValue = competitionData.StartTimer.RemainingTime;
       // The full span of the waiting phase runs from announcement to start, so the bar fills from
       // announce time.
-      timerLimit = competitionData.StartTimer.TargetServerTime - (long)competitionData.AnnounceUnixTime;
+      timerLimit = competitionData.StartTimer.TargetServerTime - competitionData.AnnounceUnixTime;
     }
     else // competitionData.CompetitionStatus == CompetitionStatus.Started)
     {

@@ -74,7 +74,7 @@ public class ThroneEmperorArmorElement : DynamicControl
     this.ArmorData = armor;
     // Class 0 gets no background; other classes pick the background by number, e.g. class 3 loads
     // "material_background3".
-    if ((int) this.ArmorData.MaterialClass != 0)
+    if (this.ArmorData.MaterialClass != 0)
       this.SetImageFromResource(this.MaterialClassProperty, "materialClassBackground/material_background" + (int) this.ArmorData.MaterialClass);
     if (this.ArmorData.Armor != null && !string.IsNullOrEmpty(this.ArmorData.Armor.IconURL))
       this.SetImage(this.ImageProperty, this.ArmorData.Armor.IconURL);
@@ -93,7 +93,7 @@ public class ThroneEmperorArmorElement : DynamicControl
     base.CreateControls();
     UIForwardEvents component = this.Instance.GetComponent(typeof (UIForwardEvents)) as UIForwardEvents;
     // Forwards the prefab's input events to the parent so the parent handles clicks on the tile.
-    if ((UnityEngine.Object) component != (UnityEngine.Object) null)
+    if (component != null)
       component.target = this.Parent.Instance.gameObject;
     this.InitClassSprite();
     if (this.ArmorData.Armor != null)
@@ -104,13 +104,13 @@ public class ThroneEmperorArmorElement : DynamicControl
   public override void Clean()
   {
     base.Clean();
-    this.OnClickEvent = (ParameterHandler<ThroneEmperorArmorElement>) null;
+    this.OnClickEvent = null;
   }
 
   protected virtual void InitClassSprite()
   {
     this._classSprite = this.FindAndGetComponent<UISprite>("MaterialClass");
-    if (!(bool) (UnityEngine.Object) this._classSprite)
+    if (!(bool)this._classSprite)
       return;
     Color result;
     // The colour is set only when the prefab has a "MaterialClass" sprite.

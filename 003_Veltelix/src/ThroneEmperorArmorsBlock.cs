@@ -51,7 +51,7 @@ public class ThroneEmperorArmorsBlock : DynamicControl
   {
     get
     {
-      if ((Object) this._contentTransform == (Object) null)
+      if (this._contentTransform == null)
         this._contentTransform = this.Find("items/content");
       return this._contentTransform;
     }
@@ -63,7 +63,7 @@ public class ThroneEmperorArmorsBlock : DynamicControl
     {
       Transform transform = this.Find("items/caption");
       int captionHeight = 0;
-      if ((Object) transform != (Object) null)
+      if (transform != null)
         captionHeight = transform.GetComponent<UIWidget>().height;
       // The caption sits outside the content, so its height is added to the base size.
       return new Point(base.PreferableSize.X, base.PreferableSize.Y + captionHeight, 0);
@@ -106,14 +106,14 @@ public class ThroneEmperorArmorsBlock : DynamicControl
     if (lineCount != 0 || this._currentLine == null)
       return;
     this._currentLine.Clean();
-    this._currentLine = (HorizontalLayout) null;
+    this._currentLine = null;
   }
 
   public event ParameterHandler<ThroneEmperorArmorElement> OnItemClick;
 
   protected void CreateArmorTile(EmperorPresentArmorData armor)
   {
-    ThroneEmperorArmorElement control = IoCSetup.Resolve<ThroneEmperorArmorElement>((object) armor);
+    ThroneEmperorArmorElement control = IoCSetup.Resolve<ThroneEmperorArmorElement>(armor);
     control.OnClickEvent += new ParameterHandler<ThroneEmperorArmorElement>(this.TileClickHandler);
     this._armorTiles.Add(control);
     this._currentLine.AddChild<ThroneEmperorArmorElement>(control);

@@ -22,9 +22,9 @@ public class ThroneEmperorArmorsContent : DynamicControl
     if (!flag)
     {
       this.AddBeforeWarningSpacing();
-      this.AddChild<ThroneEmperorMessageBlock>(IoCSetup.Resolve<ThroneEmperorMessageBlock>((object) Language.EmperorKingdom.InformationTabGifts_Text2));
+      this.AddChild<ThroneEmperorMessageBlock>(IoCSetup.Resolve<ThroneEmperorMessageBlock>(Language.EmperorKingdom.InformationTabGifts_Text2));
     }
-    this._armorsBlock = this.AddChild<ThroneEmperorArmorsBlock>(IoCSetup.Resolve<ThroneEmperorArmorsBlock>((object) flag));
+    this._armorsBlock = this.AddChild<ThroneEmperorArmorsBlock>(IoCSetup.Resolve<ThroneEmperorArmorsBlock>(flag));
     this._armorsBlock.OnItemClick += new ParameterHandler<ThroneEmperorArmorElement>(this.OnArmorItemClickHandler);
   }
 

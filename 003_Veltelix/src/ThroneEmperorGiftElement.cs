@@ -154,7 +154,7 @@ public class ThroneEmperorGiftElement : DynamicControl
   {
     // Clears any previous icon; the new one is loaded later by LoadImage when the row scrolls into
     // view.
-    this.SetImage(this.ImageProperty, (string) null);
+    this.SetImage(this.ImageProperty, null);
     if (this._item == null)
       return;
     this.Title = (string) Language.Items.Name[this._item.ItemId];
@@ -163,7 +163,7 @@ public class ThroneEmperorGiftElement : DynamicControl
     this.Description = (string) Language.Items.Description_tech[this._item.ItemId];
     this.SendButtonText = Language.Common.Send;
     // The text is set even without an instance, but the chest block and count need the prefab.
-    if (!(bool) (Object) this.Instance)
+    if (!(bool)this.Instance)
       return;
     bool flag = this._item != null && this._item.Item.ChestItems.Count > 0;
     if (flag)
@@ -171,7 +171,7 @@ public class ThroneEmperorGiftElement : DynamicControl
       this.SetTopSize();
       if (this.InnerGiftsGiftBlock == null)
       {
-        this.InnerGiftsGiftBlock = IoCSetup.Resolve<ThroneEmperorInnerGiftsBlock>((object) this._item.Item.ChestItems);
+        this.InnerGiftsGiftBlock = IoCSetup.Resolve<ThroneEmperorInnerGiftsBlock>(this._item.Item.ChestItems);
         this.AddChild<ThroneEmperorInnerGiftsBlock>(this.InnerGiftsGiftBlock);
       }
       else

@@ -50,7 +50,7 @@ public class ThroneEmperorGiftsBlock : DynamicControl
     this.AddWarningSpacing();
     if (!this._isWinner)
     {
-      this._scroll.AddChild<ThroneEmperorMessageBlock>(IoCSetup.Resolve<ThroneEmperorMessageBlock>((object) Language.EmperorKingdom.InformationTabGifts_Text1));
+      this._scroll.AddChild<ThroneEmperorMessageBlock>(IoCSetup.Resolve<ThroneEmperorMessageBlock>(Language.EmperorKingdom.InformationTabGifts_Text1));
       this.AddWarningSpacing();
     }
     foreach (EmperorPresentItemData gift in gifts)
@@ -59,7 +59,7 @@ public class ThroneEmperorGiftsBlock : DynamicControl
 
   private ThroneEmperorGiftElement CreateGiftTile(EmperorPresentItemData item)
   {
-    ThroneEmperorGiftElement control = IoCSetup.Resolve<ThroneEmperorGiftElement>((object) item, (object) this._isWinner);
+    ThroneEmperorGiftElement control = IoCSetup.Resolve<ThroneEmperorGiftElement>(item, this._isWinner);
     this._giftTiles.Add(control);
     control.OnClickEvent += new ParameterHandler<DictionaryInfo.Item>(this.TileClickHandler);
     return control;

@@ -66,7 +66,7 @@ public abstract class UnitImproveContextBinding : NguiCommandBinding
 		{
 			if (!_improveBlockSkin)
 				_improveBlockSkin = Resources.Load<GameObject>(ImproveBlockSkinPath);
-			block = (Instantiate(_improveBlockSkin) as GameObject).transform;
+			block = Instantiate(_improveBlockSkin).transform;
 			block.name = ImproveBlockName;
 			block.parent = transform;
 			block.localPosition = Vector3.zero;

@@ -224,7 +224,7 @@ public class WorldCityElderTeleportBlock : DialogControl
             return;
         }
         float constant = CoreBase.Game.Dictionary.GetConstant(Braredex.Vikings.Server.API.Dictionary.CommonConstants.ELDER_TELEPORT_KINGDOM_CITY_LIMIT);
-        if ((float)value.LocationsCount < constant)
+        if (value.LocationsCount < constant)
         {
             num++;
             elderTeleportConditionsData.HasFreeSpace = true;
@@ -302,7 +302,7 @@ public class WorldCityElderTeleportBlock : DialogControl
         // A missing user item counts as zero owned.
         _itemsCount = (userItem != null) ? userItem.Count : 0L;
         // HasItems must be set before SetItemsCount, which chooses its colour from it.
-        HasItems = (_itemsCount >= (long)count);
+        HasItems = (_itemsCount >= count);
         SetItemsCount(count);
         ShowItemsInfo = true;
     }

@@ -364,7 +364,7 @@ public class WorldEnemyUserButtonBlock : ThreeButtonBlock {
             PanelManager.OpenAlertDialog(
                 Language.Message.Attention,
                 GetBeyondRangeText(),
-                () => PanelManager.OpenBuildingPanel( (BuildingData) DataHelper.GetBuildingByType( AllianceBuildingType.Cannon ) ),
+                () => PanelManager.OpenBuildingPanel(DataHelper.GetBuildingByType(AllianceBuildingType.Cannon)),
                 Language.Common.Improve,
                 PanelManager.Back, CancelButtonName, false
             );

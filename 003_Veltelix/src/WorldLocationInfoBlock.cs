@@ -17,6 +17,6 @@ public class WorldLocationInfoBlock : DialogControl
 	protected override void CreateControls()
 	{
 		base.CreateControls();
-		Quantity = Helper.FormatNumberWithSeparator((long)Data.WorldLocation.Data.ResourceQuantity);
+		Quantity = Helper.FormatNumberWithSeparator(Data.WorldLocation.Data.ResourceQuantity);
 	}
 }

@@ -85,16 +85,16 @@ namespace BuildingsPanel
             // (ArmorSimplePrices is non-empty).
             string text = CoreBase.Game.Dictionary.Armors[this._craftData.Id].ArmorSimplePrices.Count == 0 ? Language.Message.YouSureYouWantToCancelCreationOfItem : Language.ClanCity.YouSureYouWantToCancelCreationOfItemYouGeteQuipment;
             string yes = Language.Common.Yes;
-            PanelManager.OpenAlertDialog(caption, text, (System.Action)(() =>
+            PanelManager.OpenAlertDialog(caption, text, () =>
             {
                 // Closes the alert before sending the cancel request.
                 PanelManager.Back();
                 CoreBase.Server.Craft.CancelCraft(CoreBase.Game.User.CurrentCityId, this._craftData.Key);
-            }), yes, (System.Action)(() =>
+            }, yes, () =>
             {
-                SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty, (System.Action)null);
+                SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty, null);
                 PanelManager.Back();
-            }), Language.Common.Noo, false);
+            }, Language.Common.Noo, false);
         }
 
         public void ArrowClick()

@@ -65,7 +65,7 @@ namespace Data
 
         public long ServerSpellPowerTime
         {
-            get { return (long) GetCachedLong("spt"); }
+            get { return GetCachedLong("spt"); }
         }
 
         public ArrayData<ArmorData> Armors

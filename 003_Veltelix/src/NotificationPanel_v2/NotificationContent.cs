@@ -235,7 +235,7 @@ namespace NotificationPanel_v2
       // Pool is cleaned after base.Clean, so children returned to it while they are removed are
       // cleaned along with it.
       this._itemPool.Clean();
-      this._itemPool = (NotificationItemPool) null;
+      this._itemPool = null;
       this._notifications.OnItemInsert -= new ItemInsertDelegate(this.OnNotificationItemInsertHandler);
       PanelManager.Instance.PanelOpened -= new ParameterHandler<DynamicControl>(this.OnPanelChangedHandler);
       PanelManager.Instance.PanelClosed -= new ParameterHandler<DynamicControl>(this.OnPanelChangedHandler);
@@ -279,7 +279,7 @@ namespace NotificationPanel_v2
       if (this._isDialogVisible)
         num = PanelManager.Instance.UpPanelHeight - Ngui.gui.UpPanel.PanelMovable.transform.localPosition.y;
       // Offset is written only when it really changes, so bound views do not refresh every frame.
-      if ((double) Mathf.Abs(vector3.y - num) <= (double) Mathf.Epsilon)
+      if ((double) Mathf.Abs(vector3.y - num) <= Mathf.Epsilon)
         return;
       vector3.y = num;
       this.WidgetOffset = vector3;
@@ -302,7 +302,7 @@ namespace NotificationPanel_v2
               // A counselor present is dropped when the city has no active counselor; other
               // counselor-type presents still get an icon.
               bool flag = true;
-              if (presents.IsCounselor && (Object) CoreBase.Game != (Object) null && (CoreBase.Game.User != null && CoreBase.Game.User.CurrentCity.ActiveCounselor == null))
+              if (presents.IsCounselor && CoreBase.Game != null && (CoreBase.Game.User != null && CoreBase.Game.User.CurrentCity.ActiveCounselor == null))
               {
                 flag = false;
                 break;
@@ -337,7 +337,7 @@ namespace NotificationPanel_v2
             {
               NotificationIconPresent notificationIconPresent = this._itemPool.Get<NotificationIconPresent>();
               notificationIconPresent.SetPresent(enumerator.Current);
-              this.AddItemToBufferRow((DynamicControl) notificationIconPresent);
+              this.AddItemToBufferRow(notificationIconPresent);
             }
           }
           // Row budget is 3 rows in total: icons get 1 row when text follows, otherwise 3, and
@@ -352,14 +352,14 @@ namespace NotificationPanel_v2
             {
               NotificationOnlyTextPresent notificationOnlyTextPresent = this._itemPool.Get<NotificationOnlyTextPresent>();
               notificationOnlyTextPresent.SetPresent(enumerator.Current);
-              this.AddItemToBufferRow((DynamicControl) notificationOnlyTextPresent);
+              this.AddItemToBufferRow(notificationOnlyTextPresent);
             }
           }
           foreach (ArmorData armors in this._notification.ArmorsList)
           {
             NotificationOnlyTextPresent notificationOnlyTextPresent = this._itemPool.Get<NotificationOnlyTextPresent>();
             notificationOnlyTextPresent.SetArmor(armors);
-            this.AddItemToBufferRow((DynamicControl) notificationOnlyTextPresent);
+            this.AddItemToBufferRow(notificationOnlyTextPresent);
           }
           this.FlushItemsFromBufferRow(this._innerContentRoot, flag1 ? 2 : 3);
         }
@@ -393,7 +393,7 @@ namespace NotificationPanel_v2
       if (this._notification == null)
         return;
       this._notification.DoExpired();
-      this._notification = (NotificatonItem) null;
+      this._notification = null;
     }
 
     private void AnimationStateChangedHandler(NotificationContent.State state)
@@ -433,7 +433,7 @@ namespace NotificationPanel_v2
       this._bufferItemsRow.Update();
       int val2 = 0;
       int num1 = 0;
-      NotificationItemsRow notificationItemsRow = (NotificationItemsRow) null;
+      NotificationItemsRow notificationItemsRow = null;
       int width = flushTarget.UIWidget.width;
       while (this._bufferItemsRow.ChildCount > 0)
       {

@@ -50,7 +50,7 @@ namespace NotificationPanel_v2
         poolForType.Enqueue(item);
         item.ClearView();
         // item.Parent must be set here, so only items still attached to a control may be dropped.
-        item.Parent.RemoveChild((DynamicControl) item);
+        item.Parent.RemoveChild(item);
         item.Instance.SetActive(false);
       }
     }

@@ -76,7 +76,7 @@ namespace NotificationPanel_v2
       if (CoreBase.Game.IsFast || this._notificationContent == null)
         return;
       this._notificationContent.Clean();
-      this._notificationContent = (NotificationContent) null;
+      this._notificationContent = null;
     }
   }
 }

@@ -43,8 +43,8 @@ namespace NotificationPanel_v2
     {
       base.CreateControls();
       Transform transform = this.Instance.transform.Find("Label");
-      UILabel uiLabel = (bool) (Object) transform ? transform.GetComponent<UILabel>() : (UILabel) null;
-      if (!(bool) (Object) uiLabel)
+      UILabel uiLabel = (bool)transform ? transform.GetComponent<UILabel>() : null;
+      if (!(bool)uiLabel)
         return;
       uiLabel.maxWidth = this._maxTextWidth;
     }

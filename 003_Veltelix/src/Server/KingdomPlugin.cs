@@ -164,8 +164,8 @@ namespace Server
                     Point sector = keyValuePair.Value[i];
                     JSONClass jSector = new JSONClass();
                     // Coordinates are rounded to whole numbers before they are written.
-                    jSector["x"] = (int) Mathf.RoundToInt((float) sector.X);
-                    jSector["y"] = (int) Mathf.RoundToInt((float) sector.Y);
+                    jSector["x"] = Mathf.RoundToInt(sector.X);
+                    jSector["y"] = Mathf.RoundToInt(sector.Y);
 
                     sectorsList.Add(jSector);
                 }

@@ -18,7 +18,7 @@ namespace Veltelix
             Bounds b = NGUIMath.CalculateRelativeWidgetBounds(block.ContentTransform);
             // Width is fixed at 740; height is the content bounds plus 150 plus the hero block.
             // For example, 300 + 150 + 266 gives 716.
-            Point preferableSize = new Point(Mathf.RoundToInt(740f), Mathf.RoundToInt(b.size.y + 150f + (float)block.HeroBlockHeight), 0);
+            Point preferableSize = new Point(Mathf.RoundToInt(740f), Mathf.RoundToInt(b.size.y + 150f + block.HeroBlockHeight), 0);
             return preferableSize;
         }
     }

@@ -112,7 +112,7 @@ public class BarrackCharacteristicsBlock : global::BarrackCharacteristicsBlock {
     if (unitId == UnitId.Empty) {
       return;
     }
-    DictionaryInfo.Unit unit = CoreBase.Game.Dictionary.Units[unitId] as DictionaryInfo.Unit;
+    DictionaryInfo.Unit unit = CoreBase.Game.Dictionary.Units[unitId];
     UnitTypeTitle = Language.Units_Dialog.UnitType;
     // The unit type's integer value indexes the localized type name list, so that list must follow
     // the enum order.

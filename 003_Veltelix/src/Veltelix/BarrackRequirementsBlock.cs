@@ -19,7 +19,7 @@ public class BarrackRequirementsBlock : global::BarrackRequirementsBlock
         if (unitId == UnitId.Empty)
             return;
 
-        DictionaryInfo.Unit unit = CoreBase.Game.Dictionary.Units[unitId] as DictionaryInfo.Unit;
+        DictionaryInfo.Unit unit = CoreBase.Game.Dictionary.Units[unitId];
         if (unit != null)
         {
             string queue = string.Empty;

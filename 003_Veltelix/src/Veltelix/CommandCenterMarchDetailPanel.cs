@@ -9,7 +9,7 @@ public class CommandCenterMarchDetailPanel : global::CommandCenterMarchDetailPan
   /// creating _background first.
   /// </summary>
   protected override void CreateBackgrond() {
-    _background = AddChild(new BackgroundControl(10, null)) as BackgroundControl;
+    _background = AddChild(new BackgroundControl(10, null));
     _background.AddChild<VBorderSpacingControl>(new VBorderSpacingControl(11));
   }
   
