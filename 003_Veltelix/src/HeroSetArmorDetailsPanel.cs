@@ -14,8 +14,7 @@ public class HeroSetArmorDetailsPanel : CaptionPanel
 		Background.AddChild(IoCSetup.Resolve<HeroSetArmorDetailsContent>());
 		// Only a red state, where the saved item is missing, adds the craft button below the
 		// content.
-		bool flag = Data.Get<bool>("isRed");
-		if (flag)
+		if (Data.Get<bool>("isRed"))
 		{
 			AddSpacing();
 			Background.AddChild(new HeroSetArmorBottomControl());

@@ -165,8 +165,7 @@ public class ThroneEmperorGiftElement : DynamicControl
     // The text is set even without an instance, but the chest block and count need the prefab.
     if (!(bool)this.Instance)
       return;
-    bool flag = this._item != null && this._item.Item.ChestItems.Count > 0;
-    if (flag)
+    if (this._item != null && this._item.Item.ChestItems.Count > 0)
     {
       this.SetTopSize();
       if (this.InnerGiftsGiftBlock == null)
