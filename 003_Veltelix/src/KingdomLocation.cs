@@ -1169,18 +1169,18 @@ public class KingdomLocation : MonoBehaviour
 
 	private static Transform FindDeepChildByName(Transform transform, string name, bool seachFullName = true)
 	{
-		Transform[] mfchldrn = transform.GetComponentsInChildren<Transform>(true);
+		Transform[] children = transform.GetComponentsInChildren<Transform>(true);
 		
-		for(int i = 0; i < mfchldrn.Length; i++)
+		for(int i = 0; i < children.Length; i++)
 		{
-			string tName = mfchldrn[i].name;
+			string tName = children[i].name;
 			bool condi = seachFullName && tName == name;
 			// Partial-name matching ignores case using the current culture; full-name matching is
 			// exact.
 			condi |= !seachFullName && tName.IndexOf(name, StringComparison.CurrentCultureIgnoreCase) != -1;
 			if (condi)
 			{
-				return mfchldrn[i];
+				return children[i];
 			}
 		}
 

@@ -67,8 +67,8 @@ public class UnitsManager : BaseManager
                         return;
                     }
 
-                    var zz = User.RecoveryQueue.First();
-                    PanelManager.ShowHospitalSpeedup(zz.Value.CityId, zz.Key, null);
+                    var firstRecovery = User.RecoveryQueue.First();
+                    PanelManager.ShowHospitalSpeedup(firstRecovery.Value.CityId, firstRecovery.Key, null);
                 },
             Language.Common.Yes, PanelManager.Back, Language.Common.Noo,
             false);

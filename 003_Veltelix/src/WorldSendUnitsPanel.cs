@@ -374,8 +374,8 @@ public class WorldSendUnitsPanel : CaptionPanel
         // The counselor is read only when the block is a WorldSendHeroesBlock; any other block
         // counts as no counselor.
         bool sendingEnabled = _hero.SendHero;
-        WorldSendHeroesBlock wsrhb = _hero as WorldSendHeroesBlock;
-        bool SendCounselor = (wsrhb != null && wsrhb.SendCounselor);
+        WorldSendHeroesBlock heroesBlock = _hero as WorldSendHeroesBlock;
+        bool SendCounselor = (heroesBlock != null && heroesBlock.SendCounselor);
         sendingEnabled = sendingEnabled || SendCounselor;
 
         _info.SendButtonDisabled = !sendingEnabled;
