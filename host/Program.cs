@@ -274,7 +274,7 @@ namespace Host
 				object value = link[4] == "value" ? (field == null ? null : Convert.ChangeType(link[3], field.FieldType, CultureInfo.InvariantCulture))
 					: link[4] == "prefab" ? Resources.Load<GameObject>(link[3])
 					: link[4] == "blank" ? (field == null ? null : Blanks(field.FieldType, int.Parse(link[3], CultureInfo.InvariantCulture)))
-					: link[4] == null ? (object)_objects[link[3]] : Find(link[3], link[4]);
+					: link[4] == null ? _objects[link[3]] : Find(link[3], link[4]);
 				if (field != null && value != null)
 				{
 					// A list field holds the one object linked.
@@ -298,7 +298,7 @@ namespace Host
 			foreach (string[] binding in Bindings)
 			{
 				Property property = ui.Resolve(binding[0]) as Property;
-				object value = binding[2] == null ? (object)_objects[binding[1]] : Find(binding[1], binding[2]);
+				object value = binding[2] == null ? _objects[binding[1]] : Find(binding[1], binding[2]);
 				if (property != null && value != null)
 				{
 					property.SetObjectValue(value);
@@ -780,7 +780,7 @@ namespace Host
 			int number;
 			if (type == typeof(object))
 			{
-				return bool.TryParse(value, out flag) ? flag : int.TryParse(value, out number) ? (object)number : value;
+				return bool.TryParse(value, out flag) ? flag : int.TryParse(value, out number) ? number : value;
 			}
 			return type.IsEnum ? Enum.Parse(type, value, true)
 				: type == typeof(string) ? value

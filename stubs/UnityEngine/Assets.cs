@@ -124,7 +124,7 @@ namespace UnityEngine
 			bool texture = type == typeof (Texture2D);
 			var assets = (Object[])Array.CreateInstance (type, texture || type.IsAssignableFrom (typeof (TextAsset)) ? 1 : 0);
 			if (assets.Length > 0)
-				assets[0] = texture ? new Texture2D (8, 8) { name = name } : (Object)text;
+				assets[0] = texture ? new Texture2D (8, 8) { name = name } : text;
 			return new AssetBundleRequest { allAssets = assets };
 		}
 

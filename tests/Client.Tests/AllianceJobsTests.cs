@@ -418,8 +418,8 @@ namespace Client.Tests
 			// The centre's next level runs for its ten minutes and takes its 500 from the clan city's stores, the wood it shows.
 			PriceSlot price = center.GetTabByIndex(0).GetChilds<PriceSlot>(true).Single();
 			Assert.Equal(("icon_resource_lumber", true), (price.IconName, price.IsEnough));
-			Assert.Equal((string)Language.Common.Improve, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveButtonText);
-			Assert.Equal((string)Language.ClanCity.UpgradeTime, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTimeDescription);
+			Assert.Equal(Language.Common.Improve, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveButtonText);
+			Assert.Equal(Language.ClanCity.UpgradeTime, center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveTimeDescription);
 			Assert.Contains("\",\"oid\":" + (int)ObtainType.ImproveFinish + "}]", TestGame.Logged(center.GetTabByIndex(0).GetChilds<AllianceCityImproveButtonsBlock>(true).Single().ImproveClick, "> [{\"e\":\"act.abu\""));
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.AllianceCity.ConstructionsQueue.Count == 1 && CoreBase.Game.User.AllianceCity.Resources[ResourceType.Wood].Value == 200);
 			// The HUD's clan stores show what is left.
@@ -431,7 +431,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => DataHelper.GetBuildingByType(AllianceBuildingType.Center).Level == 2);
 			TestGame.RunFramesUntil(() => PanelManager.Instance.ActivePanel == center);
 			Assert.False(center.GetTabByIndex(0).GetChilds<AllianceCityBuildingImproveBlock>(true).Single().Visible);
-			Assert.Equal((string)Language.Common.Bonuses, center.GetTabByIndex(0).GetChilds<BuildingBonusBlock>(true).Single().Caption);
+			Assert.Equal(Language.Common.Bonuses, center.GetTabByIndex(0).GetChilds<BuildingBonusBlock>(true).Single().Caption);
 			// Its clan power is listed once, with that level's 5%.
 			Assert.Equal("[FFE49C]5%[-]", center.GetTabByIndex(0).GetChilds<BuildingBonusItem>(true).Single(b => b.BonusText == Language.ClanCity.ClanPower).CurrentBonusValue);
 			TestGame.CloseAll();
@@ -812,7 +812,7 @@ namespace Client.Tests
 			TestGame.Receive("{\"e\":\"tcc.add\"," + clan + ",\"tsc\":[{\"tid\":\"t43c\",\"tt\":1,\"sid\":" + (int)TaskStatus.Active + ",\"tx\":1,\"t\":600,\"s\":600}]}");
 			PanelManager.OpenTasksPanel();
 			TabControl tabs = TestGame.Opened<TasksPanel>().GetChilds<TabControl>(true).Single();
-			var clanTab = (TaskListTab)tabs.GetChilds<TaskListTab>()[1];
+			var clanTab = tabs.GetChilds<TaskListTab>()[1];
 			Assert.Equal(Language.Tasks_Dialog.ToPerformThisTaskYouNeedAllianceJoinOneOrCreate, clanTab.GetChilds<TaskMessageBlock>(true).Single().Text);
 			TaskListItem running = clanTab.GetChilds<TaskListItem>(true).Single();
 			Assert.Equal(Language.Common.SpeedUp, running.ButtonText);

@@ -214,7 +214,7 @@ namespace Client.Tests
 				var marches = CoreBase.Game.User.CurrentCity.March;
 				CoreBase.Server.March.Send(1, Braredex.Vikings.Server.API.MarchType.Attack, new Point(123, 78, 1), new Dictionary<UnitId, long> { { UnitId.Warrior1, 5 } }, false);
 				TestGame.RunFramesUntil(() => System.Linq.Enumerable.Any(marches.Values, march => march.Direction == Braredex.Vikings.Server.API.MarchDirection.Mining));
-				var gathering = (Data.MarchData)System.Linq.Enumerable.Single(marches.Values);
+				var gathering = System.Linq.Enumerable.Single(marches.Values);
 				Shield().Use();
 				TestGame.RunFramesUntil(() => DataHelper.GetUserItem(20).Count == 1 && gathering.Boosts.ContainsKey(BoostType.ProtectionShield) && gathering.Boosts[BoostType.ProtectionShield].RemainingTime > 3500);
 			}
@@ -378,7 +378,7 @@ namespace Client.Tests
 			create.CreateBtnClick();
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.Hero.Sets.ContainsKey(1));
 			Assert.Equal("Raid", CoreBase.Game.User.CurrentCity.Hero.Sets[1].Name);
-			Assert.Equal((string)Language.SetHero.AvailableSlot, slots[0].Title);
+			Assert.Equal(Language.SetHero.AvailableSlot, slots[0].Title);
 			Assert.True(slots[1].UnblockIsActive);
 
 			// The second needs its 500 set points: short of them its save offers the set points items, and the one

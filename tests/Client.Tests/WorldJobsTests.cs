@@ -227,7 +227,7 @@ namespace Client.Tests
 			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
 			long money = CoreBase.Game.User.Money;
 			shieldPanel.GetChilds<ResourceItem>(true).Single(item => item.Item.Id == 20).BuyAndUse();
-			var gathering = (MarchData)marches[key];
+			var gathering = marches[key];
 			TestGame.RunFramesUntil(() => CoreBase.Game.User.Money == money - 100 && gathering.Boosts[BoostType.ProtectionShield].RemainingTime > 3600);
 			PanelManager.Close(shieldPanel);
 			TestGame.RunFramesUntil(() => Find<WorldLocationShieldBlock>(TestGame.Opened<WorldLocationDialog>()).HasShield);
@@ -252,7 +252,7 @@ namespace Client.Tests
 			Find<MarchCancelReturnBlock>(TestGame.Opened<MarchCancelDialog>()).Click();
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Backward);
 			TestGame.CloseAll();
-			long load = ((MarchData)marches[key]).Resources.Resources[ResourceType.Food];
+			long load = marches[key].Resources.Resources[ResourceType.Food];
 			Assert.True(load > 0);
 			CoreBase.Server.March.Speedup(1, key, 5, true);
 			WaitUntilHome(key);
@@ -589,7 +589,7 @@ namespace Client.Tests
 				DeactivateDefenceElements treaty = Find<DeactivateDefenceElements>(TestGame.Opened<DeactivateDefenceDialog>());
 				Assert.Equal(Language.Message.TimeOfOperationOfPeaceTreaty, treaty.TimeToEndText);
 				Assert.False(string.IsNullOrEmpty(treaty.TimeText));
-				Assert.Equal((string)Language.Common.Yes, treaty.YesButtonText);
+				Assert.Equal(Language.Common.Yes, treaty.YesButtonText);
 
 				// A rally asks first as well, and its Yes sends it on: the rally gathers (called off again).
 				treaty.NoClick();

@@ -251,7 +251,7 @@ public static class NGUITools
 		{
 			return AddChild(parent);
 		}
-		var child = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		var child = UnityEngine.Object.Instantiate(prefab);
 		if (parent != null)
 		{
 			Transform t = child.transform;
