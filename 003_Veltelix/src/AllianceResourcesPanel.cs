@@ -372,8 +372,8 @@ public class AllianceResourcesPanel : Context
 		Iron = string.Format("[92907B]{0}[-]", Helper.ConvertDoubleNumberToString(Math.Floor(DataHelper.GetAllianceCityResourceCountInDouble(AllianceResourceType.Iron))));
 		Stone = string.Format("[92907B]{0}[-]", Helper.ConvertDoubleNumberToString(Math.Floor(DataHelper.GetAllianceCityResourceCountInDouble(AllianceResourceType.Stone))));
 		Silver = string.Format("[92907B]{0}[-]", Helper.ConvertDoubleNumberToString(Math.Floor(DataHelper.GetAllianceCityResourceCountInDouble(AllianceResourceType.Silver))));
-        // Acts comes from the item count with key 228 rather than from a resource type. It shows 0
+        // Acts comes from the count of the act item rather than from a resource type. It shows 0
         // when that item is absent.
-        Acts = string.Format("[92907B]{0}[-]", Helper.ConvertIntNumberToString(CoreBase.Game.User.AllianceCity.Items.ContainsKey(228) ? CoreBase.Game.User.AllianceCity.Items[228].Count : 0L));
+        Acts = string.Format("[92907B]{0}[-]", Helper.ConvertIntNumberToString(CoreBase.Game.User.AllianceCity.Items.ContainsKey(Veltelix.Framework.Constants.AllianceCityActItemId) ? CoreBase.Game.User.AllianceCity.Items[Veltelix.Framework.Constants.AllianceCityActItemId].Count : 0L));
     }
 }

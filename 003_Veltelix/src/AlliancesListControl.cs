@@ -65,7 +65,7 @@ public class AlliancesListControl : DynamicControl
 
         // A notice replaces the list here. No search, scroll or server handler is set up, so the
         // unsubscriptions in Clean have nothing to remove.
-        if (CoreBase.Game.User.CurrentCity.KingdomId == -5) 
+        if (CoreBase.Game.User.CurrentCity.KingdomId == DataHelper.ThroneKingdomId) 
         {
             IsFlexibleWidth = IsFlexibleHeight = true;
             MessageBlock messageBlock = AddChild(new MessageBlock(Language.EmperorKingdom.YouCannotViewClansListWhileJotunheim, null));

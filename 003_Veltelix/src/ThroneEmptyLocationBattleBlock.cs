@@ -603,8 +603,8 @@ public class ThroneEmptyLocationBattleBlock : WorldLocationDescriptionBlock, ITh
     {
         if (Data == null || IsPanelCleaning) return;
 
-        // Kingdom -5 skips every condition and always allows the move.
-        if (CoreBase.Game.User.CurrentCity.KingdomId == -5) //Во временный трон без условий! Такое возможно при регистрации игровой сессии
+        // The throne kingdom skips every condition and always allows the move.
+        if (CoreBase.Game.User.CurrentCity.KingdomId == DataHelper.ThroneKingdomId) //Во временный трон без условий! Такое возможно при регистрации игровой сессии
         {
             CanMove = true;
             return;

@@ -98,8 +98,8 @@ namespace Assets.Core.Scripts.Helpers.AllianceCity
         [CanBeNull] // can be null
         private static EmptyHandler GetItemInfo(int itemId)
         {
-            // Only item id 228 gets an info delegate; every other item gets null.
-            return itemId == 228
+            // Only the act item gets an info delegate; every other item gets null.
+            return itemId == Veltelix.Framework.Constants.AllianceCityActItemId
                 ? (EmptyHandler)PanelManager.OpenScrollInfoDialog
                 : null;
         }
