@@ -136,9 +136,8 @@ public class AcesPanthonBlock : DynamicControl
         LockUpdate(true);
         CleanChilds();
 
-        // Despite the name, this is true once at least one ace was added; while false, the empty
-        // placeholder is shown.
-        var emeptyBlock	= false;
+        // True once at least one ace was added; while false, the empty placeholder is shown.
+        var hasAces	= false;
         var count			= 0;
         foreach (var aceData in Data.City.Aces.Values)
         {
@@ -156,11 +155,11 @@ public class AcesPanthonBlock : DynamicControl
                 continue;
             }
 
-            emeptyBlock = true;
+            hasAces = true;
             FillAce(count++, aceData, bonus);
         }
 
-        if (!emeptyBlock)
+        if (!hasAces)
         {
             AddChild<AcesPantheonEmpty>();
         }
