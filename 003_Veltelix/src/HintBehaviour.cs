@@ -93,20 +93,19 @@ public class HintBehaviour : MonoBehaviour
 
         Label.text = text;
         Label.pivot = UIWidget.Pivot.Bottom;
-        float labelYOffset = 0f;
+        float labelXOffset = 0f;
         // if (label exit border) { fix it (move right or left) }
         Vector3 targetPostiton = target.transform.localPosition;
-        // When the label would run past the panel's half-width, it is shifted sideways; despite
-        // its name, labelYOffset is an x offset.
+        // When the label would run past the panel's half-width, it is shifted sideways.
         if (targetPostiton.x - target.width / 2f - Label.width / 2f < -target.panel.width / 2f)
         {
-            labelYOffset = -(target.panel.width / 2f - Math.Abs(targetPostiton.x - target.width / 2f - Label.width / 2f));
+            labelXOffset = -(target.panel.width / 2f - Math.Abs(targetPostiton.x - target.width / 2f - Label.width / 2f));
         }
         else if (targetPostiton.x + target.width / 2f + Label.width / 2f > target.panel.width / 2f)
         {
-            labelYOffset = target.panel.width / 2f - Math.Abs(targetPostiton.x + target.width / 2f + Label.width / 2f);
+            labelXOffset = target.panel.width / 2f - Math.Abs(targetPostiton.x + target.width / 2f + Label.width / 2f);
         }
-        Label.transform.localPosition = new Vector3(labelYOffset, 18f);
+        Label.transform.localPosition = new Vector3(labelXOffset, 18f);
 
         UpdateSprites();
 
