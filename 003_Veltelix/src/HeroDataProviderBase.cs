@@ -78,7 +78,7 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 			return (!(HeroData == null)) ? CoreBase.Game.Dictionary.HeroLevels[Level + 1].Xp : 0;
 		}
 	}
-	public override ItemType XpItemType => (ItemType)2;
+	public override ItemType XpItemType => ItemType.HeroXp;
 	public override void UseExpItem(int cityId, int itemId, int count)
 	{
 		CoreBase.Server.Item.UseItem(cityId, itemId, count);
@@ -151,8 +151,8 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 			return (HeroData != null) ? HeroData.SpellPowerMax : 0;
 		}
 	}
-	public override ItemType AddSpellPowerItemType => (ItemType)54;
-	public override int SpellPowerCapacity => (int)CoreBase.Game.Dictionary.Commons[(CommonConstants)50].Value;
+	public override ItemType AddSpellPowerItemType => ItemType.AddSpellPower;
+	public override int SpellPowerCapacity => (int)CoreBase.Game.Dictionary.Commons[CommonConstants.HeroOverSpellPowerCapacity].Value;
 	public override float SpellPowerRestoreTime
 	{
 		get
@@ -176,11 +176,11 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 		{
 			// Every bonus source is summed as a percentage before it scales the base restore rate,
 			// so a new source only needs to be added to this sum.
-			double a = (double)DataHelper.GetUserResearchValue((ResearchType)76) + (double)DataHelper.GetUserResearchValue((ResearchType)82) + (double)DataHelper.GetHeroBonusValue((HeroSkillsType)23) + (double)DataHelper.GetHeroArmorBonus((CharacterType)20) + (double)DataHelper.GetBoostBonus((BoostType)84) + (double)DataHelper.GetBoostBonus((BoostType)62) + (double)DataHelper.GetHeroSkinBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)12, (EffectRole)0, null, EffectFilter) + (double)DataHelper.GetDignityBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)12, (EffectRole)0, null, EffectFilter) + (double)DataHelper.GetAcesBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)12, (EffectRole)0, EffectFilter);
-			// Restore time is needed energy divided by the base rate from Commons[35], raised by
+			double a = (double)DataHelper.GetUserResearchValue(ResearchType.RestoreSpellPower) + (double)DataHelper.GetUserResearchValue(ResearchType.RestoreSpellPower2) + (double)DataHelper.GetHeroBonusValue(HeroSkillsType.RestoreSpellPower) + (double)DataHelper.GetHeroArmorBonus(CharacterType.RestoreSpellPower) + (double)DataHelper.GetBoostBonus(BoostType.RestoreSpellPower) + (double)DataHelper.GetBoostBonus(BoostType.CitySkinRestoreSpellPower) + (double)DataHelper.GetHeroSkinBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)12, (EffectRole)0, null, EffectFilter) + (double)DataHelper.GetDignityBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)12, (EffectRole)0, null, EffectFilter) + (double)DataHelper.GetAcesBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)12, (EffectRole)0, EffectFilter);
+			// Restore time is needed energy divided by the base rate from Commons[HeroSpellPowerRestoreSpeed], raised by
 			// the summed percent bonuses; for example 50 energy at a rate of 0.5 with a 25 percent
 			// bonus gives 50 / (0.5 * 1.25) = 80.
-			double b = (double)needPower / (double)(CoreBase.Game.Dictionary.Commons[(CommonConstants)35].Value * (1.0 + a * 0.01));
+			double b = (double)needPower / (double)(CoreBase.Game.Dictionary.Commons[CommonConstants.HeroSpellPowerRestoreSpeed].Value * (1.0 + a * 0.01));
 			num = (long)Math.Round(b);
 		}
 		return num;
@@ -252,7 +252,7 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 		return true;
 	}
 	public override int FantomId => HeroData?.FantomId ?? 0;
-	public override BonusType FantomBonusType => (BonusType)134;
+	public override BonusType FantomBonusType => BonusType.BoostHeroFantom;
 	public override int FantomState => (HeroData != null) ? ((int)HeroData.FantomState) : 0;
 	public override event EmptyHandler FantomChanged
 	{
@@ -339,7 +339,7 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 		{
 			switch (heroSkill.Category)
 			{
-			case (HeroSkillCategory)3:
+			case HeroSkillCategory.Monstr:
 				return HeroData.FreePointsMonster;
 			default:
 				return HeroData.FreePoints;
@@ -352,7 +352,7 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 		CoreBase.Server.Hero.UpgradeHeroSkill(cityId, skillId);
 	}
 	public override HeroMonsterLastAttack MonsterLastAttack => HeroData?.HeroMonsterLastAttack;
-	public override BonusType MonsterHitCompetitionBonus => (BonusType)135;
+	public override BonusType MonsterHitCompetitionBonus => BonusType.CompetitionDecreaseSpellPowerCost;
 	/// <summary>
 	/// Levels 1 and 7 share one research; unlisted levels return research 0.
 	/// </summary>
@@ -362,26 +362,26 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 		{
 		case 1:
 		case 7:
-			return (ResearchType)75;
+			return ResearchType.AttackMonstr1;
 		case 2:
-			return (ResearchType)80;
+			return ResearchType.AttackMonstr2;
 		case 3:
-			return (ResearchType)85;
+			return ResearchType.AttackMonstr3;
 		case 4:
-			return (ResearchType)87;
+			return ResearchType.AttackMonstr4;
 		case 5:
-			return (ResearchType)95;
+			return ResearchType.AttackMonstr5;
 		case 6:
-			return (ResearchType)99;
+			return ResearchType.AttackMonstr6;
 		default:
-			return (ResearchType)0;
+			return ResearchType.Undefined;
 		}
 	}
 	public override float MonsterHitBonus(bool withCompetition = true)
 	{
 		// With withCompetition false the caller gets the bonus without competition rewards, for
 		// example to show them separately.
-		float num = DataHelper.GetUserResearchValue((ResearchType)79) + DataHelper.GetUserResearchValue((ResearchType)94) + DataHelper.GetHeroBonusValue((HeroSkillsType)24) + DataHelper.GetHeroArmorBonus((CharacterType)38) + (float)DataHelper.GetAllEffectsBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)3, (EffectRole)0, null, EffectFilter) + DataHelper.GetAllianceCityBoostValue((BoostType)97);
+		float num = DataHelper.GetUserResearchValue(ResearchType.SpellPowerCost) + DataHelper.GetUserResearchValue(ResearchType.SpellPowerCost2) + DataHelper.GetHeroBonusValue(HeroSkillsType.ConsumptionSpellPower) + DataHelper.GetHeroArmorBonus(CharacterType.ConsumptionSpellPower) + (float)DataHelper.GetAllEffectsBonusValue<DictionaryInfo.HumanEffect>((EffectBonusType)3, (EffectRole)0, null, EffectFilter) + DataHelper.GetAllianceCityBoostValue(BoostType.AllianceCitySpellPowerCost);
 		if (withCompetition)
 		{
 			num += CoreBase.Game.CompetitionsManager.GetCurrentAndEqualBonusesValue(MonsterHitCompetitionBonus);
@@ -390,9 +390,9 @@ public abstract class HeroDataProviderBase : HumanDataProvider
 	}
 	public override int MonsterMarchTime(int cityId, Point destination, bool withCompetition = true)
 	{
-		return DataHelper.CalculateMarchTime(cityId, destination, CoreBase.Game.Dictionary.Commons[(CommonConstants)32].Value, MarchType, HeroData, overRange: false, withCompetition);
+		return DataHelper.CalculateMarchTime(cityId, destination, CoreBase.Game.Dictionary.Commons[CommonConstants.HeroMarchSpeed].Value, MarchType, HeroData, overRange: false, withCompetition);
 	}
-	public override MarchType MarchType => (MarchType)9;
+	public override MarchType MarchType => MarchType.HeroMonster;
 	public override void SendAttackMonsterCommand(Point point, bool powerAttack)
 	{
 		// The fantom id is sent only when a fantom is available, otherwise 0.

@@ -114,7 +114,7 @@ public abstract class HumanDataProvider : EZData.Context
 		switch (marchType)
 		{
 		// Other march types return null, so callers must check.
-		case (MarchType)9:
+		case MarchType.HeroMonster:
 			result = UserHeroDataProvider.Instance;
 			break;
 		case (MarchType)11:
@@ -127,7 +127,7 @@ public abstract class HumanDataProvider : EZData.Context
 	{
 		switch (armor.Category)
 		{
-		case (ArmorCategory)3:
+		case ArmorCategory.CounselorArmor:
 			// Category 3 armor belongs to advisors, so a selected advisor is kept and anything
 			// else is replaced by the active advisor.
 			if (selectedHuman == null || !(selectedHuman is CounselorDataProviderBase))
@@ -157,7 +157,7 @@ public abstract class HumanDataProvider : EZData.Context
 		}
 		// Owned advisor armor is matched by UniqueId across all advisors in the current city; the
 		// active advisor gets its singleton provider so that screens share its state.
-		if (armor.Category == (ArmorCategory)3)
+		if (armor.Category == ArmorCategory.CounselorArmor)
 		{
 			CounselorData activeCounselor = CoreBase.Game.User.CurrentCity.ActiveCounselor;
 			foreach (KeyValuePair<int, CounselorData> counselor in CoreBase.Game.User.CurrentCity.Counselors)
