@@ -123,7 +123,7 @@ public class AllianceCityStoreHistoryContent : DynamicControl
 
             // Entries are inserted before the load-more control so it stays last. Duplicates from
             // overlapping pages are skipped.
-            _items[item] = _list.AddChild(IoCSetup.Resolve<AllianceCityStoreHistoryItem>(item), (DynamicControl)_loadMore);
+            _items[item] = _list.AddChild(IoCSetup.Resolve<AllianceCityStoreHistoryItem>(item), _loadMore);
         }
 
         UpdateMoreButton();

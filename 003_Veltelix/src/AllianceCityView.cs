@@ -875,7 +875,7 @@ public class AllianceCityView : MapView, ICityView
         GameObject cityEffectsResource = PoolManager.Instance.GetResource<GameObject>("Effects/CityEffects/CityClanEffects");
         if (cityEffectsResource)
 		{
-            cityEffects = Instantiate (cityEffectsResource) as GameObject;
+            cityEffects = Instantiate (cityEffectsResource);
         }
 
 		if (cityEffects)
@@ -1032,7 +1032,7 @@ public class AllianceCityView : MapView, ICityView
                 continue;
             }
 
-            GameObject cellView = Instantiate(cellViewResource) as GameObject;
+            GameObject cellView = Instantiate(cellViewResource);
             _cellViews.Add(cellView);
             sb.Remove(0, sb.Length);
             sb.Append(itemId.ToString());

@@ -119,7 +119,7 @@ public class AllianceUIListBox : UIWidget
 		_dispatch = true;
 		// The drag delta is divided by the panel scale to turn screen movement into local units.
 		float val = delta.x / PanelManager.Instance.Scale;
-		ScrollInternall((int)Direction == 0 ? val : -val);
+		ScrollInternall(Direction == 0 ? val : -val);
 	}
 
 	/// <summary>

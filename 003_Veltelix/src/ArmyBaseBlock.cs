@@ -655,7 +655,7 @@ public abstract class ArmyBaseBlock : DynamicControl
         // If the current city has no building of this type, an alert is shown instead of a panel.
         if (buildingsByType.Count == 0)
         {
-            PanelManager.OpenAlertDialog((string)Language.Message.Attention,
+            PanelManager.OpenAlertDialog(Language.Message.Attention,
                 string.Format(Language.BuildingInfo.BuildingNIsntConstructedYet, DataHelper.GetBuildingName((int)type)),
                 PanelManager.Back,
                 Language.Common.Back);

@@ -1096,7 +1096,7 @@ public abstract class CityView_v2 : MapView, ICityView
 		// width, size * width / height * 2, within the map width. For example, with a 2000x1000
 		// screen, 100 px panels, scale 1 and a 4000x3000 map, the terms are 1875 and 1000, so the
 		// limit is 1000.
-		float zoomLimit = Mathf.Min(heightRatio * MapViewRect.height / 2, (float)Screen.height / (float)Screen.width * MapViewRect.width / 2);
+		float zoomLimit = Mathf.Min(heightRatio * MapViewRect.height / 2, Screen.height / (float)Screen.width * MapViewRect.width / 2);
 
 		// MaximumZoom and MinimumZoom are fractions of the limit. With the numbers above this
 		// gives 750 and 250.

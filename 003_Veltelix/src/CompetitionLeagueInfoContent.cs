@@ -14,7 +14,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
   private CompetitionLoadMoreControl _loadMore;
 
   public CompetitionLeagueInfoContent(CompetitionLeagueType leagueType)
-    : base((string) null)
+    : base(null)
   {
     this._leagueType = leagueType;
   }
@@ -56,7 +56,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
       this._leagueType = CompetitionLeagueType.clt_neophyte;
     this.AddChild<CompetitionTimeEllapsedControl>();
     this.AddSmallSpacing();
-    CompetitionLeaguesListControl child = this.AddChild<CompetitionLeaguesListControl>(IoCSetup.Resolve<CompetitionLeaguesListControl>((object) this._leagueType), -1);
+    CompetitionLeaguesListControl child = this.AddChild<CompetitionLeaguesListControl>(IoCSetup.Resolve<CompetitionLeaguesListControl>(this._leagueType), -1);
     child.LeagueSelected += new ParameterHandler<CompetitionLeagueType>(this.LeagueSelectedHandler);
     this.AddSmallSpacing();
     this._scroll = this.AddChild<Scroll>();
@@ -95,22 +95,22 @@ public class CompetitionLeagueInfoContent : DynamicControl
   private void AddSoloCompetitionMembers(CompetitionsType type)
   {
     // Sorts the list in place by ascending place, so items appear in rank order across pages.
-    this._competitionData.Members.Sort((Comparison<UserCompetitionMemberData>) ((x, y) => x.Place.CompareTo(y.Place)));
+    this._competitionData.Members.Sort((x, y) => x.Place.CompareTo(y.Place));
     List<UserCompetitionMemberData> members = this._competitionData.Members;
     for (int index = 0; index < members.Count; ++index)
     {
-      CompetitionRatingItemsList compRatingListItem = IoCSetup.Resolve<CompetitionRatingItemsList>((object) members[index], (object) this._competitionData, (object) type);
+      CompetitionRatingItemsList compRatingListItem = IoCSetup.Resolve<CompetitionRatingItemsList>(members[index], this._competitionData, type);
       this._scroll.AddChild<CompetitionRatingItemsList>(compRatingListItem, -1);
     }
   }
 
   private void AddAllianceCompetitionMembers(CompetitionsType type)
   {
-    this._competitionData.Alliances.Sort((Comparison<AllianceCompetitionMemberData>) ((x, y) => x.Place.CompareTo(y.Place)));
+    this._competitionData.Alliances.Sort((x, y) => x.Place.CompareTo(y.Place));
     List<AllianceCompetitionMemberData> alliances = this._competitionData.Alliances;
     for (int index = 0; index < alliances.Count; ++index)
     {
-      CompetitionRatingItemsList compRatingListItem = IoCSetup.Resolve<CompetitionRatingItemsList>((object) alliances[index], (object) this._competitionData, (object) type);
+      CompetitionRatingItemsList compRatingListItem = IoCSetup.Resolve<CompetitionRatingItemsList>(alliances[index], this._competitionData, type);
       this._scroll.AddChild<CompetitionRatingItemsList>(compRatingListItem, -1);
     }
   }
@@ -132,7 +132,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
     {
       this._loadMore.Clicked -= new EmptyHandler(this.LoadMoreHandler);
       this._loadMore.Clean();
-      this._loadMore = (CompetitionLoadMoreControl) null;
+      this._loadMore = null;
     }
     // Moves the offset to the next page, e.g. offset 0 with 10 per page becomes 10.
     this._from += this._membersPerPage;
@@ -147,7 +147,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
       this._loadMore.Clicked += new EmptyHandler(this.LoadMoreHandler);
       this._loadMore.IsWaiting = false;
     }
-    Helper.Wait1Frame(new Action(this.Update), (Action) null, false);
+    Helper.Wait1Frame(new Action(this.Update), null, false);
   }
 
   private void LoadMoreHandler()
@@ -171,7 +171,7 @@ public class CompetitionLeagueInfoContent : DynamicControl
     {
       this._loadMore.Clicked -= new EmptyHandler(this.LoadMoreHandler);
       this._loadMore.Clean();
-      this._loadMore = (CompetitionLoadMoreControl) null;
+      this._loadMore = null;
     }
     this._from = 0;
     this._membersPerPage = 10;

@@ -414,7 +414,7 @@ public class CounselorManager : BaseManager
 			// then clamps the displayed value up to max.
 			if (counselor.SpellPower >= counselor.SpellPowerMax && counselor.SpellPowerRestoreTime <= 0)
 			{
-				counselor.SpellPowerFloat = (float)counselor.SpellPowerMax > counselor.SpellPowerFloat ? counselor.SpellPowerMax : counselor.SpellPowerFloat;
+				counselor.SpellPowerFloat = counselor.SpellPowerMax > counselor.SpellPowerFloat ? counselor.SpellPowerMax : counselor.SpellPowerFloat;
 				counselor.SpellPowerDouble = Mathf.Max((float)counselor.SpellPowerMax, (float)counselor.SpellPowerDouble);
 
 				counselor.SpellPowerRestoreTime = 0;

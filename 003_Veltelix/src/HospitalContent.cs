@@ -100,7 +100,7 @@ public abstract class HospitalContent : DynamicControl, ITabProgressContent
 		this._hospitalCapacityBlock.SelectAllUnitsChanged += SelectAllUnitsChangedHandler;
 		this._hospitalCapacityBlock.RemoveAllUnitsChanged += RemoveAllUnitsChangedHandler;
 		base.AddChild(this._hospitalCapacityBlock);
-		this._hospitalMessageBlock = IoCSetup.Resolve<HospitalMessageBlock>((string)Language.Lazaret_Dialog.JarlYouDontHaveWoundedWarriors);
+		this._hospitalMessageBlock = IoCSetup.Resolve<HospitalMessageBlock>(Language.Lazaret_Dialog.JarlYouDontHaveWoundedWarriors);
 		this._hospitalMessageBlock.IsFlexibleHeight = true;
 		base.AddChild(this._hospitalMessageBlock);
 		this.AddSpacing();

@@ -305,7 +305,7 @@ public class JewelryElementsBlock : DynamicControl
         {
             if (_warning == null)
             {
-                _warning = _stoneProvider is JewelProvider ? (DynamicControl)IoCSetup.Resolve<NoStonesWarningWithButton>(_stoneProvider.TextProvider) : IoCSetup.Resolve<NoStonesWarningWithDescription>(_stoneProvider.TextProvider);
+                _warning = _stoneProvider is JewelProvider ? IoCSetup.Resolve<NoStonesWarningWithButton>(_stoneProvider.TextProvider) : IoCSetup.Resolve<NoStonesWarningWithDescription>(_stoneProvider.TextProvider);
             }
             _container.AddChild(_warning);
             _warning.PreferableSize.Y = PreferableSize.Y;

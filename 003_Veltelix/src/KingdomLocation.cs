@@ -979,7 +979,7 @@ public class KingdomLocation : MonoBehaviour
 			return;
 		}
 		
-		go = Instantiate(go) as GameObject;
+		go = Instantiate(go);
 		
 		_shadow = FindDeepChildByName(go.transform, "Shadow");
 		if(!_shadow)

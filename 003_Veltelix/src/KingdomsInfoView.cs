@@ -82,7 +82,7 @@ public class KingdomsInfoView : InteractiveMapObject
 					name.gameObject.SetActive(true);
 				},
 				() => {
-					GameObject gameObject = (GameObject)Object.Instantiate(Resources.Load<GameObject>("ViewPrefabs/KingdomsMap/KingdomUILabel"));
+					GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("ViewPrefabs/KingdomsMap/KingdomUILabel"));
 					gameObject.transform.parent = LocationUIController.Panel.gameObject.transform;
 					gameObject.transform.localScale = Vector3.one;
                     return gameObject.GetComponent<KingdomUILabel>();

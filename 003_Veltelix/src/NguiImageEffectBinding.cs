@@ -101,7 +101,7 @@ public class NguiImageEffectBinding : NguiBinding
             return;
         }
 
-        string path = GetTextValue(_property) as string;
+        string path = GetTextValue(_property);
         if (string.IsNullOrEmpty(path))
         {
             return;

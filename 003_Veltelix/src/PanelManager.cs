@@ -3970,7 +3970,7 @@ public class PanelManager : MonoBehaviour
         var players = scroll.AddChild<MailReportHorizontalLayout>(IoCSetup.Resolve<MailReportHorizontalLayout>());
         players.AddChild<ReportMailUser>(IoCSetup.Resolve<ReportMailUser>(new object[] {isAttackerMine}));
         players.AddChild<ReportMailUser>(mailReportHelper.IsWonderTypeMail(mail.Battle.Defender.User.Location.Type)
-            ? (ReportMailUser)IoCSetup.Resolve<ReportMailAlliance>(new object[] { !isAttackerMine })
+            ? IoCSetup.Resolve<ReportMailAlliance>(new object[] { !isAttackerMine })
             : IoCSetup.Resolve<ReportMailUser>(new object[] { !isAttackerMine }));
 
         mailReportHelper.AddCommonBlockSpacing(scroll);
@@ -4047,7 +4047,7 @@ public class PanelManager : MonoBehaviour
 
         var players = scroll.AddChild<MailReportHorizontalLayout>(IoCSetup.Resolve<MailReportHorizontalLayout>());
         players.AddChild<ReportMailUser>(mailReportHelper.IsWonderTypeMail(mail.Battle.Defender.User.Location.Type)
-            ? (ReportMailUser)IoCSetup.Resolve<ReportMailAlliance>(new object[] { false })
+            ? IoCSetup.Resolve<ReportMailAlliance>(new object[] { false })
             : IoCSetup.Resolve<ReportMailUser>(new object[] { false }));
 
         players.AddChild<ReportMailUser>(IoCSetup.Resolve<ReportMailUser>(new object[] { true }));
@@ -4176,7 +4176,7 @@ public class PanelManager : MonoBehaviour
         var targetIndex = targetList.FindIndex((party) => party.User.Id == CoreBase.Game.User.Id);
         players.AddChild<ReportMailUser>(IoCSetup.Resolve<ReportMailUser>(new object[] { isAttackerMine, "User", targetIndex }));
         players.AddChild<ReportMailUser>(mailReportHelper.IsWonderTypeMail(mail.Battle.Defender.User.Location.Type)
-            ? (ReportMailUser)IoCSetup.Resolve<ReportMailAlliance>(new object[] { !isAttackerMine })
+            ? IoCSetup.Resolve<ReportMailAlliance>(new object[] { !isAttackerMine })
             : IoCSetup.Resolve<ReportMailUser>(new object[] { !isAttackerMine }));
 
         mailReportHelper.AddCommonBlockSpacing(scroll);
@@ -4219,7 +4219,7 @@ public class PanelManager : MonoBehaviour
 
         var players = scroll.AddChild<MailReportHorizontalLayout>(IoCSetup.Resolve<MailReportHorizontalLayout>());
         players.AddChild<ReportMailUser>(mailReportHelper.IsWonderTypeMail(mail.Battle.Defender.User.Location.Type)
-            ? (ReportMailUser)IoCSetup.Resolve<ReportMailAlliance>(new object[] { false })
+            ? IoCSetup.Resolve<ReportMailAlliance>(new object[] { false })
             : IoCSetup.Resolve<ReportMailUser>(new object[] { false }));
 
         players.AddChild<ReportMailUser>(IoCSetup.Resolve<ReportMailUser>(new object[] { true }));
@@ -4299,7 +4299,7 @@ public class PanelManager : MonoBehaviour
         var players = scroll.AddChild<MailReportHorizontalLayout>(IoCSetup.Resolve<MailReportHorizontalLayout>());
         players.AddChild<ReportMailUser>(IoCSetup.Resolve<ReportMailUser>(new object[] {true}));
         players.AddChild<ReportMailUser>(mailReportHelper.IsWonderTypeMail(mail.Battle.Defender.User.Location.Type)
-            ? (ReportMailUser)IoCSetup.Resolve<ReportMailAlliance>(new object[] {false})
+            ? IoCSetup.Resolve<ReportMailAlliance>(new object[] {false})
             : IoCSetup.Resolve<ReportMailUser>(new object[] {false}));
 
         mailReportHelper.AddCommonBlockSpacing(scroll);

@@ -160,14 +160,14 @@ public abstract class SpeedupPanel: CaptionPanel
 			localPosition.y -= listBox.ScrollAbsolutePosition;
 			_massiveSpeedupButtonsBlock.UIWidget.transform.localPosition = localPosition;
 
-			Transform backgroundControl = ((Component)UIPanel).gameObject.transform.Find("BackgroundControl");
+			Transform backgroundControl = UIPanel.gameObject.transform.Find("BackgroundControl");
 			if (backgroundControl != null)
 			{
 				// Shrunk a frame later, presumably once the buttons block has its layout height;
 				// cancel adds the same height back.
 				Helper.Wait1Frame(() =>
 				{
-					UIWidget backgroundControlWidget = ((Component)backgroundControl).gameObject.GetComponent<UIWidget>();
+					UIWidget backgroundControlWidget = backgroundControl.gameObject.GetComponent<UIWidget>();
 					backgroundControlWidget.height -= _massiveSpeedupButtonsBlock.UIWidget.height;
 				});
 			}
@@ -202,10 +202,10 @@ public abstract class SpeedupPanel: CaptionPanel
 					
 						listBox.LockScroll = false;
 
-						backgroundControl = ((Component)UIPanel).gameObject.transform.Find("BackgroundControl");
+						backgroundControl = UIPanel.gameObject.transform.Find("BackgroundControl");
 						if (backgroundControl != null)
 						{
-							UIWidget backgroundControlWidget = ((Component)backgroundControl).gameObject.GetComponent<UIWidget>();
+							UIWidget backgroundControlWidget = backgroundControl.gameObject.GetComponent<UIWidget>();
 							backgroundControlWidget.height += _massiveSpeedupButtonsBlock.UIWidget.height;
 						}
 

@@ -447,7 +447,7 @@ public class SystemMailDialog : MailDialog
 				if (Mail.MessageUser != null && Mail.Message != null)
 				{
 					SimpleJson.JSONNode jsonMessage = SimpleJson.JSON.Parse(Mail.Message);
-					this.Data.Set("alliance_id", (int)jsonMessage["aid"].AsInt);
+					this.Data.Set("alliance_id", jsonMessage["aid"].AsInt);
 				}
 				this.Container.AddChild<InfoViewSystemMailControl>(IoCSetup.Resolve<InfoViewSystemMailControl>());
                 this.Container.AddChild<UserInfoSystemMailControl>(new UserInfoSystemMailControl(false));

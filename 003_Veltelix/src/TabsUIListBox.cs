@@ -326,7 +326,7 @@ public class TabsUIListBox : UIWidget
 
         // For any direction other than the first, the drag sign is flipped.
         if (_enabled)
-            ScrollInternall((int)Direction == 0 ? delta.x : -delta.x);
+            ScrollInternall(Direction == 0 ? delta.x : -delta.x);
     }
 
     protected override void OnUpdate()
@@ -409,7 +409,7 @@ public class TabsUIListBox : UIWidget
 
         _maxScrollPosition = (_childs.Count - 1) * (int)_itemSize;
 
-        if ((int)Direction == 0)
+        if (Direction == 0)
         {
             float scrollPosNeg = -_scrollAbsolutePosition;
             bool spacingNeedHere = false;

@@ -20,7 +20,7 @@ public class ThroneEmbassyListContent : DynamicControl
   public event ParameterHandler<ReinforceData> Clicked;
 
   public ThroneEmbassyListContent()
-    : base((string) null)
+    : base(null)
   {
   }
 
@@ -39,13 +39,13 @@ public class ThroneEmbassyListContent : DynamicControl
     ThroneEmbassyListContent embassyListContent = this;
     ThroneEmbassyListContent throneEmbassyListContent = this;
     SpacingControl control = new SpacingControl(0, 1);
-    DynamicControl dynamicControl = (DynamicControl) control;
-    throneEmbassyListContent._block = (DynamicControl) control;
+    DynamicControl dynamicControl = control;
+    throneEmbassyListContent._block = control;
     DynamicControl blockSpacing = dynamicControl;
     embassyListContent.AddChild<DynamicControl>(blockSpacing);
     this._scroll = this.AddChild<Scroll>();
     this.AddAfterScrollSpacing();
-    this._noBlock = this.AddChild<NoBlock>(new NoBlock(Language.Embassy_Dialog.NoReinforcements), (DynamicControl) this);
+    this._noBlock = this.AddChild<NoBlock>(new NoBlock(Language.Embassy_Dialog.NoReinforcements), this);
     this._noBlock.IsFlexibleHeight = true;
     this._noBlock.Visible = false;
     // The subscription lasts until Clean, so each dispatch to the world throne reloads the
@@ -138,7 +138,7 @@ public class ThroneEmbassyListContent : DynamicControl
     this._commonUnits.SpyUnitsCount = Helper.FormatNumberWithSeparator((double) spyUnits);
     this._commonUnits.BattleUnitsCount = Helper.FormatNumberWithSeparator((double) battleUnits);
     // Shown as "count/cap", where the cap is a game constant and not the embassy capacity.
-    this._commonUnits.ReinforcesCount = string.Format("{0}/{1}", (object) Helper.FormatNumberWithSeparator((double) reinforceEventData.List.Count), (object) (int) CoreBase.Game.Dictionary.GetConstant(CommonConstants.ReinforceCapAtWonderKingdom));
+    this._commonUnits.ReinforcesCount = string.Format("{0}/{1}", Helper.FormatNumberWithSeparator((double) reinforceEventData.List.Count), (int) CoreBase.Game.Dictionary.GetConstant(CommonConstants.ReinforceCapAtWonderKingdom));
   }
 
   public override void Clean()
@@ -147,7 +147,7 @@ public class ThroneEmbassyListContent : DynamicControl
     CoreBase.Server.Alliance.WonderDefendersListRecieve -= new ParameterHandler<ReinforceEventData>(this.DefendersRecieve);
     if (this._noBlock != null)
       this._noBlock.Clean();
-    this._noBlock = (DynamicControl) null;
+    this._noBlock = null;
     CoreBase.Server.Alliance.WonderUpdate -= new Parameter3Handler<WonderUpdateReason, LocationType, Point>(this.ThroneUpdateHandler);
     if (this._commonUnits == null)
       return;
@@ -192,7 +192,7 @@ public class ThroneEmbassyListContent : DynamicControl
       // Unhooked before Clean so the removed block can no longer open the details panel.
       this._commonUnits.ItemClicked -= new EmptyHandler(this.CommonUnitsItemClickHandler);
       this._commonUnits.Clean();
-      this._commonUnits = (ThroneCommonUnitsContent) null;
+      this._commonUnits = null;
     }
     else
     {
@@ -207,7 +207,7 @@ public class ThroneEmbassyListContent : DynamicControl
 
   private void AddDefence(ReinforceData defence)
   {
-    EmbassyClassListItem control = IoCSetup.Resolve<EmbassyClassListItem>((object) defence, (object) true);
+    EmbassyClassListItem control = IoCSetup.Resolve<EmbassyClassListItem>(defence, true);
     control.Clicked += new ParameterHandler<ReinforceData>(this.ClickedHandler);
     this._scroll.AddChild<EmbassyClassListItem>(control);
   }

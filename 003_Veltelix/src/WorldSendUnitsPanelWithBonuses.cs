@@ -494,7 +494,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
             if (block == null)
                 continue;
 
-            capacity += ((double)block.SelectedCount * (double)block.UnitInfo.Capacity);
+            capacity += (block.SelectedCount * (double)block.UnitInfo.Capacity);
         }
 
         return capacity;
@@ -861,7 +861,7 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
 
                 // Weight is the row's slider maximum over the sum of maxima; totalFullCount is
                 // zero when no other row has a selection, which makes the weight not a number.
-                float persent = (float) unitsMaxCount[key]/(float) totalFullCount;
+                float persent = unitsMaxCount[key]/(float) totalFullCount;
 
                 // The last row takes whatever is left so rounding does not leave units over;
                 // earlier rows use their rounded proportional share.
@@ -1350,8 +1350,8 @@ public class WorldSendUnitsPanelWithBonuses : CaptionPanel
         Data.HeroData heroData = _hero.SendHero ? CoreBase.Game.User.GetCity(Data.CityId).Hero : null;
         Data.CounselorData counselorData = ((WorldSendHeroesBlock) _hero).SendCounselor ? CoreBase.Game.User.GetCity(Data.CityId).ActiveCounselor : null;
 
-        _info.UpdateTime((int) DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, heroData, false, true, counselorData));
-        _info.UpdateTimeWithoutCompetitionBonuse((int)DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, heroData, false, false, counselorData));
+        _info.UpdateTime(DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, heroData, false, true, counselorData));
+        _info.UpdateTimeWithoutCompetitionBonuse(DataHelper.CalculateMarchTime(Data.CityId, Data.WorldLocationPoint, speed, _marchType, heroData, false, false, counselorData));
         long heroCapacity = _hero.MaxMarchUnits;
 
         // Over the limit, the other rows are cut down; the moved row is kept as set.

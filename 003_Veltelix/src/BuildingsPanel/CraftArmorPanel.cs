@@ -95,12 +95,12 @@ namespace BuildingsPanel
         /// Maps each of the four recipe slots to what fills it: a material, a required armor piece,
         /// or an empty filler.
         /// </summary>
-        private readonly Dictionary<MaterialSlot, ICraftSelected> _selectedMaterials = new Dictionary<MaterialSlot, ICraftSelected>((IEqualityComparer<MaterialSlot>)EnumComparer.MaterialSlot);
+        private readonly Dictionary<MaterialSlot, ICraftSelected> _selectedMaterials = new Dictionary<MaterialSlot, ICraftSelected>(EnumComparer.MaterialSlot);
         /// <summary>
         /// Total owned count per material class, summed over every material the recipe uses.
         /// Rebuilt by UpdateItem.
         /// </summary>
-        private readonly Dictionary<MaterialClassType, int> _enabledMaterials = new Dictionary<MaterialClassType, int>((IEqualityComparer<MaterialClassType>)EnumComparer.MaterialClassType);
+        private readonly Dictionary<MaterialClassType, int> _enabledMaterials = new Dictionary<MaterialClassType, int>(EnumComparer.MaterialClassType);
         /// <summary>
         /// Fill order for AddSelected. Its length caps how many selections the recipe can show.
         /// </summary>
@@ -201,7 +201,7 @@ namespace BuildingsPanel
             {
                 this.CaptionControl.BackClickEvent -= new EmptyHandler(this.BackClickEvent);
                 this.CaptionControl.CloseClickEvent -= new EmptyHandler(this.BackClickEvent);
-                SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty, (System.Action)null);
+                SoundManager.Instance.PlaySoundByName("window_close", false, string.Empty, null);
                 PanelManager.Back();
             }
             else
@@ -213,9 +213,9 @@ namespace BuildingsPanel
             if (this._selectMaterial == null)
                 return;
             this._selectMaterial.MaterialSelected -= new EmptyHandler(this.MaterialSelected);
-            this._background.RemoveChild((DynamicControl)this._selectMaterial);
+            this._background.RemoveChild(this._selectMaterial);
             this._selectMaterial.Clean();
-            this._selectMaterial = (SelectMaterialDialog)null;
+            this._selectMaterial = null;
             this.Caption = this.GetPanelCaption();
         }
 
@@ -232,11 +232,11 @@ namespace BuildingsPanel
                 // the class picker.
                 if (!selected[slot].Exists)
                 {
-                    PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<MaterialInfoPanel>(), (PanelData)null, -1f);
+                    PanelManager.Instance.OpenPanel(IoCSetup.ResolveType<MaterialInfoPanel>(), null, -1f);
                 }
                 else
                 {
-                    this._selectMaterial = IoCSetup.Resolve<SelectMaterialDialog>((object)slot, (object)selected);
+                    this._selectMaterial = IoCSetup.Resolve<SelectMaterialDialog>(slot, selected);
                     this._selectMaterial.MaterialSelected += new EmptyHandler(this.MaterialSelected);
                     this.Caption = Language.Forge_Dialog.ChoiceOfMaterialType;
                     this._background.AddChild<SelectMaterialDialog>(this._selectMaterial, -1);
@@ -248,10 +248,10 @@ namespace BuildingsPanel
                     return;
                 PanelData panelData = new PanelData();
                 CraftSelectedArmor selectedArmor = (CraftSelectedArmor)selected[slot];
-                panelData.Set("armorId", (object)selectedArmor.ArmorId);
+                panelData.Set("armorId", selectedArmor.ArmorId);
                 panelData.HumanProvider = this.Data.HumanProvider;
                 // Gems are locked when the recipe is of the SpecialOpened category.
-                panelData.Set("lockIncrustation", (object)(this._armor.Category == ArmorCategory.SpecialOpened));
+                panelData.Set("lockIncrustation", (this._armor.Category == ArmorCategory.SpecialOpened));
                 panelData.Set("onSelect", new ParameterHandler<ArmorData>(
                     delegate(ArmorData armorData)
                     {
@@ -407,7 +407,7 @@ namespace BuildingsPanel
                 {
                     MaterialClassType maxQualityMaterial = materials.ContainsKey(current.Value.MaterialId) ? this.GetMaxQualityMaterial(materials[current.Value.MaterialId]) : MaterialClassType.Undefined;
                     // If the player has no class left, the slot gets Undefined with count 0.
-                    this.AddSelected((ICraftSelected)new CraftSelectedMaterial(current.Value.MaterialId, maxQualityMaterial, maxQualityMaterial != MaterialClassType.Undefined ? 1 : 0));
+                    this.AddSelected(new CraftSelectedMaterial(current.Value.MaterialId, maxQualityMaterial, maxQualityMaterial != MaterialClassType.Undefined ? 1 : 0));
                     count++;
                 }
             }
@@ -418,12 +418,12 @@ namespace BuildingsPanel
                 foreach (DictionaryInfo.ArmorSimplePrice simpleArmor in this._armor.ArmorSimplePrices.Values)
                 {
                     for (int index = 0; index < simpleArmor.Value; ++index)
-                        this.AddSelected((ICraftSelected)new CraftSelectedArmor(simpleArmor.ArmorId));
+                        this.AddSelected(new CraftSelectedArmor(simpleArmor.ArmorId));
                 }
                 // Pads the remaining slots with empties so all four slots always hold an entry
                 // after a reset.
                 for (int count = _selectedMaterials.Count; count < this._slotsIndecies.Length; ++count)
-                    this.AddSelected((ICraftSelected)new CraftSelectedEmpty());
+                    this.AddSelected(new CraftSelectedEmpty());
             }
             else
             {
@@ -494,9 +494,9 @@ namespace BuildingsPanel
             Dictionary<int, MaterialData> materials = CoreBase.Game.User.Materials;
             foreach (KeyValuePair<int, DictionaryInfo.MaterialSimplePrice> keyValuePair in materialSimplePrices)
             {
-                if (materials.ContainsKey(((DictionaryInfo.MaterialSimplePrice)keyValuePair.Value).MaterialId))
+                if (materials.ContainsKey(keyValuePair.Value.MaterialId))
                 {
-                    foreach (KeyValuePair<MaterialClassType, int> keyValuePair2 in materials[((DictionaryInfo.MaterialSimplePrice)keyValuePair.Value).MaterialId].Classes)
+                    foreach (KeyValuePair<MaterialClassType, int> keyValuePair2 in materials[keyValuePair.Value.MaterialId].Classes)
                     {
                         if (!this._enabledMaterials.ContainsKey(keyValuePair2.Key))
                             this._enabledMaterials.Add(keyValuePair2.Key, keyValuePair2.Value);

@@ -31,7 +31,7 @@ namespace Assets.Core.Scripts.Helpers.AllianceCity
                     if (location == null
                         || location.Data == null
                         || location.Data.Type == LocationType.UserCity
-                        || (int) location.Data.Type == 0)
+                        || location.Data.Type == 0)
                     {
                         isFree = false;
                     }
