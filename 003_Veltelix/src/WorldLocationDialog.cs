@@ -75,8 +75,7 @@ public class WorldLocationDialog : CompactDialog
 		CityData currentCity = CoreBase.Game.User.CurrentCity;
 		if (currentCity.CityPhantom != null)
 		{
-			bool flag = Data.WorldLocation.Point.Z != currentCity.CityPhantom.Point.Z && Data.WorldLocation.Point.Z != currentCity.Point.Z;
-			if (flag)
+			if (Data.WorldLocation.Point.Z != currentCity.CityPhantom.Point.Z && Data.WorldLocation.Point.Z != currentCity.Point.Z)
 			{
 				AddEnemyKindgomWarningBlock(Language.EmperorKingdom.ActionImpossibleMoveJotunheimMustBeHomeKingdom);
 				AddThroneBattleTimerInEmptyLocation();
@@ -117,8 +116,7 @@ public class WorldLocationDialog : CompactDialog
 
 	private void AddTextBlock()
 	{
-		bool flag = DataHelper.IsWonderLocation(Data.WorldLocation.Point);
-		if (flag)
+		if (DataHelper.IsWonderLocation(Data.WorldLocation.Point))
 		{
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<ThroneLocationTextBlock>(new object[] { Language.EmperorKingdom.YouCanPlaceCityJotunheimIronForest })));
 			AddTextBlockSpacing();
@@ -135,14 +133,11 @@ public class WorldLocationDialog : CompactDialog
 	{
 		Data.WorldLocationData worldLocation = Data.WorldLocation;
 		CityData currentCity = CoreBase.Game.User.CurrentCity;
-		bool flag = currentCity.CityPhantom != null;
-		if (flag)
+		if (currentCity.CityPhantom != null)
 		{
-			bool flag2 = worldLocation.Point.Z == currentCity.CityPhantom.Point.Z;
-			if (flag2)
+			if (worldLocation.Point.Z == currentCity.CityPhantom.Point.Z)
 			{
-				bool flag3 = worldLocation.Point.X != currentCity.CityPhantom.Point.X || worldLocation.Point.Y != currentCity.CityPhantom.Point.Y;
-				if (flag3)
+				if (worldLocation.Point.X != currentCity.CityPhantom.Point.X || worldLocation.Point.Y != currentCity.CityPhantom.Point.Y)
 				{
 					AddThroneBattleGoHomeBlocks();
 				}
@@ -153,8 +148,7 @@ public class WorldLocationDialog : CompactDialog
 			}
 			else
 			{
-				bool flag4 = worldLocation.Point.Z == currentCity.KingdomId;
-				if (flag4)
+				if (worldLocation.Point.Z == currentCity.KingdomId)
 				{
 					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<ThroneEmptyLocationBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportPrize })));
 				}
@@ -162,11 +156,9 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag5 = currentCity.KingdomId != worldLocation.Point.Z;
-			if (flag5)
+			if (currentCity.KingdomId != worldLocation.Point.Z)
 			{
-				bool flag6 = CoreBase.Game.User.Alliance != null;
-				if (flag6)
+				if (CoreBase.Game.User.Alliance != null)
 				{
 					AddWorldThroneBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition);
 					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<ThroneEmptyLocationBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport })));
@@ -194,8 +186,7 @@ public class WorldLocationDialog : CompactDialog
 
 	protected virtual void AddThroneLocationMovesBlock()
 	{
-		bool flag = Data.WorldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId;
-		if (flag)
+		if (Data.WorldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId)
 		{
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityEmptyDescriptionBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportPrize })));
 		}
@@ -263,28 +254,23 @@ public class WorldLocationDialog : CompactDialog
 		get
 		{
 			Data.WorldLocationData worldLocation = Data.WorldLocation;
-			bool flag = worldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId;
-			if (flag)
+			if (worldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId)
 			{
 				return true;
 			}
-			bool flag2 = CoreBase.Game.User.CurrentCity.CityPhantom != null;
-			if (flag2)
+			if (CoreBase.Game.User.CurrentCity.CityPhantom != null)
 			{
 				return worldLocation.Point.Z == CoreBase.Game.User.CurrentCity.CityPhantom.Point.Z;
 			}
-			bool flag3 = worldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId && CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive();
-			if (flag3)
+			if (worldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId && CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive())
 			{
 				return true;
 			}
-			bool flag4 = AllianceBattleHelper.GetSuitable().IsActive() && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember() && worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId;
-			if (flag4)
+			if (AllianceBattleHelper.GetSuitable().IsActive() && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember() && worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId)
 			{
 				return true;
 			}
-			bool flag5 = CoreBase.Game.User.CurrentCity.Castle.Level < 6;
-			if (flag5)
+			if (CoreBase.Game.User.CurrentCity.Castle.Level < 6)
 			{
 				return true;
 			}
@@ -304,8 +290,7 @@ public class WorldLocationDialog : CompactDialog
 			}
 			if (currentCity.CityPhantom == null && currentCity.KingdomId != worldLocation.Point.Z && (worldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId || worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId) && CoreBase.Game.CompetitionsManager.ActiveKingdomBattleCompetitionId != 0 && CoreBase.Game.User.Alliance == null)
 			{
-				bool flag = CoreBase.Game.User.CurrentCity.Castle.Level < 6;
-				if (flag)
+				if (CoreBase.Game.User.CurrentCity.Castle.Level < 6)
 				{
 					return HasNewbieTeleport;
 				}
@@ -365,8 +350,7 @@ public class WorldLocationDialog : CompactDialog
 		bool flag = Data != null && Data.WorldLocation != null && Data.WorldLocation.Data != null;
 		if (flag)
 		{
-			bool flag2 = Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.User;
-			if (flag2)
+			if (Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.User)
 			{
 				CoreBase.Server.Alliance.AddAllDignities -= DignityAddHandler;
 			}
@@ -374,8 +358,7 @@ public class WorldLocationDialog : CompactDialog
 		CoreBase.Server.Kingdom.WorldLocationsUpdateEvent -= WorldLocationUpdateHandler;
 		CoreBase.Game.MarchManager.QueueChanged -= MarchChangedHandler;
 		CoreBase.Game.AllianceManager.AllianceChanged -= AllianceChangedHandler;
-		bool flag3 = Data != null;
-		if (flag3)
+		if (Data != null)
 		{
 			Data.WorldLocationChanged -= WorldLocationChangedHandler;
 		}
@@ -386,24 +369,20 @@ public class WorldLocationDialog : CompactDialog
 		if (isNewbieWarning)
 		{
 			_isNewbieWarning = false;
-			bool flag4 = _worldUserInfoBlock != null;
-			if (flag4)
+			if (_worldUserInfoBlock != null)
 			{
 				_worldUserInfoBlock.IsNewbie = false;
 			}
 			CoreBase.Game.AllianceManager.AllianceChanged -= AllianceChangedHandler;
 		}
-		bool flag5 = flag;
-		if (flag5)
+		if (flag)
 		{
-			bool flag6 = DataHelper.IsResourceLocation(Data.WorldLocation) || DataHelper.IsMonsterResourceLocation(Data.WorldLocation);
-			if (flag6)
+			if (DataHelper.IsResourceLocation(Data.WorldLocation) || DataHelper.IsMonsterResourceLocation(Data.WorldLocation))
 			{
 				CoreBase.Game.AllianceManager.AllianceChanged -= AllianceChangedHandler;
 			}
 		}
-		bool flag7 = _hint != null;
-		if (flag7)
+		if (_hint != null)
 		{
 			_hint.Clean();
 			_hint = null;
@@ -419,28 +398,23 @@ public class WorldLocationDialog : CompactDialog
 	protected override void UpdateControls()
 	{
 		base.UpdateControls();
-		bool flag = _worldUserInfoBlock != null && _worldUserInfoBlockSpacing != null;
-		if (flag)
+		if (_worldUserInfoBlock != null && _worldUserInfoBlockSpacing != null)
 		{
 			_worldUserInfoBlockSpacing.Visible = _worldUserInfoBlock.Visible;
 		}
-		bool flag2 = _worldLocationMarchBlock != null && _worldLocationMarchBlockSpacing != null;
-		if (flag2)
+		if (_worldLocationMarchBlock != null && _worldLocationMarchBlockSpacing != null)
 		{
 			_worldLocationMarchBlockSpacing.Visible = _worldLocationMarchBlock.Visible;
 		}
-		bool flag3 = _worldAllianceCityInfoBlock != null && _worldAllianceCityInfoBlockSpacing != null;
-		if (flag3)
+		if (_worldAllianceCityInfoBlock != null && _worldAllianceCityInfoBlockSpacing != null)
 		{
 			_worldAllianceCityInfoBlockSpacing.Visible = _worldAllianceCityInfoBlock.Visible;
 		}
-		bool flag4 = _worldUserInfoBlock != null;
-		if (flag4)
+		if (_worldUserInfoBlock != null)
 		{
 			_worldUserInfoBlock.Update();
 		}
-		bool flag5 = _buttons != null;
-		if (flag5)
+		if (_buttons != null)
 		{
 			_buttons.Update();
 		}
@@ -482,8 +456,7 @@ public class WorldLocationDialog : CompactDialog
 	protected virtual void AddWorldLocationStatusBlock()
 	{
 		AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldLocationStatusBlock>(new object[0])));
-		bool flag = DataHelper.IsResourceLocation(Data.WorldLocation);
-		if (flag)
+		if (DataHelper.IsResourceLocation(Data.WorldLocation))
 		{
 			AddCompactControl(_bg.AddChild(new WorldLocationShieldBlock()));
 		}
@@ -512,8 +485,7 @@ public class WorldLocationDialog : CompactDialog
 
 	protected virtual void AddMonsterMaterialBlock(SpacingControl container, Data.WorldLocationData location)
 	{
-		bool flag = DataHelper.IsMonsterResourceLocation(location);
-		if (flag)
+		if (DataHelper.IsMonsterResourceLocation(location))
 		{
 			_hint = new HintControl(container.Instance, 15);
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldMonsterDenLocationMaterialsBlock>(new object[] { _hint, location.Data.Level == 7 })));
@@ -529,8 +501,7 @@ public class WorldLocationDialog : CompactDialog
 
 	protected virtual void AddResourceLocationBottomSpacing()
 	{
-		bool flag = DataHelper.IsShowDecorAtMonsterLairDialog(Data.WorldLocation);
-		if (flag)
+		if (DataHelper.IsShowDecorAtMonsterLairDialog(Data.WorldLocation))
 		{
 			AddCompactControl(_bg.AddChild(new VBottomBorderSpacingControl(5)));
 		}
@@ -666,8 +637,7 @@ public class WorldLocationDialog : CompactDialog
 
 	protected virtual void AddKingdomBattleTimerInEmptyLocation()
 	{
-		bool flag = CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive();
-		if (flag)
+		if (CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive())
 		{
 			AddCompactControl(_bg.AddChild(new VBorderSpacingControl(7)));
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleCompetitionTimeEllapsedControl>(new object[0])));
@@ -680,8 +650,7 @@ public class WorldLocationDialog : CompactDialog
 
 	protected virtual void AddAllianceBattleTimerInEmptyLocation(bool withSpacing = true)
 	{
-		bool flag = AllianceBattleHelper.GetSuitable().IsActive();
-		if (flag)
+		if (AllianceBattleHelper.GetSuitable().IsActive())
 		{
 			if (withSpacing)
 			{
@@ -696,8 +665,7 @@ public class WorldLocationDialog : CompactDialog
 		Data.WorldLocationData worldLocation = Data.WorldLocation;
 		CityData currentCity = CoreBase.Game.User.CurrentCity;
 		AddAllianceBattleBlocks(worldLocation, currentCity);
-		bool flag = worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId || (currentCity.CityPhantom != null && worldLocation.Point.Z == currentCity.CityPhantom.Point.Z) || (currentCity.CityPhantom == null && worldLocation.Point.Z == currentCity.Point.Z);
-		if (flag)
+		if (worldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId || (currentCity.CityPhantom != null && worldLocation.Point.Z == currentCity.CityPhantom.Point.Z) || (currentCity.CityPhantom == null && worldLocation.Point.Z == currentCity.Point.Z))
 		{
 			AddAllianceBattleTimerInEmptyLocation(false);
 		}
@@ -705,14 +673,11 @@ public class WorldLocationDialog : CompactDialog
 
 	private void AddAllianceBattleBlocks(Data.WorldLocationData location, CityData currentCity)
 	{
-		bool flag = currentCity.CityPhantom != null;
-		if (flag)
+		if (currentCity.CityPhantom != null)
 		{
-			bool flag2 = location.Point.Z == currentCity.CityPhantom.Point.Z;
-			if (flag2)
+			if (location.Point.Z == currentCity.CityPhantom.Point.Z)
 			{
-				bool flag3 = location.Point.X != currentCity.CityPhantom.Point.X || location.Point.Y != currentCity.CityPhantom.Point.Y;
-				if (flag3)
+				if (location.Point.X != currentCity.CityPhantom.Point.X || location.Point.Y != currentCity.CityPhantom.Point.Y)
 				{
 					AddCompactControl(_bg.AddChild(new WorldKingdomsBattleLocationTextBlock(Language.KingdomsWar.ConditionsOfReturnFromAnotherKingdom)));
 					AddComboSpacing();
@@ -725,8 +690,7 @@ public class WorldLocationDialog : CompactDialog
 			}
 			else
 			{
-				bool flag4 = location.Point.Z == currentCity.KingdomId;
-				if (flag4)
+				if (location.Point.Z == currentCity.KingdomId)
 				{
 					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportPrize })));
 				}
@@ -734,14 +698,11 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag5 = currentCity.KingdomId != location.Point.Z;
-			if (flag5)
+			if (currentCity.KingdomId != location.Point.Z)
 			{
-				bool flag6 = location.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember();
-				if (flag6)
+				if (location.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId && AllianceBattleHelper.GetSuitable().IsAllianceBattleMember())
 				{
-					bool flag7 = CoreBase.Game.User.Alliance != null;
-					if (flag7)
+					if (CoreBase.Game.User.Alliance != null)
 					{
 						AddCompactControl(_bg.AddChild(new WorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition)));
 						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport })));
@@ -750,22 +711,19 @@ public class WorldLocationDialog : CompactDialog
 					{
 						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleAllianceBlock>(new object[] { Language.KingdomsWar.RelocateCannotWithHelpOfItemAvailableForClanMembers, TeleportCategory.Default })));
 					}
-					bool flag8 = currentCity.Castle.Level < 6;
-					if (flag8)
+					if (currentCity.Castle.Level < 6)
 					{
 						AddNewbieTeleportBlock();
 					}
 				}
 				else 
 				{
-					bool flag9 = currentCity.Castle.Level < 6;
-					if (flag9)
+					if (currentCity.Castle.Level < 6)
 					{
 						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.NewbieTeleport })));
 					}
 				}
-				bool flag10 = currentCity.Castle.Level >= 6 && DataHelper.GetKingdomRemainingSecondsToElderTeleport(location.Point.Z) <= 0.0;
-				if (flag10)
+				if (currentCity.Castle.Level >= 6 && DataHelper.GetKingdomRemainingSecondsToElderTeleport(location.Point.Z) <= 0.0)
 				{
 					AddElderTeleportBeforeKingdomBlockSpacing();
 					AddWorldKingdomsBattleBlockTitle(Language.TeleportToOldKingdoms_Dialog.MoveCitiesAndChangeKingdom);
@@ -788,8 +746,7 @@ public class WorldLocationDialog : CompactDialog
 	protected virtual void AddKingdomsUserBlock(Data.WorldLocationData location)
 	{
 		InitLocationInnerBackground();
-		bool flag = location.Data.User.CityPhantom != null;
-		if (flag)
+		if (location.Data.User.CityPhantom != null)
 		{
 			AddBigComboSpacing();
 			AddCompactControl(_bg.AddChild(new WorldKingdomsUserKingdomBlock(location.Data.User.CityPhantom)));
@@ -805,8 +762,7 @@ public class WorldLocationDialog : CompactDialog
 	private void Initialize()
 	{
 		Data.WorldLocationData worldLocation = Data.WorldLocation;
-		bool flag = worldLocation == null || (worldLocation.Data != null && worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.UserThrone);
-		if (flag)
+		if (worldLocation == null || (worldLocation.Data != null && worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.UserThrone))
 		{
 			PanelManager.Close(ParentPanel);
 			return;
@@ -814,14 +770,12 @@ public class WorldLocationDialog : CompactDialog
 		SpacingControl container = InitializeContainer();
 		AddUpSpacing();
 		CompetitionMonsterData monsterData = null;
-		bool flag2 = !DataHelper.IsEmptyLocation(worldLocation) && worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster;
-		if (flag2)
+		if (!DataHelper.IsEmptyLocation(worldLocation) && worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster)
 		{
 			monsterData = CoreBase.Game.CompetitionsManager.GetMonsterInformation(worldLocation.Data.MonsterId, worldLocation.Data.MonsterTimeId);
 		}
 		_isEmptyLocation = false;
-		bool flag3 = DataHelper.IsEmptyLocation(worldLocation) || (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster && monsterData == null);
-		if (flag3)
+		if (DataHelper.IsEmptyLocation(worldLocation) || (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster && monsterData == null))
 		{
 			_isEmptyLocation = true;
 			InitEmptyLocationBlock();
@@ -835,43 +789,37 @@ public class WorldLocationDialog : CompactDialog
 			}
 			else
 			{
-				bool flag4 = worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.User;
-				if (flag4)
+				if (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.User)
 				{
 					InitCityLocationBlock();
 				}
 				else
 				{
-					bool flag5 = worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.AllianceCity;
-					if (flag5)
+					if (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.AllianceCity)
 					{
 						InitAllianceCityLocationBlock();
 					}
 					else
 					{
-						bool flag6 = worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Phantom;
-						if (flag6)
+						if (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Phantom)
 						{
 							InitCityPhantomLocationBlock();
 						}
 						else
 						{
-							bool flag7 = DataHelper.IsResourceLocation(worldLocation) || DataHelper.IsMonsterResourceLocation(worldLocation);
-							if (flag7)
+							if (DataHelper.IsResourceLocation(worldLocation) || DataHelper.IsMonsterResourceLocation(worldLocation))
 							{
 								InitResourceLocationBlock(container);
 							}
 							else
 							{
-								bool flag8 = worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Free;
-								if (flag8)
+								if (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Free)
 								{
 									InitEmptyLocationBlock();
 								}
 								else
 								{
-									bool flag9 = worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster;
-									if (flag9)
+									if (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster)
 									{
 										InitMonsterLocationBlock();
 									}
@@ -890,13 +838,11 @@ public class WorldLocationDialog : CompactDialog
 		CoreBase.Game.MarchManager.QueueChanged += MarchChangedHandler;
 		Data.WorldLocationChanged += WorldLocationChangedHandler;
 		CoreBase.Server.Kingdom.WorldLocationsUpdateEvent += WorldLocationUpdateHandler;
-		bool flag10 = !DataHelper.IsEmptyLocation(worldLocation) && worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster;
-		if (flag10)
+		if (!DataHelper.IsEmptyLocation(worldLocation) && worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster)
 		{
 			AddMonsterListeners();
 		}
-		bool flag11 = _hint != null;
-		if (flag11)
+		if (_hint != null)
 		{
 			_hint.UpdateEvents();
 		}
@@ -923,8 +869,7 @@ public class WorldLocationDialog : CompactDialog
 		AddMonsterBeforeDescriptionSpacing();
 		_worldUserInfoBlock = IoCSetup.Resolve<WorldUserInfoResourceBlock>(new object[0]);
 		_worldLocationMarchBlock = IoCSetup.Resolve<WorldLocationMarchBlock>(new object[0]);
-		bool flag = worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Gold || DataHelper.IsSpecialRevengeLocation(worldLocation.Data);
-		if (flag)
+		if (worldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Gold || DataHelper.IsSpecialRevengeLocation(worldLocation.Data))
 		{
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldGoldMineTimeEllapsedControl>(new object[]
 			{
@@ -944,15 +889,13 @@ public class WorldLocationDialog : CompactDialog
 		AddLocationInnerBackground();
 		AddCompactControl(_bg.AddChild(new WorldGrabButtonBlock()));
 		Data.MarchData marchData = DataHelper.GetMarchByPoint(worldLocation.Data.Point, Data.CityId, Braredex.Vikings.Server.API.MarchDirection.OneWay);
-		bool flag2 = marchData == null && DataHelper.IsAllianceMember(Data.WorldLocation);
-		if (flag2)
+		if (marchData == null && DataHelper.IsAllianceMember(Data.WorldLocation))
 		{
 			AddClanMemberText();
 		}
 		else
 		{
-			bool flag3 = !DataHelper.IsMyResourceLocation(worldLocation);
-			if (flag3)
+			if (!DataHelper.IsMyResourceLocation(worldLocation))
 			{
 				_worldUserButtonBlock = IoCSetup.Resolve<WorldEnemyUserButtonBlock>(new object[0]);
 				AddCompactControl(_bg.AddChild(_worldUserButtonBlock));
@@ -972,21 +915,18 @@ public class WorldLocationDialog : CompactDialog
 		AddCityPhantomLocationSpacing();
 		if (flag)
 		{
-			bool flag2 = currentCity.CityPhantom != null && worldLocation.Point.Z == currentCity.CityPhantom.Point.Z && worldLocation.Point.X == currentCity.CityPhantom.Point.X && worldLocation.Point.Y == currentCity.CityPhantom.Point.Y;
-			if (flag2)
+			if (currentCity.CityPhantom != null && worldLocation.Point.Z == currentCity.CityPhantom.Point.Z && worldLocation.Point.X == currentCity.CityPhantom.Point.X && worldLocation.Point.Y == currentCity.CityPhantom.Point.Y)
 			{
 				AddCompactControl(_bg.AddChild(new WorldKingdomsBattleLocationTextBlock(GetKingdomsYourLocationText())));
 				AddCityPhantomLocationSpacing();
 			}
-			bool flag3 = AllianceBattleHelper.GetSuitable().IsActive();
-			if (flag3)
+			if (AllianceBattleHelper.GetSuitable().IsActive())
 			{
 				InitializeAllianceBattleBlocks();
 			}
 			else
 			{
-				bool flag4 = DataHelper.IsThroneKingdom(currentCity.Point);
-				if (flag4)
+				if (DataHelper.IsThroneKingdom(currentCity.Point))
 				{
 					InitializeThroneBattleBlocks();
 				}
@@ -999,15 +939,13 @@ public class WorldLocationDialog : CompactDialog
 		else
 		{
 			AddCompactControl(_bg.AddChild(new WorldKingdomsNotMyPhantomBlock()));
-			bool flag5 = AllianceBattleHelper.GetSuitable().IsActive();
-			if (flag5)
+			if (AllianceBattleHelper.GetSuitable().IsActive())
 			{
 				AddAllianceBattleTimerInEmptyLocation(false);
 			}
 			else
 			{
-				bool flag6 = DataHelper.IsThroneKingdom(currentCity.Point);
-				if (flag6)
+				if (DataHelper.IsThroneKingdom(currentCity.Point))
 				{
 					AddThroneBattleTimerInEmptyLocation();
 				}
@@ -1030,8 +968,7 @@ public class WorldLocationDialog : CompactDialog
 		AddCityAfterDescriptionSpacing();
 		AddKingdomsUserBlock(worldLocation);
 		AddCityUserInfoBlock();
-		bool flag = boostDataDefence != null;
-		if (flag)
+		if (boostDataDefence != null)
 		{
 			AddCityDefenceInfoBlock();
 		}
@@ -1040,15 +977,13 @@ public class WorldLocationDialog : CompactDialog
 		bool flag3 = false;
 		Data.AllianceData attackAllianceData = worldLocation.Data.User.Alliance;
 		Data.AllianceData userAllianceData = CoreBase.Game.User.Alliance;
-		bool flag4 = CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive() || AllianceBattleHelper.GetSuitable().IsActive();
-		if (flag4)
+		if (CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive() || AllianceBattleHelper.GetSuitable().IsActive())
 		{
 			float maxKingdomBattleCityLevel = CoreBase.Game.Dictionary.Commons[Braredex.Vikings.Server.API.Dictionary.CommonConstants.MaxKingdomBattleCityLevel].Value;
 			bool flag5 = worldLocation.Data.User.CityPhantom == null;
 			if (flag5 && worldLocation.Data.User.CityLevel < maxKingdomBattleCityLevel && (attackAllianceData == null || attackAllianceData.Id == 0L))
 			{
-				bool flag6 = CoreBase.Game.User.CurrentCity.CityPhantom != null && worldLocation.Data.Point.Z == CoreBase.Game.User.CurrentCity.Point.Z;
-				if (flag6)
+				if (CoreBase.Game.User.CurrentCity.CityPhantom != null && worldLocation.Data.Point.Z == CoreBase.Game.User.CurrentCity.Point.Z)
 				{
 					flag2 = false;
 					AddBigComboSpacing();
@@ -1060,12 +995,10 @@ public class WorldLocationDialog : CompactDialog
 			}
 			else
 			{
-				bool flag7 = DataHelper.IsKingdomCompetitionLateTeleportUser(worldLocation.Data, false, null);
-				if (flag7)
+				if (DataHelper.IsKingdomCompetitionLateTeleportUser(worldLocation.Data, false, null))
 				{
 					AddBeforeKvKCompetitionAlertSpacing();
-					bool flag8 = worldLocation.Data.User.CityLevel <= 5 && (attackAllianceData == null || userAllianceData == null || userAllianceData.Id != attackAllianceData.Id);
-					if (flag8)
+					if (worldLocation.Data.User.CityLevel <= 5 && (attackAllianceData == null || userAllianceData == null || userAllianceData.Id != attackAllianceData.Id))
 					{
 						AddCompactControl(_bg.AddChild(new WorldKingdomsBattleUserNotParticipateInCompetitionBlock(Language.TeleportToOldKingdoms_Dialog.AttackFailReasonsInfoDialogCity)));
 						flag3 = true;
@@ -1080,21 +1013,17 @@ public class WorldLocationDialog : CompactDialog
 		}
 		if (flag2)
 		{
-			bool flag10 = worldLocation.Data.User.CityLevel <= 5;
-			if (flag10)
+			if (worldLocation.Data.User.CityLevel <= 5)
 			{
 				_isNewbieWarning = true;
-				bool flag11 = _worldUserInfoBlock != null;
-				if (flag11)
+				if (_worldUserInfoBlock != null)
 				{
 					_worldUserInfoBlock.IsNewbie = true;
 				}
 				CoreBase.Game.AllianceManager.AllianceChanged += AllianceChangedHandler;
-				bool flag12 = !flag3;
-				if (flag12)
+				if (!flag3)
 				{
-					bool flag13 = attackAllianceData == null || userAllianceData == null || userAllianceData.Id != attackAllianceData.Id;
-					if (flag13)
+					if (attackAllianceData == null || userAllianceData == null || userAllianceData.Id != attackAllianceData.Id)
 					{
 						AddNewbieWarningBlock(boostDataDefence);
 					}
@@ -1136,8 +1065,7 @@ public class WorldLocationDialog : CompactDialog
 
 	private void InitEmptyLocationBlock()
 	{
-		bool flag = DataHelper.IsThroneKingdom(Data.WorldLocation.Point);
-		if (flag)
+		if (DataHelper.IsThroneKingdom(Data.WorldLocation.Point))
 		{
 			InitializeThroneEmptyLocation();
 			return;
@@ -1145,18 +1073,14 @@ public class WorldLocationDialog : CompactDialog
 		AddBeforeCoordsSpacing();
 		AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldLocationCoordsBlock>(new object[0])));
 		AddEmptyLocationTopSpacing();
-		bool flag2 = !CanMove;
-		if (flag2)
+		if (!CanMove)
 		{
-			bool flag3 = CoreBase.Game.User.CurrentCity.Castle.Level > 5;
-			if (flag3)
+			if (CoreBase.Game.User.CurrentCity.Castle.Level > 5)
 			{
 				CityData currentCity = CoreBase.Game.User.CurrentCity;
-				bool flag4 = currentCity.CityPhantom != null && Data.WorldLocation.Point.Z != currentCity.CityPhantom.Point.Z && Data.WorldLocation.Point.Z != currentCity.Point.Z;
-				if (flag4)
+				if (currentCity.CityPhantom != null && Data.WorldLocation.Point.Z != currentCity.CityPhantom.Point.Z && Data.WorldLocation.Point.Z != currentCity.Point.Z)
 				{
-					bool flag5 = DataHelper.IsThroneKingdom(currentCity.Point);
-					if (flag5)
+					if (DataHelper.IsThroneKingdom(currentCity.Point))
 					{
 						AddEnemyKindgomWarningBlock(Language.EmperorKingdom.YouCantRelocateTownJotunheimNeedReturnHome);
 					}
@@ -1175,8 +1099,7 @@ public class WorldLocationDialog : CompactDialog
 			}
 			else
 			{
-				bool flag6 = !HasNewbieTeleport;
-				if (flag6)
+				if (!HasNewbieTeleport)
 				{
 					AddCompactControl(_bg.AddChild(CreateLocationTextBlock(false)));
 					AddEmptyLocationTextBlockSpacing();
@@ -1200,22 +1123,19 @@ public class WorldLocationDialog : CompactDialog
 				AddCompactControl(_bg.AddChild(CreateLocationTextBlock(true)));
 				AddEmptyLocationTextBlockSpacing();
 			}
-			bool flag7 = CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive();
-			if (flag7)
+			if (CoreBase.Game.CompetitionsManager.KingdomCompetitionIsActive())
 			{
 				InitializeKingdomsBattleBlocks();
 			}
 			else
 			{
-				bool flag8 = DataHelper.IsThroneKingdom(CoreBase.Game.User.CurrentCity.Point);
-				if (flag8)
+				if (DataHelper.IsThroneKingdom(CoreBase.Game.User.CurrentCity.Point))
 				{
 					InitializeThroneBattleBlocks();
 				}
 				else
 				{
-					bool flag9 = AllianceBattleHelper.GetSuitable().IsActive();
-					if (flag9)
+					if (AllianceBattleHelper.GetSuitable().IsActive())
 					{
 						InitializeAllianceBattleBlocks();
 					}
@@ -1232,8 +1152,7 @@ public class WorldLocationDialog : CompactDialog
 
 	private void AddAllianceCityBuildBlock()
 	{
-		bool flag = CanBuildAllianceCity();
-		if (flag)
+		if (CanBuildAllianceCity())
 		{
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<AllianceCityLocationBuildBlock>(new object[0])));
 		}
@@ -1284,8 +1203,7 @@ public class WorldLocationDialog : CompactDialog
 		AddMonsterBeforeDescriptionSpacing();
 		AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldMonsterLocationDescriptionBlock>(new object[0])));
 		AddCommonSpacing();
-		bool flag = humanProvider.HumanData == null;
-		if (flag)
+		if (humanProvider.HumanData == null)
 		{
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldMonsterLocationErrorBlock>(new object[0])));
 			AddCommonSpacing();
@@ -1321,8 +1239,7 @@ public class WorldLocationDialog : CompactDialog
 			{
 				AddCompactControl(_bg.AddChild(new WorldMonsterLocationHeroIsBusyBlock(worldLocation.Data.Level == 7)));
 				AddCommonSpacing();
-				bool flag7 = flag6;
-				if (flag7)
+				if (flag6)
 				{
 					AddMonsterTimeAndCloseCheckbox();
 				}
@@ -1352,8 +1269,7 @@ public class WorldLocationDialog : CompactDialog
 				flag5 = true;
 				AddCommonSpacing();
 			}
-			bool flag8 = flag5;
-			if (flag8)
+			if (flag5)
 			{
 				AddCompactControl(_bg.AddChild(new WorldMonsterLocationCloseButtonBlock()));
 				AddCommonSpacing();
@@ -1378,14 +1294,11 @@ public class WorldLocationDialog : CompactDialog
 	{
 		Data.WorldLocationData worldLocation = Data.WorldLocation;
 		CityData currentCity = CoreBase.Game.User.CurrentCity;
-		bool flag = currentCity.CityPhantom != null;
-		if (flag)
+		if (currentCity.CityPhantom != null)
 		{
-			bool flag2 = worldLocation.Point.Z == currentCity.CityPhantom.Point.Z;
-			if (flag2)
+			if (worldLocation.Point.Z == currentCity.CityPhantom.Point.Z)
 			{
-				bool flag3 = worldLocation.Point.X != currentCity.CityPhantom.Point.X || worldLocation.Point.Y != currentCity.CityPhantom.Point.Y;
-				if (flag3)
+				if (worldLocation.Point.X != currentCity.CityPhantom.Point.X || worldLocation.Point.Y != currentCity.CityPhantom.Point.Y)
 				{
 					AddKingdomsBattleGoHomeBlocks();
 				}
@@ -1399,8 +1312,7 @@ public class WorldLocationDialog : CompactDialog
 			}
 			else
 			{
-				bool flag4 = worldLocation.Point.Z == currentCity.KingdomId;
-				if (flag4)
+				if (worldLocation.Point.Z == currentCity.KingdomId)
 				{
 					AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[]
 					{
@@ -1411,17 +1323,13 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag5 = currentCity.KingdomId != worldLocation.Point.Z;
-			if (flag5)
+			if (currentCity.KingdomId != worldLocation.Point.Z)
 			{
-				bool flag6 = worldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId;
-				if (flag6)
+				if (worldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId)
 				{
-					bool flag7 = currentCity.Castle.Level > 5;
-					if (flag7)
+					if (currentCity.Castle.Level > 5)
 					{
-						bool flag8 = CoreBase.Game.User.Alliance != null;
-						if (flag8)
+						if (CoreBase.Game.User.Alliance != null)
 						{
 							AddWorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition);
 							AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldKingdomsBattleBlock>(new object[]
@@ -1438,8 +1346,7 @@ public class WorldLocationDialog : CompactDialog
 								TeleportCategory.Default
 							})));
 						}
-						bool flag9 = DataHelper.GetKingdomRemainingSecondsToElderTeleport(worldLocation.Point.Z) <= 0.0;
-						if (flag9)
+						if (DataHelper.GetKingdomRemainingSecondsToElderTeleport(worldLocation.Point.Z) <= 0.0)
 						{
 							AddElderTeleportBeforeKingdomBlockSpacing();
 							AddWorldKingdomsBattleBlockTitle(Language.TeleportToOldKingdoms_Dialog.MoveCitiesAndChangeKingdom);
@@ -1448,8 +1355,7 @@ public class WorldLocationDialog : CompactDialog
 					}
 					else
 					{
-						bool flag10 = CoreBase.Game.User.Alliance != null;
-						if (flag10)
+						if (CoreBase.Game.User.Alliance != null)
 						{
 							AddWorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateForDurationOfCompetition);
 							AddWorldKingdomsBattleBlock(!HasNewbieTeleport, Braredex.Vikings.Server.API.Dictionary.ItemType.KingdomTeleport);
@@ -1468,8 +1374,7 @@ public class WorldLocationDialog : CompactDialog
 				}
 				else
 				{
-					bool flag11 = currentCity.Castle.Level > 5;
-					if (flag11)
+					if (currentCity.Castle.Level > 5)
 					{
 						AddElderTeleportBeforeBlockSpacing();
 						AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityElderTeleportBlock>(new object[0])));
@@ -1494,8 +1399,7 @@ public class WorldLocationDialog : CompactDialog
 	}
 	private void AddBattleCompetitionTimerIfEnemyKingdom(Data.WorldLocationData location, CityData currentCity)
 	{
-		bool flag = location.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId || (currentCity.CityPhantom != null && location.Point.Z == currentCity.CityPhantom.Point.Z) || (currentCity.CityPhantom == null && location.Point.Z == currentCity.Point.Z);
-		if (flag)
+		if (location.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId || (currentCity.CityPhantom != null && location.Point.Z == currentCity.CityPhantom.Point.Z) || (currentCity.CityPhantom == null && location.Point.Z == currentCity.Point.Z))
 		{
 			AddBattleCompetitionTimeEllapsedControl();
 		}
@@ -1505,19 +1409,15 @@ public class WorldLocationDialog : CompactDialog
 	{
 		bool flag = Data.WorldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId;
 		bool flag2 = CoreBase.Game.User.CurrentCity.Castle.Level < 6;
-		bool flag3 = flag;
-		if (flag3)
+		if (flag)
 		{
 			AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityEmptyDescriptionBlock>(new object[] { Braredex.Vikings.Server.API.Dictionary.ItemType.TeleportPrize })));
 		}
-		bool flag4 = flag2;
-		if (flag4)
+		if (flag2)
 		{
-			bool flag5 = !flag || HasNewbieTeleport;
-			if (flag5)
+			if (!flag || HasNewbieTeleport)
 			{
-				bool flag6 = flag;
-				if (flag6)
+				if (flag)
 				{
 					AddComboSpacing();
 				}
@@ -1526,8 +1426,7 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag7 = !flag2 && !flag;
-			if (flag7)
+			if (!flag2 && !flag)
 			{
 				AddElderTeleportBeforeBlockSpacing();
 				AddCompactControl(_bg.AddChild(IoCSetup.Resolve<WorldCityElderTeleportBlock>(new object[0])));
@@ -1542,21 +1441,17 @@ public class WorldLocationDialog : CompactDialog
 		{
 			AddBigComboSpacing();
 			bool flag = false;
-			bool flag2 = CoreBase.Game.User.CurrentCity.KingdomId != Data.WorldLocation.Point.Z;
-			if (flag2)
+			if (CoreBase.Game.User.CurrentCity.KingdomId != Data.WorldLocation.Point.Z)
 			{
-				bool flag3 = Data.WorldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId || Data.WorldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId;
-				if (flag3)
+				if (Data.WorldLocation.Point.Z == CoreBase.Game.CompetitionsManager.EnemyKingdomId || Data.WorldLocation.Point.Z == AllianceBattleHelper.GetSuitable().EnemyKingdomId)
 				{
-					bool flag4 = CoreBase.Game.User.CurrentCity.Castle.Level < 6 && CoreBase.Game.User.Alliance != null;
-					if (flag4)
+					if (CoreBase.Game.User.CurrentCity.Castle.Level < 6 && CoreBase.Game.User.Alliance != null)
 					{
 						flag = true;
 					}
 				}
 			}
-			bool flag5 = !ShowTextBlock || flag;
-			if (flag5)
+			if (!ShowTextBlock || flag)
 			{
 				AddWorldKingdomsBattleBlockTitle(Language.KingdomsWar.RelocateToChangeKingdom);
 			}
@@ -1596,8 +1491,7 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag4 = !hasNewbieTeleport && CoreBase.Game.User.CurrentCity.Castle.Level < 6 && point.Z != CoreBase.Game.User.CurrentCity.KingdomId;
-			if (flag4)
+			if (!hasNewbieTeleport && CoreBase.Game.User.CurrentCity.Castle.Level < 6 && point.Z != CoreBase.Game.User.CurrentCity.KingdomId)
 			{
 				control = IoCSetup.Resolve<WorldLocationTextBlock>(new object[]
 				{
@@ -1613,21 +1507,17 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag6 = IsWonderLocation(point);
-			if (flag6)
+			if (IsWonderLocation(point))
 			{
 				result = new WonderLocationTextBlock();
 			}
 			else
 			{
-				bool flag7 = CoreBase.Game.User.CurrentCity.Castle.Level < 6;
-				if (flag7)
+				if (CoreBase.Game.User.CurrentCity.Castle.Level < 6)
 				{
-					bool flag8 = CoreBase.Game.User.CurrentCity.CityPhantom != null;
-					if (!flag8)
+					if (!(CoreBase.Game.User.CurrentCity.CityPhantom != null))
 					{
-						bool flag9 = hasNewbieTeleport && Data.WorldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId && canMove;
-						if (flag9)
+						if (hasNewbieTeleport && Data.WorldLocation.Point.Z == CoreBase.Game.User.CurrentCity.KingdomId && canMove)
 						{
 							result = IoCSetup.Resolve<WorldLocationTextBlock>(new object[]
 							{
@@ -1635,8 +1525,7 @@ public class WorldLocationDialog : CompactDialog
 							});
 							return result;
 						}
-						bool flag10 = !hasNewbieTeleport && Data.WorldLocation.Point.Z != CoreBase.Game.User.CurrentCity.KingdomId;
-						if (flag10)
+						if (!hasNewbieTeleport && Data.WorldLocation.Point.Z != CoreBase.Game.User.CurrentCity.KingdomId)
 						{
 							result = IoCSetup.Resolve<WorldLocationTextBlock>(new object[]
 							{
@@ -1662,12 +1551,10 @@ public class WorldLocationDialog : CompactDialog
 		{
 			bool flag = point.Z != CoreBase.Game.User.CurrentCity.KingdomId && point.Z == enemyKingdomId;
 			flag = (flag && CoreBase.Game.User.CurrentCity.Castle.Level < 6 && CoreBase.Game.User.Alliance != null && !IsWonderLocation(point));
-			bool flag2 = flag;
-			if (flag2)
+			if (flag)
 			{
 				AddBigComboSpacing();
-				bool flag3 = !isPreview;
-				if (flag3)
+				if (!isPreview)
 				{
 					text = Language.KingdomsWar.NotOccupiedCanMoveTownSelectItem;
 				}
@@ -1679,18 +1566,15 @@ public class WorldLocationDialog : CompactDialog
 		}
 		else
 		{
-			bool flag4 = CoreBase.Game.User.CurrentCity.Castle.Level < 6 && point.Z != CoreBase.Game.User.CurrentCity.KingdomId;
-			if (flag4)
+			if (CoreBase.Game.User.CurrentCity.Castle.Level < 6 && point.Z != CoreBase.Game.User.CurrentCity.KingdomId)
 			{
-				bool flag5 = point.Z != enemyKingdomId || isPreview;
-				if (flag5)
+				if (point.Z != enemyKingdomId || isPreview)
 				{
 					text = Language.Message.YouCannotRelocateTown;
 				}
 				else
 				{
-					bool flag6 = !IsWonderLocation(point);
-					if (flag6)
+					if (!IsWonderLocation(point))
 					{
 						text = Language.KingdomsWar.LocationNotOccupiedSelectOneOptions;
 					}
@@ -1736,8 +1620,7 @@ public class WorldLocationDialog : CompactDialog
 			LockUpdate(true);
 			CleanChilds();
 			CoreBase.Game.MarchManager.QueueChanged -= MarchChangedHandler;
-			bool flag = Data != null;
-			if (flag)
+			if (Data != null)
 			{
 				Data.WorldLocationChanged -= WorldLocationChangedHandler;
 			}
@@ -1750,8 +1633,7 @@ public class WorldLocationDialog : CompactDialog
 
 	private void AddMonsterListeners()
 	{
-		bool flag = humanProvider != null;
-		if (flag)
+		if (humanProvider != null)
 		{
 			humanProvider.XpChanged += UpdateMonstrLocation;
 			humanProvider.StateChanged += UpdateMonstrLocation;
@@ -1763,8 +1645,7 @@ public class WorldLocationDialog : CompactDialog
 
 	private void RemoveMonsterListeners()
 	{
-		bool flag = humanProvider != null;
-		if (flag)
+		if (humanProvider != null)
 		{
 			humanProvider.XpChanged -= UpdateMonstrLocation;
 			humanProvider.StateChanged -= UpdateMonstrLocation;
@@ -1783,16 +1664,14 @@ public class WorldLocationDialog : CompactDialog
 	private void WorldLocationChangedHandler(Data.WorldLocationData prev, Data.WorldLocationData next)
 	{
 		LockUpdate(true);
-		bool flag = Data != null && Data.WorldLocation != null && Data.WorldLocation.Data != null && Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.User;
-		if (flag)
+		if (Data != null && Data.WorldLocation != null && Data.WorldLocation.Data != null && Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.User)
 		{
 			CoreBase.Server.Alliance.AddAllDignities -= DignityAddHandler;
 		}
 		CleanChilds();
 		CoreBase.Game.MarchManager.QueueChanged -= MarchChangedHandler;
 		CoreBase.Server.Kingdom.WorldLocationsUpdateEvent -= WorldLocationUpdateHandler;
-		bool flag2 = Data != null;
-		if (flag2)
+		if (Data != null)
 		{
 			Data.WorldLocationChanged -= WorldLocationChangedHandler;
 		}
@@ -1809,8 +1688,7 @@ public class WorldLocationDialog : CompactDialog
 	private void MarchChangedHandler(UpdateTypes v1, int v2, List<string> v3)
 	{
 		Update();
-		bool flag = !DataHelper.IsEmptyLocation(Data.WorldLocation) && Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster;
-		if (flag)
+		if (!DataHelper.IsEmptyLocation(Data.WorldLocation) && Data.WorldLocation.Data.Type == Braredex.Vikings.Server.API.Dictionary.LocationType.Monster)
 		{
 			UpdateMonstrLocation();
 		}
@@ -1821,17 +1699,14 @@ public class WorldLocationDialog : CompactDialog
 		CoreBase.Server.Alliance.AddAllDignities -= DignityAddHandler;
 		foreach (Data.DignityInfoData dignity in v.List)
 		{
-			bool flag = dignity.User == null || Data.WorldLocation.Data.User.Id != dignity.User.Id || dignity.DignityLeftSeconds <= 0;
-			if (!flag)
+			if (!(dignity.User == null || Data.WorldLocation.Data.User.Id != dignity.User.Id || dignity.DignityLeftSeconds <= 0))
 			{
 				Data.Set("dignityId", dignity.DignityId);
-				bool flag2 = _worldUserInfoBlock != null;
-				if (flag2)
+				if (_worldUserInfoBlock != null)
 				{
 					_worldUserInfoBlock.Update();
 				}
-				bool flag3 = _buttons != null;
-				if (flag3)
+				if (_buttons != null)
 				{
 					_buttons.Update();
 				}
