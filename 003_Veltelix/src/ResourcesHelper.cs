@@ -144,15 +144,15 @@ public class ResourcesHelper
   }
 
   /// <summary>
-  /// Most items use their id as the sprite name. Item 277 uses a named sprite instead.
+  /// Most items use their id as the sprite name. The alliance city drawing item uses a named sprite instead.
   /// </summary>
   public static string GetItemSprite(int itemId)
   {
     switch( itemId )
     {
-      case 228:
+      case Veltelix.Framework.Constants.AllianceCityActItemId:
         return itemId.ToString();
-      case 277:
+      case Veltelix.Framework.Constants.AllianceCityDrawingItemId:
         return "coal";
     }
     return itemId.ToString();
