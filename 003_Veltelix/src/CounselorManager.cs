@@ -447,33 +447,33 @@ public class CounselorManager : BaseManager
 	{
 		CityData city = User.GetCity(cityId);
 
-		CounselorData cnsl = null;
+		CounselorData counselorData = null;
 
 		// Id 0 means the update is for the city's active counselor, whatever its real id.
 		if (counselor.Id == 0)
 		{
-			cnsl = city.ActiveCounselor;
-			if (cnsl != null)
-				cnsl.Update(counselor);
+			counselorData = city.ActiveCounselor;
+			if (counselorData != null)
+				counselorData.Update(counselor);
 
-			return cnsl;
+			return counselorData;
 		}
 
-		cnsl = city.TryGetCounselorData(counselor.Id);
+		counselorData = city.TryGetCounselorData(counselor.Id);
 
-		if (cnsl != null)
+		if (counselorData != null)
 		{
-			cnsl.Update(counselor);
+			counselorData.Update(counselor);
 		}
 		else
 		{
 			// A counselor not stored yet is kept as the given object itself, so later updates
 			// change that instance.
 			city.Counselors[counselor.Id] = counselor;
-			cnsl = city.Counselors[counselor.Id];
+			counselorData = city.Counselors[counselor.Id];
 		}
 
-		return cnsl;
+		return counselorData;
 	}
 
 	/// <summary>

@@ -317,8 +317,8 @@ public class InputController_v2 : MonoBehaviour
             //handling drag and click
             Touch foundTouch = Input.GetTouch(0);
 
-            var pptr = foundTouch.position;
-            if (new Rect(0, Screen.bottomOffset, Screen.width, Screen.height).Contains(pptr))
+            var touchPosition = foundTouch.position;
+            if (new Rect(0, Screen.bottomOffset, Screen.width, Screen.height).Contains(touchPosition))
             {
                 switch (foundTouch.phase)
                 {
