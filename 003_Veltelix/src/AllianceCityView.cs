@@ -347,8 +347,7 @@ public class AllianceCityView : MapView, ICityView
         }
 
         var rand = UnityEngine.Random.Range(0, res.Count);
-        var result = res[rand];
-        return result;
+        return res[rand];
     }
 
     public virtual void LoadSkin()

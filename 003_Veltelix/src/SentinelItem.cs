@@ -713,7 +713,6 @@ public class SentinelItem : DynamicControl
     /// </summary>
     private WorldLocationData GetWorldLocationData(LocationData locationData)
     {
-        var data = new WorldLocationData(locationData.Point, locationData, 0.0f);
-        return data;
+        return new WorldLocationData(locationData.Point, locationData, 0.0f);
     }
 }

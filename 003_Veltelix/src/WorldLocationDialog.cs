@@ -1608,8 +1608,7 @@ public class WorldLocationDialog : CompactDialog
 	private bool IsWonderLocation(Point point)
 	{
 		KingdomHelper.KingdomInfo kingdomInfo = CoreBase.Game.KingdomManager.KingdomsById[point.Z].GetSkin();
-		bool flag = kingdomInfo != null && kingdomInfo.cellType[point.X, point.Y] == 2;
-		return flag;
+		return kingdomInfo != null && kingdomInfo.cellType[point.X, point.Y] == 2;
 	}
 
 	private void UpdateMonstrLocation()
