@@ -28,13 +28,12 @@ public abstract class KeyboardWrapper : MonoBehaviour
                 return _instance;
             }
 
-            GameObject gameObject = new GameObject(typeof (KeyboardWrapper).Name);
-
             // Only Android gets an implementation. On any other platform Instance returns null, so
             // callers must check for it.
             switch (Application.platform)
             {
                 case RuntimePlatform.Android:
+                    GameObject gameObject = new GameObject(typeof (KeyboardWrapper).Name);
                     _instance = gameObject.AddComponent<AndroidKeyboardWrapper>();
                     break;
             }
