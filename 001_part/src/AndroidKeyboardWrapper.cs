@@ -23,6 +23,7 @@ public class AndroidKeyboardWrapper : KeyboardWrapper {
 
 	public override void Show(KeyboardType type)
 	{
+        Type = type;
         // Set before the Java call so VisibleChanged fires at once, without waiting for the
         // 0.2-second poll.
         IsVisible = true;

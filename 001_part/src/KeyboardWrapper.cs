@@ -63,7 +63,7 @@ public abstract class KeyboardWrapper : MonoBehaviour
         }
     }
 
-    public KeyboardType Type { get; private set; }
+    public KeyboardType Type { get; protected set; }
 
     public abstract void Show(KeyboardType type);
     public abstract void Hide();

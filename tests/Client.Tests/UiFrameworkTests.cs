@@ -516,6 +516,14 @@ namespace Client.Tests
 			Assert.Null(context.LabelProperty.GetValue());
 		}
 
+		[Fact]
+		public void KeyboardReportsTheTypeItWasShownWith()
+		{
+			KeyboardWrapper.Instance.Show(KeyboardType.Numbers);
+			KeyboardWrapper.Instance.Hide();
+			Assert.Equal(KeyboardType.Numbers, KeyboardWrapper.Instance.Type);
+		}
+
 		static void LoadLanguage()
 		{
 			string dir = System.IO.Directory.GetCurrentDirectory();
