@@ -136,14 +136,15 @@ public abstract class CommandCenterUnitsContent : DynamicControl
     }
     
     /// <summary>
-    /// Returns Total from the first outgoing assault march that lists this unit. It returns 0 when
-    /// Data is null or no such march exists.
+    /// Returns the sum of Total over every outgoing assault march that lists this unit. It returns 0
+    /// when Data is null or no such march exists.
     /// </summary>
     public long GetUnitInAssault(UnitId unitId)
     {
         if(Data == null)
             return 0;
         
+        long count = 0;
         var city = DataHelper.GetCity(Data.CityId);
         foreach(var item in city.March)
         {
@@ -152,10 +153,10 @@ public abstract class CommandCenterUnitsContent : DynamicControl
                 foreach(var item2 in item.Value.UnitList)
                 {
                     if(item2.Id == unitId)
-                        return item2.Total;
+                        count += item2.Total;
                 }
             }
         }
-        return 0;
+        return count;
     }
 }

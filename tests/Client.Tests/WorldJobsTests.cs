@@ -303,6 +303,27 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job23ForcesInTheCityCountTheUnitsOfEveryOutgoingAssaultMarch()
+		{
+			TestGame.Start();
+			PanelManager.OpenMarchPanel();
+			CommandCenterUnitsBlock mine = Find<CommandCenterUnitsBlock>(Assert.IsAssignableFrom<CommandCenterUnitsContent>(TestGame.Opened<BuildingPanel>().GetTabByIndex(1)));
+			long home = mine.UnitCount;
+			string march = "{'mkk':'a23%','mid':" + (int)MarchType.AssaultCreator + ",'did':" + (int)MarchDirection.Outgoing + ",'t':60,'s':60,'unt':[{'uid':1,'t':%,'s':%}]}";
+			try
+			{
+				// Two assault marches out with warriors: both troops count among the player's forces.
+				Receive("{'e':'mrq.add','cid':1,'mrq':[" + march.Replace("%", "10") + "," + march.Replace("%", "20") + "]}");
+				Assert.Equal(home + 30, mine.UnitCount);
+			}
+			finally
+			{
+				Receive("{'e':'mrq.del','cid':1,'mrq':[{'mkk':'a2310'},{'mkk':'a2320'}]}");
+				TestGame.CloseAll();
+			}
+		}
+
+		[Fact]
 		public void Job24WatchtowerFindsTheKingdomsLocationsOfTheChosenType()
 		{
 			TestGame.Start();
