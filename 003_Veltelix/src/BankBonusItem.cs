@@ -467,7 +467,8 @@ public class BankBonusItem : DynamicControl
     }
 
     /// <summary>
-    /// Builds the name with the main color, then the class name in parentheses colored by rarity;
+    /// Builds the name (the armor's for an armor present, else the material's) with the main color,
+    /// then the class name in parentheses colored by rarity;
     /// Unlisted classes get no color tag, so the closing [-] pops an earlier color.
     /// </summary>
     private string GetMaterialItemName()
@@ -497,7 +498,7 @@ public class BankBonusItem : DynamicControl
 
         // The class name is looked up by the enum's integer value, so the enum order must match
         // the Material_Types list.
-        return $"{GetHitDescriptionMainColor()}{Language.Materials.Name[PresentData.MaterialId].Value}[-]" +
+        return $"{GetHitDescriptionMainColor()}{(PresentData.Type == PresentType.Armor ? Language.Armors.Armors_Name[PresentData.ArmorId] : Language.Materials.Name[PresentData.MaterialId]).Value}[-]" +
             $" {hex}({Language.Forge_Dialog.Material_Types[(int)PresentData.MaterialClassType].Value})[-]";
     }
 

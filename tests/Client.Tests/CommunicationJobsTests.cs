@@ -52,11 +52,15 @@ namespace Client.Tests
 		public void Job47BankWithoutRegularLeavesTheRegularOffersOut()
 		{
 			TestGame.Start();
-			TestGame.Receive("{\"e\":\"bnk.upd\",\"bnk\":[{\"ppi\":8,\"pid\":\"gold1\",\"tid\":1,\"m\":\"500\",\"p\":\"4.99\",\"sr\":2},{\"ppi\":9,\"pid\":\"gold2\",\"tid\":3,\"m\":\"900\",\"p\":\"9.99\",\"sr\":1}]}");
+			TestGame.Receive("{\"e\":\"bnk.upd\",\"bnk\":[{\"ppi\":8,\"pid\":\"gold1\",\"tid\":1,\"m\":\"500\",\"p\":\"4.99\",\"sr\":2},{\"ppi\":9,\"pid\":\"gold2\",\"tid\":3,\"m\":\"900\",\"p\":\"9.99\",\"sr\":1,\"prs\":[{\"pid\":15,\"aid\":2,\"cid\":5,\"v\":1}]}]}");
 			PanelManager.OpenBank(0, true);
 			Assert.Equal(new[] { 9 }, TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
 			PanelManager.OpenBank();
 			Assert.Equal(new[] { 9, 8 }, TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).Select(o => o.Proposal.ProposalId));
+			// The offer's armor present is named by its armor.
+			TestGame.Opened<BankPanel>().GetChilds<BankPanel.OfferItem>(true).First().DetailsClick();
+			BankBonusItem armor = TestGame.Opened<BankPanelSwiped.BankDetailedOfferPanel>().GetChilds<BankBonusItem>(true).Single();
+			Assert.StartsWith("[FFE49C]" + Language.Armors.Armors_Name[2].Value + "[-]", armor.ItemName);
 		}
 
 		[Fact]
