@@ -69,5 +69,5 @@ public class HumanReportHelper : Context
 	public virtual string SpellPower { get { return Helper.FormatNumberWithSeparator(Human.SpellPower); } }
 	public virtual string SpellPowerMax { get { return Helper.FormatNumberWithSeparator(Human.SpellPowerMax); } }
 	public virtual string SpellPowerCapacity { get { return Helper.FormatNumberWithSeparator(Human.SpellPowerCapacity); } }
-	public virtual string SpellPowerRestoreTime { get { return Human.Xp.SecondsToString(" "); } }
+	public virtual string SpellPowerRestoreTime { get { return Helper.SecondsToString(Human.SpellPowerRestoreTime, " "); } }
 }

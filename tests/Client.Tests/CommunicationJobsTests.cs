@@ -306,6 +306,21 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job51ASpyReportShowsTheSpiedHerosSpellPowerRestoreTime()
+		{
+			TestGame.Start();
+			PanelManager.OpenMails();
+			MailPanel panel = TestGame.Opened<MailPanel>();
+			panel.Tabs.SetSelectedIndex(1, false);
+			// Ivar's hero has 250 xp and restores his spell power in an hour.
+			TestGame.Receive("{\"e\":\"mal.add\",\"mal\":[{\"mkk\":\"t2\",\"gid\":6,\"u\":true,\"tm\":1893456003,\"tid\":3,\"bid\":15,\"rid\":1,\"usr\":{\"uid\":3,\"fn\":\"Ivar\",\"lcn\":{\"lid\":3,\"lx\":117,\"ly\":75,\"kid\":1}},\"atc\":{\"usr\":{\"uid\":1,\"fn\":\"Viking\",\"lcn\":{\"lid\":3,\"lx\":120,\"ly\":80,\"kid\":1}},\"unt\":[]},\"def\":{\"usr\":{\"uid\":3,\"fn\":\"Ivar\",\"lcn\":{\"lid\":3,\"lx\":117,\"ly\":75,\"kid\":1}},\"unt\":[],\"her\":{\"n\":\"Bjorn\",\"hid\":1,\"sid\":1,\"l\":3,\"x\":250,\"spt\":3600,\"skl\":[],\"arm\":[]}}}]}");
+			panel.GetChilds<ReportMailListItem>(true).Single(i => i.Mail.Key == "t2").Click();
+			TestGame.RunFramesUntil(() => panel.GetChilds<ReportMailUserHuman>(true).Any());
+			var helper = (EZData.VariableContext<HumanReportHelper>)typeof(ReportMailBattlePartyBlock).GetField("HumanHelperEzVariableContext", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel.GetChilds<ReportMailUserHuman>(true).First());
+			Assert.Equal(3600d.SecondsToString(" "), helper.Value.SpellPowerRestoreTime);
+		}
+
+		[Fact]
 		public void Job52TheMiniChatOpensTheChatWhereASentMessageShows()
 		{
 			TestGame.Start();
