@@ -7,7 +7,8 @@ using DictionaryInfo;
 public class EnemyCounselorArmorSlotContext : CounselorArmorSlotContext
 {
 	/// <summary>
-	/// Protected constructor, so only further subclasses can create it.
+	/// Protected constructor; IoCSetup.Resolve builds it all the same (the container takes protected
+	/// constructors), as the enemy player's counselor tab does for each slot.
 	/// </summary>
 	protected EnemyCounselorArmorSlotContext(Counselor counselor, int slotId) : base(counselor, slotId)
 	{
