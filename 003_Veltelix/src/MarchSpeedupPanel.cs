@@ -115,14 +115,13 @@ public class MarchSpeedupPanel : SpeedupPanel
     {
         switch (direction)
         {
-            case MarchDirection.Collecting:
-            case MarchDirection.Returning:
+            case MarchDirection.Forward:
+            case MarchDirection.Backward:
                 _background.Visible = true;
                 _mining.Visible = _fighting.Visible = false;
                 break;
-            // Heading to a target shows the capture and collecting message instead of the timer.
-            case MarchDirection.ToTroopsDear:
-            case MarchDirection.ToMonster:
+            // Gathering on a captured field shows the capture and collecting message instead of the timer.
+            case MarchDirection.Mining:
                 _background.Visible = _fighting.Visible = false;
                 _mining.Visible = true;
                 break;

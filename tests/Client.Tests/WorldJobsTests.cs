@@ -213,6 +213,13 @@ namespace Client.Tests
 			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
 			CoreBase.Server.March.Speedup(1, key, 5, true);
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Mining);
+			// Its speed-up panel shows the collecting message in place of the timer.
+			PanelManager.ShowMarchSpeedup(1, key);
+			MarchSpeedupPanel speedup = TestGame.Opened<MarchSpeedupPanel>();
+			TestGame.RunFrames(2);
+			Assert.True(Find<TextWithOrnamentAndButton>(speedup).FindParent<BackgroundControl>().Visible);
+			Assert.False(Find<MarchSpeedupBlock>(speedup).FindParent<BackgroundControl>().Visible);
+			TestGame.CloseAll();
 			System.Threading.Thread.Sleep(2000);
 			// The gathering sped up five minutes: it stays less than the hour its shield will last.
 			CoreBase.Server.March.Speedup(1, key, 5, true);
