@@ -421,9 +421,8 @@ public class WorldSendUnitsPanel : CaptionPanel
         Dictionary<UnitId, long> resultUnits = new Dictionary<UnitId, long>(EnumComparer.UnitId);
         foreach (var unit in city.Units)
         {
-            // This filter differs from the one in AddUnits: raid and counter assault units are
-            // counted here, but only listed items are actually selected.
-            if ((((_marchType == MarchType.Attack) || (_marchType == MarchType.Defend) || (_marchType == MarchType.AssaultCreator)) &&
+            // The same filter as AddUnits, so only the listed unit types share the limit.
+            if ((((_marchType == MarchType.Attack) || (_marchType == MarchType.Defend) || (_marchType == MarchType.AssaultCreator) || (_marchType == MarchType.Onslaught_Counter) || (_marchType == MarchType.Raid)) &&
                 ((unit.Value.Unit.Class != UnitClass.Attack))) ||
                 ((_marchType == MarchType.Espionage) && (unit.Value.Unit.Class != UnitClass.Recon)))
             {

@@ -152,6 +152,23 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job22ChooseAllOnARaidSharesTheLimitOverTheListedTroopsOnly()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.CommandCenter);
+			Receive("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':100},{'uid':3,'c':50},{'uid':6,'c':20}]}");
+			var data = new PanelData { CityId = 1, WorldLocation = Location("{'lid':3,'lx':141,'ly':91,'kid':1,'ll':2,'cid':8,'usr':{'uid':6,'fn':'Ubbe'}}") };
+			data.Set("marchType", MarchType.Raid);
+			PanelManager.Instance.OpenPanel(typeof(WorldSendUnitsPanel), data);
+
+			// The spies, not listed on a raid, take no share of the 120: the warriors fill what the archers leave.
+			WorldSendUnitsPanel panel = TestGame.Opened<WorldSendUnitsPanel>();
+			Find<WorldSendBlock>(panel).ChooseAllClick();
+			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			TestGame.CloseAll();
+		}
+
+		[Fact]
 		public void Job23MarchListedInTheCommandCenterIsSpedUpWithAnItem()
 		{
 			TestGame.Start();
