@@ -249,7 +249,7 @@ public class SendMarchTutorialStage : TutorialStage {
 
                 // The march is sent from the collected unit counts rather than from the panel's
                 // send button, and the panel is closed right after.
-                CoreBase.Server.March.TutorialSend(sendUnitsPanel.Data.CityId, MarchType.Return, sendUnitsPanel.Data.WorldLocation.Data.Point, units, true);
+                CoreBase.Server.March.TutorialSend(sendUnitsPanel.Data.CityId, MarchType.Attack, sendUnitsPanel.Data.WorldLocation.Data.Point, units, true);
 
                 BasePlugin.Waiting += WaitSendHandler;
                 TutorialScreenManager.Show(TutorialScreenManager.ShadedTutorialScreen);

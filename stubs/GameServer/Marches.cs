@@ -23,8 +23,6 @@ namespace GameServer
 		private const int MarchMining = 3;
 		// MarchType of the server API.
 		private const int MarchTypeReinforce = 3;
-		// MarchType of the server API: a march that comes back from its target (the first of the tutorial).
-		private const int MarchReturn = 44;
 		// LocationType of the server API: the fields run from wood to silver, as the resources do.
 		private const int LocationEmpty = 1;
 		private const int LocationWood = 4;
@@ -70,16 +68,16 @@ namespace GameServer
 			session.Send (Event ("unt.upd", "unt", Move (city["units"].AsArray (), units, -1)).With (cityId));
 			var entry = new JsonObject {
 				["mid"] = Int (request["mid"]), ["did"] = MarchForward, ["h"] = Bool (request["h"]), ["unt"] = troop,
-				["usr"] = target
+				["usr"] = target, ["tut"] = Bool (request["tut"])
 			};
 			StartTimer (session, "mrq", "mkk", cityId, entry, Long (_state["durations"]["march"]));
 			CompleteQuests (session, goal => goal["mt"] != null && Int (goal["mt"]) == Int (request["mid"]));
 		}
 
-		/// <summary>A march that returns (the tutorial's first) turns back at its target and comes home as long again.</summary>
+		/// <summary>The tutorial's march (tut) turns back at its target and comes home as long again.</summary>
 		private bool TurnAtTarget (Session session, QueueTimer timer)
 		{
-			if (timer.Prefix != "mrq" || Int (timer.Entry["mid"]) != MarchReturn || Int (timer.Entry["did"]) != MarchForward) {
+			if (timer.Prefix != "mrq" || !Bool (timer.Entry["tut"]) || Int (timer.Entry["did"]) != MarchForward) {
 				return false;
 			}
 

@@ -690,6 +690,37 @@ namespace Client.Tests
 			}
 		}
 
+		[Fact]
+		public void Job60TutorialsMarchGoesToTheStudyCellAsAnAttack()
+		{
+			TestGame.Start();
+			try
+			{
+				// A new player past the building and research stages: the march's stage, as the host's lines play it.
+				TestGame.LogInTo(state => state.Replace("\"closed\": []", "\"closed\": [ { \"qid\": 3 }, { \"qid\": 4 }, { \"qid\": 347 } ]"));
+				TestGame.Opened<TermsOfUseDialog>().AcceptClick();
+				InputBlockerPanel blocker = Ngui.gui.InputBlockerPanel;
+				TestGame.RunFramesUntil(() => blocker.TargetObject == Ngui.gui.LeftPanel.QuestButtonGameObject);
+				foreach (string line in new[] { "tap LeftPanel.OpenQuestList", "wait 20", "tap InputBlockerPanel.DialogContinueClick", "wait 20", "tap QuestListItem#5.Click", "wait 20",
+					"tap PanelCaptionControl#1.CloseClick", "wait 60", "tap BottomPanel.CityWorldClick", "wait 150", "tap InputBlockerPanel.DialogContinueClick", "wait 30",
+					"tap Location121_83", "wait 60", "tap WorldGrabButtonBlock#0.OnClick", "wait 60", "tap InputBlockerPanel.DialogContinueClick", "wait 20" })
+				{
+					if (line.StartsWith("wait "))
+						TestGame.RunFrames(int.Parse(line.Substring(5)));
+					else
+						Assert.DoesNotContain("host:", TestGame.Typed(line));
+				}
+				// The send button's spot sends the quest's march, an attack.
+				Assert.Contains("\"e\":\"act.mra\",\"cid\":1,\"mid\":" + (int)MarchType.Attack + ",", TestGame.Logged(() => blocker.FakeAction(), "> [{\"e\":\"act.mra\""));
+				TestGame.RunFramesUntil(() => CoreBase.Game.User.CurrentCity.March.Count > 0 && !Server.BasePlugin.IsWaitCommand);
+			}
+			finally
+			{
+				WorldJobsTests.BackToTheCity();
+				TestGame.Start();
+			}
+		}
+
 		/// <summary>
 		/// From the quest button the tutorial points at, the quarry's quest in the list and its panel: taken up (the
 		/// panel's tap leaves the panels for the task) or, done, its reward taken.
