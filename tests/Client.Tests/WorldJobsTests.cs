@@ -152,6 +152,23 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job22ChooseAllOnARaidSharesTheLimitOverTheListedTroopsOnly()
+		{
+			TestGame.Start();
+			AddBuilding(BuildingType.CommandCenter);
+			Receive("{'e':'unt.upd','cid':1,'unt':[{'uid':1,'c':100},{'uid':3,'c':50},{'uid':6,'c':20}]}");
+			var data = new PanelData { CityId = 1, WorldLocation = Location("{'lid':3,'lx':141,'ly':91,'kid':1,'ll':2,'cid':8,'usr':{'uid':6,'fn':'Ubbe'}}") };
+			data.Set("marchType", MarchType.Raid);
+			PanelManager.Instance.OpenPanel(typeof(WorldSendUnitsPanel), data);
+
+			// The spies, not listed on a raid, take no share of the 120: the warriors fill what the archers leave.
+			WorldSendUnitsPanel panel = TestGame.Opened<WorldSendUnitsPanel>();
+			Find<WorldSendBlock>(panel).ChooseAllClick();
+			Assert.Equal(new long[] { 70, 50 }, panel.GetChilds<WorldSendUnitItem>(true).Select(item => item.SelectedCount));
+			TestGame.CloseAll();
+		}
+
+		[Fact]
 		public void Job23MarchListedInTheCommandCenterIsSpedUpWithAnItem()
 		{
 			TestGame.Start();
@@ -213,6 +230,13 @@ namespace Client.Tests
 			string key = marches.Values.First(sent => sent.Location.Point.Equals(new Point(123, 78, 1))).Key;
 			CoreBase.Server.March.Speedup(1, key, 5, true);
 			TestGame.RunFramesUntil(() => marches[key].Direction == MarchDirection.Mining);
+			// Its speed-up panel shows the collecting message in place of the timer.
+			PanelManager.ShowMarchSpeedup(1, key);
+			MarchSpeedupPanel speedup = TestGame.Opened<MarchSpeedupPanel>();
+			TestGame.RunFrames(2);
+			Assert.True(Find<TextWithOrnamentAndButton>(speedup).FindParent<BackgroundControl>().Visible);
+			Assert.False(Find<MarchSpeedupBlock>(speedup).FindParent<BackgroundControl>().Visible);
+			TestGame.CloseAll();
 			System.Threading.Thread.Sleep(2000);
 			// The gathering sped up five minutes: it stays less than the hour its shield will last.
 			CoreBase.Server.March.Speedup(1, key, 5, true);
