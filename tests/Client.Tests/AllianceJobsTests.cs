@@ -162,9 +162,9 @@ namespace Client.Tests
 				Row("Ivar").ExpelClick();
 				var expel = TestGame.Opened<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialog>()
 					.GetChilds<Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls.AllianceExpelUserDialogContent>(true).Single();
-				// His comment goes with him.
-				expel.MessageInput = "Oathbreaker of {0}";
-				Assert.Contains("> [{\"e\":\"act.afa\",\"m\":\"Oathbreaker of Jomsvikings\",\"uid\":3}]", TestGame.Logged(expel.YesClick, "> [{\"e\":\"act.afa\""));
+				// His comment goes with him, a brace of it as typed.
+				expel.MessageInput = "Oathbreaker {sworn} of {0}";
+				Assert.Contains("> [{\"e\":\"act.afa\",\"m\":\"Oathbreaker {sworn} of Jomsvikings\",\"uid\":3}]", TestGame.Logged(expel.YesClick, "> [{\"e\":\"act.afa\""));
 				TestGame.RunFramesUntil(() => Row("Ivar") == null && CoreBase.Game.User.AllianceMembers.List.Count == 2);
 
 				// The leader's own row passes the leadership to Lagertha; he is her rank 4 and manages her no more.

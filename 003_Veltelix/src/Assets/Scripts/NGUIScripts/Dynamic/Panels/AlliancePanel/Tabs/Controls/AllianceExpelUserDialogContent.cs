@@ -80,9 +80,8 @@ namespace Assets.Scripts.NGUIScripts.Dynamic.Panels.AlliancePanel.Tabs.Controls
                 MessageInput = string.Empty;
             }
 
-            // The comment is used as a format string with the alliance name as {0}; a brace in
-            // user text can make string.Format throw.
-            CoreBase.Server.Alliance.RemoveUserFromAlliance(string.Format(MessageInput, _allianceMemberData.User.Alliance.Name), _allianceMemberData.User.Id);
+            // A {0} in the comment stands for the alliance name; other braces are sent as typed.
+            CoreBase.Server.Alliance.RemoveUserFromAlliance(MessageInput.Replace("{0}", _allianceMemberData.User.Alliance.Name), _allianceMemberData.User.Id);
 
             PanelManager.Back();
         }
