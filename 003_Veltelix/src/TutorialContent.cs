@@ -48,8 +48,6 @@ public class TutorialContent : DynamicControl
 		base.UpdateControls ();
 		DescriptionText = Data.Get<string>("text");
 		ContinueCaption = Data.Get<string>("btnCaption");
-		// The handler is added with +=, so every update adds the "action" delegate again and one
-		// click then calls it as many times.
 		// Update runs again on every change: the action is joined once.
 		ContinueClicked -= Data.Get<Action>("action");
 		ContinueClicked += Data.Get<Action>("action");
