@@ -47,6 +47,10 @@ public abstract class ProfileContent : BuildingContentControl
 	#region Callbacks
 	private void EnemyManager_StatisticReceived(Data.UserStatistic stats)
     {
+        // Statistics of other players, asked for elsewhere, are not the profile's.
+        if (stats.User.Id != CoreBase.Game.User.Id)
+            return;
+
         // Unsubscribes first so the handler runs once per request, even if the event fires again.
         CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
 

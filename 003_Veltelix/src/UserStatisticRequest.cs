@@ -5,10 +5,12 @@
 public class UserStatisticRequest : DynamicControl.Request
 {
   private readonly ParameterHandler<Data.UserStatistic> _response;
+  private readonly int _userId;
 
   public UserStatisticRequest( int userId, ParameterHandler<Data.UserStatistic> response )
   {
     _response = response;
+    _userId = userId;
     if( userId == 0 || _response == null )
     {
       Done();
@@ -27,10 +29,13 @@ public class UserStatisticRequest : DynamicControl.Request
 
   /// <summary>
   /// Unsubscribes before calling back, so the callback can start a new request without this one
-  /// also receiving its reply. The first statistic to arrive is taken, whoever it belongs to.
+  /// also receiving its reply. Statistics of other players, asked for by other requests, are
+  /// passed over.
   /// </summary>
   private void StatisticReceived( Data.UserStatistic data )
   {
+    if( data.User.Id != _userId )
+      return;
     Done();
     _response( data );
   }

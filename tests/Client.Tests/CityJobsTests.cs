@@ -265,6 +265,20 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job04TheCastlesProfileAndStatisticsAreThePlayersOwnWhileAnothersAreOnTheirWay()
+		{
+			TestGame.Start();
+			// Lagertha's statistics, asked for just before the castle opens, come before the player's own.
+			CoreBase.Game.EnemyManager.RequestStatistic(2);
+			PanelManager.OpenBuildingPanel(Castle(), 2, statisticTab: 0);
+			var panel = TestGame.Opened<BuildingPanel>();
+			TestGame.RunFramesUntil(() => !Server.BasePlugin.IsWaitCommand);
+			// The statistics tab shows what his city produced, and the profile his time in the game (Lagertha's statistics have neither).
+			Assert.Equal("1,000", panel.GetTabByIndex(2).GetChilds<DetailTownStatisticHead>(true)[0].Value);
+			Assert.NotNull(panel.GetTabByIndex(1).GetChilds<ProfileInfoBlock>(true).Single().DaysInGame);
+		}
+
+		[Fact]
 		public void Job05BottomBarOpensTheMainMenuAndSwitchesToTheWorldAndBack()
 		{
 			TestGame.Start();
