@@ -676,13 +676,15 @@ public abstract class ArmyBaseBlock : DynamicControl
     private void ShowUserHero(int userId)
     {
         // Subscribes before the request so an immediate response is not lost. The handler
-        // unsubscribes itself, so each click handles one response.
+        // unsubscribes itself on this user's response, so each click handles one response.
         CoreBase.Game.EnemyManager.StatisticReceived += HeroStatisticReceived;
         CoreBase.Game.EnemyManager.RequestStatistic(userId);
     }
 
     private void HeroStatisticReceived(UserStatistic v)
     {
+        // Statistics of other players, asked for elsewhere, are not this block's.
+        if (v.User.Id != UserId) return;
         CoreBase.Game.EnemyManager.StatisticReceived -= HeroStatisticReceived;
         PanelManager.ShowEnemyPlayerPanel(v, EnemyPlayerPanel.EnemyPlayerPanelTab.Hero);
     }
@@ -695,6 +697,7 @@ public abstract class ArmyBaseBlock : DynamicControl
 
     private void CounselorStatisticReceived(UserStatistic v)
     {
+        if (v.User.Id != UserId) return;
         CoreBase.Game.EnemyManager.StatisticReceived -= CounselorStatisticReceived;
         PanelManager.ShowEnemyPlayerPanel(v, EnemyPlayerPanel.EnemyPlayerPanelTab.Counselor);
     }

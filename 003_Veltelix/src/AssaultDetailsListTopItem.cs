@@ -11,6 +11,9 @@ public class AssaultDetailsListTopItem : AssaultListItem
 
 		private AssaultStartChecker _checker;
 
+		// The player whose statistics were asked for last.
+		private int _statisticUserId;
+
 		public EZData.Property<bool> CanStartProperty { get { return _privateCanStartProperty; } }
 
 		public bool CanStart
@@ -146,7 +149,8 @@ public class AssaultDetailsListTopItem : AssaultListItem
 		private void RequestStatistic (int userId)
 		{
 				// Subscribing before the request means a reply raised during the call is not
-				// missed; the handler unsubscribes itself, so each reply opens one panel.
+				// missed; the handler unsubscribes itself on this user's reply, so it opens one panel.
+				_statisticUserId = userId;
 				CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
 				CoreBase.Game.EnemyManager.RequestStatistic (userId);
 		}
@@ -198,6 +202,10 @@ public class AssaultDetailsListTopItem : AssaultListItem
 
 		private void EnemyManager_StatisticReceived (Data.UserStatistic v)
 		{
+				// Statistics of other players, asked for elsewhere, are not this item's.
+				if (v.User.Id != _statisticUserId)
+						return;
+
 				CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
 
 				PanelManager.ShowEnemyPlayerPanel (v, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);

@@ -117,11 +117,13 @@ public class ChatAlliancePlayerInformaionBlock : DynamicControl
         CoreBase.Server.Enemy.UserStatisticReceivedEvent += InfoGetted;
     }
     /// <summary>
-    /// Takes only the first statistic received and then detaches, so any later statistic event does
-    /// not overwrite it.
+    /// Takes only the first statistic received for this player and then detaches, so any later
+    /// statistic event does not overwrite it.
     /// </summary>
     private void InfoGetted(UserStatistic statistic)
     {
+        if (statistic.User.Id != _chatData.UserId)
+            return;
         _statistic = statistic;
         CoreBase.Server.Enemy.UserStatisticReceivedEvent -= InfoGetted;
     }

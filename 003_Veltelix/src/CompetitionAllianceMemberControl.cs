@@ -109,7 +109,7 @@ public class CompetitionAllianceMemberControl : DynamicControl
         }
         SoundManager.Instance.PlaySoundByName("kb_player_info", false, "click_base");
         // Subscribes before the request so a reply is not missed; the handler unsubscribes on
-        // first receipt.
+        // receipt of this user's.
         CoreBase.Game.EnemyManager.StatisticReceived += UserStatisticReceivedHandler;
         CoreBase.Game.EnemyManager.RequestStatistic(_user.Id);
     }
@@ -152,6 +152,11 @@ public class CompetitionAllianceMemberControl : DynamicControl
 
     private void UserStatisticReceivedHandler(Data.UserStatistic user)
     {
+        // Statistics of other players, asked for elsewhere, are not this member's.
+        if (user.User.Id != _user.Id)
+        {
+            return;
+        }
         CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
         PanelManager.ShowEnemyPlayerPanel(user, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);
     }

@@ -124,7 +124,7 @@ public abstract class MarchDetailsInfo : MarchInfoBase
 			return;
 
 		// The handler is subscribed before the request so a reply raised during RequestStatistic
-		// is not missed. The handler removes itself after one reply.
+		// is not missed. The handler removes itself after the reply for this user.
 		CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
 		CoreBase.Game.EnemyManager.RequestStatistic(_march.User.Id);
 	}
@@ -338,6 +338,10 @@ public abstract class MarchDetailsInfo : MarchInfoBase
 	/// <param name="v"></param>
 	private void EnemyManager_StatisticReceived(Data.UserStatistic v)
 	{
+		// Statistics of other players, asked for elsewhere, are not this march's.
+		if (v.User.Id != _march.User.Id)
+			return;
+
 		// The handler unsubscribes before opening the panel, so one request opens at most one
 		// panel.
 		CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;

@@ -388,8 +388,13 @@ public class ReportMailBattlePartyBlock : ReportMailBattleBlock
 
 	private void UserStatisticReceivedHandler(UserStatistic user)
 	{
-		// Unsubscribing on the first reply ties the handler to one request and opens the panel for
-		// it once.
+		// Statistics of other players, asked for elsewhere, are not this block's.
+		if (user.User.Id != _user.Id)
+		{
+			return;
+		}
+		// Unsubscribing on its player's reply ties the handler to one request and opens the panel
+		// for it once.
 		CoreBase.Game.EnemyManager.StatisticReceived -= UserStatisticReceivedHandler;
 		PanelManager.ShowEnemyPlayerPanel(user, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);
 	}

@@ -493,6 +493,11 @@ public class SentinelLocation : DynamicControl
 
     private void OnStatisticReceived(Data.UserStatistic statistic)
     {
+        // Statistics of other players, asked for elsewhere, are not this location's.
+        if (statistic.User.Id != WorldLocationData.Data.User.Id)
+        {
+            return;
+        }
         // One-shot subscription: it unsubscribes before opening the panel and then re-enables
         // ShowPlayerInfo.
         CoreBase.Server.Enemy.UserStatisticReceivedEvent -= OnStatisticReceived;

@@ -120,7 +120,7 @@ public class UserInfoSystemMailControl : SystemCommonBlock {
     }
 
     /// <summary>
-    /// The handler is added on each click and removes itself on the first reply, so each reply
+    /// The handler is added on each click and removes itself on this user's reply, so each reply
     /// opens the panel once.
     /// </summary>
     public void InfoBtnClick() {
@@ -139,10 +139,12 @@ public class UserInfoSystemMailControl : SystemCommonBlock {
     }
 
     /// <summary>
-    /// It unsubscribes first, so later statistic replies for other requests do not open more
-    /// panels.
+    /// Replies for other users are passed over, and it unsubscribes on this user's, so later
+    /// statistic replies for other requests do not open more panels.
     /// </summary>
     private void EnemyManager_StatisticReceived(UserStatistic v) {
+        if(v.User.Id != System.User.Id)
+            return;
         CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
 
         PanelManager.ShowEnemyPlayerPanel(v, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);

@@ -287,7 +287,7 @@ public class WonderCaptureStatusControl : DynamicControl
 	public void InfoBtnClick()
 	{
 		// Subscribes before the request so the reply is not missed; StatisticReceived removes
-		// itself after firing once.
+		// itself once the reply for this user arrives.
 		CoreBase.Game.EnemyManager.StatisticReceived += new ParameterHandler<UserStatistic>(this.StatisticReceived);
 		CoreBase.Game.EnemyManager.RequestStatistic(this.UserInLocation.Id);
 	}
@@ -422,6 +422,11 @@ public class WonderCaptureStatusControl : DynamicControl
 
 	private void StatisticReceived(UserStatistic v)
 	{
+		// Statistics of other players, asked for elsewhere, are not this control's.
+		if (v.User.Id != this.UserInLocation.Id)
+		{
+			return;
+		}
 		CoreBase.Game.EnemyManager.StatisticReceived -= new ParameterHandler<UserStatistic>(this.StatisticReceived);
 		PanelManager.ShowEnemyPlayerPanel(v, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);
 	}

@@ -96,8 +96,8 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl {
     }
 
     /// <summary>
-    /// Requests the applying leader's statistic; StatisticReceived unsubscribes after the first
-    /// reply, and Clean also removes it.
+    /// Requests the applying leader's statistic; StatisticReceived unsubscribes after his reply,
+    /// and Clean also removes it.
     /// </summary>
     public void AvatarClick() {
         CoreBase.Game.EnemyManager.StatisticReceived += StatisticReceived;
@@ -254,6 +254,9 @@ public class WonderInfoSystemMailControl : InfoSystemMailControl {
     }
 
     private void StatisticReceived(UserStatistic v) {
+        // Statistics of other players, asked for elsewhere, are not the leader's.
+        if(v.User.Id != Mail.System.DignityApplyLeader.Id)
+            return;
         CoreBase.Game.EnemyManager.StatisticReceived -= StatisticReceived;
 
         PanelManager.ShowEnemyPlayerPanel(v, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);

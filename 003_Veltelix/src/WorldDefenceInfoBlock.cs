@@ -65,7 +65,7 @@ public class WorldDefenceInfoBlock : DialogControl
 	public void DetailBtnClick()
 	{
 		// Subscribes before the request so a quick reply is not lost; the handler unsubscribes
-		// itself after one reply.
+		// itself after the reply for this user.
 		CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
 		CoreBase.Game.EnemyManager.RequestStatistic(Data.WorldLocation.Data.User.Id);
 	}
@@ -88,6 +88,9 @@ public class WorldDefenceInfoBlock : DialogControl
 
 	private void EnemyManager_StatisticReceived(UserStatistic v)
 	{
+		// Statistics of other players, asked for elsewhere, are not this block's.
+		if (v.User.Id != Data.WorldLocation.Data.User.Id)
+			return;
 		CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
 		// Opens the enemy panel only if this block's panel is still in front, so a late reply does
 		// not cover another panel.

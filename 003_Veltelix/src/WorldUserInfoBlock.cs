@@ -211,7 +211,7 @@ public class WorldUserInfoBlock : DialogControl
 
   public void DetailBtnClick()
   {
-    // The handler unsubscribes itself on the first response; Clean also removes it if the block
+    // The handler unsubscribes itself on this user's response; Clean also removes it if the block
     // closes before any answer arrives.
     CoreBase.Game.EnemyManager.StatisticReceived += EnemyManager_StatisticReceived;
     // This assumes the location has user data; when there is no user the block is hidden, so the
@@ -407,6 +407,9 @@ public class WorldUserInfoBlock : DialogControl
 
   private void EnemyManager_StatisticReceived(Data.UserStatistic v)
   {
+    // Statistics of other players, asked for elsewhere, are not this block's.
+    if (v.User.Id != Data.WorldLocation.Data.User.Id)
+      return;
     CoreBase.Game.EnemyManager.StatisticReceived -= EnemyManager_StatisticReceived;
     _userStatistic = v;
     PanelManager.ShowEnemyPlayerPanel(v, EnemyPlayerPanel.EnemyPlayerPanelTab.Info);

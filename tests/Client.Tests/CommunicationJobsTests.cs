@@ -494,6 +494,30 @@ namespace Client.Tests
 		}
 
 		[Fact]
+		public void Job54TheDetailsOfACityOnTheMapAreItsOwnersWhileAnothersAreOnTheirWay()
+		{
+			TestGame.Start();
+			try
+			{
+				// Lagertha's statistics, asked for just before, come before Ivar's: his city's owner details show him, and so do
+				// the details of his peace treaty.
+				WorldLocationDialog dialog = WorldJobsTests.TapOnTheMap("Location117_75");
+				CoreBase.Game.EnemyManager.RequestStatistic(2);
+				dialog.GetChilds<WorldUserInfoBlock>(true)[0].DetailBtnClick();
+				Assert.Equal("Ivar", TestGame.Opened<EnemyPlayerPanel>().Caption);
+				TestGame.CloseAll();
+				dialog = WorldJobsTests.TapOnTheMap("Location117_75");
+				CoreBase.Game.EnemyManager.RequestStatistic(2);
+				dialog.GetChilds<WorldDefenceInfoBlock>(true)[0].DetailBtnClick();
+				Assert.Equal("Ivar", TestGame.Opened<EnemyPlayerPanel>().Caption);
+			}
+			finally
+			{
+				WorldJobsTests.BackToTheCity();
+			}
+		}
+
+		[Fact]
 		public void Job55NewsShowTheServersNewsOrSayThereAreNoneAndUrgentNewsShowItsText()
 		{
 			TestGame.Start();
